@@ -1,0 +1,8 @@
+namespace ElriLix.Geneva.Common.Data
+{
+	public enum ConductivityCalibrationType
+	{
+		Fixed,
+		Manual,
+  }
+}

@@ -1,0 +1,20 @@
+namespace ElriLix.Geneva.Common.Data
+{
+  public static class Extensions
+  {
+    public static bool IsInRange(this double value, Range range)
+    {
+      return range.Include(value);
+    }
+
+    public static bool IsWeight(this AmountUnit unit)
+    {
+      return(unit == AmountUnit.g || unit == AmountUnit.mg);
+    }
+
+    public static bool IsVolume(this AmountUnit unit)
+    {
+      return(unit == AmountUnit.mL || unit == AmountUnit.uL);
+    }
+  }
+}

@@ -1,0 +1,7 @@
+namespace ElriLix.Geneva.Common.Data
+{
+  public interface IDatabaseStorable
+  {
+    int DatabaseId { get; set; }
+  }
+}

@@ -1,0 +1,9 @@
+namespace ElriLix.Geneva.Common.Data
+{
+	public enum PredoseType
+	{
+		None,
+		Volume,
+		Ordinate
+  }
+}

@@ -1,0 +1,9 @@
+namespace ElriLix.Geneva.Common.Data
+{
+    public class PumpsParameters
+    {
+        public bool NumberOneInstalled { get; set; }
+        public bool NumberTwoInstalled { get; set; }
+        public bool ExternalInstalled { get; set; }
+    }
+}

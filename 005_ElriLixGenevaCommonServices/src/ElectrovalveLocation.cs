@@ -1,0 +1,11 @@
+namespace ElriLix.Geneva.Common.Services
+{
+    /// <summary>
+    /// The electro-valve's location.
+    /// </summary>
+    public enum ElectrovalveLocation 
+    { 
+        Left, 
+        Right 
+    }
+}

@@ -1,0 +1,7 @@
+namespace ElriLix.Geneva.Common.Services
+{
+    public interface IApplicationSaver
+    {
+        void Save(string applicationName, string location);
+    }
+}

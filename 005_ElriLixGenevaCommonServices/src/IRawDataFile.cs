@@ -1,0 +1,7 @@
+namespace ElriLix.Geneva.Common.Services
+{
+    public interface IRawDataFile
+    {                  
+        void Write(string command);
+    }
+}

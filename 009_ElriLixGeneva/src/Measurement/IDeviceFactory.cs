@@ -1,0 +1,9 @@
+using ElriLix.Geneva.Modbus;
+
+namespace ElriLix.Geneva.Measurement
+{
+    internal interface IDeviceFactory
+    {
+        IDisconnectable CreateDevice(IModbusTransactionManager transactionManager);
+    }
+}

@@ -1,0 +1,7 @@
+namespace ElriLix.Geneva.Measurement
+{
+    public class OrpIntellicalLightCalibrationResult : IntellicalCalibrationResult
+    {
+        public float Offset { get; set; }
+    }
+}

@@ -1,0 +1,41 @@
+namespace ElriLix.Geneva.Modbus
+{
+    internal enum ModbusError
+    {
+        NoError,
+        RxTimeout,
+        WrongTransactionId,
+        WrongProtocolId,
+        WrongResponseUnitId,
+        WrongResponseFunctionCode,
+        WrongMessageLen,
+        WrongResponseAddress,
+        WrongResponseRegisters,
+        WrongResponseValue,
+        WrongCrc,
+        WrongLrc,
+        StartCharNotFound,
+        EndCharNotFound,
+        WrongResponseAndMask,
+        WrongResponseOrMask,
+        ThreadBlockRequest,
+        WrongWriteSingleCoilValue,
+        TooManyRegistersRequested,
+        ZeroRegisterRequested,
+        BadFileNumberRequested,
+        WrongFileSize,
+        TooHighStartRecordRequested,
+        ZeroRecordRequested,
+        TooManyRecordsRequested,
+        ExceptionIllegalFunction,
+        ExceptionIllegalDataAddress,
+        ExceptionIllegalDataValue,
+        ExceptionSlaveDeviceFailure,
+        ExceptionAcknoledge,
+        ExceptionSlaveDeviceBusy,
+        ExceptionMemoryParityError,
+        ExceptionGatewayPathUnavailable,
+        ExceptionGatewayTargetDeviceFailedToRespond,
+        WrongRegisterAddress
+    }
+}

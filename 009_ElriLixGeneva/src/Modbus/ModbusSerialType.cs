@@ -1,0 +1,8 @@
+namespace ElriLix.Geneva.Modbus
+{
+    internal enum ModbusSerialType
+    {
+        Rtu,
+        Ascii
+    };
+}

@@ -1,0 +1,4 @@
+namespace Renvaren.UICharts
+{
+	public delegate ValueRange CalculateRangeDelegate(int startIdx, int count);
+}

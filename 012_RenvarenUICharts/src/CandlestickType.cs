@@ -1,0 +1,11 @@
+namespace Renvaren.UICharts
+{
+	public enum CandlestickType
+	{
+		Candlesticks,
+		OHLC_Bars,
+		Line,
+		StepLine,
+		HeikenAshi
+	}
+}

@@ -1,0 +1,4 @@
+namespace Renvaren.UICharts
+{
+	public delegate void ChartPropertyChangedHandler(object sender, ChartPropertyChangedEventArgs e);
+}

@@ -1,0 +1,12 @@
+namespace Renvaren.UICharts
+{
+	/// <summary>
+	/// Summary description for CrossLinesDisplayType.
+	/// </summary>
+	public enum CrossLinesDisplayType
+	{
+		Hidden,
+		Visible,
+		VisibleOnMouseDown
+	}
+}

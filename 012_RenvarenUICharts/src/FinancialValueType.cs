@@ -1,0 +1,13 @@
+namespace Renvaren.UICharts
+{
+	public enum FinancialValueType
+	{
+		Open,
+		Low,
+		High,
+		Close,
+		CloseOpen,
+		HighLow,
+		Volume
+	}
+}

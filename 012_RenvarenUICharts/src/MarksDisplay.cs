@@ -1,0 +1,12 @@
+namespace Renvaren.UICharts
+{
+	/// <summary>
+	/// Summary description for MarksDisplay.
+	/// </summary>
+	public enum MarksDisplay
+	{
+		Hidden,
+		MajorOnly,
+		MajorAndMinors
+	}
+}

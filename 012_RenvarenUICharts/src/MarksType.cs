@@ -1,0 +1,12 @@
+namespace Renvaren.UICharts
+{
+	/// <summary>
+	/// Summary description for MarksType.
+	/// </summary>
+	public enum MarksType
+	{
+		Outside,
+		Inside,
+		Cross
+	}
+}

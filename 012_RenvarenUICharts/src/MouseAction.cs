@@ -1,0 +1,14 @@
+namespace Renvaren.UICharts
+{
+	/// <summary>
+	/// Summary description for MouseAction.
+	/// </summary>
+	public enum MouseAction
+	{
+		None,
+		Scrolling,
+		Zooming,
+		CrossMoving,
+		Selecting		
+	}
+}

@@ -1,0 +1,10 @@
+namespace Renvaren.UICharts
+{
+	public enum PieLabelPosition
+	{
+		Default,
+		Outside,
+		Inside,
+		InsideCentered
+	}
+}

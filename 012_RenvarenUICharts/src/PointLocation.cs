@@ -1,0 +1,12 @@
+namespace Renvaren.UICharts
+{
+	/// <summary>
+	/// Summary description for PointLocation.
+	/// </summary>
+	public enum PointLocation
+	{
+		Default,
+		OnTickmark,
+		BetweenTickmarks
+	}
+}

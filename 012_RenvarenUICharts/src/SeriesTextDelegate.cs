@@ -1,0 +1,4 @@
+namespace Renvaren.UICharts
+{
+	public delegate string SeriesTextDelegate(double value, string format);
+}

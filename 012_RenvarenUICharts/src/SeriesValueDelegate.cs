@@ -1,0 +1,4 @@
+namespace Renvaren.UICharts
+{
+	public delegate double SeriesValueDelegate(int idx);
+}

@@ -1,0 +1,12 @@
+namespace Renvaren.UICharts
+{
+	/// <summary>
+	/// Summary description for StepLineStyle.
+	/// </summary>
+	public enum StepLineStyle
+	{
+		Default,
+		DotVerticalLines,
+		NoVerticalLines
+	}
+}

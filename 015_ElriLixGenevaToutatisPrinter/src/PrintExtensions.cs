@@ -1,0 +1,42 @@
+using System.Collections.Generic;
+using System.Linq;
+using System.Text;
+
+namespace ElriLix.Geneva.Toutatis.Printer
+{
+	public static class PrintExtensions
+	{
+		public static StringBuilder AppendKeyValue(this StringBuilder builder, string key, object value)
+		{
+			builder.Append(string.Format("{0}{1}{2}", key, ": ", value));
+			return builder;
+		}
+
+		public static StringBuilder AppendLineKeyValue(this StringBuilder builder, string key, object value)
+		{
+			builder.AppendLine(string.Format("{0}{1}{2}", key, ": ", value));
+			return builder;
+		}
+
+		public static StringBuilder AppendLineKeyValues(this StringBuilder builder, string key, IEnumerable<object> values)
+		{
+			bool isFirst = true;
+			StringBuilder valueString = new StringBuilder();
+			IEnumerable<object> entries = Enumerable.Where<object>(values, (object value) => value != null && !string.IsNullOrEmpty(value.ToString()));
+			foreach (object value2 in entries)
+			{
+				if (isFirst)
+				{
+					valueString.Append(value2);
+					isFirst = false;
+				}
+				else
+				{
+					valueString.Append(" - " + value2);
+				}
+			}
+			builder.AppendLine(string.Format("{0}{1}{2}", key, ": ", valueString.ToString()));
+			return builder;
+		}
+	}
+}

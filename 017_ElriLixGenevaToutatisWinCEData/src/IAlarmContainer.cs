@@ -1,0 +1,7 @@
+namespace ElriLix.Geneva.Toutatis.WinCE.Data
+{
+    public interface IAlarmContainer
+    {
+        ResultAlarms Alarms { get; set; }
+    }
+}

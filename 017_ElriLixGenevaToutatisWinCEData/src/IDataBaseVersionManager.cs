@@ -1,0 +1,9 @@
+namespace ElriLix.Geneva.Toutatis.WinCE.Data
+{
+    public interface IDatabaseVersionManager
+    {
+        int Version { get; }
+
+        bool UpdateDatabaseToLastVersion();
+    }
+}

@@ -1,0 +1,27 @@
+namespace ElriLix.Geneva.Toutatis.WinCE.Data
+{
+    using  ElriLix.Geneva.WinCE.Tools;
+    /// <summary>
+    /// Specifies the test mode for the syringe test.
+    /// </summary>
+    public enum SyringeTestMode
+    {
+        /// <summary>
+        /// The test is fully automated.
+        /// </summary>
+        [EnumLocalization(EnumLocalizationType.Shared, "SyringeTestMode_FullyAutomated")]
+        FullyAutomated,
+
+        /// <summary>
+        /// The test is partially automated.
+        /// </summary>
+        [EnumLocalization(EnumLocalizationType.Shared, "SyringeTestMode_PartiallyAutomated")]
+        PartiallyAutomated,
+
+        /// <summary>
+        /// The test just dispenses rights volume. The user has to press on skip to validate syringe test.
+        /// </summary>
+        [EnumLocalization(EnumLocalizationType.Shared, "SyringeTestMode_DispenseOnly")]
+        DispenseOnly
+    }
+}

@@ -1,0 +1,46 @@
+using System;
+using System.Collections.Generic;
+using ElriLix.Geneva.WinCE.Tools;
+
+namespace ElriLix.Geneva.Toutatis.WinCE.Data
+{
+    public class TitrationCalculationParameters : CalculationParameters
+    {
+        public TitrationCalculationParameters()
+        {
+            this.Results = new List<TitrationResultParameters>();
+            this.Equations = new List<TitrationEquationParameters>();
+        }
+
+        public int BlankEQPIndex { get; set; }
+
+        public List<TitrationResultParameters> Results { get; set; }
+
+        public List<TitrationEquationParameters> Equations { get; set; }
+
+        public override bool Equals(Object obj)
+        {
+            TitrationCalculationParameters cal = obj as TitrationCalculationParameters;
+            if (cal == null)
+                return false;
+
+            bool b = true;
+            b &= EqualityHelper.AreEquals(this.BlankEQPIndex, cal.BlankEQPIndex);
+            b &= EqualityHelper.AreEquals(this.VolumeCalculation, cal.VolumeCalculation);
+            b &= EqualityHelper.AreEquals(this.Results, cal.Results);
+            b &= EqualityHelper.AreEquals(this.Equations, cal.Equations);
+
+            return b;
+        }
+
+        public override int GetHashCode()
+        {
+            int iSeed = 17;
+            iSeed = EqualityHelper.AddToHashCode(iSeed, this.BlankEQPIndex);
+            iSeed = EqualityHelper.AddToHashCode(iSeed, this.VolumeCalculation);
+            iSeed = EqualityHelper.AddToHashCode(iSeed, this.Results);
+            iSeed = EqualityHelper.AddToHashCode(iSeed, this.Equations);
+            return iSeed;
+        }
+    }
+}

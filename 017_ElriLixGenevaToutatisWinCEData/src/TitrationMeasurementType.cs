@@ -1,0 +1,34 @@
+namespace ElriLix.Geneva.Toutatis.WinCE.Data
+{
+    using  ElriLix.Geneva.WinCE.Tools;
+
+    /// <summary>
+	/// Type of a measurement
+	/// </summary>
+    public enum TitrationMeasurementType
+	{
+		/// <summary>
+		/// pH measurement.
+		/// </summary>
+        [EnumLocalization(EnumLocalizationType.Shared, "OrdinateType_pH")]
+        pH,
+		
+		/// <summary>
+		/// mV measurement.
+		/// </summary>
+		[EnumLocalization(EnumLocalizationType.Shared, "OrdinateType_Potential")]
+        mV,
+		
+		/// <summary>
+		/// uA measurement.
+		/// </summary>
+		[EnumLocalization(EnumLocalizationType.Shared, "OrdinateType_Current")]
+        uA,
+		
+		/// <summary>
+		/// uS/cm measurement.
+		/// </summary>
+		[EnumLocalization(EnumLocalizationType.Shared, "OrdinateType_Conductivity")]
+        uSperCm
+	}
+}

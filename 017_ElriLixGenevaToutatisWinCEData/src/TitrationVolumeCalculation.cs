@@ -1,0 +1,22 @@
+namespace ElriLix.Geneva.Toutatis.WinCE.Data
+{
+    using  ElriLix.Geneva.WinCE.Tools;
+
+    /// <summary>
+	/// Volume calculation method.
+	/// </summary>
+    public enum TitrationVolumeCalculation
+    {
+		/// <summary>
+		/// By difference.
+		/// </summary>
+		[EnumLocalization(EnumLocalizationType.Shared, "TitrationVolumeCalculation_ByDifference")]
+        ByDifference,
+		
+		/// <summary>
+		/// Cumulated.
+		/// </summary>
+		[EnumLocalization(EnumLocalizationType.Shared, "TitrationVolumeCalculation_Cumulated")]
+		Cumulated,
+	}
+}

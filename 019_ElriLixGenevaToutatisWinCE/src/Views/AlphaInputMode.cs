@@ -1,0 +1,10 @@
+namespace ElriLix.Geneva.Toutatis.WinCE.Views
+{
+    public enum AlphaInputMode
+    {
+        UppercaseOnly,
+        LowercaseOnly,
+        BothCases,
+        Alphanumeric
+    }
+}

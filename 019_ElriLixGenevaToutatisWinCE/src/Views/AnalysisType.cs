@@ -1,0 +1,9 @@
+namespace ElriLix.Geneva.Toutatis.WinCE.Views
+{
+    public enum AnalysisType
+    {
+        VolumeCalibration,
+        TitrantCalibration,
+        Sample,
+    }
+}

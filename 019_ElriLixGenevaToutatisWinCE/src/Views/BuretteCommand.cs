@@ -1,0 +1,11 @@
+namespace ElriLix.Geneva.Toutatis.WinCE.Views
+{
+    public enum BuretteCommand
+    {
+        StopOperation,
+        EmptyToBeaker,
+        EmptyToBottle,
+        Fill,
+        None,
+    }
+}

@@ -1,0 +1,7 @@
+namespace ElriLix.Geneva.Toutatis.WinCE.Views
+{
+    public enum DataLogResultsGridType
+    {
+        RowSelectionnable, RowNotSelectionnable
+    }
+}

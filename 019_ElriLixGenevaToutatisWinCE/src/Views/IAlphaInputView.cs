@@ -1,0 +1,11 @@
+using System;
+
+namespace ElriLix.Geneva.Toutatis.WinCE.Views
+{
+    public interface IAlphaInputView : IInputView
+    {
+        AlphaInputMode InputMode { set; }
+        String Value { get; set; }
+        int MaximumNumberOfCharacter { set; }
+    }
+}

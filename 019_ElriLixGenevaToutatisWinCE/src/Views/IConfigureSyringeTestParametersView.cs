@@ -1,0 +1,19 @@
+using System;
+
+namespace ElriLix.Geneva.Toutatis.WinCE.Views
+{
+    public interface IConfigureSyringeTestParametersView : IView
+    {
+        String Description { get; set; }
+
+        int AddSection(String name, TypeOfPropertyGroup1 type);
+
+        void AddItem(int sectionIndex, String name, String value, String unit, bool editable);
+
+        void ClearProperties();
+
+        event EventHandler<SelectedParameterChangedEventArgs1> SelectedParameterChanged;
+
+        void SelectItem(int sectionIndex, int itemIndex);
+    }
+}

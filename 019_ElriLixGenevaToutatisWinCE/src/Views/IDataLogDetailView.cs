@@ -1,0 +1,9 @@
+using System;
+
+namespace ElriLix.Geneva.Toutatis.WinCE.Views
+{
+    public interface IDataLogDetailView : IView
+    {
+        String Detail { set; }
+    }
+}

@@ -1,0 +1,25 @@
+using System;
+
+namespace ElriLix.Geneva.Toutatis.WinCE.Views
+{
+    public enum SamplePreparationState { InProgress, Completed }
+
+    public interface IRunSampleBatchPreparationView : IView
+    {
+        string MessageAddition { set; }
+        string MessageContinue { set; }
+
+        TimeSpan AdditionTimeRemaining { set; }
+
+        int SampleId { set; }
+
+        int StirringSpeed { set; }
+        TimeSpan StirringTimeRemaining { set; }
+        TimeSpan Duration { set; }
+
+        TimeSpan PreparationTimeRemaining { set; }
+        void ShowComponents();
+        SamplePreparationState ActionState { set; }
+        void Terminate();
+    }
+}

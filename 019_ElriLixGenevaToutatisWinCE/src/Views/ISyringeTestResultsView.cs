@@ -1,0 +1,14 @@
+using System.Collections.Generic;
+using ElriLix.Geneva.Toutatis.WinCE.Data;
+
+namespace ElriLix.Geneva.Toutatis.WinCE.Views
+{
+    public enum SyringeTestResultsGridType { RowSelectionnable, RowNotSelectionnable}
+
+    public interface ISyringeTestResultsView : IRunMethodBaseView
+    {
+        void LoadGridDetails();
+        IEnumerable<SyringeTestResults> SyringeTestResults { set; }
+        int SelectedResultId { get; }
+    }
+}

@@ -1,0 +1,7 @@
+using System;
+
+namespace ElriLix.Geneva.Toutatis.WinCE.Views {
+    public interface ISystemDateTimeView : IView {
+        DateTime CurrentDateTime { get; }
+    }
+}

@@ -1,0 +1,353 @@
+using System;
+using System.IO;
+using LicenseManagement = SyringeTestLicenseKeyGenerator;
+using TypeLogger = ElriLix.Geneva.WinCE.Tools.LoggerSeverity;
+using ElriLix.Geneva.Common.Services;
+using ElriLix.Geneva.Toutatis.WinCE.Hardware;
+using ElriLix.Geneva.Toutatis.WinCE.Presenters.Properties;
+using Properties = ElriLix.Geneva.Toutatis.WinCE.Presenters.Properties;
+
+namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
+{
+    /// <summary>
+    /// Check for "HomeNavigator" for a detail explanation of the navigation process
+    /// </summary>
+    internal class MaintenanceNavigator : Navigator
+    {
+        #region Members
+
+        private const string FilePath = "\\IFLASH\\Toutatis";
+        private const string FileName = "Syringe Test License.txt";
+        private const string ClassName = "MaintenanceNavigator";
+        private static string _license;
+        private static string _macaddress;
+        private bool _validLicense;
+        private static IMotherBoardInformation _motherBoardInfo;
+
+        #endregion
+
+        #region Ctor
+
+        /// <summary>
+        /// Initializes a new instance of the <see cref="MaintenanceNavigator"/> class.
+        /// </summary>
+        /// <param name="context">The context.</param>
+        public MaintenanceNavigator(NavigatorContext context)
+            : base(context)
+        {
+            _motherBoardInfo = new MotherBoardInformation();
+        }
+
+        #endregion
+
+        #region Public Methods
+
+        /// <summary>
+        /// Gets the initial presenter
+        /// </summary>
+        /// <returns></returns>
+        public override IPresentable GetInitialPresenter()
+        {
+            return Context.Factory.GetPresenter(PresentableId.Maintenance);
+        }
+
+        /// <summary>
+        /// Gets the navigation target.
+        /// </summary>
+        /// <param name="args">Navigation arguments</param>
+        /// <param name="changeNavigator">if set to <c>true</c> [change navigator].</param>
+        /// <returns></returns>
+        public override IPresentable GetNavigationTarget(NavigationEventArgs args, Action<Navigator> changeNavigator)
+        {
+            IPresentable ret = null;
+            switch (args.Mode)
+            {
+                case NavigationMode.Refresh:
+                    //If the module is online or in Preparation Mode (specific to the Selection Preparation Mode, and was working before implementing the NavigationService in a static pattern)
+                    changeNavigator(new HomeNavigator(Context));
+                    break;
+                case NavigationMode.Forward:
+                    if (Context.CurrentPresenter.Id == PresentableId.Maintenance)
+                    {
+                        changeNavigator(new HomeNavigator(Context));
+                    }
+                    else
+                    {
+                        ret = Context.Factory.GetPresenter(PresentableId.Maintenance);
+                    }
+                    break;
+                case NavigationMode.Continue:
+                    //We use the profile to find the navigation target
+                    switch (args.Profile)
+                    {
+                        case NavigationProfile.SyringeManualActivationMode:
+                            {
+                                ret = Context.Factory.GetPresenter(PresentableId.SyringeManualActivation);
+                                break;
+                            }
+                        case NavigationProfile.ManualPumpActivation:
+                            {
+                                ret = Context.Factory.GetPresenter(PresentableId.ManualPumpActivation);
+                                break;
+                            }
+                        case NavigationProfile.ManualStirringActivation:
+                            {
+                                ret = Context.Factory.GetPresenter(PresentableId.ManualStirringActivation);
+                                break;
+                            }
+                        case NavigationProfile.LiveMeasurements:
+                            {
+                                ret = Context.Factory.GetPresenter(PresentableId.LiveMeasurement);
+                                break;
+                            }
+                        case NavigationProfile.SyringeManagement:
+                            {
+                                ret = Context.Factory.GetPresenter(PresentableId.SyringeManagement);
+                                break;
+                            }
+                        case NavigationProfile.PumpReplacement:
+                            {
+                                ret = Context.Factory.GetPresenter(PresentableId.PumpReplacement);
+                                break;
+                            }
+                        case NavigationProfile.ReagentReplacement:
+                            {
+                                ret = Context.Factory.GetPresenter(PresentableId.ReagentReplacement);
+                                break;
+                            }
+                        case NavigationProfile.SyringePropertyString:
+                            {
+                                ret = Context.Factory.GetPresenter(PresentableId.SyringeConfigurationEditorPropertyString);
+                                break;
+                            }
+                        case NavigationProfile.SyringePropertyNumeric:
+                            {
+                                ret = Context.Factory.GetPresenter(PresentableId.SyringeConfigurationEditorPropertyNumeric);
+                                break;
+                            }
+                        case NavigationProfile.SyringePropertyWaterTemperature:
+                            {
+                                ret = Context.Factory.GetPresenter(PresentableId.SyringeTestEditorWaterTemperature);
+                                break;
+                            }
+                        case NavigationProfile.SyringePropertyEnum:
+                            {
+                                ret = Context.Factory.GetPresenter(PresentableId.SyringeConfigurationEditorPropertyEnum);
+                                break;
+                            }
+                        case NavigationProfile.SyringePropertyBoolean:
+                            {
+                                ret = Context.Factory.GetPresenter(PresentableId.SyringeConfigurationEditorPropertyBoolean);
+                                break;
+                            }
+                        case NavigationProfile.SyringeVerificationHumidityInput:
+                            {
+                                ret = Context.Factory.GetPresenter(PresentableId.SyringeVerificationHumidityInput);
+                                break;
+                            }
+                        case NavigationProfile.SyringeVerificationPressureInput:
+                            {
+                                ret = Context.Factory.GetPresenter(PresentableId.SyringeVerificationPressureInput);
+                                break;
+                            }
+                        case NavigationProfile.SyringeVerificationTemperatureInput:
+                            {
+                                ret = Context.Factory.GetPresenter(PresentableId.SyringeVerificationTemperatureInput);
+                                break;
+                            }
+                        case NavigationProfile.LegacyOperatorInputMode:
+                            {
+                                ret = Context.Factory.GetPresenter(PresentableId.MaintenanceOperatorId);
+                                break;
+                            }
+                        case NavigationProfile.MaintenanceSchedule:
+                            {
+                                if (Context.SystemSettingsProvider.CurrentSettings.SecurityMaintenanceScheduleAndSummary)
+                                {
+                                    if (Context.CurrentPresenter.Id == PresentableId.Maintenance)
+                                    {
+                                        ret = Context.Factory.GetPresenter(PresentableId.SystemSecurityPasswordChecker);
+                                        ((SystemSecurityPasswordCheckerPresenter)ret).Profile = args.Profile;
+                                    }
+                                    else
+                                    {
+                                        ret = Context.Factory.GetPresenter(PresentableId.MaintenanceSchedule);
+                                    }
+
+                                }
+                                else
+                                {
+                                    ret = Context.Factory.GetPresenter(PresentableId.MaintenanceSchedule);
+                                }
+                                break;
+                            }
+                        case NavigationProfile.MaintenanceSummary:
+                            {
+                                if (Context.SystemSettingsProvider.CurrentSettings.SecurityMaintenanceScheduleAndSummary)
+                                {
+                                    if (Context.CurrentPresenter.Id == PresentableId.Maintenance)
+                                    {
+                                        ret = Context.Factory.GetPresenter(PresentableId.SystemSecurityPasswordChecker);
+                                        ((SystemSecurityPasswordCheckerPresenter)ret).Profile = args.Profile;
+                                    }
+                                    else
+                                    {
+                                        ret = Context.Factory.GetPresenter(PresentableId.MaintenanceSummary);
+                                    }
+                                }
+                                else
+                                {
+                                    ret = Context.Factory.GetPresenter(PresentableId.MaintenanceSummary);
+                                }
+                                break;
+                            }
+                        case NavigationProfile.MaintenanceEditorTask:
+                            {
+                                ret = Context.Factory.GetPresenter(PresentableId.TaskEditorNumericInputPresenter);
+                                break;
+                            }
+                        case NavigationProfile.CleanPtPtStep1:
+                            {
+                                ret = Context.Factory.GetPresenter(PresentableId.CleanPtPtElectrode);
+                                break;
+                            }
+                        case NavigationProfile.CleanPtPtStep2:
+                            {
+                                ret = Context.Factory.GetPresenter(PresentableId.CleanPtPtPlaceAcid);
+                                break;
+                            }
+                        case NavigationProfile.CleanPtPtStep3:
+                            {
+                                ret = Context.Factory.GetPresenter(PresentableId.CleanPtPtInAcid);
+                                break;
+                            }
+                        case NavigationProfile.CleanPtPtStep4:
+                            {
+                                ret = Context.Factory.GetPresenter(PresentableId.CleanPtPtPlaceWater);
+                                break;
+                            }
+                        case NavigationProfile.CleanPtPtStep5:
+                            {
+                                ret = Context.Factory.GetPresenter(PresentableId.CleanPtPtInWater);
+                                break;
+                            }
+                         case NavigationProfile.BalanceTesting:
+                            {
+                                ret = Context.Factory.GetPresenter(PresentableId.BalanceTesting);
+                                break;
+                            }
+                        case NavigationProfile.SyringeVerificationConfiguration:
+                            {
+                                _validLicense = LicenseCheck();
+                                if (Context.SystemSettingsProvider.CurrentSettings.SecuritySyringeVerification)
+                                {
+                                    if (Context.CurrentPresenter.Id == PresentableId.Maintenance)
+                                    {
+                                        ret = Context.Factory.GetPresenter(PresentableId.SystemSecurityPasswordChecker);
+                                        ((SystemSecurityPasswordCheckerPresenter)ret).Profile = args.Profile;
+                                    }
+                                    else
+                                    {
+                                        ret = Context.Factory.GetPresenter(_validLicense ? PresentableId.SyringeVerificationLicensed : PresentableId.SyringeVerificationUnlicensed);
+                                    }
+                                }
+                                else
+                                {
+                                    ret = Context.Factory.GetPresenter(_validLicense ? PresentableId.SyringeVerificationLicensed : PresentableId.SyringeVerificationUnlicensed);
+                                }
+
+                                break;
+                            }
+                        case NavigationProfile.SyringeVerificationSelection:
+                            {
+                                ret = Context.Factory.GetPresenter(PresentableId.SyringeSelectionForSyringeVerification);
+                                break;
+                            }
+                        case NavigationProfile.SyringeVerificationLicense:
+                            {
+                                ret = Context.Factory.GetPresenter(PresentableId.SyringeTestLicense);
+                                break;
+                            }
+                        case NavigationProfile.SyringeVerificationConfirmation:
+                            {
+                                ret = Context.Factory.GetPresenter(PresentableId.SyringeVerificationStart);
+                                break;
+                            }
+                        case NavigationProfile.SyringeTestCalibration:
+                            {
+                                ret = Context.Factory.GetPresenter(PresentableId.SyringeTestConfiguration);
+                                break;
+                            }
+                        case NavigationProfile.SyringeTestCalibrationResult:
+                            {
+                                ret = Context.Factory.GetPresenter(PresentableId.SyringeTestResult);
+                                break;
+                            }
+                        case NavigationProfile.SyringeTestCalibrationResultGraph:
+                            {
+                                ret = Context.Factory.GetPresenter(PresentableId.SyringeTestResultGrid);
+                                break;
+                            }
+                        case NavigationProfile.SyringeTestCalibrationResultDetails:
+                            {
+                                ret = Context.Factory.GetPresenter(PresentableId.SyringeTestDetailedResult);
+                                break;
+                            }
+                        case NavigationProfile.SyringeTestRun:
+                            {
+                                ret = Context.Factory.GetPresenter(PresentableId.SyringeTestRun);
+                                break;
+                            }
+                        case NavigationProfile.RunOperatorTypeId:
+                            {
+                                ret = Context.Factory.GetPresenter(PresentableId.RunOperatorId);
+                                break;
+                            }
+                    }
+                    break;
+            }
+            return ret;
+        }
+        #endregion
+
+        #region Override object methods
+
+        /// <summary>
+        /// Used to Display the current menu state to user. For example in Log View
+        /// </summary>
+        /// <returns></returns>
+        public override string ToString()
+        {
+            return ClassName;
+        }
+
+        #endregion
+
+        #region Private Methods
+
+        /// <summary>
+        /// Check if the WinCE contains a license file for running the syringe test
+        /// </summary>
+        /// <returns>True if the logged-in is licensed for syringe test run</returns>
+        private static bool LicenseCheck()
+        {
+            bool validLicense = false;
+
+            string fullLicensePath = Path.Combine(FilePath, FileName);
+            if (System.IO.File.Exists(fullLicensePath))
+            {
+                using (StreamReader reader = new StreamReader(fullLicensePath))
+                {
+                    _license = reader.ReadLine();
+                }
+                _macaddress = _motherBoardInfo.MacAddress.Replace(Resources.Hyphen, string.Empty);
+
+                bool isLicenseValidated = LicenseManagement.LicenseKeyGenerator.ValidateKey(_macaddress, _license);
+                validLicense = isLicenseValidated;
+            }
+            return validLicense;
+        }       
+        #endregion
+
+    }
+}

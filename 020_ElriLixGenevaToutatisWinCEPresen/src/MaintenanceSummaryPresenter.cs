@@ -1,0 +1,138 @@
+using System;
+using System.Globalization;
+using ElriLix.Geneva.Common.Config;
+using ElriLix.Geneva.Common.Data;
+using ElriLix.Geneva.Common.Services;
+using ElriLix.Geneva.Native.Services;
+using ElriLix.Geneva.Toutatis.WinCE.Business.Processes;
+using ElriLix.Geneva.Toutatis.WinCE.Data;
+using ElriLix.Geneva.Toutatis.WinCE.Services;
+using ElriLix.Geneva.Toutatis.WinCE.Views;
+using ElriLix.Geneva.WinCE.Tools;
+
+using RunContext = ElriLix.Geneva.Toutatis.WinCE.Business.Processes.RunContext;
+using MaintenanceSchedulePresenterResources = ElriLix.Geneva.Toutatis.WinCE.Presenters.Properties.Resources;
+using MaintenanceSummaryPresenterResources = ElriLix.Geneva.Toutatis.WinCE.Presenters.Properties.Resources;
+namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
+{
+    public class MaintenanceSummaryPresenter : MaintenanceSchedulePresenter
+    {
+        public MaintenanceSummaryPresenter(IMaintananceTasksEditorView view, RunContext context,
+                                           ISmartProbeConnector probeConnector,
+                                           IMaintenanceScheduleProvider maintenanceSchedule,
+                                           MaintenanceTaskEditorContext maintenanceTaskEditorContext,
+                                           ToutatisInstrument instrument)
+            : base(view, context, probeConnector, maintenanceSchedule, maintenanceTaskEditorContext, instrument)
+        {
+        }
+
+        protected override void MaintenanceBurettes()
+        {
+            foreach (var maintenanceBurette in MaintenanceSchedule.CurrentMaintenanceSchedule.MaintenanceBuretteGroups)
+            {
+                if (maintenanceBurette.SyringeId == SyringeId.SyringeOne
+                    || (maintenanceBurette.SyringeId == SyringeId.SyringeTwo && Instrument.ModelParameters.NumberOfSyringes > 1))
+                {
+                    var description = maintenanceBurette.SyringeId.GetDescription();
+                    var typeTaskGroup = maintenanceBurette.SyringeId == SyringeId.SyringeOne
+                                            ? TypeOfTaskGroup.Burette
+                                            : TypeOfTaskGroup.Burette2;
+                    int sectionIndex = View.AddSection(description, typeTaskGroup);
+                    var countTask = 0;
+                    foreach (var maintenanceTask in maintenanceBurette.MaintenanceTasks)
+                    {
+                        MaintenanceTaskEditorContext.MaintenanceTasks.Add(maintenanceTask);
+                        AddItem(sectionIndex, maintenanceTask);
+                        countTask++;
+                    }
+                    MaintenanceTaskEditorContext.TableIndexSections[sectionIndex] = countTask;
+                }
+            }
+        }
+
+        protected override void MaintenancePumps()
+        {
+            foreach (var maintenancePump in MaintenanceSchedule.CurrentMaintenanceSchedule.MaintenancePumpGroups)
+            {
+                if ((maintenancePump.PumpId == PumpId.NumberOnePump && Instrument.ModelParameters.PumpsParameters.NumberOneInstalled)
+                    || (maintenancePump.PumpId == PumpId.NumberTwoPump && Instrument.ModelParameters.PumpsParameters.NumberTwoInstalled)
+                    || (maintenancePump.PumpId == PumpId.ExternalPump && Instrument.ModelParameters.PumpsParameters.ExternalInstalled))
+                {
+                    var description = maintenancePump.PumpId.GetDescription();
+                    var typeTaskGroup = maintenancePump.PumpId == PumpId.NumberOnePump
+                                            ? TypeOfTaskGroup.Pump1
+                                            : maintenancePump.PumpId == PumpId.NumberTwoPump
+                                                  ? TypeOfTaskGroup.Pump2
+                                                  : TypeOfTaskGroup.PumpExternal;
+                    int sectionIndex = View.AddSection(description, typeTaskGroup);
+                    var countTask = 0;
+                    foreach (var maintenanceTask in maintenancePump.MaintenanceTasks)
+                    {
+                        MaintenanceTaskEditorContext.MaintenanceTasks.Add(maintenanceTask);
+                        AddItem(sectionIndex, maintenanceTask);
+                        countTask++;
+                    }
+                    MaintenanceTaskEditorContext.TableIndexSections[sectionIndex] = countTask;
+                }
+            }
+        }
+
+        protected override void AddItem(int sectionIndex, MaintenanceTask maintenanceTask)
+        {
+            View.AddItem(sectionIndex,
+                         maintenanceTask.SummaryDescription,
+                         maintenanceTask.Periodicity.DaysRemaining().ToString(CultureInfo.CurrentCulture),
+                         MaintenanceSummaryPresenterResources.Maintenance_Days,
+                         true);
+        }
+
+        protected override void InitializePresentation()
+        {
+            Logger.Log(LoggerSeverity.Info, "NAV", "{0} - InitializePresentation", this);
+            HomeButtonState = true;
+            PrintButtonState = true;
+            
+            View.Text = MaintenanceSchedulePresenterResources.MaintenanceSummary;
+            View.SetTitleIcon(TitleIcon.Review);
+
+            View.DescriptionVisible = false;
+
+            PrepareViewAndLinearList();
+        }
+
+        protected override void UpdateButtonsState()
+        {
+            View.SetButtonsState(ButtonState.LeftArrow, ButtonState.UpDownArrows, ButtonState.Delete);
+        }
+
+        protected override void ProcessButtonSelected(ButtonState buttonState)
+        {
+            switch (buttonState)
+            {
+                case ButtonState.Delete:
+                    View.ShowUserMessageBox(
+                       MaintenanceSummaryPresenterResources.MaintenanceSummary_ResetConfirm, UserMessageBoxType.YesNo, ( state => {
+                            if (state == ButtonState.DialogBoxYes)
+                            {
+                                MaintenanceTaskEditorContext.SelectedTask.Periodicity.Date = DateTime.Now;
+                                MaintenanceTaskEditorContext.Dirty = true;
+                                PrepareViewAndLinearList();
+                            }
+                        }));
+                    break;
+                case ButtonState.LeftArrow:
+                case ButtonState.LeftPrint:
+                    OnButtonBackPressed();
+                    base.ProcessButtonSelected(buttonState);
+                    break;
+
+                case ButtonState.PrintReport:
+                    break;
+
+                default:
+                    base.ProcessButtonSelected(buttonState);
+                    break;
+            }
+        }
+    }
+}

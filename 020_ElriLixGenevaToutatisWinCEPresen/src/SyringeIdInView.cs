@@ -1,0 +1,12 @@
+namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
+{
+    /// <summary>
+    /// Define the choice offer to the user in the syringe management view
+    /// </summary>
+    internal enum SyringeIdInView
+    {
+        One,
+        Two,
+        All
+    }
+}

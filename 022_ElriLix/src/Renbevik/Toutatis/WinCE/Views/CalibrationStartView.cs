@@ -1,0 +1,122 @@
+#region Using Statements
+using System.Windows.Forms;
+using ElriLix.Renbevik.WinCE.Tools;
+using ElriLix.Renbevik.Common.Services;
+using ElriLix.Renbevik.Toutatis.WinCE.GraphicLibrary;
+using ElriLix.Renbevik.Toutatis.WinCE.Presenters;
+using ElriLix.Renbevik.Toutatis.WinCE.Views.Properties;
+
+#endregion
+
+namespace ElriLix.Renbevik.Toutatis.WinCE.Views
+{
+    /// <summary>
+    /// View displaying the main screen of the calibration
+    /// </summary>
+    public partial class CalibrationStartView : View, ICalibrationStartView
+    {
+        #region Constructor
+        /// <summary>
+        /// Initializes a new instance of the <see cref="CalibrationStartView"/> class.
+        /// Constructor
+        /// </summary>
+        /// <param name="logger">The logger.</param>
+        /// <param name="player">The player.</param>
+        public CalibrationStartView(ILogger logger, ISoundsPlayer player)
+            : base(logger, player)
+        {
+            InitializeComponent();
+            ArrowKeyManager = new TilesOnlyArrowKeysManager(logger);
+            pairsOperator.BoldText = Resources.Operator;
+            pairsProbe.BoldText = Resources.Probe;
+        }
+
+        #endregion
+
+        #region Implementation of View
+
+        /// <summary>
+        /// Defines the navigation.
+        /// </summary>
+        public override void DefineControlNavigation()
+        {
+            DefineControlNavigation(0, 3, tileStart, NavigationProfile.CalibrationStart);
+            DefineControlNavigation(0, 2, tileBuffer, NavigationProfile.CalibrationBuffer);
+            DefineControlNavigation(0, 1, tileOperator, NavigationProfile.CalibrationOperator);
+            DefineControlNavigation(0, 0, tileElectrode, NavigationProfile.CalibrationElectrode);
+        }
+
+        #endregion
+
+        #region Implementation of ICalibrationStartView
+
+        /// <summary>
+        /// Sets the probe description.
+        /// </summary>
+        /// <value>The probe description.</value>
+        public string ProbeDescription
+        {
+            set { pairsProbe.NormalText = value; }
+        }
+
+        /// <summary>
+        /// Sets the probe status.
+        /// </summary>
+        /// <value>The probe status.</value>
+        public string ProbeStatus
+        {
+            set
+            {
+                lblProbeStatus.Text = value;
+                lblProbeStatus.Visible = !string.IsNullOrEmpty(value);
+            }
+        }
+
+        /// <summary>
+        /// Sets the operator.
+        /// </summary>
+        /// <value>The operator.</value>
+        public string Operator
+        {
+            set { pairsOperator.NormalText = value; }
+        }
+
+        /// <summary>
+        /// Sets the buffer set.
+        /// </summary>
+        /// <value>The buffer set.</value>
+        public string BufferSet
+        {
+            set { pairsBufferSet.NormalText = value; }
+        }
+
+        /// <summary>
+        /// Sets the start advices.
+        /// </summary>
+        /// <value>The start advices.</value>
+        public string StartAdvices
+        {
+            set { labelAdvices.Text = value; }
+        }
+
+        /// <summary>
+        /// Sets the tile buffer text.
+        /// </summary>
+        /// <value>The tile buffer text.</value>
+        public string TileBufferText
+        {
+            set { tileBuffer.Text = value; }
+        }
+
+        /// <summary>
+        /// Sets the label buffer text.
+        /// </summary>
+        /// <value>The label buffer text.</value>
+        public string LabelBuffer
+        {
+            set { pairsBufferSet.BoldText = value; }
+        }
+
+        #endregion
+    }
+}
