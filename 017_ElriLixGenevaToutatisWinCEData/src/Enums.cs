@@ -267,7 +267,12 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Data
         Days,
 
         [EnumLocalization(EnumLocalizationType.Dynamic, "Maintenance_Months")]
-        Months
+        Months,
+
+        /// <summary>
+        /// No periodicity: the task is not scheduled.
+        /// </summary>
+        None
     }
 
     [Flags]

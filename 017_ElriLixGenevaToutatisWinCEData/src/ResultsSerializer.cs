@@ -3,11 +3,9 @@ using System.Collections.Generic;
 using System.Text;
 using System.Resources;
 using ElriLix.Geneva.Common.Data;
-using ElriLix.Geneva.Common.Data.HelperObjects;
 using ElriLix.Geneva.WinCE.Tools;
 using ElriLix.Geneva.Toutatis.WinCE.Data.Properties;
 using System.Globalization;
-using ElriLix.Geneva.WinCE.Tools.Dialog;
 
 namespace ElriLix.Geneva.Toutatis.WinCE.Data
 {

@@ -20,7 +20,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Data
         /// <returns>The selectable analysis types.</returns>
         public static IEnumerable<SampleAnalysisType> TakeSampleAnalysisTypeChoices(bool blankDefined)
         {
-            IEnumerable<Enum> blankEnums = WinCE.Tools.EnumHelper.Enumerate(SampleAnalysisType.Sample).Where(analysisType => !((SampleAnalysisType)analysisType).IsTitrantCalibration() && (blankDefined || !((SampleAnalysisType)analysisType).UsesBlank()));
+            IEnumerable<Enum> blankEnums = Geneva.WinCE.Tools.EnumHelper.Enumerate(SampleAnalysisType.Sample).Where(analysisType => !((SampleAnalysisType)analysisType).IsTitrantCalibration() && (blankDefined || !((SampleAnalysisType)analysisType).UsesBlank()));
 
             return blankEnums.Cast<SampleAnalysisType>();
         }
@@ -31,7 +31,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Data
         /// <returns>The titrant calibration type descriptions.</returns>
         public static IEnumerable TakeTitrantCalibrationTypeChoices()
         {
-            IEnumerable<Enum> blankEnums = WinCE.Tools.EnumHelper.Enumerate(SampleAnalysisType.Sample).Where(analysisTypeChoice => ((SampleAnalysisType)analysisTypeChoice).IsTitrantCalibration());
+            IEnumerable<Enum> blankEnums = Geneva.WinCE.Tools.EnumHelper.Enumerate(SampleAnalysisType.Sample).Where(analysisTypeChoice => ((SampleAnalysisType)analysisTypeChoice).IsTitrantCalibration());
 
             foreach (Enum analysisTypeChoice in blankEnums)
             {

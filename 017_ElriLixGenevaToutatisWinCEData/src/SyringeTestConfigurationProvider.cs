@@ -69,7 +69,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Data
             string path = Path.Combine(PathHelper.GetApplicationPath(), Filename);
             string message = string.Format(CultureInfo.InvariantCulture, "{0}.Load: File= {1}.", ClassName, path);
 
-            _logger.Log(LoggerSeverity.Info, message, "SER");
+            _logger.Log(LoggerSeverity.Information, message, "SER");
             try
             {
                 if (!File.Exists(path))

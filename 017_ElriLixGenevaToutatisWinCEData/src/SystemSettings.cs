@@ -196,7 +196,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Data
         public void RestoreDefaults(bool resetNumberOfAnalysis)
         {
             Language = CultureLCID.English;
-            SeverityLevel = LoggerSeverity.Default;
+            SeverityLevel = LoggerSeverity.Undefined;
             SeverityLevelValidity = DateTime.MinValue;
 
             SecurityRestoreDefaultsAll();

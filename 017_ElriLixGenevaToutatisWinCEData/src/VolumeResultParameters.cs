@@ -45,7 +45,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Data
         /// </returns>
         public override bool Equals(object obj)
         {
-            var theOther = obj as TitrationResultParameters;
+            var theOther = obj as VolumeResultParameters;
             if (theOther == null)
             {
                 return false;

@@ -1,6 +1,7 @@
 using System;
 using System.Data.SqlServerCe;
 using System.Diagnostics.CodeAnalysis;
+using System.IO;
 using ElriLix.Geneva.WinCE.Tools;
 
 namespace ElriLix.Geneva.Toutatis.WinCE.Data
@@ -11,6 +12,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Data
         private readonly ILogger _logger;
         private const int DatabaseLastVersion = 7;
         private const int DatabaseInitialVersion = 0;
+        private const string InitialTablesResourceName = "ElriLix.Geneva.Toutatis.WinCE.Data.ToutatisDatabase.sql";
 
         public DatabaseVersionManager(ILogger logger)
         {
@@ -24,6 +26,15 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Data
         {
             try
             {
+                if (!File.Exists(Path.Combine(PathParameters.ToutatisDatabaseFolder, PathParameters.ToutatisDatabaseFileName)))
+                {
+                    Directory.CreateDirectory(PathParameters.ToutatisDatabaseFolder);
+                    using (var engine = new SqlCeEngine(ToutatisDatabaseHelper.ConnectionString))
+                    {
+                        engine.CreateDatabase();
+                    }
+                }
+
                 using (var connection = new SqlCeConnection(ToutatisDatabaseHelper.ConnectionString))
                 {
                     connection.Open();
@@ -32,6 +43,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Data
                         switch (Version)
                         {
                             case DatabaseInitialVersion:
+                                CreateInitialTables(connection);
                                 using (var command = new SqlCeCommand("CREATE TABLE [tbl_version]([version] int)", connection) { CommandType = System.Data.CommandType.Text })
                                 {
                                     command.ExecuteNonQuery();
@@ -150,7 +162,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Data
                         }
 
                         _logger.Log(
-                            LoggerSeverity.Info,
+                            LoggerSeverity.Information,
                             LogCategory,
                             "DatabaseVersionManager.UpdateDatabaseToLastVersion: Database updated from version {0} to {1}",
                             Version,
@@ -165,6 +177,38 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Data
             }
 
             return true;
+        }
+
+        /// <summary>
+        /// Creates the tables of a new database (ToutatisDatabase.sql), unless they stand already.
+        /// </summary>
+        private static void CreateInitialTables(SqlCeConnection connection)
+        {
+            using (var command = new SqlCeCommand("SELECT COUNT(*) FROM INFORMATION_SCHEMA.TABLES WHERE TABLE_NAME = 'tbl_application'", connection) { CommandType = System.Data.CommandType.Text })
+            {
+                if ((int)command.ExecuteScalar() == 1)
+                {
+                    return;
+                }
+            }
+
+            using (var reader = new StreamReader(typeof(DatabaseVersionManager).Assembly.GetManifestResourceStream(InitialTablesResourceName)))
+            {
+                var lines = reader.ReadToEnd().Split('\n');
+                var script = string.Join("\n", Array.FindAll(lines, line => !line.StartsWith("--", StringComparison.Ordinal)));
+                foreach (var statement in script.Split(new[] { ";\n" }, StringSplitOptions.RemoveEmptyEntries))
+                {
+                    if (statement.Trim().Length == 0)
+                    {
+                        continue;
+                    }
+
+                    using (var command = new SqlCeCommand(statement, connection) { CommandType = System.Data.CommandType.Text })
+                    {
+                        command.ExecuteNonQuery();
+                    }
+                }
+            }
         }
 
         private static int GetVersion(SqlCeConnection connection)

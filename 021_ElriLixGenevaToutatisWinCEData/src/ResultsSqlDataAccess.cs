@@ -50,7 +50,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Data
                 if (result.Type == ResultType.Blank)
                     _cacheBlankDataInvalidated = true;
 
-                if (result.Type == ResultType.CalibrationDirect)
+                if (result.Type == ResultType.TitrantCalibration)
                     _cacheTitrantDataInvalidated = true;
 
                 UpdateDatabaseFullState();
@@ -75,6 +75,14 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Data
             }
         }
 
+        /// <summary>
+        /// Stored results are not changed: gives false.
+        /// </summary>
+        public bool Update(ToutatisResult result)
+        {
+            return false;
+        }
+
         public bool Delete(int resultId)
         {
             _logger.Log(LoggerSeverity.Debug, "DATABASE", "{0}.Delete[id={1}]", ClassName, resultId);
@@ -95,7 +103,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Data
             _logger.Log(LoggerSeverity.Debug, "DATABASE",
                 "{5}.GetToutatisResultsAccordingFilter: user name= {0}, date:{1}-{2} ({3}), app. name={4}",
                 Filter.OperatorName, Filter.DateFrom.ToShortDateString(), Filter.DateTo.ToShortDateString(),
-                Filter.DateFilterType != DateFilterType.None ? "enabled" : "disabled", Filter.ApplicationName, ClassName);
+                Filter.DateFilterType != DateFilterType.All ? "enabled" : "disabled", Filter.ApplicationName, ClassName);
 
             MemoryUsage.LogMemoryUsage(false, _logger);
 

@@ -33,7 +33,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Data
                     {
                         DateTime? titerDate = null;
 
-                        if (resultType == ResultType.FullResult)
+                        if (resultType == ResultType.TitrantCalibration)
                         {
                             titerDate = operationResults.Date;
                         }

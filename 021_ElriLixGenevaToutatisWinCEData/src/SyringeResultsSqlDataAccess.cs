@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Data.SqlServerCe;
 using ElriLix.Geneva.Common.Data;
 using ElriLix.Geneva.WinCE.Tools;
-using ElriLix.Geneva.WinCE.Tools.MemoryWatcher;
 
 namespace ElriLix.Geneva.Toutatis.WinCE.Data
 {
@@ -43,7 +42,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Data
 
         public List<int> SaveSyringeResults(SyringeTestResults result)
         {
-            _logger.Log(LoggerSeverity.Info, "DATABASE", "{0}.Save: {1}",
+            _logger.Log(LoggerSeverity.Information, "DATABASE", "{0}.Save: {1}",
                         ClassName,result.Date);
             MemoryUsage.LogMemoryUsage(false, _logger);
             int tickCount = Environment.TickCount;
@@ -55,7 +54,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Data
                 _cacheDataInvalidated = true;
                 UpdateDatabaseFullState();
                 MemoryUsage.LogMemoryUsage(false, _logger);
-                _logger.Log(LoggerSeverity.Info, "DATABASE", "{0}.Save: id={1}, duration= {2}ms",
+                _logger.Log(LoggerSeverity.Information, "DATABASE", "{0}.Save: id={1}, duration= {2}ms",
                             ClassName, idSyringeResultsSaved, Environment.TickCount - tickCount);
                 return idSyringeResultsSaved;
             }
@@ -77,7 +76,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Data
             _logger.Log(LoggerSeverity.Debug, "DATABASE",
                         "{5}.GetToutatisResultsAccordingFilter: user name= {0}, date:{1}-{2} ({3}), app. name={4}",
                         Filter.OperatorName, Filter.DateFrom.ToShortDateString(), Filter.DateTo.ToShortDateString(),
-                        Filter.DateFilterType != DateFilterType.None ? "enabled" : "disabled",
+                        Filter.DateFilterType != DateFilterType.All ? "enabled" : "disabled",
                         Filter.ApplicationName, ClassName);
             MemoryUsage.LogMemoryUsage(false, _logger);
             int tickCount = Environment.TickCount;
@@ -104,7 +103,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Data
             _logger.Log(LoggerSeverity.Debug, "DATABASE",
                         "{5}.GetToutatisResultsAccordingFilter: user name= {0}, date:{1}-{2} ({3}), app. name={4}",
                         Filter.OperatorName, Filter.DateFrom.ToShortDateString(), Filter.DateTo.ToShortDateString(),
-                        Filter.DateFilterType != DateFilterType.None ? "enabled" : "disabled",
+                        Filter.DateFilterType != DateFilterType.All ? "enabled" : "disabled",
                         Filter.ApplicationName, ClassName);
             MemoryUsage.LogMemoryUsage(false, _logger);
             int tickCount = Environment.TickCount;

@@ -36,7 +36,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Data
             {
                 reader = cmd.ExecuteReader();
             }
-            logger.Log(LoggerSeverity.Info, LogCategories.DATABASE, "{0}.GetSyringeResultsFromQuery: Request duration= {1}ms", ClassName, Environment.TickCount - start);
+            logger.Log(LoggerSeverity.Information, LogCategories.DATABASE, "{0}.GetSyringeResultsFromQuery: Request duration= {1}ms", ClassName, Environment.TickCount - start);
             var result = new SyringeTestResults { _syringeTestVolumeResults = new List<SyringeTestVolumeResult>() };
             results._syringeTestVolumeResults = new List<SyringeTestVolumeResult>();
             var tickCount = Environment.TickCount;
@@ -45,7 +45,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Data
             {
                 if (first)
                 {
-                    logger.Log(LoggerSeverity.Info, LogCategories.DATABASE, "{0}.GetToutatisResultsFromQuery: First record reading duration= {1}ms", ClassName, Environment.TickCount - tickCount);
+                    logger.Log(LoggerSeverity.Information, LogCategories.DATABASE, "{0}.GetToutatisResultsFromQuery: First record reading duration= {1}ms", ClassName, Environment.TickCount - tickCount);
                     tickCount = Environment.TickCount;
                     first = false;
                 }
@@ -109,7 +109,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Data
             {
                 reader = cmd.ExecuteReader();
             }
-            logger.Log(LoggerSeverity.Info, LogCategories.DATABASE, "{0}.GetReplicateResults: Request duration= {1}ms", ClassName, Environment.TickCount - start);
+            logger.Log(LoggerSeverity.Information, LogCategories.DATABASE, "{0}.GetReplicateResults: Request duration= {1}ms", ClassName, Environment.TickCount - start);
 			//create the replicate table Buffer
             var result1 = new SyringeTestResults { _syringeTestVolumeResults = new List<SyringeTestVolumeResult>() };
             var tickCount = Environment.TickCount;
@@ -124,7 +124,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Data
                 {
                     if (first)
                     {
-                        logger.Log(LoggerSeverity.Info, LogCategories.DATABASE, "{0}.GetReplicateResults: First record reading duration= {1}ms", ClassName, Environment.TickCount - tickCount);
+                        logger.Log(LoggerSeverity.Information, LogCategories.DATABASE, "{0}.GetReplicateResults: First record reading duration= {1}ms", ClassName, Environment.TickCount - tickCount);
                         tickCount = Environment.TickCount;
                         first = false;
                     }
@@ -305,7 +305,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Data
             
             var result = new SyringeTestResults { _syringeTestVolumeResults = new List<SyringeTestVolumeResult>() };
             var start = Environment.TickCount;
-            logger.Log(LoggerSeverity.Info, LogCategories.DATABASE, "{0}.GetToutatisResultsFromQuery: Request duration= {1}ms", ClassName, Environment.TickCount - start);
+            logger.Log(LoggerSeverity.Information, LogCategories.DATABASE, "{0}.GetToutatisResultsFromQuery: Request duration= {1}ms", ClassName, Environment.TickCount - start);
             IEnumerable<SyringeTestResults> lReader = null;
             var tickCount = Environment.TickCount;
             var first = true;
@@ -320,7 +320,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Data
                 {
                     if (first)
                     {
-                        logger.Log(LoggerSeverity.Info, LogCategories.DATABASE, "{0}.GetSyringeResults: First record reading duration= {1}ms", ClassName, Environment.TickCount - tickCount);
+                        logger.Log(LoggerSeverity.Information, LogCategories.DATABASE, "{0}.GetSyringeResults: First record reading duration= {1}ms", ClassName, Environment.TickCount - tickCount);
                         tickCount = Environment.TickCount;
                         first = false;
                     }
@@ -392,7 +392,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Data
             {
                 reader = cmd.ExecuteReader();
             }
-            logger.Log(LoggerSeverity.Info, LogCategories.DATABASE, "{0}.GetSyringeResultsFromQuery: Request duration= {1}ms", ClassName, Environment.TickCount - start);
+            logger.Log(LoggerSeverity.Information, LogCategories.DATABASE, "{0}.GetSyringeResultsFromQuery: Request duration= {1}ms", ClassName, Environment.TickCount - start);
             List<List<string>> lstresult = new List<List<string>>();
             
                 var tickCount = Environment.TickCount;
@@ -401,7 +401,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Data
                 {
                     if (first)
                     {
-                        logger.Log(LoggerSeverity.Info, LogCategories.DATABASE, "{0}.GetToutatisResultsFromQuery: First record reading duration= {1}ms", ClassName, Environment.TickCount - tickCount);
+                        logger.Log(LoggerSeverity.Information, LogCategories.DATABASE, "{0}.GetToutatisResultsFromQuery: First record reading duration= {1}ms", ClassName, Environment.TickCount - tickCount);
                         tickCount = Environment.TickCount;
                         first = false;
                     }
@@ -431,7 +431,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Data
             {
                 reader = cmd.ExecuteReader();
             }
-            logger.Log(LoggerSeverity.Info, LogCategories.DATABASE, "{0}.GetSyringeResultsFromQuery: Request duration= {1}ms", ClassName, Environment.TickCount - start);
+            logger.Log(LoggerSeverity.Information, LogCategories.DATABASE, "{0}.GetSyringeResultsFromQuery: Request duration= {1}ms", ClassName, Environment.TickCount - start);
             var results = new List<SyringeTestResults>();
             var tickCount = Environment.TickCount;
             var first = true;
@@ -439,7 +439,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Data
             {
                 if (first)
                 {
-                    logger.Log(LoggerSeverity.Info, LogCategories.DATABASE, "{0}.GetToutatisResultsFromQuery: First record reading duration= {1}ms", ClassName, Environment.TickCount - tickCount);
+                    logger.Log(LoggerSeverity.Information, LogCategories.DATABASE, "{0}.GetToutatisResultsFromQuery: First record reading duration= {1}ms", ClassName, Environment.TickCount - tickCount);
                     tickCount = Environment.TickCount;
                     first = false;
                 }
@@ -497,7 +497,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Data
             query.Append("'");
 
             var queryString = query.ToString();
-            logger.Log(LoggerSeverity.Info, LogCategories.DATABASE, "{0}.GetFilterSqlQuery: query= {1}", ClassName, queryString);
+            logger.Log(LoggerSeverity.Information, LogCategories.DATABASE, "{0}.GetFilterSqlQuery: query= {1}", ClassName, queryString);
             return queryString;
         }
         public static bool DeleteToutatisResults(FilterInformation filter, SqlCeConnection connection, ILogger logger)

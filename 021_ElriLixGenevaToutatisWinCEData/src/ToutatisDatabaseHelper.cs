@@ -2,7 +2,6 @@ using System;
 using System.Data.SqlServerCe;
 using System.IO;
 using ElriLix.Geneva.Common.Data;
-using ElriLix.Geneva.WinCE.Drivers;
 using ElriLix.Geneva.WinCE.Tools;
 
 namespace ElriLix.Geneva.Toutatis.WinCE.Data

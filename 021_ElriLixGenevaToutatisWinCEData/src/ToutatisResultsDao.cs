@@ -290,7 +290,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Data
                 }
             }
 
-            logger.Log(LoggerSeverity.Info, "DATABASE", "{0}.GetLastTitrantCalibration: Request duration= {1}ms", ClassName, Environment.TickCount - msStart);
+            logger.Log(LoggerSeverity.Information, "DATABASE", "{0}.GetLastTitrantCalibration: Request duration= {1}ms", ClassName, Environment.TickCount - msStart);
 
             if (double.IsNaN(titrantMagnitude.Value))
             {
@@ -452,7 +452,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Data
                 reader = cmd.ExecuteReader(CommandBehavior.Default);
             }
 
-            logger.Log(LoggerSeverity.Info, "DATABASE", "{0}.GetToutatisResultsFromQuery: Request duration= {1}ms", ClassName, Environment.TickCount - msStart);
+            logger.Log(LoggerSeverity.Information, "DATABASE", "{0}.GetToutatisResultsFromQuery: Request duration= {1}ms", ClassName, Environment.TickCount - msStart);
 
             msStart = Environment.TickCount;
 
@@ -464,7 +464,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Data
                 // Performance logging
                 if (firstRecord)
                 {
-                    logger.Log(LoggerSeverity.Info, "DATABASE", "{0}.GetToutatisResultsFromQuery: First record reading duration= {1}ms", ClassName, Environment.TickCount - msStart);
+                    logger.Log(LoggerSeverity.Information, "DATABASE", "{0}.GetToutatisResultsFromQuery: First record reading duration= {1}ms", ClassName, Environment.TickCount - msStart);
                     msStart = Environment.TickCount;
                     firstRecord = false;
                 }
@@ -492,7 +492,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Data
                 reader = cmd.ExecuteReader(CommandBehavior.Default);
             }
 
-            logger.Log(LoggerSeverity.Info, "DATABASE", "{0}.GetToutatisResultsFromQuery: Request duration= {1}ms", ClassName, Environment.TickCount - msStart);
+            logger.Log(LoggerSeverity.Information, "DATABASE", "{0}.GetToutatisResultsFromQuery: Request duration= {1}ms", ClassName, Environment.TickCount - msStart);
 
             msStart = Environment.TickCount;
 
@@ -506,7 +506,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Data
                 // Performance logging
                 if (firstRecord == true)
                 {
-                    logger.Log(LoggerSeverity.Info, "DATABASE", "{0}.GetToutatisResultsFromQuery: First record reading duration= {1}ms", ClassName, Environment.TickCount - msStart);
+                    logger.Log(LoggerSeverity.Information, "DATABASE", "{0}.GetToutatisResultsFromQuery: First record reading duration= {1}ms", ClassName, Environment.TickCount - msStart);
                     msStart = Environment.TickCount;
                     firstRecord = false;
                 }
@@ -740,7 +740,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Data
                 sb.Append(" AND is_final=1");
             }
 
-            if (filter.DateFilterType != DateFilterType.OnlyResultName)
+            if (filter.DateFilterType != DateFilterType.All)
             {
                 sb.Append(" AND date >= '");
                 sb.Append(filter.DateFrom.ToString("s", CultureInfo.InvariantCulture));
@@ -764,7 +764,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Data
             }
 
             string query = sb.ToString();
-            logger.Log(LoggerSeverity.Info, "DATABASE", "{0}.GetFilterSqlQuery: query= {1}", ClassName, query);
+            logger.Log(LoggerSeverity.Information, "DATABASE", "{0}.GetFilterSqlQuery: query= {1}", ClassName, query);
             return query;
         }
 

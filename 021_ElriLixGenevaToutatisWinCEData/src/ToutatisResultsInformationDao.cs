@@ -198,7 +198,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Data
                     while (reader.Read())
                     {
                         var titrantValue = reader.GetDouble(reader.GetOrdinal("titrant_value"));
-                        if (Math.Abs((titrantValue - titer.Value)) <= double.Epsilon && resultType != ResultType.CalibrationDirect)
+                        if (Math.Abs((titrantValue - titer.Value)) <= double.Epsilon && resultType != ResultType.TitrantCalibration)
                         {
                             return reader.GetInt32(reader.GetOrdinal("titrant_info_id"));
                         }

@@ -1,0 +1,44 @@
+using System.Collections.Generic;
+using System.Linq;
+using ElriLix.Geneva.Common.Data;
+
+namespace ElriLix.Geneva.Toutatis.WinCE.Data
+{
+    /// <summary>
+    /// The results of one sample of an analysis (a replicate, or the final result): its operation results, by electrode and titrant.
+    /// </summary>
+    public class SampleAnalysisResults : List<SampleOperationResults>, IDatabaseStorable
+    {
+        /// <summary>
+        /// Gets or sets the database identifier.
+        /// </summary>
+        public int DatabaseId { get; set; }
+
+        /// <summary>
+        /// Gets or sets the sample (or standard solution) analysed.
+        /// </summary>
+        public Solution Solution { get; set; }
+
+        /// <summary>
+        /// Gets or sets a value indicating whether the operator rejected this replicate.
+        /// </summary>
+        public bool Rejected { get; set; }
+
+        /// <summary>
+        /// Gets how long the sample's operations lasted.
+        /// </summary>
+        public Duration Duration
+        {
+            get { return new Duration(this.Sum(operations => operations.Duration.ToSeconds()), DurationUnit.Second); }
+        }
+
+        /// <summary>
+        /// Gives the titrant volume of a blank: its titration result, which a blank gives in mL.
+        /// </summary>
+        public Volume GetAsBlankVolume()
+        {
+            var blank = this.SelectMany(operations => operations).OfType<TitrationResult>().First().Result;
+            return new Volume(blank.Value, VolumeUnit.mL, blank.Resolution);
+        }
+    }
+}

@@ -1,0 +1,22 @@
+-- Tables of ToutatisDatabase.sdf as the instrument's database starts (version 0): DatabaseVersionManager
+-- creates them in an empty database file, then its updates bring the database to the last version.
+-- Statements end with ';' at the end of a line.
+CREATE TABLE [tbl_application] ([id] int NOT NULL IDENTITY(1,1), [name] nvarchar(100) NOT NULL, [mother_name] nvarchar(100) NOT NULL, [xml_data] ntext NOT NULL);
+CREATE TABLE [tbl_users] ([id] int NOT NULL IDENTITY(1,1), [name] nvarchar(100) NOT NULL);
+CREATE TABLE [tbl_user_info] ([user_info_id] int NOT NULL IDENTITY(1,1), [user_name] nvarchar(100) NOT NULL);
+CREATE TABLE [tbl_application_info] ([application_info_id] int NOT NULL IDENTITY(1,1), [application_name] nvarchar(100) NOT NULL);
+CREATE TABLE [tbl_electrode_info] ([electrode_info_id] int NOT NULL IDENTITY(1,1), [electrode_name] nvarchar(100) NULL);
+CREATE TABLE [tbl_titrant_info] ([titrant_info_id] int NOT NULL IDENTITY(1,1), [titrant_unique_name] nvarchar(255) NOT NULL, [titrant_nominal_name] nvarchar(100) NULL, [titrant_nominal_type] int NULL, [titrant_nominal_value] float NULL, [titrant_nominal_unit] int NULL, [titrant_nominal_resolution] int NULL, [titrant_value] float NULL, [titrant_resolution] int NULL, [titrant_calibration_date] datetime NULL);
+CREATE TABLE [tbl_toutatis_results] ([toutatis_results_id] int NOT NULL IDENTITY(1,1), [date] datetime NOT NULL, [toutatis_result_type] int NOT NULL, [application_id] int NOT NULL, [fk_blank_toutatis_result_id] int NULL, [fk_user_info_id] int NOT NULL, [fk_application_info_id] int NOT NULL);
+CREATE TABLE [tbl_sample_analysis_results] ([sample_analysis_results_id] int NOT NULL IDENTITY(1,1), [fk_toutatis_results_id] int NOT NULL, [is_final] bit NOT NULL, [sample_name] nvarchar(100) NULL, [sample_value] float NULL, [sample_unit] int NULL, [sample_resolution] int NULL);
+CREATE TABLE [tbl_sample_operation_results] ([sample_operation_results_id] int NOT NULL IDENTITY(1,1), [fk_sample_analysis_results_id] int NOT NULL, [date_time] datetime NOT NULL, [fk_electrode_info_id] int NOT NULL, [fk_titrant_info_id] int NULL);
+CREATE TABLE [tbl_operation_result] ([operation_result_id] int NOT NULL IDENTITY(1,1), [fk_sample_operation_results_id] int NOT NULL, [result_type] int NULL, [result_value] float NULL, [result_unit] int NULL, [result_resolution] int NULL, [temperature_degC] float NULL, [duration_value] float NULL, [duration_unit] int NULL, [alarms] int NOT NULL, [operation_name] nvarchar(100) NOT NULL, [standard_deviation] float NULL);
+CREATE TABLE [tbl_titration_result] ([fk_titration_operation_result_id] int NOT NULL, [ep_volume_value] float NULL, [ep_volume_unit] int NULL, [ep_temperature_degC] float NULL, [ep_duration_value] float NULL, [ep_duration_unit] int NULL, [ep_ordinate_type] int NULL, [ep_ordinate_value] float NULL, [ep_ordinate_unit] int NULL, [ep_ordinate_resolution] int NULL, [ep_status] int NOT NULL);
+CREATE TABLE [tbl_equation_result] ([fk_equation_operation_result_id] int NOT NULL, [equation_unit] nvarchar(100) NULL);
+ALTER TABLE [tbl_titration_result] ADD CONSTRAINT [PK_tbl_titration_result] PRIMARY KEY ([fk_titration_operation_result_id]);
+ALTER TABLE [tbl_equation_result] ADD CONSTRAINT [PK_tbl_equation_result] PRIMARY KEY ([fk_equation_operation_result_id]);
+ALTER TABLE [tbl_sample_analysis_results] ADD CONSTRAINT [ToutatisResults_SampleAnalysisResults] FOREIGN KEY ([fk_toutatis_results_id]) REFERENCES [tbl_toutatis_results]([toutatis_results_id]) ON DELETE CASCADE ON UPDATE NO ACTION;
+ALTER TABLE [tbl_sample_operation_results] ADD CONSTRAINT [SampleAnalysisResults_SampleOperationResults] FOREIGN KEY ([fk_sample_analysis_results_id]) REFERENCES [tbl_sample_analysis_results]([sample_analysis_results_id]) ON DELETE CASCADE ON UPDATE NO ACTION;
+ALTER TABLE [tbl_operation_result] ADD CONSTRAINT [SampleOperationResults_OperationResult] FOREIGN KEY ([fk_sample_operation_results_id]) REFERENCES [tbl_sample_operation_results]([sample_operation_results_id]) ON DELETE CASCADE ON UPDATE NO ACTION;
+ALTER TABLE [tbl_titration_result] ADD CONSTRAINT [OperationResult_Titration] FOREIGN KEY ([fk_titration_operation_result_id]) REFERENCES [tbl_operation_result]([operation_result_id]) ON DELETE CASCADE ON UPDATE NO ACTION;
+ALTER TABLE [tbl_equation_result] ADD CONSTRAINT [OperationResult_Equation] FOREIGN KEY ([fk_equation_operation_result_id]) REFERENCES [tbl_operation_result]([operation_result_id]) ON DELETE CASCADE ON UPDATE NO ACTION;
