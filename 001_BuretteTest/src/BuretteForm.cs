@@ -52,7 +52,8 @@ namespace BuretteTest
 
             // Create syringes with electrovlaves
             IList<Syringe> syringes = new List<Syringe>();
-            ElectrovalveDriver electrovalveDriver = new ElectrovalveDriver();
+            // Off the device the valves and the motor go through the fakes, as in the instrument program.
+            IElectrovalveDriver electrovalveDriver = SystemHelper.IsWinCEDevice ? (IElectrovalveDriver)new ElectrovalveDriver() : new FakeElectrovalveDriver();
 
             foreach (SyringeParameters syringeParam in syringeParams)
             {
@@ -61,8 +62,8 @@ namespace BuretteTest
             }
 
             // Create burette
-            StepperMotorSt6470Driver stepperMotorDriver = new StepperMotorSt6470Driver(_logger);
-            _burette = new Burette(_logger, buretteParams, new ReadOnlyCollection<Syringe>(syringes), new StepperMotorSt6470(stepperMotorDriver));
+            IStepperMotor stepperMotor = SystemHelper.IsWinCEDevice ? (IStepperMotor)new StepperMotorSt6470(new StepperMotorSt6470Driver(_logger)) : new FakeStepperMotoSt6470();
+            _burette = new Burette(_logger, buretteParams, new ReadOnlyCollection<Syringe>(syringes), stepperMotor);
             _burette.OperationCompleted += this.ActionCompletedHandler;
 
             timer1.Enabled = true;
@@ -135,28 +136,28 @@ namespace BuretteTest
             // Set the window title
             this.Text += string.Format(" V{0}", Assembly.GetExecutingAssembly().GetName().Version.ToString(2));
 
-            lblBuretteParams.Text = string.Format(CultureInfo.InvariantCulture, "Steps/mm={0}", ResolutionHelper.ToString(_buretteParams.StepsPerMm, Resolution.HundredVariation));
+            lblBuretteParams.Text = string.Format(CultureInfo.InvariantCulture, "Steps/mm={0}", ResolutionHelper.ToString(_buretteParams.StepsPerMm, Resolution.TwoDecimals));
             lblSyringeOneParams.Text = string.Format(CultureInfo.InvariantCulture, "V={0}mL,FFR={1}mLmin,EFR={2}mLmin,DFR={3}mLmin,OS={4}mm,S={5}",
                                                                 _syringeParams[0].Volume, _syringeParams[0].FillingFlowRate, _syringeParams[0].EmptyingFlowRate, _syringeParams[0].DeliveringFlowRate, _syringeParams[0].OffsetStroke, _syringeParams[0].Stroke);
             if (_burette.SyringesCount == 1)
             {
-                comboSyringe.Items.Add(EnumHelper.GetDescription(SyringeId.Syringe_One));
+                comboSyringe.Items.Add(EnumHelper.GetDescription(SyringeId.One));
                 lblSyringeTwoParams.Text = "not installed";
             }
             else if (_burette.SyringesCount == 2)
             {
                 lblSyringeTwoParams.Text = string.Format(CultureInfo.InvariantCulture, "V={0}mL,FFR={1}mLmin,EFR={2}mLmin,DFR={3}mLmin,OS={4}mm,S={5}",
                                                                     _syringeParams[1].Volume, _syringeParams[1].FillingFlowRate, _syringeParams[1].EmptyingFlowRate, _syringeParams[1].DeliveringFlowRate, _syringeParams[1].OffsetStroke, _syringeParams[1].Stroke);
-                comboSyringe.Items.Add(EnumHelper.GetDescription(SyringeId.Syringe_One));
-                comboSyringe.Items.Add(EnumHelper.GetDescription(SyringeId.Syringe_Two));
+                comboSyringe.Items.Add(EnumHelper.GetDescription(SyringeId.One));
+                comboSyringe.Items.Add(EnumHelper.GetDescription(SyringeId.Two));
             }
-            SelectedSyringe = SyringeId.Syringe_One;
+            SelectedSyringe = SyringeId.One;
         }
 
         SyringeId SelectedSyringe
         {
-            get { return comboSyringe.SelectedIndex == 0 ? SyringeId.Syringe_One : SyringeId.Syringe_Two; }
-            set { comboSyringe.SelectedIndex = value == SyringeId.Syringe_One ? 0 : 1; }
+            get { return comboSyringe.SelectedIndex == 0 ? SyringeId.One : SyringeId.Two; }
+            set { comboSyringe.SelectedIndex = value == SyringeId.One ? 0 : 1; }
         }
 
         #region Manual commands
@@ -333,7 +334,7 @@ namespace BuretteTest
 
         void CycleStep2()
         {
-            _burette.EmptyToBeaker(SyringeId.Syringe_One);
+            _burette.EmptyToBeaker(SyringeId.One);
             _cycleState = CycleState.Step2InProgress;
         }
 

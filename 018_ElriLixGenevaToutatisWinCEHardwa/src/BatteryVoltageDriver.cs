@@ -8,7 +8,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Hardware
     using System;
     using System.Globalization;
     using Microsoft.Win32;
-    using WinCE.Tools;
+    using ElriLix.Geneva.WinCE.Tools;
 
     /// <summary>
     /// Battery voltage driver.
@@ -29,7 +29,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Hardware
             {
                 try
                 {
-                    return string.Format(CultureInfo.InvariantCulture, " {0} V", ResolutionHelper.ToString(GetBatteryVoltage(), Resolution.Milli));
+                    return string.Format(CultureInfo.InvariantCulture, " {0} V", ResolutionHelper.ToString(GetBatteryVoltage(), Resolution.ThreeDecimals));
                 }
                 catch (Exception)
                 {

@@ -6,7 +6,7 @@
 namespace ElriLix.Geneva.Toutatis.WinCE.Hardware
 {
     using Common.Services;
-    using WinCE.Tools;
+    using ElriLix.Geneva.WinCE.Tools;
 
     /// <summary>
     /// Brightness class.
@@ -22,7 +22,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Hardware
         public Brightness(ILogger logger)
         {
             _logger = logger;
-            _logger.Log(LoggerSeverity.Important, ClassName, "CTOR");
+            _logger.Log(LoggerSeverity.Notice, ClassName, "CTOR");
         }
 
         /// <summary>

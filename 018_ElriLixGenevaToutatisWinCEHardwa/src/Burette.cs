@@ -110,15 +110,15 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Hardware
                 case 1:
                     _syringeOneParameters = syringeCollection[0].Parameters;
                     _electrovalveOne = syringeCollection[0].Electrovalve;
-                    _electrovalveOne.Location = ElectrovalveLocation.Position0;
+                    _electrovalveOne.Location = ElectrovalveLocation.Left;
                     break;
                 case 2:
                     _syringeOneParameters = syringeCollection[0].Parameters;
                     _syringeTwoParameters = syringeCollection[1].Parameters;
                     _electrovalveOne = syringeCollection[0].Electrovalve;
-                    _electrovalveOne.Location = ElectrovalveLocation.Position0;
+                    _electrovalveOne.Location = ElectrovalveLocation.Left;
                     _electrovalveTwo = syringeCollection[1].Electrovalve;
-                    _electrovalveTwo.Location = ElectrovalveLocation.Position1;
+                    _electrovalveTwo.Location = ElectrovalveLocation.Right;
                     break;
                 default:
                     _logger.Log(LoggerSeverity.Critical, "BURETTE", "{0}.ctor: no. syringes= {1}", ClassName, syringeCollection.Count);
@@ -200,7 +200,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Hardware
 
         public bool Fill()
         {
-            _logger.Log(LoggerSeverity.Info, "BURETTE", "{0}.Fill", ClassName);
+            _logger.Log(LoggerSeverity.Information, "BURETTE", "{0}.Fill", ClassName);
 
             if (State != BuretteState.Idle)
             {
@@ -230,7 +230,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Hardware
                 _fillState = FillState.Step2InProgress;
             }
 
-            State = BuretteState.Filling;
+            State = BuretteState.FillInProgress;
 
             SendStartOfOperationMessage(State);
             return true;
@@ -250,10 +250,10 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Hardware
                 return false;
             }
 
-            _electrovalveOne.Position = ElectrovalvePosition.Position1;
+            _electrovalveOne.Position = ElectrovalvePosition.ToBottle;
             if (_electrovalveTwo != null)
             {
-                _electrovalveTwo.Position = ElectrovalvePosition.Position1;
+                _electrovalveTwo.Position = ElectrovalvePosition.ToBottle;
             }
 
             _stepperMotor.GetTimeStampedCurrentPosition(_timeStampedCurrentPosition);
@@ -264,7 +264,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Hardware
 
             _travelPlayEliminated = false;
 
-            State = BuretteState.ManualFilling;
+            State = BuretteState.ManualFillInProgress;
 
             SendStartOfOperationMessage(State);
             return true;
@@ -272,7 +272,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Hardware
 
         public double GetMinimumDeliveringVolume(SyringeId syringeId)
         {
-            if (syringeId == SyringeId.One && _syringeTwoParameters == null)
+            if (syringeId == SyringeId.Two && _syringeTwoParameters == null)
             {
                 _logger.Log(LoggerSeverity.Critical, "BURETTE", "{0}.GetMinimumDeliveringVolume: Syringe 2 not installed.", ClassName);
                 throw new ArgumentOutOfRangeException("syringeId", "The specified syringe is not installed");
@@ -324,10 +324,10 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Hardware
             var speed = ComputeSteps(syringeId, volume);
 
             // Preparing
-            _electrovalveOne.Position = syringeId == SyringeId.Zero ? ElectrovalvePosition.Position0 : ElectrovalvePosition.Position1;
+            _electrovalveOne.Position = syringeId == SyringeId.One ? ElectrovalvePosition.ToBeaker : ElectrovalvePosition.ToBottle;
             if (_electrovalveTwo != null)
             {
-                _electrovalveTwo.Position = syringeId == SyringeId.One ? ElectrovalvePosition.Position0 : ElectrovalvePosition.Position1;
+                _electrovalveTwo.Position = syringeId == SyringeId.Two ? ElectrovalvePosition.ToBeaker : ElectrovalvePosition.ToBottle;
             }
 
             // Action
@@ -337,7 +337,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Hardware
                 return false;
             }
 
-            State = BuretteState.Delivering;
+            State = BuretteState.DeliverInProgress;
 
             SendStartOfOperationMessage(State);
             return true;
@@ -368,7 +368,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Hardware
                 return false;
             }
 
-            if (State != BuretteState.Idle && State != BuretteState.Dosing)
+            if (State != BuretteState.Idle && State != BuretteState.DoseInProgress)
             {
                 _logger.Log(LoggerSeverity.Error, "BURETTE", "{0}.Dose: Fails. burette not idle or dosing. Burette state={1}.", ClassName, State);
                 return false;
@@ -391,10 +391,10 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Hardware
             }
 
             // Preparing
-            _electrovalveOne.Position = syringeId == SyringeId.Zero ? ElectrovalvePosition.Position0 : ElectrovalvePosition.Position1;
+            _electrovalveOne.Position = syringeId == SyringeId.One ? ElectrovalvePosition.ToBeaker : ElectrovalvePosition.ToBottle;
             if (_electrovalveTwo != null)
             {
-                _electrovalveTwo.Position = syringeId == SyringeId.One ? ElectrovalvePosition.Position0 : ElectrovalvePosition.Position1;
+                _electrovalveTwo.Position = syringeId == SyringeId.Two ? ElectrovalvePosition.ToBeaker : ElectrovalvePosition.ToBottle;
             }
 
             // Computing
@@ -412,7 +412,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Hardware
                 return false;
             }
 
-            State = BuretteState.Dosing;
+            State = BuretteState.DoseInProgress;
 
             SendStartOfOperationMessage(State);
             return true;
@@ -420,7 +420,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Hardware
 
         public double GetMaximumDosingFlowRate(SyringeId syringeId)
         {
-            if (syringeId == SyringeId.One && _syringeTwoParameters == null)
+            if (syringeId == SyringeId.Two && _syringeTwoParameters == null)
             {
                 _logger.Log(LoggerSeverity.Critical, "BURETTE", "{0}.GetMaximumDosingFlowRate: Syringe 2 not installed.", ClassName);
                 throw new ArgumentOutOfRangeException("syringeId", "The specified syringe is not installed");
@@ -431,7 +431,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Hardware
 
         public double GetMinimumDosingFlowRate(SyringeId syringeId)
         {
-            if (syringeId == SyringeId.One && _syringeTwoParameters == null)
+            if (syringeId == SyringeId.Two && _syringeTwoParameters == null)
             {
                 _logger.Log(LoggerSeverity.Critical, "BURETTE", "{0}.GetMinimumDosingFlowRate: Syringe 2 not installed.", ClassName);
                 throw new ArgumentOutOfRangeException("syringeId", "The specified syringe is not installed");
@@ -463,10 +463,10 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Hardware
             }
 
             // Preparing
-            _electrovalveOne.Position = syringeId == SyringeId.Zero ? ElectrovalvePosition.Position0 : ElectrovalvePosition.Position1;
+            _electrovalveOne.Position = syringeId == SyringeId.One ? ElectrovalvePosition.ToBeaker : ElectrovalvePosition.ToBottle;
             if (_electrovalveTwo != null)
             {
-                _electrovalveTwo.Position = syringeId == SyringeId.One ? ElectrovalvePosition.Position0 : ElectrovalvePosition.Position1;
+                _electrovalveTwo.Position = syringeId == SyringeId.Two ? ElectrovalvePosition.ToBeaker : ElectrovalvePosition.ToBottle;
             }
 
             // Action
@@ -476,7 +476,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Hardware
             }
 
             // Messaging part
-            State = BuretteState.EmptyingToBeaker;
+            State = BuretteState.EmptyToBeakerInProgress;
 
             SendStartOfOperationMessage(State);
             return true;            
@@ -502,10 +502,10 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Hardware
             }
 
             // Preparing
-            _electrovalveOne.Position = ElectrovalvePosition.Position0;
+            _electrovalveOne.Position = ElectrovalvePosition.ToBeaker;
             if (_electrovalveTwo != null)
             {
-                _electrovalveTwo.Position = ElectrovalvePosition.Position0;
+                _electrovalveTwo.Position = ElectrovalvePosition.ToBeaker;
             }
 
             // Action
@@ -515,7 +515,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Hardware
             }
 
             // Messaging part
-            State = BuretteState.EmptyingToBeaker;
+            State = BuretteState.EmptyToBeakerInProgress;
 
             SendStartOfOperationMessage(State);
             return true;    
@@ -542,10 +542,10 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Hardware
             }
 
             // Preparing
-            _electrovalveOne.Position = ElectrovalvePosition.Position1;
+            _electrovalveOne.Position = ElectrovalvePosition.ToBottle;
             if (_electrovalveTwo != null)
             {
-                _electrovalveTwo.Position = ElectrovalvePosition.Position1;
+                _electrovalveTwo.Position = ElectrovalvePosition.ToBottle;
             }
             _someTitrantOfSyringeInUseWentBackToBottle = true;
 
@@ -556,7 +556,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Hardware
             }
 
             // Messaging part
-            State = BuretteState.EmptyingToBottle;
+            State = BuretteState.EmptyToBottleInProgress;
 
             SendStartOfOperationMessage(State);
             return true;    
@@ -594,7 +594,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Hardware
             if (SyringesCount == 1)
             {
                 // We just have a single syringe: call PurgeOne
-                return PurgeOne(SyringeId.Zero);
+                return PurgeOne(SyringeId.One);
             }
 
             _pugeInfo.Clear();
@@ -634,7 +634,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Hardware
             if (SyringesCount == 1)
             {
                 // We just have a single syringe: call RinseOne
-                return RinseOne(SyringeId.Zero);
+                return RinseOne(SyringeId.One);
             }
 
             _rinseInfo.Clear();
@@ -664,10 +664,10 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Hardware
             }
 
             // Preparing
-            _electrovalveOne.Position = ElectrovalvePosition.Position1;
+            _electrovalveOne.Position = ElectrovalvePosition.ToBottle;
             if (_electrovalveTwo != null)
             {
-                _electrovalveTwo.Position = ElectrovalvePosition.Position1;
+                _electrovalveTwo.Position = ElectrovalvePosition.ToBottle;
             }
             _someTitrantOfSyringeInUseWentBackToBottle = true;
 
@@ -678,7 +678,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Hardware
             }
 
             // Messaging part
-            State = BuretteState.ReplaceMoveDownAll;
+            State = BuretteState.ReplaceMoveDownInProgress;
 
             SendStartOfOperationMessage(State);
             return true;    
@@ -738,12 +738,12 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Hardware
 
         public double GetSyringeSize(SyringeId syringeId)
         {
-            if (syringeId == SyringeId.Zero)
+            if (syringeId == SyringeId.One)
             {
                 return _syringeOneParameters.Volume;
             }
 
-            if (syringeId == SyringeId.One)
+            if (syringeId == SyringeId.Two)
             {
                 return _syringeTwoParameters.Volume;
             }
@@ -769,10 +769,10 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Hardware
             get
             {
                 var installedSyringes = new List<SyringeId>();
-                installedSyringes.Add(SyringeId.Zero);
+                installedSyringes.Add(SyringeId.One);
                 if (SyringesCount > 1)
                 {
-                    installedSyringes.Add(SyringeId.One);
+                    installedSyringes.Add(SyringeId.Two);
                 }
 
                 return new ReadOnlyCollection<SyringeId>(installedSyringes);
@@ -873,16 +873,16 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Hardware
                 case BuretteState.Idle:
                     // To avoid burette state loopback between idle and filling.
                     break;
-                case BuretteState.Dosing:
-                case BuretteState.Delivering:
-                case BuretteState.ManualFilling:
-                case BuretteState.EmptyingToBeaker:
-                case BuretteState.EmptyingToBottle:
-                case BuretteState.ReplaceMoveDownAll:
+                case BuretteState.DoseInProgress:
+                case BuretteState.DeliverInProgress:
+                case BuretteState.ManualFillInProgress:
+                case BuretteState.EmptyToBeakerInProgress:
+                case BuretteState.EmptyToBottleInProgress:
+                case BuretteState.ReplaceMoveDownInProgress:
                     SendEndOfOperationMessage(State, true);
                     State = BuretteState.Idle;
                     break;
-                case BuretteState.Filling:
+                case BuretteState.FillInProgress:
                     if (_fillState == FillState.Step1InProgress)
                     {
                         Thread.Sleep(1000);
@@ -899,7 +899,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Hardware
                         }
                     }
                     break;
-                case BuretteState.Purging:
+                case BuretteState.PurgeInProgress:
                     switch (_pugeInfo.State)
                     {
                         case PurgeState.Step1InProgress:
@@ -947,7 +947,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Hardware
                             break;
                     }
                     break;
-                case BuretteState.Rinsing:
+                case BuretteState.RinseInProgress:
                     switch (_rinseInfo.State)
                     {
                         case RinseState.Step1InProgress:
@@ -983,11 +983,11 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Hardware
         {
             double syringeSize;
 
-            if (syringeId == SyringeId.Zero)
+            if (syringeId == SyringeId.One)
             {
                 syringeSize = _syringeOneParameters.Volume;
             }
-            else if (syringeId == SyringeId.One)
+            else if (syringeId == SyringeId.Two)
             {
                 syringeSize = _syringeTwoParameters.Volume;
             }
@@ -1004,11 +1004,11 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Hardware
         {
             double syringeSize;
 
-            if (syringeId == SyringeId.Zero)
+            if (syringeId == SyringeId.One)
             {
                 syringeSize = _syringeOneParameters.Volume;
             }
-            else if (syringeId == SyringeId.One)
+            else if (syringeId == SyringeId.Two)
             {
                 syringeSize = _syringeTwoParameters.Volume;
             }
@@ -1029,11 +1029,11 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Hardware
         {
             double syringeSize;
 
-            if (syringeId == SyringeId.Zero)
+            if (syringeId == SyringeId.One)
             {
                 syringeSize = _syringeOneParameters.Volume;
             }
-            else if (syringeId == SyringeId.One)
+            else if (syringeId == SyringeId.Two)
             {
                 syringeSize = _syringeTwoParameters.Volume;
             }
@@ -1062,10 +1062,10 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Hardware
 
         private bool Purge_Step1()
         {
-            _electrovalveOne.Position = _pugeInfo.SyringeId == SyringeId.Zero ? ElectrovalvePosition.Position0 : ElectrovalvePosition.Position1;
+            _electrovalveOne.Position = _pugeInfo.SyringeId == SyringeId.One ? ElectrovalvePosition.ToBeaker : ElectrovalvePosition.ToBottle;
             if (_electrovalveTwo != null)
             {
-                _electrovalveTwo.Position = _pugeInfo.SyringeId == SyringeId.One || _pugeInfo.All ? ElectrovalvePosition.Position0 : ElectrovalvePosition.Position1;
+                _electrovalveTwo.Position = _pugeInfo.SyringeId == SyringeId.Two || _pugeInfo.All ? ElectrovalvePosition.ToBeaker : ElectrovalvePosition.ToBottle;
             }
 
             return _stepperMotor.MoveUpUntilUpperPosition(EmptyingSpeed);
@@ -1073,10 +1073,10 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Hardware
 
         private bool Purge_Step2()
         {
-            _electrovalveOne.Position = ElectrovalvePosition.Position1;
+            _electrovalveOne.Position = ElectrovalvePosition.ToBottle;
             if (_electrovalveTwo != null)
             {
-                _electrovalveTwo.Position = ElectrovalvePosition.Position1;
+                _electrovalveTwo.Position = ElectrovalvePosition.ToBottle;
             }
 
             return _stepperMotor.MoveDown(_stepperMotor.UpperPosition/4, FillingSpeed);
@@ -1094,10 +1094,10 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Hardware
 
         private bool Purge_Step5()
         {
-            _electrovalveOne.Position = ElectrovalvePosition.Position1;
+            _electrovalveOne.Position = ElectrovalvePosition.ToBottle;
             if (_electrovalveTwo != null)
             {
-                _electrovalveTwo.Position = ElectrovalvePosition.Position1;
+                _electrovalveTwo.Position = ElectrovalvePosition.ToBottle;
             }
 
             return _stepperMotor.MoveUpUntilUpperPosition(EmptyingSpeed);
@@ -1120,10 +1120,10 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Hardware
 
         private bool Rinse_Step1()
         {
-            _electrovalveOne.Position = ElectrovalvePosition.Position1;
+            _electrovalveOne.Position = ElectrovalvePosition.ToBottle;
             if (_electrovalveTwo != null)
             {
-                _electrovalveTwo.Position = ElectrovalvePosition.Position1;
+                _electrovalveTwo.Position = ElectrovalvePosition.ToBottle;
             }
 
             return _stepperMotor.MoveDown(_stepperMotor.UpperPosition / 4, FillingSpeed);
@@ -1131,10 +1131,10 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Hardware
 
         private bool Rinse_Step2()
         {
-            _electrovalveOne.Position = _rinseInfo.SyringeId == SyringeId.Zero ? ElectrovalvePosition.Position0 : ElectrovalvePosition.Position1;
+            _electrovalveOne.Position = _rinseInfo.SyringeId == SyringeId.One ? ElectrovalvePosition.ToBeaker : ElectrovalvePosition.ToBottle;
             if (_electrovalveTwo != null)
             {
-                _electrovalveTwo.Position = _rinseInfo.SyringeId == SyringeId.One || _rinseInfo.All ? ElectrovalvePosition.Position0 : ElectrovalvePosition.Position1;
+                _electrovalveTwo.Position = _rinseInfo.SyringeId == SyringeId.Two || _rinseInfo.All ? ElectrovalvePosition.ToBeaker : ElectrovalvePosition.ToBottle;
             }
 
             return _stepperMotor.MoveUpUntilUpperPosition(EmptyingSpeed);
@@ -1142,10 +1142,10 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Hardware
 
         private bool Rinse_End()
         {
-            _electrovalveOne.Position = ElectrovalvePosition.Position1;
+            _electrovalveOne.Position = ElectrovalvePosition.ToBottle;
             if (_electrovalveTwo != null)
             {
-                _electrovalveTwo.Position = ElectrovalvePosition.Position1;
+                _electrovalveTwo.Position = ElectrovalvePosition.ToBottle;
             }
 
             // All purged and then syringes are free again
@@ -1184,7 +1184,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Hardware
             _pugeInfo.State = PurgeState.Step1InProgress;
 
             // Last information part
-            State = BuretteState.Purging;
+            State = BuretteState.PurgeInProgress;
 
             SendStartOfOperationMessage(State);
             return true;
@@ -1216,7 +1216,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Hardware
             _rinseInfo.State = RinseState.Step1InProgress;
 
             // Last information part
-            State = BuretteState.Rinsing;
+            State = BuretteState.RinseInProgress;
 
             SendStartOfOperationMessage(State);
             return true;
@@ -1225,10 +1225,10 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Hardware
         private bool MoveDownUntilSwitch()
         {
             // Preparing
-            _electrovalveOne.Position = ElectrovalvePosition.Position1;
+            _electrovalveOne.Position = ElectrovalvePosition.ToBottle;
             if (_electrovalveTwo != null)
             {
-                _electrovalveTwo.Position = ElectrovalvePosition.Position1;
+                _electrovalveTwo.Position = ElectrovalvePosition.ToBottle;
             }
 
             return _stepperMotor.MoveDownUntilSwitch(FillingSpeed);
@@ -1237,10 +1237,10 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Hardware
         private bool MoveUpOffsetStroke()
         {
             // Preparing
-            _electrovalveOne.Position = ElectrovalvePosition.Position1;
+            _electrovalveOne.Position = ElectrovalvePosition.ToBottle;
             if (_electrovalveTwo != null)
             {
-                _electrovalveTwo.Position = ElectrovalvePosition.Position1;
+                _electrovalveTwo.Position = ElectrovalvePosition.ToBottle;
             }
 
             // Computing
@@ -1277,10 +1277,10 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Hardware
         {
             get
             {
-                double filingSpeedOne = ComputeSpeed(SyringeId.Zero, _syringeOneParameters.FillingFlowRate);
+                double filingSpeedOne = ComputeSpeed(SyringeId.One, _syringeOneParameters.FillingFlowRate);
                 if (_syringeTwoParameters != null)
                 {
-                    double filingSpeedTwo = ComputeSpeed(SyringeId.One, _syringeTwoParameters.FillingFlowRate);
+                    double filingSpeedTwo = ComputeSpeed(SyringeId.Two, _syringeTwoParameters.FillingFlowRate);
                     return filingSpeedOne < filingSpeedTwo ? filingSpeedOne : filingSpeedTwo;
                 }
 
@@ -1292,10 +1292,10 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Hardware
         {
             get
             {
-                double emptyingSpeedOne = ComputeSpeed(SyringeId.Zero, _syringeOneParameters.EmptyingFlowRate);
+                double emptyingSpeedOne = ComputeSpeed(SyringeId.One, _syringeOneParameters.EmptyingFlowRate);
                 if (_syringeTwoParameters != null)
                 {
-                    double emptyingSpeedTwo = ComputeSpeed(SyringeId.One, _syringeTwoParameters.EmptyingFlowRate);
+                    double emptyingSpeedTwo = ComputeSpeed(SyringeId.Two, _syringeTwoParameters.EmptyingFlowRate);
                     return emptyingSpeedOne < emptyingSpeedTwo ? emptyingSpeedOne : emptyingSpeedTwo;
                 }
 
@@ -1307,10 +1307,10 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Hardware
         {
             get
             {
-                double deliveringSpeedOne = ComputeSpeed(SyringeId.Zero, _syringeOneParameters.DeliveringFlowRate);
+                double deliveringSpeedOne = ComputeSpeed(SyringeId.One, _syringeOneParameters.DeliveringFlowRate);
                 if (_syringeTwoParameters != null)
                 {
-                    double deliveringSpeedTwo = ComputeSpeed(SyringeId.One, _syringeTwoParameters.DeliveringFlowRate);
+                    double deliveringSpeedTwo = ComputeSpeed(SyringeId.Two, _syringeTwoParameters.DeliveringFlowRate);
                     return deliveringSpeedOne < deliveringSpeedTwo ? deliveringSpeedOne : deliveringSpeedTwo;
                 }
 
@@ -1323,32 +1323,32 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Hardware
             var buretteMessage = new BuretteMessage();
             switch (state)
             {
-                case BuretteState.Delivering:
-                    buretteMessage.Operation = BuretteMessageOperation.Delivering;
+                case BuretteState.DeliverInProgress:
+                    buretteMessage.Operation = BuretteMessageOperation.DeliverStarted;
                     break;
-                case BuretteState.Dosing:
-                    buretteMessage.Operation = BuretteMessageOperation.Dosing;
+                case BuretteState.DoseInProgress:
+                    buretteMessage.Operation = BuretteMessageOperation.DoseStarted;
                     break;
-                case BuretteState.EmptyingToBeaker:
-                    buretteMessage.Operation = BuretteMessageOperation.EmptyingToBeakerPartialy;
+                case BuretteState.EmptyToBeakerInProgress:
+                    buretteMessage.Operation = BuretteMessageOperation.EmptyToBeakerStarted;
                     break;
-                case BuretteState.EmptyingToBottle:
-                    buretteMessage.Operation = BuretteMessageOperation.EmptyingToBeakerPartialy;
+                case BuretteState.EmptyToBottleInProgress:
+                    buretteMessage.Operation = BuretteMessageOperation.EmptyToBottleStarted;
                     break;
-                case BuretteState.Filling:
-                    buretteMessage.Operation = BuretteMessageOperation.Filling;
+                case BuretteState.FillInProgress:
+                    buretteMessage.Operation = BuretteMessageOperation.FillStarted;
                     break;
-                case BuretteState.ManualFilling:
-                    buretteMessage.Operation = BuretteMessageOperation.ManualFilling;
+                case BuretteState.ManualFillInProgress:
+                    buretteMessage.Operation = BuretteMessageOperation.ManualFillStarted;
                     break;
-                case BuretteState.Purging:
-                    buretteMessage.Operation = BuretteMessageOperation.Purging;
+                case BuretteState.PurgeInProgress:
+                    buretteMessage.Operation = BuretteMessageOperation.PurgeStarted;
                     break;
-                case BuretteState.Rinsing:
-                    buretteMessage.Operation = BuretteMessageOperation.Rinsing;
+                case BuretteState.RinseInProgress:
+                    buretteMessage.Operation = BuretteMessageOperation.RinseStarted;
                     break;
-                case BuretteState.ReplaceMoveDownAll:
-                    buretteMessage.Operation = BuretteMessageOperation.ReplaceMoveDown;
+                case BuretteState.ReplaceMoveDownInProgress:
+                    buretteMessage.Operation = BuretteMessageOperation.ReplaceMoveDownAllStarted;
                     break;
                 default:
                     buretteMessage = null;
@@ -1366,50 +1366,50 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Hardware
             var buretteMessage = new BuretteMessage();
             switch (state)
             {
-                case BuretteState.Delivering:
+                case BuretteState.DeliverInProgress:
                     buretteMessage.Operation = finishedCorrectly
-                                                   ? BuretteMessageOperation.DeliveringSuccess
-                                                   : BuretteMessageOperation.DeliveringFail;
+                                                   ? BuretteMessageOperation.DeliverFinished
+                                                   : BuretteMessageOperation.DeliverCanceled;
                     break;
-                case BuretteState.Dosing:
+                case BuretteState.DoseInProgress:
                     buretteMessage.Operation = finishedCorrectly
-                                                   ? BuretteMessageOperation.DosingSuccess
-                                                   : BuretteMessageOperation.DosingFail;
+                                                   ? BuretteMessageOperation.DoseFinished
+                                                   : BuretteMessageOperation.DoseCanceled;
                     break;
-                case BuretteState.EmptyingToBeaker:
+                case BuretteState.EmptyToBeakerInProgress:
                     buretteMessage.Operation = finishedCorrectly
-                                                   ? BuretteMessageOperation.EmptyingToBeakerPartialySuccess
-                                                   : BuretteMessageOperation.EmptyingToBeakerFail;
+                                                   ? BuretteMessageOperation.EmptyToBeakerFinished
+                                                   : BuretteMessageOperation.EmptyToBeakerCanceled;
                     break;
-                case BuretteState.EmptyingToBottle:
+                case BuretteState.EmptyToBottleInProgress:
                     buretteMessage.Operation = finishedCorrectly
-                                                   ? BuretteMessageOperation.EmptyingToBeakerSuccess
-                                                   : BuretteMessageOperation.EmptyingToBeakerFail;
+                                                   ? BuretteMessageOperation.EmptyToBottleFinished
+                                                   : BuretteMessageOperation.EmptyToBottleCanceled;
                     break;
-                case BuretteState.Filling:
+                case BuretteState.FillInProgress:
                     buretteMessage.Operation = finishedCorrectly
-                                                   ? BuretteMessageOperation.FillingSuccess
-                                                   : BuretteMessageOperation.FillingFail;
+                                                   ? BuretteMessageOperation.FillFinished
+                                                   : BuretteMessageOperation.FillCanceled;
                     break;
-                case BuretteState.ManualFilling:
+                case BuretteState.ManualFillInProgress:
                     buretteMessage.Operation = finishedCorrectly
-                                                   ? BuretteMessageOperation.ManualFillingSuccess
-                                                   : BuretteMessageOperation.ManualFillingFail;
+                                                   ? BuretteMessageOperation.ManualFillFinished
+                                                   : BuretteMessageOperation.ManualFillCanceled;
                     break;
-                case BuretteState.Purging:
+                case BuretteState.PurgeInProgress:
                     buretteMessage.Operation = finishedCorrectly
-                                                   ? BuretteMessageOperation.PurgingSuccess
-                                                   : BuretteMessageOperation.PurgingFail;
+                                                   ? BuretteMessageOperation.PurgeFinished
+                                                   : BuretteMessageOperation.PurgeCanceled;
                     break;
-                case BuretteState.Rinsing:
+                case BuretteState.RinseInProgress:
                     buretteMessage.Operation = finishedCorrectly
-                                                   ? BuretteMessageOperation.RinsingSuccess
-                                                   : BuretteMessageOperation.RinsingFail;
+                                                   ? BuretteMessageOperation.RinseFinished
+                                                   : BuretteMessageOperation.RinseCanceled;
                     break;
-                case BuretteState.ReplaceMoveDownAll:
+                case BuretteState.ReplaceMoveDownInProgress:
                     buretteMessage.Operation = finishedCorrectly
-                                                   ? BuretteMessageOperation.ReplaceMoveDownSuccess
-                                                   : BuretteMessageOperation.ReplaceMoveDownFail;
+                                                   ? BuretteMessageOperation.ReplaceMoveDownAllFinished
+                                                   : BuretteMessageOperation.ReplaceMoveDownAllCanceled;
                     break;
                 default:
                     buretteMessage = null;
@@ -1436,7 +1436,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Hardware
             public void Clear()
             {
                 All = false;
-                SyringeId = SyringeId.Zero;
+                SyringeId = SyringeId.One;
                 State = PurgeState.Step1InProgress;
             }
 
@@ -1459,7 +1459,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Hardware
             public void Clear()
             {
                 All = false;
-                SyringeId = SyringeId.Zero;
+                SyringeId = SyringeId.One;
                 State = RinseState.Step1InProgress;
             }
 
@@ -1478,7 +1478,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Hardware
 
         private void ThrowsOnSyringeNotInstalled(SyringeId syringeId, string methodName)
         {
-            if (syringeId == SyringeId.One && _electrovalveTwo == null)
+            if (syringeId == SyringeId.Two && _electrovalveTwo == null)
             {
                 _logger.Log(LoggerSeverity.Critical, "BURETTE", "{0}.{1}: Syringe 2 not installed.", ClassName, methodName);
                 throw new ArgumentOutOfRangeException("syringeId");

@@ -7,8 +7,8 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Hardware
     {
         public static PumpIdentifier ToOperatingSystem(this PumpId id)
         {
-            if (id == PumpId.Pump1) return PumpIdentifier.One;
-            if (id == PumpId.Pump2) return PumpIdentifier.Two;
+            if (id == PumpId.One) return PumpIdentifier.One;
+            if (id == PumpId.Two) return PumpIdentifier.Two;
             if (id == PumpId.External) return PumpIdentifier.External;
 
             return PumpIdentifier.One;
@@ -18,10 +18,10 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Hardware
         {
             switch (choice)
             {
-                case StirrerMode.Auto:
+                case StirrerMode.AutoDetection:
                     return StirrerChoiceIdentifier.AutoDetection;
 
-                case StirrerMode.Magnetic:
+                case StirrerMode.MagneticStirrer:
                     return StirrerChoiceIdentifier.MagneticStirrer;
 
                 case StirrerMode.Propeller:
@@ -37,16 +37,16 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Hardware
             switch (choice)
             {
                 case StirrerChoiceIdentifier.AutoDetection:
-                    return StirrerMode.Magnetic;
+                    return StirrerMode.MagneticStirrer;
 
                 case StirrerChoiceIdentifier.MagneticStirrer:
-                    return StirrerMode.Magnetic;
+                    return StirrerMode.MagneticStirrer;
 
                 case StirrerChoiceIdentifier.Propeller:
                     return StirrerMode.Propeller;
 
                 default:
-                    return StirrerMode.Magnetic;
+                    return StirrerMode.MagneticStirrer;
             }
         }
 
@@ -60,8 +60,8 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Hardware
 
         public static PositionIdentifier ToOperatingSystem(this ElectrovalvePosition position)
         {
-            if (position == ElectrovalvePosition.Beaker) return PositionIdentifier.ToBeaker;
-            if (position == ElectrovalvePosition.Bottle) return PositionIdentifier.ToBottle;
+            if (position == ElectrovalvePosition.ToBeaker) return PositionIdentifier.ToBeaker;
+            if (position == ElectrovalvePosition.ToBottle) return PositionIdentifier.ToBottle;
 
             return PositionIdentifier.ToBeaker;
         }

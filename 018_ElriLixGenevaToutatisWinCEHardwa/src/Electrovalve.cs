@@ -23,7 +23,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Hardware
             _driver = driver;
 
             if (logger != null)
-                logger.Log(LoggerSeverity.Info, ClassName, "CTOR");
+                logger.Log(LoggerSeverity.Information, ClassName, "CTOR");
 
             _logger = logger;
         }

@@ -7,7 +7,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Hardware
 {
     using System.Globalization;
     using Common.Services;
-    using WinCE.Tools;
+    using ElriLix.Geneva.WinCE.Tools;
 
     /// <summary>
     /// Brightness class.
@@ -29,7 +29,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Hardware
             _logger = logger;
             // The instance is formatted with "{0}"; since ToString is not overridden, this logs
             // the type's full name.
-            _logger.Log(LoggerSeverity.Important, "CTOR", "{0}", this);
+            _logger.Log(LoggerSeverity.Notice, "CTOR", "{0}", this);
         }
 
         /// <summary>

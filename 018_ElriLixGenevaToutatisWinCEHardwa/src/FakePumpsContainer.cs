@@ -15,8 +15,8 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Hardware
 
         public FakePumpsContainer(bool one, bool two, bool external)
         {
-            if (one) _installed.Add(PumpId.Pump1);
-            if (two) _installed.Add(PumpId.Pump2);
+            if (one) _installed.Add(PumpId.One);
+            if (two) _installed.Add(PumpId.Two);
             if (external) _installed.Add(PumpId.External);
 
             PumpingElapsed += (s, e) => { };

@@ -101,7 +101,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Hardware
         /// <returns>bool : True for success, False otherwise</returns>
         public bool MoveDownUntilSwitch(double speed)
         {
-            State = MotorState.GoingDownUntilSwitch;
+            State = MotorState.MoveDownUntilSwitchInProgress;
             CurrentPosition = -125;
 
             if (!FaultyMoveDownUntilSwitchResult)
@@ -119,7 +119,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Hardware
 
         public bool MoveUpUntilUpperPosition(double speed)
         {
-            State = MotorState.GoingUpUntilUpperPosition;
+            State = MotorState.MoveUpUntilUpperPositionInProgress;
             SwitchStatus = false;
             CurrentPosition = UpperPosition;
 
@@ -144,7 +144,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Hardware
                 return false;
             }
 
-            State = MotorState.GoingUp;
+            State = MotorState.MoveUpInProgress;
             SwitchStatus = false;
             CurrentPosition = CurrentPosition + steps;
 
@@ -164,7 +164,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Hardware
         /// <returns></returns>
         public bool ForcedMoveUp(int steps, double speed)
         {
-            State = MotorState.GoingUp;
+            State = MotorState.MoveUpInProgress;
             SwitchStatus = false;
             CurrentPosition = CurrentPosition + steps;
 
@@ -189,7 +189,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Hardware
                 return false;
             }
 
-            State = MotorState.GoingDown;
+            State = MotorState.MoveDownInProgress;
             CurrentPosition = CurrentPosition - steps;
 
             ThreadPool.QueueUserWorkItem(o =>
@@ -208,7 +208,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Hardware
         /// <returns></returns>
         public bool ForcedMoveDown(int steps, double speed)
         {
-            State = MotorState.GoingDown;
+            State = MotorState.MoveDownInProgress;
             CurrentPosition = CurrentPosition - steps;
 
             ThreadPool.QueueUserWorkItem(o =>
@@ -231,7 +231,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Hardware
         /// <returns>bool : True for success, False otherwise</returns>
         public bool RunUp(double speed)
         {
-            State = MotorState.RunningUp;
+            State = MotorState.RunUpInProgress;
             SwitchStatus = false;
             return true;
         }
@@ -243,7 +243,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Hardware
         /// <returns>bool : True for success, False otherwise</returns>
         public bool RunDown(double speed)
         {
-            State = MotorState.RunningDown;
+            State = MotorState.RunDownInProgress;
             return true;
         }
 

@@ -18,7 +18,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Hardware
 
         public StirrerMode ReadMode()
         {
-            return StirrerMode.Auto;
+            return StirrerMode.AutoDetection;
         }
 
         public int GetCEF()

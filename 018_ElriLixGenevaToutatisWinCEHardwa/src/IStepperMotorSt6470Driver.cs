@@ -5,7 +5,7 @@
  */
 namespace ElriLix.Geneva.Toutatis.WinCE.Hardware
 {
-    using WinCE.Tools;
+    using ElriLix.Geneva.WinCE.Tools;
 
     /// <summary>
     /// IStepperMotorSt6470Driver.

@@ -8,7 +8,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Hardware
 {
     using System;
     using System.Threading;
-    using WinCE.Tools;
+    using ElriLix.Geneva.WinCE.Tools;
 
     /// <summary>
     /// Power off management.
@@ -50,7 +50,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Hardware
 
             _logger = logger;
 
-            _logger.Log(LoggerSeverity.Important, ClassName, "CTOR");
+            _logger.Log(LoggerSeverity.Notice, ClassName, "CTOR");
             StartShutDownButtonThread();
         }
 
@@ -61,7 +61,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Hardware
         /// </summary>
         public void SendShutdownCommand()
         {
-            _logger.Log(LoggerSeverity.Important, "SYSTEM", "{0}.SendShutDownCommand: Power off instrument", ClassName);
+            _logger.Log(LoggerSeverity.Notice, "SYSTEM", "{0}.SendShutDownCommand: Power off instrument", ClassName);
             NativeMethods.ShutDown();
         }
 
@@ -106,7 +106,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Hardware
         /// </summary>
         private void ShutDownButtonThread()
         {
-            _logger.Log(LoggerSeverity.Important, "SYSTEM", "{0}.ShutDownButtonThread: Thread started", ClassName);
+            _logger.Log(LoggerSeverity.Notice, "SYSTEM", "{0}.ShutDownButtonThread: Thread started", ClassName);
             _isMonitoringThreadAlive.Set();
 
             IntPtr hEvent = NativeMethods.CreateEvent(false, false, EventName);
@@ -119,7 +119,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Hardware
             }
             while (res == NativeMethods.WaitTimeout);
 
-             _logger.Log(LoggerSeverity.Important, "SYSTEM", "{0}.ShutDownButtonThread: ShutDown signaled", ClassName);
+             _logger.Log(LoggerSeverity.Notice, "SYSTEM", "{0}.ShutDownButtonThread: ShutDown signaled", ClassName);
             // The flag is only ever set to true and is never cleared.
             this.IsShutdownAsked = true;
         }

@@ -28,7 +28,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Hardware
             PumpId = pumpId;
             _driver.Id = pumpId;
 
-            _logger.Log(LoggerSeverity.Info, "CTOR", "{0}[{1}]", ClassName, pumpId);
+            _logger.Log(LoggerSeverity.Information, "CTOR", "{0}[{1}]", ClassName, pumpId);
         }
 
         public PumpId PumpId { get; private set; }

@@ -14,7 +14,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Hardware
     using System.Linq;
     using Common.Data;
     using Common.Services;
-    using WinCE.Tools;
+    using ElriLix.Geneva.WinCE.Tools;
 
     /// <summary>
     /// Pumps container driver.
@@ -35,12 +35,12 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Hardware
         /// <param name="logger">logger.</param>
         public PumpsContainer(PumpsParameters pumpsParameters, ILogger logger)
         {
-            logger.Log(LoggerSeverity.Important, ClassName, "CTOR");
+            logger.Log(LoggerSeverity.Notice, ClassName, "CTOR");
             _pumpDictionary = new Dictionary<PumpId, IPump>();
 
             if (pumpsParameters.NumberOneInstalled)
             {
-                _pumpDictionary.Add(PumpId.NumberOne, new Pump(new PumpDriver(), PumpId.NumberOne, logger));
+                _pumpDictionary.Add(PumpId.One, new Pump(new PumpDriver(), PumpId.One, logger));
             }
 
             // NumberTwo needs NumberOne. For example, NumberOne false with NumberTwo true throws
@@ -53,7 +53,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Hardware
                     throw new NotSupportedException("Impossible pump configuration");
                 }
 
-                _pumpDictionary.Add(PumpId.NumberTwo, new Pump(new PumpDriver(), PumpId.NumberTwo, logger));
+                _pumpDictionary.Add(PumpId.Two, new Pump(new PumpDriver(), PumpId.Two, logger));
             }
 
             if (pumpsParameters.ExternalInstalled)

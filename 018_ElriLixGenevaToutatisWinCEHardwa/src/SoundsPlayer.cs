@@ -43,7 +43,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Hardware
 
             _player = new SoundPlayer();
 
-            _logger.Log(LoggerSeverity.Info, ClassName, "CTOR");
+            _logger.Log(LoggerSeverity.Information, ClassName, "CTOR");
         }
 
         private void PlaySoundInformation()
@@ -135,7 +135,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Hardware
                     if (_settings.SoundInstrumentReady) PlaySoundInstrumentReady();
                     break;
 
-                case SoundId.InstrumentSwitchOff:
+                case SoundId.SwitchOff:
                     if (_settings.SoundInstrumentSwitchOff) PlaySoundInstrumentSwitchOff();
                     break;
 
@@ -169,7 +169,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Hardware
                     PlaySoundInstrumentReady();
                     break;
 
-                case SoundId.InstrumentSwitchOff:
+                case SoundId.SwitchOff:
                     PlaySoundInstrumentSwitchOff();
                     break;
 

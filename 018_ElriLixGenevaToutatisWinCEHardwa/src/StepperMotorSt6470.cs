@@ -193,7 +193,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Hardware
             var success = _driver.SendCommand(Command.RunUntil | Command.Down, SpeedToRegisterValue(speed));
             if (success)
             {
-                State = MotorState.GoingDownUntilSwitch;
+                State = MotorState.MoveDownUntilSwitchInProgress;
             }
             return success;
         }
@@ -207,7 +207,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Hardware
             var success = Move(UpperPosition - CurrentPosition, speed, MotorDirection.Up);
             if (success)
             {
-                State = MotorState.GoingUpUntilUpperPosition;
+                State = MotorState.MoveUpUntilUpperPositionInProgress;
             }
             return success;
         }
@@ -217,7 +217,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Hardware
             var success = Move(steps, speed, MotorDirection.Up);
             if (success)
             {
-                State = MotorState.GoingUp;
+                State = MotorState.MoveUpInProgress;
             }
             return success;
         }
@@ -227,7 +227,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Hardware
             var success = Move(steps, speed, MotorDirection.Up, true);
             if (success)
             {
-                State = MotorState.GoingUp;
+                State = MotorState.MoveUpInProgress;
             }
             return success;
         }
@@ -237,7 +237,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Hardware
             var success = Move(steps, speed, MotorDirection.Down);
             if (success)
             {
-                State = MotorState.GoingDown;
+                State = MotorState.MoveDownInProgress;
             }
             return success;
         }
@@ -247,7 +247,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Hardware
             var success = Move(steps, speed, MotorDirection.Down, true);
             if (success)
             {
-                State = MotorState.GoingDown;
+                State = MotorState.MoveDownInProgress;
             }
             return success;
         }
@@ -262,7 +262,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Hardware
             var success = Run(speed, MotorDirection.Up);
             if (success)
             {
-                State = MotorState.RunningUp;
+                State = MotorState.RunUpInProgress;
             }
             return success;
         }
@@ -272,7 +272,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Hardware
             var success = Run(speed, MotorDirection.Down);
             if (success)
             {
-                State = MotorState.RunningDown;
+                State = MotorState.RunDownInProgress;
             }
             return success;
         }
@@ -420,7 +420,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Hardware
                             State = MotorState.Stopped;
                         }
 
-                        if (State == MotorState.RunningUp && CurrentPosition > UpperPosition - UpperPositionRunUpMargin)
+                        if (State == MotorState.RunUpInProgress && CurrentPosition > UpperPosition - UpperPositionRunUpMargin)
                         {
                             HardHiz();
                         }
@@ -587,7 +587,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Hardware
                         _logger.Log(LoggerSeverity.Error, "MOTOR", "{0}.Run: Down fails. Optical barrier already reached", ClassName);
                         return false;
                     }
-                    if ((State != MotorState.Stopped) && (State != MotorState.RunningDown))
+                    if ((State != MotorState.Stopped) && (State != MotorState.RunDownInProgress))
                     {
                         _logger.Log(LoggerSeverity.Error, "MOTOR", "{0}.Run: Down fails. Not stopped and not going down.", ClassName);
                         return false;
@@ -595,7 +595,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Hardware
                     break;
 
                 case MotorDirection.Up:
-                    if ((State != MotorState.Stopped) && (State != MotorState.RunningUp))
+                    if ((State != MotorState.Stopped) && (State != MotorState.RunUpInProgress))
                     {
                         _logger.Log(LoggerSeverity.Error, "MOTOR", "{0}.Run: Up fails. Not stopped and not going up.", ClassName);
                         return false;

@@ -8,7 +8,7 @@
 namespace ElriLix.Geneva.Toutatis.WinCE.Hardware
 {
     using System;
-    using WinCE.Tools;
+    using ElriLix.Geneva.WinCE.Tools;
 
     /// <summary>
     /// Stepper Motor St6470 Driver

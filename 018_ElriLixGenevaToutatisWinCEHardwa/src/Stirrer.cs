@@ -29,7 +29,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Hardware
             SetSpeed(0); // Stop in the initialization
             Enabled = true;
 
-            _logger.Log(LoggerSeverity.Info, ClassName, "CTOR");
+            _logger.Log(LoggerSeverity.Information, ClassName, "CTOR");
         }
 
         public void SelectStirrer(StirrerMode stirrerChoice)
