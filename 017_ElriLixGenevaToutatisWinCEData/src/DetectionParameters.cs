@@ -9,6 +9,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Data
     [XmlInclude(typeof(EPDetectionParameters))]
     [XmlInclude(typeof(AngleDetectionParameters))]
     [XmlInclude(typeof(IPDetectionParameters))]
+    [XmlInclude(typeof(KFDetectionParameters))]
     public abstract class DetectionParameters
     {
         /// <summary>
