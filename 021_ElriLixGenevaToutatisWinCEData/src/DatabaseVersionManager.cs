@@ -194,7 +194,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Data
 
             using (var reader = new StreamReader(typeof(DatabaseVersionManager).Assembly.GetManifestResourceStream(InitialTablesResourceName)))
             {
-                var lines = reader.ReadToEnd().Split('\n');
+                var lines = reader.ReadToEnd().Replace("\r", string.Empty).Split('\n');
                 var script = string.Join("\n", Array.FindAll(lines, line => !line.StartsWith("--", StringComparison.Ordinal)));
                 foreach (var statement in script.Split(new[] { ";\n" }, StringSplitOptions.RemoveEmptyEntries))
                 {
