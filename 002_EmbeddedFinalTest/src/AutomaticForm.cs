@@ -113,7 +113,7 @@ namespace Embedded_FinalTest
             bool stirrerTest = true;
 
             // Verify the magnetic stirrer CEF
-            _stirrer.SelectStirrer(StirrerMode.Magnetic);
+            _stirrer.SelectStirrer(StirrerMode.MagneticStirrer);
             _stirrer.StartStirring(20);
             Thread.Sleep(5000);
             _testResults.MagneticStirrerCEF = _stirrer.GetCEF();

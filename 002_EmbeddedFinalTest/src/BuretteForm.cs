@@ -16,8 +16,6 @@ using ElriLix.Geneva.Common.Services;
 using ElriLix.Geneva.Common.Data;
 using ElriLix.Geneva.Toutatis.WinCE.Hardware;
 using ElriLix.Geneva.WinCE.Tools;
-using ElriLix.Geneva.Common.Data.InstrumentResources;
-using ElriLix.Geneva.Common.Data.Jobs;
 
 namespace Embedded_FinalTest
 {
@@ -199,7 +197,7 @@ namespace Embedded_FinalTest
             _firstProbeReady = false;
             _secondProbeReady = false;
             _balanceZero = 0;
-            _syringe = SyringeId.Syringe1;
+            _syringe = SyringeId.One;
 
             _parameters = parameters;
             _burette = burette;
@@ -368,13 +366,13 @@ namespace Embedded_FinalTest
         }
 
         /// <summary>
-        /// Starts the run only when the burette state is not UpToDate; otherwise the click does
+        /// Starts the run only when the burette state is not filling (the fill of the constructor); otherwise the click does
         /// nothing. It clears earlier measurements, resets the counters, subscribes only to ready
         /// devices and begins at PurgeSyringes.
         /// </summary>
         private void btnYes_Click(object sender, EventArgs e)
         {
-            if (_burette.State != BuretteState.UpToDate)
+            if (_burette.State != BuretteState.FillInProgress)
             {
                 lblText.Visible = false;
                 lblBalance.Visible = true;
@@ -454,7 +452,7 @@ namespace Embedded_FinalTest
         private void timer1_Tick(object sender, EventArgs e)
         {
             // Restores the cursor that the constructor set to WaitCursor.
-            if (_burette.State != BuretteState.UpToDate)
+            if (_burette.State != BuretteState.FillInProgress)
             {
                 Cursor.Current = Cursors.Default;
             }
@@ -469,11 +467,11 @@ namespace Embedded_FinalTest
             if (_electrodeInfo.Count != 0)
             {
                 _electrodeData = _electrodeInfo.First();
-                lblElectrode.Text = string.Format("Electrode data: {0}°C / Count: {1}\n", ResolutionHelper.ToString(_electrodeData.Temperature, Resolution.Resolution2), _electrodeData.TickCount.ToString());
+                lblElectrode.Text = string.Format("Electrode data: {0}°C / Count: {1}\n", ResolutionHelper.ToString(_electrodeData.Temperature, Resolution.TwoDecimals), _electrodeData.TickCount.ToString());
                 _electrodeInfo.Clear();
             }
 
-            lblBurette.Text = string.Format("Burette data: {0} / Step: {1} / Delivered volume: {2}mL\n", _syringe == SyringeId.Syringe1 ? "First syringe" : "Second syringe", _buretteTestStep.ToString(), _volumeToBeDelivered);
+            lblBurette.Text = string.Format("Burette data: {0} / Step: {1} / Delivered volume: {2}mL\n", _syringe == SyringeId.One ? "First syringe" : "Second syringe", _buretteTestStep.ToString(), _volumeToBeDelivered);
 
             if (_closeForm)
             {
@@ -527,9 +525,9 @@ namespace Embedded_FinalTest
                         // Fill, ++ moves from Fill to Computation.
                         if (_burette.InstalledSyringes.Count > 1)
                         {
-                            if (_syringe == SyringeId.Syringe1)
+                            if (_syringe == SyringeId.One)
                             {
-                                _syringe = SyringeId.Syringe2;
+                                _syringe = SyringeId.Two;
                                 _volumeToBeDelivered = _burette.GetSyringeSize(_syringe) * _parameters.DefinitonDifferentVolume.First() / 100.0;
                                 _buretteTestStep = BuretteTestStep.DeliverInit;
                             }
@@ -752,7 +750,7 @@ namespace Embedded_FinalTest
             double pressureInMbar = _parameters.PressureInmbar;
             double humidityInPercent = _parameters.HumidityInPer;
             double airDensity = 0;
-            SyringeId currentSyringe = SyringeId.Syringe1;
+            SyringeId currentSyringe = SyringeId.One;
             List<double> syringeLoad = new List<double>();
             List<double> systematicErrorInUnL = new List<double>();
             List<double> systematicErrorInPercent = new List<double>();
@@ -915,7 +913,7 @@ namespace Embedded_FinalTest
                 _buretteTestResults.SyringeTestResults.Add(syringeTestResults);
 
                 // After the first pass, any later syringe is looked up as Syringe2 for its size.
-                currentSyringe = SyringeId.Syringe2;
+                currentSyringe = SyringeId.Two;
             }
 
             // The overall status can only move to Failed here; a run with no failures keeps the

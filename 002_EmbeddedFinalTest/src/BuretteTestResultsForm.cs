@@ -10,10 +10,7 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
-using Toutatis.Properties;
-using Toutatis.Drivers;
 using ElriLix.Geneva.Common.Data;
-using Toutatis.DataAccess;
 using Renvaren.Controls.SmartGrid;
 using Renvaren.Controls.CompactChart;
 using System.Linq;
@@ -167,8 +164,8 @@ namespace Embedded_FinalTest
 
             //Alway add labels series to X CategorySeries
             Series chartSeriesLabels = new SeriesLabels(Color.Empty, "Labels", VolumeTarget.ToArray());
-            Series chartSeriesSystematicError = new SeriesByData(Color.Coral, "Systematic Error", averageSystErrorInPer.ToArray()) { DisplayType = SeriesDisplay.Current };
-            Series chartSeriesRandomError = new SeriesByData(Color.MediumPurple, "Random Error", randomErrorInPer.ToArray()) { DisplayType = SeriesDisplay.Current };
+            Series chartSeriesSystematicError = new SeriesByData(Color.Coral, "Systematic Error", averageSystErrorInPer.ToArray()) { DisplayType = SeriesDisplay.Primary };
+            Series chartSeriesRandomError = new SeriesByData(Color.MediumPurple, "Random Error", randomErrorInPer.ToArray()) { DisplayType = SeriesDisplay.Primary };
 
             List<double> SystematicErrorMax = new List<double>();
             List<double> SystematicErrorMin = new List<double>();
@@ -180,8 +177,8 @@ namespace Embedded_FinalTest
                 SystematicErrorMin.Add(-1 * maxSystematicErrorInPer);
             }
 
-            Series chartSeriesSystematicErrorLimitMax = new SeriesByData(Color.Coral, "Systematic Error Limit Max", SystematicErrorMax.ToArray()) { DisplayType = SeriesDisplay.Current };
-            Series chartSeriesSystematicErrorLimitMin = new SeriesByData(Color.Coral, "Systematic Error Limit Min", SystematicErrorMin.ToArray()) { DisplayType = SeriesDisplay.Current };
+            Series chartSeriesSystematicErrorLimitMax = new SeriesByData(Color.Coral, "Systematic Error Limit Max", SystematicErrorMax.ToArray()) { DisplayType = SeriesDisplay.Primary };
+            Series chartSeriesSystematicErrorLimitMin = new SeriesByData(Color.Coral, "Systematic Error Limit Min", SystematicErrorMin.ToArray()) { DisplayType = SeriesDisplay.Primary };
 
             List<double> RandomErrorMax = new List<double>();
             List<double> RandomErrorMin = new List<double>();
@@ -191,8 +188,8 @@ namespace Embedded_FinalTest
                 RandomErrorMin.Add(-1 * maxRandomErrorInPer);
             }
 
-            Series chartSeriesRandomErrorLimitMax = new SeriesByData(Color.MediumPurple, "Random Error Limit Max", RandomErrorMax.ToArray()) { DisplayType = SeriesDisplay.Current };
-            Series chartSeriesRandomErrorLimitMin = new SeriesByData(Color.MediumPurple, "Random Error Limit Min", RandomErrorMin.ToArray()) { DisplayType = SeriesDisplay.Current };
+            Series chartSeriesRandomErrorLimitMax = new SeriesByData(Color.MediumPurple, "Random Error Limit Max", RandomErrorMax.ToArray()) { DisplayType = SeriesDisplay.Primary };
+            Series chartSeriesRandomErrorLimitMin = new SeriesByData(Color.MediumPurple, "Random Error Limit Min", RandomErrorMin.ToArray()) { DisplayType = SeriesDisplay.Primary };
 
 
             syringeChart.Series.Add(chartSeriesLabels);
@@ -207,12 +204,12 @@ namespace Embedded_FinalTest
             syringeChart.Margin = new MarginPadding(40, 16, 20, 16);
             syringeChart.ChartType = ChartType.LineChart;
             syringeChart.LineChart.XSeriesName = "Labels";
-            syringeChart.LineChart.MarkerStyle = MarkerStyle.EvenPoint;
+            syringeChart.LineChart.MarkerStyle = MarkerStyle.Dot;
             syringeChart.LineChart.LineSize = 3;
             syringeChart.LineChart.PrimaryAxis.FormatString = "{0:F1}%";
             // The value axis is fixed at -0.3 to 0.3 in steps of 0.1 rather than computed from the
             // data, labelled like -0.3%.
-            syringeChart.LineChart.PrimaryAxis.AxisComputation = AxisComputation.NumberOfUnits;
+            syringeChart.LineChart.PrimaryAxis.AxisComputation = AxisComputation.Manual;
             syringeChart.LineChart.PrimaryAxis.Minimum = -0.3;
             syringeChart.LineChart.PrimaryAxis.Maximum = 0.3;
             syringeChart.LineChart.PrimaryAxis.Unit = 0.1;

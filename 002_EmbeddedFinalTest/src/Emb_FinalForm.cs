@@ -48,13 +48,13 @@ namespace Embedded_FinalTest
         /// Polled at start-up for up to WaitForUsbPlugDelay seconds; in normal mode the parameter
         /// file is deleted from this folder before the restart.
         /// </summary>
-        public const string InstallationFolder = @"\Hard Disk\GARLAVIA\SOFT";         /// Warning : not the same between cold WinCE and real usage
+        public static readonly string InstallationFolder = DevicePath(@"\Hard Disk\GARLAVIA\SOFT");         /// Warning : not the same between cold WinCE and real usage
 
         /// <summary>
         /// Target root for the results copy; CopyTestResult does not return until this folder
         /// exists.
         /// </summary>
-        private const string USBFolder = @"\Hard Disk";                     /// Warning : not the same between cold WinCE and real usage
+        private static readonly string USBFolder = DevicePath(@"\Hard Disk");                     /// Warning : not the same between cold WinCE and real usage
         private const string BootRegistryPath = @"init";
         /// <summary>
         /// Name of the string value under the BootRegistryPath subkey of HKEY_LOCAL_MACHINE that
@@ -237,7 +237,7 @@ namespace Embedded_FinalTest
             // open.
             if (!debugMode && !testParametersFile.ServiceMode)
             {
-                string exePath = Path.Combine(ApplicationFolder, ExeName);
+                string exePath = Path.Combine(DevicePath(ApplicationFolder), ExeName);
                 // The boot value points to the application executable when it is installed,
                 // otherwise to the shell.
                 if (File.Exists(exePath))
@@ -259,6 +259,21 @@ namespace Embedded_FinalTest
             }
         }
 
+        /// <summary>
+        /// Resolves a path of the device. On the device it stays as is; elsewhere the application
+        /// folder (\IFLASH\Toutatis) is the program's folder and the other roots, such as the
+        /// USB stick (\Hard Disk), are folders in it.
+        /// </summary>
+        internal static string DevicePath(string path)
+        {
+            if (SystemHelper.IsWinCEDevice)
+                return path;
+
+            if (path.StartsWith(ApplicationFolder, StringComparison.OrdinalIgnoreCase))
+                path = path.Substring(ApplicationFolder.Length);
+            return Path.Combine(PathHelper.GetApplicationPath(), path.TrimStart('\\').Replace('\\', Path.DirectorySeparatorChar));
+        }
+
         private void UpdateInitRegistry(string registryPath)
         {
             // Opened writable. Flush forces the value to storage before the caller restarts the
@@ -272,7 +287,7 @@ namespace Embedded_FinalTest
         /// <summary>
         /// Chooses the worker from the runtime type of the parameter entry; an entry of any other
         /// type adds no worker and is silently skipped. Pump and burette entries re-read the model
-        /// parameters on every call.
+        /// parameters on every call. Off the device the hardware is the code's own fakes.
         /// </summary>
         private void CreateWorkerList(TestParameters testParameter, List<TestWorker> workers, BasicLogger basicLogger, bool serviceMode)
         {
@@ -287,13 +302,13 @@ namespace Embedded_FinalTest
             else if (testParameter is PumpTestParameters)
             {
                 ModelParameters modelParameters = ModelParametersFactory.GetModelParameters();
-                workers.Add(new PumpWorker(testParameter as PumpTestParameters, new PumpsContainer(modelParameters.PumpsParameters, basicLogger)));
+                workers.Add(new PumpWorker(testParameter as PumpTestParameters, SystemHelper.IsWinCEDevice ? new PumpsContainer(modelParameters.PumpsParameters, basicLogger) : (IPumpsContainer)new FakePumpsContainer()));
             }
             else if (testParameter is AutomaticTestParameters)
             {
                 // GetMeasureProvider returns null when no electrode connects within 5 s, and that
                 // null is passed to the worker unchanged.
-                workers.Add(new AutomaticWorker(testParameter as AutomaticTestParameters, GetMeasureProvider(), new Stirrer(new StirrerDriver(), basicLogger)));
+                workers.Add(new AutomaticWorker(testParameter as AutomaticTestParameters, GetMeasureProvider(), new Stirrer(SystemHelper.IsWinCEDevice ? new StirrerDriver() : (IStirrerDriver)new FakeStirrerDriver(), basicLogger)));
             }
             else if (testParameter is BuretteTestParameters)
             {
@@ -303,11 +318,11 @@ namespace Embedded_FinalTest
                 // instance; all of them go into one burette with a single stepper motor.
                 foreach (SyringeParameters syringeParameters in modelParameters.SyringesParameters)
                 {
-                    Syringe syringe = new Syringe(syringeParameters, new ElriLix.Geneva.Toutatis.WinCE.Hardware.Electrovalve(new ElectrovalveDriver(), basicLogger));
+                    Syringe syringe = new Syringe(syringeParameters, new ElriLix.Geneva.Toutatis.WinCE.Hardware.Electrovalve(SystemHelper.IsWinCEDevice ? new ElectrovalveDriver() : (IElectrovalveDriver)new FakeElectrovalveDriver(), basicLogger));
                     listSyringe.Add(syringe);
                 }
 
-                workers.Add(new BuretteWorker(testParameter as BuretteTestParameters, new Burette(basicLogger, modelParameters.BuretteParameters, new ReadOnlyCollection<Syringe>(listSyringe), new ElriLix.Geneva.Toutatis.WinCE.Hardware.StepperMotorSt6470(new StepperMotorSt6470Driver(basicLogger))), GetMeasureProvider(), _sampler, _balance, serviceMode));
+                workers.Add(new BuretteWorker(testParameter as BuretteTestParameters, new Burette(basicLogger, modelParameters.BuretteParameters, new ReadOnlyCollection<Syringe>(listSyringe), SystemHelper.IsWinCEDevice ? new ElriLix.Geneva.Toutatis.WinCE.Hardware.StepperMotorSt6470(new StepperMotorSt6470Driver(basicLogger)) : (IStepperMotor)new FakeStepperMotoSt6470()), GetMeasureProvider(), _sampler, _balance, serviceMode));
             }
         }
 

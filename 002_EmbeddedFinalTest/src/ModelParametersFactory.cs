@@ -28,13 +28,13 @@ namespace Embedded_FinalTest
 
             if (_modelParameters == null)
             {
-                pathFile = Path.Combine("\\IFLASH\\Toutatis", "Model.txt");
+                pathFile = Path.Combine(Emb_FinalForm.DevicePath(Emb_FinalForm.ApplicationFolder), "Model.txt");
 
                 if (!File.Exists(pathFile))
                 {
                     // The folder must exist before File.CreateText can create the file, and
                     // CreateDirectory does nothing if it is already there.
-                    Directory.CreateDirectory(@"\IFLASH\Toutatis");
+                    Directory.CreateDirectory(Path.GetDirectoryName(pathFile));
                     StreamWriter createdwriter = File.CreateText(pathFile);
                     createdwriter.WriteLine("AT1122");
                     createdwriter.Close();

@@ -7,8 +7,6 @@
  */
 using System;
 using System.Windows.Forms;
-using Toutatis.Properties;
-using Toutatis.Drivers;
 using ElriLix.Geneva.Common.Services;
 
 

@@ -6,7 +6,6 @@
  */
 using System;
 using System.Collections.Generic;
-using Renvaren.Controls.OutlookControls;
 using System.Xml.Serialization;
 
 namespace Embedded_FinalTest

@@ -14,7 +14,6 @@ using ElriLix.Geneva.Common.Data;
 using ElriLix.Geneva.Common.Services;
 using ElriLix.Geneva.Toutatis.WinCE.Data;
 using ElriLix.Geneva.Toutatis.WinCE.Hardware;
-using ElriLix.Geneva.Toutatis.WinCE.Services;
 
 namespace Embedded_FinalTest
 {

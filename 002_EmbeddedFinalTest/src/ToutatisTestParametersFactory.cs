@@ -2,7 +2,6 @@
  * Loads the test parameters from a fixed XML path on the hard disk on the first call and keeps
  * them in a static field. Later calls return the same object without reading the file again.
  */
-using ElriLix.Geneva.Toutatis.WinCE.Services;
 using System.Diagnostics.CodeAnalysis;
 using System.IO;
 using ElriLix.Geneva.Toutatis.WinCE.Hardware;
@@ -27,7 +26,7 @@ namespace Embedded_FinalTest
 
             if (_toutatisTestParameters == null) 
             {
-                pathFileToutatisTestResourceNames = Path.Combine("\\Hard Disk\\GARLAVIA\\SOFT",
+                pathFileToutatisTestResourceNames = Path.Combine(Emb_FinalForm.InstallationFolder,
                                                        "ToutatisTestParameters.xml");
 
 

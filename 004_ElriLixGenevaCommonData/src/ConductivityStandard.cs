@@ -77,25 +77,25 @@ namespace ElriLix.Geneva.Common.Data
                     return kcl1_000M;
 
                 case ConductivityStandardType.NaCl_18mSPerCm:
-                    var nacl18mSPerCm = new NaClConductivityStandard25C(new Conductivity(18, ConductivityUnit.mSPerCm, Resolution.Seven));
+                    var nacl18mSPerCm = new NaClConductivityStandard25C(new Conductivity(18, ConductivityUnit.mSPerCm, Resolution.TooManyDecimals));
                     nacl18mSPerCm.MinimumTemperature = new Celsius(0);
                     nacl18mSPerCm.MaximumTemperature = new Celsius(100);
                     return nacl18mSPerCm;
 
                 case ConductivityStandardType.NaCl_1000uSPerCm:
-                    var nacl1000uSPerCm = new NaClConductivityStandard25C(new Conductivity(1000, ConductivityUnit.uSPerCm, Resolution.Seven));
+                    var nacl1000uSPerCm = new NaClConductivityStandard25C(new Conductivity(1000, ConductivityUnit.uSPerCm, Resolution.TooManyDecimals));
                     nacl1000uSPerCm.MinimumTemperature = new Celsius(0);
                     nacl1000uSPerCm.MaximumTemperature = new Celsius(100);
                     return nacl1000uSPerCm;
 
                 case ConductivityStandardType.NaCl_0_05Percent:
-                    var nacl0_05PerCent = new NaClConductivityStandard25C(new Conductivity(1015, ConductivityUnit.uSPerCm, Resolution.Seven));
+                    var nacl0_05PerCent = new NaClConductivityStandard25C(new Conductivity(1015, ConductivityUnit.uSPerCm, Resolution.TooManyDecimals));
                     nacl0_05PerCent.MinimumTemperature = new Celsius(0);
                     nacl0_05PerCent.MaximumTemperature = new Celsius(100);
                     return nacl0_05PerCent;
 
                 case ConductivityStandardType.NaCl_25uSPerCm:
-                    var nacl25uSPerCm = new NaClConductivityStandard25C(new Conductivity(25, ConductivityUnit.uSPerCm, Resolution.Seven));
+                    var nacl25uSPerCm = new NaClConductivityStandard25C(new Conductivity(25, ConductivityUnit.uSPerCm, Resolution.TooManyDecimals));
                     nacl25uSPerCm.MinimumTemperature = new Celsius(0);
                     nacl25uSPerCm.MaximumTemperature = new Celsius(110);
                     return nacl25uSPerCm;

@@ -111,7 +111,7 @@ namespace ElriLix.Geneva.Common.Data
         }
 
         public Constant(double value)
-            : this(value, Resolution.Three)
+            : this(value, Resolution.ThreeDecimals)
         {
         }
 
@@ -168,7 +168,7 @@ namespace ElriLix.Geneva.Common.Data
         }
 
         public pH(double value)
-            : this(value, Resolution.Three)
+            : this(value, Resolution.ThreeDecimals)
         {
         }
 
@@ -291,7 +291,7 @@ namespace ElriLix.Geneva.Common.Data
         }
 
         public ResultConcentration(double value, ResultConcentrationUnit unit)
-            : base(value, Resolution.Three)
+            : base(value, Resolution.ThreeDecimals)
         {
             this.Unit = unit;
         }
@@ -627,12 +627,12 @@ namespace ElriLix.Geneva.Common.Data
         }
 
         public Voltage(double value)
-            : this(value, VoltageUnit.mV, Resolution.One)
+            : this(value, VoltageUnit.mV, Resolution.OneDecimal)
         {
         }
 
         public Voltage(double value, VoltageUnit unit)
-            : this(value, unit, Resolution.One)
+            : this(value, unit, Resolution.OneDecimal)
         {
         }
 
@@ -709,7 +709,7 @@ namespace ElriLix.Geneva.Common.Data
         }
 
         public Current(double value, CurrentUnit unit)
-            : this(value, unit, Resolution.Three)
+            : this(value, unit, Resolution.ThreeDecimals)
         {
         }
 
@@ -802,7 +802,7 @@ namespace ElriLix.Geneva.Common.Data
         }
 
         public TitrantConcentration(double value, TitrantUnit unit)
-            : this(value, unit, Resolution.Zero)
+            : this(value, unit, Resolution.Integer)
         {
         }
 

@@ -61,7 +61,7 @@ namespace ElriLix.Geneva.Common.Data
             return new Conductivity(
                 conductivity,
                 ConductivityUnit.uSPerCm,
-                Resolution.Two);
+                Resolution.TwoDecimals);
         }
 
         #endregion

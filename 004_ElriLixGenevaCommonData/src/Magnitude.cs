@@ -23,7 +23,7 @@ namespace ElriLix.Geneva.Common.Data
         /// </summary>
         /// <param name="value">The value.</param>
         protected Magnitude(double value)
-            : this(value, Resolution.Seven)
+            : this(value, Resolution.TooManyDecimals)
         {
         }
 
@@ -153,7 +153,7 @@ namespace ElriLix.Geneva.Common.Data
         /// <param name="value">The value.</param>
         /// <param name="unit">The unit.</param>
         public Duration(double value, DurationUnit unit)
-            : base(value, Resolution.Unit)
+            : base(value, Resolution.Integer)
         {
             Unit = unit;
         }
@@ -378,7 +378,7 @@ namespace ElriLix.Geneva.Common.Data
         /// </summary>
         /// <param name="value">The value.</param>
         public Celsius(double value)
-            : base(value, Resolution.OneDigit)
+            : base(value, Resolution.OneDecimal)
         {
         }
 
@@ -546,7 +546,7 @@ namespace ElriLix.Geneva.Common.Data
         /// </summary>
         /// <param name="slope">The slope.</param>
         public pHSensibility(pHSlope slope)
-            : base(slope.Value, Resolution.OneDigit)
+            : base(slope.Value, Resolution.OneDecimal)
         {
             _slope = slope;
         }
@@ -594,7 +594,7 @@ namespace ElriLix.Geneva.Common.Data
         /// </summary>
         /// <param name="value">The value.</param>
         public pHSlope(double value)
-            : base(value, Resolution.TwoDigits)
+            : base(value, Resolution.TwoDecimals)
         {
         }
 
@@ -653,7 +653,7 @@ namespace ElriLix.Geneva.Common.Data
         /// <param name="value">The value.</param>
         /// <param name="unit">The unit.</param>
         public CellConstant(double value, CellConstantUnit unit)
-            : base(value, Resolution.TwoDigits)
+            : base(value, Resolution.TwoDecimals)
         {
             Unit = unit;
         }
@@ -708,7 +708,7 @@ namespace ElriLix.Geneva.Common.Data
         /// <param name="value">The value.</param>
         /// <param name="unit">The unit.</param>
         public Amount(double value, AmountUnit unit)
-            : this(value, unit, Resolution.Unit)
+            : this(value, unit, Resolution.Integer)
         {
         }
 
@@ -785,7 +785,7 @@ namespace ElriLix.Geneva.Common.Data
         /// <param name="value">The value.</param>
         /// <param name="unit">The unit.</param>
         public StandardConcentration(double value, StandardConcentrationUnit unit)
-            : this(value, unit, Resolution.OneDigit)
+            : this(value, unit, Resolution.OneDecimal)
         {
         }
 
@@ -880,7 +880,7 @@ namespace ElriLix.Geneva.Common.Data
         /// Initializes a new instance of the <see cref="Volume"/> class.
         /// </summary>
         public Volume()
-            : this(0, VolumeUnit.mL, Resolution.Four)
+            : this(0, VolumeUnit.mL, Resolution.FourDecimals)
         {
         }
 
@@ -889,7 +889,7 @@ namespace ElriLix.Geneva.Common.Data
         /// </summary>
         /// <param name="value">The value.</param>
         public Volume(double value)
-            : this(value, VolumeUnit.mL, Resolution.Four)
+            : this(value, VolumeUnit.mL, Resolution.FourDecimals)
         {
         }
 
@@ -899,7 +899,7 @@ namespace ElriLix.Geneva.Common.Data
         /// <param name="value">The value.</param>
         /// <param name="unit">The unit.</param>
         public Volume(double value, VolumeUnit unit)
-            : this(value, unit, Resolution.Four)
+            : this(value, unit, Resolution.FourDecimals)
         {
         }
 
@@ -1004,7 +1004,7 @@ namespace ElriLix.Geneva.Common.Data
         /// <param name="value">The value.</param>
         /// <param name="unit">The unit.</param>
         public Weight(double value, WeightUnit unit)
-            : base(value, Resolution.TwoDigits)
+            : base(value, Resolution.TwoDecimals)
         {
             Unit = unit;
         }
@@ -1107,7 +1107,7 @@ namespace ElriLix.Geneva.Common.Data
         /// </summary>
         /// <param name="titer">The titer.</param>
         public Titer(double titer)
-            : this(titer, Resolution.Three)
+            : this(titer, Resolution.ThreeDecimals)
         {
         }
 
@@ -1154,7 +1154,7 @@ namespace ElriLix.Geneva.Common.Data
         /// ctor
         /// </summary>
         public SyringeVolume()
-            : this(0, SyringeVolumeUnit.mL, Resolution.Four)
+            : this(0, SyringeVolumeUnit.mL, Resolution.FourDecimals)
         {
         }
 
@@ -1163,7 +1163,7 @@ namespace ElriLix.Geneva.Common.Data
         /// </summary>
         /// <param name="value">The volume value</param>
         public SyringeVolume(double value)
-            : this(value, SyringeVolumeUnit.mL, Resolution.Four)
+            : this(value, SyringeVolumeUnit.mL, Resolution.FourDecimals)
         {
         }
 
@@ -1173,7 +1173,7 @@ namespace ElriLix.Geneva.Common.Data
         /// <param name="value">The volume value</param>
         /// <param name="unit">The volume unit</param>
         public SyringeVolume(double value, SyringeVolumeUnit unit)
-            : this(value, unit, Resolution.Four)
+            : this(value, unit, Resolution.FourDecimals)
         {
         }
 

@@ -87,13 +87,13 @@ namespace ElriLix.Geneva.Common.Data
             Conductivity datas = new Conductivity(
                 r25 * (1 + sumDividedBy100 * (t - referenceTemperature)),
                 ConductivityUnit.mSPerCm,
-                Resolution.Seven);
+                Resolution.TooManyDecimals);
 
             //Return the bring back the converted result by the unit and the resolution expected
             return new Conductivity(
                 datas.ConvertTo(this._conductivityAt25C.Unit),
                 this._conductivityAt25C.Unit,
-                Resolution.Two);
+                Resolution.TwoDecimals);
         }
 
         #endregion

@@ -15,6 +15,15 @@ namespace ElriLix.Geneva.Common.Data
 		MpH = 10,
 		ISE_1 = 11,
 		ORP_1 = 12,
-		PtPt = 13
+		PtPt = 13,
+
+		/// <summary>Analog current input, 1 to 20 mA.</summary>
+		CurrentInput1to20mA = 14,
+		/// <summary>Analog current input, 4 to 20 mA.</summary>
+		CurrentInput4to20mA = 15,
+		/// <summary>Analog voltage input, 0 to 5 V.</summary>
+		VoltageInput0to5V = 16,
+		/// <summary>Analog voltage input, 0 to 10 V.</summary>
+		VoltageInput0to10V = 17
   }
 }

@@ -31,7 +31,7 @@ namespace ElriLix.Geneva.Common.Services
         /// </summary>
         public ElectrodeConnectionManager(ILogger logger)
         {
-            logger.Log(LoggerSeverity.Info, ClassName, "CTOR");
+            logger.Log(LoggerSeverity.Information, ClassName, "CTOR");
 
             _logger = logger;
         }
@@ -55,7 +55,7 @@ namespace ElriLix.Geneva.Common.Services
         /// </summary>
         public void StartElectrodeDetection(IEnumerable<string> portNames)
         {
-            _logger.Log(LoggerSeverity.Info, "PROBE", "{0}.StartElectrodeDetection", ClassName);
+            _logger.Log(LoggerSeverity.Information, "PROBE", "{0}.StartElectrodeDetection", ClassName);
 
             ModbusChannelFactory channelFactory = new ModbusChannelFactory();
 
@@ -82,7 +82,7 @@ namespace ElriLix.Geneva.Common.Services
         /// </summary>
         public void StopElectrodeDetection()
         {
-            _logger.Log(LoggerSeverity.Info, "PROBE", "{0}.StopElectrodeDetection", ClassName);
+            _logger.Log(LoggerSeverity.Information, "PROBE", "{0}.StopElectrodeDetection", ClassName);
 
             lock (_lockChannels)
             {
@@ -106,7 +106,7 @@ namespace ElriLix.Geneva.Common.Services
         /// </summary>
         private void DeviceConnectedHandler(object sender, EventArgs e)
         {
-            _logger.Log(LoggerSeverity.Info, "PROBE", "{0}.DeviceConnectedHandler event received", ClassName);
+            _logger.Log(LoggerSeverity.Information, "PROBE", "{0}.DeviceConnectedHandler event received", ClassName);
 
             IModbusChannel channel;
             SmartProbe smartProbe;

@@ -186,7 +186,7 @@ namespace ElriLix.Geneva.Common.Services
             {
                 if (_hasAccessRights != value)
                 {
-                    Logger.Log(LoggerSeverity.Info, "HARDWARE", "{0}.HasAccessRights= {1}", this, value);
+                    Logger.Log(LoggerSeverity.Information, "HARDWARE", "{0}.HasAccessRights= {1}", this, value);
                     _hasAccessRights = value;
                 }
                 if (value == false)

@@ -32,7 +32,7 @@ namespace ElriLix.Geneva.Common.Services
         /// <param name="logger">Logger (singleton instance)</param>
         internal SmartProbe(Intellical intellical, ILogger logger)
         {
-            var connectionStart = new ProbeMessage(ProbeStateMessage.ConnectionStart, intellical.PortComId);
+            var connectionStart = new ProbeMessage(ProbeStateMessage.Install, intellical.PortComId);
             Messenger.Default.Send(connectionStart);
             if (logger == null)
             {
@@ -50,7 +50,7 @@ namespace ElriLix.Geneva.Common.Services
             // add the receive intellical data event handler
             // in order to convert it to smart probe event
             _intellical.MeasurementReceived += IntellicalMeasureHandler;
-            connectionStart.Operation = ProbeStateMessage.ConnectionComplete;
+            connectionStart.Operation = ProbeStateMessage.Connected;
             Messenger.Default.Send(connectionStart);
             ElectrodeHasBeenDisconnected = false;
         }
@@ -65,7 +65,7 @@ namespace ElriLix.Geneva.Common.Services
             _logger.Log(LoggerSeverity.Debug, "MEAS", "{0}.Disconnect", this);
             _intellical.MeasurementReceived -= IntellicalMeasureHandler;
             ElectrodeHasBeenDisconnected = true;
-            var disconnect = new ProbeMessage(ProbeStateMessage.Disconnecting, _intellical.PortComId);
+            var disconnect = new ProbeMessage(ProbeStateMessage.Remove, _intellical.PortComId);
             Messenger.Default.Send(disconnect);
         }
 
@@ -388,7 +388,7 @@ namespace ElriLix.Geneva.Common.Services
             get
             {
                 _logger.Log(LoggerSeverity.Debug, "Probe", "SmartProbe load histories");
-                var sendConnectionStart = new ProbeMessage(ProbeStateMessage.ConnectionStart, _intellical.PortComId);
+                var sendConnectionStart = new ProbeMessage(ProbeStateMessage.Install, _intellical.PortComId);
                 Messenger.Default.Send(sendConnectionStart);
 
                 var pHAdapter = _intellical as pHIntellical;
@@ -423,7 +423,7 @@ namespace ElriLix.Geneva.Common.Services
                     }
                 }
                 
-                sendConnectionStart.Operation = ProbeStateMessage.ConnectionComplete;
+                sendConnectionStart.Operation = ProbeStateMessage.Connected;
                 sendConnectionStart.PortComId = _intellical.PortComId;
                 Messenger.Default.Send(sendConnectionStart);
                 _logger.Log(LoggerSeverity.Debug, "Probe", "SmartProbe load histories complete");

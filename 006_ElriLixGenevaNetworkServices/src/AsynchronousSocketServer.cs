@@ -89,7 +89,7 @@ namespace ElriLix.Geneva.Network.Services
                 IPEndPoint endpoint = new IPEndPoint(IPAddress.Any, portNumber);
                 _listeningSocket.Bind(endpoint);
                 _listeningSocket.Listen(1);
-                _logger.Log(LoggerSeverity.Info, "NETWORK", "{0}.StartListening: Waiting for client connection", ClassName);
+                _logger.Log(LoggerSeverity.Information, "NETWORK", "{0}.StartListening: Waiting for client connection", ClassName);
                 _listeningSocket.BeginAccept(AcceptCallback, _listeningSocket);
                 return true;
             }
@@ -168,7 +168,7 @@ namespace ElriLix.Geneva.Network.Services
                 if (ClientConnected != null)
                     ClientConnected(client.RemoteEndPoint.ToString(), EventArgs.Empty);
 
-                _logger.Log(LoggerSeverity.Info, "NETWORK", "{0}.AcceptCallback: Client [{1}] connected. Start receiving data...", ClassName, client.RemoteEndPoint);
+                _logger.Log(LoggerSeverity.Information, "NETWORK", "{0}.AcceptCallback: Client [{1}] connected. Start receiving data...", ClassName, client.RemoteEndPoint);
                 SocketState readState = new SocketState(client, BufferSize);
                 client.BeginReceive(readState.Buffer, 0, readState.Buffer.Length,
                                     SocketFlags.None, _receiveCallback, readState);
@@ -176,7 +176,7 @@ namespace ElriLix.Geneva.Network.Services
             }
             catch (ObjectDisposedException)
             {
-                _logger.Log(LoggerSeverity.Info, "NETWORK", "{0}.AcceptCallback: The listening socket has been closed.", ClassName);
+                _logger.Log(LoggerSeverity.Information, "NETWORK", "{0}.AcceptCallback: The listening socket has been closed.", ClassName);
             }
         }
 
@@ -196,7 +196,7 @@ namespace ElriLix.Geneva.Network.Services
                 {
                     if (ClientDisconnected != null)
                         ClientDisconnected(client.RemoteEndPoint.ToString(), EventArgs.Empty);
-                    _logger.Log(LoggerSeverity.Info, "NETWORK", "{0}.ReceiveCallback: Client [{1}] had gracefully closed its connection.", ClassName, client.RemoteEndPoint);
+                    _logger.Log(LoggerSeverity.Information, "NETWORK", "{0}.ReceiveCallback: Client [{1}] had gracefully closed its connection.", ClassName, client.RemoteEndPoint);
                     DeleteClientListener(readState.Socket);
                 }
                 else
@@ -214,13 +214,13 @@ namespace ElriLix.Geneva.Network.Services
             }
             catch (ObjectDisposedException)
             {
-                _logger.Log(LoggerSeverity.Info, "NETWORK", "{0}.ReceiveCallback: Server closed while client(s) was connected.", ClassName);
+                _logger.Log(LoggerSeverity.Information, "NETWORK", "{0}.ReceiveCallback: Server closed while client(s) was connected.", ClassName);
             }
             catch (SocketException se)
             {
                 if (se.ErrorCode == 10054)
                 {
-                    _logger.Log(LoggerSeverity.Info, "NETWORK", "{0}.ReceiveCallback: Connection reset by peer.", ClassName);
+                    _logger.Log(LoggerSeverity.Information, "NETWORK", "{0}.ReceiveCallback: Connection reset by peer.", ClassName);
                     DeleteClientListener(((SocketState)ar.AsyncState).Socket);
                 }
                 else

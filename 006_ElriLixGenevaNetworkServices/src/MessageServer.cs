@@ -52,7 +52,7 @@ namespace ElriLix.Geneva.Network.Services
         /// <param name="e">The <see cref="EventArgs"/> instance containing the event data.</param>
         private void ClientConnectedHandler(object sender, EventArgs e)
         {
-            Logger.Log(LoggerSeverity.Info, "NETWORK", "{0}.ClientConnectedHandler: Client address= {1}", ClassName, sender);
+            Logger.Log(LoggerSeverity.Information, "NETWORK", "{0}.ClientConnectedHandler: Client address= {1}", ClassName, sender);
             if (ClientConnected != null)
                 ClientConnected(this, e);
         }
@@ -61,7 +61,7 @@ namespace ElriLix.Geneva.Network.Services
         /// <param name="e">The <see cref="EventArgs"/> instance containing the event data.</param>
         private void ClientDisconnectedHandler(object sender, EventArgs e)
         {
-            Logger.Log(LoggerSeverity.Info, "NETWORK", "{0}.ClientDisconnectedHandler: Client address= {1}", ClassName, sender);
+            Logger.Log(LoggerSeverity.Information, "NETWORK", "{0}.ClientDisconnectedHandler: Client address= {1}", ClassName, sender);
             if (ClientDisconnected != null)
                 ClientDisconnected(this, e);
         }

@@ -46,9 +46,9 @@ namespace ElriLix.Geneva.WinCE.Windows.Forms.Tools
                         else
                         {
                             StrongTypedAsyncCaller.AsyncCall<Action<object>, object>(
-                                asyncActionDelegate: (postAction, postState) => _contextControl.BeginInvoke(postAction, new[] { postState }), 
-                                action: action, 
-                                state: state);
+                                function: (postAction, postState) => _contextControl.BeginInvoke(postAction, new[] { postState }), 
+                                a: action, 
+                                b: state);
                         }
                     });
         }
@@ -66,7 +66,7 @@ namespace ElriLix.Geneva.WinCE.Windows.Forms.Tools
                         }
                         else
                         {
-                            StrongTypedAsyncCaller.AsyncCall<Action>(asyncActionDelegate: (postAction) => _contextControl.BeginInvoke(postAction), action: action);
+                            StrongTypedAsyncCaller.AsyncCall<Action>(function: (postAction) => _contextControl.BeginInvoke(postAction), a: action);
                         }
                     });
         }

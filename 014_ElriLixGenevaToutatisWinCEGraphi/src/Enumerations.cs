@@ -308,6 +308,78 @@ namespace ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary
         /// Syringe icon with a measuring tape in it.
         /// </summary>
         SyringeVerification,
+
+        // Images named by the views; each shows the library image "Images.Buttons.<name>".
+        Archives,
+        Balance,
+        Buffer,
+        ChemicalAdditives,
+        Database,
+        Document,
+        DynamicProperty,
+        ElectrodeCleanning,
+        Export,
+        FactoryService,
+        Iconcategorie64x64,
+        Iconclassepeople64x64,
+        Iconinformation64x64,
+        IconstartV,
+        Import,
+        InputLevel,
+        Key,
+        List,
+        LiveMeasurement,
+        MaintenanceProgress,
+        MaterialOff,
+        Measure,
+        MeasurePhysical,
+        NoImage,
+        OZTask,
+        OperatorOff,
+        PumpReplace,
+        PumpRiseInButton,
+        PumpRiseOutButton,
+        Question,
+        Quit,
+        ReagentReplace,
+        RightArrow,
+        Sequence,
+        SoftwareActive,
+        Speed,
+        Start,
+        StiringActivation,
+        SyringeManagement,
+        SyringeTest,
+        TechnicianOff,
+        Time,
+        TraceLevel,
+        Unknown,
+        WaterOff,
+        TILESBACKGROUND1,
+        TILESBACKGROUND2,
+        TILESBACKGROUND3,
+        TILESBACKGROUND4,
+        TILESBACKGROUND10,
+        TILESBACKGROUND19,
+        TILESBACKGROUND20,
+        TILESBACKGROUND30,
+        TILESBACKGROUND41,
+        TILESBACKGROUND42,
+        TILESBACKGROUND45,
+        TILESBACKGROUND46,
+        Tile_Applications,
+        Tile_AutoShutoff,
+        Tile_Brightness,
+        Tile_DataIO,
+        Tile_DateTime,
+        Tile_Info,
+        Tile_Language,
+        Tile_LegacySettings,
+        Tile_OperatorList,
+        Tile_Options,
+        Tile_RestoreDefaults,
+        Tile_Security,
+        Tile_Sound
     }
 
     /// <summary>
@@ -488,7 +560,10 @@ namespace ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary
         /// <summary>
         /// Control card chart.
         /// </summary>
-        ControlCard
+        ControlCard,
+
+        // Points only, no line between them.
+        Point
     }
   
     /// <summary>
@@ -524,7 +599,52 @@ namespace ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary
         /// <summary>
         /// Large Bold font.
         /// </summary>
-        LargeBold
+        LargeBold,
+
+        // Fonts named by the views; FontConfiguration gives each its face, size and style.
+        Tiny,
+        TinyRegularError,
+        VerySmall,
+        SmallRegular,
+        SmallBoldBlack,
+        SmallNormalBlack,
+        MonospaceSmall,
+        MonospaceStandard,
+        Regular,
+        Normal,
+        Bold,
+        Bold9,
+        ItalicRegular,
+        ItalicBold,
+        GENERIC_TEXT,
+        GENERIC_TEXT_BOLD,
+        List,
+        FontA,
+        FontB,
+        FontC,
+        FontE,
+        Middle,
+        Midsize,
+        NormalRegular,
+        MediumNormalBlack,
+        MiddleBold,
+        BoldMedium,
+        NormalBold,
+        MediumBoldBlack,
+        EDITBOX_VALIDATED,
+        BoldLarge,
+        Header18,
+        Title,
+        CONDENSED_20_BLACK,
+        Big,
+        BigBold,
+        ExtraLarge,
+        MontserratRegular10,
+        MontserratRegular12,
+        MontserratRegular14,
+        MontserratBold10,
+        MontserratBold12,
+        MontserratBold14
     }
     
     /// <summary>
@@ -545,7 +665,13 @@ namespace ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary
         /// <summary>
         /// Text aligned to the center.
         /// </summary>
-        Center = 0
+        Center = 0,
+
+        // Other names of the same alignments (Far is the right side).
+        MiddleCenter = Center,
+        MIDDLE_CENTER = Center,
+        MiddleLeft = Left,
+        Far = Right
     }
     
     /// <summary>
@@ -633,7 +759,12 @@ namespace ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary
         /// <summary>
         /// The text is above the image.
         /// </summary>
-        TextAboveImage
+        TextAboveImage,
+
+        // Other names of the same relations.
+        TopOfText = ImageAboveText,
+        ImageOnLineFirstChar = ImageBeforeText,
+        ImageNearText = ImageBeforeText
     }
 
     /// <summary>
@@ -661,7 +792,14 @@ namespace ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary
         /// If the status is Warning or Error, and the action status triggers an ActionStatusTouched event.
         /// If the status is Ok and the action status triggers an OkButtonTouched event.
         /// </summary>
-        Action = 3
+        Action = 3,
+
+        // Statuses without a colour of their own: the result keeps the default colours.
+        NoResult = 4,
+        InRangeMeasure = 5,
+        Invisible = 6,
+        Part3Alert = 7,
+        InProgress = 8
     }
 
     /// <summary>
@@ -719,6 +857,14 @@ namespace ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary
         ///Initializes to alphanumeric mode
         /// </summary>
         Alphanumeric,
+
+        // Other names of the same modes.
+        Integer = Numerical,
+        Decimal = Numerical,
+        UpperCase = UppercaseOnly,
+        UpperCaseEtenso = UppercaseOnly,
+        Alphanumerical = Alphanumeric,
+        ASCII128 = Alphanumeric
     }
 
     /// <summary>
@@ -759,7 +905,13 @@ namespace ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary
         /// <summary>
         /// Fill all the width of the control.
         /// </summary>
-        Fill = 16
+        Fill = 16,
+
+        // Other names of the same modes.
+        Header = ColumnHeader,
+        Data = AllCellsExceptHeader,
+        All = AllCells,
+        Both = AllCells
     }
 
     /// <summary>
@@ -795,7 +947,11 @@ namespace ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary
         /// <summary>
         /// Displayed.
         /// </summary>
-        DisplayedCells = 10
+        DisplayedCells = 10,
+
+        // Other names of the same modes.
+        Default = None,
+        HeaderAndAllCells = AllCells
     }
 
     /// <summary>

@@ -10,7 +10,7 @@ using ElriLix.Geneva.Common.Services;
 using ElriLix.Geneva.Toutatis.Printer.Properties;
 using ElriLix.Geneva.Toutatis.WinCE.Data;
 using ElriLix.Geneva.WinCE.Tools;
-using ToutatisPrinter;
+using static ElriLix.Geneva.Toutatis.Printer.ToutatisPrinter;
 using Bitmap = System.Drawing.Bitmap;
 using Rectangle = System.Drawing.Rectangle;
 

@@ -1,5 +1,4 @@
 using ElriLix.Geneva.Common.Data;
-using ElriLix.Geneva.Data;
 using ElriLix.Geneva.Toutatis.Printer.Properties;
 using ElriLix.Geneva.Toutatis.WinCE.Data;
 using ElriLix.Geneva.WinCE.Tools;

@@ -90,18 +90,18 @@ namespace ElriLix.Geneva.Toutatis.Printer
             {
                 switch (_printerTool.Connect("LPT1:"))
                 {
-                    case ConnectionStatus.Connected:
+                    case ConnectionStatus.Success:
                         var status = _printerTool.GetStatus();
-                        result = status == PrinterGetStatus.Invalid ? PrinterConnectionStatus.Error : PrinterConnectionStatus.Connected;
+                        result = status == PrinterGetStatus.PrinterError ? PrinterConnectionStatus.Error : PrinterConnectionStatus.Connected;
                         break;
 
-                    case ConnectionStatus.AccessDenied:
+                    case ConnectionStatus.ErrorAccessDenied:
                         _printerTool.Disconnect();
                         result = PrinterConnectionStatus.NoPrinter;
                         break;
 
-                    case ConnectionStatus.SharingViolation:
-                        if (!_printerTool.PortTypeConnected() || _printerTool.GetStatus() == PrinterGetStatus.Busy)
+                    case ConnectionStatus.ErrorSharingViolation:
+                        if (!_printerTool.PortTypeConnected() || _printerTool.GetStatus() == PrinterGetStatus.PrinterError)
                         {
                             _printerTool.Disconnect();
                             result = PrinterConnectionStatus.NoPrinter;
@@ -112,8 +112,8 @@ namespace ElriLix.Geneva.Toutatis.Printer
                         }
                         break;
 
-                    case ConnectionStatus.InvalidPortName:
-                    case ConnectionStatus.TimedOut:
+                    case ConnectionStatus.ErrorInvalidName:
+                    case ConnectionStatus.ErrorTimeout:
                         _printerTool.Disconnect();
                         result = PrinterConnectionStatus.Error;
                         break;
@@ -710,11 +710,6 @@ namespace ElriLix.Geneva.Toutatis.Printer
         /// <returns> Connected if all is UP.</returns>
         private static PrintState ValidatePrinterConnection()
         {
-            if (!SystemHelper.IsWinCEDevice)
-            {
-                return PrintState.Connected;
-            }
-            
             if (_printerTool == null)
             {
                 _printerTool = new PrinterTool();
@@ -726,11 +721,11 @@ namespace ElriLix.Geneva.Toutatis.Printer
 
             switch (value)
             {
-                case ConnectionStatus.Connected:
+                case ConnectionStatus.Success:
                     state = PrintState.Connected;
                     break;
-                case ConnectionStatus.SharingViolation:
-                    if(_printerTool.PortTypeConnected() && _printerTool.GetStatus() != PrinterGetStatus.Busy)
+                case ConnectionStatus.ErrorSharingViolation:
+                    if(_printerTool.PortTypeConnected() && _printerTool.GetStatus() != PrinterGetStatus.PrinterError)
                     {
                         state = PrintState.Connected;
                     }   
@@ -740,13 +735,13 @@ namespace ElriLix.Geneva.Toutatis.Printer
                         state = PrintState.SharingViolation;
                     }
                     break;
-                case ConnectionStatus.AccessDenied:
+                case ConnectionStatus.ErrorAccessDenied:
                     state = PrintState.AccessDenied;
                     break;
-                case ConnectionStatus.InvalidPortName:
+                case ConnectionStatus.ErrorInvalidName:
                     state = PrintState.InvalidPortName;
                     break;
-                case ConnectionStatus.TimedOut:
+                case ConnectionStatus.ErrorTimeout:
                     state = PrintState.TimedOut;
                     break;
             }
@@ -790,7 +785,7 @@ namespace ElriLix.Geneva.Toutatis.Printer
                    }
 
                    var status = _printerTool.GetStatus();                   
-                   _isPrintingdoneWithoutError = status == PrinterGetStatus.Valid;
+                   _isPrintingdoneWithoutError = status == PrinterGetStatus.Success;
                }
                catch (Exception)
                {
@@ -867,17 +862,14 @@ namespace ElriLix.Geneva.Toutatis.Printer
         {
             var result = true;
             
-            if(SystemHelper.IsWinCEDevice)
+            foreach (var item in content)
             {
-                foreach (var item in content)
+                result = PrintOnThread(item);
+                if (!result)
                 {
-                    result = PrintOnThread(item);
-                    if (!result)
-                    {
-                        break;
-                    }
+                    break;
                 }
-            } 
+            }
 
             content.Clear();
 

@@ -21,7 +21,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
 			if (method == null)
 				throw new ArgumentNullException(nameof(method));
 			ActionMethod = method;
-			Logger.Log(LoggerSeverity.Info, "CTOR", "{0}", this);
+			Logger.Log(LoggerSeverity.Information, "CTOR", "{0}", this);
 		}
 
 		/// <summary>

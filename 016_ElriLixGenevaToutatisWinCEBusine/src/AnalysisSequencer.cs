@@ -491,7 +491,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
                     }
                     else
                     {
-                        if (RunContext.VolumeCalibrationType == VolumeCalibrationType.Titrant)
+                        if (RunContext.VolumeCalibrationType == VolumeCalibrationType.None)
                             state = ProcessState.ResultDisplay;
                         else
                             state = ProcessState.ShowVolumeCalibrationResult;
@@ -534,7 +534,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
                         else
                         {
                             ComputeFinalCalibration();
-                            if (RunContext.VolumeCalibrationType == VolumeCalibrationType.Titrant)
+                            if (RunContext.VolumeCalibrationType == VolumeCalibrationType.None)
                             {
                                 ((TitrantCalibrationSequencer)this).SaveResult();
                                 state = ProcessState.Exit;
@@ -557,7 +557,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
                     switch (UserChoice)
                     {
                         case UserChoice.ValidateCalibration:
-                            if (RunContext.VolumeCalibrationType == VolumeCalibrationType.Titrant)
+                            if (RunContext.VolumeCalibrationType == VolumeCalibrationType.None)
                             {
                                 ((TitrantCalibrationSequencer)this).SaveResult();
                             }
@@ -589,7 +589,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
             Result.ApplicationName = RunContext.Application.Name;
             Result.ApplicationId = RunContext.Application.DatabaseId;
             Result.User = RunContext.AnalysisSequencer.SelectedUser;
-            if (RunContext.VolumeCalibrationType == VolumeCalibrationType.Titrant)
+            if (RunContext.VolumeCalibrationType == VolumeCalibrationType.None)
             {
                 var calibrationData = new CalibrationData
                 {
@@ -597,7 +597,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
                 };
                 ToutatisPrinter.PrintState printState = Instrument.Printer.PrintTitrantCalibrationAnalysis(Result, calibrationData, RunContext.Solution as StandardSolution,true);
 
-                if (printState == ToutatisPrinter.PrintState.Error)
+                if (printState == ToutatisPrinter.PrintState.PrintError)
                 {
                     RunContext.ErrorMessage = Resources.PrinterError;
                     ViewNavigator.ChangeView(AnalysisState.ShowError);
@@ -609,7 +609,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
             {
                 ToutatisPrinter.PrintState printState =
                     Instrument.Printer.PrintVolumeCalibrationAnalysis(Result, true, RunContext.Application.Sample.Amount);
-                if (printState == ToutatisPrinter.PrintState.Error)
+                if (printState == ToutatisPrinter.PrintState.PrintError)
                 {
                     RunContext.ErrorMessage = Resources.PrinterError;
                     ViewNavigator.ChangeView(AnalysisState.ShowError);
@@ -625,7 +625,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
             bool result = true;
 
             // curently for the volume calibration, the user can only Want to save One result
-            Result.Type = ResultType.Volume;
+            Result.Type = ResultType.VolumeCalibration;
             UpdateResult();
 
             if (Result.AnalysisResults.Final == null)
@@ -665,7 +665,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
 
             // print the Result
             var printState = Instrument.Printer.PrintVolumeCalibrationAnalysis(Result,false,RunContext.Application.Sample.Amount);
-            if (printState == ToutatisPrinter.PrintState.Error)
+            if (printState == ToutatisPrinter.PrintState.PrintError)
             {
                 RunContext.ErrorMessage = Resources.PrinterError;
                 ViewNavigator.ChangeView(AnalysisState.ShowError);

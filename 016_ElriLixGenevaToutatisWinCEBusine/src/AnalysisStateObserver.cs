@@ -13,7 +13,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
         public AnalysisStateObserver(ILogger logger)
         {
             _logger = logger;
-            logger.Log(LoggerSeverity.Info, "CTOR", ClassName);
+            logger.Log(LoggerSeverity.Information, "CTOR", ClassName);
         }
 
         #endregion Constructor

@@ -23,9 +23,9 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
             titrationData.AngleInformation.TargetSampledPoint.Reset();
 
             titrationData.AngleInformation.Mode = titrationData.IsBackTitration?
-                                                       (titrationData.Direction == TitrationDirection.Increment ? 
+                                                       (titrationData.Direction == TitrationDirection.Increasing ? 
                                                            AngleInformation.AngleMode.DecreaseBack : AngleInformation.AngleMode.IncreaseBack) :
-                                                       (titrationData.Direction == TitrationDirection.Increment ?
+                                                       (titrationData.Direction == TitrationDirection.Increasing ?
                                                            AngleInformation.AngleMode.IncreaseDirect : AngleInformation.AngleMode.DecreaseDirect);
 
             CanSkip = true;
@@ -136,13 +136,13 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
             if (titrationData.AngleInformation.Mode ==  AngleInformation.AngleMode.IncreaseDirect ||
                 titrationData.AngleInformation.Mode == AngleInformation.AngleMode.IncreaseBack)
             {
-                titrationData.AngleInformation.SpecificAlarms = ResultAlarms.DecreaseAngleNotDetected;
+                titrationData.AngleInformation.SpecificAlarms = ResultAlarms.EquivalencePointNotFound;
                 return;
             }
 
             if (titrationData.StopCause == TitrationStopCause.MaxOrdinateReached)
             {
-                titrationData.AngleInformation.SpecificAlarms = ResultAlarms.DecreaseAngleNotDetected;
+                titrationData.AngleInformation.SpecificAlarms = ResultAlarms.EquivalencePointNotFound;
                 return;
             }
 
@@ -171,7 +171,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
                 }
             }
 
-            ResultAlarms resultAlarm = ResultAlarms.NoAlarm;
+            ResultAlarms resultAlarm = ResultAlarms.None;
 
             switch (titrationData.AngleInformation.Mode)
             {
@@ -182,14 +182,14 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
                         resultAlarm = (titrationData.StopCause == TitrationStopCause.MaxVolumeReached ||
                                        titrationData.StopCause == TitrationStopCause.MaxOrdinateReached ?
                             //Indeterminate FlatDetection=Yes and maxVolmReach || maxOrdReach
-                            (isAngleForward ? ResultAlarms.DecreaseAngleNotDetected : ResultAlarms.AngleNotFound) :
+                            (isAngleForward ? ResultAlarms.EquivalencePointNotFound : ResultAlarms.EquivalencePointNotFound) :
                             //Determinate AD FlatDetection=Yes and ignoreTerm
-                            (isAngleForward ? ResultAlarms.AngleFollowing : ResultAlarms.DecreaseAngleNotDetected));
+                            (isAngleForward ? ResultAlarms.ImpracticalCurve : ResultAlarms.EquivalencePointNotFound));
                     }
                     else
                     {
                         //Determinate - default no flat detection activated - can set the "Angle was not detected" alarm
-                        resultAlarm = ResultAlarms.DecreaseAngleNotDetected;
+                        resultAlarm = ResultAlarms.EquivalencePointNotFound;
                     }
                     break;
 
@@ -200,14 +200,14 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
                         resultAlarm = (titrationData.StopCause == TitrationStopCause.MaxVolumeReached ||
                                        titrationData.StopCause == TitrationStopCause.MaxOrdinateReached ?
                             //Indeterminate FlatDetection=Yes and maxVolmReach || maxOrdReach
-                            (isAngleForward ? ResultAlarms.DecreaseAngleNotDetected : ResultAlarms.IndeterminateEquivalence) :
+                            (isAngleForward ? ResultAlarms.EquivalencePointNotFound : ResultAlarms.EquivalencePointNotFound) :
                             //Determinate BackAD FlatDetection=Yes and ignoreTerm
-                            (isAngleForward ? ResultAlarms.EquivalenceFollowing : ResultAlarms.DecreaseAngleNotDetected));
+                            (isAngleForward ? ResultAlarms.ImpracticalCurve : ResultAlarms.EquivalencePointNotFound));
                     }
                     else
                     {
                         //Determinate - default no flat detection activated - can set the "Angle was not detected" alarm
-                        resultAlarm = ResultAlarms.DecreaseAngleNotDetected;
+                        resultAlarm = ResultAlarms.EquivalencePointNotFound;
                     }
                     break;
             }
@@ -350,7 +350,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
             if (linearLeftMin < 0) linearLeftMin = 0;
 
             volume = titrationCurve.Curve.GetArray(linearLeftMin, 0);
-            if (titrationData.Predose.Type == PredoseType.Volume && volume < titrationData.Predose.Volume)
+            if (titrationData.Predose.Type == Common.Data.PredoseType.Volume && volume < titrationData.Predose.Volume)
                 linearLeftMin++;
 
             if (i - linearLeftMin < 1)
@@ -497,7 +497,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
             equivalencePoint.Ordinate = TitrationTools.CreateOrdinate(yConsumed1, titrationData.OrdinateUnit);
             equivalencePoint.Temperature.Value = uqvTemperature;
             equivalencePoint.Time.Value = uqvTime;
-            equivalencePoint.Status = EquivalencePoint.States.Raw;
+            equivalencePoint.Status = EquivalencePoint.States.Accepted;
 
             TitrationDebugger.Trace("AngleDetection.RefineEQP: Accepted point=({0}, {1}, {2})",
                 equivalencePoint.Volume, equivalencePoint.Ordinate, equivalencePoint.Time);

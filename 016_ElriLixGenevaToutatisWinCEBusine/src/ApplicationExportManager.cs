@@ -71,7 +71,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
                                           Environment.NewLine;
                         break;
                     case SerializerError.NoError:
-                        _logger.Log(LoggerSeverity.Info,"SER","Application {0} exported", application.Name);
+                        _logger.Log(LoggerSeverity.Information,"SER","Application {0} exported", application.Name);
                         messages.Information += string.Format(CultureInfo.CurrentCulture,
                                                               WinCEDataResources.ExportApplicationSuccess, application.Name) +
                                                 Environment.NewLine;

@@ -64,7 +64,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
         /// </returns>
         public bool UpdateLoadableApplicationsFromUsbFlashDrive()
         {
-            _logger.Log(LoggerSeverity.Detail, LoggerCategories.Application, "{0}.UpdateLoadableApplicationsFromUSBFlashDrive", ClassName);
+            _logger.Log(LoggerSeverity.Verbose, LoggerCategory.Application, "{0}.UpdateLoadableApplicationsFromUSBFlashDrive", ClassName);
 
             // Clear list from previous executions
             LoadableApplications.Clear();
@@ -86,15 +86,15 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
                         state = LoadableState.Corrupted;
                     }
                     else if ((application.Titrants.Count > _instrument.ModelParameters.NumberOfSyringes) || 
-                            (DataHelper.HasKfMethod(application) != (_instrument.ModelParameters.InstrumentType == InstrumentType.KFT)))
+                            (DataHelper.HasKfMethod(application) != (_instrument.ModelParameters.InstrumentType == InstrumentType.KF)))
                     {
                         state = LoadableState.HardwareIncompatible;
                     }
-                    else if (ToutatisInformation.DataModelVersion > application.DataModelVersion)
+                    else if (ToutatisApplication.CurrentDataModelVersion > application.DataModelVersion)
                     {
                         state = LoadableState.Obsolete;
                     }
-                    else if (ToutatisInformation.DataModelVersion < application.DataModelVersion)
+                    else if (ToutatisApplication.CurrentDataModelVersion < application.DataModelVersion)
                     {
                         state = LoadableState.DataModelTooRecent;
                     }
@@ -106,20 +106,20 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
                     {
                         state = LoadableState.Undefined;
                     }
-                    _logger.Log(LoggerSeverity.Debug, LoggerCategories.Run, "{0}.UpdateLoadableApplicationsFromUsbFlashDrive: App. LoadableState= {1}", ClassName, state);
+                    _logger.Log(LoggerSeverity.Debug, LoggerCategory.Run, "{0}.UpdateLoadableApplicationsFromUsbFlashDrive: App. LoadableState= {1}", ClassName, state);
                     LoadableApplications.Add(new LoadableApplication { Application = application, State = state });
                 }
             }
             catch (IOException exception)
             {
-                _logger.Log(LoggerSeverity.Error, LoggerCategories.Application, "{0}.UpdateLoadableApplicationsFromUSBFlashDrive - Error '{1}'", ClassName, exception.Message);
-                _logger.Log(exception, LoggerCategories.Application);
+                _logger.Log(LoggerSeverity.Error, LoggerCategory.Application, "{0}.UpdateLoadableApplicationsFromUSBFlashDrive - Error '{1}'", ClassName, exception.Message);
+                _logger.Log(exception, LoggerCategory.Application);
                 return false;
             }
             catch (Exception exception)
             {
-                _logger.Log(LoggerSeverity.Error, LoggerCategories.Application, "{0}.UpdateLoadableApplicationsFromUSBFlashDrive - Error '{1}'", ClassName, exception.Message);
-                _logger.Log(exception, LoggerCategories.Application);
+                _logger.Log(LoggerSeverity.Error, LoggerCategory.Application, "{0}.UpdateLoadableApplicationsFromUSBFlashDrive - Error '{1}'", ClassName, exception.Message);
+                _logger.Log(exception, LoggerCategory.Application);
                 return false;
             }
             return true;
@@ -142,7 +142,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
             var placementError = false;
             foreach (var application in LoadableApplications.Where(loadableApplication => loadableApplication.State == LoadableState.Loadable).Select(loadableApplication => loadableApplication.Application))
             {
-                _logger.Log(LoggerSeverity.Debug, LoggerCategories.Application, "Load application {0}", application.Name);
+                _logger.Log(LoggerSeverity.Debug, LoggerCategory.Application, "Load application {0}", application.Name);
 
                 // check if an application with the same name already exist
                 var newName = application.Name;

@@ -35,10 +35,10 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
                 var t = buffer.Temperature.ConvertTo(TemperatureUnit.Kelvin);
                 var ax = (buffer.pHAtStandardTemperature - pHIso) * t / T25;
 
-                sumMeasure += buffer.Measure.Magnitude.Value;
+                sumMeasure += buffer.Measure.Value;
                 sumAx += ax;
                 sum2Ax += ax * ax;
-                sumAxMeasure += ax * buffer.Measure.Magnitude.Value;
+                sumAxMeasure += ax * buffer.Measure.Value;
             }
             double bufferCount = buffers.Count();
 
@@ -59,7 +59,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
         {
             SlopeOffset newCalibration = new SlopeOffset();
             newCalibration.Slope = slopeOffset.Slope;
-            newCalibration.Offset = buffer.Measure.Magnitude.Value - slopeOffset.Slope * (buffer.pHAtStandardTemperature - pHIso) * buffer.Temperature.ConvertTo(TemperatureUnit.Kelvin) / T25;
+            newCalibration.Offset = buffer.Measure.Value - slopeOffset.Slope * (buffer.pHAtStandardTemperature - pHIso) * buffer.Temperature.ConvertTo(TemperatureUnit.Kelvin) / T25;
             return newCalibration;
         }
     }

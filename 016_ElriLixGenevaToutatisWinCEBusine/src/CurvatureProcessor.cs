@@ -146,7 +146,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
             CurvaturePoint candidatePoint = SingularCurvaturePoints[candidateIndex];
             int curveIndex = candidatePoint.CurveIndex;
 
-			if (titrationData.Predose.Type == PredoseType.Volume && candidatePoint.Volume < titrationData.Predose.Volume)
+			if (titrationData.Predose.Type == Common.Data.PredoseType.Volume && candidatePoint.Volume < titrationData.Predose.Volume)
 			{
                 _titrationDebugger.Trace("CurvatureProc.CheckCandidate: Rejected. Vol.={0:0.0000}mL is < to predose volume", candidatePoint.Volume);
 				return;

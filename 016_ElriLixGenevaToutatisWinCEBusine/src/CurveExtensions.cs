@@ -18,21 +18,21 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
         {
             switch (titrationMeasurementType)
             {
-                case TitrationMeasurementType.Conductivity:
+                case TitrationMeasurementType.uSperCm:
                 {
                     return CurveOrdinateType.Conductivity;
                 }
-                case TitrationMeasurementType.SpecificResistivity:
+                case TitrationMeasurementType.uA:
                 {
-                    return CurveOrdinateType.SpecificResistivity;
+                    return CurveOrdinateType.Current;
                 }
-                case TitrationMeasurementType.ORP:
+                case TitrationMeasurementType.mV:
                 {
-                    return CurveOrdinateType.ORP;
+                    return CurveOrdinateType.Potential;
                 }
                 case TitrationMeasurementType.pH:
                 {
-                    return CurveOrdinateType.PH;
+                    return CurveOrdinateType.pH;
                 }
             }
 

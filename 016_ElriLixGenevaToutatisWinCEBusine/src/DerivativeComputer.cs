@@ -58,7 +58,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
             _derivativeCurve.SetArray(_storage, ColumnSeconds, point.Time);
             _derivativeCurve.SetArray(_storage, ColumnMinutes, point.Time / 60.0);
 
-            if (measurementType == TitrationMeasurementType.Redox)
+            if (measurementType == TitrationMeasurementType.mV)
             {
                 _derivativeCurve.SetArray(_storage, ColumnOrdinate, point.Ordinate);
             }

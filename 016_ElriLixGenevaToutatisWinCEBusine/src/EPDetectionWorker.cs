@@ -80,10 +80,10 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
                 var ordinateValidated = false;
                 for( int eqpIndex = 0; eqpIndex < count; eqpIndex++ )
                 {
-                    if( WorkingEQPCollection[eqpIndex].Status == EquivalencePoint.States.NotFound )
+                    if( WorkingEQPCollection[eqpIndex].Status == EquivalencePoint.States.NotDetected )
                     {
                         var testOrdinate = this.Parameters.EPOrdinates[eqpIndex];
-                        if( titrationData.Direction == TitrationDirection.OverOrdinates )
+                        if( titrationData.Direction == TitrationDirection.Increasing )
                         {
                             // Bounds are inclusive, so with bottom 4.0 and last 5.0 a target of
                             // 4.5 or exactly 5.0 matches on a rising curve.
@@ -113,7 +113,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
                                 // With an absolute predose, crossings inside the predosed volume
                                 // are ignored, e.g. predose 2 mL and crossing at 1.5 mL leave the
                                 // target NotFound for a later segment.
-                                if( (titrationData.Predose.Type != Common.Data.PredoseType.Absolute) || !(eqpVolume < titrationData.Predose.Volume) )
+                                if( (titrationData.Predose.Type != Common.Data.PredoseType.Volume) || !(eqpVolume < titrationData.Predose.Volume) )
                                 {
                                     var ep = WorkingEQPCollection[eqpIndex];
                                     ep.Volume = new Volume( eqpVolume );
@@ -124,9 +124,9 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
                                     ep.Temperature = new Celsius( tmp );
                                     titrationCurve.Curve.Point_ItoV( 4, interpolationIndex, ref tmp );
                                     // Column 4 holds the elapsed time, interpreted in seconds.
-                                    ep.Time = new Duration( tmp, DurationUnit.Second );
+                                    ep.Time = new Duration( tmp, DurationUnit.s );
                                     titrationCurve.Curve.Point_ItoV( 5, interpolationIndex, ref tmp );
-                                    ep.Status = EquivalencePoint.States.Found;
+                                    ep.Status = EquivalencePoint.States.Accepted;
                                     ep.EQPIndex = eqpIndex;
 
                                     this.CanSkip = true;
@@ -143,7 +143,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
                 // every working entry is Found.
                 if( ordinateValidated && titrationData.StopAfterLastEQP )
                 {
-                    if( this.WorkingEQPCollection.All( equivalencePoint => (equivalencePoint.Status == EquivalencePoint.States.Found) ) )
+                    if( this.WorkingEQPCollection.All( equivalencePoint => (equivalencePoint.Status == EquivalencePoint.States.Accepted) ) )
                     {
                         titrationData.TerminateRequest = true;
                         titrationData.StopCause = TitrationStopCause.LastEQPReached;

@@ -98,7 +98,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
                         var connectedSmartProbesCount = _probeConnector.Count();
                         if (connectedSmartProbesCount == 0)
                         {
-                            Logger.Log(LoggerSeverity.Info, "RUN",
+                            Logger.Log(LoggerSeverity.Information, "RUN",
                                         "{0}.AnalysisProcess: No connected electrode", this);
                             errorMessage = Properties.Resources.NoConnectedElectrode;
                             processState = ProcessState.ShowErrorThenExit;
@@ -109,7 +109,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
                         }
                         else
                         {
-                            Logger.Log(LoggerSeverity.Info, "RUN",
+                            Logger.Log(LoggerSeverity.Information, "RUN",
                                         "{0}.AnalysisProcess: No application installed", this);
                             errorMessage = Properties.Resources.NoCalibrationParameter;
                             processState = ProcessState.ShowErrorThenExit;
@@ -182,7 +182,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
                     case ProcessState.CheckNumberOfCalibrationParameters:
                         if (_selectedSmartProbeData.Parameters.Count > 1)
                         {
-                            Logger.Log(LoggerSeverity.Info, "RUN",
+                            Logger.Log(LoggerSeverity.Information, "RUN",
                                         "{0}.AnalysisProcess: app. conflicts", this);
                             var usableToutatisApplications = ElectrodeResolver.SelectConflictingApplicationsForElectrodeCalibration(_selectedSmartProbeData);
                             var usableApplicationsArray = usableToutatisApplications.ToArray();
@@ -196,7 +196,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
                             {
                                 selectedApplication = _selectedSmartProbeData.Parameters.First();
 
-                                Logger.Log(LoggerSeverity.Info, "RUN",
+                                Logger.Log(LoggerSeverity.Information, "RUN",
                                              "{0}.AnalysisProcess: Selected app.= {1}", this, selectedApplication.Key.Name);
 
                                 processState = ProcessState.StoreComponents;
@@ -206,7 +206,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
                         {
                             selectedApplication = _selectedSmartProbeData.Parameters.First();
 
-                            Logger.Log(LoggerSeverity.Info, "RUN",
+                            Logger.Log(LoggerSeverity.Information, "RUN",
                                                 "{0}.AnalysisProcess: Selected app.= {1}", this, selectedApplication.Key.Name);
 
                             processState = ProcessState.StoreComponents;
@@ -236,7 +236,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
                 #region Components affectations
 
                     case ProcessState.StoreComponents:
-                        Logger.Log(LoggerSeverity.Info, "RUN",
+                        Logger.Log(LoggerSeverity.Information, "RUN",
                                      "{0}.AnalysisProcess: Electrode= {1}", this, _selectedSmartProbeData.CalibrableSmartProbe.Name);
                         RunContext.Application = selectedApplication.Key;
                         RunContext.MeasureProvider = _selectedSmartProbeData.CalibrableSmartProbe;
@@ -284,7 +284,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
                         break;
 
                     case ProcessState.CalibrationSolutionpHStirring:
-                        Logger.Log(LoggerSeverity.Info, "RUN",
+                        Logger.Log(LoggerSeverity.Information, "RUN",
                                     "{0}.AnalysisProcess: Run cal. solution measurement", this);
                         RemoteDebugger.Initialize(1);
                         RemoteDebugger.InitializeValueGraph(_selectedSmartProbeData.CalibrableSmartProbe.ParameterId);
@@ -332,7 +332,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
                         break;
 
                     case ProcessState.CalibrationSolutionMeasurement:
-                        Logger.Log(LoggerSeverity.Info, "RUN",
+                        Logger.Log(LoggerSeverity.Information, "RUN",
                                     "{0}.AnalysisProcess: Run cal. solution measurement", this);
                         RemoteDebugger.Initialize(1);
                         RemoteDebugger.InitializeValueGraph(_selectedSmartProbeData.CalibrableSmartProbe.ParameterId);
@@ -427,7 +427,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
                         WaitForUserChoice();
                         if (UserChoice == UserChoice.Next)
                         {
-                            Logger.Log(LoggerSeverity.Info, "RUN",
+                            Logger.Log(LoggerSeverity.Information, "RUN",
                                         "{0}.AnalysisProcess: User chooses to process next cal. solution", this);
                             processState = ProcessState.CalibrationSolutionWaitForStart;
                         }
@@ -466,7 +466,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
                         WaitForUserChoice();
                         if (UserChoice == UserChoice.ValidateCalibration)
                         {
-                            Logger.Log(LoggerSeverity.Info, "RUN",
+                            Logger.Log(LoggerSeverity.Information, "RUN",
                                         "{0}.AnalysisProcess: User validated cal. result", this);
                             Result.Type = ResultType.ElectrodeCalibration;
                             Result.Date = DateTime.Now;
@@ -475,7 +475,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
                             Result.User = RunContext.AnalysisSequencer.SelectedUser;
                             Result.ElectrodeCalibrations.Add(CalibrationData.CalibrationResult);
                             ToutatisPrinter.PrintState printState = _printer.PrintElectrodeCalibrationAnalysis(Result, _selectedSmartProbeData.CalibrableSmartProbe, false);
-                            if (printState == ToutatisPrinter.PrintState.PrintErrorCommunication)
+                            if (printState == ToutatisPrinter.PrintState.PrintError)
                             {
                                 RunContext.ErrorMessage = Properties.Resources.PrinterError;
                                 ViewNavigator.ChangeView(AnalysisState.ShowError);
@@ -510,7 +510,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
                             Result.User = RunContext.AnalysisSequencer.SelectedUser;
                             Result.ElectrodeCalibrations.Add(CalibrationData.CalibrationResult);
                             ToutatisPrinter.PrintState printState = _printer.PrintElectrodeCalibrationAnalysis(Result, _selectedSmartProbeData.CalibrableSmartProbe, true);
-                            if (printState == ToutatisPrinter.PrintState.PrintErrorCommunication)
+                            if (printState == ToutatisPrinter.PrintState.PrintError)
                             {
                                 RunContext.ErrorMessage = Properties.Resources.PrinterError;
                                 ViewNavigator.ChangeView(AnalysisState.ShowError);
@@ -541,7 +541,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
                         break;
 
                     case ProcessState.Exit:
-                        Logger.Log(LoggerSeverity.Info, "RUN",
+                        Logger.Log(LoggerSeverity.Information, "RUN",
                                 "{0}.AnalysisProcess: Exit", this);
 
                         // Terminate worker

@@ -282,10 +282,10 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
             var measurementType = selectionParameters.MeasurementType;
             var parameterId = connectedSmartProbe.ParameterId;
 
-            if (((measurementType == MeasureId.V0) && (parameterId != ParameterId.Voltage))
-                || ((measurementType == MeasureId.Iv) && (parameterId != ParameterId.Current))
-                || ((measurementType == MeasureId.Cond) && (parameterId != ParameterId.Conductivity))
-                || ((measurementType == MeasureId.PH) && (parameterId == ParameterId.Current)))
+            if (((measurementType == MeasureId.mV) && (parameterId != ParameterId.Voltage))
+                || ((measurementType == MeasureId.Current) && (parameterId != ParameterId.Current))
+                || ((measurementType == MeasureId.Conductivity) && (parameterId != ParameterId.Conductivity))
+                || ((measurementType == MeasureId.pH) && (parameterId == ParameterId.Current)))
             {
                 return CompatibilityResult.Incompatible;
             }

@@ -82,7 +82,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
             _titrantConcentration = titrantConcentration;
             _sampleAmount = sampleAmount;
 
-            _alarms = ResultAlarms.NoAlarm;
+            _alarms = ResultAlarms.None;
 
             // Compute calls Init again, so one instance can evaluate several equations in turn.
             Init();
@@ -133,7 +133,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
 
             _bracket = _pos = _level = 0;
 
-            _alarms = ResultAlarms.NoAlarm;
+            _alarms = ResultAlarms.None;
         }
 
         /// <summary>
@@ -513,7 +513,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
                     EquivalencePoint calPoint = _equivalencePoints[numValue];
                     // Only points in the Valid or Invalid state give a volume; any other state
                     // makes the name unknown, and equivalence point values add no alarms.
-                    if ((calPoint.Status != EquivalencePoint.States.Valid) && (calPoint.Status != EquivalencePoint.States.Invalid))
+                    if ((calPoint.Status != EquivalencePoint.States.Accepted) && (calPoint.Status != EquivalencePoint.States.Ignored))
                     {
                         return false;
                     }
@@ -535,7 +535,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
                 {
                     // Same state rule as the v branch, reading the ordinate instead of the volume.
                     EquivalencePoint calPoint = _equivalencePoints[numValue];
-                    if ((calPoint.Status != EquivalencePoint.States.Valid) && (calPoint.Status != EquivalencePoint.States.Invalid))
+                    if ((calPoint.Status != EquivalencePoint.States.Accepted) && (calPoint.Status != EquivalencePoint.States.Ignored))
                     {
                         return false;
                     }

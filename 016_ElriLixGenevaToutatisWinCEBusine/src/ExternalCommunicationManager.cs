@@ -79,7 +79,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
             {
             _commandStack.Enqueue(new ExternalCommand(type, parameter));
             if (type != ExternalCommandType.DeviceStatusRequest)
-                _logger.Log(LoggerSeverity.Info, NetworkLogCategory, "{0}.AddCommandToProcess: Command {1} added to stack", ClassName, type);
+                _logger.Log(LoggerSeverity.Information, NetworkLogCategory, "{0}.AddCommandToProcess: Command {1} added to stack", ClassName, type);
 
             OnToutatisCommandReceived();
         }
@@ -93,13 +93,13 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
         {
             var peek = PeekCommandToProcess();
             if (peek != null && peek.Type != ExternalCommandType.DeviceStatusRequest)
-                _logger.Log(LoggerSeverity.Info, NetworkLogCategory, "{0}.RemoveCommandToProcess: Command {1} removed from stack", ClassName, peek.Type);
+                _logger.Log(LoggerSeverity.Information, NetworkLogCategory, "{0}.RemoveCommandToProcess: Command {1} removed from stack", ClassName, peek.Type);
             _commandStack.Dequeue();
         }
 
         void ProcessMessageReceived(object sender, MessageReceivedEventArgs e)
         {
-            if (e.Type == MessageType.MessageEnd)
+            if (e.Type == MessageType.Undefined)
                 return;
 
             var type = ExternalCommandParser.GetCommandType(e.MessageString);
@@ -138,7 +138,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
 
                 case ExternalCommandType.DeviceStatusRequest:
                     if (ApplicationsModified)
-                        SendDeviceStatus(DeviceStatus.ApplicationsHaveChanged);
+                        SendDeviceStatus(DeviceStatus.ApplicationsInstalledModified);
                     else
                         AddCommandToProcess(type, null);
                     break;

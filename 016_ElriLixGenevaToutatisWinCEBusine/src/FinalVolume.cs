@@ -12,7 +12,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
         #region Constructor
         static FinalVolume()
         {
-            var enumValues = EnumHelper.Enumerate(FinalVolumeResult.FinalVolume);
+            var enumValues = EnumHelper.Enumerate(FinalVolumeResult.None);
             var numberOfValues = enumValues.Count();
             Values = new VolumeInformation[numberOfValues - 1];
         }

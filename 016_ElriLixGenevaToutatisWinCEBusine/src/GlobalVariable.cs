@@ -11,7 +11,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
 
         static GlobalVariable()
         {
-            var enumValues = EnumHelper.Enumerate(GlobalResult.GlobalValue);
+            var enumValues = EnumHelper.Enumerate(GlobalResult.None);
             var numberOfValues = enumValues.Count();
             Values = new VariableInformation[numberOfValues - 1];
         }

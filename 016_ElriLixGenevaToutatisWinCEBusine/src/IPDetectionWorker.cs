@@ -130,7 +130,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
             for (int i = 0; i < ipsCount; i++)
                 FoundEQPCollection.Add(new EquivalencePoint(TitrationTools.CreateOrdinate(Double.NaN, titrationData.OrdinateUnit)));
 
-            foreach (var workingPoint in WorkingEQPCollection.Where(workingPoint => workingPoint.Status == EquivalencePoint.States.Found))
+            foreach (var workingPoint in WorkingEQPCollection.Where(workingPoint => workingPoint.Status == EquivalencePoint.States.Accepted))
                 FoundEQPCollection[workingPoint.EQPIndex] = workingPoint;
 
             // Overload status is only copied into the results when the run is ending.
@@ -142,7 +142,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
                     // already filled.
                     var overloadedPoint = WorkingEQPCollection.Any(eqp => eqp.EQPIndex == ipIndex && eqp.Overloaded);
                     if (overloadedPoint)
-                        FoundEQPCollection[ipIndex].Status = EquivalencePoint.States.Overloaded;
+                        FoundEQPCollection[ipIndex].Status = EquivalencePoint.States.TooMuchIP;
                 }
                 TitrationDebugger.LogAllValidIP(Parameters.IPOrdinates, FoundEQPCollection);
             }
@@ -190,7 +190,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
             // records when the peak was detected.
             var maxIndex = ((Geneva.Common.MathExtension.Matrix)titrationCurve.Curve).LineBound;
             v_titration = ((Geneva.Common.MathExtension.Matrix)titrationCurve.Curve).GetArray(maxIndex, 4);
-            equivalencePoint.Time = new Duration(v_titration, DurationUnit.Second);
+            equivalencePoint.Time = new Duration(v_titration, DurationUnit.s);
             titrationCurve.Curve.Point_ItoV(5, i_titrationIndex, ref v_titration);
 
             return true;
@@ -213,7 +213,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
 
                 // This is reassigned for each matching range, so a later free range clears the
                 // flag set by an earlier full one.
-                overloaded = WorkingEQPCollection.Any(workingPoint => workingPoint.Status == EquivalencePoint.States.Found && workingPoint.EQPIndex == expectedIndex);
+                overloaded = WorkingEQPCollection.Any(workingPoint => workingPoint.Status == EquivalencePoint.States.Accepted && workingPoint.EQPIndex == expectedIndex);
                 if (overloaded)
                 {
                     equivalencePoint.EQPIndex = expectedIndex;
@@ -230,13 +230,13 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
             if (expectedEQPFound)
             {
                 equivalencePoint.EQPIndex = expectedIndex;
-                equivalencePoint.Status = EquivalencePoint.States.Found;
+                equivalencePoint.Status = EquivalencePoint.States.Accepted;
                 // CanSkip is only set when a point is accepted.
                 CanSkip = true;
             }
             else
             {
-                equivalencePoint.Status = EquivalencePoint.States.Rejected;
+                equivalencePoint.Status = EquivalencePoint.States.Ignored;
             }
 
             WorkingEQPCollection.Add(equivalencePoint);
@@ -245,7 +245,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
             // count of Found points reaches 3.
             if (expectedEQPFound && titrationData.StopAfterLastEQP)
             {
-                var allValidEQPsFound = WorkingEQPCollection.Count(eqp => eqp.Status == EquivalencePoint.States.Found) == Parameters.IPOrdinates.Count;
+                var allValidEQPsFound = WorkingEQPCollection.Count(eqp => eqp.Status == EquivalencePoint.States.Accepted) == Parameters.IPOrdinates.Count;
                 // The OR keeps a terminate request that is already set.
                 titrationData.TerminateRequest |= allValidEQPsFound;
                 if (allValidEQPsFound)

@@ -20,7 +20,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
 
         internal override OperationEnd DoOperation()
         {
-            Logger.Log(LoggerSeverity.Diagnostics, "RUN", "{0}.DoOperation: Start operation", this);
+            Logger.Log(LoggerSeverity.Verbose, "RUN", "{0}.DoOperation: Start operation", this);
             _stirrer.StartStirring(StirrerSpeed);
             OperationEnd operationEnd = OperationEnd.StillRunning;
             do
@@ -38,7 +38,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
 
             if (operationEnd == OperationEnd.Success)
             {
-                Logger.Log(LoggerSeverity.Info, "RUN", "Value entered by user={0:0.000} {1}", Value, MeasurementUnit.GetMeasurementUnit(Method.MeasureId));
+                Logger.Log(LoggerSeverity.Information, "RUN", "Value entered by user={0:0.000} {1}", Value, MeasurementUnit.GetMeasurementUnit(Method.MeasureId));
                 MeasurementMagnitude magnitude;
                 switch (Method.MeasureId)
                 {
@@ -48,12 +48,12 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
                     case MeasureId.Current:
                         magnitude = new Current(Value, (CurrentUnit)MeasurementUnit.GetUnitEnum(Method.MeasureId), Method.Resolution);
                         break;
-                    case MeasureId.Voltage:
+                    case MeasureId.mV:
                         magnitude = new Voltage(Value, (VoltageUnit)MeasurementUnit.GetUnitEnum(Method.MeasureId), Method.Resolution);
                         break;
-                    case MeasureId.Temperature:
-                    case MeasureId.TemperatureCelsius:
-                    case MeasureId.TemperatureKelvin:
+                    case MeasureId.Fahrenheit:
+                    case MeasureId.Celsius:
+                    case MeasureId.Kelvin:
                         magnitude = new Temperature(Value, (TemperatureUnit)MeasurementUnit.GetUnitEnum(Method.MeasureId), Method.Resolution);
                         break;
                     case MeasureId.Constant:
@@ -64,7 +64,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
                         break;
                 }
 
-                ResultAlarms alarms = ResultAlarms.NoAlarm;
+                ResultAlarms alarms = ResultAlarms.None;
                 var measurementResult = new MeasurementResult(Method.ResultName, magnitude, new Celsius(Double.NaN), new Duration())
                 {
                     Hide = Method.Hide

@@ -37,7 +37,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
             _additionState = AdditionState.Initialize;
         }
 
-        internal override void Regulate(Hardware.EmbeddedFinalTest.MeasurementSet measure, TitrationData titrationData, ILogger logger)
+        internal override void Regulate(MeasurementSet measure, TitrationData titrationData, ILogger logger)
         {
             bool repeat;
             do
@@ -48,7 +48,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
                     case AdditionState.Initialize:
 
                         _regulationWorker.AcceptCommand(KFRegulationWorker.ControlCommand.StartTitration);
-                        _logger.Log(LoggerSeverity.Important, "RUN", "{0}.Regulate: Switch addition state from 'Initialize' to 'Titration'.", ClassName);
+                        _logger.Log(LoggerSeverity.Notice, "RUN", "{0}.Regulate: Switch addition state from 'Initialize' to 'Titration'.", ClassName);
                         _additionState = AdditionState.Titration;
                         repeat = true;
                         break;
@@ -66,7 +66,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
                             if (titrationData.TerminateRequest)
                             {
                                 _additionState = AdditionState.TitrationEnd;
-                                _logger.Log(LoggerSeverity.Important, "RUN", "{0}.Regulate: Titration addition state ends.", ClassName);
+                                _logger.Log(LoggerSeverity.Notice, "RUN", "{0}.Regulate: Titration addition state ends.", ClassName);
                             }
                         }
 

@@ -131,7 +131,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
             var ptPtParameters = electrodeRequirement.Measurement as PtPtMeasurementParameters;
             double ptPtSettlingTimeInSeconds = ptPtParameters != null ? ptPtParameters.ElectrodeSettlingTime : 0.0;
 
-            _settlingTimeDuration = new Duration(ptPtSettlingTimeInSeconds, DurationUnit.Seconds);
+            _settlingTimeDuration = new Duration(ptPtSettlingTimeInSeconds, DurationUnit.s);
             _statusLock = new object();
             _status = State.Idle;
             _stopAsked = false;
@@ -169,7 +169,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
                     return;
                 }
 
-                _logger.Log(LoggerSeverity.Info, "RUN", "{0}.Start", ClassName);
+                _logger.Log(LoggerSeverity.Information, "RUN", "{0}.Start", ClassName);
 
                 _remoteDebugger.Writer.SendCommand("L;Clear");
                 _remoteDebugger.Writer.SendCommand("H;Clear");
@@ -192,7 +192,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
                     return;
                 }
 
-                _logger.Log(LoggerSeverity.Info, "RUN", "{0}.Pause", ClassName);
+                _logger.Log(LoggerSeverity.Information, "RUN", "{0}.Pause", ClassName);
 
                 _remoteDebugger.Writer.Log("Pause cell standby");
                 _status = State.Pause;
@@ -215,7 +215,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
                     return;
                 }
 
-                _logger.Log(LoggerSeverity.Info, "RUN", "{0}.Resume", ClassName);
+                _logger.Log(LoggerSeverity.Information, "RUN", "{0}.Resume", ClassName);
 
                 _remoteDebugger.Writer.Log("Resume cell standby");
                 _status = State.PendingStart;
@@ -234,7 +234,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
                     return;
                 }
 
-                _logger.Log(LoggerSeverity.Info, "RUN", "{0}.Stop: status= {1}", ClassName, _status);
+                _logger.Log(LoggerSeverity.Information, "RUN", "{0}.Stop: status= {1}", ClassName, _status);
 
                 _remoteDebugger.Writer.LogNewParagraph("Stop cell standby");
                 _status = State.Idle;
@@ -246,7 +246,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
         {
             lock (_statusLock)
             {
-                _logger.Log(LoggerSeverity.Info, "RUN", "{0}.ExecutePendingStart: Start.", ClassName);
+                _logger.Log(LoggerSeverity.Information, "RUN", "{0}.ExecutePendingStart: Start.", ClassName);
 
                 _settlingTimeRequired = true;
                 _settlingTimeEnding = null;
@@ -313,8 +313,8 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
 
             int startTickCount = 0;
 
-            _measure.ElapsedTime = new Duration { Unit = DurationUnit.InMilliSeconds };
-            _measure.TitrationStartElapsedTimeOffset = new Duration(0.0, DurationUnit.InMilliSeconds);
+            _measure.ElapsedTime = new Duration { Unit = DurationUnit.ms };
+            _measure.TitrationStartElapsedTimeOffset = new Duration(0.0, DurationUnit.ms);
 
             _logger.Log(LoggerSeverity.Debug, "RUN", "{0}.CellStandbyProcess: Start regulation loop", ClassName);
 

@@ -47,7 +47,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
             {
                 // A missed point has no measured potential, so NaN is stored in its place.
                 var EQP = new EquivalencePoint(new Voltage(double.NaN));
-                EQP.Status = EquivalencePoint.States.Miss;
+                EQP.Status = EquivalencePoint.States.NotDetected;
 
                 FoundEQPCollection.Add(EQP);
 
@@ -60,13 +60,13 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
             // Volume and duration come from the KF regulation, while potential and temperature
             // come from the last acquired point.
             var volume = new Volume(kfInfo.TitrantVolume);
-            var duration = new Duration(kfInfo.Duration, DurationUnit.Second);
+            var duration = new Duration(kfInfo.Duration, DurationUnit.s);
             var potential = new Voltage(titrationData.NewPoint.Potential);
             var temperature = new Celsius(titrationData.NewPoint.Temperature);
 
             var equivalencePoint = new EquivalencePoint(volume, potential, temperature, duration)
             {
-                Status = EquivalencePoint.States.Normal,
+                Status = EquivalencePoint.States.Accepted,
                 EQPIndex = 0
             };
 

@@ -281,7 +281,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
                     }
                 case ControlCommand.Stop:
                     {
-                        _logger.Log(LoggerSeverity.Info, "RUN", "{0}.AcceptCommand: command={1}.", ClassName, command);
+                        _logger.Log(LoggerSeverity.Information, "RUN", "{0}.AcceptCommand: command={1}.", ClassName, command);
                         _titrationDebugger.LogMessage("Accepted command: " + command);
                         ResetAll();
                         _titrationData.TerminateRequest = true;
@@ -316,7 +316,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
             if (RegulationStatus != RegulationState.SyringeRefilling && _commands.Count > 0)
             {
                 ControlCommand command = _commands.Dequeue();
-                _logger.Log(LoggerSeverity.Info, "RUN", "{0}.Regulate: Process command '{1}'.",
+                _logger.Log(LoggerSeverity.Information, "RUN", "{0}.Regulate: Process command '{1}'.",
                     ClassName,
                     command);
                 switch (command)
@@ -441,7 +441,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
                             if (regulEnded != _titrationData.KFRegulation.IsRegulationEnded)
                             {
                                 // Le fonctionnement de la régulation de conditioning a changé (terminé ou reprise)
-                                _logger.Log(LoggerSeverity.Info, "RUN", "{0}.Regulate: End of job '{1}'. Cell drift={2:0.000} ug/min", ClassName, _regulationJob, _drift);
+                                _logger.Log(LoggerSeverity.Information, "RUN", "{0}.Regulate: End of job '{1}'. Cell drift={2:0.000} ug/min", ClassName, _regulationJob, _drift);
                             }
 
                             if (_titrationData.KFRegulation.IsRegulationEnded)
@@ -487,7 +487,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
                         {
                             if (!_titrationData.KFRegulation.IsSampleInjected) // Log only first time
                             {
-                                _logger.Log(LoggerSeverity.Info, "RUN", "{0}.Regulate: Sample injection detected.",
+                                _logger.Log(LoggerSeverity.Information, "RUN", "{0}.Regulate: Sample injection detected.",
                                             ClassName);
                                 _titrationDebugger.LogMessage("Sample injection detected");
                             }
@@ -496,9 +496,9 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
                         }
                         break;
                     case RegulationState.SyringeRefilling:
-                        if (_syringe.State != BuretteState.Filling)
+                        if (_syringe.State != BuretteState.FillInProgress)
                         {
-                            _logger.Log(LoggerSeverity.Info, "RUN", "{0}.Regulate: Syringe refilling ended.", ClassName);
+                            _logger.Log(LoggerSeverity.Information, "RUN", "{0}.Regulate: Syringe refilling ended.", ClassName);
                             InitializeRegulation(false);
                             RegulationStatus = _statusBeforeRefill;
                             isContinued = true; // Continue regulation because refilling is ended
@@ -561,7 +561,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
 
             if (_period.AlmostZero() || _period > 1.0)
             {
-                _logger.Log(LoggerSeverity.Warn, "RUN", "{0}.InitializeRegulation. Meas. period= {1:0.0} ms. Use 0.4 seconds.", ClassName, _period);
+                _logger.Log(LoggerSeverity.Warning, "RUN", "{0}.InitializeRegulation. Meas. period= {1:0.0} ms. Use 0.4 seconds.", ClassName, _period);
                 _period = 0.4;
             }
             else
@@ -619,7 +619,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
 
         private void InitializeCellStandby()
         {
-            _logger.Log(LoggerSeverity.Info, "RUN", "{0}.InitializeCellStandby: time={1:0.0}s, volume={2:0.000}mL",
+            _logger.Log(LoggerSeverity.Information, "RUN", "{0}.InitializeCellStandby: time={1:0.0}s, volume={2:0.000}mL",
                 ClassName, _rawMeasure.Time, _rawMeasure.Volume);
             _measurementTimeOrigin = Double.NaN;
             _measurementVolumeOrigin = Double.NaN;
@@ -630,7 +630,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
 
         private void InitializeCellConditioning(bool continueRegulation)
         {
-            _logger.Log(LoggerSeverity.Info, "RUN", "{0}.InitializeCellConditioning: time={1:0.0}s, volume={2:0.000}mL",
+            _logger.Log(LoggerSeverity.Information, "RUN", "{0}.InitializeCellConditioning: time={1:0.0}s, volume={2:0.000}mL",
                 ClassName, _rawMeasure.Time, _rawMeasure.Volume);
             if (continueRegulation)
             {
@@ -648,7 +648,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
 
         private void InitializeSampleInjectionDetection()
         {
-            _logger.Log(LoggerSeverity.Info, "RUN", "{0}.InitializeSampleInjectionDetection: time={1:0.0}s.",
+            _logger.Log(LoggerSeverity.Information, "RUN", "{0}.InitializeSampleInjectionDetection: time={1:0.0}s.",
                 ClassName, _rawMeasure.Time);
             _titrationData.KFRegulation.IsSampleInjected = false;
             _measurementTimeOrigin = Double.NaN;
@@ -657,7 +657,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
 
         private void InitializeTitration()
         {
-            _logger.Log(LoggerSeverity.Info, "RUN", "{0}.InitializeTitration: raw.time={1:0.0}s, volume={2:0.000}mL",
+            _logger.Log(LoggerSeverity.Information, "RUN", "{0}.InitializeTitration: raw.time={1:0.0}s, volume={2:0.000}mL",
                 ClassName, _rawMeasure.Time, _rawMeasure.Volume);
             _measurementTimeOrigin = Double.NaN;
             _measurementVolumeOrigin = Double.NaN;
@@ -684,7 +684,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
             {
                 return false;
             }
-            _logger.Log(LoggerSeverity.Info, "RUN", "{0}.CheckSyringeEmpty: Syringe needs to be refilled.", ClassName);
+            _logger.Log(LoggerSeverity.Information, "RUN", "{0}.CheckSyringeEmpty: Syringe needs to be refilled.", ClassName);
             return true;
         }
 
@@ -702,7 +702,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
             }
             if (_syringe.IsFillRequiredToDose())
             {
-                _logger.Log(LoggerSeverity.Info, "RUN", "{0}.BuretteDose: Syringe needs to be refilled.", ClassName);
+                _logger.Log(LoggerSeverity.Information, "RUN", "{0}.BuretteDose: Syringe needs to be refilled.", ClassName);
                 return true;
             }
             if (_syringe.Dose(speed))
@@ -717,7 +717,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
 
         private void BuretteRefill()
         {
-            _logger.Log(LoggerSeverity.Info, "RUN", "{0}.BuretteRefill: Reg.status={1}, reg.job={2}", ClassName, RegulationStatus, _regulationJob);
+            _logger.Log(LoggerSeverity.Information, "RUN", "{0}.BuretteRefill: Reg.status={1}, reg.job={2}", ClassName, RegulationStatus, _regulationJob);
             _titrationDebugger.LogBuretteFilling();
             _statusBeforeRefill = RegulationStatus;
             _syringe.StopThenFill(false);
@@ -727,13 +727,13 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
         private void BuretteInitialize()
         {
             if (RegulationStatus == RegulationState.SyringeRefilling
-                || (_syringe.State != BuretteState.Filling && _syringe.State != BuretteState.StartingFilling)
+                || (_syringe.State != BuretteState.FillInProgress && _syringe.State != BuretteState.FillInProgress)
                 )
             {
                 return;
             }
             // It is a manual operation
-            _logger.Log(LoggerSeverity.Info, "RUN", "{0}.BuretteInitialize: Burette is filling, regulation status={1}", ClassName, RegulationStatus);
+            _logger.Log(LoggerSeverity.Information, "RUN", "{0}.BuretteInitialize: Burette is filling, regulation status={1}", ClassName, RegulationStatus);
             _statusBeforeRefill = RegulationStatus;
             RegulationStatus = RegulationState.SyringeRefilling;
         }
@@ -752,14 +752,14 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
 
         private bool UpdateRawMeasure(MeasurementSet measure)
         {
-            _rawMeasure.Potential = measure.GetMeasure(TitrationMeasurementType.Millivolt).Value;
+            _rawMeasure.Potential = measure.GetMeasure(TitrationMeasurementType.mV).Value;
             _rawMeasure.Temperature = measure.Temperature.Value;
             _rawMeasure.Time = measure.ElapsedTime.ToSeconds();
 
             bool buretteDataOK = _syringe.GetTimeStampedTotalVolume(_buretteData);
             if (!buretteDataOK)
             {
-                _logger.Log(LoggerSeverity.Warn, "RUN", "{0}.UpdateRawMeasure: Cannot get time stamped volume.", ClassName);
+                _logger.Log(LoggerSeverity.Warning, "RUN", "{0}.UpdateRawMeasure: Cannot get time stamped volume.", ClassName);
                 BuretteProcessError(Properties.Resources.BuretteGetDeliveredVolumeFails);
                 return false;
             }
@@ -1069,7 +1069,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
                     }
                 default:
                     {
-                        _logger.Log(LoggerSeverity.Warn, "RUN", "{0}.IsRegulationEnded: Unknown job={1}", ClassName, _regulationJob);
+                        _logger.Log(LoggerSeverity.Warning, "RUN", "{0}.IsRegulationEnded: Unknown job={1}", ClassName, _regulationJob);
                         return false;
                     }
             }
@@ -1080,7 +1080,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
         {
             var titratDur = _rawMeasure.Time - _titrationTimeOrigin;
             var driftDur = _titrationTimeOrigin - _unregulatedTimeOrigin;
-            _logger.Log(LoggerSeverity.Info, "RUN", "{0}.ComputeTitrationResult: titr. duration= {1:0}s, unregulate duration= {2:0}s.",
+            _logger.Log(LoggerSeverity.Information, "RUN", "{0}.ComputeTitrationResult: titr. duration= {1:0}s, unregulate duration= {2:0}s.",
                 ClassName,
                 titratDur,
                 driftDur
@@ -1111,7 +1111,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
                     return;
                 }
                 // Log is used by user interface to be able to log new status only
-                _logger.Log(LoggerSeverity.Info, "RUN", "{0}.RegulationStatus: From '{1}' to '{2}'; reg.job={3}.",
+                _logger.Log(LoggerSeverity.Information, "RUN", "{0}.RegulationStatus: From '{1}' to '{2}'; reg.job={3}.",
                     ClassName,
                     _regulationStatus,
                     value,
@@ -1140,7 +1140,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
                     case RegulationJob.Titration:
                         return TitrationDriftCalculationDelay;
                     default:
-                        _logger.Log(LoggerSeverity.Warn, "RUN", "{0}.DriftCalculationDelay[get]: Unknown job={1}", ClassName, _regulationJob);
+                        _logger.Log(LoggerSeverity.Warning, "RUN", "{0}.DriftCalculationDelay[get]: Unknown job={1}", ClassName, _regulationJob);
                         return 0.0;
                 }
             }
@@ -1167,7 +1167,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
                     case RegulationJob.Titration:
                         return TitrationStabilityAcceptanceDelay;
                     default:
-                        _logger.Log(LoggerSeverity.Warn, "RUN", "{0}.StabilityAcceptanceDelay[get]: Unknown job={1}", ClassName, _regulationJob);
+                        _logger.Log(LoggerSeverity.Warning, "RUN", "{0}.StabilityAcceptanceDelay[get]: Unknown job={1}", ClassName, _regulationJob);
                         return 0.0;
                 }
             }

@@ -29,7 +29,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
 
         internal override OperationEnd DoOperation()
         {
-            Logger.Log(LoggerSeverity.Info, "Do operation work...", "RUN");
+            Logger.Log(LoggerSeverity.Information, "Do operation work...", "RUN");
 
             _pumps.StartPump(Method.PumpId);
 

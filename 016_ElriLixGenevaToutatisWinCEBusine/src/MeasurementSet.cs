@@ -7,9 +7,9 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
     public class MeasurementSet
     {
 		private static readonly pH DefaultPh = new pH(double.NaN);
-		private static readonly Voltage DefaultPotential = new Voltage(double.NaN, VoltageUnit.MilliVolt);
+		private static readonly Voltage DefaultPotential = new Voltage(double.NaN, VoltageUnit.mV);
 		private static readonly Current DefaultCurrent = new Current(double.NaN);
-		private static readonly Conductivity DefaultConductivity = new Conductivity(double.NaN, ConductivityUnit.MicroSiemen, Resolution.Twentieth);
+		private static readonly Conductivity DefaultConductivity = new Conductivity(double.NaN, ConductivityUnit.uSPerCm, Resolution.TwoDecimals);
 
         public MeasurementMagnitude MainMagnitude { get; set; }
         public MeasurementMagnitude SecondaryMagnitude { get; set; }
@@ -49,22 +49,22 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
         {
             switch (titrationMeasurement)
             {
-                case TitrationMeasurementType.PH:
+                case TitrationMeasurementType.pH:
                     if (MainMagnitude is pH) return MainMagnitude;
                     if (SecondaryMagnitude is pH) return SecondaryMagnitude;
                     return DefaultPh;
 
-                case TitrationMeasurementType.Potential:
+                case TitrationMeasurementType.mV:
                     if (MainMagnitude is Voltage) return MainMagnitude;
                     if (SecondaryMagnitude is Voltage) return SecondaryMagnitude;
                     return DefaultPotential;
 
-                case TitrationMeasurementType.Current:
+                case TitrationMeasurementType.uA:
                     if (MainMagnitude is Current) return MainMagnitude;
                     if (SecondaryMagnitude is Current) return SecondaryMagnitude;
                     return DefaultCurrent;
 
-				case TitrationMeasurementType.Conductivity:
+				case TitrationMeasurementType.uSperCm:
 					if (MainMagnitude is Conductivity) return MainMagnitude;
 					if (SecondaryMagnitude is Conductivity) return SecondaryMagnitude;
 					return DefaultConductivity;

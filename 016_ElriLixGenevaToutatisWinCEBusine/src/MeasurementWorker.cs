@@ -76,7 +76,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
                 {
                     if (initialTime == 0) initialTime = Measure.TickCount;
                     if (Measure.ElapsedTime == null)
-                        Measure.ElapsedTime = new Common.Data.Duration() { Unit = Common.Data.DurationUnit.Milliseconds };
+                        Measure.ElapsedTime = new Common.Data.Duration() { Unit = Common.Data.DurationUnit.ms };
 
                     Measure.ElapsedTime.Value = Measure.TickCount - initialTime;
                     var stabilityCheckedMeasurement = 0.0;
@@ -121,32 +121,32 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
 
                 if (StopAsked)
                 {
-                    resultAlarms |= ResultAlarms.ProcessStoppedByUser;
+                    resultAlarms |= ResultAlarms.StopRequested;
                     status = OperationEnd.StopAskedByUser;
                 }
                 else if (Measure.StabilityStatus == MeasureStatus.Stable)
                 {
-                    Logger.Log(LoggerSeverity.Info, "RUN", "{0}.DoOperation: Stable measure= {1} @ {2}", this, Measure.MainMagnitude, Measure.Temperature);
+                    Logger.Log(LoggerSeverity.Information, "RUN", "{0}.DoOperation: Stable measure= {1} @ {2}", this, Measure.MainMagnitude, Measure.Temperature);
                     status = OperationEnd.Success;
                 }
                 else if (Measure.StabilityStatus == MeasureStatus.Unstable)
                 {
-                    resultAlarms |= ResultAlarms.UnstableMeasurement;
+                    resultAlarms |= ResultAlarms.MeasureUnstable;
                     status = OperationEnd.Success;
                 }
                 else if (MeasureProvider.ElectrodeHasBeenDisconnected)
                 {
-                    resultAlarms |= ResultAlarms.ProcessStoppedByUser;
+                    resultAlarms |= ResultAlarms.StopRequested;
                     status = OperationEnd.Failure;
                 }
                 else if (SkipAsked)
                 {
-                    resultAlarms |= ResultAlarms.UnstableMeasurement;
+                    resultAlarms |= ResultAlarms.MeasureUnstable;
                     status = OperationEnd.Success;
                 }
             } while (status == OperationEnd.StillRunning);
 
-            Logger.Log(LoggerSeverity.Info, "RUN", "{0}.DoOperation: End status={1}", this, status);
+            Logger.Log(LoggerSeverity.Information, "RUN", "{0}.DoOperation: End status={1}", this, status);
 
             if (status != OperationEnd.StopAskedByUser && status != OperationEnd.Failure)
             {
@@ -156,7 +156,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
             MeasureProvider.MeasureReceived -= MeasureHandler;
             if (Measure.TemperatureOutOfRange)
             {
-                resultAlarms |= ResultAlarms.TemperatureOutOfRange;
+                resultAlarms |= ResultAlarms.MeasureTemperatureOutOfRange;
             }
 
             if (Measure.MeasureOutOfRange)
@@ -171,7 +171,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
             }
 
             var elapsedTime = (Common.Data.Duration)Measure.ElapsedTime.Clone();
-            elapsedTime.Unit = Common.Data.DurationUnit.Seconds;
+            elapsedTime.Unit = Common.Data.DurationUnit.s;
             elapsedTime.Value = elapsedTime.Value / 1000;
 
 
@@ -188,7 +188,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
 
             result.Hide = MeasurementResultParameters.Hide;
 
-            Range acceptanceLimit = RunContext.SampleAnalysisType == SampleAnalysisType.Qualitycheck
+            Range acceptanceLimit = RunContext.SampleAnalysisType == SampleAnalysisType.QC
                                         ? MeasurementResultParameters.QcAcceptanceLimit
                                         : MeasurementResultParameters.SampleAcceptanceLimit;
             ResultValidation.CheckAcceptanceLimit(acceptanceLimit, result.Result.Value, ref resultAlarms,
@@ -258,10 +258,10 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
         protected static Resolution ComputepHResolution(double stabilityCriteriaVariation)
         {
             if (stabilityCriteriaVariation <= 0.0017)
-                return Resolution.Milli;
+                return Resolution.ThreeDecimals;
             return stabilityCriteriaVariation <= 0.1
-                       ? Resolution.Centi
-                       : Resolution.Deci;
+                       ? Resolution.TwoDecimals
+                       : Resolution.OneDecimal;
         }
     }
 }

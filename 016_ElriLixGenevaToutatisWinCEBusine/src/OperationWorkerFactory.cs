@@ -52,7 +52,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
           {
             Name = Resources.SampleVolume,
             Resolution = ((Solution)applicationParameters.Sample).Amount.Resolution,
-            Unit = ((Solution)applicationParameters.Sample).Amount.Unit,
+            Unit = (VolumeUnit)((Solution)applicationParameters.Sample).Amount.Unit,
             SampleAcceptanceLimit =sampleAmountAcceptanceLimit
           };
 
@@ -218,10 +218,10 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
         Name = measurementResultName,
         QcAcceptanceLimit = null,
         SampleAcceptanceLimit = null,
-        FinalVolumeResult = FinalVolumeResult.No,
-        GlobalResult = GlobalResult.Success,
+        FinalVolumeResult = FinalVolumeResult.None,
+        GlobalResult = GlobalResult.None,
         Hide = false,
-        Resolution = Resolution.Low
+        Resolution = Resolution.OneDecimal
       };
 
 
@@ -260,10 +260,10 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
                Name = measurementResultName,
                QcAcceptanceLimit = null,
                SampleAcceptanceLimit = null,
-               FinalVolumeResult = FinalVolumeResult.No,
-               GlobalResult = GlobalResult.Success,
+               FinalVolumeResult = FinalVolumeResult.None,
+               GlobalResult = GlobalResult.None,
                Hide = false,
-               Resolution = Resolution.Low
+               Resolution = Resolution.OneDecimal
              };
       int stirringDelay = 0;
       if (parameterId == ParameterId.pH)
@@ -400,7 +400,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
 
     public static TitrationSyringe GetTitrationSyringe(IBurette burette, SyringeId syringe)
     {
-      if (syringe == SyringeId.Syringe1)
+      if (syringe == SyringeId.One)
       {
         return _titrationSyringe1 ?? (_titrationSyringe1 = new TitrationSyringe(burette, syringe));
       }
@@ -410,7 +410,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
 
     private static void ResetTitrationSyringe(SyringeId syringe)
     {
-      if (syringe == SyringeId.Syringe1)
+      if (syringe == SyringeId.One)
       {
         if (_titrationSyringe1 != null)
         {
@@ -449,8 +449,8 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
     {
       ResetKFRegulationWorker();
       ResetTitrationData();
-      ResetTitrationSyringe(SyringeId.Syringe1);
-      ResetTitrationSyringe(SyringeId.Syringe2);
+      ResetTitrationSyringe(SyringeId.One);
+      ResetTitrationSyringe(SyringeId.Two);
     }
 
     #endregion
@@ -487,7 +487,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
           }
 
       }
-      logger.Log(LoggerSeverity.Low, "GetAnalysisStabilityComputer: Create stability computer of type " + parameterId, "CTOR");
+      logger.Log(LoggerSeverity.Verbose, "GetAnalysisStabilityComputer: Create stability computer of type " + parameterId, "CTOR");
       return stabilityComputer;
     }
 
@@ -521,7 +521,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
           }
 
       }
-      logger.Log(LoggerSeverity.Low, "GetCalibrationStabilityComputer: Create stability computer of type " + parameterId, "CTOR");
+      logger.Log(LoggerSeverity.Verbose, "GetCalibrationStabilityComputer: Create stability computer of type " + parameterId, "CTOR");
       return stabilityComputer;
     }
 

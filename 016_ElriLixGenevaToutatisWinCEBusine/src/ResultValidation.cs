@@ -22,32 +22,32 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
 
             if (limit.Include(Math.Round(result, ResolutionHelper.NumberOfDigits(resolution)))) return;
 
-            individualAlarms |= ResultAlarms.OutOfSpecification;
+            individualAlarms |= ResultAlarms.ResultOutOfRange;
         }
 
-        internal static void CheckSampleAnalysisAlarms(Range acceptanceLimit, ref double resultValue, ref ResultAlarms alarms, Resolution resultResolution, double noEQPResultValue)
+        internal static void CheckSampleAnalysisAlarms(Range acceptanceLimit, ref double resultValue, ref ResultAlarms alarms, Resolution resultResolution, double noEQPResultValue = double.NaN)
         {
 
             if (CheckEquivalencePointFoundAlarms(acceptanceLimit, ref resultValue, ref alarms, resultResolution)) return;
 
-            if (alarms.HasFlag(ResultAlarms.EventsRecognitionError) ||
-                alarms.HasFlag(ResultAlarms.ReactionIsTooFast) ||
-                alarms.HasFlag(ResultAlarms.ReactionIsTooSlow) ||
-                alarms.HasFlag(ResultAlarms.CalculationTooManyDerivativeZero))
+            if (alarms.HasFlag(ResultAlarms.ImpracticalCurve) ||
+                alarms.HasFlag(ResultAlarms.ImpracticalCurve) ||
+                alarms.HasFlag(ResultAlarms.ImpracticalCurve) ||
+                alarms.HasFlag(ResultAlarms.ImpracticalCurve))
             {
                 resultValue = double.NaN;
-                alarms &= ~ResultAlarms.NoEquivalencePointFound;
+                alarms &= ~ResultAlarms.EquivalencePointNotFound;
             }
-            else if (alarms.HasFlag(ResultAlarms.CalculationNoSignalVariation))
+            else if (alarms.HasFlag(ResultAlarms.FlatSignal))
             {
                 resultValue = 0;
-                alarms &= ~ResultAlarms.NoEquivalencePointFound;
+                alarms &= ~ResultAlarms.EquivalencePointNotFound;
                 CheckAcceptanceLimit(acceptanceLimit, resultValue, ref alarms, resultResolution);
             }
-            else if (alarms.HasFlag(ResultAlarms.CalculationPhSignalCurveDescendant) || alarms.HasFlag(ResultAlarms.CalculationTooManyDerivativeInfinity))
+            else if (alarms.HasFlag(ResultAlarms.ImpracticalCurve) || alarms.HasFlag(ResultAlarms.ImpracticalCurve))
             {
                 resultValue = double.PositiveInfinity;
-                alarms &= ~ResultAlarms.NoEquivalencePointFound;
+                alarms &= ~ResultAlarms.EquivalencePointNotFound;
             }
             else
             {
@@ -61,35 +61,35 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
             // For a calibration when an eqp is not found (error at burette level for example)
             // the answer shall be set to NaN
             resultValue = double.NaN;
-            if (alarms.HasFlag(ResultAlarms.EventsRecognitionError) || alarms.HasFlag(ResultAlarms.ReactionIsTooFast) ||
-                alarms.HasFlag(ResultAlarms.ReactionIsTooSlow) || alarms.HasFlag(ResultAlarms.CalculationNoSignalVariation) ||
-                alarms.HasFlag(ResultAlarms.CalculationPhSignalCurveDescendant))
+            if (alarms.HasFlag(ResultAlarms.ImpracticalCurve) || alarms.HasFlag(ResultAlarms.ImpracticalCurve) ||
+                alarms.HasFlag(ResultAlarms.ImpracticalCurve) || alarms.HasFlag(ResultAlarms.FlatSignal) ||
+                alarms.HasFlag(ResultAlarms.ImpracticalCurve))
             {
-                alarms = alarms & (~ResultAlarms.NoEquivalencePointFound) & (~ResultAlarms.ReactionIsTooFast) &
-                         (~ResultAlarms.ReactionIsTooSlow) & (~ResultAlarms.CalculationNoSignalVariation) &
-                         (~ResultAlarms.CalculationPhSignalCurveDescendant);
-                alarms |= ResultAlarms.EventsRecognitionError;
+                alarms = alarms & (~ResultAlarms.EquivalencePointNotFound) & (~ResultAlarms.ImpracticalCurve) &
+                         (~ResultAlarms.ImpracticalCurve) & (~ResultAlarms.FlatSignal) &
+                         (~ResultAlarms.ImpracticalCurve);
+                alarms |= ResultAlarms.ImpracticalCurve;
             }
         }
 
         private static bool CheckEquivalencePointFoundAlarms(Range acceptanceLimit, ref double resultValue, ref ResultAlarms alarms, Resolution resultResolution)
         {
-            if (alarms.HasFlag(ResultAlarms.NoEquivalencePointFound))
+            if (alarms.HasFlag(ResultAlarms.EquivalencePointNotFound))
                 return false;
             CheckAcceptanceLimit(acceptanceLimit, resultValue, ref alarms, resultResolution);
 
             // Clean alarms
-            alarms = alarms & (~ResultAlarms.EventsRecognitionError) & (~ResultAlarms.ReactionIsTooFast) &
-                     (~ResultAlarms.ReactionIsTooSlow) &
-                     (~ResultAlarms.CalculationNoSignalVariation) & (~ResultAlarms.CalculationPhSignalCurveDescendant) &
-                     (~ResultAlarms.ReactionNotFinished) & (~ResultAlarms.EndPointNotReached) &
-                     (~ResultAlarms.SignalUnstable);
+            alarms = alarms & (~ResultAlarms.ImpracticalCurve) & (~ResultAlarms.ImpracticalCurve) &
+                     (~ResultAlarms.ImpracticalCurve) &
+                     (~ResultAlarms.FlatSignal) & (~ResultAlarms.ImpracticalCurve) &
+                     (~ResultAlarms.ImpracticalCurve) & (~ResultAlarms.ImpracticalCurve) &
+                     (~ResultAlarms.MeasureUnstable);
             return true;
         }
 
         public static bool ContainsBlank(this ToutatisResult result)
         {
-            if (result == null || result.Type != ResultType.Recorded)
+            if (result == null || result.Type != ResultType.Blank)
             {
                 return false;
             }

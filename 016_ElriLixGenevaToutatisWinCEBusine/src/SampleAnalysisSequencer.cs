@@ -35,7 +35,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
         {
             _probeConnector = probeConnector;
             _requiredElectrodes = new List<ISmartProbe>();
-            _operationsDuration = new Duration(0, DurationUnit.Millisecond);
+            _operationsDuration = new Duration(0, DurationUnit.ms);
             _repository = repository;
         }
 
@@ -56,7 +56,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
 
             RunContext.SampleAnalysisType = ResultValidation.ContainsBlank(_repository.GetLastBlank(application.DatabaseId))
                                                 ? SampleAnalysisType.Sample
-                                                : SampleAnalysisType.SampleWithoutBlank;
+                                                : SampleAnalysisType.Sample;
 
             if (RunContext.VolumeCalibrationType == VolumeCalibrationType.ConstantSolutionVolume)
             {
@@ -176,7 +176,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
                         break;
                     case ProcessState.StartKFCellStandby:
                         SetRequiredElectrodes(smartProbeResolutions);
-                        bool isCellStandby = Instrument.ModelParameters.InstrumentType == InstrumentType.WithDCPlungerPump &&
+                        bool isCellStandby = Instrument.ModelParameters.InstrumentType == InstrumentType.KF &&
                                              SettingsProvider.CurrentSettings.CellStandby &&
                                              _application.Methods.OfType<TitrationMethod>().Any(method => method.Addition is KFAdditionParameters);
                         if (isCellStandby)
@@ -198,7 +198,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
                         currentMethodIndex = 0;
                         analysisResults = new SampleAnalysisResults();
                         if (RunContext.SampleAnalysisType == SampleAnalysisType.Sample ||
-                            RunContext.SampleAnalysisType == SampleAnalysisType.SampleWithoutBlank)
+                            RunContext.SampleAnalysisType == SampleAnalysisType.Sample)
                         {
                             // When sample ID is a series with "?" used as a counter char,
                             // Change the name of the solution here. 
@@ -301,7 +301,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
                         }
 
                         CurrentOperationWorker = OperationWorkerFactory.CreateOperationWorker(currentMethod, RunContext, Instrument, RemoteDebugger, Logger, ViewNavigator);
-                        Instrument.RawDataFile.Write(Instrument.ModelParameters.InstrumentType == InstrumentType.WithDCPlungerPump ? string.Format("RawDataCmd-VariablePartOfName:{0}", _application.Name + "_cell cond") : string.Format("RawDataCmd-VariablePartOfName:{0}", _application.Name + "_" + currentMethod.Name));
+                        Instrument.RawDataFile.Write(Instrument.ModelParameters.InstrumentType == InstrumentType.KF ? string.Format("RawDataCmd-VariablePartOfName:{0}", _application.Name + "_cell cond") : string.Format("RawDataCmd-VariablePartOfName:{0}", _application.Name + "_" + currentMethod.Name));
 
                         //instantiate titration speed or agitation speed if titration or agitation type
                         var titrationWorker = CurrentOperationWorker as TitrationWorker;
@@ -371,7 +371,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
                         {
                             var measuredDurationOfAgitationOrAuxAddition = new Duration(
                                 Environment.TickCount - operationReferenceTimerMilliseconds,
-                                DurationUnit.Millisecond);
+                                DurationUnit.ms);
                             _operationsDuration.Value += measuredDurationOfAgitationOrAuxAddition.Value;
 
                         }
@@ -578,7 +578,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
 
             printStatus = Instrument.Printer.PrintSampleAnalysis(Result);
             // PB Printing
-            if (printStatus == ToutatisPrinter.PrintState.FB402OutOfPaper)
+            if (printStatus == ToutatisPrinter.PrintState.PrintError)
             {
                 RunContext.ErrorMessage = Resources.PrinterError;
                 ViewNavigator.ChangeView(AnalysisState.ShowError);

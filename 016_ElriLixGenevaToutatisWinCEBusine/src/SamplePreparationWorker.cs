@@ -139,7 +139,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
 			Action<KFRegulationInformation> showRegulationInformation, IBurette burette, ILogger logger,
 			TitrationDebugger titrationDebugger)
 		{
-			logger.Log(LoggerSeverity.Info, "CTOR", "{0}", new object[] { ClassName });
+			logger.Log(LoggerSeverity.Information, "CTOR", "{0}", new object[] { ClassName });
 
 			_logger = logger;
 			_burette = burette;
@@ -180,7 +180,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
 		/// <param name="logger">Logger</param>
 		internal SamplePreparationWorker(ToutatisApplication application, TitrationMethod method, Action<ExcessTitrantAdditionMessage> showTitrantAdditionMessage, IBurette burette, ILogger logger)
 		{
-			logger.Log(LoggerSeverity.Info, "CTOR", "{0}", new object[] { ClassName });
+			logger.Log(LoggerSeverity.Information, "CTOR", "{0}", new object[] { ClassName });
 
 			_logger = logger;
 			_burette = burette;
@@ -280,7 +280,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
 						else
 						{
 							// Else stand-by was done well, sample preparation starts normaly
-							_logger.Log(LoggerSeverity.Info, "RUN",
+							_logger.Log(LoggerSeverity.Information, "RUN",
 										"{0}.PrepareSample[Initialize]", new object[] { ClassName });
 							_preparationStep = SamplePreparationStep.KFElectrodeSettlingTimeCheck;
 						}
@@ -347,7 +347,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
 					//---------------------------------------
 					case SamplePreparationStep.CellConditioningStart:
 						//---------------------------------------
-						_logger.Log(LoggerSeverity.Info, "RUN", "{0}.PrepareSample[CellConditioningStart]", new object[] { ClassName });
+						_logger.Log(LoggerSeverity.Information, "RUN", "{0}.PrepareSample[CellConditioningStart]", new object[] { ClassName });
 						_skipAsked = false;
 						_preparationStep = SamplePreparationStep.CellConditioningProcess;
 
@@ -406,7 +406,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
 						{
 							_automaticStartEnabled = kFAdditionParameters.AutomaticStartOnSampleInjection;
 						}
-						_logger.Log(LoggerSeverity.Info, "RUN", "{0}.PrepareSample[SampleInjectionStart]: Starts waiting sample injection; autostart={1}", new object[] { ClassName, _automaticStartEnabled });
+						_logger.Log(LoggerSeverity.Information, "RUN", "{0}.PrepareSample[SampleInjectionStart]: Starts waiting sample injection; autostart={1}", new object[] { ClassName, _automaticStartEnabled });
 						_viewNavigator.ChangeView(AnalysisState.SampleInjection);
 						_regulationWorker.AcceptCommand(KFRegulationWorker.ControlCommand.StartSampleInjectionDetection);
 
@@ -572,7 +572,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
 					//---------------------------------------
 					case SamplePreparationStep.PredoseInitialize:
 						//---------------------------------------
-						_logger.Log(LoggerSeverity.Info, "RUN",
+						_logger.Log(LoggerSeverity.Information, "RUN",
 									"{0}.PrepareSample[PredoseInitialize]. Volume={1}",
 									new object[] { ClassName, _method.Addition.Predose });
 						_remainingVolumeToPredose = _method.Addition.Predose.Volume;
@@ -607,7 +607,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
 									TimeStampedVolume syringeTimeStampedVolume = new TimeStampedVolume();
 									syringe.GetTimeStampedTotalVolume(syringeTimeStampedVolume);
 									_measPoint.Volume = syringeTimeStampedVolume.Volume;
-									_measPoint.Potential = measure.GetMeasure(TitrationMeasurementType.SecondParameter).Value;
+									_measPoint.Potential = measure.GetMeasure(TitrationMeasurementType.mV).Value;
 									_measPoint.Ordinate = measure.GetMeasure(_method.MeasurementType).Value;
 									_measPoint.Temperature = measure.Temperature.Value;
 									_measPoint.Time = measure.ElapsedTime.Toms() / 1000;
@@ -690,7 +690,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
 							// During the predose add a point; this is used for diagram declaration also
 							{
 								_measPoint.Volume = syringeTimeStampedVolume.Volume;
-								_measPoint.Potential = measure.GetMeasure(TitrationMeasurementType.SecondParameter).Value;
+								_measPoint.Potential = measure.GetMeasure(TitrationMeasurementType.mV).Value;
 								_measPoint.Ordinate = ordinateValue;
 								_measPoint.Temperature = measure.Temperature.Value;
 								_measPoint.Time = measure.ElapsedTime.Toms() / 1000;
@@ -713,7 +713,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
 							if (stopBySyringe)
 							{
 								// Stop addition if max volume achieved
-								_logger.Log(LoggerSeverity.Info, "RUN", "{0}.PrepareSample[PredoseDeliverPendingCompletion]: Max volume={1:0.000}mL reached.", new object[] { ClassName, _method.Addition.StopMode.MaximumVolume });
+								_logger.Log(LoggerSeverity.Information, "RUN", "{0}.PrepareSample[PredoseDeliverPendingCompletion]: Max volume={1:0.000}mL reached.", new object[] { ClassName, _method.Addition.StopMode.MaximumVolume });
 							}
 							if (syringe.OperationCompleted ||
 								ordinateReached ||
@@ -801,7 +801,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
 					case SamplePreparationStep.DelayStart:
 						//---------------------------------------
 						_startTime = measure.ElapsedTime.ToSeconds();
-						_logger.Log(LoggerSeverity.Info, "RUN",
+						_logger.Log(LoggerSeverity.Information, "RUN",
 									"{0}.PrepareSample[DelayStart]: Starts at {1:0}s for {2:0}s.",
 									new object[] { ClassName, _startTime, _titrationDelayDuration });
 						WillSkipNavigate = false;
@@ -847,7 +847,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
 					//---------------------------------------
 					case SamplePreparationStep.Terminate:
 						//---------------------------------------
-						_logger.Log(LoggerSeverity.Info, "RUN", "{0}.PrepareSample[Terminate]", new object[] { ClassName });
+						_logger.Log(LoggerSeverity.Information, "RUN", "{0}.PrepareSample[Terminate]", new object[] { ClassName });
 						WillSkipNavigate = true;
 						_preparationStep = SamplePreparationStep.Ended;
 						break;
@@ -917,13 +917,13 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
 
 					//---------------------------------------
 					case SamplePreparationStep.ExcessTitrantAdditionInitialize:
-						_logger.Log(LoggerSeverity.Info, "RUN", "{0}.PrepareSample[ExcessTitrantAdditionInitialize].", new object[] { ClassName });
+						_logger.Log(LoggerSeverity.Information, "RUN", "{0}.PrepareSample[ExcessTitrantAdditionInitialize].", new object[] { ClassName });
 						_skipAsked = false;
 						WillSkipNavigate = false;
 						_burette.OperationCompleted += BuretteActionCompletedHandler;
 						if (titrationMethod.BackTitration.Type == BackTitrationType.Manual)
 						{
-							_logger.Log(LoggerSeverity.Info, "RUN", "{0}.PrepareSample[ExcessTitrantAdditionInitialize]: Manual back titrant addition asked", new object[] { ClassName });
+							_logger.Log(LoggerSeverity.Information, "RUN", "{0}.PrepareSample[ExcessTitrantAdditionInitialize]: Manual back titrant addition asked", new object[] { ClassName });
 							_showTitrantAdditionMessage(ExcessTitrantAdditionMessage.Manual);
 							while (!ExcessTitrantAdditionEnded)
 							{
@@ -935,7 +935,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
 						}
 						else
 						{
-							_logger.Log(LoggerSeverity.Info, "RUN", "{0}.PrepareSample[ExcessTitrantAdditionInitialize]: Automatic back titrant addition started", new object[] { ClassName });
+							_logger.Log(LoggerSeverity.Information, "RUN", "{0}.PrepareSample[ExcessTitrantAdditionInitialize]: Automatic back titrant addition started", new object[] { ClassName });
 							var backTitrationTitrantUsageId = titrationMethod.BackTitration.AutomaticTitrant;
 							Titrant titrant = _application.Titrants.FirstOrDefault(candidate => candidate.UsageId == backTitrationTitrantUsageId);
 							if (titrant == null)
@@ -1115,7 +1115,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
 								repeat = true;
 								break;
 							//---------------------------------------
-							case BuretteState.Filling:
+							case BuretteState.FillInProgress:
 								//---------------------------------------
 								// A filling buret state means that the syringe is already filling: do not start another filling
 								_logger.Log(LoggerSeverity.Debug, "RUN", "{0}.PrepareSample[InitialFillCheckState]: Syringe is filling. Waits...", new object[] { ClassName });

@@ -153,7 +153,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
             // If different between max and min is too big, → Error
             if (maxTemp - minTemp > CalibrationParameters.MaximumTemperatureVariationInDegreeC)
             {
-                CalibrationData.CalibrationResult.AddAlarm(ResultAlarms.CalibrationTemperatureVariation);
+                CalibrationData.CalibrationResult.AddAlarm(ResultAlarms.CalibrationTemperatureVariationTooHigh);
             }
         }
 

@@ -27,7 +27,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
 
         internal override OperationEnd DoOperation()
         {
-            Logger.Log(LoggerSeverity.Diagnostics, "RUN", "{0}.DoOperation: Start operation", this);
+            Logger.Log(LoggerSeverity.Verbose, "RUN", "{0}.DoOperation: Start operation", this);
 
             OperationResults.Clear();
 
@@ -53,7 +53,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
                         measurementOrigin = Measure.TickCount;
 
                     if ((object)Measure.ElapsedTime == null)
-                        Measure.ElapsedTime = new Duration { Unit = DurationUnit.Millisecond };
+                        Measure.ElapsedTime = new Duration { Unit = DurationUnit.ms };
                     Measure.ElapsedTime.Value = Measure.TickCount - measurementOrigin;
 
                     if (RemoteDebugger != null)
@@ -66,7 +66,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
                     operationEnd = OperationEnd.StopAskedByUser;
                 else if (isNewMeasureReceived && (Measure.ElapsedTime.ToSeconds() >= StirringDelay))
                 {
-                    Logger.Log(LoggerSeverity.Info, "RUN", "{0}.DoOperation: Stirring delay= {1} @ {2}", this, Measure.MainMagnitude, Measure.Temperature);
+                    Logger.Log(LoggerSeverity.Information, "RUN", "{0}.DoOperation: Stirring delay= {1} @ {2}", this, Measure.MainMagnitude, Measure.Temperature);
                     operationEnd = OperationEnd.Success;
                 }
                 else if (MeasureProvider.ElectrodeHasBeenDisconnected)
@@ -76,13 +76,13 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
             }
             while (operationEnd == OperationEnd.StillRunning);
 
-            Logger.Log(LoggerSeverity.Info, "RUN", "{0}.DoOperation: End status={1}", this, operationEnd);
+            Logger.Log(LoggerSeverity.Information, "RUN", "{0}.DoOperation: End status={1}", this, operationEnd);
 
             Stirrer.StopStirring();
 
             MeasureProvider.MeasureReceived -= MeasureHandler;
 
-            Logger.Log(LoggerSeverity.Diagnostics, "RUN", "{0}.DoOperation: End operation", this);
+            Logger.Log(LoggerSeverity.Verbose, "RUN", "{0}.DoOperation: End operation", this);
             MeasureSignal.Close();
             return operationEnd;
         }

@@ -7,7 +7,6 @@ using ElriLix.Geneva.Toutatis.WinCE.Business.Processes.Properties;
 using ElriLix.Geneva.Toutatis.WinCE.Data;
 using ElriLix.Geneva.WinCE.Tools;
 using ElriLix.Geneva.Common.Data;
-using MeasurementType = ElriLix.Geneva.Common.Data.MeasurementType;
 using ElriLix.Geneva.Toutatis.Printer;
 using System.Globalization;
 
@@ -45,9 +44,9 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
 
         public bool StartTitrantCalibration()
         {
-            Instrument.RawDataFile.Write(RawDataCommand.NewAnalysis);
+            Instrument.RawDataFile.Write(RawDataFileCommand.NewAnalysis);
 
-            RunContext.SampleAnalysisType = SampleAnalysisType.TitrantCalibration;
+            RunContext.SampleAnalysisType = SampleAnalysisType.Calibration;
 
             bool success = StartRunThread();
 
@@ -104,7 +103,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
 
                             if (this.CalibrableTitrants.Count == 0)
                             {
-                                Logger.Log(LoggerSeverity.Warning, Constants.Logging.Run, "{0}.AnalysisProcess: No titrant to calibrate.", this);
+                                Logger.Log(LoggerSeverity.Warning, LoggerCategory.Run, "{0}.AnalysisProcess: No titrant to calibrate.", this);
                                 errorMessage = Resources.NoTitrantToCalibrate;
                                 currentState = ProcessState.ShowErrorThenExit;
                             }
@@ -296,7 +295,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
 
                         if (smartProbeResolution.FoundProbes.Count == 0)
                         {
-                            Logger.Log(LoggerSeverity.Warning, Constants.Logging.Run, "{0}.AnalysisProcess: No compatible electrode found.", this);
+                            Logger.Log(LoggerSeverity.Warning, LoggerCategory.Run, "{0}.AnalysisProcess: No compatible electrode found.", this);
                             errorMessage = GetMissingElectrodeMessage(UserSelectedCalibrableTitrant.Key.ToString());
                             currentState = ProcessState.ShowErrorThenExit;
                         }
@@ -494,11 +493,11 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
                         ViewNavigator.ChangeView(AnalysisState.TitrantCalibrationResult);
                         WaitForUserChoice();
 
-                        currentState = this.UserChoice == Processes.UserChoice.Next ? ProcessState.SaveResult : ProcessState.DiscardResult;
+                        currentState = this.UserChoice == Processes.UserChoice.Next ? ProcessState.ReplicateOrExit : ProcessState.ResultRejectWarning;
                         break;
 
                     case ProcessState.ShowErrorThenExit:
-                        Logger.Log(LoggerSeverity.Error, Constants.Logging.Run, "{0}.AnalysisProcess: Show error= " + errorMessage, this);
+                        Logger.Log(LoggerSeverity.Error, LoggerCategory.Run, "{0}.AnalysisProcess: Show error= " + errorMessage, this);
                         this.RunContext.ErrorMessage = errorMessage;
 
                         ViewNavigator.ChangeView(AnalysisState.ShowError);
@@ -511,7 +510,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
                     case ProcessState.Exit:
                         Result.Clear();
                         ViewNavigator.ChangeView(AnalysisState.TitrantCalibrationTerminate);
-                        Instrument.RawDataFile.Write(RawDataCommand.FlushToUsb);
+                        Instrument.RawDataFile.Write(RawDataFileCommand.FlushToUsb);
                         isFinish = true;
                         break;
 

@@ -76,7 +76,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
 			
 			RemoteWriter.Log("Predose type", parameters.Predose.Type.ToString());
 
-			if (parameters.Predose.Type == PredoseType.Fixed)
+			if (parameters.Predose.Type == PredoseType.Volume)
 			{
 				RemoteWriter.Log("Predose volume", TitrationTools.Format(parameters.Predose.Volume, DefaultFormat) + "mL");
 			}
@@ -85,7 +85,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
 
 			RemoteWriter.Log("Incremental addition mode", parameters.AdditionMode.ToString());
 
-			if (parameters.AdditionMode == IncrementalAdditionMode.Fixed)
+			if (parameters.AdditionMode == IncrementalAdditionMode.Monotonic)
 			{
 				RemoteWriter.Log("Increment size", TitrationTools.Format(parameters.IncrementSize, DefaultFormat) + "mL");
 			}
@@ -462,14 +462,14 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
 			RemoteWriter.SendCommand("D3;Name;dY/dt (" + derivativeUnit + ")");
 			RemoteWriter.SendCommand("D3;TextY;dY/dt (" + derivativeUnit + ")");
 
-			if (measurementType == TitrationMeasurementType.Millivolt)
+			if (measurementType == TitrationMeasurementType.mV)
 			{
 				RemoteWriter.SendCommand(
 					String.Format(
 						_culture, "D3;YScale;{0};{1};3",
 						TitrationTools.Format(-240), TitrationTools.Format(240)));
 			}
-			else if (measurementType == TitrationMeasurementType.Microampere)
+			else if (measurementType == TitrationMeasurementType.uA)
 			{
 				RemoteWriter.SendCommand(
 					String.Format(
@@ -992,11 +992,11 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
 			{
 				case TitrationMeasurementType.pH:
 					return "pH";
-				case TitrationMeasurementType.Millivolt:
+				case TitrationMeasurementType.mV:
 					return "mV";
-				case TitrationMeasurementType.Microampere:
+				case TitrationMeasurementType.uA:
 					return "uA";
-				case TitrationMeasurementType.Conductivity:
+				case TitrationMeasurementType.uSperCm:
 					return "uS/cm";
 				default:
 					return "? (" + measurementType + ")";
@@ -1009,11 +1009,11 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
 			{
 				case TitrationMeasurementType.pH:
 					return "mpH/min";
-				case TitrationMeasurementType.Millivolt:
+				case TitrationMeasurementType.mV:
 					return "mV/min";
-				case TitrationMeasurementType.Microampere:
+				case TitrationMeasurementType.uA:
 					return "uA/min";
-				case TitrationMeasurementType.Conductivity:
+				case TitrationMeasurementType.uSperCm:
 					return "uS/cm/min";
 				default:
 					return "? (" + measurementType + ")";

@@ -55,7 +55,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
             if (sampleAnalysisMethod != null)
             {
                 // Handle sample analysis
-                if (sampleAnalysisType == SampleAnalysisType.Blank)
+                if (sampleAnalysisType == SampleAnalysisType.DefineBlank)
                 {
                     yield return ComputeBlankResults(sample, sampleAnalysisMethod, equivalencePoints, alarms, duration, temperature, finalVolume, concentrationManager);
                 }
@@ -161,23 +161,23 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
                         var eqp = equivalencePoints.FirstOrDefault(e => e.EQPIndex == eqpIndex);
                         if (eqp == null)
                         {
-                            eqp = equivalencePoints.First(eqp2 => eqp2.Status == EquivalencePoint.States.InitialEQP);
+                            eqp = equivalencePoints.First(eqp2 => eqp2.Status == EquivalencePoint.States.Accepted);
                         }
 
                         var status = eqp.Status;
-                        if (status == EquivalencePoint.States.LastEQP || status == EquivalencePoint.States.TempNotReached)
+                        if (status == EquivalencePoint.States.Accepted || status == EquivalencePoint.States.TempNotReached)
                         {
                             volume = orderedEquivalencePoints.First(e => e.EQPIndex == eqpIndex).Volume;
 
                             if (status == EquivalencePoint.States.TempNotReached)
                             {
-                                titrationAlarmsUsed |= ResultAlarms.NotEquilibratedTemperature;
+                                titrationAlarmsUsed |= ResultAlarms.MeasureTemperatureUnknown;
                             }
                         }
                         else
                         {
                             volume = new Volume(0.0);
-                            titrationAlarmsUsed |= ResultAlarms.AnormalEQPNumber;
+                            titrationAlarmsUsed |= ResultAlarms.EquivalencePointNotFound;
                         }
 
                         double value;
@@ -494,7 +494,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
                     equationAlarms |= computeAlarms;
                     if (!success)
                     {
-                        equationAlarms |= ResultAlarms.BadEquation;
+                        equationAlarms |= ResultAlarms.EquationCalculationError;
                     }
 
                     var finalResolution = ResolutionHelper.GetOptimalResolution(value, equation.Resolution);
@@ -528,7 +528,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
             if (eqp == null)
             {
                 eqp = new EquivalencePoint(new ResultConcentration(0.0, ResultConcentrationUnit.mL));
-                alarms |= ResultAlarms.AnormalEQPNumber;
+                alarms |= ResultAlarms.EquivalencePointNotFound;
             }
 
             var titrant = concentrationManager.GetConcentration(method.TitrantUsageId);
@@ -582,23 +582,23 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
             {
                 eqp = null;
                 value = Double.NaN;
-                alarms |= ResultAlarms.AnormalEQPNumber;
+                alarms |= ResultAlarms.EquivalencePointNotFound;
             }
             else
             {
                 eqp = equivalencePoints[eqpIndex];
-                if (eqp.Status == EquivalencePoint.States.LastEQP || eqp.Status == EquivalencePoint.States.TempNotReached)
+                if (eqp.Status == EquivalencePoint.States.Accepted || eqp.Status == EquivalencePoint.States.TempNotReached)
                 {
                     value = equivalencePoints[eqp.EQPIndex].Volume.TomL();
                     if (eqp.Status == EquivalencePoint.States.TempNotReached)
                     {
-                        alarms |= ResultAlarms.NotEquilibratedTemperature;
+                        alarms |= ResultAlarms.MeasureTemperatureUnknown;
                     }
                 }
                 else
                 {
                     value = Double.NaN;
-                    alarms |= ResultAlarms.AnormalEQPNumber;
+                    alarms |= ResultAlarms.EquivalencePointNotFound;
                 }
             }
 
@@ -712,23 +712,23 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
             {
                 eqp = null;
                 value = Double.NaN;
-                alarms |= ResultAlarms.AnormalEQPNumber;
+                alarms |= ResultAlarms.EquivalencePointNotFound;
             }
             else
             {
                 eqp = equivalencePoints[eqpIndex];
-                if (eqp.Status == EquivalencePoint.States.LastEQP || eqp.Status == EquivalencePoint.States.TempNotReached)
+                if (eqp.Status == EquivalencePoint.States.Accepted || eqp.Status == EquivalencePoint.States.TempNotReached)
                 {
                     value = equivalencePoints[eqp.EQPIndex].Volume.TomL();
                     if (eqp.Status == EquivalencePoint.States.TempNotReached)
                     {
-                        alarms |= ResultAlarms.NotEquilibratedTemperature;
+                        alarms |= ResultAlarms.MeasureTemperatureUnknown;
                     }
                 }
                 else
                 {
                     value = Double.NaN;
-                    alarms |= ResultAlarms.AnormalEQPNumber;
+                    alarms |= ResultAlarms.EquivalencePointNotFound;
                 }
             }
 

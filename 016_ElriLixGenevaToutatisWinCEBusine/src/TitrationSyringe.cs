@@ -18,7 +18,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
             _burette = burette;
             _burette.OperationCompleted += BuretteOperationCompletedHandler;
             _syringe = syringe;
-            _fillInProgress = burette.State == BuretteState.Filling || burette.State == BuretteState.FillingRequested;
+            _fillInProgress = burette.State == BuretteState.FillInProgress || burette.State == BuretteState.FillInProgress;
 
         }
         #endregion
@@ -68,7 +68,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
 
         public bool Fill()
         {
-            if (_burette.State != BuretteState.Ready)
+            if (_burette.State != BuretteState.Idle)
                 return false;
 
             _burette.GetTimeStampedDeliveredVolume(_syringe, _aTimeStampedVolume);
@@ -144,7 +144,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
 
         public void Stop()
         {
-            if (_burette.State != BuretteState.Ready)
+            if (_burette.State != BuretteState.Idle)
                 _burette.StopOperation();
         }
 
@@ -159,7 +159,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
             int initialTickCount = Environment.TickCount;
             while (Environment.TickCount - initialTickCount < 1000 || Environment.TickCount < initialTickCount)
             {
-                if (_burette.State == BuretteState.Ready)
+                if (_burette.State == BuretteState.Idle)
                     break;
                 System.Threading.Thread.Sleep(100);
             }

@@ -61,7 +61,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
 
       // Asin returns the angle that belongs to the sine
       double degree = SineSegmentAbscissa(point0, point1, scale);
-      if (titrationDirection == TitrationDirection.Down)
+      if (titrationDirection == TitrationDirection.Decreasing)
       {
         degree = -degree;
       }
@@ -82,12 +82,12 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
       {
         case TitrationMeasurementType.pH:
           return new pH(value);
-        case TitrationMeasurementType.Potential:
+        case TitrationMeasurementType.mV:
           return new Voltage(value, VoltageUnit.mV);
-        case TitrationMeasurementType.Current:
+        case TitrationMeasurementType.uA:
           return new Current(value, CurrentUnit.uA);
-        case TitrationMeasurementType.Conductivity:
-          return new Conductivity(value, ConductivityUnit.uS_cm, Resolution.Resolution0_001);
+        case TitrationMeasurementType.uSperCm:
+          return new Conductivity(value, ConductivityUnit.uSPerCm, Resolution.ThreeDecimals);
         default:
           return null;
       }

@@ -7,7 +7,6 @@ using ElriLix.Geneva.Common.MathExtension;
 using ElriLix.Geneva.Common.Services;
 using ElriLix.Geneva.Toutatis.WinCE.Business.Processes.Properties;
 using ElriLix.Geneva.Toutatis.WinCE.Data;
-using ElriLix.Geneva.Toutatis.WinCE.Tools;
 using ElriLix.Geneva.WinCE.Tools;
 using System.Linq;
 
@@ -63,13 +62,13 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
             _noMeasureSignaledCounter = 0;
 
             _isKfWorker = (instrument.ModelParameters.InstrumentType == InstrumentType.KF);
-            _isAmperometricTitration = (Method.MeasurementType == TitrationMeasurementType.Amperometric);
+            _isAmperometricTitration = (Method.MeasurementType == TitrationMeasurementType.uA);
 
             _viewNavigator = viewNavigator;
 
             TitrationPointQueue = new ThreadSafeQueue<ResultCurvePoint>();
 
-            Logger.Log(LoggerSeverity.Info, "CTOR", "{0}", this);
+            Logger.Log(LoggerSeverity.Information, "CTOR", "{0}", this);
 
             _titrationDebugger.LogClear();
             _titrationDebugger.LogMessage("Toutatis Software: {0}", instrument.SoftwareVersion);
@@ -129,7 +128,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
 
         internal override OperationEnd DoOperation()
         {
-            Logger.Log(LoggerSeverity.Info, "RUN", "{0}.DoOperation: Start operation", this);
+            Logger.Log(LoggerSeverity.Information, "RUN", "{0}.DoOperation: Start operation", this);
             _titrationDebugger.LogMessage("Start analysis using application [{0}].", _application.Name);
 
             var lastResultTime = double.NaN;
@@ -140,7 +139,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
 
             OperationResults.Clear();
             OperationResults.Curve = _isKfWorker
-                ? new ResultCurve(Method.Name, CurveAbscisseType.Time, CurveOrdinateType.ChargedVolume)
+                ? new ResultCurve(Method.Name, CurveAbscisseType.Time, CurveOrdinateType.Volume)
                 : new ResultCurve(Method.Name, CurveAbscisseType.Volume, CurveExtensions.ConvertToCurveOrdinateType(Method.MeasurementType));
             _communicationManager.SendResultCurve(OperationResults.Curve);
             _stirrer.StartStirring(Method.StirrerSpeed);
@@ -254,14 +253,14 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
 
             var returnVolumeCalibrationProcess = (RunContext.VolumeCalibrationType == VolumeCalibrationType.EndPoint)
                 && RunContext.Solution.Amount.IsWeight
-                && (RunContext.SampleAnalysisType != SampleAnalysisType.CalibrationStandard);
+                && (RunContext.SampleAnalysisType != SampleAnalysisType.Calibration);
 
-            _measure.ElapsedTime = new Duration { Unit = DurationUnit.Second };
+            _measure.ElapsedTime = new Duration { Unit = DurationUnit.s };
 
             var stop = OperationEnd.StillRunning;
             var measureStartTickCount = 0;
 
-            _measure.TitrationStartElapsedTimeOffset = new Duration(0, DurationUnit.Second);
+            _measure.TitrationStartElapsedTimeOffset = new Duration(0, DurationUnit.s);
             _isTitrationStartElapsedTimeOffsetSaved = false;
 
             do
@@ -386,28 +385,28 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
                         }
                         else if (StopAsked)
                         {
-                            resultsAlarms |= ResultAlarms.UserStop;
+                            resultsAlarms |= ResultAlarms.StopRequested;
                             stop = OperationEnd.StopAskedByUser;
-                            Logger.Log(LoggerSeverity.Info, "RUN", "{0}.DoOperation Stopped by user.", this);
+                            Logger.Log(LoggerSeverity.Information, "RUN", "{0}.DoOperation Stopped by user.", this);
                         }
                         else if (_measureProvider.ElectrodeHasBeenDisconnected)
                         {
                             resultsAlarms |= ResultAlarms.SystemError;
                             stop = OperationEnd.Failure;
-                            Logger.Log(LoggerSeverity.Info, "RUN", "{0}.DoOperation: Probe disconnected.", this);
+                            Logger.Log(LoggerSeverity.Information, "RUN", "{0}.DoOperation: Probe disconnected.", this);
                         }
                         else if (_noMeasureSignaledCounter > 50)
                         {
                             stop = OperationEnd.Failure;
                             FailureMessage = Resources.NoMeasureReceived;
-                            Logger.Log(LoggerSeverity.Info, "RUN", "{0}.DoOperation: No signals received from probe.", this);
+                            Logger.Log(LoggerSeverity.Information, "RUN", "{0}.DoOperation: No signals received from probe.", this);
                         }
                         break;
                 }
 
             } while (stop == OperationEnd.StillRunning);
 
-            Logger.Log(LoggerSeverity.Info, "RUN", "{0}.DoOperation Titration completed", this);
+            Logger.Log(LoggerSeverity.Information, "RUN", "{0}.DoOperation Titration completed", this);
             _measureProvider.MeasureReceived -= MeasureHandler;
 
             if (_measure.MeasureOutOfRange)
@@ -416,7 +415,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
             }
             if (_measure.TemperatureOutOfRange)
             {
-                resultsAlarms |= ResultAlarms.TemperatureOutOfRange;
+                resultsAlarms |= ResultAlarms.MeasureTemperatureOutOfRange;
             }
 
             _stirrer.StopStirring();
@@ -462,25 +461,25 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
 
                     if (titrationData.KFRegulation.IsCellConditioningSkipped)
                     {
-                        resultsAlarms |= ResultAlarms.CellConditioningToStableValueSkipped;
+                        resultsAlarms |= ResultAlarms.CellConditioningSkipped;
                     }
 
                     switch (titrationData.StopCause)
                     {
                         case TitrationStopCause.UserSkip:
-                            resultsAlarms |= ResultAlarms.SkippedByUser;
+                            resultsAlarms |= ResultAlarms.AnalysisSkipped;
                             break;
                         case TitrationStopCause.MaxTimeReached:
-                            resultsAlarms |= ResultAlarms.MaximumTimeReached;
+                            resultsAlarms |= ResultAlarms.MaxTimeReached;
                             break;
                         case TitrationStopCause.MaxOrdinateReached:
-                            resultsAlarms |= ResultAlarms.MaximumOrdinateReached;
+                            resultsAlarms |= ResultAlarms.MaxOrdinateReached;
                             break;
                         case TitrationStopCause.MaxVolumeReached:
-                            resultsAlarms |= ResultAlarms.MaximumVolumeReached;
+                            resultsAlarms |= ResultAlarms.MaxVolReached;
                             break;
                         case TitrationStopCause.FlatSignalDetected:
-                            resultsAlarms |= ResultAlarms.FlatSignalDetected;
+                            resultsAlarms |= ResultAlarms.FlatSignal;
                             break;
                     }
 
@@ -497,7 +496,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
                         resultsAlarms |= ResultAlarms.TitrantCalibrationExpired;
                     }
 
-                    var titrationDuration = new Duration(lastResultTime, DurationUnit.Minute);
+                    var titrationDuration = new Duration(lastResultTime, DurationUnit.min);
 
                     if (PreviousOperationsDuration != null)
                     {
@@ -529,10 +528,10 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
                     }
 
                     OperationResults.SecondaryCurve = _isKfWorker
-                        ? new ResultCurve(Method.Name, CurveAbscisseType.Time, CurveOrdinateType.CellCurrent)
+                        ? new ResultCurve(Method.Name, CurveAbscisseType.Time, CurveOrdinateType.Current)
                         : _isAmperometricTitration
                         ? null
-                        : new ResultCurve(Method.Name, CurveAbscisseType.Volume, CurveOrdinateType.Derivative);
+                        : new ResultCurve(Method.Name, CurveAbscisseType.Volume, CurveOrdinateType.dY);
                     if (OperationResults.SecondaryCurve != null)
                     {
                         double value_x = 0.0;
@@ -560,7 +559,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
                     break;
             }
 
-            Logger.Log(LoggerSeverity.Info, "RUN", "{0}.DoOperation: End operation. Status= {1}", this, stop);
+            Logger.Log(LoggerSeverity.Information, "RUN", "{0}.DoOperation: End operation. Status= {1}", this, stop);
 
             _additionWorker = null;
             _detectionWorker = null;

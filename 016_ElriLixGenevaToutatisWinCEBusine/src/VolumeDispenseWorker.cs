@@ -79,19 +79,19 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
                     case BuretteTestStep.PurgeSyringes:
                         _purgeAll = true;  
                         _burette.PurgeOne(_syringeId);
-                        _logger.Log(LoggerSeverity.Info, string.Format(CultureInfo.InvariantCulture,"Purge of the system completed"),
+                        _logger.Log(LoggerSeverity.Information, string.Format(CultureInfo.InvariantCulture,"Purge of the system completed"),
                         "Balance");
                         return;
                     case BuretteTestStep.FillInit:
                         _burette.Fill();
-                        _logger.Log(LoggerSeverity.Info, string.Format(CultureInfo.InvariantCulture,"Deliver of initial volume completed"),
+                        _logger.Log(LoggerSeverity.Information, string.Format(CultureInfo.InvariantCulture,"Deliver of initial volume completed"),
                         "Balance");
                         return;
                     case BuretteTestStep.DeliverInit:
                         _burette.Deliver(syringeId, _initVolumeToBeDelivered);
                         string volumeToSend = string.Format("{0}", (int)_initVolumeToBeDelivered);
                         _balance.SendDebugMeassage(volumeToSend);
-                        _logger.Log(LoggerSeverity.Info, string.Format(CultureInfo.InvariantCulture,"Deliver of initial volume completed"),
+                        _logger.Log(LoggerSeverity.Information, string.Format(CultureInfo.InvariantCulture,"Deliver of initial volume completed"),
                         "Balance");
                         return;
                     case BuretteTestStep.SamplerBottomInit:
@@ -100,7 +100,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
                             _sampler.MoveToBottom();    
                         }
                         _buretteTestStep = BuretteTestStep.SamplerTopInit;
-                        _logger.Log(LoggerSeverity.Info, string.Format(CultureInfo.InvariantCulture,"Removing of drop in completed."),
+                        _logger.Log(LoggerSeverity.Information, string.Format(CultureInfo.InvariantCulture,"Removing of drop in completed."),
                         "Balance");
                         break;
                     case BuretteTestStep.SamplerTopInit:
@@ -145,7 +145,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
                 {
                     case BuretteTestStep.Deliver:
                         _burette.Deliver(syringeId, volume.Value);
-                        _logger.Log(LoggerSeverity.Info, string.Format(CultureInfo.InvariantCulture, "Volume delivered:{0}", volume.Value),
+                        _logger.Log(LoggerSeverity.Information, string.Format(CultureInfo.InvariantCulture, "Volume delivered:{0}", volume.Value),
                         "Balance");
                         break;
                     case BuretteTestStep.SamplerBottom:
@@ -186,7 +186,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
                         
                         EndOfTest = true;
                         _buretteTestStep = BuretteTestStep.Deliver;
-                        _logger.Log(LoggerSeverity.Info, string.Format(CultureInfo.InvariantCulture, "Dispnese of volume completed"),
+                        _logger.Log(LoggerSeverity.Information, string.Format(CultureInfo.InvariantCulture, "Dispnese of volume completed"),
                         "Balance");
                         break;
                 }
@@ -197,7 +197,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
         {
             if (!_purgeAll)
             {
-                if (_burette.State == BuretteState.Moving)
+                if (_burette.State != BuretteState.Idle)
                 {
                     Thread.Sleep(200);
                     return;

@@ -9,22 +9,22 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
         {
             switch (bufferSet)
             {
-                case pHBufferSet.ColorCoded:
+                case pHBufferSet.Colored:
                     return new ColorCodedBufferRecognition();
                 
-                case pHBufferSet.DIN19266:
+                case pHBufferSet.DIN:
                     return new DinBufferRecognition();
 
-                case pHBufferSet.IUPAC_pH_1_6_10:
+                case pHBufferSet.IUPACSixTen:
                     return new IUPACSixTenBufferRecognition(pHLimitLow);
 
-                case pHBufferSet.IUPAC_pH_1_6_9:
+                case pHBufferSet.IUPACSixNine:
                     return new IUPACSixNineBufferRecognition(pHLimitLow);
 
-                case pHBufferSet.IUPAC_pH_1_7_9:
+                case pHBufferSet.IUPACSevenNine:
                     return new IUPACSevenNineBufferRecognition(pHLimitLow);
 
-                case pHBufferSet.IUPAC_pH_1_7_10:
+                case pHBufferSet.IUPACSevenTen:
                     return new IUPACSevenTenBufferRecognition(pHLimitLow);
             }
 

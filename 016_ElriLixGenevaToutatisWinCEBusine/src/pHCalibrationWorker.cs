@@ -47,7 +47,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
             TemperatureUnit temperatureUnit)
             : base(logger, calibrationData, calibrationParameters, solutionUserEnteredValue, temperatureUnit)
         {
-            Logger.Log(LoggerSeverity.Info, ClassName, "CTOR");
+            Logger.Log(LoggerSeverity.Information, ClassName, "CTOR");
 
             _calibrationParameters = (pHCalibrationParameters)calibrationParameters;
 
@@ -77,9 +77,9 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
                 {
                     case pHCalibrationType.Fixed:
                         return CalibrationMode.Fixed;
-                    case pHCalibrationType.pHManual:
+                    case pHCalibrationType.Manual:
                         return CalibrationMode.pHManual;
-                    case pHCalibrationType.Automatic:
+                    case pHCalibrationType.Auto:
                         return CalibrationMode.Automatic;
                     default:
                         Logger.Log(LoggerSeverity.Error, "RUN", "{0}.GetCalibrationMode: Unknown calibration type={1}", ClassName, calibrationType);
@@ -252,7 +252,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
                 // if pH < pHLimitLow then pH Offset Failure.
                 if (result.SolutionValue.Value < _smartProbe.pHLimitLow)
                 {
-                    result.AddAlarm(ResultAlarms.pHOffsetLout);
+                    result.AddAlarm(ResultAlarms.CalibrationOffsetOutOfRange);
                 }
 
                 currentCalibrationSolution.SolutionValue = result.SolutionValue;
@@ -263,7 +263,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
                 if (currentCalibrationSolution.IsAlreadyUsed)
                 {
                     currentCalibrationSolution.AddAlarm(ResultAlarms.CalibrationSolutionAlreadyUsed);
-                    Logger.Log(LoggerSeverity.Info, "RUN", "{0}.ProcessCalibrationMeasurementResult: Buffer already used!", ClassName);
+                    Logger.Log(LoggerSeverity.Information, "RUN", "{0}.ProcessCalibrationMeasurementResult: Buffer already used!", ClassName);
                     return;
                 }
 
@@ -294,7 +294,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
                     bool isTemperatureValid = buffer.IsTemperatureInRange(temperature);
                     if (!isTemperatureValid)
                     {
-                        Logger.Log(LoggerSeverity.Info, "RUN", "{0}.ProcessCalibrationMeasurementResult: Buffer temperature out of range= {1}", ClassName, temperature);
+                        Logger.Log(LoggerSeverity.Information, "RUN", "{0}.ProcessCalibrationMeasurementResult: Buffer temperature out of range= {1}", ClassName, temperature);
                     }
 
                     // Update the data
@@ -306,7 +306,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
                     if (currentCalibrationSolution.IsAlreadyUsed)
                     {
                         currentCalibrationSolution.AddAlarm(ResultAlarms.CalibrationSolutionAlreadyUsed);
-                        Logger.Log(LoggerSeverity.Info, "RUN", "{0}.ProcessCalibrationMeasurementResult: Buffer already used!", ClassName);
+                        Logger.Log(LoggerSeverity.Information, "RUN", "{0}.ProcessCalibrationMeasurementResult: Buffer already used!", ClassName);
                         return;
                     }
 
@@ -325,12 +325,12 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
                     // out of range
                     if (!isTemperatureValid)
                     {
-                        result.AddAlarm(ResultAlarms.TemperatureOutOfRange);
+                        result.AddAlarm(ResultAlarms.MeasureTemperatureOutOfRange);
                     }
 
                     if (result.SolutionValue.Value < _smartProbe.pHLimitLow)
                     {
-                        result.AddAlarm(ResultAlarms.pHOffsetLout);
+                        result.AddAlarm(ResultAlarms.CalibrationOffsetOutOfRange);
                     }
 
                     currentCalibrationSolution.SolutionValue = result.SolutionValue;
@@ -340,7 +340,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
                 else
                 {
                     currentCalibrationSolution.IsRecognized = false;
-                    Logger.Log(LoggerSeverity.Info, "RUN", "{0}ProcessCalibrationMeasurementResult: Buffer not recognized. Meas.={1}", ClassName, measureString);
+                    Logger.Log(LoggerSeverity.Information, "RUN", "{0}ProcessCalibrationMeasurementResult: Buffer not recognized. Meas.={1}", ClassName, measureString);
                 }
             }
         }
@@ -401,13 +401,13 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
             var myParameters = (pHCalibrationParameters)CalibrationParameters;
             if (!myParameters.OffsetLimit.Include(slopeOffset.Offset))
             {
-                electrodeCalibrationResult.AddAlarm(ResultAlarms.OffsetOutOfRange);
+                electrodeCalibrationResult.AddAlarm(ResultAlarms.CalibrationOffsetOutOfRange);
             }
 
             double sensibility = specificCalibrationResult.Slope.Sensibility;
             if (!myParameters.SlopeLimit.Include(sensibility))
             {
-                electrodeCalibrationResult.AddAlarm(ResultAlarms.SlopeOutOfRange);
+                electrodeCalibrationResult.AddAlarm(ResultAlarms.CalibrationSlopeOutOfRange);
             }
 
             return electrodeCalibrationResult;

@@ -44,7 +44,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
 
         protected override void InitializePresentation()
         {
-            Logger.Log(LoggerSeverity.Normal, "NAV", "{0}.InitializePresentation", this);
+            Logger.Log(LoggerSeverity.Information, "NAV", "{0}.InitializePresentation", this);
             HomeButtonState = true;
             View.Text = Resources.ApplicationSettingsEdit + " " + _editorContext.CurrentApplication.Name;
             View.SetTitleIcon(TitleIcon.Settings);

@@ -39,7 +39,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
 
         protected override void InitializePresentation()
         {
-            Logger.Log(LoggerSeverity.Info, string.Format(CultureInfo.InvariantCulture,
+            Logger.Log(LoggerSeverity.Information, string.Format(CultureInfo.InvariantCulture,
                                                           "{0}.InitializePresentation", _className),
                                                           "Balance");
 
@@ -113,7 +113,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                 }
                 catch (ObjectDisposedException)
                 {
-                    Logger.Log(LoggerSeverity.Info, string.Format(CultureInfo.InvariantCulture,
+                    Logger.Log(LoggerSeverity.Information, string.Format(CultureInfo.InvariantCulture,
                                                               "{0}.Error occured while retriveing information from balance", _isHomePressed),
                                                               "Balance");
                 }
@@ -134,7 +134,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
             switch (buttonState)
             {
                 case ButtonState.BackButton:
-                    Logger.Log(LoggerSeverity.Info, string.Format(CultureInfo.InvariantCulture,
+                    Logger.Log(LoggerSeverity.Information, string.Format(CultureInfo.InvariantCulture,
                                                                "{0}.Go back to Maintenance tab", _isHomePressed),
                                                                "Balance");
                     _isHomePressed = false;

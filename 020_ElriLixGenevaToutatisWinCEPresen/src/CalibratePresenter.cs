@@ -35,7 +35,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
 
         protected override void InitializePresentation()
         {
-            Logger.Log(LoggerSeverity.Normal, "NAV", "{0}.InitializePresentation", this);
+            Logger.Log(LoggerSeverity.Information, "NAV", "{0}.InitializePresentation", this);
 
             HomeButtonState = true;
             View.Text = Resources.Calibrate;

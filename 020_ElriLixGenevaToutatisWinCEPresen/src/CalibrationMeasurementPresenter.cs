@@ -84,7 +84,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters {
         /// </summary>
         protected override void InitializePresentation()
         {
-            this.Logger.Log(LoggerSeverity.Info, TraceCategories.Navigation, "{0}.InitializePresentation", this);
+            this.Logger.Log(LoggerSeverity.Information, TraceCategories.Navigation, "{0}.InitializePresentation", this);
 
             // Track state of home button
             this.HomeButtonState = false;

@@ -38,7 +38,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
         /// </summary>
         protected override void InitializePresentation()
         {
-            Logger.Log(LoggerSeverity.Info, "NAV", "{0}.InitializePresentation", this);
+            Logger.Log(LoggerSeverity.Information, "NAV", "{0}.InitializePresentation", this);
 
             // The home button is accessible
             this.HomeButtonState = true;

@@ -32,7 +32,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
         }
         protected override void InitializePresentation()
         {
-            Logger.Log(LoggerSeverity.Info, string.Format(CultureInfo.InvariantCulture, "{0}.InitializePresentation", _className), "NAV");
+            Logger.Log(LoggerSeverity.Information, string.Format(CultureInfo.InvariantCulture, "{0}.InitializePresentation", _className), "NAV");
             HomeButtonState = true;
             View.Text = Resources.CleanPtPtElectrode;
             View.SetTitleIcon(TitleIcon.Generic);

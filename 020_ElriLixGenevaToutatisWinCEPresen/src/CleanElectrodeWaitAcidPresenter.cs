@@ -60,7 +60,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
         {
             // Information log
             Logger.Log(
-                LoggerSeverity.Info,
+                LoggerSeverity.Information,
                 string.Format(CultureInfo.InvariantCulture, "{0}.InitializePresentation", _className),
                 "NAV");
 

@@ -92,7 +92,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                         return;
                     }
 
-                    Logger.Log(LoggerSeverity.Info, string.Format(informationCulture, "{0}.ProcessButtonSelected: Select, value={1}", this, View.Value), "KEY");
+                    Logger.Log(LoggerSeverity.Information, string.Format(informationCulture, "{0}.ProcessButtonSelected: Select, value={1}", this, View.Value), "KEY");
                     
                     var celsiusManualTemperature = new Celsius(View.Value, _settings.TemperatureUnit);
                     LegacyArguments.ManualTemperature = celsiusManualTemperature.Value;

@@ -92,7 +92,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                         return;
                     }
 
-					Logger.Log(LoggerSeverity.Info,
+					Logger.Log(LoggerSeverity.Information,
 					           string.Format(invariant,
 					                         "{0}.ProcessButtonSelected: Select, value={1}", this, View.Value), "KEY");
                     LegacyArguments.PhIso = View.Value;

@@ -119,7 +119,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
 
 		protected override void FlashDriveConnectionModifiedHandler(object sender, EventArgs args)
 		{
-			Logger.Log(LoggerSeverity.Info, "NAV", "{0}.FlashDriveConnectionModifiedHandler: Drive connected= {1}", this, USBDetector.IsUSBConnected);
+			Logger.Log(LoggerSeverity.Information, "NAV", "{0}.FlashDriveConnectionModifiedHandler: Drive connected= {1}", this, USBDetector.IsUSBConnected);
 			base.FlashDriveConnectionModifiedHandler(sender, args);
 
 			if (!USBDetector.IsUSBConnected)

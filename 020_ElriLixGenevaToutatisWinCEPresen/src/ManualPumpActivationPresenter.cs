@@ -22,7 +22,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
         {
             string msg = string.Format(CultureInfo.InvariantCulture, "{0}", this);
 
-            Logger.Log(LoggerSeverity.Info, msg, "CTOR");
+            Logger.Log(LoggerSeverity.Information, msg, "CTOR");
 
             if (instrument.PumpsContainer == null)
             {

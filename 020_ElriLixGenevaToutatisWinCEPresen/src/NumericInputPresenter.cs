@@ -20,7 +20,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
 
         protected override void InitializePresentation()
         {
-            Logger.Log(LoggerSeverity.Info, "NAV", "{0}.InitializePresentation", this);
+            Logger.Log(LoggerSeverity.Information, "NAV", "{0}.InitializePresentation", this);
             View.ValueName = _data.InformationMessage;
             View.Resolution = _data.Resolution;
             View.Value = _data.Value;

@@ -52,7 +52,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
 
 		protected virtual void TerminatePresentation()
 		{
-			Logger.Log(LoggerSeverity.Info, "NAV", "{0}.TerminatePresentation", this);
+			Logger.Log(LoggerSeverity.Information, "NAV", "{0}.TerminatePresentation", this);
 
 		}
 		protected Presenter(TView view, ToutatisInstrument instrument)
@@ -319,7 +319,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
 		{
 			var message = string.Format(CultureInfo.InvariantCulture, "{0}.ButtonSelectedHandler: Process button={1}, cur. profile={2}"
 				,this, args.ButtonState, Profile);
-			Logger.Log(LoggerSeverity.Info, message, "KEY");
+			Logger.Log(LoggerSeverity.Information, message, "KEY");
 			ProcessButtonSelected(args.ButtonState);
 		}
 
@@ -327,7 +327,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
 		{
 			var message = string.Format(CultureInfo.InvariantCulture, "{0}.ControlItemSelectedHandler: New profile={1}[{2}]."
 				,this, args.Profile, args.Index);
-			Logger.Log(LoggerSeverity.Info, message, "KEY");
+			Logger.Log(LoggerSeverity.Information, message, "KEY");
 
 			Profile = args.Profile;
 			UpdateButtonsState();
@@ -407,7 +407,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
 				{
 					if (command.Type != ExternalCommandType.Ping)
 					{
-						Logger.Log(LoggerSeverity.Info,
+						Logger.Log(LoggerSeverity.Information,
 								String.Format("Try to process {0} command, allowReecute {1}, last command: {2}, presenter: {3}",
 											  command.Type,
 											  allowReexecutingPreviousNonProcessedCommand,
@@ -417,7 +417,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
 
 					if (!ProcessStopCommandAllowed && command.Type == ExternalCommandType.StopAnalysis)
 					{
-						Logger.Log(LoggerSeverity.Info,
+						Logger.Log(LoggerSeverity.Information,
 								   "Command StopAnalysis ignored and kept for next presenter");
 						return;
 					}
@@ -429,7 +429,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
 						{
 							if (_context.AnalysisSequencer != null && _context.AnalysisSequencer.IsRunning)
 							{
-								Logger.Log(LoggerSeverity.Info,
+								Logger.Log(LoggerSeverity.Information,
 										   "Command SelectApplication is received but previous analysis is still running, start thread to wait");
 								_isPreviousanalysisStillRunning = true;
 								System.Threading.ThreadPool.QueueUserWorkItem(WaitForEndAnalysis);
@@ -441,7 +441,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
 					// It will not execute if the command is the same as the last one kept and not processed
 					if (command == _lastExternalCommandKeptForNextPresenter)
 					{
-						Logger.Log(LoggerSeverity.Info,
+						Logger.Log(LoggerSeverity.Information,
 								  String.Format("Command {0} ignored", command.Type));
 						return;
 					}
@@ -450,7 +450,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
 					
 					if (_isPreviousanalysisStillRunning || !ProcessExternalCommand(command))
 					{
-						Logger.Log(LoggerSeverity.Info,
+						Logger.Log(LoggerSeverity.Information,
 								   String.Format("Command {0} processed and not removed from stack", command.Type));
 						return;
 					}
@@ -466,7 +466,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
 			{
 				Thread.Sleep(300);
 			}
-			Logger.Log(LoggerSeverity.Info,
+			Logger.Log(LoggerSeverity.Information,
 								   "Previous analysis is not running...");
 			_isPreviousanalysisStillRunning = false;
 

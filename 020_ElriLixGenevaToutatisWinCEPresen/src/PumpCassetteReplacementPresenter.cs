@@ -108,7 +108,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
         /// </summary>
         protected override void InitializePresentation()
         {
-            Logger.Log(LoggerSeverity.Activity, string.Format(CultureInfo.InvariantCulture, "{0}.InitializePresentation", this.className), TraceCategories.Navigation);
+            Logger.Log(LoggerSeverity.Information, string.Format(CultureInfo.InvariantCulture, "{0}.InitializePresentation", this.className), TraceCategories.Navigation);
 
             this.HomeButtonState = true;
             this.View.Text = Resources.PumpReplace_PumpCassetteReplacement;
@@ -228,7 +228,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
         /// </summary>
         private void ExecuteStep()
         {
-            Logger.Log(LoggerSeverity.Activity, string.Format(CultureInfo.InvariantCulture, "{0}.PerformStep {1}", this.className, replacementStep), TraceCategories.Navigation);
+            Logger.Log(LoggerSeverity.Information, string.Format(CultureInfo.InvariantCulture, "{0}.PerformStep {1}", this.className, replacementStep), TraceCategories.Navigation);
             bool hasChanged;
             do
             {

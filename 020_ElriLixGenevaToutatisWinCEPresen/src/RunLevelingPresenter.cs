@@ -49,7 +49,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
 
         protected override void InitializePresentation()
         {
-            Logger.Log(LoggerSeverity.Info, "NAV", "{0}.InitializePresentation", ClassName);
+            Logger.Log(LoggerSeverity.Information, "NAV", "{0}.InitializePresentation", ClassName);
             HomeButtonState = false;
             View.ProgressMessage = Resources.ApplicationAnalysisInProgress;
             SetRunformations(_context);

@@ -22,7 +22,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
 
         protected override void InitializePresentation()
         {
-            Logger.Log(LoggerSeverity.Info, "NAV", "{0}.InitializePresentation", this);
+            Logger.Log(LoggerSeverity.Information, "NAV", "{0}.InitializePresentation", this);
             
             View.SetTitleIcon(TitleIcon.Recipe);
             HomeButtonState = false;
@@ -72,7 +72,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                     break;
 
                 case ButtonState.Ok:
-                    Logger.Log(LoggerSeverity.Info, "NAV", "{0}.ProcessButtonSelected: value='{1}'", ClassName, View.Value);
+                    Logger.Log(LoggerSeverity.Information, "NAV", "{0}.ProcessButtonSelected: value='{1}'", ClassName, View.Value);
 
                     if (string.IsNullOrEmpty(View.Value))
                     {

@@ -75,7 +75,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                     "StirringManualActivationPresenter - InitializePresentation");
 
             Logger.Log(
-                LoggerSeverity.Info,
+                LoggerSeverity.Information,
                 presentationInformation,
                 "NAV");
 

@@ -180,7 +180,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
 		/// <param name="args"></param>
 		private void UpdateChannelData(MeasureReceivedEventArgs args)
 		{
-            Logger.Log(LoggerSeverity.Info, "MEAS", "Probe temperature : {0}", args.Temperature);
+            Logger.Log(LoggerSeverity.Information, "MEAS", "Probe temperature : {0}", args.Temperature);
 			View.SynchronizationContext.Send(delegate
 				{
                     if (_syringeTestConfigurationProvider.CurrentSettings.TestMode != SyringeTestMode.BurettePrecision)

@@ -85,7 +85,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
         protected override void InitializePresentation()
         {
             View.SetTitleIcon(TitleIcon.Processing);
-            Logger.Log(LoggerSeverity.Info, "NAV", "{0}.InitializePresentation", this);
+            Logger.Log(LoggerSeverity.Information, "NAV", "{0}.InitializePresentation", this);
 
             if (_syringeTestConfigurationProvider.CurrentSettings.SyringeSelected == SyringeId.Syringe1)
             {

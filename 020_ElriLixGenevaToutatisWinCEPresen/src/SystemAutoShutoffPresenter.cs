@@ -25,7 +25,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
         protected override void InitializePresentation()
         {
             string msg = string.Format(CultureInfo.InvariantCulture, "{0} - InitializePresentation", this);
-            Logger.Log(LoggerSeverity.Info, msg, "NAV");
+            Logger.Log(LoggerSeverity.Information, msg, "NAV");
             HomeButtonState = true;
             View.Text = LocalSR.SystemAutoShutoff;
             View.SetTitleIcon(TitleIcon.Utility);

@@ -53,7 +53,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
         /// </summary>
         protected override void InitializePresentation()
         {
-            Logger.Log(LoggerSeverity.Info, string.Format(CultureInfo.InvariantCulture, "{0} - InitializePresentation", this), "NAV");
+            Logger.Log(LoggerSeverity.Information, string.Format(CultureInfo.InvariantCulture, "{0} - InitializePresentation", this), "NAV");
 
             this.HomeButtonState = true;
 

@@ -54,7 +54,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
 
             // Information log
             Logger.Log(
-                LoggerSeverity.Info,
+                LoggerSeverity.Information,
                 string.Format(CultureInfo.InvariantCulture, "{0}.InitializePresentation", this),
                 "NAV");
 

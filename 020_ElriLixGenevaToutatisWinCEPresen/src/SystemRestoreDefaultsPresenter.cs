@@ -23,7 +23,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
 
 		protected override void InitializePresentation()
         {
-            Logger.Log(LoggerSeverity.Info, string.Format(CultureInfo.InvariantCulture, "{0} - InitializePresentation", this), "NAV");
+            Logger.Log(LoggerSeverity.Information, string.Format(CultureInfo.InvariantCulture, "{0} - InitializePresentation", this), "NAV");
             HomeButtonState = true;
             View.Text = Resources.SystemRestoreDefaults;
             View.SetTitleIcon(TitleIcon.ApplicationEditorSyringeConfigurationEditor);

@@ -20,7 +20,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
 
         protected override void InitializePresentation()
         {
-            Logger.Log(LoggerSeverity.Info,
+            Logger.Log(LoggerSeverity.Information,
                        string.Format(CultureInfo.InvariantCulture, "{0} - InitializePresentation", this), LoggerCategory.Nav);
             HomeButtonState = true;
             View.Text = Resources.SystemSecurity;

@@ -32,7 +32,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
 
         protected override void InitializePresentation()
         {
-            Logger.Log(Geneva.WinCE.Tools.LoggerSeverity.Info, "NAV", "{0}.InitializePresentation", this);
+            Logger.Log(Geneva.WinCE.Tools.LoggerSeverity.Information, "NAV", "{0}.InitializePresentation", this);
 
             this.View.WarningMessage = string.Empty;
             this.View.SelectionMessage = string.Empty;

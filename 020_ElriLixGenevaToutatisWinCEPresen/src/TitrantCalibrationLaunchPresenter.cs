@@ -24,7 +24,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
 
 		protected override void InitializePresentation()
 		{
-			Logger.Log(LoggerSeverity.Info, "NAV", "{0}.InitializePresentation", this);
+			Logger.Log(LoggerSeverity.Information, "NAV", "{0}.InitializePresentation", this);
 			View.Text = _context.VolumeCalibrationType == VolumeCalibrationType.TitrantCalibration ? Resources.TitrantCalibration : Resources.VolumeCalibration;
 			View.SetTitleIcon(TitleIcon.Run);
 			_started = _titrantCalibrationSequencer.StartTitrantCalibration();

@@ -59,7 +59,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
         /// </summary>
         protected override void InitializePresentation()
         {
-            Logger.Log(LoggerSeverity.Info, "NAV", "{0}.InitializePresentation", this);
+            Logger.Log(LoggerSeverity.Information, "NAV", "{0}.InitializePresentation", this);
             View.Text = _context.VolumeCalibrationType == VolumeCalibrationType.Titrant ? Resources.TitrantCalibration : Resources.VolumeCalibration;
             View.SetTitleIcon(TitleIcon.Burette);
             View.WarningMessage = Resources.SeveralTitrantCanBeCalibrated;

@@ -50,7 +50,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
         /// </summary>
         protected override void InitializePresentation()
         {
-            Logger.Log(LoggerSeverity.Info, TraceCategories.Navigation, "{0}.InitializePresentation", this);
+            Logger.Log(LoggerSeverity.Information, TraceCategories.Navigation, "{0}.InitializePresentation", this);
 
             // Play Close.wav sound
             this.Instrument.Player.PlaySound(SoundId.Close);

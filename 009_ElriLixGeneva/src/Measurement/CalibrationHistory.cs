@@ -14,7 +14,7 @@ namespace ElriLix.Geneva.Measurement
     /// <summary>
     /// Describe the offset and slope and the calibration history for pH
     /// </summary>
-    public class pHCalibrationHistory : CalibrationHistory
+    public class pHCalibrationHistory : CalibrationHistory, System.Collections.IEnumerable
     {
         public const int CalibrationResultsCount = 42;
 
@@ -28,6 +28,12 @@ namespace ElriLix.Geneva.Measurement
         /// Gets the IList of the calibration results.
         /// </summary>
         public IList<pHIntellicalLightCalibrationResult> CalibrationResults { get; private set; }
+
+        /// <summary>Enumerates the calibration results (lets a history be written as a collection initializer).</summary>
+        public System.Collections.IEnumerator GetEnumerator()
+        {
+            return CalibrationResults.GetEnumerator();
+        }
 
         public void Add(pHIntellicalLightCalibrationResult calibrationResults)
         {

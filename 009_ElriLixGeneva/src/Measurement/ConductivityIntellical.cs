@@ -2,7 +2,6 @@
 
 using System;
 using ElriLix.Geneva.Common.Data;
-using ElriLix.Geneva.MainObject;
 using ElriLix.Geneva.Modbus;
 using ElriLix.Geneva.WinCE.Tools;
 
@@ -46,7 +45,7 @@ namespace ElriLix.Geneva.Measurement
         internal ConductivityIntellical(IModbusTransactionManager manager, ProbeDefinition probeDef) :
             base(manager, probeDef)
         {
-            Logger.Log(LoggerSeverity.Info, ClassName, "CTOR");
+            Logger.Log(LoggerSeverity.Information, ClassName, "CTOR");
             CurrentConductivityCalibrationResult = new ConductivityIntellicalCalibrationResult();
             CalibrationHistory = new ConductivityCalibrationHistory();
             _magnitudeConverter = new ConductivityMagnitudeConverter();
@@ -76,7 +75,7 @@ namespace ElriLix.Geneva.Measurement
         /// <returns></returns>
         internal override bool Initialize()
         {
-            Logger.Log(LoggerSeverity.Info, "PROBE", "{0}.Initialize", ClassName);
+            Logger.Log(LoggerSeverity.Information, "PROBE", "{0}.Initialize", ClassName);
             var success = base.Initialize();
 
             // Force standby flag to false
@@ -116,7 +115,7 @@ namespace ElriLix.Geneva.Measurement
                 case ConductivityTemperatureCompensationType.NaturalWater25C:
                     _magnitudeConverter.TemperatureCompensation = new ConductivityNaturalWaterTemperatureCompensation25C();
                     break;
-                case ConductivityTemperatureCompensationType.NaturalWaterForGermanDrinkingWaterRegulation20C:
+                case ConductivityTemperatureCompensationType.NaturalWaterGermanDrinkingWaterRegulation20C:
                     _magnitudeConverter.TemperatureCompensation = new ConductivityNaturalWaterForGermanDrinkingWaterRegulation20C();
                     break;
             }
@@ -154,63 +153,63 @@ namespace ElriLix.Geneva.Measurement
             ConductanceUnit unit;
             if (conductanceInS <= 0.000002)                    /* Conductance <= 2 uS  */
             {
-                unit = ConductanceUnit.NanoSiemens;
+                unit = ConductanceUnit.nS;
                 factor = 1000000000;
 
                 if (conductanceInS <= 0.00000002)
                 {
-                    resolution = Resolution.Level4;
+                    resolution = Resolution.FourDecimals;
                 }
                 else if (conductanceInS <= 0.0000002)
                 {
-                    resolution = Resolution.Level3;
+                    resolution = Resolution.ThreeDecimals;
                 }
                 else
                 {
-                    resolution = Resolution.Level2;
+                    resolution = Resolution.TwoDecimals;
                 }
             }
             else if (conductanceInS <= 0.002)                   /* Conductance <= 2 mS  */
             {
-                unit = ConductanceUnit.MicroSiemens;
+                unit = ConductanceUnit.uS;
                 factor = 1000000;
 
                 if (conductanceInS <= 0.00002)
                 {
-                    resolution = Resolution.Level4;
+                    resolution = Resolution.FourDecimals;
                 }
                 else if (conductanceInS <= 0.0002)
                 {
-                    resolution = Resolution.Level3;
+                    resolution = Resolution.ThreeDecimals;
                 }
                 else
                 {
-                    resolution = Resolution.Level2;
+                    resolution = Resolution.TwoDecimals;
                 }
             }
             else if (conductanceInS < 2)                        /* Conductance < 2 S   */
             {
-                unit = ConductanceUnit.MilliSiemens;
+                unit = ConductanceUnit.mS;
                 factor = 1000;
 
                 if (conductanceInS <= 0.02)
                 {
-                    resolution = Resolution.Level4;
+                    resolution = Resolution.FourDecimals;
                 }
                 else if (conductanceInS <= 0.2)
                 {
-                    resolution = Resolution.Level3;
+                    resolution = Resolution.ThreeDecimals;
                 }
                 else
                 {
-                    resolution = Resolution.Level2;
+                    resolution = Resolution.TwoDecimals;
                 }
             }
             else
             {
-                unit = ConductanceUnit.Siemens;
+                unit = ConductanceUnit.S;
                 factor = 1;
-                resolution = Resolution.Level4;
+                resolution = Resolution.FourDecimals;
             }
 
             return new Conductance(conductanceInS * factor, unit, resolution);
@@ -227,7 +226,7 @@ namespace ElriLix.Geneva.Measurement
 
         public override void StartMeasurement()
         {
-            Logger.Log(LoggerSeverity.Info, "PROBE", "{0}.StartMeasurement", ClassName);
+            Logger.Log(LoggerSeverity.Information, "PROBE", "{0}.StartMeasurement", ClassName);
             _measurementTransaction = new ReadHoldingRegistersTransaction(
                 19, 6, answer =>
                 {
@@ -269,13 +268,13 @@ namespace ElriLix.Geneva.Measurement
 
         public override void StopMeasurement()
         {
-            Logger.Log(LoggerSeverity.Info, "PROBE", "{0}.StopMeasurement", ClassName);
+            Logger.Log(LoggerSeverity.Information, "PROBE", "{0}.StopMeasurement", ClassName);
             TransactionManager.RemoveBackgroundTransaction(_measurementTransaction);
         }
 
         protected override void ReadCurrentCalibrationResult()
         {
-            Logger.Log(LoggerSeverity.Info, "PROBE", "{0}.ReadCurrentCalibrationResult", ClassName);
+            Logger.Log(LoggerSeverity.Information, "PROBE", "{0}.ReadCurrentCalibrationResult", ClassName);
 
             var answerKala = CommunicationHelper.ReadIntellicalFile(TransactionManager, FileNumber.CurrentCalibrationResult);
             if (answerKala == null)
@@ -313,7 +312,7 @@ namespace ElriLix.Geneva.Measurement
 
         protected override void ReadFactoryCalibrationResult()
         {
-            Logger.Log(LoggerSeverity.Info, "PROBE", "{0}.ReadFactoryCalibrationResult", ClassName);
+            Logger.Log(LoggerSeverity.Information, "PROBE", "{0}.ReadFactoryCalibrationResult", ClassName);
             var answer = CommunicationHelper.ReadIntellicalFile(TransactionManager, FileNumber.FactoryCalibrationResult);
             
             if (answer == null)
@@ -335,7 +334,7 @@ namespace ElriLix.Geneva.Measurement
 
         public override bool SaveCurrentCalibrationResult(bool updateCalibrationHistory)
         {
-            Logger.Log(LoggerSeverity.Info, "PROBE", "{0}.SaveCurrentCalibrationResult", ClassName);
+            Logger.Log(LoggerSeverity.Information, "PROBE", "{0}.SaveCurrentCalibrationResult", ClassName);
             var file = CurrentConductivityCalibrationResult.ToUshortArray();
             if (file == null)
             {
@@ -360,7 +359,7 @@ namespace ElriLix.Geneva.Measurement
 
         protected override void ReadCalibrationHistory()
         {
-            Logger.Log(LoggerSeverity.Info, "PROBE", "{0}.ReadCalibrationHistory entering", ClassName);
+            Logger.Log(LoggerSeverity.Information, "PROBE", "{0}.ReadCalibrationHistory entering", ClassName);
 
 
             var answer = CommunicationHelper.ReadIntellicalFile(TransactionManager, FileNumber.CalibrationHistory);
@@ -390,14 +389,14 @@ namespace ElriLix.Geneva.Measurement
 
         public override void UseCurrentCalibrationResult()
         {
-            Logger.Log(LoggerSeverity.Info, "PROBE", "{0}.UseCurrentCalibrationResult", ClassName);
+            Logger.Log(LoggerSeverity.Information, "PROBE", "{0}.UseCurrentCalibrationResult", ClassName);
             _magnitudeConverter.CalibrationValue = CurrentConductivityCalibrationResult;
             Logger.Log(LoggerSeverity.Debug, "PROBE", "{0}.UseCurrentCalibrationResult: OK", ClassName);
         }
 
         public override void UseFactoryCalibrationResult()
         {
-            Logger.Log(LoggerSeverity.Info, "PROBE", "{0}.UseFactoryCalibrationResult", ClassName);
+            Logger.Log(LoggerSeverity.Information, "PROBE", "{0}.UseFactoryCalibrationResult", ClassName);
             if (_factoryCalibrationResult == null)
             {
                 Logger.Log(LoggerSeverity.Error, "PROBE", "{0}.UseFactoryCalibrationResult: Use hard-coded values", ClassName);

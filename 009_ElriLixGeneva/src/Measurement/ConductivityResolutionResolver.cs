@@ -17,7 +17,7 @@ namespace ElriLix.Geneva.Measurement
                 throw new ArgumentOutOfRangeException("conductivityInSPerCm", "IsInfinity");
 
             if (double.IsNaN(conductivityInSPerCm))
-                return new Conductivity(double.NaN, ConductivityUnit.SiemensPerCentimeter, Resolution.Resolution1);
+                return new Conductivity(double.NaN, ConductivityUnit.SPerCm, Resolution.OneDecimal);
 
             ConductivityUnit resultUnit;
             int multiplier;
@@ -26,44 +26,44 @@ namespace ElriLix.Geneva.Measurement
             if (conductivityInSPerCm < 2E-05)
                 // 0 µS/cm  <= x < 20 µS/cm
             {
-                resultUnit = ConductivityUnit.MicroSiemensPerCentimeter;
+                resultUnit = ConductivityUnit.uSPerCm;
                 multiplier = 1000000;
-                retResolution = Resolution.Resolution3;
+                retResolution = Resolution.ThreeDecimals;
             }
             else if (conductivityInSPerCm >= 2E-05 && conductivityInSPerCm < 0.0002)
                 // 20 µS/cm  <= x < 200 µS/cm
             {
-                resultUnit = ConductivityUnit.MicroSiemensPerCentimeter;
+                resultUnit = ConductivityUnit.uSPerCm;
                 multiplier = 1000000;
-                retResolution = Resolution.Resolution2;
+                retResolution = Resolution.TwoDecimals;
             }
             else if (conductivityInSPerCm >= 0.0002 && conductivityInSPerCm < 0.002)
                 // 200 µS/cm  <= x < 2 mS/cm
             {
-                resultUnit = ConductivityUnit.MicroSiemensPerCentimeter;
+                resultUnit = ConductivityUnit.uSPerCm;
                 multiplier = 1000000;
-                retResolution = Resolution.Resolution1;
+                retResolution = Resolution.OneDecimal;
             }
             else if (conductivityInSPerCm >= 0.002 && conductivityInSPerCm < 0.02)
                 // 2 mS/cm   <= x < 20 mS/cm
             {
-                resultUnit = ConductivityUnit.MilliSiemensPerCentimeter;
+                resultUnit = ConductivityUnit.mSPerCm;
                 multiplier = 1000;
-                retResolution = Resolution.Resolution3;
+                retResolution = Resolution.ThreeDecimals;
             }
             else if (conductivityInSPerCm >= 0.02 && conductivityInSPerCm < 0.2)
                 // 20 mS/cm  <= x < 200 mS/cm
             {
-                resultUnit = ConductivityUnit.MilliSiemensPerCentimeter;
+                resultUnit = ConductivityUnit.mSPerCm;
                 multiplier = 1000;
-                retResolution = Resolution.Resolution2;
+                retResolution = Resolution.TwoDecimals;
             }
             else
                 // x >= 200 mS/cm
             {
-                resultUnit = ConductivityUnit.SiemensPerCentimeter;
+                resultUnit = ConductivityUnit.SPerCm;
                 multiplier = 1;
-                retResolution = Resolution.Resolution4;
+                retResolution = Resolution.FourDecimals;
             }
 
             return new Conductivity(conductivityInSPerCm * multiplier, resultUnit, retResolution);

@@ -6,7 +6,7 @@ namespace ElriLix.Geneva.Measurement
     /// <summary>
     /// Describe the offset and slope and the calibration history for ISE
     /// </summary>
-    public class ISECalibrationHistory
+    public class ISECalibrationHistory : System.Collections.IEnumerable
     {
         public const int CalibrationResultsCount = 21;
         public const int CalibrationHistorySize = 252;
@@ -20,6 +20,12 @@ namespace ElriLix.Geneva.Measurement
         /// Gets the IList of the calibration results.
         /// </summary>
         public IList<ISEIntellicalLightCalibrationResult> CalibrationResults { get; private set; }
+
+        /// <summary>Enumerates the calibration results (lets a history be written as a collection initializer).</summary>
+        public System.Collections.IEnumerator GetEnumerator()
+        {
+            return CalibrationResults.GetEnumerator();
+        }
 
         public void Add(ISEIntellicalLightCalibrationResult calibrationResults)
         {

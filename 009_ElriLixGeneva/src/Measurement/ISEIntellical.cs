@@ -94,7 +94,7 @@ namespace ElriLix.Geneva.Measurement
                 SaveCalibrationHistory();
             }
 
-            Logger.Log(LoggerSeverity.Info, "PROBE", "{0}.SaveCurrentCalibrationResult: OK", ClassName);
+            Logger.Log(LoggerSeverity.Information, "PROBE", "{0}.SaveCurrentCalibrationResult: OK", ClassName);
             return true;
         }
 
@@ -185,7 +185,7 @@ namespace ElriLix.Geneva.Measurement
                 Logger.Log(LoggerSeverity.Warning, "PROBE", "{0}.ReadFactoryCalibrationResult: Error decoding file content", ClassName);
                 return;
             }
-            Logger.Log(LoggerSeverity.Info, "PROBE", "{0}.ReadFactoryCalibrationResult: OK", ClassName);
+            Logger.Log(LoggerSeverity.Information, "PROBE", "{0}.ReadFactoryCalibrationResult: OK", ClassName);
         }
 
         public override void UseCurrentCalibrationResult()
@@ -195,7 +195,7 @@ namespace ElriLix.Geneva.Measurement
             //Assign the cal. result to the magnitude converter
             _magnitudeConverter.CalibrationValue = CurrentISECalibrationResult;
             
-            Logger.Log(LoggerSeverity.Info, "PROBE", "{0}.UseCurrentCalibrationResult: OK", ClassName);
+            Logger.Log(LoggerSeverity.Information, "PROBE", "{0}.UseCurrentCalibrationResult: OK", ClassName);
         }
         public override void UseFactoryCalibrationResult()
         {
@@ -209,7 +209,7 @@ namespace ElriLix.Geneva.Measurement
             //Assign the cal. result to the magnitude converter
             _magnitudeConverter.CalibrationValue = _factoryCalibrationResult;
 
-            Logger.Log(LoggerSeverity.Info, "PROBE", "{0}.UseFactoryCalibrationResult: OK", ClassName);
+            Logger.Log(LoggerSeverity.Information, "PROBE", "{0}.UseFactoryCalibrationResult: OK", ClassName);
         }
         /// <summary>
         /// Reads the current calibration result from the probe.
@@ -259,7 +259,7 @@ namespace ElriLix.Geneva.Measurement
             //Assign the cal. result to the magnitude converter
             _magnitudeConverter.CalibrationValue = CurrentISECalibrationResult;
 
-            Logger.Log(LoggerSeverity.Info, "PROBE", "{0}.ReadCurrentCalibrationResult: OK", ClassName);
+            Logger.Log(LoggerSeverity.Information, "PROBE", "{0}.ReadCurrentCalibrationResult: OK", ClassName);
         }
 
         protected override void ReadCalibrationHistory()
@@ -279,7 +279,7 @@ namespace ElriLix.Geneva.Measurement
 
             CalibrationHistory = newCalCurve;
 
-            Logger.Log(LoggerSeverity.Info, "PROBE", "{0}.ReadCalibrationHistory: OK", ClassName);
+            Logger.Log(LoggerSeverity.Information, "PROBE", "{0}.ReadCalibrationHistory: OK", ClassName);
         }
         private Boolean SaveCalibrationHistory()
         {
@@ -289,7 +289,7 @@ namespace ElriLix.Geneva.Measurement
                 return false;
             if (!CommunicationHelper.WriteIntellicalFile(TransactionManager, FileNumber.CalibrationHistory, content))
                 return false;
-            Logger.Log(LoggerSeverity.Info, "PROBE", "{0}.SaveCalibrationHistory: OK", ClassName);
+            Logger.Log(LoggerSeverity.Information, "PROBE", "{0}.SaveCalibrationHistory: OK", ClassName);
             return true;
         }
 

@@ -103,7 +103,7 @@ namespace ElriLix.Geneva.Measurement
         internal static ProbeDefinition ReadProbeDefinitionFile(IModbusTransactionManager transactionManager)
         {
             transactionManager.Logger.Log(
-                    LoggerSeverity.DebugInfo, "MODBUS", "{0}.ReadProbeDefinitionFile: Enter", Header);
+                    LoggerSeverity.Debug, "MODBUS", "{0}.ReadProbeDefinitionFile: Enter", Header);
 
             ushort[] file = CommunicationHelper.ReadIntellicalFile(transactionManager, FileNumber.GenericProbeDefinition);
             if (file == null)
@@ -115,7 +115,7 @@ namespace ElriLix.Geneva.Measurement
             if (probeDef != null)
             {
                 transactionManager.Logger.Log(
-                        LoggerSeverity.Info,
+                        LoggerSeverity.Information,
                         "MODBUS",
                         "{0}.ReadProbeDefinitionFile: Exit. Probe= {1}",
                         Header,
@@ -175,7 +175,7 @@ namespace ElriLix.Geneva.Measurement
             {
                 return false;
             }
-            Logger.Log(LoggerSeverity.Info, "MODBUS", "{0}.ReadGeneralInformation: Boot= V{1:F}, App= V{2}", Header, BootVersion, ApplicationVersion);
+            Logger.Log(LoggerSeverity.Information, "MODBUS", "{0}.ReadGeneralInformation: Boot= V{1:F}, App= V{2}", Header, BootVersion, ApplicationVersion);
 
             // Registry 6
             if (!ReadMaxBaudRate())
@@ -545,7 +545,7 @@ namespace ElriLix.Geneva.Measurement
         /// <summary>Raises the the disconnected event.</summary>
         protected virtual void OnDisconnected()
         {
-            Logger.Log(LoggerSeverity.Info, "MODBUS", "{0}.OnDisconnected event raising", Header);
+            Logger.Log(LoggerSeverity.Information, "MODBUS", "{0}.OnDisconnected event raising", Header);
 
             if (Disconnected != null)
             {
@@ -642,7 +642,7 @@ namespace ElriLix.Geneva.Measurement
 
         protected bool SaveProbeDefinition()
         {
-            Logger.Log(LoggerSeverity.DebugInfo, "PROBE", "{0}.SaveProbeDefinition entering", Header);
+            Logger.Log(LoggerSeverity.Debug, "PROBE", "{0}.SaveProbeDefinition entering", Header);
 
             ushort[] arrayProbeDef;
 
@@ -653,14 +653,14 @@ namespace ElriLix.Geneva.Measurement
                 return false;
             }
 
-            Logger.Log(LoggerSeverity.Info, "PROBE", "{0}.SaveProbeDefinition OK", Header);
+            Logger.Log(LoggerSeverity.Information, "PROBE", "{0}.SaveProbeDefinition OK", Header);
 
             return true;
         }
 
         protected bool SaveSpecificProbeDefinition(ushort[] arraySpecificProbeDefinition)
         {
-            Logger.Log(LoggerSeverity.DebugInfo, "PROBE", "{0}.SaveSpecificProbeDefinition entering", Header);
+            Logger.Log(LoggerSeverity.Debug, "PROBE", "{0}.SaveSpecificProbeDefinition entering", Header);
 
             if (arraySpecificProbeDefinition == null)
             {
@@ -672,7 +672,7 @@ namespace ElriLix.Geneva.Measurement
                 return false;
             }
 
-            Logger.Log(LoggerSeverity.Info, "PROBE", "{0}.SaveSpecificProbeDefinition OK", Header);
+            Logger.Log(LoggerSeverity.Information, "PROBE", "{0}.SaveSpecificProbeDefinition OK", Header);
 
             return true;
         }
@@ -680,7 +680,7 @@ namespace ElriLix.Geneva.Measurement
         // Save calibration history, update from current and factory results 
         protected bool SaveCalibrationHistory(ushort[] arrayCalibrationHistory)
         {
-            Logger.Log(LoggerSeverity.DebugInfo, "PROBE", "{0}.SaveCalibrationHistory entering", Header);
+            Logger.Log(LoggerSeverity.Debug, "PROBE", "{0}.SaveCalibrationHistory entering", Header);
             if (arrayCalibrationHistory == null)
             {
                 return false;
@@ -691,14 +691,14 @@ namespace ElriLix.Geneva.Measurement
                 return false;
             }
 
-            Logger.Log(LoggerSeverity.Info, "PROBE", "{0}.SaveCalibrationHistory OK", Header);
+            Logger.Log(LoggerSeverity.Information, "PROBE", "{0}.SaveCalibrationHistory OK", Header);
             return true;
         }
 
         // Save current calibration
         protected bool SaveCurrentCalibration(ushort[] arrayCurrentCalibration)
         {
-            Logger.Log(LoggerSeverity.DebugInfo, "PROBE", "{0}.SaveCurrentCalibration entering", Header);
+            Logger.Log(LoggerSeverity.Debug, "PROBE", "{0}.SaveCurrentCalibration entering", Header);
 
             if (arrayCurrentCalibration == null)
             {
@@ -710,7 +710,7 @@ namespace ElriLix.Geneva.Measurement
                 return false;
             }
 
-            Logger.Log(LoggerSeverity.Info, "PROBE", "{0}.SaveCurrentCalibration OK", Header);
+            Logger.Log(LoggerSeverity.Information, "PROBE", "{0}.SaveCurrentCalibration OK", Header);
 
             return true;
         }

@@ -9,17 +9,17 @@ namespace ElriLix.Geneva.Measurement
 
     public IDisconnectable CreateDevice(IModbusTransactionManager transactionManager)
     {
-      transactionManager.Logger.Log(LoggerSeverity.Info, Q.PROBE, "{0}.CreateDevice entering", IntellicalFactory.Header);
+      transactionManager.Logger.Log(LoggerSeverity.Information, LoggerCategory.Probe, "{0}.CreateDevice entering", IntellicalFactory.Header);
 
       // During the full initialize process, we need to send this to the observers to keep them busy
-      ProbeMessage probeMessage = new ProbeMessage(ProbeStateMessage.CreateProbeForControl, transactionManager.SerialPortId);
+      ProbeMessage probeMessage = new ProbeMessage(ProbeStateMessage.Install, transactionManager.SerialPortId);
       Messenger.Default.Send<ProbeMessage>(probeMessage);
       
       ProbeDefinition probeDefinition = Intellical.ReadProbeDefinitionFile(transactionManager);
 
       if (probeDefinition == null)
       {
-        transactionManager.Logger.Log(LoggerSeverity.Error, Q.MODBUS, "{0}.CreateDevice: probe def. read fails", IntellicalFactory.Header); ;
+        transactionManager.Logger.Log(LoggerSeverity.Error, LoggerCategory.Modbus, "{0}.CreateDevice: probe def. read fails", IntellicalFactory.Header); ;
         return null;
       }
 
@@ -36,22 +36,22 @@ namespace ElriLix.Geneva.Measurement
           device = new ConductivityIntellical(transactionManager, probeDefinition);
           break;
 
-        case Common.Data.ParameterId.Jacketed_Conductivity:
+        case Common.Data.ParameterId.Generic:
           device = new LegacyIntellical(transactionManager, probeDefinition);
           break;
-        case Common.Data.ParameterId.Jacketed_ORP:
+        case Common.Data.ParameterId.ORP_1:
         case Common.Data.ParameterId.ORP:
           device = new OrpIntellical(transactionManager, probeDefinition);
           break;
-        case Common.Data.ParameterId.Jacketed_ISE:
+        case Common.Data.ParameterId.ISE_1:
         case Common.Data.ParameterId.ISE:
           device = new ISEIntellical(transactionManager, probeDefinition);
           break;
-        case Common.Data.ParameterId.ParalliopPartner:
+        case Common.Data.ParameterId.PtPt:
           device = new PtPtIntelliCal(transactionManager, probeDefinition);
           break;
         default:
-          transactionManager.Logger.Log(LoggerSeverity.Error, Q.MODBUS, "{0}.CreateDevice: Unknown parameter id= {1}", IntellicalFactory.Header, parameterId);
+          transactionManager.Logger.Log(LoggerSeverity.Error, LoggerCategory.Modbus, "{0}.CreateDevice: Unknown parameter id= {1}", IntellicalFactory.Header, parameterId);
           return null;
       }
 

@@ -1,13 +1,10 @@
 namespace ElriLix.Geneva.Measurement
 {
     using System;
-    using Data;
     using ElriLix.Geneva.Common.Data;
-    using ElriLix.Geneva.Measurement.Hci.Events;
     using ElriLix.Geneva.Modbus;
     using ElriLix.Geneva.WinCE.Tools;
     using Toutatis.WinCE.Data;
-    using Core.WinCE;
     
     public class LegacyIntellical : Intellical
     {
@@ -32,14 +29,14 @@ namespace ElriLix.Geneva.Measurement
         internal LegacyIntellical(IModbusTransactionManager manager, ProbeDefinition probeDef)
             : base(manager, probeDef)
         {
-            Logger.Log(LoggerSeverity.Info, Header, "CTOR");
+            Logger.Log(LoggerSeverity.Information, Header, "CTOR");
         }
 
         internal override bool Initialize()
         {
-            Logger.Log(LoggerSeverity.Info, "PROBE", "{0}.Initialize", Header);
+            Logger.Log(LoggerSeverity.Information, "PROBE", "{0}.Initialize", Header);
             base.Initialize();            
-            Logger.Log(LoggerSeverity.Info, "PROBE", "{0}.Initialize OK", Header);
+            Logger.Log(LoggerSeverity.Information, "PROBE", "{0}.Initialize OK", Header);
             return true;
         }
 
@@ -49,7 +46,7 @@ namespace ElriLix.Geneva.Measurement
 
         public override void StartMeasurement()
         {
-            Logger.Log(LoggerSeverity.Info, "PROBE", "{0}.StartMeasurement", Header);
+            Logger.Log(LoggerSeverity.Information, "PROBE", "{0}.StartMeasurement", Header);
             
             // create the transaction to run in the background once. It is never restarted.
             _measurementTransaction = new ReadHoldingRegistersTransaction(19, 6, answer =>
@@ -82,40 +79,40 @@ namespace ElriLix.Geneva.Measurement
 
         public override void StopMeasurement()
         {
-            Logger.Log(LoggerSeverity.Info, "PROBE", "{0}.StopMeasurement", Header);
+            Logger.Log(LoggerSeverity.Information, "PROBE", "{0}.StopMeasurement", Header);
             TransactionManager.RemoveBackgroundTransaction(_measurementTransaction);
         }
 
         protected override void ReadCurrentCalibrationResult()
         {
-            Logger.Log(LoggerSeverity.Warn, "PROBE", "{0}.ReadCurrentCalibrationResult ignored", Header);
+            Logger.Log(LoggerSeverity.Warning, "PROBE", "{0}.ReadCurrentCalibrationResult ignored", Header);
         }
 
         public override bool SaveCurrentCalibrationResult(bool updateCalibrationHistory)
         {
-            Logger.Log(LoggerSeverity.Warn, "PROBE", "{0}.SaveCurrentCalibrationResult ignored", Header);
+            Logger.Log(LoggerSeverity.Warning, "PROBE", "{0}.SaveCurrentCalibrationResult ignored", Header);
             return false;
         }
 
         protected override void ReadCalibrationHistory()
         {
-            Logger.Log(LoggerSeverity.Warn, "PROBE", "{0}.ReadCalibrationHistory ignored", Header);
+            Logger.Log(LoggerSeverity.Warning, "PROBE", "{0}.ReadCalibrationHistory ignored", Header);
         }
 
         protected override bool ReadSpecificProbeDefinitionFile()
         {
-            Logger.Log(LoggerSeverity.Warn, "PROBE", "{0}.ReadSpecificProbeDefinitionFile ignored", Header);
+            Logger.Log(LoggerSeverity.Warning, "PROBE", "{0}.ReadSpecificProbeDefinitionFile ignored", Header);
             return true;
         }
 
         public override void UseCurrentCalibrationResult()
         {
-            Logger.Log(LoggerSeverity.Warn, "PROBE", "{0}.UseCurrentCalibrationResult ignored", Header);
+            Logger.Log(LoggerSeverity.Warning, "PROBE", "{0}.UseCurrentCalibrationResult ignored", Header);
         }
 
         public override void UseFactoryCalibrationResult()
         {
-            Logger.Log(LoggerSeverity.Warn, "PROBE", "{0}.UseFactoryCalibrationResult ignored", Header);
+            Logger.Log(LoggerSeverity.Warning, "PROBE", "{0}.UseFactoryCalibrationResult ignored", Header);
         }
 
         public override double CalculateCompensatedMeasurement(double potential, Celsius temperature)
@@ -135,7 +132,7 @@ namespace ElriLix.Geneva.Measurement
         
         public bool SetToStandardIntellical(LegacyDataArguments arguments)
         {
-            Logger.Log(LoggerSeverity.Info, "PROBE", "{0}.SetToStandardIntellical entering: args={1},{2}", Header, arguments.ParameterId, arguments.Name);
+            Logger.Log(LoggerSeverity.Information, "PROBE", "{0}.SetToStandardIntellical entering: args={1},{2}", Header, arguments.ParameterId, arguments.Name);
             LegacyManualTemperature = arguments.ManualTemperature;
             _probeName = arguments.Name;
 
@@ -143,7 +140,7 @@ namespace ElriLix.Geneva.Measurement
             
             switch (arguments.ParameterId)
             {
-                case ParameterId.PH:
+                case ParameterId.pH:
                     ok =  CreatepHProbe(arguments.PhIso);
                     break;
                     
@@ -198,7 +195,7 @@ namespace ElriLix.Geneva.Measurement
             ProbeDefinition.ProbeName = _probeName;
             foreach (ProbeDefinitionParameter parameter in ProbeDefinition.Parameters)
             {
-                parameter.ParameterId = (int) ParameterId.PH;
+                parameter.ParameterId = (int) ParameterId.pH;
                 parameter.Forms.Clear();
                 parameter.Forms.Add(new ProbeDefinitionForm
                 {

@@ -33,7 +33,7 @@ namespace ElriLix.Geneva.Measurement
                     {
                         return null;
                     }
-                    IModbusMasterSerial modbusMasterSerial = (modbusSlave ??
+                    IModbusMasterSerial modbusMasterSerial = ((IModbusMasterSerial)modbusSlave ??
                                                               new ModbusReliability(new ModbusMasterSerial()));
                     
                     

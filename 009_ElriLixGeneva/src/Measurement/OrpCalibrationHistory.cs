@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 namespace ElriLix.Geneva.Measurement
 {
-    public class OrpCalibrationHistory
+    public class OrpCalibrationHistory : System.Collections.IEnumerable
     {
         public OrpCalibrationHistory()
         {
@@ -11,6 +11,12 @@ namespace ElriLix.Geneva.Measurement
         }
 
         public IList<OrpIntellicalLightCalibrationResult> CalibrationResults { get; private set; }
+
+        /// <summary>Enumerates the calibration results (lets a history be written as a collection initializer).</summary>
+        public System.Collections.IEnumerator GetEnumerator()
+        {
+            return CalibrationResults.GetEnumerator();
+        }
 
         public void Add(OrpIntellicalLightCalibrationResult calibrationResults)
         {

@@ -11,7 +11,7 @@ namespace ElriLix.Geneva.Measurement
         {
             if (double.IsNaN(nA))
             {
-                return new Current(double.NaN, CurrentUnit.MicroAmpere, Resolution.Resolution0); // mean overflow
+                return new Current(double.NaN, CurrentUnit.uA, Resolution.Integer); // mean overflow
             }
 
             double absoluteValue = Math.Abs(nA);
@@ -21,7 +21,7 @@ namespace ElriLix.Geneva.Measurement
                 /*
                     0.1 nA :    0.0 ≤ x ≤    999.9  → 1 decimal in nanoAmpere
                 */
-                return new Current(nA, CurrentUnit.NanoAmpere, Resolution.Resolution1);
+                return new Current(nA, CurrentUnit.nA, Resolution.OneDecimal);
             }
 
             if (absoluteValue <= 9999.9)
@@ -30,7 +30,7 @@ namespace ElriLix.Geneva.Measurement
                     1 nA :   1000 ≤ x ≤   9999.9  → 3 decimals in microAmpere
                 */
 
-                return new Current(nA / CurrentComposite.NanoPerMicro, CurrentUnit.MicroAmpere, Resolution.Resolution3);
+                return new Current(nA / CurrentComposite.NanoPerMicro, CurrentUnit.uA, Resolution.ThreeDecimals);
             }
 
             if (absoluteValue <= 99999.9)
@@ -39,14 +39,14 @@ namespace ElriLix.Geneva.Measurement
                     10 nA :  10000 ≤ x ≤ 99999.9  → 2 decimals in microAmpere
                 */
 
-                return new Current(nA / CurrentComposite.NanoPerMicro, CurrentUnit.MicroAmpere, Resolution.Resolution2);
+                return new Current(nA / CurrentComposite.NanoPerMicro, CurrentUnit.uA, Resolution.TwoDecimals);
             }
 
             /*
                100 nA :          x > 99999.9 → 1 decimal in microAmpere
             */
 
-            return new Current(nA / CurrentComposite.NanoPerMicro, CurrentUnit.MicroAmpere, Resolution.Resolution1);
+            return new Current(nA / CurrentComposite.NanoPerMicro, CurrentUnit.uA, Resolution.OneDecimal);
         }
     }
 }

@@ -64,7 +64,7 @@ namespace ElriLix.Geneva.Measurement
             if (result)
             {
                 Logger.Log(LoggerSeverity.Debug, "PROBE", "{0}.Initialize: Exit OK", ClassName);
-                SetWorkingMode(PtPtWorkingMode.HighSampleRate);
+                SetWorkingMode(PtPtWorkingMode.NoImposedSignal);
             }
             else
             {
@@ -102,7 +102,7 @@ namespace ElriLix.Geneva.Measurement
 
                 if (_imposedCurrentMode)
                 {
-                    _measArgs.SecondaryMagnitude = new Voltage(DataConverter.ToFloatRegister(answer, 8), VoltageUnit.mV, Resolution.Normal);
+                    _measArgs.SecondaryMagnitude = new Voltage(DataConverter.ToFloatRegister(answer, 8), VoltageUnit.mV, Resolution.OneDecimal);
                     if (_voltageMeasureWatcher != null)
                     {
                         _measArgs.MeasureOutOfRange = _voltageMeasureWatcher.IsOutOfRange(((Magnitude)_measArgs.SecondaryMagnitude).Value);
@@ -164,28 +164,28 @@ namespace ElriLix.Geneva.Measurement
             ushort modeToWrite;
             switch (mode)
             {
-                case PtPtWorkingMode.AlternateVolt:
+                case PtPtWorkingMode.AlternatingImposedVoltage:
                     modeToWrite = SpecificProbeDefinition.AltImposedmVMode;
                     _imposedCurrentMode = false;
                     break;
 
-                case PtPtWorkingMode.AlternateCurrent:
+                case PtPtWorkingMode.AlternatingImposedCurrent:
                     modeToWrite = SpecificProbeDefinition.AltImposeduAMode;
                     _imposedCurrentMode = true;
                     break;
 
-                case PtPtWorkingMode.ContinuousVolt:
-                case PtPtWorkingMode.ContinuousVoltManualSetpoint:
+                case PtPtWorkingMode.ContinuousImposedVoltage:
+                case PtPtWorkingMode.ContinuousSwitchImposedVoltage:
                     modeToWrite = SpecificProbeDefinition.ContImposedmVMode;
                     _imposedCurrentMode = false;
                     break;
 
-                case PtPtWorkingMode.ContinuousCurrent:
+                case PtPtWorkingMode.ContinuousImposedCurrent:
                     modeToWrite = SpecificProbeDefinition.ContImposeduAMode;
                     _imposedCurrentMode = true;
                     break;
 
-                case PtPtWorkingMode.HighSampleRate:
+                case PtPtWorkingMode.NoImposedSignal:
                     modeToWrite = SpecificProbeDefinition.NoImposedSignalMode;
                     _imposedCurrentMode = false;
                     break;

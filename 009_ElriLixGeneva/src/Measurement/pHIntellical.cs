@@ -157,7 +157,7 @@ namespace ElriLix.Geneva.Measurement
                 }
             }
             _magnitudeConverter.CalibrationValue = CurrentpHCalibrationResult;
-            Logger.Log(LoggerSeverity.Info, "PROBE", "{0}.ReadCurrentCalibrationResult OK", Header);
+            Logger.Log(LoggerSeverity.Information, "PROBE", "{0}.ReadCurrentCalibrationResult OK", Header);
 
         }
 
@@ -188,7 +188,7 @@ namespace ElriLix.Geneva.Measurement
 
                 }
             }
-            Logger.Log(LoggerSeverity.Info, "PROBE", "{0}.SaveCurrentCalibrationResult OK", Header);
+            Logger.Log(LoggerSeverity.Information, "PROBE", "{0}.SaveCurrentCalibrationResult OK", Header);
             return true;
         }
 
@@ -212,7 +212,7 @@ namespace ElriLix.Geneva.Measurement
 
             CalibrationHistory = calHistory;
 
-            Logger.Log(LoggerSeverity.Info, "PROBE", "{0}.ReadCalibrationHistory OK", Header);
+            Logger.Log(LoggerSeverity.Information, "PROBE", "{0}.ReadCalibrationHistory OK", Header);
         }
 
         protected override bool ReadSpecificProbeDefinitionFile()
@@ -253,7 +253,7 @@ namespace ElriLix.Geneva.Measurement
                 return;
             }
 
-            Logger.Log(LoggerSeverity.Info, "PROBE", "{0}.ReadFactoryCalibrationResult OK", Header);
+            Logger.Log(LoggerSeverity.Information, "PROBE", "{0}.ReadFactoryCalibrationResult OK", Header);
         }
 
         public override void UseCurrentCalibrationResult()
@@ -262,7 +262,7 @@ namespace ElriLix.Geneva.Measurement
 
             _magnitudeConverter.CalibrationValue = CurrentpHCalibrationResult;
 
-            Logger.Log(LoggerSeverity.Info, "PROBE", "{0}.UseCurrentCalibrationResult OK", Header);
+            Logger.Log(LoggerSeverity.Information, "PROBE", "{0}.UseCurrentCalibrationResult OK", Header);
         }
 
         public override void UseFactoryCalibrationResult()
@@ -275,7 +275,7 @@ namespace ElriLix.Geneva.Measurement
             }
 
             _magnitudeConverter.CalibrationValue = _factoryCalibrationResult;
-            Logger.Log(LoggerSeverity.Info, "PROBE", "{0}.UseFactoryCalibrationResult OK", Header);
+            Logger.Log(LoggerSeverity.Information, "PROBE", "{0}.UseFactoryCalibrationResult OK", Header);
         }
 
         private bool SaveCalibrationHistory()
@@ -296,7 +296,7 @@ namespace ElriLix.Geneva.Measurement
                 return false;
             }
 
-            Logger.Log(LoggerSeverity.Info, "PROBE", "{0}.SaveCalibrationHistory OK", Header);
+            Logger.Log(LoggerSeverity.Information, "PROBE", "{0}.SaveCalibrationHistory OK", Header);
 
             return true;
         }

@@ -1,6 +1,5 @@
 using System;
 using ElriLix.Geneva.Common.Data;
-using ElriLix.Geneva.Common.Events;
 
 
 namespace ElriLix.Geneva.Measurement

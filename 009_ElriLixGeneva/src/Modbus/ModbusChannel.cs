@@ -86,7 +86,7 @@ namespace ElriLix.Geneva.Modbus
                                                                                                                Common.
                                                                                                                    Data.
                                                                                                                    DurationUnit.
-                                                                                                                   Millisecond);
+                                                                                                                   ms);
                                                                                               OnDeviceDisconnected();
                                                                                               ConnectedDevice = null;
                                                                                               _transactionManager.
@@ -101,7 +101,7 @@ namespace ElriLix.Geneva.Modbus
                                                                                                               Common.
                                                                                                                   Data.
                                                                                                                   DurationUnit.
-                                                                                                                  Millisecond);
+                                                                                                                  ms);
                                                                                   _transactionManager.
                                                                                          RemoveBackgroundTransaction(
                                                                                              _backgroundTransaction);
@@ -163,7 +163,7 @@ namespace ElriLix.Geneva.Modbus
 
         protected virtual void OnDeviceDisconnected()
         {
-            _logger.Log(LoggerSeverity.Info, String.Format(CultureInfo.InvariantCulture,
+            _logger.Log(LoggerSeverity.Information, String.Format(CultureInfo.InvariantCulture,
                                                             "{0}.OnDeviceDisconnected event received", Header), "MODBUS");
             var handler = DeviceDisconnected;
             if (handler == null)

@@ -83,12 +83,12 @@ namespace ElriLix.Geneva.Modbus
         {
             if (logger == null) throw new ArgumentNullException("logger");
             Logger = logger;
-            Logger.Log(LoggerSeverity.Info, ClassName, "CTOR");
+            Logger.Log(LoggerSeverity.Information, ClassName, "CTOR");
             if (modbus == null) throw new ArgumentNullException("modbus");
             _modbus = modbus;
             _serialPortId = comId;
             _modbusAddress = 1;
-            BackgroundSendingPeriod = new Duration(1000, DurationUnit.Millisecond);
+            BackgroundSendingPeriod = new Duration(1000, DurationUnit.ms);
         }
         #endregion // Ctor
 
@@ -107,7 +107,7 @@ namespace ElriLix.Geneva.Modbus
         /// </summary>
         public void Connect()
         {
-            Logger.Log(LoggerSeverity.Info, "MODBUS", "{0}.Connect", ClassName);
+            Logger.Log(LoggerSeverity.Information, "MODBUS", "{0}.Connect", ClassName);
             try
             {
                 _modbus.Connect(_serialPortId);
@@ -131,7 +131,7 @@ namespace ElriLix.Geneva.Modbus
         /// </summary>
         public void Disconnect()
         {
-            Logger.Log(LoggerSeverity.Info, "MODBUS", "{0}.Disconnect", ClassName);
+            Logger.Log(LoggerSeverity.Information, "MODBUS", "{0}.Disconnect", ClassName);
             _stop = true;
             lock (_lockBackgroundList)
             {
@@ -162,7 +162,7 @@ namespace ElriLix.Geneva.Modbus
 
         public void AddBackgroundTransaction(ModbusTransaction transaction)
         {
-            Logger.Log(LoggerSeverity.Info, "MODBUS", "{0}.AddBackgroundTransaction: {1}", ClassName, transaction);
+            Logger.Log(LoggerSeverity.Information, "MODBUS", "{0}.AddBackgroundTransaction: {1}", ClassName, transaction);
             lock (_lockAddList)
             {
                 _backgroundTransactionToAdd.Add(transaction);
@@ -182,7 +182,7 @@ namespace ElriLix.Geneva.Modbus
         #region Private (instance) Methods ------------------------------------------------------------------------
         private void SendBackgroundCommands()
         {
-            Logger.Log(LoggerSeverity.Info, "MODBUS", "{0}.SendBackgroundCommands: Starting thread", ClassName);
+            Logger.Log(LoggerSeverity.Information, "MODBUS", "{0}.SendBackgroundCommands: Starting thread", ClassName);
             _stop = false;
             while (!_stop)
             {
@@ -216,7 +216,7 @@ namespace ElriLix.Geneva.Modbus
                 var pausingPeriodInMs = BackgroundSendingPeriod.Toms() - durationInMs;
                 Thread.Sleep(pausingPeriodInMs < 10 ? 10 : pausingPeriodInMs);
             }
-            Logger.Log(LoggerSeverity.Info, "MODBUS", "{0}.SendBackgroundCommands: Thread ended", ClassName);
+            Logger.Log(LoggerSeverity.Information, "MODBUS", "{0}.SendBackgroundCommands: Thread ended", ClassName);
         }
 
         private void SendTransaction(ModbusTransaction transaction)

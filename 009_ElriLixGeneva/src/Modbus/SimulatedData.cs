@@ -97,9 +97,25 @@ namespace ElriLix.Geneva.Modbus
 		}
 
 		/// <summary>
+		/// Decimals of the measurement and of the temperature that the simulated probe definition
+		/// declares; not read from the file.
+		/// </summary>
+		public ushort MeasurementResolution
+		{
+			get;
+			set;
+		}
+
+		public ushort TemperatureResolution
+		{
+			get;
+			set;
+		}
+
+		/// <summary>
 		/// Field order is parameter id, probe name, the values specific to that parameter, then up
 		/// to four optional limits: measurement under, measurement over, temperature under,
-		/// temperature over. Example: "Conductivity_with_temperature;P1;0.475" gives cell constant
+		/// temperature over. Example: "Conductivity;P1;0.475" gives cell constant
 		/// 0.475 and all four limits infinite.
 		/// </summary>
 		public static SimulatedDataHeader Parse(string line)
@@ -126,9 +142,9 @@ namespace ElriLix.Geneva.Modbus
 			string parameterId = values[valuesIndex].ToLower();
 
 			double d;
-			if (parameterId == ParameterId.Conductivity_with_temperature.ToString().ToLower())
+			if (parameterId == ParameterId.Conductivity.ToString().ToLower())
 			{
-				simulatedDataHeader.ParameterId = ParameterId.Conductivity_with_temperature;
+				simulatedDataHeader.ParameterId = ParameterId.Conductivity;
 				// The earlier check for at least two fields keeps this probe-name index inside the
 				// array.
 				simulatedDataHeader.ProbeName = values[++valuesIndex];
@@ -150,9 +166,9 @@ namespace ElriLix.Geneva.Modbus
 				simulatedDataHeader.ConductivityCellConstant = d;
 
 			}
-			else if (parameterId == ParameterId.PhISE_with_temperature.ToString().ToLower())
+			else if (parameterId == ParameterId.pH.ToString().ToLower())
 			{
-				simulatedDataHeader.ParameterId = ParameterId.PhISE_with_temperature;
+				simulatedDataHeader.ParameterId = ParameterId.pH;
 				simulatedDataHeader.ProbeName = values[++valuesIndex];
 
 
@@ -185,9 +201,9 @@ namespace ElriLix.Geneva.Modbus
 
 				simulatedDataHeader.PhpHIso = d;
 			}
-			else if (parameterId == ParameterId.Temperature.ToString().ToLower())
+			else if (parameterId == ParameterId.Temp.ToString().ToLower())
 			{
-				simulatedDataHeader.ParameterId = ParameterId.Temperature;
+				simulatedDataHeader.ParameterId = ParameterId.Temp;
 				simulatedDataHeader.ProbeName = values[++valuesIndex];
 			}
 			else if ((parameterId == ParameterId.CurrentInput1to20mA.ToString().ToLower())

@@ -202,9 +202,9 @@ namespace ElriLix.Geneva.Modbus
 				return;
 			}
 
-			DataConverter.AddFloatRegister(this._measurementValueRegisters, (float)measurement.Measure);
-			DataConverter.AddFloatRegister(this._measurementTemperatureRegisters, (float)measurement.Temperature.Value);
-			DataConverter.AddFloatRegister(this._measurementTimeRegisters, Environment.TickCount / 1000.0f);
+			DataConverter.AddFloatRegister(this._measurementValueRegisters, (float)measurement.Measure, 0);
+			DataConverter.AddFloatRegister(this._measurementTemperatureRegisters, (float)measurement.Temperature.Value, 0);
+			DataConverter.AddFloatRegister(this._measurementTimeRegisters, Environment.TickCount / 1000.0f, 0);
 
 			lock (this._registersLock)
 			{
@@ -258,11 +258,9 @@ namespace ElriLix.Geneva.Modbus
 					return 21;
 				case ParameterId.PtPt:
 					return 13;
-				case ParameterId.Orp:
-				case ParameterId.RedOx:
+				case ParameterId.ORP:
 					return 10;
-				case ParameterId.pIon:
-				case ParameterId.NIon:
+				case ParameterId.ISE:
 					return 10;
 				default:
 					throw new ArgumentOutOfRangeException("parameterId", "parameterId is out of range");
@@ -306,14 +304,12 @@ namespace ElriLix.Geneva.Modbus
 					forms.Add(new ProbeDefinitionForm { MaxResolution = 1, OverRange = 200000.0F, UnderRange = -200000.0F }); // mOhm
 					forms.Add(new ProbeDefinitionForm { MaxResolution = 1, OverRange = 1500, UnderRange = -1500 }); // degrees
 					break;
-				case ParameterId.Orp:
-				case ParameterId.RedOx:
+				case ParameterId.ORP:
 					newProbeDefinition.BoardTypes = new List<ushort> { 1, 0, 0, 0 }; // only index 0 is relevant here
 					forms.Add(new ProbeDefinitionForm { MaxResolution = 1, OverRange = 1200, UnderRange = -1200 }); // mV
 					forms.Add(new ProbeDefinitionForm { MaxResolution = 1, OverRange = 1500, UnderRange = -1500 }); // degrees
 					break;
-				case ParameterId.pIon:
-				case ParameterId.NIon:
+				case ParameterId.ISE:
 					newProbeDefinition.BoardTypes = new List<ushort> { 1, 0, 0, 0 }; // only index 0 is relevant here
 					forms.Add(new ProbeDefinitionForm { MaxResolution = 1, OverRange = 1200, UnderRange = -1200 }); // mV
 					forms.Add(new ProbeDefinitionForm { MaxResolution = 1, OverRange = 1500, UnderRange = -1500 }); // degrees
@@ -363,11 +359,9 @@ namespace ElriLix.Geneva.Modbus
 					return pHSpecificProbeDefinition.CreateWithHardCodedValues().ToUshortArray();
 				case ParameterId.PtPt:
 					return PtPtSpecificProbeDefinition.CreateWithHardCodedValues().ToUshortArray();
-				case ParameterId.Orp:
-				case ParameterId.RedOx:
+				case ParameterId.ORP:
 					return OrpSpecificProbeDefinition.CreateWithHardCodedValues().ToUshortArray();
-				case ParameterId.pIon:
-				case ParameterId.NIon:
+				case ParameterId.ISE:
 					return OrpSpecificProbeDefinition.CreateWithHardCodedValues().ToUshortArray();
 				default:
 					throw new ArgumentOutOfRangeException("parameterId", "parameterId is out of range");
@@ -384,11 +378,9 @@ namespace ElriLix.Geneva.Modbus
 					return pHIntellicalCalibrationResult.CreateWithHardCodedValues().ToUshortArray();
 				case ParameterId.PtPt:
 					throw new NotSupportedException("no calibration possible in PtPt");
-				case ParameterId.Orp:
-				case ParameterId.RedOx:
+				case ParameterId.ORP:
 					return null;
-				case ParameterId.pIon:
-				case ParameterId.NIon:
+				case ParameterId.ISE:
 					return null;
 				default:
 					throw new ArgumentOutOfRangeException("parameterId", "parameterId is out of range");
@@ -407,11 +399,9 @@ namespace ElriLix.Geneva.Modbus
 					var pHHistory = new pHCalibrationHistory();
 					pHHistory.Add(pHIntellicalCalibrationResult.CreateWithHardCodedValues());
 					return pHHistory.ToUshortArray();
-				case ParameterId.Orp:
-				case ParameterId.RedOx:
+				case ParameterId.ORP:
 					return null;
-				case ParameterId.pIon:
-				case ParameterId.NIon:
+				case ParameterId.ISE:
 					return null;
 				case ParameterId.PtPt:
 					throw new NotSupportedException("no calibration possible in PtPt");

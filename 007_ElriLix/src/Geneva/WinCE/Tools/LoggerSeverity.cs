@@ -6,6 +6,10 @@ namespace ElriLix.Geneva.WinCE.Tools
     public enum LoggerSeverity
     {
         /// <summary>
+        /// None. No severity chosen.
+        /// </summary>
+        None,
+        /// <summary>
         /// Undefined. Used for logfilter.
         /// </summary>
         Undefined,
@@ -14,9 +18,21 @@ namespace ElriLix.Geneva.WinCE.Tools
         /// </summary>
         Verbose,
         /// <summary>
+        /// Trace. Messages that follow the program step by step.
+        /// </summary>
+        Trace,
+        /// <summary>
+        /// Debug. Messages useful to debug.
+        /// </summary>
+        Debug,
+        /// <summary>
         /// Information. Information like started, stopped, aborted, changed value and similar.
         /// </summary>
         Information,
+        /// <summary>
+        /// Notice. Information worth noticing.
+        /// </summary>
+        Notice,
         /// <summary>
         /// Warning. Warning messages about immediate errors.
         /// </summary>
@@ -24,6 +40,10 @@ namespace ElriLix.Geneva.WinCE.Tools
         /// <summary>
         /// Error. Error message for serious errors.
         /// </summary>
-        Error
+        Error,
+        /// <summary>
+        /// Critical. Failures that stop a job.
+        /// </summary>
+        Critical
     }
 }

@@ -114,7 +114,7 @@ namespace ElriLix.Geneva.WinCE.Tools
                 if (currentCounter <= HibernateThreshold)
                     continue;
 
-                Native.SendMessage(Process.GetCurrentProcess().MainWindowHandle, Constants.WM_HIBERNATE, IntPtr.Zero, IntPtr.Zero);
+                Native.SendMessage(Process.GetCurrentProcess().MainWindowHandle, Native.WM_HIBERNATE, IntPtr.Zero, IntPtr.Zero);
                 Interlocked.Exchange(ref _counter, 0);
                 ++NbHibernateMsg;
                 _logger.Log(LoggerSeverity.Warning, string.Format("PerformanceSupervisor.PerformanceThread: Send WM_HIBERNATE message {0} times", NbHibernateMsg), "SUPERVISION");

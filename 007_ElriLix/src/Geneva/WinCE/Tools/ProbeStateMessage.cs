@@ -20,6 +20,18 @@ namespace ElriLix.Geneva.WinCE.Tools
         /// <summary>
         /// No connection.
         /// </summary>
-        Disconnected = 3
+        Disconnected = 3,
+        /// <summary>
+        /// Connected and created.
+        /// </summary>
+        Connected = 4,
+        /// <summary>
+        /// Being installed: detected, its definition being read.
+        /// </summary>
+        Install = 5,
+        /// <summary>
+        /// Removed from its port.
+        /// </summary>
+        Remove = 6
     }
 }

@@ -1,6 +1,6 @@
 using System.Globalization;
 
-namespace ElriLix.Renbevik.WinCE.Tools
+namespace ElriLix.Geneva.WinCE.Tools
 {
     using System.Diagnostics;
     using System;

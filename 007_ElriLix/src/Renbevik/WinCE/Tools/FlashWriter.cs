@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 
-namespace ElriLix.Renbevik.WinCE.Tools
+namespace ElriLix.Geneva.WinCE.Tools
 {
     using System;
     using System.Globalization;

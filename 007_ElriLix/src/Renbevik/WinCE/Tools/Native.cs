@@ -1,4 +1,4 @@
-namespace ElriLix.Renbevik.WinCE.Tools
+namespace ElriLix.Geneva.WinCE.Tools
 {
     using System;
     using System.Globalization;

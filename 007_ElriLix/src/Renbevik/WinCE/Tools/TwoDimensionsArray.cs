@@ -1,6 +1,6 @@
 using System;
 
-namespace ElriLix.Renbevik.WinCE.Tools
+namespace ElriLix.Geneva.WinCE.Tools
 {
     /// <summary>
     /// Class qui gère une tableau 2D.

@@ -29,7 +29,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE
             _kernel = kernel;
             _logger = _kernel.Get<ILogger>();
 
-            _logger.Log(LoggerSeverity.TraceInformation, ClassName, "CTOR");
+            _logger.Log(LoggerSeverity.Information, ClassName, "CTOR");
         }
 
         #endregion constructors
@@ -57,7 +57,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE
             switch (id)
             {
                 case PresentableId.Unknown:
-                    _logger.Log(LoggerSeverity.TraceError, "NAV", "{0}.GetPresenter: 'Unknown' presenter requested", ClassName);
+                    _logger.Log(LoggerSeverity.Error, "NAV", "{0}.GetPresenter: 'Unknown' presenter requested", ClassName);
                     return null;
 
                 case PresentableId.Main:
@@ -586,13 +586,13 @@ namespace ElriLix.Geneva.Toutatis.WinCE
                     break;
 
                 default:
-                    _logger.Log(LoggerSeverity.TraceError, "NAV", "{0}.GetPresenter: Unknown presenter identifer= {1}", ClassName, id);
+                    _logger.Log(LoggerSeverity.Error, "NAV", "{0}.GetPresenter: Unknown presenter identifer= {1}", ClassName, id);
                     return null;
             }
 
             if (presenter == null)
             {
-                _logger.Log(LoggerSeverity.TraceError, "NAV", "{0}.GetPresenter: No presenter found was created for id={1}", ClassName, id);
+                _logger.Log(LoggerSeverity.Error, "NAV", "{0}.GetPresenter: No presenter found was created for id={1}", ClassName, id);
                 return null;
             }
 

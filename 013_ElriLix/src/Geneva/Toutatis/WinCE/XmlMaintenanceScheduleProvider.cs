@@ -53,7 +53,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE {
             string path = Path.Combine(PathHelper.GetApplicationPath(), Filename);
             using (FileStream stream = new FileStream(path, FileMode.Create)) {
                 string message = string.Format(CultureInfo.InvariantCulture, "{0}.Save: File= '{1}'", ClassName, path);
-                _logger.Log(LoggerSeverity.Info, message, "SER");
+                _logger.Log(LoggerSeverity.Information, message, "SER");
                 serializer.Serialize(stream, CurrentMaintenanceSchedule);
             }
         }

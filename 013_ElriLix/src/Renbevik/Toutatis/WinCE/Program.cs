@@ -8,23 +8,23 @@ using System.Reflection;
 using System.Runtime.InteropServices;
 using System.Threading;
 using System.Windows.Forms;
-using ElriLix.Renbevik.Toutatis.Common.Hardware;
-using ElriLix.Renbevik.Toutatis.Printer;
-using ElriLix.Renbevik.Toutatis.WinCE.Business.Processes;
-using ElriLix.Renbevik.Toutatis.WinCE.Data;
-using ElriLix.Renbevik.Toutatis.WinCE.Hardware;
-using ElriLix.Renbevik.Toutatis.WinCE.Presenters;
-using ElriLix.Renbevik.Toutatis.WinCE.Properties;
+using ElriLix.Geneva.Toutatis.Common.Hardware;
+using ElriLix.Geneva.Toutatis.Printer;
+using ElriLix.Geneva.Toutatis.WinCE.Business.Processes;
+using ElriLix.Geneva.Toutatis.WinCE.Data;
+using ElriLix.Geneva.Toutatis.WinCE.Hardware;
+using ElriLix.Geneva.Toutatis.WinCE.Presenters;
+using ElriLix.Geneva.Toutatis.WinCE.Properties;
 using Ninject;
 using Ninject.Activation;
-using Brightness = ElriLix.Renbevik.Toutatis.WinCE.Hardware.Brightness; 
-using ElriLix.Renbevik.WinCE.Tools;
-using ElriLix.Renbevik.Modbus;
-using ElriLix.Renbevik.Common.Data;
-using ElriLix.Renbevik.Common.Services;
-using ElriLix.Renbevik.Toutatis.WinCE.Views;
+using Brightness = ElriLix.Geneva.Toutatis.WinCE.Hardware.Brightness; 
+using ElriLix.Geneva.WinCE.Tools;
+using ElriLix.Geneva.Modbus;
+using ElriLix.Geneva.Common.Data;
+using ElriLix.Geneva.Common.Services;
+using ElriLix.Geneva.Toutatis.WinCE.Views;
 
-namespace ElriLix.Renbevik.Toutatis.WinCE
+namespace ElriLix.Geneva.Toutatis.WinCE
 {
     /// <summary>
     /// Entry point static class.
@@ -164,7 +164,7 @@ namespace ElriLix.Renbevik.Toutatis.WinCE
                 // Start server listening
                 if ( !toutatisServer.StartListening() )
                 {
-                    _logger.Log(LoggerSeverity.Warn, "Impossible to start the server for PC communication", "NETWORK");
+                    _logger.Log(LoggerSeverity.Warning, "Impossible to start the server for PC communication", "NETWORK");
                 }
 
                 // Launch performance monitoring thread

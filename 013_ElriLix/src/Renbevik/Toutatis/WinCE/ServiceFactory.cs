@@ -1,9 +1,9 @@
-using ElriLix.Renbevik.Toutatis.WinCE.Presenters;
-using ElriLix.Renbevik.WinCE.Tools;
+using ElriLix.Geneva.Toutatis.WinCE.Presenters;
+using ElriLix.Geneva.WinCE.Tools;
 using Ninject;
 
 // ReSharper disable once CheckNamespace
-namespace ElriLix.Renbevik.Toutatis.WinCE
+namespace ElriLix.Geneva.Toutatis.WinCE
 {
     // This class will be call by UI layer, so it has to be internal as UI layer don't have accessibility to Hardware layer
     internal class ServiceFactory : IServiceFactory

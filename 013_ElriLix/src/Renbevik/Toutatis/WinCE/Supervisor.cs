@@ -1,15 +1,15 @@
 using System;
 using System.Threading;
-using ElriLix.Renbevik.Common.Services;
-using ElriLix.Renbevik.Toutatis.Printer;
-using ElriLix.Renbevik.Toutatis.WinCE.Business.Processes;
-using ElriLix.Renbevik.Toutatis.WinCE.Data;
-using ElriLix.Renbevik.Toutatis.WinCE.Hardware;
-using ElriLix.Renbevik.Toutatis.WinCE.Presenters;
-using ElriLix.Renbevik.WinCE.Tools;
+using ElriLix.Geneva.Common.Services;
+using ElriLix.Geneva.Toutatis.Printer;
+using ElriLix.Geneva.Toutatis.WinCE.Business.Processes;
+using ElriLix.Geneva.Toutatis.WinCE.Data;
+using ElriLix.Geneva.Toutatis.WinCE.Hardware;
+using ElriLix.Geneva.Toutatis.WinCE.Presenters;
+using ElriLix.Geneva.WinCE.Tools;
 
 // ReSharper disable once CheckNamespace
-namespace ElriLix.Renbevik.Toutatis.WinCE
+namespace ElriLix.Geneva.Toutatis.WinCE
 {
     /// <summary>
     /// Supervisor Module
@@ -61,7 +61,7 @@ namespace ElriLix.Renbevik.Toutatis.WinCE
             if (navigatorManager == null)  throw new ArgumentNullException("navigatorManager");
             _navigatorManager = navigatorManager;
             
-            _logger.Log(LoggerSeverity.Info, "Supervisor.Launch", "CTOR");
+            _logger.Log(LoggerSeverity.Information, "Supervisor.Launch", "CTOR");
            
             _powerOff = new PowerOffManagement(_logger);
 
@@ -95,7 +95,7 @@ namespace ElriLix.Renbevik.Toutatis.WinCE
 
         private static void SupervisingThread()
         {
-            _logger.Log(LoggerSeverity.Info, "Supervisor.SupervisingThread: Supervising Thread Started", "SUPERVISION");
+            _logger.Log(LoggerSeverity.Information, "Supervisor.SupervisingThread: Supervising Thread Started", "SUPERVISION");
 
             // Let the starting thread know that the monitoring thread has started.
             IsMonitoringThreadAlive.Set();
@@ -107,7 +107,7 @@ namespace ElriLix.Renbevik.Toutatis.WinCE
 
                 if (_powerOff.IsShutdownAsked)
                 {
-                    _logger.Log(LoggerSeverity.Info, "Supervisor.SupervisingThread: Power off asked", "SUPERVISION");
+                    _logger.Log(LoggerSeverity.Information, "Supervisor.SupervisingThread: Power off asked", "SUPERVISION");
                     CloseApplication();
                     break;
                 }

@@ -3,12 +3,12 @@ using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Xml.Serialization;
-using ElriLix.Renbevik.Common.Services;
-using ElriLix.Renbevik.Toutatis.WinCE.Data;
-using ElriLix.Renbevik.WinCE.Tools;
+using ElriLix.Geneva.Common.Services;
+using ElriLix.Geneva.Toutatis.WinCE.Data;
+using ElriLix.Geneva.WinCE.Tools;
 
 // ReSharper disable once CheckNamespace
-namespace ElriLix.Renbevik.Toutatis.WinCE
+namespace ElriLix.Geneva.Toutatis.WinCE
 {
     internal class XmlSystemSettingsProvider : ISystemSettingsProvider
     {
@@ -96,7 +96,7 @@ namespace ElriLix.Renbevik.Toutatis.WinCE
             using (var fileStream = new FileStream(systemSettingsFilename, FileMode.Create))
             {
                 string message = string.Format(CultureInfo.InvariantCulture, "{0}.Save: File= '{1}'", ClassName, systemSettingsFilename);
-                _logger.Log(LoggerSeverity.Info, message, "SER");
+                _logger.Log(LoggerSeverity.Information, message, "SER");
 
                 serializer.Serialize(fileStream, CurrentSettings);
             }

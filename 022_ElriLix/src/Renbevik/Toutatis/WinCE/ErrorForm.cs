@@ -1,10 +1,10 @@
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
-using ElriLix.Renbevik.Toutatis.WinCE.GraphicLibrary;
-using ElriLix.Renbevik.Toutatis.WinCE.Views.Properties;
+using ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary;
+using ElriLix.Geneva.Toutatis.WinCE.Views.Properties;
 
-namespace ElriLix.Renbevik.Toutatis.WinCE
+namespace ElriLix.Geneva.Toutatis.WinCE
 {
     /// <summary>
     /// Error form class, to show standard error message if this situation arrives.
@@ -70,9 +70,9 @@ namespace ElriLix.Renbevik.Toutatis.WinCE
         private void InitializeComponent()
         {
             global::System.ComponentModel.ComponentResourceManager resources = new global::System.ComponentModel.ComponentResourceManager(typeof(ErrorForm));
-            this.ErrorTitle = new ElriLix.Renbevik.Toutatis.WinCE.GraphicLibrary.Label();
-            this.restartText = new ElriLix.Renbevik.Toutatis.WinCE.GraphicLibrary.Label();
-            this.ErrorInformation = new global::ElriLix.Renbevik.Toutatis.WinCE.GraphicLibrary.Label();
+            this.ErrorTitle = new ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.Label();
+            this.restartText = new ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.Label();
+            this.ErrorInformation = new global::ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.Label();
             this.SuspendLayout();
             // 
             // ErrorTitle
@@ -84,8 +84,8 @@ namespace ElriLix.Renbevik.Toutatis.WinCE
             this.ErrorTitle.CornerRadius = 0;
             resources.ApplyResources(this.ErrorTitle, "ErrorTitle");
             this.ErrorTitle.Name = "ErrorTitle";
-            this.ErrorTitle.TextAlignment = ElriLix.Renbevik.Toutatis.WinCE.GraphicLibrary.ToutatisTextAlignment.Center;
-            this.ErrorTitle.TextFont = ElriLix.Renbevik.Toutatis.WinCE.GraphicLibrary.ToutatisFont.Normal;
+            this.ErrorTitle.TextAlignment = ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.ToutatisTextAlignment.Center;
+            this.ErrorTitle.TextFont = ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.ToutatisFont.Normal;
             this.ErrorTitle.WordWrap = true;
             // 
             // restartText
@@ -97,8 +97,8 @@ namespace ElriLix.Renbevik.Toutatis.WinCE
             this.restartText.CornerRadius = 0;
             resources.ApplyResources(this.restartText, "restartText");
             this.restartText.Name = "restartText";
-            this.restartText.TextAlignment = ElriLix.Renbevik.Toutatis.WinCE.GraphicLibrary.ToutatisTextAlignment.Center;
-            this.restartText.TextFont = ElriLix.Renbevik.Toutatis.WinCE.GraphicLibrary.ToutatisFont.Normal;
+            this.restartText.TextAlignment = ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.ToutatisTextAlignment.Center;
+            this.restartText.TextFont = ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.ToutatisFont.Normal;
             this.restartText.WordWrap = true;
             // 
             // ErrorInformation
@@ -110,8 +110,8 @@ namespace ElriLix.Renbevik.Toutatis.WinCE
             this.ErrorInformation.CornerRadius = 0;
             resources.ApplyResources(this.ErrorInformation, "ErrorInformation");
             this.ErrorInformation.Name = "ErrorInformation";
-            this.ErrorInformation.TextAlignment = global::ElriLix.Renbevik.Toutatis.WinCE.GraphicLibrary.ToutatisTextAlignment.Center;
-            this.ErrorInformation.TextFont = global::ElriLix.Renbevik.Toutatis.WinCE.GraphicLibrary.ToutatisFont.Small;
+            this.ErrorInformation.TextAlignment = global::ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.ToutatisTextAlignment.Center;
+            this.ErrorInformation.TextFont = global::ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.ToutatisFont.Small;
             this.ErrorInformation.WordWrap = true;
             // 
             // ErrorForm
@@ -130,9 +130,9 @@ namespace ElriLix.Renbevik.Toutatis.WinCE
 
         #region Components
 
-        public ElriLix.Renbevik.Toutatis.WinCE.GraphicLibrary.Label ErrorTitle;
-        public ElriLix.Renbevik.Toutatis.WinCE.GraphicLibrary.Label restartText;
-        private ElriLix.Renbevik.Toutatis.WinCE.GraphicLibrary.Label ErrorInformation;
+        public ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.Label ErrorTitle;
+        public ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.Label restartText;
+        private ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.Label ErrorInformation;
         private IContainer components;
 
         #endregion

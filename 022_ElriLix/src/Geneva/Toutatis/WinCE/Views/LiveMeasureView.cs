@@ -369,7 +369,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
 
         public TilesOnlyArrowKeysManager(ILogger logger) : base(logger)
         {
-            Logger.Log(LoggerSeverity.Info, ClassName, "CTOR");
+            Logger.Log(LoggerSeverity.Information, ClassName, "CTOR");
             Controls = new TwoDimensionsArray<Control>(MaxRow, MaxCol);
         }
 
@@ -386,7 +386,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
 
             if (nextControl != null)
             {
-                Logger.Log(LoggerSeverity.Info, "KEY", "{0}.GetTargetControl: next={1}", ClassName, nextControl.Text);
+                Logger.Log(LoggerSeverity.Information, "KEY", "{0}.GetTargetControl: next={1}", ClassName, nextControl.Text);
             }
             return nextControl;
         }

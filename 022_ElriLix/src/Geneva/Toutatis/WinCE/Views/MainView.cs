@@ -103,7 +103,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
         public void SetApplicationControlItem(bool firstLine, NavigationProfile profile, int profileIndex, string text)
         {
             string message = string.Format(CultureInfo.InvariantCulture, "{0}.SetApplicationControlItem: profileIndex={1}, text={2}", this, profileIndex, text);
-            Logger.Log(LoggerSeverity.Info, message, "KEY");
+            Logger.Log(LoggerSeverity.Information, message, "KEY");
 
             if ((firstLine && _nextIndexFirstLine >= MaxTilesPerLine) || (!firstLine && _nextIndexSecondLine >= MaxTilesPerLine))
             {

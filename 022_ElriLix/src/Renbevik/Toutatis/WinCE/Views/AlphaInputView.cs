@@ -1,8 +1,8 @@
-using ElriLix.Renbevik.Common.Services;
-using ElriLix.Renbevik.Toutatis.WinCE.GraphicLibrary;
-using ElriLix.Renbevik.WinCE.Tools;
+using ElriLix.Geneva.Common.Services;
+using ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary;
+using ElriLix.Geneva.WinCE.Tools;
 
-namespace ElriLix.Renbevik.Toutatis.WinCE.Views
+namespace ElriLix.Geneva.Toutatis.WinCE.Views
 {
     /// <summary>
     /// AlphaInputView

@@ -1,10 +1,10 @@
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
-using ElriLix.Renbevik.Toutatis.WinCE.GraphicLibrary;
-using ElriLix.Renbevik.Toutatis.WinCE.Resources;
+using ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary;
+using ElriLix.Geneva.Toutatis.WinCE.Resources;
 
-namespace ElriLix.Renbevik.Toutatis.WinCE.Views
+namespace ElriLix.Geneva.Toutatis.WinCE.Views
 {
     partial class ApplicationEditorView
     {

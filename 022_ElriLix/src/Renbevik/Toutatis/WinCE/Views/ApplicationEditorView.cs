@@ -1,14 +1,14 @@
 using System;
 using System.ComponentModel;
 using System.Windows.Forms;
-using ElriLix.Renbevik.Common.Services;
-using ElriLix.Renbevik.Generic.Tools;
-using ElriLix.Renbevik.Toutatis.WinCE.EditableObjects;
-using ElriLix.Renbevik.Toutatis.WinCE.GraphicLibrary;
-using ElriLix.Renbevik.Toutatis.WinCE.Resources;
-using ElriLix.Renbevik.WinCE.Tools;
+using ElriLix.Geneva.Common.Services;
+using ElriLix.Geneva.Generic.Tools;
+using ElriLix.Geneva.Toutatis.WinCE.EditableObjects;
+using ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary;
+using ElriLix.Geneva.Toutatis.WinCE.Resources;
+using ElriLix.Geneva.WinCE.Tools;
 
-namespace ElriLix.Renbevik.Toutatis.WinCE.Views
+namespace ElriLix.Geneva.Toutatis.WinCE.Views
 {
     public class ApplicationEditorView : View, IApplicationEditorView
     {

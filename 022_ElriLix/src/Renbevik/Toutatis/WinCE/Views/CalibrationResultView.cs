@@ -2,15 +2,15 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
-using ElriLix.Renbevik.Common.Data.Properties;
-using ElriLix.Renbevik.Common.Services;
-using ElriLix.Renbevik.Toutatis.WinCE.Data;
-using ElriLix.Renbevik.Toutatis.WinCE.GraphicLibrary;
-using ElriLix.Renbevik.Toutatis.WinCE.Views.Properties;
-using ElriLix.Renbevik.WinCE.Tools;
-using ResultStatus = ElriLix.Renbevik.Toutatis.WinCE.GraphicLibrary.ResultStatus;
+using ElriLix.Geneva.Common.Data.Properties;
+using ElriLix.Geneva.Common.Services;
+using ElriLix.Geneva.Toutatis.WinCE.Data;
+using ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary;
+using ElriLix.Geneva.Toutatis.WinCE.Views.Properties;
+using ElriLix.Geneva.WinCE.Tools;
+using ResultStatus = ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.ResultStatus;
 
-namespace ElriLix.Renbevik.Toutatis.WinCE.Views
+namespace ElriLix.Geneva.Toutatis.WinCE.Views
 {
     public class CalibrationResultView : View, ICalibrationResultView
 	{
@@ -175,21 +175,21 @@ namespace ElriLix.Renbevik.Toutatis.WinCE.Views
 		/// </summary>
 		private void InitializeComponent()
 		{
-            System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(ElriLix.Renbevik.Toutatis.WinCE.Views.CalibrationResultView));
+            System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(ElriLix.Geneva.Toutatis.WinCE.Views.CalibrationResultView));
             this.panResults = new System.Windows.Forms.Panel();
-            this.pairsNumberOfPoints = new ElriLix.Renbevik.Toutatis.WinCE.GraphicLibrary.Pairs();
-            this.resultBox = new ElriLix.Renbevik.Toutatis.WinCE.GraphicLibrary.ResultBox();
-            this.lblAlarm = new ElriLix.Renbevik.Toutatis.WinCE.GraphicLibrary.AnimatedLabel();
+            this.pairsNumberOfPoints = new ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.Pairs();
+            this.resultBox = new ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.ResultBox();
+            this.lblAlarm = new ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.AnimatedLabel();
             this.panGraph = new System.Windows.Forms.Panel();
-            this.labelResults = new ElriLix.Renbevik.Toutatis.WinCE.GraphicLibrary.Label();
-            this.chart = new ElriLix.Renbevik.Toutatis.WinCE.GraphicLibrary.XYChart();
-            this.pairLinearRegressionCoefficient = new ElriLix.Renbevik.Toutatis.WinCE.GraphicLibrary.Pairs();
+            this.labelResults = new ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.Label();
+            this.chart = new ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.XYChart();
+            this.pairLinearRegressionCoefficient = new ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.Pairs();
             this.panBuffersGrid = new System.Windows.Forms.Panel();
-            this.gridCalibrationResults = new ElriLix.Renbevik.Toutatis.WinCE.GraphicLibrary.Grid();
-            this.virtualScreenIndicators = new ElriLix.Renbevik.Toutatis.WinCE.GraphicLibrary.VirtualScreenIndicators();
-            this.labelProbe = new ElriLix.Renbevik.Toutatis.WinCE.GraphicLibrary.Label();
-            this.labelBuffersID = new ElriLix.Renbevik.Toutatis.WinCE.GraphicLibrary.Label();
-            this.labelValidation = new ElriLix.Renbevik.Toutatis.WinCE.GraphicLibrary.Label();
+            this.gridCalibrationResults = new ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.Grid();
+            this.virtualScreenIndicators = new ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.VirtualScreenIndicators();
+            this.labelProbe = new ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.Label();
+            this.labelBuffersID = new ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.Label();
+            this.labelValidation = new ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.Label();
             this.panResults.SuspendLayout();
             this.panGraph.SuspendLayout();
             this.panBuffersGrid.SuspendLayout();
@@ -209,7 +209,7 @@ namespace ElriLix.Renbevik.Toutatis.WinCE.Views
             this.pairsNumberOfPoints.BackColor = System.Drawing.Color.Transparent;
             this.pairsNumberOfPoints.BoldLabelColor = System.Drawing.Color.Black;
             this.pairsNumberOfPoints.BoldText = "Number of points:";
-            this.pairsNumberOfPoints.BoldTextAlignment = ElriLix.Renbevik.Toutatis.WinCE.GraphicLibrary.ToutatisTextAlignment.Center;
+            this.pairsNumberOfPoints.BoldTextAlignment = ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.ToutatisTextAlignment.Center;
             resources.ApplyResources(this.pairsNumberOfPoints, "pairsNumberOfPoints");
             this.pairsNumberOfPoints.Name = "pairsNumberOfPoints";
             this.pairsNumberOfPoints.NormalLabelColor = System.Drawing.Color.Black;
@@ -226,7 +226,7 @@ namespace ElriLix.Renbevik.Toutatis.WinCE.Views
             this.lblAlarm.ForeColor = System.Drawing.Color.Coral;
             resources.ApplyResources(this.lblAlarm, "lblAlarm");
             this.lblAlarm.Name = "lblAlarm";
-            this.lblAlarm.TextAlignment = ElriLix.Renbevik.Toutatis.WinCE.GraphicLibrary.ToutatisTextAlignment.Left;
+            this.lblAlarm.TextAlignment = ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.ToutatisTextAlignment.Left;
             // 
             // panGraph
             // 
@@ -246,8 +246,8 @@ namespace ElriLix.Renbevik.Toutatis.WinCE.Views
             this.labelResults.CornerRadius = 0;
             resources.ApplyResources(this.labelResults, "labelResults");
             this.labelResults.Name = "labelResults";
-            this.labelResults.TextAlignment = ElriLix.Renbevik.Toutatis.WinCE.GraphicLibrary.ToutatisTextAlignment.Left;
-            this.labelResults.TextFont = ElriLix.Renbevik.Toutatis.WinCE.GraphicLibrary.ToutatisFont.MediumNormalBlack;
+            this.labelResults.TextAlignment = ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.ToutatisTextAlignment.Left;
+            this.labelResults.TextFont = ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.ToutatisFont.MediumNormalBlack;
             this.labelResults.WordWrap = true;
             // 
             // chart
@@ -261,7 +261,7 @@ namespace ElriLix.Renbevik.Toutatis.WinCE.Views
             this.pairLinearRegressionCoefficient.BoldLabelColor = System.Drawing.Color.Black;
             this.pairLinearRegressionCoefficient.BoldSplitPercent = 65;
             this.pairLinearRegressionCoefficient.BoldText = "Linear regression coefficient:";
-            this.pairLinearRegressionCoefficient.BoldTextAlignment = ElriLix.Renbevik.Toutatis.WinCE.GraphicLibrary.ToutatisTextAlignment.Center;
+            this.pairLinearRegressionCoefficient.BoldTextAlignment = ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.ToutatisTextAlignment.Center;
             resources.ApplyResources(this.pairLinearRegressionCoefficient, "pairLinearRegressionCoefficient");
             this.pairLinearRegressionCoefficient.Name = "pairLinearRegressionCoefficient";
             this.pairLinearRegressionCoefficient.NormalLabelColor = System.Drawing.Color.Black;
@@ -279,12 +279,12 @@ namespace ElriLix.Renbevik.Toutatis.WinCE.Views
             this.gridCalibrationResults.ActiveColumnIndex = -1;
             this.gridCalibrationResults.BackColor = System.Drawing.Color.Transparent;
             this.gridCalibrationResults.GridBorderColor = System.Drawing.Color.Black;
-            this.gridCalibrationResults.HeaderFont = ElriLix.Renbevik.Toutatis.WinCE.GraphicLibrary.ToutatisFont.MediumBoldBlack;
+            this.gridCalibrationResults.HeaderFont = ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.ToutatisFont.MediumBoldBlack;
             resources.ApplyResources(this.gridCalibrationResults, "gridCalibrationResults");
             this.gridCalibrationResults.Name = "gridCalibrationResults";
             this.gridCalibrationResults.SelectionBackColor = System.Drawing.Color.FromArgb(((int)(((byte)(0)))), ((int)(((byte)(102)))), ((int)(((byte)(204)))));
             this.gridCalibrationResults.SelectionForeColor = System.Drawing.Color.White;
-            this.gridCalibrationResults.TextFont = ElriLix.Renbevik.Toutatis.WinCE.GraphicLibrary.ToutatisFont.SmallNormalBlack;
+            this.gridCalibrationResults.TextFont = ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.ToutatisFont.SmallNormalBlack;
             this.gridCalibrationResults.TopmostRowIndex = -1;
             // 
             // virtualScreenIndicators
@@ -305,8 +305,8 @@ namespace ElriLix.Renbevik.Toutatis.WinCE.Views
             this.labelProbe.CornerRadius = 0;
             resources.ApplyResources(this.labelProbe, "labelProbe");
             this.labelProbe.Name = "labelProbe";
-            this.labelProbe.TextAlignment = ElriLix.Renbevik.Toutatis.WinCE.GraphicLibrary.ToutatisTextAlignment.Left;
-            this.labelProbe.TextFont = ElriLix.Renbevik.Toutatis.WinCE.GraphicLibrary.ToutatisFont.MediumNormalBlack;
+            this.labelProbe.TextAlignment = ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.ToutatisTextAlignment.Left;
+            this.labelProbe.TextFont = ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.ToutatisFont.MediumNormalBlack;
             this.labelProbe.WordWrap = true;
             // 
             // labelBuffersID
@@ -318,8 +318,8 @@ namespace ElriLix.Renbevik.Toutatis.WinCE.Views
             this.labelBuffersID.CornerRadius = 0;
             resources.ApplyResources(this.labelBuffersID, "labelBuffersID");
             this.labelBuffersID.Name = "labelBuffersID";
-            this.labelBuffersID.TextAlignment = ElriLix.Renbevik.Toutatis.WinCE.GraphicLibrary.ToutatisTextAlignment.Left;
-            this.labelBuffersID.TextFont = ElriLix.Renbevik.Toutatis.WinCE.GraphicLibrary.ToutatisFont.MediumNormalBlack;
+            this.labelBuffersID.TextAlignment = ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.ToutatisTextAlignment.Left;
+            this.labelBuffersID.TextFont = ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.ToutatisFont.MediumNormalBlack;
             this.labelBuffersID.WordWrap = true;
             // 
             // labelValidation
@@ -331,8 +331,8 @@ namespace ElriLix.Renbevik.Toutatis.WinCE.Views
             this.labelValidation.CornerRadius = 0;
             resources.ApplyResources(this.labelValidation, "labelValidation");
             this.labelValidation.Name = "labelValidation";
-            this.labelValidation.TextAlignment = ElriLix.Renbevik.Toutatis.WinCE.GraphicLibrary.ToutatisTextAlignment.Left;
-            this.labelValidation.TextFont = ElriLix.Renbevik.Toutatis.WinCE.GraphicLibrary.ToutatisFont.SmallBoldBlack;
+            this.labelValidation.TextAlignment = ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.ToutatisTextAlignment.Left;
+            this.labelValidation.TextFont = ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.ToutatisFont.SmallBoldBlack;
             this.labelValidation.WordWrap = true;
             // 
             // CalibrationResultView

@@ -1,4 +1,4 @@
-namespace ElriLix.Renbevik.Toutatis.WinCE.Views
+namespace ElriLix.Geneva.Toutatis.WinCE.Views
 {
     partial class CalibrationStartView
     {
@@ -28,48 +28,48 @@ namespace ElriLix.Renbevik.Toutatis.WinCE.Views
         private void InitializeComponent()
         {
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(CalibrationStartView));
-            this.tileElectrode = new ElriLix.Renbevik.Toutatis.WinCE.GraphicLibrary.UserButton();
-            this.tileOperator = new ElriLix.Renbevik.Toutatis.WinCE.GraphicLibrary.UserButton();
-            this.tileStart = new ElriLix.Renbevik.Toutatis.WinCE.GraphicLibrary.UserButton();
-            this.tileBuffer = new ElriLix.Renbevik.Toutatis.WinCE.GraphicLibrary.UserButton();
-            this.labelAdvices = new ElriLix.Renbevik.Toutatis.WinCE.GraphicLibrary.Label();
-            this.pairsBufferSet = new ElriLix.Renbevik.Toutatis.WinCE.GraphicLibrary.Pairs();
-            this.pairsOperator = new ElriLix.Renbevik.Toutatis.WinCE.GraphicLibrary.Pairs();
-            this.pairsProbe = new ElriLix.Renbevik.Toutatis.WinCE.GraphicLibrary.Pairs();
-            this.lblProbeStatus = new ElriLix.Renbevik.Toutatis.WinCE.GraphicLibrary.Label();
+            this.tileElectrode = new ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.UserButton();
+            this.tileOperator = new ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.UserButton();
+            this.tileStart = new ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.UserButton();
+            this.tileBuffer = new ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.UserButton();
+            this.labelAdvices = new ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.Label();
+            this.pairsBufferSet = new ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.Pairs();
+            this.pairsOperator = new ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.Pairs();
+            this.pairsProbe = new ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.Pairs();
+            this.lblProbeStatus = new ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.Label();
             this.SuspendLayout();
             // 
             // tileElectrode
             // 
             this.tileElectrode.BackColor = System.Drawing.Color.Transparent;
-            this.tileElectrode.Image = ElriLix.Renbevik.Toutatis.WinCE.GraphicLibrary.ToutatisImage.Electrode;
+            this.tileElectrode.Image = ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.ToutatisImage.Electrode;
             resources.ApplyResources(this.tileElectrode, "tileElectrode");
             this.tileElectrode.Name = "tileElectrode";
-            this.tileElectrode.TextFont = ElriLix.Renbevik.Toutatis.WinCE.GraphicLibrary.ToutatisFont.Medium;
+            this.tileElectrode.TextFont = ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.ToutatisFont.Medium;
             // 
             // tileOperator
             // 
             this.tileOperator.BackColor = System.Drawing.Color.Transparent;
-            this.tileOperator.Image = ElriLix.Renbevik.Toutatis.WinCE.GraphicLibrary.ToutatisImage.Operator;
+            this.tileOperator.Image = ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.ToutatisImage.Operator;
             resources.ApplyResources(this.tileOperator, "tileOperator");
             this.tileOperator.Name = "tileOperator";
-            this.tileOperator.TextFont = ElriLix.Renbevik.Toutatis.WinCE.GraphicLibrary.ToutatisFont.Medium;
+            this.tileOperator.TextFont = ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.ToutatisFont.Medium;
             // 
             // tileStart
             // 
             this.tileStart.BackColor = System.Drawing.Color.Transparent;
-            this.tileStart.Image = ElriLix.Renbevik.Toutatis.WinCE.GraphicLibrary.ToutatisImage.Start;
+            this.tileStart.Image = ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.ToutatisImage.Start;
             resources.ApplyResources(this.tileStart, "tileStart");
             this.tileStart.Name = "tileStart";
-            this.tileStart.TextFont = ElriLix.Renbevik.Toutatis.WinCE.GraphicLibrary.ToutatisFont.Medium;
+            this.tileStart.TextFont = ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.ToutatisFont.Medium;
             // 
             // tileBuffer
             // 
             this.tileBuffer.BackColor = System.Drawing.Color.Transparent;
-            this.tileBuffer.Image = ElriLix.Renbevik.Toutatis.WinCE.GraphicLibrary.ToutatisImage.Buffer;
+            this.tileBuffer.Image = ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.ToutatisImage.Buffer;
             resources.ApplyResources(this.tileBuffer, "tileBuffer");
             this.tileBuffer.Name = "tileBuffer";
-            this.tileBuffer.TextFont = ElriLix.Renbevik.Toutatis.WinCE.GraphicLibrary.ToutatisFont.Medium;
+            this.tileBuffer.TextFont = ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.ToutatisFont.Medium;
             // 
             // labelAdvices
             // 
@@ -80,7 +80,7 @@ namespace ElriLix.Renbevik.Toutatis.WinCE.Views
             this.labelAdvices.CornerRadius = 0;
             resources.ApplyResources(this.labelAdvices, "labelAdvices");
             this.labelAdvices.Name = "labelAdvices";
-            this.labelAdvices.TextFont = ElriLix.Renbevik.Toutatis.WinCE.GraphicLibrary.ToutatisFont.Medium;
+            this.labelAdvices.TextFont = ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.ToutatisFont.Medium;
             this.labelAdvices.WordWrap = true;
             // 
             // pairsBufferSet
@@ -89,11 +89,11 @@ namespace ElriLix.Renbevik.Toutatis.WinCE.Views
             this.pairsBufferSet.BoldLabelColor = System.Drawing.Color.Black;
             this.pairsBufferSet.BoldSplitPercent = 35D;
             this.pairsBufferSet.BoldText = "!Buffer Set:!";
-            this.pairsBufferSet.BoldTextFont = ElriLix.Renbevik.Toutatis.WinCE.GraphicLibrary.ToutatisFont.Bold;
+            this.pairsBufferSet.BoldTextFont = ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.ToutatisFont.Bold;
             resources.ApplyResources(this.pairsBufferSet, "pairsBufferSet");
             this.pairsBufferSet.Name = "pairsBufferSet";
             this.pairsBufferSet.NormalLabelColor = System.Drawing.Color.Black;
-            this.pairsBufferSet.RegularTextFont = ElriLix.Renbevik.Toutatis.WinCE.GraphicLibrary.ToutatisFont.Regular;
+            this.pairsBufferSet.RegularTextFont = ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.ToutatisFont.Regular;
             // 
             // pairsOperator
             // 
@@ -101,11 +101,11 @@ namespace ElriLix.Renbevik.Toutatis.WinCE.Views
             this.pairsOperator.BoldLabelColor = System.Drawing.Color.Black;
             this.pairsOperator.BoldSplitPercent = 35D;
             this.pairsOperator.BoldText = "Operator:";
-            this.pairsOperator.BoldTextFont = ElriLix.Renbevik.Toutatis.WinCE.GraphicLibrary.ToutatisFont.Bold;
+            this.pairsOperator.BoldTextFont = ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.ToutatisFont.Bold;
             resources.ApplyResources(this.pairsOperator, "pairsOperator");
             this.pairsOperator.Name = "pairsOperator";
             this.pairsOperator.NormalLabelColor = System.Drawing.Color.Black;
-            this.pairsOperator.RegularTextFont = ElriLix.Renbevik.Toutatis.WinCE.GraphicLibrary.ToutatisFont.Regular;
+            this.pairsOperator.RegularTextFont = ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.ToutatisFont.Regular;
             // 
             // pairsProbe
             // 
@@ -113,11 +113,11 @@ namespace ElriLix.Renbevik.Toutatis.WinCE.Views
             this.pairsProbe.BoldLabelColor = System.Drawing.Color.Black;
             this.pairsProbe.BoldSplitPercent = 35D;
             this.pairsProbe.BoldText = "Electrode:";
-            this.pairsProbe.BoldTextFont = ElriLix.Renbevik.Toutatis.WinCE.GraphicLibrary.ToutatisFont.Bold;
+            this.pairsProbe.BoldTextFont = ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.ToutatisFont.Bold;
             resources.ApplyResources(this.pairsProbe, "pairsProbe");
             this.pairsProbe.Name = "pairsProbe";
             this.pairsProbe.NormalLabelColor = System.Drawing.Color.Black;
-            this.pairsProbe.RegularTextFont = ElriLix.Renbevik.Toutatis.WinCE.GraphicLibrary.ToutatisFont.Regular;
+            this.pairsProbe.RegularTextFont = ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.ToutatisFont.Regular;
             // 
             // lblProbeStatus
             // 
@@ -129,8 +129,8 @@ namespace ElriLix.Renbevik.Toutatis.WinCE.Views
             this.lblProbeStatus.ForeColor = System.Drawing.Color.Coral;
             resources.ApplyResources(this.lblProbeStatus, "lblProbeStatus");
             this.lblProbeStatus.Name = "lblProbeStatus";
-            this.lblProbeStatus.TextAlignment = ElriLix.Renbevik.Toutatis.WinCE.GraphicLibrary.ToutatisTextAlignment.Center;
-            this.lblProbeStatus.TextFont = ElriLix.Renbevik.Toutatis.WinCE.GraphicLibrary.ToutatisFont.Bold;
+            this.lblProbeStatus.TextAlignment = ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.ToutatisTextAlignment.Center;
+            this.lblProbeStatus.TextFont = ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.ToutatisFont.Bold;
             this.lblProbeStatus.WordWrap = true;
             // 
             // CalibrationStartView
@@ -162,14 +162,14 @@ namespace ElriLix.Renbevik.Toutatis.WinCE.Views
 
         #endregion
 
-        private ElriLix.Renbevik.Toutatis.WinCE.GraphicLibrary.UserButton tileElectrode;
-        private ElriLix.Renbevik.Toutatis.WinCE.GraphicLibrary.UserButton tileOperator;
-        private ElriLix.Renbevik.Toutatis.WinCE.GraphicLibrary.UserButton tileStart;
-        private ElriLix.Renbevik.Toutatis.WinCE.GraphicLibrary.UserButton tileBuffer;
-        private ElriLix.Renbevik.Toutatis.WinCE.GraphicLibrary.Label labelAdvices;
-        private ElriLix.Renbevik.Toutatis.WinCE.GraphicLibrary.Pairs pairsBufferSet;
-        private ElriLix.Renbevik.Toutatis.WinCE.GraphicLibrary.Pairs pairsOperator;
-        private ElriLix.Renbevik.Toutatis.WinCE.GraphicLibrary.Pairs pairsProbe;
-        private ElriLix.Renbevik.Toutatis.WinCE.GraphicLibrary.Label lblProbeStatus;
+        private ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.UserButton tileElectrode;
+        private ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.UserButton tileOperator;
+        private ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.UserButton tileStart;
+        private ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.UserButton tileBuffer;
+        private ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.Label labelAdvices;
+        private ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.Pairs pairsBufferSet;
+        private ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.Pairs pairsOperator;
+        private ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.Pairs pairsProbe;
+        private ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.Label lblProbeStatus;
     }
 }

@@ -1,14 +1,14 @@
 #region Using Statements
 using System.Windows.Forms;
-using ElriLix.Renbevik.WinCE.Tools;
-using ElriLix.Renbevik.Common.Services;
-using ElriLix.Renbevik.Toutatis.WinCE.GraphicLibrary;
-using ElriLix.Renbevik.Toutatis.WinCE.Presenters;
-using ElriLix.Renbevik.Toutatis.WinCE.Views.Properties;
+using ElriLix.Geneva.WinCE.Tools;
+using ElriLix.Geneva.Common.Services;
+using ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary;
+using ElriLix.Geneva.Toutatis.WinCE.Presenters;
+using ElriLix.Geneva.Toutatis.WinCE.Views.Properties;
 
 #endregion
 
-namespace ElriLix.Renbevik.Toutatis.WinCE.Views
+namespace ElriLix.Geneva.Toutatis.WinCE.Views
 {
     /// <summary>
     /// View displaying the main screen of the calibration

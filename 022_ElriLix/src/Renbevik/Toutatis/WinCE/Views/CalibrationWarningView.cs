@@ -1,10 +1,10 @@
 using System.Drawing;
 using System.Windows.Forms;
-using ElriLix.Renbevik.Common.Services;
-using ElriLix.Renbevik.Toutatis.WinCE.Views.Properties;
-using ElriLix.Renbevik.WinCE.Tools;
+using ElriLix.Geneva.Common.Services;
+using ElriLix.Geneva.Toutatis.WinCE.Views.Properties;
+using ElriLix.Geneva.WinCE.Tools;
 
-namespace ElriLix.Renbevik.Toutatis.WinCE.Views
+namespace ElriLix.Geneva.Toutatis.WinCE.Views
 {
 	public class CalibrationWarningView : View, ICalibrationWarningView
 	{
@@ -33,10 +33,10 @@ namespace ElriLix.Renbevik.Toutatis.WinCE.Views
 		/// </summary>
 		private void InitializeComponent()
 		{
-            System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(ElriLix.Renbevik.Toutatis.WinCE.Views.CalibrationWarningView));
-            this.pairsLine1 = new ElriLix.Renbevik.Toutatis.WinCE.GraphicLibrary.Pairs();
-            this.pairsLine2 = new ElriLix.Renbevik.Toutatis.WinCE.GraphicLibrary.Pairs();
-            this.labelWarning = new ElriLix.Renbevik.Toutatis.WinCE.GraphicLibrary.Label();
+            System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(ElriLix.Geneva.Toutatis.WinCE.Views.CalibrationWarningView));
+            this.pairsLine1 = new ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.Pairs();
+            this.pairsLine2 = new ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.Pairs();
+            this.labelWarning = new ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.Label();
             this.SuspendLayout();
             // 
             // pairsLine1

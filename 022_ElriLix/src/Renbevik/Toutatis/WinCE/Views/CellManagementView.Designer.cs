@@ -1,6 +1,6 @@
-using ElriLix.Renbevik.Toutatis.WinCE.GraphicLibrary;
+using ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary;
 
-namespace ElriLix.Renbevik.Toutatis.WinCE.Views
+namespace ElriLix.Geneva.Toutatis.WinCE.Views
 {
 	partial class CellManagementView
 	{
@@ -18,22 +18,22 @@ namespace ElriLix.Renbevik.Toutatis.WinCE.Views
 		private void InitializeComponent()
 		{
 			System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(CellManagementView));
-			this.labelFillKFCell = new ElriLix.Renbevik.Toutatis.WinCE.GraphicLibrary.Label();
-			this.labelEmptyKFCell = new ElriLix.Renbevik.Toutatis.WinCE.GraphicLibrary.Label();
-			this.labelStop = new ElriLix.Renbevik.Toutatis.WinCE.GraphicLibrary.Label();
+			this.labelFillKFCell = new ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.Label();
+			this.labelEmptyKFCell = new ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.Label();
+			this.labelStop = new ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.Label();
 			this.pctbRightArrowSelected = new System.Windows.Forms.PictureBox();
 			this.pctbLeftArrowSelected = new System.Windows.Forms.PictureBox();
 			this.pctbUpArrowSelected = new System.Windows.Forms.PictureBox();
 			this.pctbRightArrow = new System.Windows.Forms.PictureBox();
 			this.pctbLeftArrow = new System.Windows.Forms.PictureBox();
 			this.pctbUpArrow = new System.Windows.Forms.PictureBox();
-			this.lbSecutiryTimeValue = new ElriLix.Renbevik.Toutatis.WinCE.GraphicLibrary.Label();
-			this.lbSecurityTime = new ElriLix.Renbevik.Toutatis.WinCE.GraphicLibrary.Label();
-			this.lblStir = new ElriLix.Renbevik.Toutatis.WinCE.GraphicLibrary.Label();
+			this.lbSecutiryTimeValue = new ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.Label();
+			this.lbSecurityTime = new ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.Label();
+			this.lblStir = new ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.Label();
 			this.pctbDownArrowSelected = new System.Windows.Forms.PictureBox();
 			this.pctbDownArrow = new System.Windows.Forms.PictureBox();
-			this.lblStirringValue = new ElriLix.Renbevik.Toutatis.WinCE.GraphicLibrary.Label();
-			this.lblStirringHeader = new ElriLix.Renbevik.Toutatis.WinCE.GraphicLibrary.Label();
+			this.lblStirringValue = new ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.Label();
+			this.lblStirringHeader = new ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.Label();
 			this.SuspendLayout();
 			// 
 			// labelFillKFCell
@@ -224,21 +224,21 @@ namespace ElriLix.Renbevik.Toutatis.WinCE.Views
 			this.ResumeLayout(false);
 		}
 
-		private ElriLix.Renbevik.Toutatis.WinCE.GraphicLibrary.Label labelFillKFCell;
-		private ElriLix.Renbevik.Toutatis.WinCE.GraphicLibrary.Label labelEmptyKFCell;
-		private ElriLix.Renbevik.Toutatis.WinCE.GraphicLibrary.Label labelStop;
+		private ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.Label labelFillKFCell;
+		private ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.Label labelEmptyKFCell;
+		private ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.Label labelStop;
 		private System.Windows.Forms.PictureBox pctbRightArrowSelected;
 		private System.Windows.Forms.PictureBox pctbLeftArrowSelected;
 		private System.Windows.Forms.PictureBox pctbUpArrowSelected;
 		private System.Windows.Forms.PictureBox pctbRightArrow;
 		private System.Windows.Forms.PictureBox pctbLeftArrow;
 		private System.Windows.Forms.PictureBox pctbUpArrow;
-		private ElriLix.Renbevik.Toutatis.WinCE.GraphicLibrary.Label lbSecutiryTimeValue;
-		private ElriLix.Renbevik.Toutatis.WinCE.GraphicLibrary.Label lbSecurityTime;
-		private ElriLix.Renbevik.Toutatis.WinCE.GraphicLibrary.Label lblStir;
+		private ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.Label lbSecutiryTimeValue;
+		private ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.Label lbSecurityTime;
+		private ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.Label lblStir;
 		private System.Windows.Forms.PictureBox pctbDownArrowSelected;
 		private System.Windows.Forms.PictureBox pctbDownArrow;
-		private ElriLix.Renbevik.Toutatis.WinCE.GraphicLibrary.Label lblStirringValue;
-		private ElriLix.Renbevik.Toutatis.WinCE.GraphicLibrary.Label lblStirringHeader;
+		private ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.Label lblStirringValue;
+		private ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.Label lblStirringHeader;
 	}
 }

@@ -1,10 +1,10 @@
-using ElriLix.Renbevik.Common.Services;
-using ElriLix.Renbevik.Toutatis.WinCE;
-using ElriLix.Renbevik.WinCE.Tools;
+using ElriLix.Geneva.Common.Services;
+using ElriLix.Geneva.Toutatis.WinCE;
+using ElriLix.Geneva.WinCE.Tools;
 using System;
 using System.Globalization;
 
-namespace ElriLix.Renbevik.Toutatis.WinCE.Views
+namespace ElriLix.Geneva.Toutatis.WinCE.Views
 {
 	public partial class CellManagementView : View, ICellManagementView
 	{

@@ -1,13 +1,13 @@
 using System.Globalization;
 using System.Windows.Forms;
-using ElriLix.Renbevik.Common.Domain;
-using ElriLix.Renbevik.Common.Services;
-using ElriLix.Renbevik.Toutatis.WinCE.GraphicLibrary;
-using ElriLix.Renbevik.Toutatis.WinCE.Views.Properties;
-using ElriLix.Renbevik.WinCE.Tools;
-using ResultStatus = ElriLix.Renbevik.Toutatis.WinCE.GraphicLibrary.ResultStatus;
+using ElriLix.Geneva.Common.Domain;
+using ElriLix.Geneva.Common.Services;
+using ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary;
+using ElriLix.Geneva.Toutatis.WinCE.Views.Properties;
+using ElriLix.Geneva.WinCE.Tools;
+using ResultStatus = ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.ResultStatus;
 
-namespace ElriLix.Renbevik.Toutatis.WinCE.Views
+namespace ElriLix.Geneva.Toutatis.WinCE.Views
 {
     /// <summary>
     /// CleanElectrodeView.
@@ -19,9 +19,9 @@ namespace ElriLix.Renbevik.Toutatis.WinCE.Views
         /// </summary>
         private System.ComponentModel.IContainer components;
 
-        private ElriLix.Renbevik.Toutatis.WinCE.GraphicLibrary.ResultBox resultBoxInformation;
-        private ElriLix.Renbevik.Toutatis.WinCE.GraphicLibrary.Label labelAdditionalInformation;
-        private ElriLix.Renbevik.Toutatis.WinCE.GraphicLibrary.ChoiceList clStirring;
+        private ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.ResultBox resultBoxInformation;
+        private ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.Label labelAdditionalInformation;
+        private ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.ChoiceList clStirring;
 
         /// <summary>
         /// Clean up any resources being used.
@@ -44,9 +44,9 @@ namespace ElriLix.Renbevik.Toutatis.WinCE.Views
         private void InitializeComponent()
         {
             var resources = new System.ComponentModel.ComponentResourceManager(typeof(CleanElectrodeView));
-            this.resultBoxInformation = new ElriLix.Renbevik.Toutatis.WinCE.GraphicLibrary.ResultBox();
-            this.labelAdditionalInformation = new ElriLix.Renbevik.Toutatis.WinCE.GraphicLibrary.Label();
-            this.clStirring = new ElriLix.Renbevik.Toutatis.WinCE.GraphicLibrary.ChoiceList();
+            this.resultBoxInformation = new ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.ResultBox();
+            this.labelAdditionalInformation = new ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.Label();
+            this.clStirring = new ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.ChoiceList();
             this.SuspendLayout();
             // 
             // resultBoxInformation
@@ -64,8 +64,8 @@ namespace ElriLix.Renbevik.Toutatis.WinCE.Views
             this.labelAdditionalInformation.CornerRadius = 0;
             resources.ApplyResources(this.labelAdditionalInformation, "labelAdditionalInformation");
             this.labelAdditionalInformation.Name = "labelAdditionalInformation";
-            this.labelAdditionalInformation.TextAlignment = ElriLix.Renbevik.Toutatis.WinCE.GraphicLibrary.ToutatisTextAlignment.Left;
-            this.labelAdditionalInformation.TextFont = ElriLix.Renbevik.Toutatis.WinCE.GraphicLibrary.ToutatisFont.Small;
+            this.labelAdditionalInformation.TextAlignment = ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.ToutatisTextAlignment.Left;
+            this.labelAdditionalInformation.TextFont = ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.ToutatisFont.Small;
             this.labelAdditionalInformation.WordWrap = true;
             // 
             // clStirring
@@ -76,10 +76,10 @@ namespace ElriLix.Renbevik.Toutatis.WinCE.Views
             resources.ApplyResources(this.clStirring, "clStirring");
             this.clStirring.Name = "clStirring";
             this.clStirring.SelectedBackColor = System.Drawing.Color.Transparent;
-            this.clStirring.SelectedTextFont = ElriLix.Renbevik.Toutatis.WinCE.GraphicLibrary.ToutatisFont.Big;
+            this.clStirring.SelectedTextFont = ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.ToutatisFont.Big;
             this.clStirring.ShowArrows = true;
-            this.clStirring.TextAlignment = ElriLix.Renbevik.Toutatis.WinCE.GraphicLibrary.ToutatisTextAlignment.Center;
-            this.clStirring.TextFont = ElriLix.Renbevik.Toutatis.WinCE.GraphicLibrary.ToutatisFont.Big;
+            this.clStirring.TextAlignment = ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.ToutatisTextAlignment.Center;
+            this.clStirring.TextFont = ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.ToutatisFont.Big;
             this.clStirring.TextForeColor = System.Drawing.Color.Black;
             this.clStirring.UnSelectedBackColor = System.Drawing.Color.Transparent;
             this.clStirring.Value = "ChoiceList";

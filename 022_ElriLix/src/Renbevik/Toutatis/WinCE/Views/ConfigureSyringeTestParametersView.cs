@@ -2,11 +2,11 @@ using System;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
-using ElriLix.Renbevik.Common.Services;
-using ElriLix.Renbevik.Toutatis.WinCE.GraphicLibrary;
-using ElriLix.Renbevik.WinCE.Tools;
+using ElriLix.Geneva.Common.Services;
+using ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary;
+using ElriLix.Geneva.WinCE.Tools;
 
-namespace ElriLix.Renbevik.Toutatis.WinCE.Views
+namespace ElriLix.Geneva.Toutatis.WinCE.Views
 {
     /// <summary>
     /// Edition view for syringe rotation test parameters.
@@ -159,13 +159,13 @@ namespace ElriLix.Renbevik.Toutatis.WinCE.Views
         private void InitializeComponent()
         {
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(ConfigureSyringeTestParametersView));
-            this.propertyControl = new ElriLix.Renbevik.Toutatis.WinCE.GraphicLibrary.EditProperty();
-            this.descriptionBox = new ElriLix.Renbevik.Toutatis.WinCE.GraphicLibrary.InformationBox();
+            this.propertyControl = new ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.EditProperty();
+            this.descriptionBox = new ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.InformationBox();
             this.SuspendLayout();
 
             this.propertyControl.BackColor = System.Drawing.Color.Transparent;
-            ElriLix.Renbevik.Toutatis.WinCE.GraphicLibrary.SectionItem sectionItem1 = new ElriLix.Renbevik.Toutatis.WinCE.GraphicLibrary.SectionItem();
-            ElriLix.Renbevik.Toutatis.WinCE.GraphicLibrary.FieldItem fieldItem1 = new ElriLix.Renbevik.Toutatis.WinCE.GraphicLibrary.FieldItem();
+            ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.SectionItem sectionItem1 = new ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.SectionItem();
+            ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.FieldItem fieldItem1 = new ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.FieldItem();
             fieldItem1.IsEditable = true;
             fieldItem1.Name = "Name";
             fieldItem1.Unit = "";
@@ -180,11 +180,11 @@ namespace ElriLix.Renbevik.Toutatis.WinCE.Views
             this.descriptionBox.BackColor = System.Drawing.Color.Transparent;
             this.descriptionBox.BorderThickness = 1;
             this.descriptionBox.CornerRadius = 8;
-            this.descriptionBox.ImageTextRelation = ElriLix.Renbevik.Toutatis.WinCE.GraphicLibrary.ImageTextRelation.ImageOnLineFirstChar;
+            this.descriptionBox.ImageTextRelation = ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.ImageTextRelation.ImageOnLineFirstChar;
             resources.ApplyResources(this.descriptionBox, "descriptionBox");
             this.descriptionBox.MarginThickness = 0;
             this.descriptionBox.Name = "descriptionBox";
-            this.descriptionBox.TextFont = ElriLix.Renbevik.Toutatis.WinCE.GraphicLibrary.ToutatisFont.Normal;
+            this.descriptionBox.TextFont = ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.ToutatisFont.Normal;
 
             this.AutoScaleDimensions = new System.Drawing.SizeF(96F, 96F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Dpi;
@@ -198,7 +198,7 @@ namespace ElriLix.Renbevik.Toutatis.WinCE.Views
         }
 
         private System.ComponentModel.IContainer components;
-        private ElriLix.Renbevik.Toutatis.WinCE.GraphicLibrary.EditProperty propertyControl;
-        private ElriLix.Renbevik.Toutatis.WinCE.GraphicLibrary.InformationBox descriptionBox;
+        private ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.EditProperty propertyControl;
+        private ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.InformationBox descriptionBox;
     }
 }

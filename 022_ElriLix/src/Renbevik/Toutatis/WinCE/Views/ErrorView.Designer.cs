@@ -1,4 +1,4 @@
-namespace ElriLix.Renbevik.Toutatis.WinCE.Views
+namespace ElriLix.Geneva.Toutatis.WinCE.Views
 {
     partial class ErrorView
     {

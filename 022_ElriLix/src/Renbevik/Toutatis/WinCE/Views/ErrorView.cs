@@ -1,9 +1,9 @@
 using System.Windows.Forms;
-using ElriLix.Renbevik.Common.Services;
-using ElriLix.Renbevik.WinCE.Tools;
-using ElriLix.Renbevik.Toutatis.WinCE.GraphicLibrary;
+using ElriLix.Geneva.Common.Services;
+using ElriLix.Geneva.WinCE.Tools;
+using ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary;
 
-namespace ElriLix.Renbevik.Toutatis.WinCE.Views
+namespace ElriLix.Geneva.Toutatis.WinCE.Views
 {
     public partial class ErrorView : View, IErrorView
     {

@@ -1,11 +1,11 @@
 using System;
-using ElriLix.Renbevik.Common.Services;
-using ElriLix.Renbevik.Toutatis.WinCE.GraphicLibrary;
-using ElriLix.Renbevik.WinCE.Tools;
+using ElriLix.Geneva.Common.Services;
+using ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary;
+using ElriLix.Geneva.WinCE.Tools;
 using System.Windows.Forms;
-using ToutatisImage = ElriLix.Renbevik.Toutatis.WinCE.GraphicLibrary.ToutatisImage;
+using ToutatisImage = ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.ToutatisImage;
 
-namespace ElriLix.Renbevik.Toutatis.WinCE.Views
+namespace ElriLix.Geneva.Toutatis.WinCE.Views
 {
     /// <summary>
     /// MaintenanceTasksEditorView
@@ -17,8 +17,8 @@ namespace ElriLix.Renbevik.Toutatis.WinCE.Views
         /// </summary>
         private System.ComponentModel.IContainer components;
 
-        private ElriLix.Renbevik.Toutatis.WinCE.GraphicLibrary.EditProperty taskControl;
-        private ElriLix.Renbevik.Toutatis.WinCE.GraphicLibrary.InformationBox descriptionBox;
+        private ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.EditProperty taskControl;
+        private ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.InformationBox descriptionBox;
 
         /// <summary>
         /// Clean up any resources being used.
@@ -40,11 +40,11 @@ namespace ElriLix.Renbevik.Toutatis.WinCE.Views
         /// </summary>
         private void InitializeComponent()
         {
-            var sectionItem1 = new ElriLix.Renbevik.Toutatis.WinCE.GraphicLibrary.SectionItem();
-            var fieldItem1 = new ElriLix.Renbevik.Toutatis.WinCE.GraphicLibrary.FieldItem();
+            var sectionItem1 = new ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.SectionItem();
+            var fieldItem1 = new ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.FieldItem();
             var resources = new System.ComponentModel.ComponentResourceManager(typeof(MaintenanceTasksEditorView));
-            this.taskControl = new ElriLix.Renbevik.Toutatis.WinCE.GraphicLibrary.EditProperty();
-            this.descriptionBox = new ElriLix.Renbevik.Toutatis.WinCE.GraphicLibrary.InformationBox();
+            this.taskControl = new ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.EditProperty();
+            this.descriptionBox = new ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.InformationBox();
             this.SuspendLayout();
             // 
             // taskControl
@@ -67,11 +67,11 @@ namespace ElriLix.Renbevik.Toutatis.WinCE.Views
             this.descriptionBox.BackColor = System.Drawing.Color.Transparent;
             this.descriptionBox.BorderThickness = 1;
             this.descriptionBox.CornerRadius = 8;
-            this.descriptionBox.ImageTextRelation = ElriLix.Renbevik.Toutatis.WinCE.GraphicLibrary.ImageTextRelation.TopOfText;
+            this.descriptionBox.ImageTextRelation = ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.ImageTextRelation.TopOfText;
             resources.ApplyResources(this.descriptionBox, "descriptionBox");
             this.descriptionBox.MarginThickness = 0;
             this.descriptionBox.Name = "descriptionBox";
-            this.descriptionBox.TextFont = ElriLix.Renbevik.Toutatis.WinCE.GraphicLibrary.ToutatisFont.MiddleBold;
+            this.descriptionBox.TextFont = ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.ToutatisFont.MiddleBold;
             // 
             // MaintenanceTasksEditorView
             // 
@@ -156,7 +156,7 @@ namespace ElriLix.Renbevik.Toutatis.WinCE.Views
         /// <returns>return the index of the section that has been added</returns>
         public int AddSection(string name, TypeOfTaskGroup type)
         {
-            taskControl.Items.Add(new ElriLix.Renbevik.Toutatis.WinCE.GraphicLibrary.SectionItem() { Title = name, Image = GetImageFromTypeOfSection(type) });
+            taskControl.Items.Add(new ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.SectionItem() { Title = name, Image = GetImageFromTypeOfSection(type) });
             return taskControl.Items.Count - 1;
         }
 

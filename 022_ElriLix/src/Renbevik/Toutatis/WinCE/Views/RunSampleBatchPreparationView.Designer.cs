@@ -1,4 +1,4 @@
-namespace ElriLix.Renbevik.Toutatis.WinCE.Views
+namespace ElriLix.Geneva.Toutatis.WinCE.Views
 {
     partial class RunSampleBatchPreparationView
     {
@@ -28,14 +28,14 @@ namespace ElriLix.Renbevik.Toutatis.WinCE.Views
         private void InitializeComponent()
         {
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(RunSampleBatchPreparationView));
-            ElriLix.Renbevik.Toutatis.WinCE.GraphicLibrary.ResultItem resultItem1 = new ElriLix.Renbevik.Toutatis.WinCE.GraphicLibrary.ResultItem();
-            ElriLix.Renbevik.Toutatis.WinCE.GraphicLibrary.ResultItem resultItem2 = new ElriLix.Renbevik.Toutatis.WinCE.GraphicLibrary.ResultItem();
-            this.pairsSampleNo = new ElriLix.Renbevik.Toutatis.WinCE.GraphicLibrary.Pairs();
-            this.pairsStirringSpeed = new ElriLix.Renbevik.Toutatis.WinCE.GraphicLibrary.Pairs();
-            this.pairsStirringTime = new ElriLix.Renbevik.Toutatis.WinCE.GraphicLibrary.Pairs();
-            this.pairsDelay = new ElriLix.Renbevik.Toutatis.WinCE.GraphicLibrary.Pairs();
-            this.pairsPreparationTimeRemaining = new ElriLix.Renbevik.Toutatis.WinCE.GraphicLibrary.Pairs();
-            this.resultBoxAddition = new ElriLix.Renbevik.Toutatis.WinCE.GraphicLibrary.ResultBox();
+            ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.ResultItem resultItem1 = new ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.ResultItem();
+            ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.ResultItem resultItem2 = new ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.ResultItem();
+            this.pairsSampleNo = new ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.Pairs();
+            this.pairsStirringSpeed = new ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.Pairs();
+            this.pairsStirringTime = new ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.Pairs();
+            this.pairsDelay = new ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.Pairs();
+            this.pairsPreparationTimeRemaining = new ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.Pairs();
+            this.resultBoxAddition = new ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.ResultBox();
             this.SuspendLayout();
             // 
             // pairsSampleNo
@@ -97,9 +97,9 @@ namespace ElriLix.Renbevik.Toutatis.WinCE.Views
             // 
             this.resultBoxAddition.BackColor = System.Drawing.Color.Transparent;
             resultItem1.MainResultText = " ";
-            resultItem1.Status = ElriLix.Renbevik.Toutatis.WinCE.GraphicLibrary.ResultStatus.Part3Alert;
+            resultItem1.Status = ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.ResultStatus.Part3Alert;
             resultItem2.MainResultText = " ";
-            resultItem2.Status = ElriLix.Renbevik.Toutatis.WinCE.GraphicLibrary.ResultStatus.Part3Alert;
+            resultItem2.Status = ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.ResultStatus.Part3Alert;
             this.resultBoxAddition.Items.Add(resultItem1);
             this.resultBoxAddition.Items.Add(resultItem2);
             resources.ApplyResources(this.resultBoxAddition, "resultBoxAddition");
@@ -129,11 +129,11 @@ namespace ElriLix.Renbevik.Toutatis.WinCE.Views
 
         #endregion
 
-        private ElriLix.Renbevik.Toutatis.WinCE.GraphicLibrary.Pairs pairsSampleNo;
-        private ElriLix.Renbevik.Toutatis.WinCE.GraphicLibrary.Pairs pairsStirringSpeed;
-        private ElriLix.Renbevik.Toutatis.WinCE.GraphicLibrary.Pairs pairsStirringTime;
-        private ElriLix.Renbevik.Toutatis.WinCE.GraphicLibrary.Pairs pairsDelay;
-        private ElriLix.Renbevik.Toutatis.WinCE.GraphicLibrary.Pairs pairsPreparationTimeRemaining;
-        private ElriLix.Renbevik.Toutatis.WinCE.GraphicLibrary.ResultBox resultBoxAddition;
+        private ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.Pairs pairsSampleNo;
+        private ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.Pairs pairsStirringSpeed;
+        private ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.Pairs pairsStirringTime;
+        private ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.Pairs pairsDelay;
+        private ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.Pairs pairsPreparationTimeRemaining;
+        private ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.ResultBox resultBoxAddition;
     }
 }

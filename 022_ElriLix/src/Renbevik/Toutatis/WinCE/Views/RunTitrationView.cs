@@ -4,14 +4,14 @@ using System.Drawing;
 using System.Globalization;
 using System.Linq;
 using System.Windows.Forms;
-using ElriLix.Renbevik.Common.Data;
-using ElriLix.Renbevik.Common.Services;
-using ElriLix.Renbevik.Toutatis.WinCE.Data;
-using ElriLix.Renbevik.Toutatis.WinCE.GraphicLibrary;
-using ElriLix.Renbevik.WinCE.Tools;
-using Constants = ElriLix.Renbevik.Toutatis.WinCE.GraphicLibrary.Constants;
+using ElriLix.Geneva.Common.Data;
+using ElriLix.Geneva.Common.Services;
+using ElriLix.Geneva.Toutatis.WinCE.Data;
+using ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary;
+using ElriLix.Geneva.WinCE.Tools;
+using Constants = ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.Constants;
 
-namespace ElriLix.Renbevik.Toutatis.WinCE.Views
+namespace ElriLix.Geneva.Toutatis.WinCE.Views
 {
     public class RunTitrationView : RunMethodBaseView, IRunTitrationView
     {
@@ -207,17 +207,17 @@ namespace ElriLix.Renbevik.Toutatis.WinCE.Views
 
         private void InitializeComponent()
         {
-            chart = new ElriLix.Renbevik.Toutatis.WinCE.GraphicLibrary.XYChart();
-            lblWarning = new ElriLix.Renbevik.Toutatis.WinCE.GraphicLibrary.AnimatedLabel();
-            boxInformation = new ElriLix.Renbevik.Toutatis.WinCE.GraphicLibrary.RabbitBox();
-            pgbCellStandby = new ElriLix.Renbevik.Toutatis.WinCE.GraphicLibrary.ThreeColorsProgressBar();
-            lblKFStabilityHeader = new ElriLix.Renbevik.Toutatis.WinCE.GraphicLibrary.Label();
+            chart = new ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.XYChart();
+            lblWarning = new ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.AnimatedLabel();
+            boxInformation = new ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.RabbitBox();
+            pgbCellStandby = new ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.ThreeColorsProgressBar();
+            lblKFStabilityHeader = new ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.Label();
             SuspendLayout();
             // 
             // clStirring
             // 
             clStirring.Size = new System.Drawing.Size(241, 30);
-            clStirring.TextFont = ElriLix.Renbevik.Toutatis.WinCE.GraphicLibrary.ToutatisFont.MonospaceStandard;
+            clStirring.TextFont = ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.ToutatisFont.MonospaceStandard;
             // 
             // chart
             // 
@@ -250,7 +250,7 @@ namespace ElriLix.Renbevik.Toutatis.WinCE.Views
             this.boxInformation.Name = "boxInformation";
             this.boxInformation.Size = new System.Drawing.Size(600, 24);
             this.boxInformation.TabIndex = 51;
-            this.boxInformation.TextFont = ElriLix.Renbevik.Toutatis.WinCE.GraphicLibrary.ToutatisFont.MonospaceSmall;
+            this.boxInformation.TextFont = ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.ToutatisFont.MonospaceSmall;
             // 
             // pgbCellStandby
             // 
@@ -274,8 +274,8 @@ namespace ElriLix.Renbevik.Toutatis.WinCE.Views
             this.lblKFStabilityHeader.Size = new System.Drawing.Size(102, 25);
             this.lblKFStabilityHeader.TabIndex = 59;
             this.lblKFStabilityHeader.Text = "Stability:";
-            this.lblKFStabilityHeader.TextAlignment = ElriLix.Renbevik.Toutatis.WinCE.GraphicLibrary.ToutatisTextAlignment.MiddleLeft;
-            this.lblKFStabilityHeader.TextFont = ElriLix.Renbevik.Toutatis.WinCE.GraphicLibrary.ToutatisFont.MonospaceSmall;
+            this.lblKFStabilityHeader.TextAlignment = ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.ToutatisTextAlignment.MiddleLeft;
+            this.lblKFStabilityHeader.TextFont = ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.ToutatisFont.MonospaceSmall;
             this.lblKFStabilityHeader.Visible = false;
             this.lblKFStabilityHeader.WordWrap = true;
             // 

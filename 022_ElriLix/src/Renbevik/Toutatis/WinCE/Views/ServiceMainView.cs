@@ -1,11 +1,11 @@
 using System.IO;
 using System.Windows.Forms;
-using ElriLix.Renbevik.Common.Services;
-using ElriLix.Renbevik.Toutatis.WinCE.GraphicLibrary;
-using ElriLix.Renbevik.WinCE.Tools;
-using ElriLix.Renbevik.WinCE.Windows.Forms.Tools;
+using ElriLix.Geneva.Common.Services;
+using ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary;
+using ElriLix.Geneva.WinCE.Tools;
+using ElriLix.Geneva.WinCE.Windows.Forms.Tools;
 
-namespace ElriLix.Renbevik.Toutatis.WinCE.Views
+namespace ElriLix.Geneva.Toutatis.WinCE.Views
 {
     /// <summary>
     /// MainView
@@ -17,14 +17,14 @@ namespace ElriLix.Renbevik.Toutatis.WinCE.Views
         /// </summary>
         private System.ComponentModel.IContainer components;
 
-        private ElriLix.Renbevik.Toutatis.WinCE.GraphicLibrary.UserButton userButtonImportDatabase;
-        private ElriLix.Renbevik.Toutatis.WinCE.GraphicLibrary.UserButton userButtonExportDatabase;
-        private ElriLix.Renbevik.Toutatis.WinCE.GraphicLibrary.UserButton userButtonTraces;
-        private ElriLix.Renbevik.Toutatis.WinCE.GraphicLibrary.UserButton userButtonInspectionTest;
-        private ElriLix.Renbevik.Toutatis.WinCE.GraphicLibrary.UserButton userButtonExit;
-        private ElriLix.Renbevik.Toutatis.WinCE.GraphicLibrary.InformationBox informationBoxDetails;
-        private ElriLix.Renbevik.Toutatis.WinCE.GraphicLibrary.UserButton userButtonTraceLevel;
-        private ElriLix.Renbevik.Toutatis.WinCE.GraphicLibrary.UserButton userButtonClearAnalysisCounter;
+        private ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.UserButton userButtonImportDatabase;
+        private ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.UserButton userButtonExportDatabase;
+        private ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.UserButton userButtonTraces;
+        private ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.UserButton userButtonInspectionTest;
+        private ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.UserButton userButtonExit;
+        private ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.InformationBox informationBoxDetails;
+        private ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.UserButton userButtonTraceLevel;
+        private ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.UserButton userButtonClearAnalysisCounter;
 
         /// <summary>
         /// Clean up any resources being used.
@@ -47,79 +47,79 @@ namespace ElriLix.Renbevik.Toutatis.WinCE.Views
         private void InitializeComponent()
         {
             var resources = new System.ComponentModel.ComponentResourceManager(typeof(ServiceMainView));
-            this.userButtonImportDatabase = new ElriLix.Renbevik.Toutatis.WinCE.GraphicLibrary.UserButton();
-            this.userButtonExportDatabase = new ElriLix.Renbevik.Toutatis.WinCE.GraphicLibrary.UserButton();
-            this.userButtonTraces = new ElriLix.Renbevik.Toutatis.WinCE.GraphicLibrary.UserButton();
-            this.userButtonInspectionTest = new ElriLix.Renbevik.Toutatis.WinCE.GraphicLibrary.UserButton();
-            this.userButtonExit = new ElriLix.Renbevik.Toutatis.WinCE.GraphicLibrary.UserButton();
-            this.informationBoxDetails = new ElriLix.Renbevik.Toutatis.WinCE.GraphicLibrary.InformationBox();
-            this.userButtonTraceLevel = new ElriLix.Renbevik.Toutatis.WinCE.GraphicLibrary.UserButton();
-            this.userButtonClearAnalysisCounter = new ElriLix.Renbevik.Toutatis.WinCE.GraphicLibrary.UserButton();
+            this.userButtonImportDatabase = new ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.UserButton();
+            this.userButtonExportDatabase = new ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.UserButton();
+            this.userButtonTraces = new ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.UserButton();
+            this.userButtonInspectionTest = new ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.UserButton();
+            this.userButtonExit = new ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.UserButton();
+            this.informationBoxDetails = new ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.InformationBox();
+            this.userButtonTraceLevel = new ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.UserButton();
+            this.userButtonClearAnalysisCounter = new ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.UserButton();
             this.SuspendLayout();
             // 
             // userButtonImportDatabase
             // 
             this.userButtonImportDatabase.BackColor = System.Drawing.Color.Transparent;
-            this.userButtonImportDatabase.Image = ElriLix.Renbevik.Toutatis.WinCE.GraphicLibrary.ToutatisImage.Import;
+            this.userButtonImportDatabase.Image = ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.ToutatisImage.Import;
             resources.ApplyResources(this.userButtonImportDatabase, "userButtonImportDatabase");
             this.userButtonImportDatabase.Name = "userButtonImportDatabase";
-            this.userButtonImportDatabase.TextFont = ElriLix.Renbevik.Toutatis.WinCE.GraphicLibrary.ToutatisFont.Middle;
+            this.userButtonImportDatabase.TextFont = ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.ToutatisFont.Middle;
             // 
             // userButtonExportDatabase
             // 
             this.userButtonExportDatabase.BackColor = System.Drawing.Color.Transparent;
-            this.userButtonExportDatabase.Image = ElriLix.Renbevik.Toutatis.WinCE.GraphicLibrary.ToutatisImage.Export;
+            this.userButtonExportDatabase.Image = ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.ToutatisImage.Export;
             resources.ApplyResources(this.userButtonExportDatabase, "userButtonExportDatabase");
             this.userButtonExportDatabase.Name = "userButtonExportDatabase";
-            this.userButtonExportDatabase.TextFont = ElriLix.Renbevik.Toutatis.WinCE.GraphicLibrary.ToutatisFont.Middle;
+            this.userButtonExportDatabase.TextFont = ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.ToutatisFont.Middle;
             // 
             // userButtonTraces
             // 
             this.userButtonTraces.BackColor = System.Drawing.Color.Transparent;
-            this.userButtonTraces.Image = ElriLix.Renbevik.Toutatis.WinCE.GraphicLibrary.ToutatisImage.Archives;
+            this.userButtonTraces.Image = ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.ToutatisImage.Archives;
             resources.ApplyResources(this.userButtonTraces, "userButtonTraces");
             this.userButtonTraces.Name = "userButtonTraces";
-            this.userButtonTraces.TextFont = ElriLix.Renbevik.Toutatis.WinCE.GraphicLibrary.ToutatisFont.Middle;
+            this.userButtonTraces.TextFont = ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.ToutatisFont.Middle;
             // 
             // userButtonInspectionTest
             // 
             this.userButtonInspectionTest.BackColor = System.Drawing.Color.Transparent;
-            this.userButtonInspectionTest.Image = ElriLix.Renbevik.Toutatis.WinCE.GraphicLibrary.ToutatisImage.Calibrate;
+            this.userButtonInspectionTest.Image = ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.ToutatisImage.Calibrate;
             resources.ApplyResources(this.userButtonInspectionTest, "userButtonInspectionTest");
             this.userButtonInspectionTest.Name = "userButtonInspectionTest";
-            this.userButtonInspectionTest.TextFont = ElriLix.Renbevik.Toutatis.WinCE.GraphicLibrary.ToutatisFont.Middle;
+            this.userButtonInspectionTest.TextFont = ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.ToutatisFont.Middle;
             // 
             // userButtonExit
             // 
             this.userButtonExit.BackColor = System.Drawing.Color.Transparent;
-            this.userButtonExit.Image = ElriLix.Renbevik.Toutatis.WinCE.GraphicLibrary.ToutatisImage.Quit;
+            this.userButtonExit.Image = ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.ToutatisImage.Quit;
             resources.ApplyResources(this.userButtonExit, "userButtonExit");
             this.userButtonExit.Name = "userButtonExit";
-            this.userButtonExit.TextFont = ElriLix.Renbevik.Toutatis.WinCE.GraphicLibrary.ToutatisFont.Middle;
+            this.userButtonExit.TextFont = ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.ToutatisFont.Middle;
             // 
             // informationBoxDetails
             // 
             this.informationBoxDetails.BackColor = System.Drawing.Color.Transparent;
-            this.informationBoxDetails.ImageTextRelation = ElriLix.Renbevik.Toutatis.WinCE.GraphicLibrary.ImageTextRelation.TopOfText;
+            this.informationBoxDetails.ImageTextRelation = ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.ImageTextRelation.TopOfText;
             resources.ApplyResources(this.informationBoxDetails, "informationBoxDetails");
             this.informationBoxDetails.Name = "informationBoxDetails";
-            this.informationBoxDetails.TextFont = ElriLix.Renbevik.Toutatis.WinCE.GraphicLibrary.ToutatisFont.MiddleBold;
+            this.informationBoxDetails.TextFont = ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.ToutatisFont.MiddleBold;
             // 
             // userButtonTraceLevel
             // 
             this.userButtonTraceLevel.BackColor = System.Drawing.Color.Transparent;
-            this.userButtonTraceLevel.Image = ElriLix.Renbevik.Toutatis.WinCE.GraphicLibrary.ToutatisImage.TraceLevel;
+            this.userButtonTraceLevel.Image = ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.ToutatisImage.TraceLevel;
             resources.ApplyResources(this.userButtonTraceLevel, "userButtonTraceLevel");
             this.userButtonTraceLevel.Name = "userButtonTraceLevel";
-            this.userButtonTraceLevel.TextFont = ElriLix.Renbevik.Toutatis.WinCE.GraphicLibrary.ToutatisFont.Middle;
+            this.userButtonTraceLevel.TextFont = ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.ToutatisFont.Middle;
             // 
             // userButtonClearAnalysisCounter
             // 
             this.userButtonClearAnalysisCounter.BackColor = System.Drawing.Color.Transparent;
-            this.userButtonClearAnalysisCounter.Image = ElriLix.Renbevik.Toutatis.WinCE.GraphicLibrary.ToutatisImage.OZTask;
+            this.userButtonClearAnalysisCounter.Image = ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.ToutatisImage.OZTask;
             resources.ApplyResources(this.userButtonClearAnalysisCounter, "userButtonClearAnalysisCounter");
             this.userButtonClearAnalysisCounter.Name = "userButtonClearAnalysisCounter";
-            this.userButtonClearAnalysisCounter.TextFont = ElriLix.Renbevik.Toutatis.WinCE.GraphicLibrary.ToutatisFont.Middle;
+            this.userButtonClearAnalysisCounter.TextFont = ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.ToutatisFont.Middle;
             // 
             // ServiceMainView
             // 

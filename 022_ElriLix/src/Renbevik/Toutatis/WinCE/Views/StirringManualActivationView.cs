@@ -2,12 +2,12 @@ using System;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
-using ElriLix.Renbevik.Common.Services;
-using ElriLix.Renbevik.Toutatis.WinCE.GraphicLibrary;
-using ElriLix.Renbevik.Toutatis.WinCE.Views.Properties;
-using ElriLix.Renbevik.WinCE.Tools;
+using ElriLix.Geneva.Common.Services;
+using ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary;
+using ElriLix.Geneva.Toutatis.WinCE.Views.Properties;
+using ElriLix.Geneva.WinCE.Tools;
 
-namespace ElriLix.Renbevik.Toutatis.WinCE.Views
+namespace ElriLix.Geneva.Toutatis.WinCE.Views
 {
     /// <summary>
     /// Editing the speed for the stirring during manual sequence in manual instrument mode.
@@ -127,8 +127,8 @@ namespace ElriLix.Renbevik.Toutatis.WinCE.Views
         private void InitializeComponent()
         {
             global::System.ComponentModel.ComponentResourceManager resources = new global::System.ComponentModel.ComponentResourceManager(typeof(StirringManualActivationView));
-            this.labelAdditionalInformation = new ElriLix.Renbevik.Toutatis.WinCE.GraphicLibrary.Label();
-            this.clStirring = new ElriLix.Renbevik.Toutatis.WinCE.GraphicLibrary.ChoiceList();
+            this.labelAdditionalInformation = new ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.Label();
+            this.clStirring = new ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.ChoiceList();
             this.SuspendLayout();
             // 
             // labelAdditionalInformation
@@ -140,8 +140,8 @@ namespace ElriLix.Renbevik.Toutatis.WinCE.Views
             this.labelAdditionalInformation.CornerRadius = 0;
             resources.ApplyResources(this.labelAdditionalInformation, "labelAdditionalInformation");
             this.labelAdditionalInformation.Name = "labelAdditionalInformation";
-            this.labelAdditionalInformation.TextAlignment = ElriLix.Renbevik.Toutatis.WinCE.GraphicLibrary.ToutatisTextAlignment.Left;
-            this.labelAdditionalInformation.TextFont = ElriLix.Renbevik.Toutatis.WinCE.GraphicLibrary.ToutatisFont.VerySmall;
+            this.labelAdditionalInformation.TextAlignment = ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.ToutatisTextAlignment.Left;
+            this.labelAdditionalInformation.TextFont = ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.ToutatisFont.VerySmall;
             this.labelAdditionalInformation.WordWrap = true;
             // 
             // clStirring
@@ -152,10 +152,10 @@ namespace ElriLix.Renbevik.Toutatis.WinCE.Views
             resources.ApplyResources(this.clStirring, "clStirring");
             this.clStirring.Name = "clStirring";
             this.clStirring.SelectedBackColor = System.Drawing.Color.Transparent;
-            this.clStirring.SelectedTextFont = ElriLix.Renbevik.Toutatis.WinCE.GraphicLibrary.ToutatisFont.Header18;
+            this.clStirring.SelectedTextFont = ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.ToutatisFont.Header18;
             this.clStirring.ShowArrows = true;
-            this.clStirring.TextAlignment = ElriLix.Renbevik.Toutatis.WinCE.GraphicLibrary.ToutatisTextAlignment.Right;
-            this.clStirring.TextFont = ElriLix.Renbevik.Toutatis.WinCE.GraphicLibrary.ToutatisFont.Small;
+            this.clStirring.TextAlignment = ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.ToutatisTextAlignment.Right;
+            this.clStirring.TextFont = ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.ToutatisFont.Small;
             this.clStirring.TextForeColor = System.Drawing.Color.Black;
             this.clStirring.UnSelectedBackColor = System.Drawing.Color.Transparent;
             this.clStirring.Value = "ChoiceList";
@@ -175,7 +175,7 @@ namespace ElriLix.Renbevik.Toutatis.WinCE.Views
         #endregion
 
         private IContainer components;
-        private ElriLix.Renbevik.Toutatis.WinCE.GraphicLibrary.Label labelAdditionalInformation;
-        private ElriLix.Renbevik.Toutatis.WinCE.GraphicLibrary.ChoiceList clStirring;
+        private ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.Label labelAdditionalInformation;
+        private ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.ChoiceList clStirring;
     }
 }

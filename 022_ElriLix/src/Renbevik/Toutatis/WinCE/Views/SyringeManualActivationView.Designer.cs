@@ -1,4 +1,4 @@
-namespace ElriLix.Renbevik.Toutatis.WinCE.Views
+namespace ElriLix.Geneva.Toutatis.WinCE.Views
 {
     partial class SyringeManualActivationView
     {
@@ -37,11 +37,11 @@ namespace ElriLix.Renbevik.Toutatis.WinCE.Views
             this.pctbLeftArrowSelected = new System.Windows.Forms.PictureBox();
             this.pctbDownArrowSelected = new System.Windows.Forms.PictureBox();
             this.pctbRightArrowSelected = new System.Windows.Forms.PictureBox();
-            this.labelStop = new ElriLix.Renbevik.Toutatis.WinCE.GraphicLibrary.Label();
-            this.labelEmptyToBeaker = new ElriLix.Renbevik.Toutatis.WinCE.GraphicLibrary.Label();
-            this.labelEmptyToBottle = new ElriLix.Renbevik.Toutatis.WinCE.GraphicLibrary.Label();
-            this.labelFill = new ElriLix.Renbevik.Toutatis.WinCE.GraphicLibrary.Label();
-            this.labelActiveSyringe = new ElriLix.Renbevik.Toutatis.WinCE.GraphicLibrary.Label();
+            this.labelStop = new ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.Label();
+            this.labelEmptyToBeaker = new ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.Label();
+            this.labelEmptyToBottle = new ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.Label();
+            this.labelFill = new ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.Label();
+            this.labelActiveSyringe = new ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.Label();
             this.SuspendLayout();
             // 
             // pctbUpArrow
@@ -97,8 +97,8 @@ namespace ElriLix.Renbevik.Toutatis.WinCE.Views
             this.labelStop.CornerRadius = 0;
             resources.ApplyResources(this.labelStop, "labelStop");
             this.labelStop.Name = "labelStop";
-            this.labelStop.TextAlignment = ElriLix.Renbevik.Toutatis.WinCE.GraphicLibrary.ToutatisTextAlignment.Left;
-            this.labelStop.TextFont = ElriLix.Renbevik.Toutatis.WinCE.GraphicLibrary.ToutatisFont.Midsize;
+            this.labelStop.TextAlignment = ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.ToutatisTextAlignment.Left;
+            this.labelStop.TextFont = ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.ToutatisFont.Midsize;
             this.labelStop.WordWrap = true;
             // 
             // labelEmptyToBeaker
@@ -110,8 +110,8 @@ namespace ElriLix.Renbevik.Toutatis.WinCE.Views
             this.labelEmptyToBeaker.CornerRadius = 0;
             resources.ApplyResources(this.labelEmptyToBeaker, "labelEmptyToBeaker");
             this.labelEmptyToBeaker.Name = "labelEmptyToBeaker";
-            this.labelEmptyToBeaker.TextAlignment = ElriLix.Renbevik.Toutatis.WinCE.GraphicLibrary.ToutatisTextAlignment.Left;
-            this.labelEmptyToBeaker.TextFont = ElriLix.Renbevik.Toutatis.WinCE.GraphicLibrary.ToutatisFont.Midsize;
+            this.labelEmptyToBeaker.TextAlignment = ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.ToutatisTextAlignment.Left;
+            this.labelEmptyToBeaker.TextFont = ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.ToutatisFont.Midsize;
             this.labelEmptyToBeaker.WordWrap = true;
             // 
             // labelEmptyToBottle
@@ -123,8 +123,8 @@ namespace ElriLix.Renbevik.Toutatis.WinCE.Views
             this.labelEmptyToBottle.CornerRadius = 0;
             resources.ApplyResources(this.labelEmptyToBottle, "labelEmptyToBottle");
             this.labelEmptyToBottle.Name = "labelEmptyToBottle";
-            this.labelEmptyToBottle.TextAlignment = ElriLix.Renbevik.Toutatis.WinCE.GraphicLibrary.ToutatisTextAlignment.Left;
-            this.labelEmptyToBottle.TextFont = ElriLix.Renbevik.Toutatis.WinCE.GraphicLibrary.ToutatisFont.Midsize;
+            this.labelEmptyToBottle.TextAlignment = ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.ToutatisTextAlignment.Left;
+            this.labelEmptyToBottle.TextFont = ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.ToutatisFont.Midsize;
             this.labelEmptyToBottle.WordWrap = true;
             // 
             // labelFill
@@ -136,8 +136,8 @@ namespace ElriLix.Renbevik.Toutatis.WinCE.Views
             this.labelFill.CornerRadius = 0;
             resources.ApplyResources(this.labelFill, "labelFill");
             this.labelFill.Name = "labelFill";
-            this.labelFill.TextAlignment = ElriLix.Renbevik.Toutatis.WinCE.GraphicLibrary.ToutatisTextAlignment.Left;
-            this.labelFill.TextFont = ElriLix.Renbevik.Toutatis.WinCE.GraphicLibrary.ToutatisFont.Midsize;
+            this.labelFill.TextAlignment = ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.ToutatisTextAlignment.Left;
+            this.labelFill.TextFont = ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.ToutatisFont.Midsize;
             this.labelFill.WordWrap = true;
             // 
             // labelActiveSyringe
@@ -149,8 +149,8 @@ namespace ElriLix.Renbevik.Toutatis.WinCE.Views
             this.labelActiveSyringe.CornerRadius = 0;
             resources.ApplyResources(this.labelActiveSyringe, "labelActiveSyringe");
             this.labelActiveSyringe.Name = "labelActiveSyringe";
-            this.labelActiveSyringe.TextAlignment = ElriLix.Renbevik.Toutatis.WinCE.GraphicLibrary.ToutatisTextAlignment.Left;
-            this.labelActiveSyringe.TextFont = ElriLix.Renbevik.Toutatis.WinCE.GraphicLibrary.ToutatisFont.Title;
+            this.labelActiveSyringe.TextAlignment = ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.ToutatisTextAlignment.Left;
+            this.labelActiveSyringe.TextFont = ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.ToutatisFont.Title;
             this.labelActiveSyringe.WordWrap = true;
             // 
             // SyringeManualActivationView
@@ -197,10 +197,10 @@ namespace ElriLix.Renbevik.Toutatis.WinCE.Views
         private System.Windows.Forms.PictureBox pctbLeftArrowSelected;
         private System.Windows.Forms.PictureBox pctbDownArrowSelected;
         private System.Windows.Forms.PictureBox pctbRightArrowSelected;
-        private ElriLix.Renbevik.Toutatis.WinCE.GraphicLibrary.Label labelStop;
-        private ElriLix.Renbevik.Toutatis.WinCE.GraphicLibrary.Label labelEmptyToBeaker;
-        private ElriLix.Renbevik.Toutatis.WinCE.GraphicLibrary.Label labelEmptyToBottle;
-        private ElriLix.Renbevik.Toutatis.WinCE.GraphicLibrary.Label labelFill;
-        private ElriLix.Renbevik.Toutatis.WinCE.GraphicLibrary.Label labelActiveSyringe;
+        private ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.Label labelStop;
+        private ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.Label labelEmptyToBeaker;
+        private ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.Label labelEmptyToBottle;
+        private ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.Label labelFill;
+        private ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.Label labelActiveSyringe;
     }
 }

@@ -1,8 +1,8 @@
 using System;
 using System.Windows.Forms;
-using ElriLix.Renbevik.WinCE.Tools;
+using ElriLix.Geneva.WinCE.Tools;
 
-namespace ElriLix.Renbevik.Toutatis.WinCE.Views
+namespace ElriLix.Geneva.Toutatis.WinCE.Views
 {
     public partial class SyringeManualActivationView : View, ISyringeManualActivationView
     {

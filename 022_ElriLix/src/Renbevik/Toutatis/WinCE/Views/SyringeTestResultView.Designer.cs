@@ -1,9 +1,9 @@
-using ElriLix.Renbevik.Toutatis.WinCE.GraphicLibrary;
+using ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary;
 using System;
 using System.ComponentModel;
 using System.Drawing;
 
-namespace ElriLix.Renbevik.Toutatis.WinCE.Views
+namespace ElriLix.Geneva.Toutatis.WinCE.Views
 {
     public class SyringeTestResultView : View, ISyringeTestResultView
     {
@@ -39,11 +39,11 @@ namespace ElriLix.Renbevik.Toutatis.WinCE.Views
         private void InitializeComponent()
         {
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(SyringeTestResultView));
-            this.pairsSyringeType = new ElriLix.Renbevik.Toutatis.WinCE.GraphicLibrary.Pairs();
-            this.pairsOperator = new ElriLix.Renbevik.Toutatis.WinCE.GraphicLibrary.Pairs();
-            this.pairsSyringeVolume = new ElriLix.Renbevik.Toutatis.WinCE.GraphicLibrary.Pairs();
-            this.pairTemperature = new ElriLix.Renbevik.Toutatis.WinCE.GraphicLibrary.Pairs();
-            this.resultBox = new ElriLix.Renbevik.Toutatis.WinCE.GraphicLibrary.ResultBox();
+            this.pairsSyringeType = new ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.Pairs();
+            this.pairsOperator = new ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.Pairs();
+            this.pairsSyringeVolume = new ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.Pairs();
+            this.pairTemperature = new ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.Pairs();
+            this.resultBox = new ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.ResultBox();
             this.SuspendLayout();
             // 
             // pairsSyringeType
@@ -52,12 +52,12 @@ namespace ElriLix.Renbevik.Toutatis.WinCE.Views
             this.pairsSyringeType.BoldLabelColor = System.Drawing.Color.Black;
             this.pairsSyringeType.BoldSplitPercent = 30;
             this.pairsSyringeType.BoldText = "Syringe Type:";
-            this.pairsSyringeType.BoldTextFont = ElriLix.Renbevik.Toutatis.WinCE.GraphicLibrary.ToutatisFont.TinyRegularError;
+            this.pairsSyringeType.BoldTextFont = ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.ToutatisFont.TinyRegularError;
             resources.ApplyResources(this.pairsSyringeType, "pairsSyringeType");
             this.pairsSyringeType.Name = "pairsSyringeType";
             this.pairsSyringeType.NormalLabelColor = System.Drawing.Color.Black;
             this.pairsSyringeType.NormalText = "!Syringe!";
-            this.pairsSyringeType.RegularTextFont = ElriLix.Renbevik.Toutatis.WinCE.GraphicLibrary.ToutatisFont.Tiny;
+            this.pairsSyringeType.RegularTextFont = ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.ToutatisFont.Tiny;
             // 
             // pairsOperator
             // 
@@ -65,12 +65,12 @@ namespace ElriLix.Renbevik.Toutatis.WinCE.Views
             this.pairsOperator.BoldLabelColor = System.Drawing.Color.Black;
             this.pairsOperator.BoldSplitPercent = 30;
             this.pairsOperator.BoldText = "Operator";
-            this.pairsOperator.BoldTextFont = ElriLix.Renbevik.Toutatis.WinCE.GraphicLibrary.ToutatisFont.TinyRegularError;
+            this.pairsOperator.BoldTextFont = ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.ToutatisFont.TinyRegularError;
             resources.ApplyResources(this.pairsOperator, "pairsOperator");
             this.pairsOperator.Name = "pairsOperator";
             this.pairsOperator.NormalLabelColor = System.Drawing.Color.Black;
             this.pairsOperator.NormalText = "!Operator!";
-            this.pairsOperator.RegularTextFont = ElriLix.Renbevik.Toutatis.WinCE.GraphicLibrary.ToutatisFont.Tiny;
+            this.pairsOperator.RegularTextFont = ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.ToutatisFont.Tiny;
             // 
             // pairsSyringeVolume
             // 
@@ -78,12 +78,12 @@ namespace ElriLix.Renbevik.Toutatis.WinCE.Views
             this.pairsSyringeVolume.BoldLabelColor = System.Drawing.Color.Black;
             this.pairsSyringeVolume.BoldSplitPercent = 30;
             this.pairsSyringeVolume.BoldText = "Syringe Volume";
-            this.pairsSyringeVolume.BoldTextFont = ElriLix.Renbevik.Toutatis.WinCE.GraphicLibrary.ToutatisFont.TinyRegularError;
+            this.pairsSyringeVolume.BoldTextFont = ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.ToutatisFont.TinyRegularError;
             resources.ApplyResources(this.pairsSyringeVolume, "pairsSyringeVolume");
             this.pairsSyringeVolume.Name = "pairsSyringeVolume";
             this.pairsSyringeVolume.NormalLabelColor = System.Drawing.Color.Black;
             this.pairsSyringeVolume.NormalText = "!Volume!";
-            this.pairsSyringeVolume.RegularTextFont = ElriLix.Renbevik.Toutatis.WinCE.GraphicLibrary.ToutatisFont.Tiny;
+            this.pairsSyringeVolume.RegularTextFont = ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.ToutatisFont.Tiny;
             // 
             // pairTemperature
             // 
@@ -100,9 +100,9 @@ namespace ElriLix.Renbevik.Toutatis.WinCE.Views
             // 
             this.resultBox.BackColor = System.Drawing.Color.Transparent;
             resources.ApplyResources(this.resultBox, "resultBox");
-            this.resultBox.MainResultTextFont = ElriLix.Renbevik.Toutatis.WinCE.GraphicLibrary.ToutatisFont.MediumBold;
+            this.resultBox.MainResultTextFont = ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.ToutatisFont.MediumBold;
             this.resultBox.Name = "resultBox";
-            this.resultBox.SecondaryResultTextFont = ElriLix.Renbevik.Toutatis.WinCE.GraphicLibrary.ToutatisFont.TinyRegularError;
+            this.resultBox.SecondaryResultTextFont = ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.ToutatisFont.TinyRegularError;
             // 
             // SyringeTestResultView
             // 
@@ -135,7 +135,7 @@ namespace ElriLix.Renbevik.Toutatis.WinCE.Views
 
         public void MainInformation(string firstInfo, string secondaryInfo, StatusIndicator status)
         {
-            this.resultBox.Items.Add(new ElriLix.Renbevik.Toutatis.WinCE.GraphicLibrary.ResultItem()
+            this.resultBox.Items.Add(new ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.ResultItem()
             {
                 MainResultText = firstInfo,
                 SecondaryResultText = secondaryInfo,

@@ -1,6 +1,6 @@
-using ElriLix.Renbevik.Toutatis.WinCE.GraphicLibrary;
+using ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary;
 
-namespace ElriLix.Renbevik.Toutatis.WinCE.Views
+namespace ElriLix.Geneva.Toutatis.WinCE.Views
 {
     partial class WaitingMessageView
     {

@@ -1,11 +1,11 @@
 using System;
 using System.Globalization;
 using System.Windows.Forms;
-using ElriLix.Renbevik.Generic.Tools;
-using ElriLix.Renbevik.Toutatis.WinCE.GraphicLibrary;
-using WinFormsProperties = ElriLix.Renbevik.Toutatis.WinCE.Views.Properties.Resources;
+using ElriLix.Geneva.Generic.Tools;
+using ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary;
+using WinFormsProperties = ElriLix.Geneva.Toutatis.WinCE.Views.Properties.Resources;
 
-namespace ElriLix.Renbevik.Toutatis.WinCE.Views
+namespace ElriLix.Geneva.Toutatis.WinCE.Views
 {
     partial class WaitingMessageView : Form
     {

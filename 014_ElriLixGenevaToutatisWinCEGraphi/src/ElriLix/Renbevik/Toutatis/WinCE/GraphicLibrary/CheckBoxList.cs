@@ -15,7 +15,7 @@ using System.Drawing;
 using System.Linq;
 using Renvaren.UIElements;
 
-namespace ElriLix.Renbevik.Toutatis.WinCE.GraphicLibrary
+namespace ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary
 {
   public class CheckBoxList
     : System.Windows.Forms.UserControl

@@ -12,7 +12,7 @@ using Renvaren.UICharts;
 using Renvaren.UIElements;
 
 
-namespace ElriLix.Renbevik.Toutatis.WinCE.GraphicLibrary
+namespace ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary
 {
     public sealed class XYAxis
     {

@@ -1,7 +1,7 @@
 using System;
-using ElriLix.Renbevik.Toutatis.WinCE.Data;
+using ElriLix.Geneva.Toutatis.WinCE.Data;
 
-namespace ElriLix.Renbevik.Toutatis.WinCE.Presenters
+namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
 {
     #region ApplicationEditorContext
 

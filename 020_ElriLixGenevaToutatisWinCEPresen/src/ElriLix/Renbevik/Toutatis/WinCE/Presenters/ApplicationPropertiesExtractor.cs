@@ -1,11 +1,11 @@
 using System.Collections.Generic;
-using ElriLix.Renbevik.Toutatis.WinCE.Data;
-using ElriLix.Renbevik.Toutatis.WinCE.Presenters.Properties;
-using ElriLix.Renbevik.WinCE.Tools;
-using ElriLix.Renbevik.Common.Data;
+using ElriLix.Geneva.Toutatis.WinCE.Data;
+using ElriLix.Geneva.Toutatis.WinCE.Presenters.Properties;
+using ElriLix.Geneva.WinCE.Tools;
+using ElriLix.Geneva.Common.Data;
 using System.Linq;
 
-namespace ElriLix.Renbevik.Toutatis.WinCE.Presenters
+namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
 {
     internal static partial class ApplicationPropertiesExtractor
     {

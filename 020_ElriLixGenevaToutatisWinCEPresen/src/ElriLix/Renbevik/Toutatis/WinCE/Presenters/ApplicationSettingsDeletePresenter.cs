@@ -1,10 +1,10 @@
-using ElriLix.Renbevik.Common.Data;
-using ElriLix.Renbevik.Toutatis.WinCE.Business.Processes;
-using ElriLix.Renbevik.Toutatis.WinCE.Data;
-using ElriLix.Renbevik.Toutatis.WinCE.Presenters.Properties;
-using ElriLix.Renbevik.Toutatis.WinCE.Views;
+using ElriLix.Geneva.Common.Data;
+using ElriLix.Geneva.Toutatis.WinCE.Business.Processes;
+using ElriLix.Geneva.Toutatis.WinCE.Data;
+using ElriLix.Geneva.Toutatis.WinCE.Presenters.Properties;
+using ElriLix.Geneva.Toutatis.WinCE.Views;
 
-namespace ElriLix.Renbevik.Toutatis.WinCE.Presenters {
+namespace ElriLix.Geneva.Toutatis.WinCE.Presenters {
     public class ApplicationSettingsDeletePresenter : ApplicationSettingsMultipleSelectionPresenter {
         private readonly IApplicationSorter _applicationSorter;
 

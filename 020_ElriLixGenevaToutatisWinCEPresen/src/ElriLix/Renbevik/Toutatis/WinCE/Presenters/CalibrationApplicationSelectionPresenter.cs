@@ -1,16 +1,16 @@
 using System.Collections.Generic;
 using System.Globalization;
-using ElriLix.Renbevik.Common.Logging;
-using ElriLix.Renbevik.Common.MessageBrokerInterfaceLayer;
-using ElriLix.Renbevik.Common.Services;
-using ElriLix.Renbevik.Toutatis.WinCE.Business.Processes;
-using ElriLix.Renbevik.Toutatis.WinCE.Data;
-using ElriLix.Renbevik.Toutatis.WinCE.Data.PCCommunication;
-using ElriLix.Renbevik.Toutatis.WinCE.Presenters.Properties;
-using ElriLix.Renbevik.Toutatis.WinCE.Views;
-using ElriLix.Renbevik.WinCE.Tools;
+using ElriLix.Geneva.Common.Logging;
+using ElriLix.Geneva.Common.MessageBrokerInterfaceLayer;
+using ElriLix.Geneva.Common.Services;
+using ElriLix.Geneva.Toutatis.WinCE.Business.Processes;
+using ElriLix.Geneva.Toutatis.WinCE.Data;
+using ElriLix.Geneva.Toutatis.WinCE.Data.PCCommunication;
+using ElriLix.Geneva.Toutatis.WinCE.Presenters.Properties;
+using ElriLix.Geneva.Toutatis.WinCE.Views;
+using ElriLix.Geneva.WinCE.Tools;
 
-namespace ElriLix.Renbevik.Toutatis.WinCE.Presenters
+namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
 {
     /// <summary>
     /// Presenter Class for the calibration application selection UI. The used view is an IListBoxSelectionView.
@@ -35,7 +35,7 @@ namespace ElriLix.Renbevik.Toutatis.WinCE.Presenters
 
         protected override void InitializePresentation()
         {
-            Logger.Log(LoggerSeverity.Info, LoggerCategory.Navigation, "{0}.InitializePresentation", this);
+            Logger.Log(LoggerSeverity.Information, LoggerCategory.Navigation, "{0}.InitializePresentation", this);
 
             HomeButtonState = true;
             View.Text = Resources.ElectrodeCalibration;

@@ -1,17 +1,17 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
-using ElriLix.Renbevik.Common.Logging;
-using ElriLix.Renbevik.Common.MessageBrokerInterfaceLayer;
-using ElriLix.Renbevik.Common.Services;
-using ElriLix.Renbevik.Toutatis.WinCE.Business.Processes;
-using ElriLix.Renbevik.Toutatis.WinCE.Data;
-using ElriLix.Renbevik.Toutatis.WinCE.Data.PCCommunication;
-using ElriLix.Renbevik.Toutatis.WinCE.Presenters.Properties;
-using ElriLix.Renbevik.Toutatis.WinCE.Views;
-using ElriLix.Renbevik.WinCE.Tools;
+using ElriLix.Geneva.Common.Logging;
+using ElriLix.Geneva.Common.MessageBrokerInterfaceLayer;
+using ElriLix.Geneva.Common.Services;
+using ElriLix.Geneva.Toutatis.WinCE.Business.Processes;
+using ElriLix.Geneva.Toutatis.WinCE.Data;
+using ElriLix.Geneva.Toutatis.WinCE.Data.PCCommunication;
+using ElriLix.Geneva.Toutatis.WinCE.Presenters.Properties;
+using ElriLix.Geneva.Toutatis.WinCE.Views;
+using ElriLix.Geneva.WinCE.Tools;
 
-namespace ElriLix.Renbevik.Toutatis.WinCE.Presenters
+namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
 {
     /// <summary>
     /// Presenter Class for the calibration result UI. The used view is an UIViewCalibrationResult.
@@ -39,7 +39,7 @@ namespace ElriLix.Renbevik.Toutatis.WinCE.Presenters
 
         protected override void InitializePresentation()
         {
-            Logger.Log(LoggerSeverity.Info, LoggerCategory.Navigation, "{0}.InitializePresentation", this);
+            Logger.Log(LoggerSeverity.Information, LoggerCategory.Navigation, "{0}.InitializePresentation", this);
             HomeButtonState = false;
             View.Text = Resources.ElectrodeCalibration;
             View.SetTitleIcon(TitleIcon.ElectrodeAnalysis);

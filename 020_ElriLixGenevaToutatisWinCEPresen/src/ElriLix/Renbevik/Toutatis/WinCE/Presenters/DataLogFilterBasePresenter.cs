@@ -1,10 +1,10 @@
 using System.Diagnostics;
-using ElriLix.Renbevik.Common.Data;
-using ElriLix.Renbevik.Toutatis.WinCE.Business.Processes;
-using ElriLix.Renbevik.Toutatis.WinCE.Data;
-using ElriLix.Renbevik.Toutatis.WinCE.Views;
+using ElriLix.Geneva.Common.Data;
+using ElriLix.Geneva.Toutatis.WinCE.Business.Processes;
+using ElriLix.Geneva.Toutatis.WinCE.Data;
+using ElriLix.Geneva.Toutatis.WinCE.Views;
 
-namespace ElriLix.Renbevik.Toutatis.WinCE.Presenters {
+namespace ElriLix.Geneva.Toutatis.WinCE.Presenters {
     public abstract class DataLogFilterBasePresenter : Presenter<IDataLogFilterView> {
         protected readonly IResultsRepository ResultsRepository;
 

@@ -1,4 +1,4 @@
-namespace ElriLix.Renbevik.Toutatis.WinCE.Presenters
+namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
 {
     /// <summary>
     /// Presenter context Class. This class allows to keep information within pages, multiple instances of the same

@@ -2,17 +2,17 @@ using System;
 using System.Diagnostics;
 using System.Globalization;
 using System.Threading;
-using ElriLix.Renbevik.Common.Logging;
-using ElriLix.Renbevik.Common.MessageBrokerInterfaceLayer;
-using ElriLix.Renbevik.Common.Services;
-using ElriLix.Renbevik.Toutatis.WinCE.Business.Processes;
-using ElriLix.Renbevik.Toutatis.WinCE.Data;
-using ElriLix.Renbevik.Toutatis.WinCE.Data.PCCommunication;
-using ElriLix.Renbevik.Toutatis.WinCE.Presenters.Properties;
-using ElriLix.Renbevik.Toutatis.WinCE.Views;
-using ElriLix.Renbevik.WinCE.Tools;
+using ElriLix.Geneva.Common.Logging;
+using ElriLix.Geneva.Common.MessageBrokerInterfaceLayer;
+using ElriLix.Geneva.Common.Services;
+using ElriLix.Geneva.Toutatis.WinCE.Business.Processes;
+using ElriLix.Geneva.Toutatis.WinCE.Data;
+using ElriLix.Geneva.Toutatis.WinCE.Data.PCCommunication;
+using ElriLix.Geneva.Toutatis.WinCE.Presenters.Properties;
+using ElriLix.Geneva.Toutatis.WinCE.Views;
+using ElriLix.Geneva.WinCE.Tools;
 
-namespace ElriLix.Renbevik.Toutatis.WinCE.Presenters
+namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
 {
     public class PurgePresenter : Presenter<IPurgeView>
     {
@@ -21,7 +21,7 @@ namespace ElriLix.Renbevik.Toutatis.WinCE.Presenters
         #region Attributes
 
         private readonly PurgeSelectionChoice _purgeSelectionChoice;
-        private readonly ElriLix.Renbevik.Common.Services.Instrument _instrument;
+        private readonly ElriLix.Geneva.Common.Services.Instrument _instrument;
         private PurgeStep _purgeStep;
         private Timer _runningTimer;
         private readonly string _className;
@@ -58,7 +58,7 @@ namespace ElriLix.Renbevik.Toutatis.WinCE.Presenters
 
         protected override void InitializePresentation()
         {
-            Logger.Log(LoggerSeverity.Info, LoggerCategory.Navigation, "{0}.InitializePresentation", this);
+            Logger.Log(LoggerSeverity.Information, LoggerCategory.Navigation, "{0}.InitializePresentation", this);
 
             HomeButtonState = true;
             View.Text = Resources.PurgeSequence;
@@ -173,11 +173,11 @@ namespace ElriLix.Renbevik.Toutatis.WinCE.Presenters
                             switch (_purgeSelectionChoice)
                             {
                                 case PurgeSelectionChoice.FirstSyringe:
-                                    _instrument.Burette.PurgeOne(ElriLix.Renbevik.Common.Data.SyringeId.First);
+                                    _instrument.Burette.PurgeOne(ElriLix.Geneva.Common.Data.SyringeId.First);
                                     break;
 
                                 case PurgeSelectionChoice.SecondSyringe:
-                                    _instrument.Burette.PurgeOne(ElriLix.Renbevik.Common.Data.SyringeId.Second);
+                                    _instrument.Burette.PurgeOne(ElriLix.Geneva.Common.Data.SyringeId.Second);
                                     break;
 
                                 case PurgeSelectionChoice.AllSyringes:
@@ -204,19 +204,19 @@ namespace ElriLix.Renbevik.Toutatis.WinCE.Presenters
                             if (_purgeSelectionChoice == PurgeSelectionChoice.FirstPump)
                             {
                                 pumpPurgeStarted = true;
-                                _instrument.PumpsContainer.StartPump(ElriLix.Renbevik.Common.Data.PumpId.FirstPump);
+                                _instrument.PumpsContainer.StartPump(ElriLix.Geneva.Common.Data.PumpId.FirstPump);
                             }
 
                             if (_purgeSelectionChoice == PurgeSelectionChoice.SecondPump)
                             {
                                 pumpPurgeStarted = true;
-                                _instrument.PumpsContainer.StartPump(ElriLix.Renbevik.Common.Data.PumpId.SecondPump);
+                                _instrument.PumpsContainer.StartPump(ElriLix.Geneva.Common.Data.PumpId.SecondPump);
                             }
 
                             if (_purgeSelectionChoice == PurgeSelectionChoice.ExternalPump)
                             {
                                 pumpPurgeStarted = true;
-                                _instrument.PumpsContainer.StartPump(ElriLix.Renbevik.Common.Data.PumpId.ExternalPump);
+                                _instrument.PumpsContainer.StartPump(ElriLix.Geneva.Common.Data.PumpId.ExternalPump);
                             }
 
                             if (!pumpPurgeStarted)

@@ -1,19 +1,19 @@
 using System;
 using System.Globalization;
 using System.Linq;
-using ElriLix.Renbevik.Toutatis.WinCE.Business.Processes;
-using ElriLix.Renbevik.Toutatis.WinCE.Data.PCCommunication;
-using ElriLix.Renbevik.Toutatis.WinCE.Views;
-using ElriLix.Renbevik.WinCE.Tools;
-using Magnitude = ElriLix.Renbevik.Common.Data.Magnitude;
-using ResultCurvePoint = ElriLix.Renbevik.Toutatis.WinCE.Data.ResultCurvePoint;
-using UserMessageBoxType = ElriLix.Renbevik.Toutatis.WinCE.Views.UserMessageBoxType;
+using ElriLix.Geneva.Toutatis.WinCE.Business.Processes;
+using ElriLix.Geneva.Toutatis.WinCE.Data.PCCommunication;
+using ElriLix.Geneva.Toutatis.WinCE.Views;
+using ElriLix.Geneva.WinCE.Tools;
+using Magnitude = ElriLix.Geneva.Common.Data.Magnitude;
+using ResultCurvePoint = ElriLix.Geneva.Toutatis.WinCE.Data.ResultCurvePoint;
+using UserMessageBoxType = ElriLix.Geneva.Toutatis.WinCE.Views.UserMessageBoxType;
 
-namespace ElriLix.Renbevik.Toutatis.WinCE.Presenters
+namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
 {
-    using ElriLix.Renbevik.Common.Data;
-    using ElriLix.Renbevik.Toutatis.WinCE.Data;
-    using ElriLix.Renbevik.WinCE.Tools;
+    using ElriLix.Geneva.Common.Data;
+    using ElriLix.Geneva.Toutatis.WinCE.Data;
+    using ElriLix.Geneva.WinCE.Tools;
     
     public class RunTitrationPresenter : SequencablePresenter<IRunTitrationView>
     {
@@ -350,7 +350,7 @@ namespace ElriLix.Renbevik.Toutatis.WinCE.Presenters
         /// </summary>
         protected override void InitializePresentation()
         {
-            Logger.Log(LoggerSeverity.Info, "NAV", "{0}.InitializePresentation", new object[] { this });
+            Logger.Log(LoggerSeverity.Information, "NAV", "{0}.InitializePresentation", new object[] { this });
 
             HomeButtonState = false;
             _canSkip = false;

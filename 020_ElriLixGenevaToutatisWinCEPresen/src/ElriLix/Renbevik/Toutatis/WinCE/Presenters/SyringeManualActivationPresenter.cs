@@ -1,12 +1,12 @@
-namespace ElriLix.Renbevik.Toutatis.WinCE.Presenters
+namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
 {
     using System;
     using System.Globalization;
-    using ElriLix.Renbevik.Common.Data;
-    using ElriLix.Renbevik.Common.Services;
-    using ElriLix.Renbevik.Toutatis.WinCE.Business.Processes;
-    using ElriLix.Renbevik.Toutatis.WinCE.Views;
-    using ElriLix.Renbevik.WinCE.Tools;
+    using ElriLix.Geneva.Common.Data;
+    using ElriLix.Geneva.Common.Services;
+    using ElriLix.Geneva.Toutatis.WinCE.Business.Processes;
+    using ElriLix.Geneva.Toutatis.WinCE.Views;
+    using ElriLix.Geneva.WinCE.Tools;
 
     /// <summary>
     /// Implements the <see cref="Presenter&lt;T&gt;"/> class for the <see cref="SyringeManualActivationPresenter"/> class. It manages all the interactions of this view.

@@ -1,13 +1,13 @@
 using System;
 using System.Diagnostics.CodeAnalysis;
 using System.Globalization;
-using ElriLix.Renbevik.Common.Services;
-using ElriLix.Renbevik.Toutatis.WinCE.Business.Processes;
-using ElriLix.Renbevik.Toutatis.WinCE.Presenters.Properties;
-using ElriLix.Renbevik.Toutatis.WinCE.Views;
-using ElriLix.Renbevik.WinCE.Tools;
+using ElriLix.Geneva.Common.Services;
+using ElriLix.Geneva.Toutatis.WinCE.Business.Processes;
+using ElriLix.Geneva.Toutatis.WinCE.Presenters.Properties;
+using ElriLix.Geneva.Toutatis.WinCE.Views;
+using ElriLix.Geneva.WinCE.Tools;
 
-namespace ElriLix.Renbevik.Toutatis.WinCE.Presenters
+namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
 {
     /// <summary>
     /// SystemBrightness presenter.
@@ -57,7 +57,7 @@ namespace ElriLix.Renbevik.Toutatis.WinCE.Presenters
         /// </summary>
         protected override void InitializePresentation()
         {
-            Logger.Log(LoggerSeverity.Info, string.Format(CultureInfo.InvariantCulture, "{0} - InitializePresentation", this), "NAV");
+            Logger.Log(LoggerSeverity.Information, string.Format(CultureInfo.InvariantCulture, "{0} - InitializePresentation", this), "NAV");
             HomeButtonState = true;
             View.Text = Resources.SystemBrightness;
             View.SetTitleIcon(TitleIcon.Information);

@@ -2,18 +2,18 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
-using ElriLix.Renbevik.Common.Data;
-using ElriLix.Renbevik.Common.Services;
-using ElriLix.Renbevik.Toutatis.Printer;
-using ElriLix.Renbevik.Toutatis.WinCE.Business.Processes;
-using ElriLix.Renbevik.Toutatis.WinCE.Data;
-using ElriLix.Renbevik.Toutatis.WinCE.Hardware;
-using ElriLix.Renbevik.Toutatis.WinCE.Presenters.Properties;
-using ElriLix.Renbevik.Toutatis.WinCE.Views;
-using ElriLix.Renbevik.WinCE.Tools;
-using ButtonState = ElriLix.Renbevik.Toutatis.WinCE.ButtonState;
+using ElriLix.Geneva.Common.Data;
+using ElriLix.Geneva.Common.Services;
+using ElriLix.Geneva.Toutatis.Printer;
+using ElriLix.Geneva.Toutatis.WinCE.Business.Processes;
+using ElriLix.Geneva.Toutatis.WinCE.Data;
+using ElriLix.Geneva.Toutatis.WinCE.Hardware;
+using ElriLix.Geneva.Toutatis.WinCE.Presenters.Properties;
+using ElriLix.Geneva.Toutatis.WinCE.Views;
+using ElriLix.Geneva.WinCE.Tools;
+using ButtonState = ElriLix.Geneva.Toutatis.WinCE.ButtonState;
 
-namespace ElriLix.Renbevik.Toutatis.WinCE.Presenters
+namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
 {
     /// <summary>
     /// Presenter of the system information view
@@ -82,7 +82,7 @@ namespace ElriLix.Renbevik.Toutatis.WinCE.Presenters
         /// </summary>
         protected override void InitializePresentation()
         {
-            Logger.Log(LoggerSeverity.Info, "NAV", "{0} - InitializePresentation", this);
+            Logger.Log(LoggerSeverity.Information, "NAV", "{0} - InitializePresentation", this);
 
             HomeButtonState = true;
             PrintButtonState = true;

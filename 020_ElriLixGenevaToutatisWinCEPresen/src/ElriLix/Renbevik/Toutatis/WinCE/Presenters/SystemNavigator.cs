@@ -1,6 +1,6 @@
 using System;
 
-namespace ElriLix.Renbevik.Toutatis.WinCE.Presenters
+namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
 {
     /// <summary>
     /// Class that represents the navigator for all the pages in the <see cref="NavigationProfile.Settings"/> profile

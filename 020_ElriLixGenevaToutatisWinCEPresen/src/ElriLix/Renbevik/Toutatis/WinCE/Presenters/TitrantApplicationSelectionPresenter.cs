@@ -1,11 +1,11 @@
-namespace ElriLix.Renbevik.Toutatis.WinCE.Presenters
+namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
 {
     using System;
     using System.Collections.Generic;
-    using ElriLix.Renbevik.Toutatis.WinCE.Business.Processes;
-    using ElriLix.Renbevik.Toutatis.WinCE.Data;
-    using ElriLix.Renbevik.Toutatis.WinCE.Data.PCCommunication;
-    using ElriLix.Renbevik.Toutatis.WinCE.Views;
+    using ElriLix.Geneva.Toutatis.WinCE.Business.Processes;
+    using ElriLix.Geneva.Toutatis.WinCE.Data;
+    using ElriLix.Geneva.Toutatis.WinCE.Data.PCCommunication;
+    using ElriLix.Geneva.Toutatis.WinCE.Views;
 
     /// <summary>
     /// Implements the <see cref="Presenter&lt;T&gt;"/> class for the <see cref="TitrantApplicationSelectionPresenter"/> class
@@ -58,7 +58,7 @@ namespace ElriLix.Renbevik.Toutatis.WinCE.Presenters
 
         protected override void InitializePresentation()
         {
-            Logger.Log(ElriLix.Renbevik.WinCE.Tools.LoggerSeverity.Debug, "NAV", "{0}.InitializePresentation", this);
+            Logger.Log(ElriLix.Geneva.WinCE.Tools.LoggerSeverity.Debug, "NAV", "{0}.InitializePresentation", this);
 
             View.Text = _context.VolumeCalibrationType == VolumeCalibrationType.Titrant ? Toutatis.WinCE.Presenters.Properties.Resources.TitrantCalibration : Toutatis.WinCE.Presenters.Properties.Resources.VolumeCalibration;
             View.SetTitleIcon(TitleIcon.Calibration);

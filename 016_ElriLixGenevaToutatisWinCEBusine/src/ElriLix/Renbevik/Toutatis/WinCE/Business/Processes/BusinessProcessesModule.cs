@@ -1,7 +1,7 @@
-using ElriLix.Renbevik.Common.Services;
+using ElriLix.Geneva.Common.Services;
 using Ninject.Modules;
 
-namespace ElriLix.Renbevik.Toutatis.WinCE.Business.Processes {
+namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes {
     /// <summary>
     /// Business Processes Ninject module.
     /// </summary>

@@ -1,9 +1,9 @@
 using System.Collections.Generic;
-using ElriLix.Renbevik.Common.Data;
-using ElriLix.Renbevik.Common.Services;
-using ElriLix.Renbevik.Toutatis.WinCE.Data;
+using ElriLix.Geneva.Common.Data;
+using ElriLix.Geneva.Common.Services;
+using ElriLix.Geneva.Toutatis.WinCE.Data;
 
-namespace ElriLix.Renbevik.Toutatis.WinCE.Business.Processes {
+namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes {
     public class CalibrableSmartProbeData {
         public CalibrableSmartProbeData() {
             Parameters = new Dictionary<ToutatisApplication, ElectrodeCalibrationParameters>();

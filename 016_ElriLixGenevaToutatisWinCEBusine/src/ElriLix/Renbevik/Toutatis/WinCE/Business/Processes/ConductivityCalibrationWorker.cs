@@ -2,13 +2,13 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
-using ElriLix.Renbevik.Common.Data;
-using ElriLix.Renbevik.Common.Services;
-using ElriLix.Renbevik.Toutatis.WinCE.Business.Processes.Properties;
-using ElriLix.Renbevik.Toutatis.WinCE.Data;
-using ElriLix.Renbevik.WinCE.Tools;
+using ElriLix.Geneva.Common.Data;
+using ElriLix.Geneva.Common.Services;
+using ElriLix.Geneva.Toutatis.WinCE.Business.Processes.Properties;
+using ElriLix.Geneva.Toutatis.WinCE.Data;
+using ElriLix.Geneva.WinCE.Tools;
 
-namespace ElriLix.Renbevik.Toutatis.WinCE.Business.Processes {
+namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes {
     internal class ConductivityCalibrationWorker : SpecializedElectrodeCalibrationWorker {
         private const string ClassName = "ConductivityCalibrationWorker";
 
@@ -20,7 +20,7 @@ namespace ElriLix.Renbevik.Toutatis.WinCE.Business.Processes {
             ElectrodeCalibrationData calibrationData, ElectrodeCalibrationParameters calibrationParameters,
             NumericInput<double> solutionUserEnteredValue, TemperatureUnit temperatureUnit)
             : base(logger, calibrationData, calibrationParameters, solutionUserEnteredValue, temperatureUnit) {
-            Logger.Log(LoggerSeverity.FullDetails, ClassName, "CTOR");
+            Logger.Log(LoggerSeverity.Verbose, ClassName, "CTOR");
 
             _calibrationParameters = (ConductivityCalibrationParameters) calibrationParameters;
 
@@ -114,7 +114,7 @@ namespace ElriLix.Renbevik.Toutatis.WinCE.Business.Processes {
             Conductivity currentSolutionValue;
             string currentCalibrationSolutionName;
             if (CalibrationMode == CalibrationMode.ConductivityManual) {
-                var conductivityUnit = (ConductivityUnit) EnumHelper.ParseDescription(ConductivityUnit.MicroSiemensPerCentimeter,
+                var conductivityUnit = (ConductivityUnit) EnumHelper.ParseDescription(ConductivityUnit.uSPerCm,
                     SolutionUserEnteredValue.Unit);
                 currentSolutionValue = new Conductivity(SolutionUserEnteredValue.Value, conductivityUnit, SolutionUserEnteredValue.Resolution);
                 currentCalibrationSolutionName = string.Format(CultureInfo.CurrentCulture, Resources.CalibrationManualStandardName);
@@ -153,7 +153,7 @@ namespace ElriLix.Renbevik.Toutatis.WinCE.Business.Processes {
             try {
                 Conductivity conductivity;
                 if (CalibrationMode == CalibrationMode.ConductivityManual) {
-                    var conductivityUnit = (ConductivityUnit) EnumHelper.ParseDescription(ConductivityUnit.MicroSiemensPerCentimeter,
+                    var conductivityUnit = (ConductivityUnit) EnumHelper.ParseDescription(ConductivityUnit.uSPerCm,
                         SolutionUserEnteredValue.Unit);
                     conductivity = new Conductivity(SolutionUserEnteredValue.Value, conductivityUnit,
                         SolutionUserEnteredValue.Resolution);
@@ -164,7 +164,7 @@ namespace ElriLix.Renbevik.Toutatis.WinCE.Business.Processes {
                     conductivity = currentConductivityStandard.CalculateConductivity(firstOperationResult.MeasurementResult.Temperature);
                 }
                 var conductance = (Conductance) firstOperationResult.MeasurementResult.SecondaryResult;
-                cellConstantValue = conductivity.ConvertTo(ConductivityUnit.SiemensPerMeter)/conductance.Siemens;
+                cellConstantValue = conductivity.ConvertTo(ConductivityUnit.SPerM)/conductance.Siemens;
                 cellConstantValue /= 100.0;
             } catch (ArithmeticException) {
                 Logger.Log(LoggerSeverity.Error, "RUN", "{0}.ElectrodeCalibrationResult: ArithmeticException", ClassName);
@@ -175,10 +175,10 @@ namespace ElriLix.Renbevik.Toutatis.WinCE.Business.Processes {
 
             ConductivityCalibrationParameters conductivityCalibrationParameters = (ConductivityCalibrationParameters) CalibrationParameters;
             if (!conductivityCalibrationParameters.CellConstantLimit.Include(cellConstantValue)) {
-                electrodeCalibrationResult.AddAlarm(ResultAlarms.ConductivityCellConstantCalibrationAlarm);
+                electrodeCalibrationResult.AddAlarm(ResultAlarms.CalibrationCellConstantOutOfRange);
             }
             if (!isTemperatureInRange) {
-                electrodeCalibrationResult.AddAlarm(ResultAlarms.ConductivityTemperatureCalibrationAlarm);
+                electrodeCalibrationResult.AddAlarm(ResultAlarms.CalibrationSolutionTemperatureOutOfRange);
             }
 
             return electrodeCalibrationResult;

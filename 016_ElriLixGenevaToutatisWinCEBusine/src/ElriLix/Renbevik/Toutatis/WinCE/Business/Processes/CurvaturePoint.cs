@@ -1,4 +1,4 @@
-namespace ElriLix.Renbevik.Toutatis.WinCE.Business.Processes {
+namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes {
     internal class CurvaturePoint {
         public enum State {
             Minimum,

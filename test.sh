@@ -1,0 +1,17 @@
+#!/usr/bin/env bash
+# Builds every project and runs every test under Mono (with an Xvfb display for the tests that open windows).
+# Usage: bash test.sh
+set -eu
+cd "$(dirname "$0")"
+dotnet build Toutatis.sln -nologo -v quiet -clp:NoSummary
+export MONO_IOMAP=all
+if [ -z "${DISPLAY:-}" ]; then
+  export DISPLAY=:99
+  if ! xdpyinfo -display :99 >/dev/null 2>&1; then (Xvfb :99 -screen 0 800x600x24 >/dev/null 2>&1 &) ; sleep 2; fi
+fi
+runner=~/.nuget/packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe
+status=0
+for dll in tests/*/bin/Debug/net48/*.Tests.dll; do
+  mono "$runner" "$dll" -noappdomain -parallel none || status=1
+done
+exit $status

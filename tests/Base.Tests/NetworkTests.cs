@@ -1,0 +1,64 @@
+using System.Net;
+using System.Threading;
+using ElriLix.Geneva.Network.Services;
+using ElriLix.Geneva.WinCE.Tools;
+using Xunit;
+
+namespace Base.Tests
+{
+    public class NetworkTests
+    {
+        [Fact]
+        public void MessageServerAndClientExchangeFramedMessagesOverLoopback()
+        {
+            var server = new MessageServer(new NullLogger());
+            Assert.True(server.Start());
+            try
+            {
+                string received = null;
+                var arrived = new ManualResetEvent(false);
+                server.MessageReceived += (s, e) => { received = e.MessageString; arrived.Set(); };
+
+                var client = new MessageClient();
+                Assert.True(client.Connect(IPAddress.Loopback, 8829));
+                string reply = null;
+                var replied = new ManualResetEvent(false);
+                client.MessageReceived += (s, e) => { reply = e.MessageString; replied.Set(); };
+
+                Assert.True(client.Send("PING::<x>é</x>"));
+                Assert.True(arrived.WaitOne(5000));
+                Assert.Equal("PING::<x>é</x>", received);
+
+                Assert.True(server.Send("PONG"));
+                Assert.True(replied.WaitOne(5000));
+                Assert.Equal("PONG", reply);
+                client.DisConnect();
+            }
+            finally
+            {
+                server.Stop();
+            }
+        }
+
+        [Fact]
+        public void PacketProtocolReassemblesAMessageSplitAcrossReads()
+        {
+            byte[] payload = System.Text.Encoding.UTF8.GetBytes("hello");
+            byte[] packet = PacketProtocol.WrapMessage(MessageType.String, payload, 0, payload.Length);
+            byte[] got = null;
+            var protocol = new PacketProtocol(1024, (data, type) => got = data);
+
+            protocol.DataReceived(packet.Take(3));
+            Assert.Null(got);
+            protocol.DataReceived(packet.Skip(3));
+            Assert.Equal(payload, got);
+        }
+    }
+
+    internal static class ArrayExtensions
+    {
+        public static byte[] Take(this byte[] data, int count) => System.Linq.Enumerable.ToArray(System.Linq.Enumerable.Take(data, count));
+
+        public static byte[] Skip(this byte[] data, int count) => System.Linq.Enumerable.ToArray(System.Linq.Enumerable.Skip(data, count));
+    }
+}
