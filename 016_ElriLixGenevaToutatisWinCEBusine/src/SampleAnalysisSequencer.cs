@@ -55,7 +55,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
             _application = application;
 
             RunContext.SampleAnalysisType = ResultValidation.ContainsBlank(_repository.GetLastBlank(application.DatabaseId))
-                                                ? SampleAnalysisType.Sample
+                                                ? SampleAnalysisType.SampleWithBlank
                                                 : SampleAnalysisType.Sample;
 
             if (RunContext.VolumeCalibrationType == VolumeCalibrationType.ConstantSolutionVolume)
@@ -197,7 +197,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
                     case ProcessState.WaitUntilUserStartAnalysis:
                         currentMethodIndex = 0;
                         analysisResults = new SampleAnalysisResults();
-                        if (RunContext.SampleAnalysisType == SampleAnalysisType.Sample ||
+                        if (RunContext.SampleAnalysisType == SampleAnalysisType.SampleWithBlank ||
                             RunContext.SampleAnalysisType == SampleAnalysisType.Sample)
                         {
                             // When sample ID is a series with "?" used as a counter char,

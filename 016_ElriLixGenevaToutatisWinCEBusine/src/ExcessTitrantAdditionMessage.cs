@@ -1,0 +1,13 @@
+namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
+{
+    /// <summary>
+    /// Message shown to the user during an excess titrant addition.
+    /// </summary>
+    public enum ExcessTitrantAdditionMessage
+    {
+        HideUserMessage,
+        Fill,
+        Manual,
+        AutomaticStart
+    }
+}

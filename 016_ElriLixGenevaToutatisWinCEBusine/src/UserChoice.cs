@@ -1,0 +1,23 @@
+namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
+{
+    /// <summary>
+    /// Choice made by the user (or the PC) on the view of an analysis state.
+    /// </summary>
+    public enum UserChoice
+    {
+        None,
+        Start,
+        Next,
+        Select,
+        Exit,
+        Replicate,
+        NewSample,
+        CellManagement,
+        ProbeDisconnection,
+        ValidateCalibration,
+        RejectCalibration,
+        RejectFullCalibration,
+        ConfirmRejection,
+        CancelRejection
+    }
+}
