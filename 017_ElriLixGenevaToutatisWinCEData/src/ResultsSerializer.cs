@@ -542,7 +542,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Data
                     {
                         sbTitle.AddInCsv(WinCEDataResources.SerializationTitleRelativeStandardDeviation); // Relative Standard Deviation
                     }
-                    sb.AddInCsv(operationResult.RelativeStandardDeviation != null ? operationResult.RelativeStandardDeviation.Value.ToString(Resolution.Hundredths) : NonApplicable);
+                    sb.AddInCsv(operationResult.RelativeStandardDeviation != null ? operationResult.RelativeStandardDeviation.Value.ToString(Resolution.TwoDecimals) : NonApplicable);
 
                     var titrationResult = operationResult as TitrationResult;
                     if (titrationResult != null)
@@ -671,7 +671,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Data
                     {
                         sbTitle.AddInCsv(WinCEDataResources.CalibrationHistorypHSlope); // Slope
                     }
-                    sb.AddInCsv(string.Format("{0} ({1} %)", pHHistory.Slope, pHHistory.Slope.Sensibility.ToString(Resolution.Tenths)));
+                    sb.AddInCsv(string.Format("{0} ({1} %)", pHHistory.Slope, pHHistory.Slope.Sensibility.ToString(Resolution.OneDecimal)));
                 }
                 else if (electrodeHistory is ConductivityHistory)
                 {

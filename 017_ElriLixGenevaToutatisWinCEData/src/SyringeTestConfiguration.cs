@@ -42,16 +42,16 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Data
             NoOfReplicates = 10;
             Volumes = new List<SyringeVolume>
                 {
-                    new SyringeVolume(tenPercentVolume, SyringeVolumeUnit.uL, Resolution.Microlitre,hundredPercentVolume),
-                    new SyringeVolume(fiftyPercentVolume,SyringeVolumeUnit.uL,Resolution.Microlitre,hundredPercentVolume),
-                    new SyringeVolume(hundredPercentVolume, SyringeVolumeUnit.uL,Resolution.Microlitre,hundredPercentVolume),
-                    new SyringeVolume(0,SyringeVolumeUnit.uL,Resolution.Microlitre,hundredPercentVolume),
-                    new SyringeVolume(0,SyringeVolumeUnit.uL,Resolution.Microlitre,hundredPercentVolume),
-                    new SyringeVolume(0,SyringeVolumeUnit.uL,Resolution.Microlitre,hundredPercentVolume),
-                    new SyringeVolume(0,SyringeVolumeUnit.uL,Resolution.Microlitre,hundredPercentVolume),
-                    new SyringeVolume(0,SyringeVolumeUnit.uL,Resolution.Microlitre,hundredPercentVolume),
-                    new SyringeVolume(0,SyringeVolumeUnit.uL,Resolution.Microlitre,hundredPercentVolume),
-                    new SyringeVolume(0,SyringeVolumeUnit.uL,Resolution.Microlitre,hundredPercentVolume),
+                    new SyringeVolume(tenPercentVolume, SyringeVolumeUnit.uL, Resolution.Integer,hundredPercentVolume),
+                    new SyringeVolume(fiftyPercentVolume,SyringeVolumeUnit.uL,Resolution.Integer,hundredPercentVolume),
+                    new SyringeVolume(hundredPercentVolume, SyringeVolumeUnit.uL,Resolution.Integer,hundredPercentVolume),
+                    new SyringeVolume(0,SyringeVolumeUnit.uL,Resolution.Integer,hundredPercentVolume),
+                    new SyringeVolume(0,SyringeVolumeUnit.uL,Resolution.Integer,hundredPercentVolume),
+                    new SyringeVolume(0,SyringeVolumeUnit.uL,Resolution.Integer,hundredPercentVolume),
+                    new SyringeVolume(0,SyringeVolumeUnit.uL,Resolution.Integer,hundredPercentVolume),
+                    new SyringeVolume(0,SyringeVolumeUnit.uL,Resolution.Integer,hundredPercentVolume),
+                    new SyringeVolume(0,SyringeVolumeUnit.uL,Resolution.Integer,hundredPercentVolume),
+                    new SyringeVolume(0,SyringeVolumeUnit.uL,Resolution.Integer,hundredPercentVolume),
                 };
 
             if (hundredPercentVolume.Equals(2.5) || hundredPercentVolume.Equals(5))
@@ -95,32 +95,32 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Data
             {                
                 Volumes = new List<SyringeVolume>
                 {
-                    new SyringeVolume(tenPercentVolume,SyringeVolumeUnit.uL,Resolution.Nanolitre,hundredPercentVolume),
-                    new SyringeVolume(fiftyPercentVolume,SyringeVolumeUnit.uL,Resolution.Nanolitre,hundredPercentVolume),
-                    new SyringeVolume(hundredPercentVolume,SyringeVolumeUnit.uL,Resolution.Nanolitre, hundredPercentVolume),
-                    new SyringeVolume(0,SyringeVolumeUnit.uL,Resolution.Nanolitre,hundredPercentVolume),
-                    new SyringeVolume(0,SyringeVolumeUnit.uL,Resolution.Nanolitre,hundredPercentVolume),
-                    new SyringeVolume(0,SyringeVolumeUnit.uL,Resolution.Nanolitre,hundredPercentVolume),
-                    new SyringeVolume(0,SyringeVolumeUnit.uL,Resolution.Nanolitre,hundredPercentVolume),
-                    new SyringeVolume(0,SyringeVolumeUnit.uL,Resolution.Nanolitre,hundredPercentVolume),
-                    new SyringeVolume(0,SyringeVolumeUnit.uL,Resolution.Nanolitre,hundredPercentVolume),
-                    new SyringeVolume(0,SyringeVolumeUnit.uL,Resolution.Nanolitre,hundredPercentVolume)
+                    new SyringeVolume(tenPercentVolume,SyringeVolumeUnit.uL,Resolution.ThreeDecimals,hundredPercentVolume),
+                    new SyringeVolume(fiftyPercentVolume,SyringeVolumeUnit.uL,Resolution.ThreeDecimals,hundredPercentVolume),
+                    new SyringeVolume(hundredPercentVolume,SyringeVolumeUnit.uL,Resolution.ThreeDecimals, hundredPercentVolume),
+                    new SyringeVolume(0,SyringeVolumeUnit.uL,Resolution.ThreeDecimals,hundredPercentVolume),
+                    new SyringeVolume(0,SyringeVolumeUnit.uL,Resolution.ThreeDecimals,hundredPercentVolume),
+                    new SyringeVolume(0,SyringeVolumeUnit.uL,Resolution.ThreeDecimals,hundredPercentVolume),
+                    new SyringeVolume(0,SyringeVolumeUnit.uL,Resolution.ThreeDecimals,hundredPercentVolume),
+                    new SyringeVolume(0,SyringeVolumeUnit.uL,Resolution.ThreeDecimals,hundredPercentVolume),
+                    new SyringeVolume(0,SyringeVolumeUnit.uL,Resolution.ThreeDecimals,hundredPercentVolume),
+                    new SyringeVolume(0,SyringeVolumeUnit.uL,Resolution.ThreeDecimals,hundredPercentVolume)
                 };
             }
             else if (VolumeUnit == SyringeVolumeUnit.mL)
             {
                 Volumes = new List<SyringeVolume>
                 {
-                    new SyringeVolume(10,SyringeVolumeUnit.mL,Resolution.Nanolitre,hundredPercentVolume),
-                    new SyringeVolume(50,SyringeVolumeUnit.mL,Resolution.Nanolitre,hundredPercentVolume),
-                    new SyringeVolume(100,SyringeVolumeUnit.mL,Resolution.Nanolitre,hundredPercentVolume),
-                    new SyringeVolume(0,SyringeVolumeUnit.mL,Resolution.Nanolitre,hundredPercentVolume),
-                    new SyringeVolume(0,SyringeVolumeUnit.mL,Resolution.Nanolitre,hundredPercentVolume),
-                    new SyringeVolume(0,SyringeVolumeUnit.mL,Resolution.Nanolitre,hundredPercentVolume),
-                    new SyringeVolume(0,SyringeVolumeUnit.mL,Resolution.Nanolitre,hundredPercentVolume),
-                    new SyringeVolume(0,SyringeVolumeUnit.mL,Resolution.Nanolitre,hundredPercentVolume),
-                    new SyringeVolume(0,SyringeVolumeUnit.mL,Resolution.Nanolitre,hundredPercentVolume),
-                    new SyringeVolume(0,SyringeVolumeUnit.mL,Resolution.Nanolitre,hundredPercentVolume)
+                    new SyringeVolume(10,SyringeVolumeUnit.mL,Resolution.ThreeDecimals,hundredPercentVolume),
+                    new SyringeVolume(50,SyringeVolumeUnit.mL,Resolution.ThreeDecimals,hundredPercentVolume),
+                    new SyringeVolume(100,SyringeVolumeUnit.mL,Resolution.ThreeDecimals,hundredPercentVolume),
+                    new SyringeVolume(0,SyringeVolumeUnit.mL,Resolution.ThreeDecimals,hundredPercentVolume),
+                    new SyringeVolume(0,SyringeVolumeUnit.mL,Resolution.ThreeDecimals,hundredPercentVolume),
+                    new SyringeVolume(0,SyringeVolumeUnit.mL,Resolution.ThreeDecimals,hundredPercentVolume),
+                    new SyringeVolume(0,SyringeVolumeUnit.mL,Resolution.ThreeDecimals,hundredPercentVolume),
+                    new SyringeVolume(0,SyringeVolumeUnit.mL,Resolution.ThreeDecimals,hundredPercentVolume),
+                    new SyringeVolume(0,SyringeVolumeUnit.mL,Resolution.ThreeDecimals,hundredPercentVolume),
+                    new SyringeVolume(0,SyringeVolumeUnit.mL,Resolution.ThreeDecimals,hundredPercentVolume)
 
                 };
             }

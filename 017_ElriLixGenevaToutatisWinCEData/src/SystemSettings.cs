@@ -195,7 +195,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Data
         /// <param name="resetNumberOfAnalysis"> if true, the number of analysis is reset</param>
         public void RestoreDefaults(bool resetNumberOfAnalysis)
         {
-            Language = CultureLCID.English;
+            Language = CultureLCID.EnglishUnitedStates;
             SeverityLevel = LoggerSeverity.Undefined;
             SeverityLevelValidity = DateTime.MinValue;
 

@@ -63,7 +63,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
             this.View.SetTitleIcon(TitleIcon.SystemSecurity);
 
             //// Fill List Box.
-            foreach (Enum value in EnumHelper.Enumerate(CultureLCID.English))
+            foreach (Enum value in EnumHelper.Enumerate(CultureLCID.EnglishUnitedStates))
             {
                 CultureLCID culture = (CultureLCID)value;
                 this.View.AddChoice((int)culture, EnumHelper.GetDescription(value));
@@ -115,7 +115,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
             {
                 this.View.SynchronizationContext.Send(() => this.View.LongDateTimeString = this.View.ShortDateTimeString = this.View.NumberSampleString = "---");
                 string message = string.Format(Resources.LanguageNotSupported, EnumHelper.GetDescription((CultureLCID)this.View.ChoiceSelected));
-                this.View.SynchronizationContext.Send(() => this.View.ShowUserMessageBox(message, Views.UserMessageBoxType.Warning, state => this.View.ChoiceSelected = (int)CultureLCID.English));
+                this.View.SynchronizationContext.Send(() => this.View.ShowUserMessageBox(message, Views.UserMessageBoxType.Warning, state => this.View.ChoiceSelected = (int)CultureLCID.EnglishUnitedStates));
             }
 
             base.ControlItemSelectedHandler(sender, args);

@@ -17,7 +17,7 @@ namespace ElriLix.Geneva.WinCE.Tools
         /// <returns>
         /// 	<c>true</c> if both object instances are equal, otherwise <c>false</c>.
         /// </returns>
-        public static bool AreEquals(object a, object b)
+        public static bool AreEquals(this object a, object b)
         {
             if (a == null && b != null || a != null && b == null)
                 return false;

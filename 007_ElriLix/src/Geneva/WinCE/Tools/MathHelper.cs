@@ -1,6 +1,8 @@
 namespace ElriLix.Geneva.WinCE.Tools
 {
     using System;
+    using System.Collections.Generic;
+    using System.Linq;
 
     /// <summary>
     /// Comparisons of floating point values within a tolerance, and bounding of values.
@@ -14,7 +16,7 @@ namespace ElriLix.Geneva.WinCE.Tools
         private const float DefaultFloatEpsilon = 1e-6f;
 
         /// <summary>Gets whether two doubles differ by no more than the default tolerance.</summary>
-        public static bool AlmostEqual(double a, double b)
+        public static bool AlmostEqual(this double a, double b)
         {
             return Math.Abs(a - b) <= DefaultDoubleEpsilon;
         }
@@ -38,13 +40,13 @@ namespace ElriLix.Geneva.WinCE.Tools
         }
 
         /// <summary>Gets whether a double is zero within the default tolerance.</summary>
-        public static bool AlmostZero(double value)
+        public static bool AlmostZero(this double value)
         {
             return AlmostEqual(value, 0.0);
         }
 
         /// <summary>Bounds a value to [min, max].</summary>
-        public static T RestrictTo<T>(T value, T min, T max) where T : IComparable<T>
+        public static T RestrictTo<T>(this T value, T min, T max) where T : IComparable<T>
         {
             if (value.CompareTo(min) < 0)
             {
@@ -52,6 +54,19 @@ namespace ElriLix.Geneva.WinCE.Tools
             }
 
             return value.CompareTo(max) > 0 ? max : value;
+        }
+
+        /// <summary>Sample standard deviation (n - 1 denominator); NaN under two values.</summary>
+        public static double SampleStandardDeviation(this IEnumerable<double> values)
+        {
+            var list = values.ToList();
+            if (list.Count < 2)
+            {
+                return double.NaN;
+            }
+
+            double mean = list.Average();
+            return Math.Sqrt(list.Sum(v => (v - mean) * (v - mean)) / (list.Count - 1));
         }
 
         /// <summary>

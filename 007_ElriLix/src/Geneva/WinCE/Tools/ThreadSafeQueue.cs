@@ -48,6 +48,19 @@ namespace ElriLix.Geneva.WinCE.Tools
             }
         }
 
+        /// <summary>Returns the first item without removing it, or the default value when the queue is empty.</summary>
+        /// <returns>The first item.</returns>
+        public T Peek()
+        {
+            lock (_queue) return _queue.Count > 0 ? _queue.Peek() : default(T);
+        }
+
+        /// <summary>Removes every queued item.</summary>
+        public void Clear()
+        {
+            lock (_queue) _queue.Clear();
+        }
+
         /// <summary>Removes and returns every queued item, oldest first.</summary>
         /// <returns>The items.</returns>
         public IEnumerable<T> DequeueAll()

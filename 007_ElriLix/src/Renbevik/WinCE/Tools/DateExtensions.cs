@@ -9,6 +9,16 @@ namespace ElriLix.Geneva.WinCE.Tools
     public static class DateExtensions
     {
         /// <summary>
+        /// Gets the start (00:00) of the day.
+        /// </summary>
+        /// <param name="current">The date.</param>
+        /// <returns>The date at midnight.</returns>
+        public static DateTime Midnight(this DateTime current)
+        {
+            return current.Date;
+        }
+
+        /// <summary>
         /// Retrieves the first day in the current month.
         /// </summary>
         /// <param name="current">Current Data.</param>

@@ -100,11 +100,11 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
                     foreach (var  result in teset._syringeTestVolumeResults)
                     {
                        
-                        var targetvolume = ResolutionHelper.ToString(result.CurrentVolume, Resolution.Two);
+                        var targetvolume = ResolutionHelper.ToString(result.CurrentVolume, Resolution.TwoDecimals);
                         var avgMeasuredVolume = ResolutionHelper.ToString(result.AverageVolume, Resolution.Four);
-                        var averageSystematicError = ResolutionHelper.ToString(result.AverageSystematicErrorLimitInPer, Resolution.Two);
+                        var averageSystematicError = ResolutionHelper.ToString(result.AverageSystematicErrorLimitInPer, Resolution.TwoDecimals);
                         var averageSysErrorInuL= ResolutionHelper.ToString(result.AverageSystematicErrorLimitInuL, Resolution.One);
-                        var randomErrorInPer = ResolutionHelper.ToString(result.RandomErrorInPer, Resolution.Two);
+                        var randomErrorInPer = ResolutionHelper.ToString(result.RandomErrorInPer, Resolution.TwoDecimals);
                         var randomErrorInuL = ResolutionHelper.ToString(result.RandomErrorInuL, Resolution.One);
                         var Status = result.TestStatus.ToString();
                         _referenceIdList.Add(result.DatabaseId);
