@@ -201,6 +201,11 @@ namespace ElriLix.Geneva.Common.MathExtension {
 		#endregion
 
 		#region >> Constructors
+		/// <summary>Value of the base function at X.</summary>
+		public double GetY(double X) {
+			return this[X];
+		}
+
 		public SplineBase(BaseTypes BType) {
 			Sqrt_Pi = Math.Sqrt(Math.PI);
 			_W_Coef = 1.0;
