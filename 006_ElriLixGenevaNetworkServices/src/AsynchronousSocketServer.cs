@@ -77,7 +77,7 @@ namespace ElriLix.Geneva.Network.Services
         #region Public class functions
 
         /// <param name="portNumber">The port number.</param>
-        public bool StartListening(int portNumber)
+        public bool StartListening(IPAddress address, int portNumber)
         {
             if (_listeningSocket != null)
                 throw new InvalidOperationException("Listening is already started");
@@ -86,7 +86,7 @@ namespace ElriLix.Geneva.Network.Services
             {
                 _listeningSocket = new
                 Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
-                IPEndPoint endpoint = new IPEndPoint(IPAddress.Any, portNumber);
+                IPEndPoint endpoint = new IPEndPoint(address, portNumber);
                 _listeningSocket.Bind(endpoint);
                 _listeningSocket.Listen(1);
                 _logger.Log(LoggerSeverity.Information, "NETWORK", "{0}.StartListening: Waiting for client connection", ClassName);

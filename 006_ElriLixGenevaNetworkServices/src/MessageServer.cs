@@ -1,5 +1,6 @@
 using ElriLix.Geneva.WinCE.Tools;
 using System;
+using System.Net;
 
 namespace ElriLix.Geneva.Network.Services
 {
@@ -27,7 +28,31 @@ namespace ElriLix.Geneva.Network.Services
             _server.ClientDisconnected += ClientDisconnectedHandler;
             _server.UnvalidatedDataReceived += UnvalidatedDataReceivedHandler;
 
-            return _server.StartListening(DefaultListeningPort);
+            return _server.StartListening(ListeningAddress, ListeningPort);
+        }
+
+        /// <summary>
+        /// Gets the address the server listens on: the setting TOUTATIS_PCLINK_ADDRESS (environment), else this machine only (loopback).
+        /// </summary>
+        public static IPAddress ListeningAddress
+        {
+            get
+            {
+                IPAddress address;
+                return IPAddress.TryParse(Environment.GetEnvironmentVariable("TOUTATIS_PCLINK_ADDRESS") ?? string.Empty, out address) ? address : IPAddress.Loopback;
+            }
+        }
+
+        /// <summary>
+        /// Gets the port the server listens on: the setting TOUTATIS_PCLINK_PORT (environment), else 8829.
+        /// </summary>
+        public static int ListeningPort
+        {
+            get
+            {
+                int port;
+                return int.TryParse(Environment.GetEnvironmentVariable("TOUTATIS_PCLINK_PORT"), out port) ? port : DefaultListeningPort;
+            }
         }
 
         public void Stop()

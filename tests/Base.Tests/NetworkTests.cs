@@ -20,7 +20,7 @@ namespace Base.Tests
                 server.MessageReceived += (s, e) => { received = e.MessageString; arrived.Set(); };
 
                 var client = new MessageClient();
-                Assert.True(client.Connect(IPAddress.Loopback, 8829));
+                Assert.True(client.Connect(MessageServer.ListeningAddress, MessageServer.ListeningPort));
                 string reply = null;
                 var replied = new ManualResetEvent(false);
                 client.MessageReceived += (s, e) => { reply = e.MessageString; replied.Set(); };
