@@ -4,13 +4,13 @@ namespace ElriLix.Geneva.Common.Data
 {
   public enum AmountUnit
   {
-    [EnumLocalization(EnumLocalizationType.String, "µL")]
+    [EnumLocalization(EnumLocalizationType.Description, "µL")]
     uL,
-    [EnumLocalization(EnumLocalizationType.String, "mL")]
+    [EnumLocalization(EnumLocalizationType.Description, "mL")]
     mL,
-    [EnumLocalization(EnumLocalizationType.String, "g")]
+    [EnumLocalization(EnumLocalizationType.Description, "g")]
     g,
-    [EnumLocalization(EnumLocalizationType.String, "mg")]
+    [EnumLocalization(EnumLocalizationType.Description, "mg")]
     mg
   }
 }

@@ -4,13 +4,13 @@ namespace ElriLix.Geneva.Common.Data
 {
   public enum AutomaticTitratorOnlyTitrantUnit
   {
-    [EnumLocalization(EnumLocalizationType.String, "mmol/L")]
+    [EnumLocalization(EnumLocalizationType.Description, "mmol/L")]
     mmolPerL,
-    [EnumLocalization(EnumLocalizationType.String, "mol/L")]
+    [EnumLocalization(EnumLocalizationType.Description, "mol/L")]
     molPerL,
-    [EnumLocalization(EnumLocalizationType.String, "meq/L" )]
+    [EnumLocalization(EnumLocalizationType.Description, "meq/L" )]
     meqPerL,
-    [EnumLocalization(EnumLocalizationType.String, "eq/L")]
+    [EnumLocalization(EnumLocalizationType.Description, "eq/L")]
     eqPerL
   }
 }

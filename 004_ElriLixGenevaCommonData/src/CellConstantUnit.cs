@@ -4,7 +4,7 @@ namespace ElriLix.Geneva.Common.Data
 {
   public enum CellConstantUnit
   {
-    [EnumLocalization(EnumLocalizationType.String, "cm-1")]
+    [EnumLocalization(EnumLocalizationType.Description, "cm-1")]
     PerCm
   }
 }

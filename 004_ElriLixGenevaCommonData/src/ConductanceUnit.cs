@@ -4,13 +4,13 @@ namespace ElriLix.Geneva.Common.Data
 {
   public enum ConductanceUnit
   {
-    [EnumLocalization(EnumLocalizationType.String, "nS")]
+    [EnumLocalization(EnumLocalizationType.Description, "nS")]
     nS,
-    [EnumLocalization(EnumLocalizationType.String, "µS")]
+    [EnumLocalization(EnumLocalizationType.Description, "µS")]
     uS,
-    [EnumLocalization(EnumLocalizationType.String, "mS")]
+    [EnumLocalization(EnumLocalizationType.Description, "mS")]
     mS,
-    [EnumLocalization(EnumLocalizationType.String, "S")]
+    [EnumLocalization(EnumLocalizationType.Description, "S")]
     S
   }
 }

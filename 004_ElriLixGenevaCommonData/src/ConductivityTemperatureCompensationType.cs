@@ -4,13 +4,13 @@ namespace ElriLix.Geneva.Common.Data
 {
 	public enum ConductivityTemperatureCompensationType
 	{
-    [EnumLocalization(EnumLocalizationType.Ressource, "TemperatureCompensation_None")]
+    [EnumLocalization(EnumLocalizationType.ResourceName, "TemperatureCompensation_None")]
     None,
-    [EnumLocalization(EnumLocalizationType.Ressource, "TemperatureCompensation_Linear")]
+    [EnumLocalization(EnumLocalizationType.ResourceName, "TemperatureCompensation_Linear")]
 		Linear,
-		[EnumLocalization(EnumLocalizationType.Ressource, "TemperatureCompensation_NaturalWater25C")]
+		[EnumLocalization(EnumLocalizationType.ResourceName, "TemperatureCompensation_NaturalWater25C")]
     NaturalWater25C,
-    [EnumLocalization(EnumLocalizationType.Ressource, "TemperatureCompensation_NaturalWater20C")]
+    [EnumLocalization(EnumLocalizationType.ResourceName, "TemperatureCompensation_NaturalWater20C")]
     NaturalWaterGermanDrinkingWaterRegulation20C
   }
 }

@@ -4,13 +4,13 @@ namespace ElriLix.Geneva.Common.Data
 {
   public enum ConductivityUnit
   {
-    [EnumLocalization(EnumLocalizationType.String, "µS/cm")]
+    [EnumLocalization(EnumLocalizationType.Description, "µS/cm")]
     uSPerCm,
-    [EnumLocalization(EnumLocalizationType.String, "mS/cm")]
+    [EnumLocalization(EnumLocalizationType.Description, "mS/cm")]
     mSPerCm,
-    [EnumLocalization(EnumLocalizationType.String, "S/cm")]
+    [EnumLocalization(EnumLocalizationType.Description, "S/cm")]
     SPerCm,
-    [EnumLocalization(EnumLocalizationType.String, "S/m")]
+    [EnumLocalization(EnumLocalizationType.Description, "S/m")]
     SPerM
   }
 }

@@ -4,13 +4,13 @@ namespace ElriLix.Geneva.Common.Data
 {
   public enum CurrentUnit
   {
-    [EnumLocalization(EnumLocalizationType.String, "nA")]
+    [EnumLocalization(EnumLocalizationType.Description, "nA")]
     nA,
-    [EnumLocalization(EnumLocalizationType.String, "µA")]
+    [EnumLocalization(EnumLocalizationType.Description, "µA")]
     uA,
-    [EnumLocalization(EnumLocalizationType.String, "mA")]
+    [EnumLocalization(EnumLocalizationType.Description, "mA")]
     mA,
-    [EnumLocalization(EnumLocalizationType.String, "A")]
+    [EnumLocalization(EnumLocalizationType.Description, "A")]
     A
   }
 }

@@ -4,13 +4,13 @@ namespace ElriLix.Geneva.Common.Data
 {
   public enum DurationUnit
   {
-    [EnumLocalization(EnumLocalizationType.String, "ms")]
+    [EnumLocalization(EnumLocalizationType.Description, "ms")]
     ms,
-    [EnumLocalization(EnumLocalizationType.String, "s")]
+    [EnumLocalization(EnumLocalizationType.Description, "s")]
     s,
-    [EnumLocalization(EnumLocalizationType.String, "min")]
+    [EnumLocalization(EnumLocalizationType.Description, "min")]
     min,
-    [EnumLocalization(EnumLocalizationType.String, "h")]
+    [EnumLocalization(EnumLocalizationType.Description, "h")]
     h
   }
 }

@@ -4,9 +4,9 @@ namespace ElriLix.Geneva.Common.Data
 {
   public enum InternalPumpId
   {
-    [EnumLocalization(EnumLocalizationType.Ressource, "PumpId_One")]
+    [EnumLocalization(EnumLocalizationType.ResourceName, "PumpId_One")]
     One,
-    [EnumLocalization(EnumLocalizationType.Ressource, "PumpId_Two")]
+    [EnumLocalization(EnumLocalizationType.ResourceName, "PumpId_Two")]
     Two
   }
 }

@@ -4,9 +4,9 @@ namespace ElriLix.Geneva.Common.Data
 {
   public enum PtPtCurrentMode
   {
-    [EnumLocalization(EnumLocalizationType.Ressource, "PtPtImposedMode_DCCurrent")] 
+    [EnumLocalization(EnumLocalizationType.ResourceName, "PtPtImposedMode_DCCurrent")] 
     ContinuousImposedCurrent,
-    [EnumLocalization(EnumLocalizationType.Ressource, "PtPtImposedMode_ACCurrent")] 
+    [EnumLocalization(EnumLocalizationType.ResourceName, "PtPtImposedMode_ACCurrent")] 
     AlternatingImposedCurrent
   }
 }

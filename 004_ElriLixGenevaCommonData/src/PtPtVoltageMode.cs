@@ -7,17 +7,17 @@ namespace ElriLix.Geneva.Common.Data
     /// <summary>
     /// Continuous
     /// </summary>
-    [EnumLocalization(EnumLocalizationType.Ressource, "PtPtImposedMode_DCVoltage")]
+    [EnumLocalization(EnumLocalizationType.ResourceName, "PtPtImposedMode_DCVoltage")]
     ContinuousImposedVoltage,
     /// <summary>
     /// AC
     /// </summary>
-    [EnumLocalization(EnumLocalizationType.Ressource, "PtPtImposedMode_ACVoltage")]
+    [EnumLocalization(EnumLocalizationType.ResourceName, "PtPtImposedMode_ACVoltage")]
     AlternatingImposedVoltage,
     /// <summary>
     /// 2s on 8s off
     /// </summary>
-    [EnumLocalization(EnumLocalizationType.Ressource, "PtPtImposedMode_SwitchDCVoltage")]
+    [EnumLocalization(EnumLocalizationType.ResourceName, "PtPtImposedMode_SwitchDCVoltage")]
     ContinuousSwitchImposedVoltage
   }
 }

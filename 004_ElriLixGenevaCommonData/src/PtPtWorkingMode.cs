@@ -4,15 +4,15 @@ namespace ElriLix.Geneva.Common.Data
 {
   public enum PtPtWorkingMode
   {
-    [EnumLocalization(EnumLocalizationType.Ressource, "PtPtImposedMode_DCVoltage")]
+    [EnumLocalization(EnumLocalizationType.ResourceName, "PtPtImposedMode_DCVoltage")]
     ContinuousImposedVoltage,
-    [EnumLocalization(EnumLocalizationType.Ressource, "PtPtImposedMode_SwitchDCVoltage")]
+    [EnumLocalization(EnumLocalizationType.ResourceName, "PtPtImposedMode_SwitchDCVoltage")]
     ContinuousSwitchImposedVoltage,
-    [EnumLocalization(EnumLocalizationType.Ressource, "PtPtImposedMode_DCCurrent")]
+    [EnumLocalization(EnumLocalizationType.ResourceName, "PtPtImposedMode_DCCurrent")]
     ContinuousImposedCurrent,
-    [EnumLocalization(EnumLocalizationType.Ressource, "PtPtImposedMode_ACVoltage")]
+    [EnumLocalization(EnumLocalizationType.ResourceName, "PtPtImposedMode_ACVoltage")]
     AlternatingImposedVoltage,
-    [EnumLocalization(EnumLocalizationType.Ressource, "PtPtImposedMode_ACCurrent")]
+    [EnumLocalization(EnumLocalizationType.ResourceName, "PtPtImposedMode_ACCurrent")]
     AlternatingImposedCurrent,
     NoImposedSignal
   }

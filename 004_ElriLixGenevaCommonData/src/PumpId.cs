@@ -4,11 +4,11 @@ namespace ElriLix.Geneva.Common.Data
 {
   public enum PumpId
   {
-    [EnumLocalization(EnumLocalizationType.Ressource, "PumpId_One")]
+    [EnumLocalization(EnumLocalizationType.ResourceName, "PumpId_One")]
     One,
-    [EnumLocalization(EnumLocalizationType.Ressource, "PumpId_Two")]
+    [EnumLocalization(EnumLocalizationType.ResourceName, "PumpId_Two")]
     Two,
-    [EnumLocalization(EnumLocalizationType.Ressource, "PumpId_External")]
+    [EnumLocalization(EnumLocalizationType.ResourceName, "PumpId_External")]
     External
   }
 }

@@ -4,59 +4,59 @@ namespace ElriLix.Geneva.Common.Data
 {
     public enum ResultConcentrationUnit
     {
-        [EnumLocalization(EnumLocalizationType.NotLocalized, "mol")]
+        [EnumLocalization(EnumLocalizationType.Description, "mol")]
         mol,
-        [EnumLocalization(EnumLocalizationType.NotLocalized, "mmol")]
+        [EnumLocalization(EnumLocalizationType.Description, "mmol")]
         mmol,
-        [EnumLocalization(EnumLocalizationType.NotLocalized, "g")]
+        [EnumLocalization(EnumLocalizationType.Description, "g")]
         g,
-        [EnumLocalization(EnumLocalizationType.NotLocalized, "mg")]
+        [EnumLocalization(EnumLocalizationType.Description, "mg")]
         mg,
-        [EnumLocalization(EnumLocalizationType.NotLocalized, "µg")]
+        [EnumLocalization(EnumLocalizationType.Description, "µg")]
         ug,
-        [EnumLocalization(EnumLocalizationType.NotLocalized, "mL")]
+        [EnumLocalization(EnumLocalizationType.Description, "mL")]
         mL,
-        [EnumLocalization(EnumLocalizationType.NotLocalized, "µL")]
+        [EnumLocalization(EnumLocalizationType.Description, "µL")]
         uL,
-        [EnumLocalization(EnumLocalizationType.NotLocalized, "eq/L")]
+        [EnumLocalization(EnumLocalizationType.Description, "eq/L")]
         eqPerL,
-        [EnumLocalization(EnumLocalizationType.NotLocalized, "meq/L")]
+        [EnumLocalization(EnumLocalizationType.Description, "meq/L")]
         meqPerL,
-        [EnumLocalization(EnumLocalizationType.NotLocalized, "mol/L")]
+        [EnumLocalization(EnumLocalizationType.Description, "mol/L")]
         molPerL,
-        [EnumLocalization(EnumLocalizationType.NotLocalized, "mmol/L")]
+        [EnumLocalization(EnumLocalizationType.Description, "mmol/L")]
         mmolPerL,
-        [EnumLocalization(EnumLocalizationType.NotLocalized, "g/L")]
+        [EnumLocalization(EnumLocalizationType.Description, "g/L")]
         gPerL,
-        [EnumLocalization(EnumLocalizationType.NotLocalized, "mg/L")]
+        [EnumLocalization(EnumLocalizationType.Description, "mg/L")]
         mgPerL,
-        [EnumLocalization(EnumLocalizationType.NotLocalized, "µg/L")]
+        [EnumLocalization(EnumLocalizationType.Description, "µg/L")]
         ugPerL,
-        [EnumLocalization(EnumLocalizationType.NotLocalized, "mg/mL")]
+        [EnumLocalization(EnumLocalizationType.Description, "mg/mL")]
         mgPermL,
-        [EnumLocalization(EnumLocalizationType.NotLocalized, "µg/mL")]
+        [EnumLocalization(EnumLocalizationType.Description, "µg/mL")]
         ugPermL,
-        [EnumLocalization(EnumLocalizationType.NotLocalized, "eq/kg")]
+        [EnumLocalization(EnumLocalizationType.Description, "eq/kg")]
         eqPerKg,
-        [EnumLocalization(EnumLocalizationType.NotLocalized, "meq/kg")]
+        [EnumLocalization(EnumLocalizationType.Description, "meq/kg")]
         meqPerKg,
-        [EnumLocalization(EnumLocalizationType.NotLocalized, "mol/kg")]
+        [EnumLocalization(EnumLocalizationType.Description, "mol/kg")]
         molPerKg,
-        [EnumLocalization(EnumLocalizationType.NotLocalized, "mmol/kg")]
+        [EnumLocalization(EnumLocalizationType.Description, "mmol/kg")]
         mmolPerKg,
-        [EnumLocalization(EnumLocalizationType.NotLocalized, "ppm")]
+        [EnumLocalization(EnumLocalizationType.Description, "ppm")]
         ppm,
-        [EnumLocalization(EnumLocalizationType.NotLocalized, "ppb")]
+        [EnumLocalization(EnumLocalizationType.Description, "ppb")]
         ppb,
-        [EnumLocalization(EnumLocalizationType.NotLocalized, "mg/kg")]
+        [EnumLocalization(EnumLocalizationType.Description, "mg/kg")]
         mgPerKg,
-        [EnumLocalization(EnumLocalizationType.NotLocalized, "µg/g")]
+        [EnumLocalization(EnumLocalizationType.Description, "µg/g")]
         ugPerG,
-        [EnumLocalization(EnumLocalizationType.NotLocalized, "mg/g")]
+        [EnumLocalization(EnumLocalizationType.Description, "mg/g")]
         mgPerG,
-        [EnumLocalization(EnumLocalizationType.NotLocalized, "g/kg")]
+        [EnumLocalization(EnumLocalizationType.Description, "g/kg")]
         gPerKg,
-        [EnumLocalization(EnumLocalizationType.NotLocalized, "%")]
+        [EnumLocalization(EnumLocalizationType.Description, "%")]
         percent,
     }
 }

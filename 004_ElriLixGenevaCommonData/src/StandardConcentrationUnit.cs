@@ -4,33 +4,33 @@ namespace ElriLix.Geneva.Common.Data
 {
     public enum StandardConcentrationUnit
     {
-        [EnumLocalization(EnumLocalizationType.NotLocalized, "eq/kg")]
+        [EnumLocalization(EnumLocalizationType.Description, "eq/kg")]
         eqPerKg,
-        [EnumLocalization(EnumLocalizationType.NotLocalized, "meq/kg")]
+        [EnumLocalization(EnumLocalizationType.Description, "meq/kg")]
         meqPerKg,
-        [EnumLocalization(EnumLocalizationType.NotLocalized, "mol/kg")]
+        [EnumLocalization(EnumLocalizationType.Description, "mol/kg")]
         molPerKg,
-        [EnumLocalization(EnumLocalizationType.NotLocalized, "mmol/kg")]
+        [EnumLocalization(EnumLocalizationType.Description, "mmol/kg")]
         mmolPerKg,
-        [EnumLocalization(EnumLocalizationType.NotLocalized, "mg/g")]
+        [EnumLocalization(EnumLocalizationType.Description, "mg/g")]
         mgPerg,
-        [EnumLocalization(EnumLocalizationType.NotLocalized, "mg/kg")]
+        [EnumLocalization(EnumLocalizationType.Description, "mg/kg")]
         mgPerKg,
-        [EnumLocalization(EnumLocalizationType.NotLocalized, "%")]
+        [EnumLocalization(EnumLocalizationType.Description, "%")]
         percent,
-        [EnumLocalization(EnumLocalizationType.NotLocalized, "eq/L")]
+        [EnumLocalization(EnumLocalizationType.Description, "eq/L")]
         eqPerL,
-        [EnumLocalization(EnumLocalizationType.NotLocalized, "meq/L")]
+        [EnumLocalization(EnumLocalizationType.Description, "meq/L")]
         meqPerL,
-        [EnumLocalization(EnumLocalizationType.NotLocalized, "mol/L")]
+        [EnumLocalization(EnumLocalizationType.Description, "mol/L")]
         molPerL,
-        [EnumLocalization(EnumLocalizationType.NotLocalized, "mmol/L")]
+        [EnumLocalization(EnumLocalizationType.Description, "mmol/L")]
         mmolPerL,
-        [EnumLocalization(EnumLocalizationType.NotLocalized, "g/L")]
+        [EnumLocalization(EnumLocalizationType.Description, "g/L")]
         gPerL,
-        [EnumLocalization(EnumLocalizationType.NotLocalized, "mg/L")]
+        [EnumLocalization(EnumLocalizationType.Description, "mg/L")]
         mgPerL,
-        [EnumLocalization(EnumLocalizationType.NotLocalized, "mg/mL")]
+        [EnumLocalization(EnumLocalizationType.Description, "mg/mL")]
         mgPermL,
     }
 }

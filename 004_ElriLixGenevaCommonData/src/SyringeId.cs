@@ -4,11 +4,11 @@ namespace ElriLix.Geneva.Common.Data
 {
     public enum SyringeId
     {
-        [EnumLocalization(EnumLocalizationType.Localized, "Syringe_One")]
+        [EnumLocalization(EnumLocalizationType.ResourceName, "Syringe_One")]
         One,
-        [EnumLocalization(EnumLocalizationType.Localized, "Syringe_Two")]
+        [EnumLocalization(EnumLocalizationType.ResourceName, "Syringe_Two")]
         Two,
-        [EnumLocalization(EnumLocalizationType.Localized, "Syringe_Undefined")]
+        [EnumLocalization(EnumLocalizationType.ResourceName, "Syringe_Undefined")]
         Undefined
     }
 }

@@ -4,9 +4,9 @@ namespace ElriLix.Geneva.Common.Data
 {
     public enum SyringeVolumeUnit
     {
-        [EnumLocalization(EnumLocalizationType.NotLocalized, "mL")]
+        [EnumLocalization(EnumLocalizationType.Description, "mL")]
         mL,
-        [EnumLocalization(EnumLocalizationType.NotLocalized, "%")]
+        [EnumLocalization(EnumLocalizationType.Description, "%")]
         Percent,
     }
 }

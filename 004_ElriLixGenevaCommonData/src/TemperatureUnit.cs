@@ -4,11 +4,11 @@ namespace ElriLix.Geneva.Common.Data
 {
     public enum TemperatureUnit
     {
-        [EnumLocalization(EnumLocalizationType.NotLocalized, "°F")]
+        [EnumLocalization(EnumLocalizationType.Description, "°F")]
         Fahrenheit,
-        [EnumLocalization(EnumLocalizationType.NotLocalized, "°C")]
+        [EnumLocalization(EnumLocalizationType.Description, "°C")]
         Celsius,
-        [EnumLocalization(EnumLocalizationType.NotLocalized, "K")]
+        [EnumLocalization(EnumLocalizationType.Description, "K")]
         Kelvin
     }
 }

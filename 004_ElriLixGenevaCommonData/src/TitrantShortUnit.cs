@@ -4,15 +4,15 @@ namespace ElriLix.Geneva.Common.Data
 {
     public enum TitrantShortUnit
     {
-        [EnumLocalization(EnumLocalizationType.NotLocalized, "mM")]
+        [EnumLocalization(EnumLocalizationType.Description, "mM")]
         mM,
-        [EnumLocalization(EnumLocalizationType.NotLocalized, "M")]
+        [EnumLocalization(EnumLocalizationType.Description, "M")]
         M,
-        [EnumLocalization(EnumLocalizationType.NotLocalized, "mN")]
+        [EnumLocalization(EnumLocalizationType.Description, "mN")]
         mN,
-        [EnumLocalization(EnumLocalizationType.NotLocalized, "N")]
+        [EnumLocalization(EnumLocalizationType.Description, "N")]
         N,
-        [EnumLocalization(EnumLocalizationType.NotLocalized, "mg/mL")]
+        [EnumLocalization(EnumLocalizationType.Description, "mg/mL")]
         mgPermL
     }
 }

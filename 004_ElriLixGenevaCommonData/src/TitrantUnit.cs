@@ -4,15 +4,15 @@ namespace ElriLix.Geneva.Common.Data
 {
     public enum TitrantUnit
     {
-        [EnumLocalization(EnumLocalizationType.NotLocalized, "mmol/L")]
+        [EnumLocalization(EnumLocalizationType.Description, "mmol/L")]
         mmolPerL,
-        [EnumLocalization(EnumLocalizationType.NotLocalized, "mol/L")]
+        [EnumLocalization(EnumLocalizationType.Description, "mol/L")]
         molPerL,
-        [EnumLocalization(EnumLocalizationType.NotLocalized, "meq/L")]
+        [EnumLocalization(EnumLocalizationType.Description, "meq/L")]
         meqPerL,
-        [EnumLocalization(EnumLocalizationType.NotLocalized, "eq/L")]
+        [EnumLocalization(EnumLocalizationType.Description, "eq/L")]
         eqPerL,
-        [EnumLocalization(EnumLocalizationType.NotLocalized, "mg/mL")]
+        [EnumLocalization(EnumLocalizationType.Description, "mg/mL")]
         mgPermL
     }
 }

@@ -4,13 +4,13 @@ namespace ElriLix.Geneva.Common.Data
 {
     public enum VoltageUnit
     {
-        [EnumLocalization(EnumLocalizationType.NotLocalized, "nV")]
+        [EnumLocalization(EnumLocalizationType.Description, "nV")]
         nV,
-        [EnumLocalization(EnumLocalizationType.NotLocalized, "µV")]
+        [EnumLocalization(EnumLocalizationType.Description, "µV")]
         uV,
-        [EnumLocalization(EnumLocalizationType.NotLocalized, "mV")]
+        [EnumLocalization(EnumLocalizationType.Description, "mV")]
         mV,
-        [EnumLocalization(EnumLocalizationType.NotLocalized, "V")]
+        [EnumLocalization(EnumLocalizationType.Description, "V")]
         V
     }
 }

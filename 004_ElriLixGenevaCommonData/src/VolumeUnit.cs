@@ -4,11 +4,11 @@ namespace ElriLix.Geneva.Common.Data
 {
     public enum VolumeUnit
     {
-        [EnumLocalization(EnumLocalizationType.NotLocalized, "µL")]
+        [EnumLocalization(EnumLocalizationType.Description, "µL")]
         uL,
-        [EnumLocalization(EnumLocalizationType.NotLocalized, "mL")]
+        [EnumLocalization(EnumLocalizationType.Description, "mL")]
         mL,
-        [EnumLocalization(EnumLocalizationType.NotLocalized, "%")]
+        [EnumLocalization(EnumLocalizationType.Description, "%")]
         Percent
     }
 }

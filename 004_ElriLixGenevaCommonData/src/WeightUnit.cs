@@ -4,11 +4,11 @@ namespace ElriLix.Geneva.Common.Data
 {
     public enum WeightUnit
     {
-        [EnumLocalization(EnumLocalizationType.NotLocalized, "kg")]
+        [EnumLocalization(EnumLocalizationType.Description, "kg")]
         kg,
-        [EnumLocalization(EnumLocalizationType.NotLocalized, "g")]
+        [EnumLocalization(EnumLocalizationType.Description, "g")]
         g,
-        [EnumLocalization(EnumLocalizationType.NotLocalized, "mg")]
+        [EnumLocalization(EnumLocalizationType.Description, "mg")]
         mg,
     }
 }

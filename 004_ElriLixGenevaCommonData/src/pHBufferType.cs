@@ -4,31 +4,31 @@ namespace ElriLix.Geneva.Common.Data
 {
     public enum pHBufferType
     {
-        [EnumLocalization(EnumLocalizationType.NotLocalized, "Color-coded 4.01")]
+        [EnumLocalization(EnumLocalizationType.Description, "Color-coded 4.01")]
         ColorCoded4,
-        [EnumLocalization(EnumLocalizationType.NotLocalized, "Color-coded 7.00")]
+        [EnumLocalization(EnumLocalizationType.Description, "Color-coded 7.00")]
         ColorCoded7,
-        [EnumLocalization(EnumLocalizationType.NotLocalized, "Color-coded 10.01")]
+        [EnumLocalization(EnumLocalizationType.Description, "Color-coded 10.01")]
         ColorCoded10,
-        [EnumLocalization(EnumLocalizationType.NotLocalized, "IUPAC 1.679")]
+        [EnumLocalization(EnumLocalizationType.Description, "IUPAC 1.679")]
         IUPAC1,
-        [EnumLocalization(EnumLocalizationType.NotLocalized, "IUPAC 4.005")]
+        [EnumLocalization(EnumLocalizationType.Description, "IUPAC 4.005")]
         IUPAC4,
-        [EnumLocalization(EnumLocalizationType.NotLocalized, "IUPAC 6.865")]
+        [EnumLocalization(EnumLocalizationType.Description, "IUPAC 6.865")]
         IUPAC6,
-        [EnumLocalization(EnumLocalizationType.NotLocalized, "IUPAC 7.000")]
+        [EnumLocalization(EnumLocalizationType.Description, "IUPAC 7.000")]
         IUPAC7,
-        [EnumLocalization(EnumLocalizationType.NotLocalized, "IUPAC 9.180")]
+        [EnumLocalization(EnumLocalizationType.Description, "IUPAC 9.180")]
         IUPAC9,
-        [EnumLocalization(EnumLocalizationType.NotLocalized, "IUPAC 10.012")]
+        [EnumLocalization(EnumLocalizationType.Description, "IUPAC 10.012")]
         IUPAC10,
-        [EnumLocalization(EnumLocalizationType.NotLocalized, "IUPAC 12.454")]
+        [EnumLocalization(EnumLocalizationType.Description, "IUPAC 12.454")]
         IUPAC12,
-        [EnumLocalization(EnumLocalizationType.NotLocalized, "DIN 1.09")]
+        [EnumLocalization(EnumLocalizationType.Description, "DIN 1.09")]
         DIN1,
-        [EnumLocalization(EnumLocalizationType.NotLocalized, "DIN 4.65")]
+        [EnumLocalization(EnumLocalizationType.Description, "DIN 4.65")]
         DIN4,
-        [EnumLocalization(EnumLocalizationType.NotLocalized, "DIN 9.23")]
+        [EnumLocalization(EnumLocalizationType.Description, "DIN 9.23")]
         DIN9
     }
 }

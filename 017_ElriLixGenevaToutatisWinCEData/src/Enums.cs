@@ -35,97 +35,97 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Data
         /// <summary>
         /// Sample analysis result.
         /// </summary>
-        [EnumLocalization(EnumLocalizationType.Dynamic, "ResultType_SampleAnalysis")]
+        [EnumLocalization(EnumLocalizationType.ResourceName, "ResultType_SampleAnalysis")]
         SampleAnalysis,
 
         /// <summary>
         /// Titrant calibration result.
         /// </summary>
-        [EnumLocalization(EnumLocalizationType.Dynamic, "ResultType_TitrantCalibration")]
+        [EnumLocalization(EnumLocalizationType.ResourceName, "ResultType_TitrantCalibration")]
         TitrantCalibration,
 
         /// <summary>
         /// Electrode calibration result.
         /// </summary>
-        [EnumLocalization(EnumLocalizationType.Dynamic, "ResultType_ElectrodeCalibration")]
+        [EnumLocalization(EnumLocalizationType.ResourceName, "ResultType_ElectrodeCalibration")]
         ElectrodeCalibration,
 
         /// <summary>
         /// QC result.
         /// </summary>
-        [EnumLocalization(EnumLocalizationType.Dynamic, "ResultType_QC")]
+        [EnumLocalization(EnumLocalizationType.ResourceName, "ResultType_QC")]
         QC,
 
         /// <summary>
         /// Blank result.
         /// </summary>
-        [EnumLocalization(EnumLocalizationType.Dynamic, "ResultType_Blank")]
+        [EnumLocalization(EnumLocalizationType.ResourceName, "ResultType_Blank")]
         Blank,
 
         /// <summary>
         /// Volume calibration.
         /// </summary>
-        [EnumLocalization(EnumLocalizationType.Dynamic, "ResultType_VolumeCalibration")]
+        [EnumLocalization(EnumLocalizationType.ResourceName, "ResultType_VolumeCalibration")]
         VolumeCalibration,
 
         /// <summary>
         /// Syringe verification result.
         /// </summary>
-        [EnumLocalization(EnumLocalizationType.Dynamic, "ResultType_SyringeVerification")]
+        [EnumLocalization(EnumLocalizationType.ResourceName, "ResultType_SyringeVerification")]
         SyringeVerification
     }
 
     public enum SampleAnalysisType
     {
-        [EnumLocalization(EnumLocalizationType.Dynamic, "AnalysisType_Sample")]
+        [EnumLocalization(EnumLocalizationType.ResourceName, "AnalysisType_Sample")]
         Sample,
-        [EnumLocalization(EnumLocalizationType.Dynamic, "AnalysisType_SampleWithBlank")]
+        [EnumLocalization(EnumLocalizationType.ResourceName, "AnalysisType_SampleWithBlank")]
         SampleWithBlank,
-        [EnumLocalization(EnumLocalizationType.Dynamic, "AnalysisType_QC")]
+        [EnumLocalization(EnumLocalizationType.ResourceName, "AnalysisType_QC")]
         QC,
-        [EnumLocalization(EnumLocalizationType.Dynamic, "AnalysisType_QCWithBlank")]
+        [EnumLocalization(EnumLocalizationType.ResourceName, "AnalysisType_QCWithBlank")]
         QCWithBlank,
-        [EnumLocalization(EnumLocalizationType.Dynamic, "AnalysisType_DefineBlank")]
+        [EnumLocalization(EnumLocalizationType.ResourceName, "AnalysisType_DefineBlank")]
         DefineBlank,
-        [EnumLocalization(EnumLocalizationType.Dynamic, "TitrantCalibrationType_WithoutBlank")]
+        [EnumLocalization(EnumLocalizationType.ResourceName, "TitrantCalibrationType_WithoutBlank")]
         Calibration,
-        [EnumLocalization(EnumLocalizationType.Dynamic, "TitrantCalibrationType_WithBlank")]
+        [EnumLocalization(EnumLocalizationType.ResourceName, "TitrantCalibrationType_WithBlank")]
         CalibrationWithBlank
     }
 
     public enum CurveAbscisseType
     {
-        [EnumLocalization(EnumLocalizationType.Static, "?")]
+        [EnumLocalization(EnumLocalizationType.Description, "?")]
         Unknown,
 
-        [EnumLocalization(EnumLocalizationType.Dynamic, "AbscisseType_Time")]
+        [EnumLocalization(EnumLocalizationType.ResourceName, "AbscisseType_Time")]
         Time,
 
-        [EnumLocalization(EnumLocalizationType.Dynamic, "AbscisseType_Volume")]
+        [EnumLocalization(EnumLocalizationType.ResourceName, "AbscisseType_Volume")]
         Volume
     }
 
     public enum CurveOrdinateType
     {
-        [EnumLocalization(EnumLocalizationType.Static, "?")]
+        [EnumLocalization(EnumLocalizationType.Description, "?")]
         Unknown,
 
-        [EnumLocalization(EnumLocalizationType.Dynamic, "OrdinateType_pH")]
+        [EnumLocalization(EnumLocalizationType.ResourceName, "OrdinateType_pH")]
         pH,
 
-        [EnumLocalization(EnumLocalizationType.Dynamic, "OrdinateType_Conductivity")]
+        [EnumLocalization(EnumLocalizationType.ResourceName, "OrdinateType_Conductivity")]
         Conductivity,
 
-        [EnumLocalization(EnumLocalizationType.Dynamic, "OrdinateType_Current")]
+        [EnumLocalization(EnumLocalizationType.ResourceName, "OrdinateType_Current")]
         Current,
 
-        [EnumLocalization(EnumLocalizationType.Dynamic, "OrdinateType_Potential")]
+        [EnumLocalization(EnumLocalizationType.ResourceName, "OrdinateType_Potential")]
         Potential,
 
-        [EnumLocalization(EnumLocalizationType.Dynamic, "OrdinateType_Derivate")]
+        [EnumLocalization(EnumLocalizationType.ResourceName, "OrdinateType_Derivate")]
         dY,
 
-        [EnumLocalization(EnumLocalizationType.Dynamic, "OrdinateType_Volume")]
+        [EnumLocalization(EnumLocalizationType.ResourceName, "OrdinateType_Volume")]
         Volume
     }
 
@@ -137,25 +137,25 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Data
 
     public enum DateFilterType
     {
-        [EnumLocalization(EnumLocalizationType.Dynamic, "DateFilterType_Today")]
+        [EnumLocalization(EnumLocalizationType.ResourceName, "DateFilterType_Today")]
         Today,
 
-        [EnumLocalization(EnumLocalizationType.Dynamic, "DateFilterType_Yesterday")]
+        [EnumLocalization(EnumLocalizationType.ResourceName, "DateFilterType_Yesterday")]
         Yesterday,
 
-        [EnumLocalization(EnumLocalizationType.Dynamic, "DateFilterType_CurrentWeek")]
+        [EnumLocalization(EnumLocalizationType.ResourceName, "DateFilterType_CurrentWeek")]
         CurrentWeek,
 
-        [EnumLocalization(EnumLocalizationType.Dynamic, "DateFilterType_LastWeek")]
+        [EnumLocalization(EnumLocalizationType.ResourceName, "DateFilterType_LastWeek")]
         LastWeek,
 
-        [EnumLocalization(EnumLocalizationType.Dynamic, "DateFilterType_CurrentMonth")]
+        [EnumLocalization(EnumLocalizationType.ResourceName, "DateFilterType_CurrentMonth")]
         CurrentMonth,
 
-        [EnumLocalization(EnumLocalizationType.Dynamic, "DateFilterType_LastMonth")]
+        [EnumLocalization(EnumLocalizationType.ResourceName, "DateFilterType_LastMonth")]
         LastMonth,
 
-        [EnumLocalization(EnumLocalizationType.Dynamic, "DateFilterType_All")]
+        [EnumLocalization(EnumLocalizationType.ResourceName, "DateFilterType_All")]
         All
     }
 
@@ -185,88 +185,88 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Data
 
     public enum ExcessTitrantAdditionTime
     {
-        [EnumLocalization(EnumLocalizationType.Dynamic, "ApplicationEdit_Start")]
+        [EnumLocalization(EnumLocalizationType.ResourceName, "ApplicationEdit_Start")]
         Start,
 
         /// <summary>
         /// Defintion of Titration.
         /// </summary>
-        [EnumLocalization(EnumLocalizationType.Dynamic, "ApplicationEdit_Titration")]
+        [EnumLocalization(EnumLocalizationType.ResourceName, "ApplicationEdit_Titration")]
         Titration
     }
 
     public enum MaintenanceGroupType
     {
-        [EnumLocalization(EnumLocalizationType.Static, "None")]
+        [EnumLocalization(EnumLocalizationType.Description, "None")]
         None,
 
-        [EnumLocalization(EnumLocalizationType.Dynamic, "MaintenanceSchedule_Burette")]
+        [EnumLocalization(EnumLocalizationType.ResourceName, "MaintenanceSchedule_Burette")]
         Syringes,
 
-        [EnumLocalization(EnumLocalizationType.Dynamic, "MaintenanceSchedule_Pumps")]
+        [EnumLocalization(EnumLocalizationType.ResourceName, "MaintenanceSchedule_Pumps")]
         Pumps,
 
-        [EnumLocalization(EnumLocalizationType.Dynamic, "MaintenanceSchedule_Bottles")]
+        [EnumLocalization(EnumLocalizationType.ResourceName, "MaintenanceSchedule_Bottles")]
         Bottles,
 
-        [EnumLocalization(EnumLocalizationType.Dynamic, "MaintenanceSchedule_Probe")]
+        [EnumLocalization(EnumLocalizationType.ResourceName, "MaintenanceSchedule_Probe")]
         Probes,
 
-        [EnumLocalization(EnumLocalizationType.Dynamic, "MaintenanceSchedule_KF")]
+        [EnumLocalization(EnumLocalizationType.ResourceName, "MaintenanceSchedule_KF")]
         Kf,
 
-        [EnumLocalization(EnumLocalizationType.Dynamic, "MaintenanceSchedule_Miscellaneous")]
+        [EnumLocalization(EnumLocalizationType.ResourceName, "MaintenanceSchedule_Miscellaneous")]
         Miscellaneous
     }
 
     public enum MaintenanceTaskType
     {
-        [EnumLocalization(EnumLocalizationType.Static, "?")]
+        [EnumLocalization(EnumLocalizationType.Description, "?")]
         Unknown,
 
-        [EnumLocalization(EnumLocalizationType.Dynamic, "MaintenanceSchedule_MaintenanceService")]
+        [EnumLocalization(EnumLocalizationType.ResourceName, "MaintenanceSchedule_MaintenanceService")]
         MaintenanceService,
 
-        [EnumLocalization(EnumLocalizationType.Dynamic, "MaintenanceSchedule_ReplaceSyringe")]
+        [EnumLocalization(EnumLocalizationType.ResourceName, "MaintenanceSchedule_ReplaceSyringe")]
         ReplaceSyringe,
 
-        [EnumLocalization(EnumLocalizationType.Dynamic, "MaintenanceSchedule_ReplaceValve")]
+        [EnumLocalization(EnumLocalizationType.ResourceName, "MaintenanceSchedule_ReplaceValve")]
         ReplaceValve,
 
-        [EnumLocalization(EnumLocalizationType.Dynamic, "MaintenanceSchedule_CheckValveTubs")]
+        [EnumLocalization(EnumLocalizationType.ResourceName, "MaintenanceSchedule_CheckValveTubs")]
         CheckValveTubs,
 
-        [EnumLocalization(EnumLocalizationType.Dynamic, "MaintenanceSchedule_ReplaceCassette")]
+        [EnumLocalization(EnumLocalizationType.ResourceName, "MaintenanceSchedule_ReplaceCassette")]
         ReplaceCassette,
 
-        [EnumLocalization(EnumLocalizationType.Dynamic, "MaintenanceSchedule_CheckPumpTubs")]
+        [EnumLocalization(EnumLocalizationType.ResourceName, "MaintenanceSchedule_CheckPumpTubs")]
         CheckPumpTubs,
 
-        [EnumLocalization(EnumLocalizationType.Dynamic, "MaintenanceSchedule_CheckBottleClosure")]
+        [EnumLocalization(EnumLocalizationType.ResourceName, "MaintenanceSchedule_CheckBottleClosure")]
         CheckBottleClosure,
 
-        [EnumLocalization(EnumLocalizationType.Dynamic, "MaintenanceSchedule_CleanMTC695")]
+        [EnumLocalization(EnumLocalizationType.ResourceName, "MaintenanceSchedule_CleanMTC695")]
         MaintenanceScheduleCleanMtc695,
 
-        [EnumLocalization(EnumLocalizationType.Dynamic, "MaintenanceSchedule_ReplaceDesiccantKF")]
+        [EnumLocalization(EnumLocalizationType.ResourceName, "MaintenanceSchedule_ReplaceDesiccantKF")]
         ReplaceDesiccantKf,
         
-        [EnumLocalization(EnumLocalizationType.Dynamic, "MaintenanceSchedule_CheckAllTubes")]
+        [EnumLocalization(EnumLocalizationType.ResourceName, "MaintenanceSchedule_CheckAllTubes")]
         CheckAllTubes,
         
-        [EnumLocalization(EnumLocalizationType.Dynamic, "MaintenanceSchedule_ReplaceVitonRing")]
+        [EnumLocalization(EnumLocalizationType.ResourceName, "MaintenanceSchedule_ReplaceVitonRing")]
         ReplaceVitonRing
     }
 
     public enum PeriodicityUnit
     {
-        [EnumLocalization(EnumLocalizationType.Dynamic, "Maintenance_Hours")]
+        [EnumLocalization(EnumLocalizationType.ResourceName, "Maintenance_Hours")]
         Hours,
 
-        [EnumLocalization(EnumLocalizationType.Dynamic, "Maintenance_Days")]
+        [EnumLocalization(EnumLocalizationType.ResourceName, "Maintenance_Days")]
         Days,
 
-        [EnumLocalization(EnumLocalizationType.Dynamic, "Maintenance_Months")]
+        [EnumLocalization(EnumLocalizationType.ResourceName, "Maintenance_Months")]
         Months,
 
         /// <summary>
@@ -280,100 +280,100 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Data
     {
         None = 0,
 
-        [EnumLocalization(EnumLocalizationType.Dynamic, "ResultAlarms_StopRequested")]
+        [EnumLocalization(EnumLocalizationType.ResourceName, "ResultAlarms_StopRequested")]
         StopRequested = 1,
 
-        [EnumLocalization(EnumLocalizationType.Dynamic, "ResultAlarms_MeasureUnstable")]
+        [EnumLocalization(EnumLocalizationType.ResourceName, "ResultAlarms_MeasureUnstable")]
         MeasureUnstable = 2,
 
-        [EnumLocalization(EnumLocalizationType.Dynamic, "ResultAlarms_MeasureOutOfRange")]
+        [EnumLocalization(EnumLocalizationType.ResourceName, "ResultAlarms_MeasureOutOfRange")]
         MeasureOutOfRange = 4,
 
-        [EnumLocalization(EnumLocalizationType.Dynamic, "ResultAlarms_MeasureTemperatureOutOfRange")]
+        [EnumLocalization(EnumLocalizationType.ResourceName, "ResultAlarms_MeasureTemperatureOutOfRange")]
         MeasureTemperatureOutOfRange = 8,
 
-        [EnumLocalization(EnumLocalizationType.Dynamic, "ResultAlarms_MeasureTemperatureUnknown")]
+        [EnumLocalization(EnumLocalizationType.ResourceName, "ResultAlarms_MeasureTemperatureUnknown")]
         MeasureTemperatureUnknown = 16,
 
-        [EnumLocalization(EnumLocalizationType.Dynamic, "ResultAlarms_CalibrationTemperatureVariationTooHigh")]
+        [EnumLocalization(EnumLocalizationType.ResourceName, "ResultAlarms_CalibrationTemperatureVariationTooHigh")]
         CalibrationTemperatureVariationTooHigh = 32,
 
-        [EnumLocalization(EnumLocalizationType.Dynamic, "ResultAlarms_CalibrationSolutionTemperatureOutOfRange")]
+        [EnumLocalization(EnumLocalizationType.ResourceName, "ResultAlarms_CalibrationSolutionTemperatureOutOfRange")]
         CalibrationSolutionTemperatureOutOfRange = 64,
 
-        [EnumLocalization(EnumLocalizationType.Dynamic, "ResultAlarms_CalibrationSolutionAlreadyUsed")]
+        [EnumLocalization(EnumLocalizationType.ResourceName, "ResultAlarms_CalibrationSolutionAlreadyUsed")]
         CalibrationSolutionAlreadyUsed = 128,
 
-        [EnumLocalization(EnumLocalizationType.Dynamic, "ResultAlarms_CalibrationSlopeOutOfRange")]
+        [EnumLocalization(EnumLocalizationType.ResourceName, "ResultAlarms_CalibrationSlopeOutOfRange")]
         CalibrationSlopeOutOfRange = 256,
 
-        [EnumLocalization(EnumLocalizationType.Dynamic, "ResultAlarms_CalibrationOffsetOutOfRange")]
+        [EnumLocalization(EnumLocalizationType.ResourceName, "ResultAlarms_CalibrationOffsetOutOfRange")]
         CalibrationOffsetOutOfRange = 512,
 
-        [EnumLocalization(EnumLocalizationType.Dynamic, "ResultAlarms_CalibrationBufferTooLow")]
+        [EnumLocalization(EnumLocalizationType.ResourceName, "ResultAlarms_CalibrationBufferTooLow")]
         CalibrationBufferTooLow = 1024,
 
-        [EnumLocalization(EnumLocalizationType.Dynamic, "ResultAlarms_CalibrationCellConstantOutOfRange")]
+        [EnumLocalization(EnumLocalizationType.ResourceName, "ResultAlarms_CalibrationCellConstantOutOfRange")]
         CalibrationCellConstantOutOfRange = 2048,
 
-        [EnumLocalization(EnumLocalizationType.Dynamic, "ResultAlarms_EquivalencePointNotFound")]
+        [EnumLocalization(EnumLocalizationType.ResourceName, "ResultAlarms_EquivalencePointNotFound")]
         EquivalencePointNotFound = 4096,
 
-        [EnumLocalization(EnumLocalizationType.Dynamic, "ResultAlarms_ResultOutOfRange")]
+        [EnumLocalization(EnumLocalizationType.ResourceName, "ResultAlarms_ResultOutOfRange")]
         ResultOutOfRange = 8192,
 
-        [EnumLocalization(EnumLocalizationType.Dynamic, "ResultAlarms_EquationCalculationError")]
+        [EnumLocalization(EnumLocalizationType.ResourceName, "ResultAlarms_EquationCalculationError")]
         EquationCalculationError = 16384,
 
-        [EnumLocalization(EnumLocalizationType.Dynamic, "ResultAlarms_ElectrodeCalibrationExpired")]
+        [EnumLocalization(EnumLocalizationType.ResourceName, "ResultAlarms_ElectrodeCalibrationExpired")]
         ElectrodeCalibrationExpired = 32768,
 
-        [EnumLocalization(EnumLocalizationType.Dynamic, "ResultAlarms_TitrantCalibrationExpired")]
+        [EnumLocalization(EnumLocalizationType.ResourceName, "ResultAlarms_TitrantCalibrationExpired")]
         TitrantCalibrationExpired = 65536,
 
-        [EnumLocalization(EnumLocalizationType.Dynamic, "ResultAlarms_SystemError")]
+        [EnumLocalization(EnumLocalizationType.ResourceName, "ResultAlarms_SystemError")]
         SystemError = 131072,
 
-        [EnumLocalization(EnumLocalizationType.Dynamic, "ResultAlarms_MaxVolReached")]
+        [EnumLocalization(EnumLocalizationType.ResourceName, "ResultAlarms_MaxVolReached")]
         MaxVolReached = 262144,
 
-        [EnumLocalization(EnumLocalizationType.Dynamic, "ResultAlarms_MaxTimeReached")]
+        [EnumLocalization(EnumLocalizationType.ResourceName, "ResultAlarms_MaxTimeReached")]
         MaxTimeReached = 524288,
 
-        [EnumLocalization(EnumLocalizationType.Dynamic, "ResultAlarms_CellCondSkip")]
+        [EnumLocalization(EnumLocalizationType.ResourceName, "ResultAlarms_CellCondSkip")]
         CellConditioningSkipped = 1048576,
 
-        [EnumLocalization(EnumLocalizationType.Dynamic, "ResultAlarms_TitrationSkip")]
+        [EnumLocalization(EnumLocalizationType.ResourceName, "ResultAlarms_TitrationSkip")]
         AnalysisSkipped = 2097152,
 
-        [EnumLocalization(EnumLocalizationType.Dynamic, "ResultAlarms_MaxOrdinateReached")]
+        [EnumLocalization(EnumLocalizationType.ResourceName, "ResultAlarms_MaxOrdinateReached")]
         MaxOrdinateReached = 4194304,
 
-        [EnumLocalization(EnumLocalizationType.Dynamic, "ResultAlarms_DetectedMoreIPthanExpected")]
+        [EnumLocalization(EnumLocalizationType.ResourceName, "ResultAlarms_DetectedMoreIPthanExpected")]
         DetectedMoreIp = 8388608,
 
-        [EnumLocalization(EnumLocalizationType.Dynamic, "ResultAlarms_AboveMaximumRange")]
+        [EnumLocalization(EnumLocalizationType.ResourceName, "ResultAlarms_AboveMaximumRange")]
         AboveMaximumRange = 16777216,
 
-        [EnumLocalization(EnumLocalizationType.Dynamic, "ResultAlarms_BelowMinimumRange")]
+        [EnumLocalization(EnumLocalizationType.ResourceName, "ResultAlarms_BelowMinimumRange")]
         BelowMinimumRange = 33554432,
 
-        [EnumLocalization(EnumLocalizationType.Dynamic, "ResultAlarms_ImpracticalCurve")]
+        [EnumLocalization(EnumLocalizationType.ResourceName, "ResultAlarms_ImpracticalCurve")]
         ImpracticalCurve = 67108864,
 
-        [EnumLocalization(EnumLocalizationType.Dynamic, "ResultAlarms_FlatSignal")]
+        [EnumLocalization(EnumLocalizationType.ResourceName, "ResultAlarms_FlatSignal")]
         FlatSignal = 134217728,
 
-        [EnumLocalization(EnumLocalizationType.Dynamic, "ResultAlarms_NotEnoughExcessTitrant")]
+        [EnumLocalization(EnumLocalizationType.ResourceName, "ResultAlarms_NotEnoughExcessTitrant")]
         NotEnoughExcessTitrant = 268435456,
 
-        [EnumLocalization(EnumLocalizationType.Dynamic, "ResultAlarms_TooMuchExcessTitrant")]
+        [EnumLocalization(EnumLocalizationType.ResourceName, "ResultAlarms_TooMuchExcessTitrant")]
         TooMuchExcessTitrant = 536870912,
 
-        [EnumLocalization(EnumLocalizationType.Dynamic, "ResultAlarms_ExcessOfWater")]
+        [EnumLocalization(EnumLocalizationType.ResourceName, "ResultAlarms_ExcessOfWater")]
         ExcessOfWater = 1073741824,
 
-        [EnumLocalization(EnumLocalizationType.Dynamic, "ResultAlarms_ExcessOfTitrant")]
+        [EnumLocalization(EnumLocalizationType.ResourceName, "ResultAlarms_ExcessOfTitrant")]
         ExcessOfTitrant = int.MinValue
     }
 }

@@ -46,16 +46,16 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Data
         /// </summary>
         public enum States
         {
-            [EnumLocalization(EnumLocalizationType.Resource, "States_NotDetected")]
+            [EnumLocalization(EnumLocalizationType.ResourceName, "States_NotDetected")]
             NotDetected,
 
-            [EnumLocalization(EnumLocalizationType.Resource, "States_Accepted")]
+            [EnumLocalization(EnumLocalizationType.ResourceName, "States_Accepted")]
             Accepted,
 
-            [EnumLocalization(EnumLocalizationType.Resource, "States_DetectedMoreIPthanExpected")]
+            [EnumLocalization(EnumLocalizationType.ResourceName, "States_DetectedMoreIPthanExpected")]
             TooMuchIP,
 
-            [EnumLocalization(EnumLocalizationType.Resource, "States_Ignored")]
+            [EnumLocalization(EnumLocalizationType.ResourceName, "States_Ignored")]
             Ignored
         }
 

@@ -10,19 +10,19 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Data
         /// <summary>
         /// Solution is a sample.
         /// </summary>
-        [EnumLocalization(EnumLocalizationType.Shared, "SolutionType_Sample")]
+        [EnumLocalization(EnumLocalizationType.ResourceName, "SolutionType_Sample")]
         Sample,
 
         /// <summary>
         /// Solution is a standard.
         /// </summary>
-        [EnumLocalization(EnumLocalizationType.Shared, "SolutionType_Standard1")]
+        [EnumLocalization(EnumLocalizationType.ResourceName, "SolutionType_Standard1")]
         Standard1,
 
         /// <summary>
         /// Solution is a second standard.
         /// </summary>
-        [EnumLocalization(EnumLocalizationType.Shared, "SolutionType_Standard2")]
+        [EnumLocalization(EnumLocalizationType.ResourceName, "SolutionType_Standard2")]
         Standard2
     }
 }

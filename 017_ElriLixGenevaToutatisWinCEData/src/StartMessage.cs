@@ -10,19 +10,19 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Data
         /// <summary>
         /// Regular.
         /// </summary>
-        [EnumLocalization(EnumLocalizationType.Global, "Regular")]
+        [EnumLocalization(EnumLocalizationType.Description, "Regular")]
         Regular,
 
         /// <summary>
         /// KF.
         /// </summary>
-       [EnumLocalization(EnumLocalizationType.Global, "Karl Fischer")]
+       [EnumLocalization(EnumLocalizationType.Description, "Karl Fischer")]
         KF,
 
         /// <summary>
         /// Petroleum.
         /// </summary>
-        [EnumLocalization(EnumLocalizationType.Global, "Petroleum")]
+        [EnumLocalization(EnumLocalizationType.Description, "Petroleum")]
         Petroleum
     }
 }

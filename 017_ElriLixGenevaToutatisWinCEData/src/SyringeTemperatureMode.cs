@@ -9,13 +9,13 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Data
         /// <summary>
         /// Syring is Automatic.
         /// </summary>
-        [EnumLocalization(EnumLocalizationType.Shared, "SyringeTemperatureMode_Automatic")]
+        [EnumLocalization(EnumLocalizationType.ResourceName, "SyringeTemperatureMode_Automatic")]
         Automatic,
 
         /// <summary>
         /// Syring is Manual.
         /// </summary>
-        [EnumLocalization(EnumLocalizationType.Shared, "SyringeTemperatureMode_Manual")]
+        [EnumLocalization(EnumLocalizationType.ResourceName, "SyringeTemperatureMode_Manual")]
         Manual
     }
 }

@@ -9,19 +9,19 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Data
         /// <summary>
         /// The test is fully automated.
         /// </summary>
-        [EnumLocalization(EnumLocalizationType.Shared, "SyringeTestMode_FullyAutomated")]
+        [EnumLocalization(EnumLocalizationType.ResourceName, "SyringeTestMode_FullyAutomated")]
         FullyAutomated,
 
         /// <summary>
         /// The test is partially automated.
         /// </summary>
-        [EnumLocalization(EnumLocalizationType.Shared, "SyringeTestMode_PartiallyAutomated")]
+        [EnumLocalization(EnumLocalizationType.ResourceName, "SyringeTestMode_PartiallyAutomated")]
         PartiallyAutomated,
 
         /// <summary>
         /// The test just dispenses rights volume. The user has to press on skip to validate syringe test.
         /// </summary>
-        [EnumLocalization(EnumLocalizationType.Shared, "SyringeTestMode_DispenseOnly")]
+        [EnumLocalization(EnumLocalizationType.ResourceName, "SyringeTestMode_DispenseOnly")]
         DispenseOnly
     }
 }

@@ -10,25 +10,25 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Data
 		/// <summary>
 		/// pH measurement.
 		/// </summary>
-        [EnumLocalization(EnumLocalizationType.Shared, "OrdinateType_pH")]
+        [EnumLocalization(EnumLocalizationType.ResourceName, "OrdinateType_pH")]
         pH,
 		
 		/// <summary>
 		/// mV measurement.
 		/// </summary>
-		[EnumLocalization(EnumLocalizationType.Shared, "OrdinateType_Potential")]
+		[EnumLocalization(EnumLocalizationType.ResourceName, "OrdinateType_Potential")]
         mV,
 		
 		/// <summary>
 		/// uA measurement.
 		/// </summary>
-		[EnumLocalization(EnumLocalizationType.Shared, "OrdinateType_Current")]
+		[EnumLocalization(EnumLocalizationType.ResourceName, "OrdinateType_Current")]
         uA,
 		
 		/// <summary>
 		/// uS/cm measurement.
 		/// </summary>
-		[EnumLocalization(EnumLocalizationType.Shared, "OrdinateType_Conductivity")]
+		[EnumLocalization(EnumLocalizationType.ResourceName, "OrdinateType_Conductivity")]
         uSperCm
 	}
 }

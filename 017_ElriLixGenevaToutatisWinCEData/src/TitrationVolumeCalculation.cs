@@ -10,13 +10,13 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Data
 		/// <summary>
 		/// By difference.
 		/// </summary>
-		[EnumLocalization(EnumLocalizationType.Shared, "TitrationVolumeCalculation_ByDifference")]
+		[EnumLocalization(EnumLocalizationType.ResourceName, "TitrationVolumeCalculation_ByDifference")]
         ByDifference,
 		
 		/// <summary>
 		/// Cumulated.
 		/// </summary>
-		[EnumLocalization(EnumLocalizationType.Shared, "TitrationVolumeCalculation_Cumulated")]
+		[EnumLocalization(EnumLocalizationType.ResourceName, "TitrationVolumeCalculation_Cumulated")]
 		Cumulated,
 	}
 }

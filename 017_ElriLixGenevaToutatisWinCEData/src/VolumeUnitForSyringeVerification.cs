@@ -10,13 +10,13 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Data
 		/// <summary>
 		/// mL.
         /// </summary>
-        [EnumLocalization(EnumLocalizationType.Global, "mL")]
+        [EnumLocalization(EnumLocalizationType.Description, "mL")]
 		mL,
 
 		/// <summary>
 		/// %.
         /// </summary>
-        [EnumLocalization(EnumLocalizationType.Global, "%")]
+        [EnumLocalization(EnumLocalizationType.Description, "%")]
         Percent
 	}
 }

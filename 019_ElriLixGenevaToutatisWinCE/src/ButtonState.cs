@@ -15,90 +15,90 @@ namespace ElriLix.Geneva.Toutatis.WinCE
 
         #region Regular buttons
 
-        [EnumLocalization(ElriLix.Geneva.WinCE.Tools.EnumLocalizationType.Resx, "ButtonState_Back")]
+        [EnumLocalization(ElriLix.Geneva.WinCE.Tools.EnumLocalizationType.ResourceName, "ButtonState_Back")]
         Back,
 
-        [EnumLocalization(ElriLix.Geneva.WinCE.Tools.EnumLocalizationType.Resx, "ButtonState_Exit")]
+        [EnumLocalization(ElriLix.Geneva.WinCE.Tools.EnumLocalizationType.ResourceName, "ButtonState_Exit")]
         Exit,
 
-        [EnumLocalization(ElriLix.Geneva.WinCE.Tools.EnumLocalizationType.Resx, "ButtonState_Stop")]
+        [EnumLocalization(ElriLix.Geneva.WinCE.Tools.EnumLocalizationType.ResourceName, "ButtonState_Stop")]
         Stop,
 
-        [EnumLocalization(ElriLix.Geneva.WinCE.Tools.EnumLocalizationType.Resx, "ButtonState_No")]
+        [EnumLocalization(ElriLix.Geneva.WinCE.Tools.EnumLocalizationType.ResourceName, "ButtonState_No")]
         No,
-        [EnumLocalization(ElriLix.Geneva.WinCE.Tools.EnumLocalizationType.Resx, "ButtonState_Yes")]
+        [EnumLocalization(ElriLix.Geneva.WinCE.Tools.EnumLocalizationType.ResourceName, "ButtonState_Yes")]
         Yes,
 
-        [EnumLocalization(ElriLix.Geneva.WinCE.Tools.EnumLocalizationType.Resx, "ButtonState_Reject")]
+        [EnumLocalization(ElriLix.Geneva.WinCE.Tools.EnumLocalizationType.ResourceName, "ButtonState_Reject")]
         Reject,
 
-        [EnumLocalization(ElriLix.Geneva.WinCE.Tools.EnumLocalizationType.Resx, "ButtonState_Cancel")]
+        [EnumLocalization(ElriLix.Geneva.WinCE.Tools.EnumLocalizationType.ResourceName, "ButtonState_Cancel")]
         Cancel,
 
-        [EnumLocalization(ElriLix.Geneva.WinCE.Tools.EnumLocalizationType.Resx, "ButtonState_Select")]
+        [EnumLocalization(ElriLix.Geneva.WinCE.Tools.EnumLocalizationType.ResourceName, "ButtonState_Select")]
         Select,
 
-        [EnumLocalization(ElriLix.Geneva.WinCE.Tools.EnumLocalizationType.Resx, "ButtonState_Valid")]
+        [EnumLocalization(ElriLix.Geneva.WinCE.Tools.EnumLocalizationType.ResourceName, "ButtonState_Valid")]
         Valid,
 
-        [EnumLocalization(ElriLix.Geneva.WinCE.Tools.EnumLocalizationType.Resx, "ButtonState_Solve")]
+        [EnumLocalization(ElriLix.Geneva.WinCE.Tools.EnumLocalizationType.ResourceName, "ButtonState_Solve")]
         Solve,
 
-        [EnumLocalization(ElriLix.Geneva.WinCE.Tools.EnumLocalizationType.Resx, "ButtonState_Skip")]
+        [EnumLocalization(ElriLix.Geneva.WinCE.Tools.EnumLocalizationType.ResourceName, "ButtonState_Skip")]
         Skip,
 
-        [EnumLocalization(ElriLix.Geneva.WinCE.Tools.EnumLocalizationType.Resx, "ButtonState_Continue")]
+        [EnumLocalization(ElriLix.Geneva.WinCE.Tools.EnumLocalizationType.ResourceName, "ButtonState_Continue")]
         Continue,
 
-        [EnumLocalization(ElriLix.Geneva.WinCE.Tools.EnumLocalizationType.Resx, "ButtonState_Next")]
+        [EnumLocalization(ElriLix.Geneva.WinCE.Tools.EnumLocalizationType.ResourceName, "ButtonState_Next")]
         Next,
 
-        [EnumLocalization(ElriLix.Geneva.WinCE.Tools.EnumLocalizationType.Resx, "ButtonState_Validate")]
+        [EnumLocalization(ElriLix.Geneva.WinCE.Tools.EnumLocalizationType.ResourceName, "ButtonState_Validate")]
         Validate,
 
-        [EnumLocalization(ElriLix.Geneva.WinCE.Tools.EnumLocalizationType.Resx, "ButtonState_Confirm")]
+        [EnumLocalization(ElriLix.Geneva.WinCE.Tools.EnumLocalizationType.ResourceName, "ButtonState_Confirm")]
         Confirm,
 
-        [EnumLocalization(ElriLix.Geneva.WinCE.Tools.EnumLocalizationType.Resx, "ButtonState_Toggle")]
+        [EnumLocalization(ElriLix.Geneva.WinCE.Tools.EnumLocalizationType.ResourceName, "ButtonState_Toggle")]
         Toggle,
 
-        [EnumLocalization(ElriLix.Geneva.WinCE.Tools.EnumLocalizationType.Resx, "ButtonState_Start")]
+        [EnumLocalization(ElriLix.Geneva.WinCE.Tools.EnumLocalizationType.ResourceName, "ButtonState_Start")]
         Start,
 
-        [EnumLocalization(ElriLix.Geneva.WinCE.Tools.EnumLocalizationType.Resx, "ButtonState_Ok")]
+        [EnumLocalization(ElriLix.Geneva.WinCE.Tools.EnumLocalizationType.ResourceName, "ButtonState_Ok")]
         Ok,
 
-        [EnumLocalization(ElriLix.Geneva.WinCE.Tools.EnumLocalizationType.Resx, "ButtonState_Export")]
+        [EnumLocalization(ElriLix.Geneva.WinCE.Tools.EnumLocalizationType.ResourceName, "ButtonState_Export")]
         Export,
 
-        [EnumLocalization(ElriLix.Geneva.WinCE.Tools.EnumLocalizationType.Resx, "ButtonState_Edit")]
+        [EnumLocalization(ElriLix.Geneva.WinCE.Tools.EnumLocalizationType.ResourceName, "ButtonState_Edit")]
         Edit,
 
-        [EnumLocalization(ElriLix.Geneva.WinCE.Tools.EnumLocalizationType.Resx, "ButtonState_Import")]
+        [EnumLocalization(ElriLix.Geneva.WinCE.Tools.EnumLocalizationType.ResourceName, "ButtonState_Import")]
         Import,
 
-        [EnumLocalization(ElriLix.Geneva.WinCE.Tools.EnumLocalizationType.Resx, "ButtonState_Delete")]
+        [EnumLocalization(ElriLix.Geneva.WinCE.Tools.EnumLocalizationType.ResourceName, "ButtonState_Delete")]
         Delete,
 
-        [EnumLocalization(ElriLix.Geneva.WinCE.Tools.EnumLocalizationType.Resx, "ButtonState_Duplicate")]
+        [EnumLocalization(ElriLix.Geneva.WinCE.Tools.EnumLocalizationType.ResourceName, "ButtonState_Duplicate")]
         Duplicate,
 
-        [EnumLocalization(ElriLix.Geneva.WinCE.Tools.EnumLocalizationType.Resx, "ButtonState_Done")]
+        [EnumLocalization(ElriLix.Geneva.WinCE.Tools.EnumLocalizationType.ResourceName, "ButtonState_Done")]
         Done,
 
-        [EnumLocalization(ElriLix.Geneva.WinCE.Tools.EnumLocalizationType.Resx, "ButtonState_View")]
+        [EnumLocalization(ElriLix.Geneva.WinCE.Tools.EnumLocalizationType.ResourceName, "ButtonState_View")]
         View,
 
-        [EnumLocalization(ElriLix.Geneva.WinCE.Tools.EnumLocalizationType.Resx, "ButtonState_Preview")]
+        [EnumLocalization(ElriLix.Geneva.WinCE.Tools.EnumLocalizationType.ResourceName, "ButtonState_Preview")]
         Preview,
 
-        [EnumLocalization(ElriLix.Geneva.WinCE.Tools.EnumLocalizationType.Resx, "ButtonState_Detail")]
+        [EnumLocalization(ElriLix.Geneva.WinCE.Tools.EnumLocalizationType.ResourceName, "ButtonState_Detail")]
         Detail,
 
-        [EnumLocalization(ElriLix.Geneva.WinCE.Tools.EnumLocalizationType.Resx, "ButtonState_Save")]
+        [EnumLocalization(ElriLix.Geneva.WinCE.Tools.EnumLocalizationType.ResourceName, "ButtonState_Save")]
         Save,
 
-        [EnumLocalization(ElriLix.Geneva.WinCE.Tools.EnumLocalizationType.Resx, "ButtonState_Reset")]
+        [EnumLocalization(ElriLix.Geneva.WinCE.Tools.EnumLocalizationType.ResourceName, "ButtonState_Reset")]
         Reset,
 
         #endregion

@@ -120,7 +120,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE
                     presenter = _kernel.Get<MaintenanceSchedulePresenter>();
                     break;
 
-                case PresentableId.MaintenanceSyringeSelection:
+                case PresentableId.SyringeSelectionForSyringeVerification:
                     presenter = _kernel.Get<SyringeSelectionPresenter>();
                     break;
 
@@ -160,11 +160,11 @@ namespace ElriLix.Geneva.Toutatis.WinCE
                     presenter = _kernel.Get<CleanElectrodeSelectionPresenter>();
                     break;
 
-                case PresentableId.TaskSchedulingEditingInput:
+                case PresentableId.TaskEditorNumericInputPresenter:
                     presenter = _kernel.Get<MaintenanceTaskEditorInputPresenter>();
                     break;
 
-                case PresentableId.ConnectionOff:
+                case PresentableId.BalanceTesting:
                     presenter = _kernel.Get<BalancePresenter>();
                     break;
 
@@ -200,48 +200,48 @@ namespace ElriLix.Geneva.Toutatis.WinCE
                     presenter = _kernel.Get<TitrantCalibrationLaunchPresenter>();
                     break;
 
-                case PresentableId.CalibrationTitrantStart:
+                case PresentableId.TitrantCalibrationStart:
                     presenter = _kernel.Get<TitrantCalibrationStartPresenter>();
                     break;
 
-                case PresentableId.CalibrationTitrantWeightInput:
+                case PresentableId.TitrantCalibrationWeightInput:
                     presenter = _kernel.Get<TitrantCalibrationWeightInputPresenter>();
                     break;
 
-                case PresentableId.CalibrationTitrantExitSaveOrExit:
+                case PresentableId.TitrantCalibrationExitSaveOrRejectExit:
                     presenter = _kernel.Get<TitrantCalibrationExitSaveOrExitPresenter>();
                     break;
 
-                case PresentableId.CalibrationTitrantContinue:
+                case PresentableId.TitrantCalibrationContinue:
                     presenter = _kernel.Get<TitrantCalibrationContinuePresenter>();
                     break;
 
-                case PresentableId.CalibrationLaunch:
+                case PresentableId.ElectrodeCalibrationLaunch:
                 case PresentableId.CalibrationEndPointLaunch:
                     presenter = _kernel.Get<CalibrationLaunchPresenter>();
                     break;
 
-                case PresentableId.CalibrationStart:
+                case PresentableId.ElectrodeCalibrationStart:
                     presenter = _kernel.Get<CalibrationStartPresenter>();
                     break;
 
-                case PresentableId.CalibrationApplicationSelection:
+                case PresentableId.ElectrodeCalibrationApplicationSelection:
                     presenter = _kernel.Get<CalibrationApplicationSelectionPresenter>();
                     break;
 
-                case PresentableId.CalibrationSolutionResult:
+                case PresentableId.ElectrodeCalibrationSolutionResult:
                     presenter = _kernel.Get<CalibrationSolutionResultPresenter>();
                     break;
 
-                case PresentableId.CalibrationResult:
+                case PresentableId.ElectrodeCalibrationResult:
                     presenter = _kernel.Get<CalibrationResultPresenter>();
                     break;
 
-                case PresentableId.CalibrationMeasurement:
+                case PresentableId.ElectrodeCalibrationMeasurement:
                     presenter = _kernel.Get<CalibrationMeasurementPresenter>();
                     break;
 
-                case PresentableId.CalibrationStirringDelay:
+                case PresentableId.ElectrodeCalibrationStirringDelay:
                     presenter = _kernel.Get<CalibrationStirringDelayPresenter>();
                     break;
 
@@ -249,11 +249,11 @@ namespace ElriLix.Geneva.Toutatis.WinCE
                     presenter = _kernel.Get<CalibrationProbeInformationPresenter>();
                     break;
 
-                case PresentableId.CalibrationSolutionInformation:
+                case PresentableId.ElectrodeCalibrationSolutionInformation:
                     presenter = _kernel.Get<CalibrationSolutionInformationPresenter>();
                     break;
 
-                case PresentableId.NumericInput:
+                case PresentableId.ElectrodeCalibrationSolutionEntering:
                     presenter = _kernel.Get<NumericInputPresenter>();
                     break;
 
@@ -293,11 +293,11 @@ namespace ElriLix.Geneva.Toutatis.WinCE
                     presenter = _kernel.Get<DataLogDetailPresenter>();
                     break;
 
-                case PresentableId.DataLogElectrodeCalibrations:
+                case PresentableId.DataLogElectrodeCalibrationsView:
                     presenter = _kernel.Get<DataLogElectrodeCalibrationsPresenter>();
                     break;
 
-                case PresentableId.Settings:
+                case PresentableId.SystemSettings:
                     presenter = _kernel.Get<SettingsPresenter>();
                     break;
 
@@ -441,15 +441,15 @@ namespace ElriLix.Geneva.Toutatis.WinCE
                     presenter = _kernel.Get<RunSampleBatchPreparationPresenter>();
                     break;
 
-                case PresentableId.ApplicationImport:
+                case PresentableId.ApplicationLoadSelection:
                     presenter = _kernel.Get<ApplicationImportPresenter>();
                     break;
 
-                case PresentableId.ApplicationSettingsAction:
+                case PresentableId.ApplicationSettingsActionSelection:
                     presenter = _kernel.Get<ApplicationSettingsActionPresenter>();
                     break;
 
-                case PresentableId.ApplicationSettingsEdit:
+                case PresentableId.ApplicationSettingsEditApplications:
                     presenter = _kernel.Get<ApplicationSettingsEditPresenter>();
                     break;
 
@@ -457,51 +457,51 @@ namespace ElriLix.Geneva.Toutatis.WinCE
                     presenter = _kernel.Get<ApplicationEditorPresenter>();
                     break;
 
-                case PresentableId.ApplicationSettingsExport:
+                case PresentableId.ApplicationSettingsExportApplications:
                     presenter = _kernel.Get<ApplicationSettingsExportPresenter>();
                     break;
 
-                case PresentableId.ApplicationEditorDelete:
+                case PresentableId.ApplicationSettingsDeleteApplications:
                     presenter = _kernel.Get<ApplicationSettingsDeletePresenter>();
                     break;
 
-                case PresentableId.ApplicationEditorDuplicate:
+                case PresentableId.ApplicationSettingsDuplicateApplications:
                     presenter = _kernel.Get<ApplicationSettingsDuplicatePresenter>();
                     break;
 
-                case PresentableId.ApplicationEditorStringInput:
+                case PresentableId.ApplicationSettingEditorPropertyString:
                     presenter = _kernel.Get<ApplicationEditorStringInputPresenter>();
                     break;
 
-                case PresentableId.ApplicationEditorNumericInput:
+                case PresentableId.ApplicationSettingEditorPropertyNumeric:
                     presenter = _kernel.Get<ApplicationEditorNumericInputPresenter>();
                     break;
 
-                case PresentableId.ApplicationEditorEnumInput:
+                case PresentableId.ApplicationSettingEditorPropertyEnum:
                     presenter = _kernel.Get<ApplicationEditorEnumInputPresenter>();
                     break;
 
-                case PresentableId.ApplicationEditorBooleanInput:
+                case PresentableId.ApplicationSettingEditorPropertyBoolean:
                     presenter = _kernel.Get<ApplicationEditorBooleanInputPresenter>();
                     break;
 
-                case PresentableId.SyringeConfigEditorStringInput:
+                case PresentableId.SyringeConfigurationEditorPropertyString:
                     presenter = _kernel.Get<SyringeConfigurationEditorStringInputPresenter>();
                     break;
 
-                case PresentableId.SyringeConfigEditorNumericInput:
+                case PresentableId.SyringeConfigurationEditorPropertyNumeric:
                     presenter = _kernel.Get<SyringeConfigurationEditorNumericInputPresenter>();
                     break;
 
-                case PresentableId.SyringeWaterTempInput:
+                case PresentableId.SyringeTestEditorWaterTemperature:
                     presenter = _kernel.Get<SyringeWaterTempInputPresenter>();
                     break;
 
-                case PresentableId.SyringeConfigEditorEnumInput:
+                case PresentableId.SyringeConfigurationEditorPropertyEnum:
                     presenter = _kernel.Get<SyringeConfigurationEditorEnumInputPresenter>();
                     break;
 
-                case PresentableId.SyringeConfigBooleanInput:
+                case PresentableId.SyringeConfigurationEditorPropertyBoolean:
                     presenter = _kernel.Get<SyringeConfigurationBooleanInputPresenter>();
                     break;
 
@@ -537,11 +537,11 @@ namespace ElriLix.Geneva.Toutatis.WinCE
                     presenter = _kernel.Get<LegacyNameIdPresenter>();
                     break;
 
-                case PresentableId.LegacyManualTeneprature:
+                case PresentableId.LegacyTemperatureManual:
                     presenter = _kernel.Get<LegacyManualTemepraturePresenter>();
                     break;
 
-                case PresentableId.LegacypHiso:
+                case PresentableId.LegacyPhIso:
                     presenter = _kernel.Get<LegacypHisoPresenter>();
                     break;
 
@@ -565,11 +565,11 @@ namespace ElriLix.Geneva.Toutatis.WinCE
                     presenter = _kernel.Get<CalibrationWarningPresenter>();
                     break;
 
-                case PresentableId.CellManagement:
+                case PresentableId.KfCellManagement:
                     presenter = _kernel.Get<CellManagementPresenter>();
                     break;
 
-                case PresentableId.CellConditioning:
+                case PresentableId.KfCellConditioning:
                     presenter = _kernel.Get<CellConditioningPresenter>();
                     break;
 
@@ -581,7 +581,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE
                     presenter = _kernel.Get<ServiceTraceLevelPresenter>();
                     break;
 
-                case PresentableId.ServiceResetCounter:
+                case PresentableId.ServiceClearCounter:
                     presenter = _kernel.Get<ServiceResetCounterPresenter>();
                     break;
 
