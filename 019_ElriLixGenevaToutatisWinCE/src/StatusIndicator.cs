@@ -5,6 +5,25 @@ namespace ElriLix.Geneva.Toutatis.WinCE
     /// </summary>
     public enum StatusIndicator
     {
-        Normal, Good, Warning, Bad
+        Normal, Good, Warning, Bad,
+        Blank,
+        CheckMark,
+        Clear,
+        Completed,
+        Connected,
+        Error,
+        Failure,
+        Information,
+        Init,
+        Invalid,
+        Max,
+        Neutral,
+        NoStatus,
+        None,
+        Ok,
+        Reject,
+        Stable,
+        Success,
+        Weak
     }
 }

@@ -10,7 +10,6 @@ using ElriLix.Geneva.Toutatis.WinCE.Business.PrintReport;
 using ElriLix.Geneva.Toutatis.WinCE.Business.PrintReport.Parse;
 using ElriLix.Geneva.Toutatis.WinCE.Presenters.Properties;
 using ElriLix.Geneva.Toutatis.Hardware.Drawer;
-using ElriLix.Geneva.Toutatis.WinCE.Data.Properties;
 using ElriLix.Geneva.WinCE.Tools.Log;
 
 namespace ElriLix.Geneva.Toutatis.WinCE.Presenters {

@@ -52,7 +52,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                                 if (Context.CurrentPresenter.Id == PresentableId.DataLog)
                                 {
                                     target =
-                                        Context.Factory.GetPresenter(PresentableId.SystemSecurityPasswordChecker);
+                                        Context.Factory.GetPresenter(PresentableId.SystemSettings_Security_PasswordChecker);
                                     ((SystemSecurityPasswordCheckerPresenter)target).Profile = args.Profile;
                                 }
                                 else
@@ -71,7 +71,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                                 if (Context.CurrentPresenter.Id == PresentableId.DataLog)
                                 {
                                     target =
-                                        Context.Factory.GetPresenter(PresentableId.SystemSecurityPasswordChecker);
+                                        Context.Factory.GetPresenter(PresentableId.SystemSettings_Security_PasswordChecker);
                                     ((SystemSecurityPasswordCheckerPresenter)target).Profile = args.Profile;
                                 }
                                 else
@@ -119,7 +119,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                             case PresentableId.DataLogFilterView:
                             case PresentableId.DataLogFilterDelete:
                             case PresentableId.DataLogFilterExport:
-                            case PresentableId.SystemSecurityPasswordChecker:
+                            case PresentableId.SystemSettings_Security_PasswordChecker:
                                 target = Context.Factory.GetPresenter(PresentableId.DataLog);
                                 break;
                             

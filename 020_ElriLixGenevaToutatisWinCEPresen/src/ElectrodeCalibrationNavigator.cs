@@ -26,7 +26,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
             {
                 return Context.Factory.GetPresenter(PresentableId.ElectrodeCalibrationLaunch);
             }
-            var passwordChecker = (SystemSecurityPasswordCheckerPresenter)Context.Factory.GetPresenter(PresentableId.SystemSecurityPasswordChecker);
+            var passwordChecker = (SystemSecurityPasswordCheckerPresenter)Context.Factory.GetPresenter(PresentableId.SystemSettings_Security_PasswordChecker);
             passwordChecker.Profile = NavigationProfile.ElectrodeCalibrationLaunch;
             return passwordChecker;
         }
@@ -73,7 +73,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                 case NavigationMode.Cancel:
                     switch (Context.CurrentPresenter.Id)
                     {
-                        case PresentableId.SystemSecurityPasswordChecker:
+                        case PresentableId.SystemSettings_Security_PasswordChecker:
                         case PresentableId.ElectrodeCalibrationLaunch:
                         case PresentableId.ElectrodeCalibrationStart:
                             changeNavigator(new HomeNavigator(Context));
@@ -102,9 +102,9 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                         case NavigationProfile.ElectrodeCalibrationResult:
                             return Context.Factory.GetPresenter(PresentableId.ElectrodeCalibrationResult);
                         case NavigationProfile.ElectrodeCalibrationInfo:
-                            return Context.Factory.GetPresenter(PresentableId.ElectrodeCalibrationInfo);
+                            return Context.Factory.GetPresenter(PresentableId.CalibrationProbeInformation);
                         case NavigationProfile.ElectrodeCalibrationOperatorId:
-                            return Context.Factory.GetPresenter(PresentableId.RunOperatorId);
+                            return Context.Factory.GetPresenter(PresentableId.Run_OperatorId);
                         case NavigationProfile.ElectrodeCalibrationSolutionInformation:
                             return Context.Factory.GetPresenter(PresentableId.ElectrodeCalibrationSolutionInformation);
                         case NavigationProfile.ElectrodeCalibrationMeasurement:

@@ -75,9 +75,9 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                     || Context.CurrentPresenter.Id == PresentableId.LegacyNameId 
                     || Context.CurrentPresenter.Id == PresentableId.LegacyTemperatureManual 
                     || Context.CurrentPresenter.Id == PresentableId.LegacyPhIso
-                    || Context.CurrentPresenter.Id == PresentableId.PurgeSelection
-                    || Context.CurrentPresenter.Id == PresentableId.PurgeWizard
-                    || Context.CurrentPresenter.Id == PresentableId.Calibrate
+                    || Context.CurrentPresenter.Id == PresentableId.MaintenancePurgeSelection
+                    || Context.CurrentPresenter.Id == PresentableId.MaintenancePurge
+                    || Context.CurrentPresenter.Id == PresentableId.Calibration
                     || Context.CurrentPresenter.Id == PresentableId.KfCellManagement)
                 {
                     presenter = GetTargetFromMainPresenter(args, changeNavigator);
@@ -114,7 +114,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
             {
                 case NavigationProfile.SampleBatchLaunch:
                     {
-                        Context.PasswordVerificationAction = Context.CurrentPresenter.Id == PresentableId.Calibrate ? PasswordVerificationAction.PasswordVerificationNeededForSamplingBatch : PasswordVerificationAction.PasswordVerificationNeededForAlreadyCalibratedPm;
+                        Context.PasswordVerificationAction = Context.CurrentPresenter.Id == PresentableId.Calibration ? PasswordVerificationAction.PasswordVerificationNeededForSamplingBatch : PasswordVerificationAction.PasswordVerificationNeededForAlreadyCalibratedPm;
                         changeNavigator(new RunNavigator(Context));
                         return null;
                     }
@@ -141,7 +141,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                     }
                 case NavigationProfile.Calibrate:
                     {
-                        return Context.Factory.GetPresenter(PresentableId.Calibrate);
+                        return Context.Factory.GetPresenter(PresentableId.Calibration);
                     }
                 case NavigationProfile.CalibrateElectrode:
                     {
@@ -168,19 +168,19 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                     }
                 case NavigationProfile.RunSampleBatchPreparation:
                     {
-                        return Context.Factory.GetPresenter(PresentableId.RunSampleBatchPreparation);
+                        return Context.Factory.GetPresenter(PresentableId.Run_SampleBatchPreparation);
                     }
                 case NavigationProfile.PurgeMode:
                     {
-                        return Context.Factory.GetPresenter(PresentableId.PurgeSelection);
+                        return Context.Factory.GetPresenter(PresentableId.MaintenancePurgeSelection);
                     }
                 case NavigationProfile.SyringeManualActivationMode:
                     {
-                        return Context.Factory.GetPresenter(PresentableId.SyringeManualActivation);
+                        return Context.Factory.GetPresenter(PresentableId.MaintenanceSyringeManualActivation);
                     }
                 case NavigationProfile.PurgeModeInBatch:
                     {
-                        return Context.Factory.GetPresenter(PresentableId.PurgeWizard);
+                        return Context.Factory.GetPresenter(PresentableId.MaintenancePurge);
                     }
                 case NavigationProfile.KfCellManagement:
                     {

@@ -82,37 +82,37 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                     {
                         case NavigationProfile.SyringeManualActivationMode:
                             {
-                                ret = Context.Factory.GetPresenter(PresentableId.SyringeManualActivation);
+                                ret = Context.Factory.GetPresenter(PresentableId.MaintenanceSyringeManualActivation);
                                 break;
                             }
                         case NavigationProfile.ManualPumpActivation:
                             {
-                                ret = Context.Factory.GetPresenter(PresentableId.ManualPumpActivation);
+                                ret = Context.Factory.GetPresenter(PresentableId.MaintenancePumpManualActivation);
                                 break;
                             }
                         case NavigationProfile.ManualStirringActivation:
                             {
-                                ret = Context.Factory.GetPresenter(PresentableId.ManualStirringActivation);
+                                ret = Context.Factory.GetPresenter(PresentableId.MaintenanceStirringManualActivation);
                                 break;
                             }
                         case NavigationProfile.LiveMeasurements:
                             {
-                                ret = Context.Factory.GetPresenter(PresentableId.LiveMeasurement);
+                                ret = Context.Factory.GetPresenter(PresentableId.MaintenanceLiveMeasure);
                                 break;
                             }
                         case NavigationProfile.SyringeManagement:
                             {
-                                ret = Context.Factory.GetPresenter(PresentableId.SyringeManagement);
+                                ret = Context.Factory.GetPresenter(PresentableId.MaintenanceSyringeManagement);
                                 break;
                             }
                         case NavigationProfile.PumpReplacement:
                             {
-                                ret = Context.Factory.GetPresenter(PresentableId.PumpReplacement);
+                                ret = Context.Factory.GetPresenter(PresentableId.MaintenancePumpCassetteReplacement);
                                 break;
                             }
                         case NavigationProfile.ReagentReplacement:
                             {
-                                ret = Context.Factory.GetPresenter(PresentableId.ReagentReplacement);
+                                ret = Context.Factory.GetPresenter(PresentableId.MaintenanceReagentReplacement);
                                 break;
                             }
                         case NavigationProfile.SyringePropertyString:
@@ -166,7 +166,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                                 {
                                     if (Context.CurrentPresenter.Id == PresentableId.Maintenance)
                                     {
-                                        ret = Context.Factory.GetPresenter(PresentableId.SystemSecurityPasswordChecker);
+                                        ret = Context.Factory.GetPresenter(PresentableId.SystemSettings_Security_PasswordChecker);
                                         ((SystemSecurityPasswordCheckerPresenter)ret).Profile = args.Profile;
                                     }
                                     else
@@ -187,7 +187,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                                 {
                                     if (Context.CurrentPresenter.Id == PresentableId.Maintenance)
                                     {
-                                        ret = Context.Factory.GetPresenter(PresentableId.SystemSecurityPasswordChecker);
+                                        ret = Context.Factory.GetPresenter(PresentableId.SystemSettings_Security_PasswordChecker);
                                         ((SystemSecurityPasswordCheckerPresenter)ret).Profile = args.Profile;
                                     }
                                     else
@@ -208,27 +208,27 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                             }
                         case NavigationProfile.CleanPtPtStep1:
                             {
-                                ret = Context.Factory.GetPresenter(PresentableId.CleanPtPtElectrode);
+                                ret = Context.Factory.GetPresenter(PresentableId.CleanElectrodeSelection);
                                 break;
                             }
                         case NavigationProfile.CleanPtPtStep2:
                             {
-                                ret = Context.Factory.GetPresenter(PresentableId.CleanPtPtPlaceAcid);
+                                ret = Context.Factory.GetPresenter(PresentableId.CleanElectrodeWaitAcid);
                                 break;
                             }
                         case NavigationProfile.CleanPtPtStep3:
                             {
-                                ret = Context.Factory.GetPresenter(PresentableId.CleanPtPtInAcid);
+                                ret = Context.Factory.GetPresenter(PresentableId.CleanElectrodeInAcid);
                                 break;
                             }
                         case NavigationProfile.CleanPtPtStep4:
                             {
-                                ret = Context.Factory.GetPresenter(PresentableId.CleanPtPtPlaceWater);
+                                ret = Context.Factory.GetPresenter(PresentableId.CleanElectrodeWaitWater);
                                 break;
                             }
                         case NavigationProfile.CleanPtPtStep5:
                             {
-                                ret = Context.Factory.GetPresenter(PresentableId.CleanPtPtInWater);
+                                ret = Context.Factory.GetPresenter(PresentableId.CleanElectrodeInWater);
                                 break;
                             }
                          case NavigationProfile.BalanceTesting:
@@ -243,17 +243,17 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                                 {
                                     if (Context.CurrentPresenter.Id == PresentableId.Maintenance)
                                     {
-                                        ret = Context.Factory.GetPresenter(PresentableId.SystemSecurityPasswordChecker);
+                                        ret = Context.Factory.GetPresenter(PresentableId.SystemSettings_Security_PasswordChecker);
                                         ((SystemSecurityPasswordCheckerPresenter)ret).Profile = args.Profile;
                                     }
                                     else
                                     {
-                                        ret = Context.Factory.GetPresenter(_validLicense ? PresentableId.SyringeVerificationLicensed : PresentableId.SyringeVerificationUnlicensed);
+                                        ret = Context.Factory.GetPresenter(_validLicense ? PresentableId.SyringeSelectionForSyringeVerification : PresentableId.MaintenanceSyringeTestLicense);
                                     }
                                 }
                                 else
                                 {
-                                    ret = Context.Factory.GetPresenter(_validLicense ? PresentableId.SyringeVerificationLicensed : PresentableId.SyringeVerificationUnlicensed);
+                                    ret = Context.Factory.GetPresenter(_validLicense ? PresentableId.SyringeSelectionForSyringeVerification : PresentableId.MaintenanceSyringeTestLicense);
                                 }
 
                                 break;
@@ -265,42 +265,42 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                             }
                         case NavigationProfile.SyringeVerificationLicense:
                             {
-                                ret = Context.Factory.GetPresenter(PresentableId.SyringeTestLicense);
+                                ret = Context.Factory.GetPresenter(PresentableId.MaintenanceSyringeTestLicense);
                                 break;
                             }
                         case NavigationProfile.SyringeVerificationConfirmation:
                             {
-                                ret = Context.Factory.GetPresenter(PresentableId.SyringeVerificationStart);
+                                ret = Context.Factory.GetPresenter(PresentableId.MaintenanceSyringeTestStart);
                                 break;
                             }
                         case NavigationProfile.SyringeTestCalibration:
                             {
-                                ret = Context.Factory.GetPresenter(PresentableId.SyringeTestConfiguration);
+                                ret = Context.Factory.GetPresenter(PresentableId.MaintenanceBuretteTestConfiguration);
                                 break;
                             }
                         case NavigationProfile.SyringeTestCalibrationResult:
                             {
-                                ret = Context.Factory.GetPresenter(PresentableId.SyringeTestResult);
+                                ret = Context.Factory.GetPresenter(PresentableId.MaintenanceSyringeTestCompletion);
                                 break;
                             }
                         case NavigationProfile.SyringeTestCalibrationResultGraph:
                             {
-                                ret = Context.Factory.GetPresenter(PresentableId.SyringeTestResultGrid);
+                                ret = Context.Factory.GetPresenter(PresentableId.MaintenanceSyringeTestGridResults);
                                 break;
                             }
                         case NavigationProfile.SyringeTestCalibrationResultDetails:
                             {
-                                ret = Context.Factory.GetPresenter(PresentableId.SyringeTestDetailedResult);
+                                ret = Context.Factory.GetPresenter(PresentableId.MaintenanceSyringeTestDetailResult);
                                 break;
                             }
                         case NavigationProfile.SyringeTestRun:
                             {
-                                ret = Context.Factory.GetPresenter(PresentableId.SyringeTestRun);
+                                ret = Context.Factory.GetPresenter(PresentableId.MaintenanceSyringeTestRun);
                                 break;
                             }
                         case NavigationProfile.RunOperatorTypeId:
                             {
-                                ret = Context.Factory.GetPresenter(PresentableId.RunOperatorId);
+                                ret = Context.Factory.GetPresenter(PresentableId.Run_OperatorId);
                                 break;
                             }
                     }

@@ -123,7 +123,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
         private void LaunchFinalPresenters(MessagesToShow message)
         {
             TerminateCurrentPresentation();
-            var presenter = _context.Factory.GetPresenter(message == MessagesToShow.ByeBye ? PresentableId.ByeBye : PresentableId.EmptyingSyringes);
+            var presenter = _context.Factory.GetPresenter(message == MessagesToShow.ByeBye ? PresentableId.SystemTurnOff : PresentableId.MaintenanceEmptyingSyringe);
             InitializePresentation(presenter);
         }
 

@@ -17,5 +17,8 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
         /// Titrant calibration need password
         /// </summary>
         PasswordVerificationNeededForTitrantCalibration,
+        PasswordVerificationNeededForAlreadyCalibratedPm,
+        PasswordVerificationNeededForSamplingBatch,
+        SampleCalibration
     }
 }

@@ -55,7 +55,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
             {
                 case ButtonState.Ok:
                     _presenterContext.PurgeSelectionChoice = _choiceList[View.ChoiceSelected];
-                    OnNavigationRequested(NavigationMode.Goto, NavigationProfile.P106_Purge);
+                    OnNavigationRequested(NavigationMode.GoTo, NavigationProfile.P106_Purge);
                     break;
 
                 case ButtonState.Cancel:

@@ -44,14 +44,14 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
             }
 
             bool isSecurityCheckNecessary = (Context.PasswordVerificationAction == PasswordVerificationAction.PasswordVerificationNeededForSamplingBatch)
-                && Context.SystemSettingsProvider.CurrentSettings.SecuritySampleVolumeCalibration && !(Context.CurrentPresenter.Id == PresentableId.CalibrateVolumeApplicationSelection);
+                && Context.SystemSettingsProvider.CurrentSettings.SecuritySampleVolumeCalibration && !(Context.CurrentPresenter.Id == PresentableId.CalibrationVolumeApplicationSelection);
             if (!isSecurityCheckNecessary || isInstrumentLocked)
             {
-                return Context.Factory.GetPresenter(PresentableId.RunLaunch);
+                return Context.Factory.GetPresenter(PresentableId.Run_Launch);
             }
             else
             {
-                var systemSecurityPasswordCheckerPresenter = Context.Factory.GetPresenter(PresentableId.SystemSecurityPasswordChecker);
+                var systemSecurityPasswordCheckerPresenter = Context.Factory.GetPresenter(PresentableId.SystemSettings_Security_PasswordChecker);
                 ((SystemSecurityPasswordCheckerPresenter)systemSecurityPasswordCheckerPresenter).Profile = NavigationProfile.SampleBatchLaunch;
                 return systemSecurityPasswordCheckerPresenter;
             }
@@ -75,7 +75,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
             // Shortcut to home (from alarms during calibration)
             if (args.Profile == NavigationProfile.None && args.Mode == NavigationMode.Forward)
             {
-                if (Context.CurrentPresenter.Id == PresentableId.RunLaunch || Context.CurrentPresenter.Id == PresentableId.SystemSecurityPasswordChecker)
+                if (Context.CurrentPresenter.Id == PresentableId.Run_Launch || Context.CurrentPresenter.Id == PresentableId.SystemSettings_Security_PasswordChecker)
                 {
                     changeNavigator(new HomeNavigator(Context));
                     return null;
@@ -92,27 +92,27 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
             // Navigate through run related presenters
             if (args.Profile == NavigationProfile.CalibrateElectrode)
             {
-                return Context.Factory.GetPresenter(PresentableId.CalibrateElectrode);
+                return Context.Factory.GetPresenter(PresentableId.ElectrodeCalibrationLaunch);
             }
             else if (args.Profile == NavigationProfile.CalibrateTitrant)
             {
-                return Context.Factory.GetPresenter(PresentableId.CalibrateTitrant);
+                return Context.Factory.GetPresenter(PresentableId.CalibrationTitrantLaunch);
             }
             else if (args.Profile == NavigationProfile.CalibrateVp)
             {
-                return Context.Factory.GetPresenter(PresentableId.CalibrateVolume);
+                return Context.Factory.GetPresenter(PresentableId.CalibrationVolumeApplicationSelection);
             }
             else if (args.Profile == NavigationProfile.RunSampleTypeId)
             {
-                return Context.Factory.GetPresenter(PresentableId.RunSampleId);
+                return Context.Factory.GetPresenter(PresentableId.Run_SampleName);
             }
             else if (args.Profile == NavigationProfile.RunOperatorTypeId)
             {
-                return Context.Factory.GetPresenter(PresentableId.RunOperatorId);
+                return Context.Factory.GetPresenter(PresentableId.Run_OperatorId);
             }
             else if (args.Profile == NavigationProfile.RunInformation)
             {
-                return Context.Factory.GetPresenter(PresentableId.RunInformation);
+                return Context.Factory.GetPresenter(PresentableId.Run_Information);
             }
             else if (args.Profile == NavigationProfile.ElectrodeSelection)
             {
@@ -120,7 +120,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
             }
             else if (args.Profile == NavigationProfile.RunStart)
             {
-                return Context.Factory.GetPresenter(PresentableId.RunStart);
+                return Context.Factory.GetPresenter(PresentableId.Run_Start);
             }
             else if (args.Profile == NavigationProfile.RunCalibrationStart)
             {
@@ -128,15 +128,15 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
             }
             else if (args.Profile == NavigationProfile.RunSampleWeightInput)
             {
-                return Context.Factory.GetPresenter(PresentableId.RunSampleWeightInput);
+                return Context.Factory.GetPresenter(PresentableId.Run_SampleWeightInput);
             }
             else if (args.Profile == NavigationProfile.RunSampleInjection)
             {
-                return Context.Factory.GetPresenter(PresentableId.RunSampleInjection);
+                return Context.Factory.GetPresenter(PresentableId.Run_SampleInjection);
             }
             else if (args.Profile == NavigationProfile.RunMeasurement)
             {
-                return Context.Factory.GetPresenter(PresentableId.RunMeasurement);
+                return Context.Factory.GetPresenter(PresentableId.Run_Measurement);
             }
             else if (args.Profile == NavigationProfile.RunTitration)
             {
@@ -196,7 +196,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
             }
             else if (args.Profile == NavigationProfile.SampleBatchLaunch)
             {
-                return Context.Factory.GetPresenter(PresentableId.RunLaunch);
+                return Context.Factory.GetPresenter(PresentableId.Run_Launch);
             }
             return null;
         }

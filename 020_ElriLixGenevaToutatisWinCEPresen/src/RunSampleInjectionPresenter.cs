@@ -127,7 +127,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
         protected override void UpdateButtonsState()
         {
             View.SetButtonsState(ButtonState.Pause, 0,
-                                      ButtonState.Right | ButtonState.OK);
+                                      ButtonState.Right | ButtonState.Ok);
         }
 
         /// <summary>
@@ -142,7 +142,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                     _context.AnalysisSequencer.StopCurrentOperation();
                     break;
 
-                case ButtonState.Right | ButtonState.OK:
+                case ButtonState.Right | ButtonState.Ok:
                     _context.AnalysisSequencer.SetForegroundUserChoice(UserChoice.Dispensed);
                     break;
             }

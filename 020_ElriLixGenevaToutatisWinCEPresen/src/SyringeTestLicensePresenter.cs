@@ -128,7 +128,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                             {
                                 View.ShowUserMessageBox(Resources.LicenseKeyEmpty, UserMessageBoxType.Warning, state =>
                                 {
-                                    if (state == ButtonState.OK)
+                                    if (state == ButtonState.Ok)
                                     {
                                         OnNavigationRequested(NavigationMode.Profile,
                                     NavigationProfile.SyringeTestLicense);
@@ -140,7 +140,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                             {
                                 View.ShowUserMessageBox(Resources.ErrorInLicenseKeyUpdation, UserMessageBoxType.Warning, state =>
                                 {
-                                    if (state == ButtonState.OK)
+                                    if (state == ButtonState.Ok)
                                     {
                                         OnNavigationRequested(NavigationMode.Profile,
                                                 NavigationProfile.SyringeTestLicense);

@@ -37,10 +37,10 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
 
             if (!passwordRequired || instrumentLocked)
             {
-                return Context.Factory.GetPresenter(PresentableId.CalibrateTitrant);
+                return Context.Factory.GetPresenter(PresentableId.CalibrationTitrantLaunch);
             }
 
-            var returnPresenter = Context.Factory.GetPresenter(PresentableId.SystemSecurityPasswordChecker);
+            var returnPresenter = Context.Factory.GetPresenter(PresentableId.SystemSettings_Security_PasswordChecker);
             ((SystemSecurityPasswordCheckerPresenter)returnPresenter).Profile = NavigationProfile.PasswordCheckerCallerTitrantCal;
             return returnPresenter;
         }
@@ -132,8 +132,8 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
 
             if (args.Profile == NavigationProfile.None && args.Mode == NavigationMode.PopProfile)
             {
-                if (Context.CurrentPresenter.Id == PresentableId.CalibrateTitrant ||
-                    Context.CurrentPresenter.Id == PresentableId.SystemSecurityPasswordChecker)
+                if (Context.CurrentPresenter.Id == PresentableId.CalibrationTitrantLaunch ||
+                    Context.CurrentPresenter.Id == PresentableId.SystemSettings_Security_PasswordChecker)
                 {
                     changeNavigator(new HomeNavigator(Context));
                     return null;
@@ -145,9 +145,9 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
             switch (args.Profile)
             {
                 case NavigationProfile.RunInformation:
-                    return Context.Factory.GetPresenter(PresentableId.RunInformation);
+                    return Context.Factory.GetPresenter(PresentableId.Run_Information);
                 case NavigationProfile.OperatorId:
-                    return Context.Factory.GetPresenter(PresentableId.RunOperatorId);
+                    return Context.Factory.GetPresenter(PresentableId.Run_OperatorId);
                 case NavigationProfile.TitrantCalibrationStart:
                     return Context.Factory.GetPresenter(PresentableId.TitrantCalibrationStart);
                 case NavigationProfile.SelectCalibrationElectrode:
@@ -155,11 +155,11 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                 case NavigationProfile.SelectCalibrationTitrantQuestion:
                     return Context.Factory.GetPresenter(PresentableId.TitrantSelection);
                 case NavigationProfile.SelectCalibrationMethodQuestion:
-                    return Context.Factory.GetPresenter(PresentableId.CalibrationMethodSelection);
+                    return Context.Factory.GetPresenter(PresentableId.TitrantApplicationSelection);
                 case NavigationProfile.CalibrationWeight:
                     return Context.Factory.GetPresenter(PresentableId.TitrantCalibrationWeightInput);
                 case NavigationProfile.RunSampleInjection:
-                    return Context.Factory.GetPresenter(PresentableId.RunSampleInjection);
+                    return Context.Factory.GetPresenter(PresentableId.Run_SampleInjection);
                 case NavigationProfile.RunTitration:
                     return Context.Factory.GetPresenter(PresentableId.RunTitration);
                 case NavigationProfile.RunApplicationResult:
@@ -185,7 +185,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                 case NavigationProfile.RunInputValue:
                     return Context.Factory.GetPresenter(PresentableId.RunInputValue);
                 case NavigationProfile.PasswordCheckerCallerTitrantCal:
-                    return Context.Factory.GetPresenter(PresentableId.CalibrateTitrant);
+                    return Context.Factory.GetPresenter(PresentableId.CalibrationTitrantLaunch);
                 default:
                     return null;
             }

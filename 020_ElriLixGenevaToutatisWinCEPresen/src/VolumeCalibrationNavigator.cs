@@ -40,10 +40,10 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters {
 
 			// Checks if the Sample Volume calibration is protected
 			if (!Context.SystemSettingsProvider.CurrentSettings.SecuritySampleVolumeCalibration || lockedInstrument) {
-				return Context.Factory.GetPresenter(PresentableId.CalibrateVolumeApplicationSelection);
+				return Context.Factory.GetPresenter(PresentableId.CalibrationVolumeApplicationSelection);
 			} else {
 				//security enabled: checks the password
-				IPresentable target = Context.Factory.GetPresenter(PresentableId.SystemSecurityPasswordChecker);
+				IPresentable target = Context.Factory.GetPresenter(PresentableId.SystemSettings_Security_PasswordChecker);
 				((SystemSecurityPasswordCheckerPresenter)target).Profile = NavigationProfile.VerifyPasswordAndCalibrateVolume;
 				return target;
 			}
@@ -68,18 +68,18 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters {
 				changeNavigator(new RunNavigator(this.Context));
 				return null;
 			} else if ((args.Mode == NavigationMode.Forward) && (args.Profile == NavigationProfile.None)) {
-				if ((Context.CurrentPresenter.Id == PresentableId.CalibrateVolumeApplicationSelection) || (Context.CurrentPresenter.Id == PresentableId.SystemSecurityPasswordChecker)) {
+				if ((Context.CurrentPresenter.Id == PresentableId.CalibrationVolumeApplicationSelection) || (Context.CurrentPresenter.Id == PresentableId.SystemSettings_Security_PasswordChecker)) {
 					// exit volume calibration sub application
 					changeNavigator(new HomeNavigator(this.Context));
 					return null;
 				}
-				return this.Context.Factory.GetPresenter(PresentableId.Calibrate);
+				return this.Context.Factory.GetPresenter(PresentableId.Calibration);
 			} else if ((args.Mode == NavigationMode.Backward) && (args.Profile == NavigationProfile.None)) {
 				// back
 				changeNavigator(new HomeNavigator(this.Context));
 			}
 			if (args.Profile == NavigationProfile.VerifyPasswordAndCalibrateVolume) {
-				return this.Context.Factory.GetPresenter(PresentableId.CalibrateVolumeApplicationSelection);
+				return this.Context.Factory.GetPresenter(PresentableId.CalibrationVolumeApplicationSelection);
 			}
 
 			return null;

@@ -5,6 +5,11 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
         UppercaseOnly,
         LowercaseOnly,
         BothCases,
-        Alphanumeric
+        Alphanumeric,
+        AlphaNumericalAndSymbol,
+        TouchKeyBoardOutsideTarget,
+        Unicode,
+        UpperCaseLatinAlphabet,
+        UpperCaseLatinAlphabetExtended
     }
 }

@@ -5,5 +5,10 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
         VolumeCalibration,
         TitrantCalibration,
         Sample,
+        Calibration,
+        Standardization,
+        SyringeInterferantTest,
+        Validation,
+        Volume
     }
 }

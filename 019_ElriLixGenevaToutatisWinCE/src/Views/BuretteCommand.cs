@@ -7,5 +7,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
         EmptyToBottle,
         Fill,
         None,
+        ManualFill,
+        Stop
     }
 }

@@ -6,5 +6,11 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
         FillCell,
         EmptyCell,
         ToggleStirring,
+        DisableStirring,
+        StartEmptyingCell,
+        StartFillingCell,
+        StartStopStirrer,
+        Stop,
+        StopPump
     }
 }

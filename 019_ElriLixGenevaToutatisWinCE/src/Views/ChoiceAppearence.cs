@@ -4,6 +4,18 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
     {
         Selectable,
         Disabled,
-        Highlighted
+        Highlighted,
+        All,
+        Available,
+        ColorRIS,
+        Default,
+        Enabled,
+        Normal,
+        NotAvailable,
+        Orange,
+        Red,
+        Standard,
+        ToDisable,
+        WithoutArrows
     }
 }

@@ -2,6 +2,13 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
 {
     public enum DataLogResultsGridType
     {
-        RowSelectionnable, RowNotSelectionnable
+        RowSelectionnable, RowNotSelectionnable,
+        Calibration,
+        DataLog,
+        Export,
+        ExportData,
+        LogView,
+        SummaryView,
+        TextOnly
     }
 }

@@ -11,7 +11,19 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views {
         PumpExternal,
         Bottles,
         Probe,
-        Kf
+        Kf,
+        Burette,
+        Burette2,
+        Chemical,
+        Flush,
+        InputLevel,
+        InputLevelWithPooling,
+        Isolate,
+        KFAccessory,
+        Mtc695Probe,
+        PeristalticPump,
+        Physical,
+        Replace
     }
 
     public interface IMaintananceTasksEditorView : IView {

@@ -2,7 +2,11 @@ using System;
 
 namespace ElriLix.Geneva.Toutatis.WinCE.Views
 {
-    public enum SamplePreparationState { InProgress, Completed }
+    public enum SamplePreparationState { InProgress, Completed,
+        End,
+        MustWait,
+        Running
+    }
 
     public interface IRunSampleBatchPreparationView : IView
     {

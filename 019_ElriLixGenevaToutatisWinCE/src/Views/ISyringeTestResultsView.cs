@@ -3,7 +3,10 @@ using ElriLix.Geneva.Toutatis.WinCE.Data;
 
 namespace ElriLix.Geneva.Toutatis.WinCE.Views
 {
-    public enum SyringeTestResultsGridType { RowSelectionnable, RowNotSelectionnable}
+    public enum SyringeTestResultsGridType { RowSelectionnable, RowNotSelectionnable,
+        RangesOnlyForStatistics,
+        RangesOnlyForSummary
+    }
 
     public interface ISyringeTestResultsView : IRunMethodBaseView
     {

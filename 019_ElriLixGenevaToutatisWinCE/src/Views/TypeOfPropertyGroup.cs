@@ -8,7 +8,32 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views {
         Electrode,
         Method,
         TitrantCalibrationMethod,
-        VolumeCalibration
+        VolumeCalibration,
+        Accelerations,
+        AnalysisMethod,
+        Assembly,
+        Common,
+        Configuration,
+        Datalog,
+        Editable,
+        External,
+        Floating,
+        HorizontalProperties,
+        Key,
+        MiscNavigation,
+        Other,
+        OverraceDurationSpeed,
+        QcSample,
+        Renbevik,
+        Repetitions,
+        RiseInsideSyringe,
+        RiseOutsideSyringe,
+        Sequence,
+        Speeds,
+        StabilizationTest,
+        System,
+        Time,
+        TitrationMethodCalibration
     }
 
     public enum TypeOfPropertyGroup1 {

@@ -53,15 +53,15 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                     break;
 
                 case NavigationMode.Next:
-                    if (this.Context.CurrentPresenter.Id == PresentableId.SystemSecurityPasswordChecker)
+                    if (this.Context.CurrentPresenter.Id == PresentableId.SystemSettings_Security_PasswordChecker)
                     {
                         switch (args.Profile)
                         {
                             case NavigationProfile.SystemSecurity:
-                                returnTarget = (IPresentable)this.Context.Factory.GetPresenter(PresentableId.SystemSecurity);
+                                returnTarget = (IPresentable)this.Context.Factory.GetPresenter(PresentableId.SystemSettings_Security);
                                 break;
                             case NavigationProfile.SystemOperator:
-                                returnTarget = (IPresentable)this.Context.Factory.GetPresenter(PresentableId.SystemOperator);
+                                returnTarget = (IPresentable)this.Context.Factory.GetPresenter(PresentableId.SystemSettings_Operators);
                                 break;
                             case NavigationProfile.ApplicationSettings:
                                 changeNavigator((Navigator)new ApplicationSettingsNavigator(this.Context));
@@ -70,31 +70,31 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                                 changeNavigator((Navigator)new LegacySettingsNavigator(this.Context));
                                 break;
                             case NavigationProfile.SystemDateTime:
-                                returnTarget = (IPresentable)this.Context.Factory.GetPresenter(PresentableId.SystemDateTime);
+                                returnTarget = (IPresentable)this.Context.Factory.GetPresenter(PresentableId.SystemSettings_DateTime);
                                 break;
                             case NavigationProfile.SystemAutoShutoff:
-                                returnTarget = (IPresentable)this.Context.Factory.GetPresenter(PresentableId.SystemAutoShutoff);
+                                returnTarget = (IPresentable)this.Context.Factory.GetPresenter(PresentableId.SystemSettings_AutoShutOff);
                                 break;
                             case NavigationProfile.SystemBrightness:
-                                returnTarget = (IPresentable)this.Context.Factory.GetPresenter(PresentableId.SystemBrightness);
+                                returnTarget = (IPresentable)this.Context.Factory.GetPresenter(PresentableId.SystemSettings_Brightness);
                                 break;
                             case NavigationProfile.SystemDataIo:
-                                returnTarget = (IPresentable)this.Context.Factory.GetPresenter(PresentableId.SystemDataIo);
+                                returnTarget = (IPresentable)this.Context.Factory.GetPresenter(PresentableId.SystemSettings_DeviceName);
                                 break;
                             case NavigationProfile.SystemLanguage:
-                                returnTarget = (IPresentable)this.Context.Factory.GetPresenter(PresentableId.SystemLanguage);
+                                returnTarget = (IPresentable)this.Context.Factory.GetPresenter(PresentableId.SystemSettings_Language);
                                 break;
                             case NavigationProfile.SystemSounds:
-                                returnTarget = (IPresentable)this.Context.Factory.GetPresenter(PresentableId.SystemSounds);
+                                returnTarget = (IPresentable)this.Context.Factory.GetPresenter(PresentableId.SystemSettings_Sounds);
                                 break;
                             case NavigationProfile.SystemRestoreDefaults:
-                                returnTarget = (IPresentable)this.Context.Factory.GetPresenter(PresentableId.SystemRestoreDefaults);
+                                returnTarget = (IPresentable)this.Context.Factory.GetPresenter(PresentableId.SystemSettings_RestoreDefaults);
                                 break;
                             case NavigationProfile.SystemOptions:
-                                returnTarget = (IPresentable)this.Context.Factory.GetPresenter(PresentableId.SystemOptions);
+                                returnTarget = (IPresentable)this.Context.Factory.GetPresenter(PresentableId.SystemSettings_Options);
                                 break;
                             case NavigationProfile.ConfigurationSettings:
-                                returnTarget = (IPresentable)this.Context.Factory.GetPresenter(PresentableId.SystemOptions);
+                                returnTarget = (IPresentable)this.Context.Factory.GetPresenter(PresentableId.SystemSettings_Options);
                                 break;
                             default:
                                 returnTarget = this.GetTargetFromSystemPresenter(args, changeNavigator);
@@ -110,32 +110,32 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                 case NavigationMode.Previous:
                     switch (this.Context.CurrentPresenter.Id)
                     {
-                        case PresentableId.Information:
-                        case PresentableId.SystemDateTime:
-                        case PresentableId.SystemLanguage:
-                        case PresentableId.SystemSounds:
-                        case PresentableId.SystemAutoShutoff:
-                        case PresentableId.SystemBrightness:
-                        case PresentableId.SystemDataIo:
-                        case PresentableId.SystemOperator:
-                        case PresentableId.SystemSecurity:
-                        case PresentableId.SystemSecurityPasswordChecker:
-                        case PresentableId.SystemRestoreDefaults:
-                        case PresentableId.SystemOptions:
+                        case PresentableId.SystemInformation:
+                        case PresentableId.SystemSettings_DateTime:
+                        case PresentableId.SystemSettings_Language:
+                        case PresentableId.SystemSettings_Sounds:
+                        case PresentableId.SystemSettings_AutoShutOff:
+                        case PresentableId.SystemSettings_Brightness:
+                        case PresentableId.SystemSettings_DeviceName:
+                        case PresentableId.SystemSettings_Operators:
+                        case PresentableId.SystemSettings_Security:
+                        case PresentableId.SystemSettings_Security_PasswordChecker:
+                        case PresentableId.SystemSettings_RestoreDefaults:
+                        case PresentableId.SystemSettings_Options:
                             returnTarget = (IPresentable)this.Context.Factory.GetPresenter(PresentableId.SystemSettings);
                             break;
                         case PresentableId.SystemSettings:
                             changeNavigator((Navigator)new HomeNavigator(this.Context));
                             break;
-                        case PresentableId.SystemSecurityPassword:
-                        case PresentableId.SystemSecurityItemsList:
-                            returnTarget = (IPresentable)this.Context.Factory.GetPresenter(PresentableId.SystemSecurity);
+                        case PresentableId.SystemSettings_Security_Password:
+                        case PresentableId.SystemSettings_Security_Items:
+                            returnTarget = (IPresentable)this.Context.Factory.GetPresenter(PresentableId.SystemSettings_Security);
                             break;
-                        case PresentableId.SystemOperatorNew:
-                        case PresentableId.SystemOperatorList:
-                        case PresentableId.SystemOperatorEdit:
-                        case PresentableId.SystemOperatorDelete:
-                            returnTarget = (IPresentable)this.Context.Factory.GetPresenter(PresentableId.SystemOperator);
+                        case PresentableId.SystemSettings_Operator_New:
+                        case PresentableId.SystemSettings_Operator_Select:
+                        case PresentableId.SystemSettings_Operator_Edit:
+                        case PresentableId.SystemSettings_Operator_Delete:
+                            returnTarget = (IPresentable)this.Context.Factory.GetPresenter(PresentableId.SystemSettings_Operators);
                             break;
                         case PresentableId.LegacySettings:
                             returnTarget = (IPresentable)this.Context.Factory.GetPresenter(PresentableId.SystemSettings);
@@ -161,13 +161,13 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
             }
             else if (args.Profile == NavigationProfile.Information)
             {
-                returnTarget = (IPresentable)this.Context.Factory.GetPresenter(PresentableId.Information);
+                returnTarget = (IPresentable)this.Context.Factory.GetPresenter(PresentableId.SystemInformation);
             }
             else if (args.Profile == NavigationProfile.ApplicationSettings)
             {
                 if (this.Context.SystemSettingsProvider.CurrentSettings.SecuritySettings)
                 {
-                    SystemSecurityPasswordCheckerPresenter passwordCheckerPresenter = this.Context.Factory.GetPresenter(PresentableId.SystemSecurityPasswordChecker) as SystemSecurityPasswordCheckerPresenter;
+                    SystemSecurityPasswordCheckerPresenter passwordCheckerPresenter = this.Context.Factory.GetPresenter(PresentableId.SystemSettings_Security_PasswordChecker) as SystemSecurityPasswordCheckerPresenter;
                     passwordCheckerPresenter.Profile = args.Profile;
                     returnTarget = passwordCheckerPresenter;
                 }
@@ -181,7 +181,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
             {
                 if (this.Context.SystemSettingsProvider.CurrentSettings.SecuritySettings)
                 {
-                    SystemSecurityPasswordCheckerPresenter passwordCheckerPresenter = this.Context.Factory.GetPresenter(PresentableId.SystemSecurityPasswordChecker) as SystemSecurityPasswordCheckerPresenter;
+                    SystemSecurityPasswordCheckerPresenter passwordCheckerPresenter = this.Context.Factory.GetPresenter(PresentableId.SystemSettings_Security_PasswordChecker) as SystemSecurityPasswordCheckerPresenter;
                     passwordCheckerPresenter.Profile = args.Profile;
                     returnTarget = passwordCheckerPresenter;
                 }
@@ -195,147 +195,147 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
             {
                 if (this.Context.SystemSettingsProvider.CurrentSettings.SecuritySettings)
                 {
-                    SystemSecurityPasswordCheckerPresenter passwordCheckerPresenter = this.Context.Factory.GetPresenter(PresentableId.SystemSecurityPasswordChecker) as SystemSecurityPasswordCheckerPresenter;
+                    SystemSecurityPasswordCheckerPresenter passwordCheckerPresenter = this.Context.Factory.GetPresenter(PresentableId.SystemSettings_Security_PasswordChecker) as SystemSecurityPasswordCheckerPresenter;
                     passwordCheckerPresenter.Profile = args.Profile;
                     returnTarget = passwordCheckerPresenter;
                 }
                 else
                 {
-                    returnTarget = (IPresentable)this.Context.Factory.GetPresenter(PresentableId.SystemDateTime);
+                    returnTarget = (IPresentable)this.Context.Factory.GetPresenter(PresentableId.SystemSettings_DateTime);
                 }
             }
             else if (args.Profile == NavigationProfile.SystemAutoShutoff)
             {
                 if (this.Context.SystemSettingsProvider.CurrentSettings.SecuritySettings)
                 {
-                    SystemSecurityPasswordCheckerPresenter passwordCheckerPresenter = this.Context.Factory.GetPresenter(PresentableId.SystemSecurityPasswordChecker) as SystemSecurityPasswordCheckerPresenter;
+                    SystemSecurityPasswordCheckerPresenter passwordCheckerPresenter = this.Context.Factory.GetPresenter(PresentableId.SystemSettings_Security_PasswordChecker) as SystemSecurityPasswordCheckerPresenter;
                     passwordCheckerPresenter.Profile = args.Profile;
                     returnTarget = passwordCheckerPresenter;
                 }
                 else
                 {
-                    returnTarget = (IPresentable)this.Context.Factory.GetPresenter(PresentableId.SystemAutoShutoff);
+                    returnTarget = (IPresentable)this.Context.Factory.GetPresenter(PresentableId.SystemSettings_AutoShutOff);
                 }
             }
             else if (args.Profile == NavigationProfile.SystemBrightness)
             {
                 if (this.Context.SystemSettingsProvider.CurrentSettings.SecuritySettings)
                 {
-                    SystemSecurityPasswordCheckerPresenter passwordCheckerPresenter = this.Context.Factory.GetPresenter(PresentableId.SystemSecurityPasswordChecker) as SystemSecurityPasswordCheckerPresenter;
+                    SystemSecurityPasswordCheckerPresenter passwordCheckerPresenter = this.Context.Factory.GetPresenter(PresentableId.SystemSettings_Security_PasswordChecker) as SystemSecurityPasswordCheckerPresenter;
                     passwordCheckerPresenter.Profile = args.Profile;
                     returnTarget = passwordCheckerPresenter;
                 }
                 else
                 {
-                    returnTarget = (IPresentable)this.Context.Factory.GetPresenter(PresentableId.SystemBrightness);
+                    returnTarget = (IPresentable)this.Context.Factory.GetPresenter(PresentableId.SystemSettings_Brightness);
                 }
             }
             else if (args.Profile == NavigationProfile.SystemDataIo)
             {
                 if (this.Context.SystemSettingsProvider.CurrentSettings.SecuritySettings)
                 {
-                    SystemSecurityPasswordCheckerPresenter passwordCheckerPresenter = this.Context.Factory.GetPresenter(PresentableId.SystemSecurityPasswordChecker) as SystemSecurityPasswordCheckerPresenter;
+                    SystemSecurityPasswordCheckerPresenter passwordCheckerPresenter = this.Context.Factory.GetPresenter(PresentableId.SystemSettings_Security_PasswordChecker) as SystemSecurityPasswordCheckerPresenter;
                     passwordCheckerPresenter.Profile = args.Profile;
                     returnTarget = passwordCheckerPresenter;
                 }
                 else
                 {
-                    returnTarget = (IPresentable)this.Context.Factory.GetPresenter(PresentableId.SystemDataIo);
+                    returnTarget = (IPresentable)this.Context.Factory.GetPresenter(PresentableId.SystemSettings_DeviceName);
                 }
             }
             else if (args.Profile == NavigationProfile.SystemLanguage)
             {
                 if (this.Context.SystemSettingsProvider.CurrentSettings.SecuritySettings)
                 {
-                    SystemSecurityPasswordCheckerPresenter passwordCheckerPresenter = this.Context.Factory.GetPresenter(PresentableId.SystemSecurityPasswordChecker) as SystemSecurityPasswordCheckerPresenter;
+                    SystemSecurityPasswordCheckerPresenter passwordCheckerPresenter = this.Context.Factory.GetPresenter(PresentableId.SystemSettings_Security_PasswordChecker) as SystemSecurityPasswordCheckerPresenter;
                     passwordCheckerPresenter.Profile = args.Profile;
                     returnTarget = passwordCheckerPresenter;
                 }
                 else
                 {
-                    returnTarget = (IPresentable)this.Context.Factory.GetPresenter(PresentableId.SystemLanguage);
+                    returnTarget = (IPresentable)this.Context.Factory.GetPresenter(PresentableId.SystemSettings_Language);
                 }
             }
             else if (args.Profile == NavigationProfile.SystemSounds)
             {
                 if (this.Context.SystemSettingsProvider.CurrentSettings.SecuritySettings)
                 {
-                    SystemSecurityPasswordCheckerPresenter passwordCheckerPresenter = this.Context.Factory.GetPresenter(PresentableId.SystemSecurityPasswordChecker) as SystemSecurityPasswordCheckerPresenter;
+                    SystemSecurityPasswordCheckerPresenter passwordCheckerPresenter = this.Context.Factory.GetPresenter(PresentableId.SystemSettings_Security_PasswordChecker) as SystemSecurityPasswordCheckerPresenter;
                     passwordCheckerPresenter.Profile = args.Profile;
                     returnTarget = passwordCheckerPresenter;
                 }
                 else
                 {
-                    returnTarget = (IPresentable)this.Context.Factory.GetPresenter(PresentableId.SystemSounds);
+                    returnTarget = (IPresentable)this.Context.Factory.GetPresenter(PresentableId.SystemSettings_Sounds);
                 }
             }
             else if (args.Profile == NavigationProfile.SystemOperator)
             {
                 if (this.Context.SystemSettingsProvider.CurrentSettings.SecuritySettings)
                 {
-                    SystemSecurityPasswordCheckerPresenter passwordCheckerPresenter = this.Context.Factory.GetPresenter(PresentableId.SystemSecurityPasswordChecker) as SystemSecurityPasswordCheckerPresenter;
+                    SystemSecurityPasswordCheckerPresenter passwordCheckerPresenter = this.Context.Factory.GetPresenter(PresentableId.SystemSettings_Security_PasswordChecker) as SystemSecurityPasswordCheckerPresenter;
                     passwordCheckerPresenter.Profile = args.Profile;
                     returnTarget = passwordCheckerPresenter;
                 }
                 else
                 {
-                    returnTarget = (IPresentable)this.Context.Factory.GetPresenter(PresentableId.SystemOperator);
+                    returnTarget = (IPresentable)this.Context.Factory.GetPresenter(PresentableId.SystemSettings_Operators);
                 }
             }
             else if (args.Profile == NavigationProfile.SystemSecurity)
             {
-                SystemSecurityPasswordCheckerPresenter passwordCheckerPresenter = this.Context.Factory.GetPresenter(PresentableId.SystemSecurityPasswordChecker) as SystemSecurityPasswordCheckerPresenter;
+                SystemSecurityPasswordCheckerPresenter passwordCheckerPresenter = this.Context.Factory.GetPresenter(PresentableId.SystemSettings_Security_PasswordChecker) as SystemSecurityPasswordCheckerPresenter;
                 passwordCheckerPresenter.Profile = args.Profile;
                 returnTarget = passwordCheckerPresenter;
             }
             else if (args.Profile == NavigationProfile.SystemOperatorNew)
             {
-                returnTarget = (IPresentable)this.Context.Factory.GetPresenter(PresentableId.SystemOperatorNew);
+                returnTarget = (IPresentable)this.Context.Factory.GetPresenter(PresentableId.SystemSettings_Operator_New);
             }
             else if (args.Profile == NavigationProfile.SystemOperatorList)
             {
-                returnTarget = (IPresentable)this.Context.Factory.GetPresenter(PresentableId.SystemOperatorList);
+                returnTarget = (IPresentable)this.Context.Factory.GetPresenter(PresentableId.SystemSettings_Operator_Select);
             }
             else if (args.Profile == NavigationProfile.SystemOperatorEdit)
             {
-                returnTarget = (IPresentable)this.Context.Factory.GetPresenter(PresentableId.SystemOperatorEdit);
+                returnTarget = (IPresentable)this.Context.Factory.GetPresenter(PresentableId.SystemSettings_Operator_Edit);
             }
             else if (args.Profile == NavigationProfile.SystemOperatorDelete)
             {
-                returnTarget = (IPresentable)this.Context.Factory.GetPresenter(PresentableId.SystemOperatorDelete);
+                returnTarget = (IPresentable)this.Context.Factory.GetPresenter(PresentableId.SystemSettings_Operator_Delete);
             }
             else if (args.Profile == NavigationProfile.SystemSecurityPassword)
             {
-                returnTarget = (IPresentable)this.Context.Factory.GetPresenter(PresentableId.SystemSecurityPassword);
+                returnTarget = (IPresentable)this.Context.Factory.GetPresenter(PresentableId.SystemSettings_Security_Password);
             }
             else if (args.Profile == NavigationProfile.SystemSecurityItemsList)
             {
-                returnTarget = (IPresentable)this.Context.Factory.GetPresenter(PresentableId.SystemSecurityItemsList);
+                returnTarget = (IPresentable)this.Context.Factory.GetPresenter(PresentableId.SystemSettings_Security_Items);
             }
             else if (args.Profile == NavigationProfile.SystemRestoreDefaults)
             {
                 if (this.Context.SystemSettingsProvider.CurrentSettings.SecuritySettings)
                 {
-                    SystemSecurityPasswordCheckerPresenter passwordCheckerPresenter = this.Context.Factory.GetPresenter(PresentableId.SystemSecurityPasswordChecker) as SystemSecurityPasswordCheckerPresenter;
+                    SystemSecurityPasswordCheckerPresenter passwordCheckerPresenter = this.Context.Factory.GetPresenter(PresentableId.SystemSettings_Security_PasswordChecker) as SystemSecurityPasswordCheckerPresenter;
                     passwordCheckerPresenter.Profile = args.Profile;
                     returnTarget = passwordCheckerPresenter;
                 }
                 else
                 {
-                    returnTarget = (IPresentable)this.Context.Factory.GetPresenter(PresentableId.SystemRestoreDefaults);
+                    returnTarget = (IPresentable)this.Context.Factory.GetPresenter(PresentableId.SystemSettings_RestoreDefaults);
                 }
             }
             else if (args.Profile == NavigationProfile.SystemOptions)
             {
                 if (this.Context.SystemSettingsProvider.CurrentSettings.SecuritySettings)
                 {
-                    SystemSecurityPasswordCheckerPresenter passwordCheckerPresenter = this.Context.Factory.GetPresenter(PresentableId.SystemSecurityPasswordChecker) as SystemSecurityPasswordCheckerPresenter;
+                    SystemSecurityPasswordCheckerPresenter passwordCheckerPresenter = this.Context.Factory.GetPresenter(PresentableId.SystemSettings_Security_PasswordChecker) as SystemSecurityPasswordCheckerPresenter;
                     passwordCheckerPresenter.Profile = args.Profile;
                     returnTarget = passwordCheckerPresenter;
                 }
                 else
                 {
-                    returnTarget = (IPresentable)this.Context.Factory.GetPresenter(PresentableId.SystemOptions);
+                    returnTarget = (IPresentable)this.Context.Factory.GetPresenter(PresentableId.SystemSettings_Options);
                 }
             }
             return returnTarget;
