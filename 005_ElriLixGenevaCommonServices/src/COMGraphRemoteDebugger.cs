@@ -124,13 +124,13 @@ namespace ElriLix.Geneva.Common.Services
 			switch (electrodeType)
 			{
 				case ParameterId.ORP:
-				case ParameterId.ALTERNATIVE_ORP:
+				case ParameterId.ORP_1:
 					yMin = -500.0;
 					yMax = 500.0;
 					magnitudeName = "Potential";
 					magnitudeUnit = "mV";
 					break;
-				case ParameterId.CONDUCTIVITY:
+				case ParameterId.Conductivity:
 					yMin = 0.0;
 					yMax = 100.0;
 					magnitudeName = "Conductance";

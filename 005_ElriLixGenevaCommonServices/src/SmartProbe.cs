@@ -131,7 +131,7 @@ namespace ElriLix.Geneva.Common.Services
 
         public bool SetPtPtWorkingMode(PtPtWorkingMode workingMode)
         {
-            _ptPtWorkingModeIsSwitchVoltage = workingMode == PtPtWorkingMode.SwitchVoltage;
+            _ptPtWorkingModeIsSwitchVoltage = workingMode == PtPtWorkingMode.ContinuousSwitchImposedVoltage;
 
             var iosAdapter = _intellical as PtPtIntelliCal;
             
@@ -324,7 +324,7 @@ namespace ElriLix.Geneva.Common.Services
         {
             if (_intellical is ConductivityIntellical)
             {
-                SetConductivityTemperatureCompensation(ConductivityTemperatureCompensationType.LinearWaterBasedSolution,0,new Celsius(0));
+                SetConductivityTemperatureCompensation(ConductivityTemperatureCompensationType.Linear,0,new Celsius(0));
             }
         }
 
@@ -371,11 +371,11 @@ namespace ElriLix.Geneva.Common.Services
                 {
                     case ParameterId.pH:
                     case ParameterId.Conductivity:
-                    case ParameterId.DissolvesOxygen:
-                    case ParameterId.DissolvesOxygenUltralow:
+                    case ParameterId.LDO:
+                    case ParameterId.BOD:
                         return true;
                     case ParameterId.ORP:
-                    case ParameterId.HNA:
+                    case ParameterId.ISE:
                         return false;
                     default:
                         return false;
@@ -404,7 +404,7 @@ namespace ElriLix.Geneva.Common.Services
                         var pHHistory = new pHHistory();
                         pHHistory.CalibrationDate = result.Date;
                         pHHistory.Slope = new pHSlope(result.Slope);
-                        pHHistory.Offset = new Voltage(result.Offset, VoltageUnit.MilliVolt);
+                        pHHistory.Offset = new Voltage(result.Offset, VoltageUnit.mV);
                         yield return pHHistory;
                     }
                 }
@@ -418,7 +418,7 @@ namespace ElriLix.Geneva.Common.Services
                     var history = conductivityAdapter.CalibrationHistory;
                     foreach (ConductivityIntellicalLightCalibrationResult result in history.CalibrationResults)
                     {
-                        var conductivityHistory = new ConductivityHistory{CalibrationDate = result.Date, CellConstant = new CellConstant(result.CellConstant)};
+                        var conductivityHistory = new ConductivityHistory{CalibrationDate = result.Date, CellConstant = new CellConstant(result.CellConstant, CellConstantUnit.PerCm)};
                         yield return conductivityHistory;
                     }
                 }
@@ -481,7 +481,7 @@ namespace ElriLix.Geneva.Common.Services
         public bool IsLegacyAdapter
         {
             get { return _intellical.SerialNumber.DeviceId == LegacyAdapterDeviceId &&
-                        ParameterId == ParameterId.Gas; }
+                        ParameterId == ParameterId.Generic; }
         }
         
         /// <summary>
@@ -492,7 +492,7 @@ namespace ElriLix.Geneva.Common.Services
         public bool IsLegacyAdapterAsIntelliCAL
         {
             get { return _intellical.SerialNumber.DeviceId == LegacyAdapterDeviceId &&
-                        ParameterId != ParameterId.Gas; }
+                        ParameterId != ParameterId.Generic; }
         }
 
         public void LegacyAdapterReset()

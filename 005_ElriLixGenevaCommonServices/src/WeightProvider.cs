@@ -22,7 +22,7 @@ namespace ElriLix.Geneva.Common.Services
 			}
 			_logger = logger;
 			_port = port;
-			_weightArgs = new WeightReceivedEventArgs() { WeightMagnitude = new Weight(1.234, WeightUnit.Grams) };
+			_weightArgs = new WeightReceivedEventArgs() { WeightMagnitude = new Weight(1.234, WeightUnit.g) };
 			_stopAcquisition = false;
 		}
 

@@ -20,6 +20,6 @@ namespace ElriLix.Geneva.WinCE.Tools
         public ProbeStateMessage Operation { get; set; }
 
         /// <summary>Gets the name of the probe's COM port.</summary>
-        public string PortComId { get; private set; }
+        public string PortComId { get; set; }
     }
 }
