@@ -282,10 +282,10 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
             var measurementType = selectionParameters.MeasurementType;
             var parameterId = connectedSmartProbe.ParameterId;
 
-            if (((measurementType == MeasureId.mV) && (parameterId != ParameterId.Voltage))
-                || ((measurementType == MeasureId.Current) && (parameterId != ParameterId.Current))
+            if (((measurementType == MeasureId.mV) && (parameterId != ParameterId.ORP))
+                || ((measurementType == MeasureId.Current) && (parameterId != ParameterId.PtPt))
                 || ((measurementType == MeasureId.Conductivity) && (parameterId != ParameterId.Conductivity))
-                || ((measurementType == MeasureId.pH) && (parameterId == ParameterId.Current)))
+                || ((measurementType == MeasureId.pH) && (parameterId == ParameterId.PtPt)))
             {
                 return CompatibilityResult.Incompatible;
             }

@@ -216,7 +216,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
 
             Logger.Log(LoggerSeverity.Debug, "RUN", "{0}.DoOperation: End operation", this);
 
-            if (ElectrodeDescription.ParameterId == ParameterId.PPD) ElectrodeDescription.SetPtPtWorkingMode(PtPtWorkingMode.PPD15);
+            if (ElectrodeDescription.ParameterId == ParameterId.PtPt) ElectrodeDescription.SetPtPtWorkingMode(PtPtWorkingMode.ContinuousImposedCurrent);
             MeasureSignal.Close();
             return status;
         }

@@ -66,8 +66,8 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
 
             switch (workingMode)
             {
-                case PtPtWorkingMode.DualCurrentRatio:
-                case PtPtWorkingMode.DualCurrentRatioStabilize:
+                case PtPtWorkingMode.ContinuousImposedCurrent:
+                case PtPtWorkingMode.AlternatingImposedCurrent:
 
                     int imposedCurrentValue = IsTitrantCalibration ? _measurementParameters.ImposedCurrentValueCalibration : _measurementParameters.ImposedCurrentValue;
 
@@ -75,15 +75,15 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
                     uperLimitProtection = true;
 
                     break;
-                case PtPtWorkingMode.DualVoltageRatio:
-                case PtPtWorkingMode.DualVoltageRatioStabilize:
+                case PtPtWorkingMode.ContinuousImposedVoltage:
+                case PtPtWorkingMode.AlternatingImposedVoltage:
                     
                     int imposedVoltageValue = IsTitrantCalibration ? _measurementParameters.ImposedVoltageValueCalibration : _measurementParameters.ImposedVoltageValue;
                     
                     measureProvider.SetPtPtImposedVoltageValue(imposedVoltageValue);
                     break;
 
-                case PtPtWorkingMode.DetectionCloseVoltage:
+                case PtPtWorkingMode.ContinuousSwitchImposedVoltage:
                     if (IsTitrationMethod)
                     {
                         if (_voltageNegativeSense)
@@ -109,7 +109,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
 
         public override void Terminate(ISmartProbe measureProvider)
         {
-            measureProvider.SetPtPtWorkingMode(PtPtWorkingMode.Nil);
+            measureProvider.SetPtPtWorkingMode(PtPtWorkingMode.NoImposedSignal);
         }
     }
 }

@@ -197,10 +197,10 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
                                     var sampleMolarWeight = (method.Detection is KFDetectionParameters) ? WaterMolarWeight : result.MolarWeight;
                                     switch (titrantConcentration.Unit)
                                     {
-                                        case TitrantUnit.mgmL:
+                                        case TitrantUnit.mgPermL:
                                             titrantMolarWeight = result.DirectExchangedElectrons.Titrant * 0.001;
                                             break;
-                                        case TitrantUnit.mol:
+                                        case TitrantUnit.molPerL:
                                             titrantMolarWeight = result.DirectExchangedElectrons.Titrant;
                                             break;
                                         case TitrantUnit.molmL:
@@ -243,24 +243,24 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
                                             mulByVolume = false;
                                             titrantMolarWeight *= sampleMolarWeight * 1000.0 / result.DirectExchangedElectrons.Sample;
                                             goto case ResultConcentrationUnit.mL;
-                                        case ResultConcentrationUnit.mol_l:
+                                        case ResultConcentrationUnit.molPerL:
                                             titrantMolarWeight /= result.DirectExchangedElectrons.Sample;
                                             goto case ResultConcentrationUnit.mL;
-                                        case ResultConcentrationUnit.mmol_l:
+                                        case ResultConcentrationUnit.mmolPerL:
                                             titrantMolarWeight *= 1000.0 / result.DirectExchangedElectrons.Sample;
                                             goto case ResultConcentrationUnit.mL;
-                                        case ResultConcentrationUnit.mg_l:
+                                        case ResultConcentrationUnit.mgPerL:
                                         case ResultConcentrationUnit.TInPPM:
                                             titrantMolarWeight *= sampleMolarWeight / result.DirectExchangedElectrons.Sample;
                                             goto case ResultConcentrationUnit.mL;
                                         case ResultConcentrationUnit.ng_l:
                                             titrantMolarWeight *= 1000000.0 * sampleMolarWeight / result.DirectExchangedElectrons.Sample;
                                             goto case ResultConcentrationUnit.mL;
-                                        case ResultConcentrationUnit.ug_l:
+                                        case ResultConcentrationUnit.ugPerL:
                                         case ResultConcentrationUnit.ppb:
                                             titrantMolarWeight *= sampleMolarWeight * 1000.0 / result.DirectExchangedElectrons.Sample;
                                             goto case ResultConcentrationUnit.mL;
-                                        case ResultConcentrationUnit.mmol_kg:
+                                        case ResultConcentrationUnit.mmolPerKg:
                                             titrantMolarWeight *= 1000.0;
                                             goto case ResultConcentrationUnit.mL;
                                         case ResultConcentrationUnit.mol_g:
@@ -270,15 +270,15 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
                                             titrantMolarWeight *= 1000.0 / result.DirectExchangedElectrons.Sample;
                                             goto case ResultConcentrationUnit.mL;
                                         case ResultConcentrationUnit.ug_kg:
-                                        case ResultConcentrationUnit.ug_g:
+                                        case ResultConcentrationUnit.ugPerG:
                                         case ResultConcentrationUnit.ppb_m:
                                             titrantMolarWeight *= sampleMolarWeight * 1000.0 / result.DirectExchangedElectrons.Sample;
                                             goto case ResultConcentrationUnit.mL;
                                         case ResultConcentrationUnit.ng_kg:
                                             titrantMolarWeight *= 1000000.0 * sampleMolarWeight / result.DirectExchangedElectrons.Sample;
                                             goto case ResultConcentrationUnit.mL;
-                                        case ResultConcentrationUnit.mg_kg:
-                                        case ResultConcentrationUnit.ppm_m:
+                                        case ResultConcentrationUnit.mgPerKg:
+                                        case ResultConcentrationUnit.ppm:
                                             titrantMolarWeight *= sampleMolarWeight / result.DirectExchangedElectrons.Sample;
                                             goto case ResultConcentrationUnit.mL;
                                         case ResultConcentrationUnit.percent:
@@ -290,7 +290,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
                                         case ResultConcentrationUnit.mL:
                                         case ResultConcentrationUnit.uL:
                                         case ResultConcentrationUnit.mol:
-                                        case ResultConcentrationUnit.mol_kg:
+                                        case ResultConcentrationUnit.molPerKg:
                                             value = volume.TomL() * titrantConcentration.Value;
                                             if (mulByVolume)
                                             {
@@ -330,10 +330,10 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
 
                                     switch (excessConcentration.Unit)
                                     {
-                                        case TitrantUnit.mgmL:
+                                        case TitrantUnit.mgPermL:
                                             titrantMolarWeight = excessMolarWeight * 0.001;
                                             break;
-                                        case TitrantUnit.mol:
+                                        case TitrantUnit.molPerL:
                                             titrantMolarWeight = excessMolarWeight;
                                             break;
                                         case TitrantUnit.molmL:
@@ -351,10 +351,10 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
 
                                     switch (titrantConcentration.Unit)
                                     {
-                                        case TitrantUnit.mgmL:
+                                        case TitrantUnit.mgPermL:
                                             titrantMolarWeight = excessTitrantMolarWeight * 0.001;
                                             break;
-                                        case TitrantUnit.mol:
+                                        case TitrantUnit.molPerL:
                                             titrantMolarWeight = excessTitrantMolarWeight;
                                             break;
                                         case TitrantUnit.molmL:
@@ -399,31 +399,31 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
                                             titrantMolarWeight = sampleMolarWeight * 1000.0 / excessSampleMolarWeight;
                                             break;
                                         case ResultConcentrationUnit.mol:
-                                        case ResultConcentrationUnit.mol_kg:
+                                        case ResultConcentrationUnit.molPerKg:
                                             titrantMolarWeight = 1.0;
                                             break;
                                         case ResultConcentrationUnit.mmol:
-                                        case ResultConcentrationUnit.mmol_kg:
+                                        case ResultConcentrationUnit.mmolPerKg:
                                             titrantMolarWeight = 1000.0;
                                             break;
-                                        case ResultConcentrationUnit.mol_l:
+                                        case ResultConcentrationUnit.molPerL:
                                         case ResultConcentrationUnit.mol_g:
                                             titrantMolarWeight = 1.0 / excessSampleMolarWeight;
                                             break;
-                                        case ResultConcentrationUnit.mmol_l:
+                                        case ResultConcentrationUnit.mmolPerL:
                                         case ResultConcentrationUnit.mmol_g:
                                             titrantMolarWeight = 1000.0 / excessSampleMolarWeight;
                                             break;
-                                        case ResultConcentrationUnit.mg_l:
+                                        case ResultConcentrationUnit.mgPerL:
                                         case ResultConcentrationUnit.TInPPM:
-                                        case ResultConcentrationUnit.mg_kg:
-                                        case ResultConcentrationUnit.ppm_m:
+                                        case ResultConcentrationUnit.mgPerKg:
+                                        case ResultConcentrationUnit.ppm:
                                             titrantMolarWeight = sampleMolarWeight / excessSampleMolarWeight;
                                             break;
-                                        case ResultConcentrationUnit.ug_l:
+                                        case ResultConcentrationUnit.ugPerL:
                                         case ResultConcentrationUnit.ppb:
                                         case ResultConcentrationUnit.ug_kg:
-                                        case ResultConcentrationUnit.ug_g:
+                                        case ResultConcentrationUnit.ugPerG:
                                         case ResultConcentrationUnit.ppb_m:
                                             titrantMolarWeight = sampleMolarWeight * 1000.0 / excessSampleMolarWeight;
                                             break;
@@ -567,7 +567,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
             var titrantUsageType = concentrationManager.GetConcentrationUnit(method.TitrantUsageId);
             if (titrantUsageType == TitrantUnit.percent)
             {
-                outputUnit = sampleAmountIsMass ? StandardConcentrationUnit.Proc : StandardConcentrationUnit.ProcV;
+                outputUnit = sampleAmountIsMass ? StandardConcentrationUnit.percent : StandardConcentrationUnit.ProcV;
             }
 
             var result = method.Calculation.Results[0];
@@ -616,15 +616,15 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
             double titrantExchangeFactor;
             switch (outputUnit)
             {
-                case StandardConcentrationUnit.mgL:
+                case StandardConcentrationUnit.mgPerL:
                 case StandardConcentrationUnit.ppm:
                     titrantExchangeFactor = 1.0;
                     break;
-                case StandardConcentrationUnit.mmolL:
+                case StandardConcentrationUnit.mmolPerL:
                 case StandardConcentrationUnit.Procm:
                     titrantExchangeFactor = 0.001;
                     break;
-                case StandardConcentrationUnit.mgmL:
+                case StandardConcentrationUnit.mgPermL:
                 case StandardConcentrationUnit.percentStd_cm3:
                     titrantExchangeFactor = standardSolution.DirectExchangedElectrons.Standard;
                     break;
@@ -632,7 +632,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
                 case StandardConcentrationUnit.ProcStd_cm3:
                     titrantExchangeFactor = standardSolution.DirectExchangedElectrons.Standard * 0.001;
                     break;
-                case StandardConcentrationUnit.mol_l:
+                case StandardConcentrationUnit.molPerL:
                 case StandardConcentrationUnit.molT_cm3:
                     titrantExchangeFactor = standardSolution.DirectExchangedElectrons.Standard * 0.001 / sampleMolarWeight;
                     break;
@@ -641,7 +641,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
                 case StandardConcentrationUnit.ProcV:
                     titrantExchangeFactor = standardSolution.DirectExchangedElectrons.Standard / sampleMolarWeight;
                     break;
-                case StandardConcentrationUnit.Proc:
+                case StandardConcentrationUnit.percent:
                     titrantExchangeFactor = standardSolution.DirectExchangedElectrons.Standard * 10 / sampleMolarWeight;
                     break;
                 default:
@@ -656,13 +656,13 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
             ResultConcentrationUnit resultUnit;
             switch (titrantUsageType)
             {
-                case TitrantUnit.mol:
+                case TitrantUnit.molPerL:
                     titrantExchangeFactor /= standardSolution.DirectExchangedElectrons.Titrant;
-                    resultUnit = ResultConcentrationUnit.mol_l;
+                    resultUnit = ResultConcentrationUnit.molPerL;
                     break;
-                case TitrantUnit.mgmL:
+                case TitrantUnit.mgPermL:
                     titrantExchangeFactor *= 1000.0 / standardSolution.DirectExchangedElectrons.Titrant;
-                    resultUnit = ResultConcentrationUnit.mmol_l;
+                    resultUnit = ResultConcentrationUnit.mmolPerL;
                     break;
                 case TitrantUnit.ppm:
                     resultUnit = ResultConcentrationUnit.mol;
@@ -767,10 +767,10 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
 
             switch (titrantUsageType)
             {
-                case TitrantUnit.mol:
+                case TitrantUnit.molPerL:
                     titrantExchangeFactor /= standardSolution.DirectExchangedElectrons.Titrant;
                     break;
-                case TitrantUnit.mgmL:
+                case TitrantUnit.mgPermL:
                     titrantExchangeFactor *= 1000.0 / standardSolution.DirectExchangedElectrons.Titrant;
                     break;
                 case TitrantUnit.molmL:
