@@ -211,7 +211,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                                     }
 
                                     _pumpState = PumpingState.Filling;
-                                    StartPump(PumpId.Filling);
+                                    StartPump(PumpId.One);
                                     break;
                                 }
 
@@ -228,7 +228,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                                     }
 
                                     _pumpState = PumpingState.Emptying;
-                                    StartPump(PumpId.Emptying);
+                                    StartPump(PumpId.Two);
                                     break;
                                 }
 
@@ -298,7 +298,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                 _pumping = false;
             }
 
-            if (_activePump == PumpId.Filling)
+            if (_activePump == PumpId.One)
             {
                 _overflowManager.FillingStopped();
             }
@@ -319,7 +319,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
             _activePump = id;
             _pumpsContainer.StartPump(id);
             _pumping = true;
-            if (id == PumpId.Filling)
+            if (id == PumpId.One)
             {
                 _overflowManager.FillingStarted();
             }
@@ -329,9 +329,9 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
             }
 
             View.ArrowsUpVisible = false;
-            View.ArrowsRightVisible = id == PumpId.Emptying;
-            View.ArrowsLeftVisible = id == PumpId.Filling;
-            _seconds = id == PumpId.Filling ? MaximumSecurityTimeFillCell : MaximumSecurityTimeEmptyCell;
+            View.ArrowsRightVisible = id == PumpId.Two;
+            View.ArrowsLeftVisible = id == PumpId.One;
+            _seconds = id == PumpId.One ? MaximumSecurityTimeFillCell : MaximumSecurityTimeEmptyCell;
             View.SecurityTime = new TimeSpan(0, 0, _seconds);
             _pumpingTimer.Change(1000, 1000);
         }

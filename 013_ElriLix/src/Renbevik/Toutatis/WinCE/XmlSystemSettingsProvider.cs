@@ -124,7 +124,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE
             if (_stirrer == null)
                 return;
 
-            _stirrer.SelectStirrer(CurrentSettings.UsePropellerStirrer ? StirrerMode.PropellerStirrer : StirrerMode.MagneticStirrer);
+            _stirrer.SelectStirrer(CurrentSettings.UsePropellerStirrer ? StirrerMode.Propeller : StirrerMode.MagneticStirrer);
         }
     }
 }
