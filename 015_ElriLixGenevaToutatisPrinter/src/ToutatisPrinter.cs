@@ -29,7 +29,10 @@ namespace ElriLix.Geneva.Toutatis.Printer
             Connected,
             Error,
             Busy,
-            NoPrinter
+            NoPrinter,
+            NoPaper,
+            BatteryLow,
+            BatteryTooLow
         };
 
         public enum PrintState

@@ -12,6 +12,15 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
 
         private readonly ApplicationEditorContext _editorContext;
 
+        /// <summary>
+        /// The two choices of the list.
+        /// </summary>
+        private enum Choice
+        {
+            Yes,
+            No
+        }
+
         #endregion Fields 
 
         #region Constructors (1) 
@@ -36,7 +45,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
 
         protected override void InitializePresentation()
         {
-            Logger.Log(LoggerSeverity.Trace, LogCategory.NavigationUserInterface, "{0}.InitializePresentation", this);
+            Logger.Log(LoggerSeverity.Trace, LoggerCategory.Navigator, "{0}.InitializePresentation", this);
 
             HomeButtonState = true;
             View.SetTitleIcon(TitleIcon.Settings);
@@ -77,7 +86,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                     if (isValid == false)
                     {
                         View.ShowUserMessageBox(Resources.ApplicationEditorStringInputPresenterValueOutOfRange,
-                                                UserMessageBoxType.MessageBoxErrorYesNo);
+                                                UserMessageBoxType.MessageBoxErrorYesNo, null);
                     }
                     else
                     {

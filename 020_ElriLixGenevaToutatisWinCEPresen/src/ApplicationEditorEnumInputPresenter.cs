@@ -60,7 +60,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
             {
                 string choice = modifier.ChoiceList[i];
                 View.AddChoice(i, choice, ChoiceAppearence.Default);
-                if (choice == currentText) ((ISelectionView)View).ChoiceSelected = i;
+                if (choice == currentText) ((IListBoxSelectionView)View).ChoiceSelected = i;
             }
         }
 
@@ -89,7 +89,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                     bool error = !modifier.Verifier(text);
                     if (error)
                     {
-                        View.ShowUserMessageBox(Resources.ApplicationEditorStringInputPresenterValueOutOfRange, UserMessageBoxType.Error);
+                        View.ShowUserMessageBox(Resources.ApplicationEditorStringInputPresenterValueOutOfRange, UserMessageBoxType.Error, null);
                         break;
                     }
 

@@ -64,7 +64,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
             {
                 View.Minimum = iModifier.Minimum;
                 View.Maximum = iModifier.Maximum;
-                View.Resolution = Resolution.One;
+                View.Resolution = Resolution.OneDecimal;
             }
 
             DoublePropertyModifier dModifier = property.Modifier as DoublePropertyModifier;
@@ -76,7 +76,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                     View.Maximum = dModifier.Maximum;
                 }
 
-                View.Resolution = (dModifier.Resolution.HasValue) ? dModifier.Resolution.Value : Resolution.OneTenth;
+                View.Resolution = (dModifier.Resolution.HasValue) ? dModifier.Resolution.Value : Resolution.OneDecimal;
             }
         }
 

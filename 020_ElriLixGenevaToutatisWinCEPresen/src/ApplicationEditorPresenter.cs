@@ -52,7 +52,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
             DisplayApplicationProperties();
             if (_editorContext.DisplayExpertWarningMessage && _settings.OptionsExpertMode)
             {
-                View.ShowUserMessageBox(Resources.ApplicationEdit_ExpertModeWarningMessage, UserMessageBoxType.Ok);
+                View.ShowUserMessageBox(Resources.ApplicationEdit_ExpertModeWarningMessage, UserMessageBoxType.Ok, null);
                 _editorContext.DisplayExpertWarningMessage = false;
             }
         }
@@ -104,7 +104,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                         }
                         else
                         {                            
-                            View.ShowUserMessageBox(Resources.ApplicationEditorPresenterFailToSaveTheModificationOfTheApplication, UserMessageBoxType.Error);
+                            View.ShowUserMessageBox(Resources.ApplicationEditorPresenterFailToSaveTheModificationOfTheApplication, UserMessageBoxType.Error, null);
                         }
                     }
 

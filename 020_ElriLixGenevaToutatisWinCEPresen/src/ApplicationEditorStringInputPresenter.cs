@@ -1,7 +1,6 @@
 using System;
 using ElriLix.Geneva.Toutatis.WinCE.Business.Processes;
 using ElriLix.Geneva.Toutatis.WinCE.Presenters.Properties;
-using ElriLix.Geneva.Toutatis.WinCE.ProcessSteps;
 using ElriLix.Geneva.Toutatis.WinCE.Views;
 using ElriLix.Geneva.WinCE.Tools;
 

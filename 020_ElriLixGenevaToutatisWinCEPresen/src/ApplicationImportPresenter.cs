@@ -6,7 +6,6 @@ using ElriLix.Geneva.Toutatis.WinCE.Business.Processes;
 using ElriLix.Geneva.WinCE.Tools;
 using System.Globalization;
 using ElriLix.Geneva.Common.Data;
-using ElriLix.Geneva.Common.Exceptions;
 
 #endregion
 namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
@@ -128,7 +127,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
 
                if (listOfSelectItem.Count > 0)
                {
-                  DoActionAndDisplayInfoAndErrorMessages(Properties.Resources.ApplicationLoadWaitingMessage, LoadApplications, NavigationMode.Home);
+                  DoActionAndDisplayInfoAndErrorMessages(Properties.Resources.ApplicationLoadWaitingMessage, LoadApplications, NavigationMode.Home, NavigationProfile.None);
                }
                else
                {

@@ -2,9 +2,9 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
 {
     using System.Collections.Generic;
     using Business.Processes;
+    using ElriLix.Geneva.WinCE.Tools;
     using Common.Data;
     using Data;
-    using WinCE.Tools;
     using Properties;
     using Views;
 
@@ -55,7 +55,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                     {
                         Name = Resources.ApplicationEdit_Resolution,
                         Description = Resources.ApplicationEdit_TitrantNominalResolutionHelp,
-                        Modifier = new EnumPropertyModifier(() => currentTitrant.NominalConcentration.Resolution.GetDescription(), unit => currentTitrant.NominalConcentration.Resolution = (Resolution)EnumHelper.FromDescription(Resolution.Tenth, unit), null, EnumHelper.EnumerateDescription(Resolution.Tenth))
+                        Modifier = new EnumPropertyModifier(() => currentTitrant.NominalConcentration.Resolution.GetDescription(), unit => currentTitrant.NominalConcentration.Resolution = (Resolution)EnumHelper.FromDescription(Resolution.OneDecimal, unit), null, EnumHelper.EnumerateDescription(Resolution.OneDecimal))
                     });
 
                     if (!application.HasKfMethod())
@@ -64,7 +64,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                         {
                             Name = Resources.ApplicationEdit_Unit,
                             Description = Resources.ApplicationEdit_TitrantUnitHelp,
-                            Modifier = new EnumPropertyModifier(() => concentrationUnit, unit => currentTitrant.NominalConcentration.Unit = (TitrantUnit)EnumHelper.FromDescription(TitrantUnit.Molar, unit), null, currentTitrant.GetTitrantUnitsDescriptions())
+                            Modifier = new EnumPropertyModifier(() => concentrationUnit, unit => currentTitrant.NominalConcentration.Unit = (TitrantUnit)EnumHelper.FromDescription(TitrantUnit.molPerL, unit), null, currentTitrant.GetTitrantUnitsDescriptions())
                         });
                     }
                 }
@@ -115,8 +115,8 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                         Modifier = new EnumPropertyModifier(() => currentTitrant.Titer.Resolution.GetDescription(), unit =>
                             {
                                if(!TitrantIds.Contains(currentTitrant.UsageId))TitrantIds.Add(currentTitrant.UsageId);
-                                currentTitrant.Titer.Resolution = (Resolution)EnumHelper.FromDescription(Resolution.Tenth, unit);
-                            }, null, EnumHelper.EnumerateDescription(Resolution.Tenth))
+                                currentTitrant.Titer.Resolution = (Resolution)EnumHelper.FromDescription(Resolution.OneDecimal, unit);
+                            }, null, EnumHelper.EnumerateDescription(Resolution.OneDecimal))
                     });
                 }
 
@@ -203,7 +203,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                                 {
                                     Minimum = 0,
                                     Maximum = 999,
-                                    Resolution = Resolution.Full
+                                    Resolution = Resolution.TooManyDecimals
                                 },
                                 Unit = "s"
                             });
@@ -231,7 +231,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                                     {
                                         Minimum = 0,
                                         Maximum = 999,
-                                        Resolution = Resolution.Full
+                                        Resolution = Resolution.TooManyDecimals
                                     },
                                     Unit = "s"
                                 });
@@ -245,7 +245,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                                     {
                                         Minimum = 0,
                                         Maximum = 100,
-                                        Resolution = Resolution.Second
+                                        Resolution = Resolution.TwoDecimals
                                     },
                                     Unit = _volumeUnit
                                 });
@@ -325,7 +325,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                                     {
                                         Minimum = 0,
                                         Maximum = 1500,
-                                        Resolution = Resolution.Full
+                                        Resolution = Resolution.TooManyDecimals
                                     },
                                     Unit = "mV"
                                 });
@@ -339,7 +339,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                                     {
                                         Minimum = 0,
                                         Maximum = 800,
-                                        Resolution = Resolution.Full
+                                        Resolution = Resolution.TooManyDecimals
                                     },
                                     Unit = "mV"
                                 });
@@ -370,7 +370,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                                     {
                                         Minimum = 0.01,
                                         Maximum = 15,
-                                        Resolution = Resolution.Second
+                                        Resolution = Resolution.TwoDecimals
                                     },
                                     Unit = "mL/min"
                                 });
@@ -418,7 +418,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                                     {
                                         Minimum = 0,
                                         Maximum = 90,
-                                        Resolution = Resolution.Full
+                                        Resolution = Resolution.TooManyDecimals
                                     },
                                     Unit = "°"
                                 });
@@ -432,7 +432,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                                     {
                                         Minimum = 0,
                                         Maximum = 90,
-                                        Resolution = Resolution.Full
+                                        Resolution = Resolution.TooManyDecimals
                                     },
                                     Unit = "°"
                                 });
@@ -446,7 +446,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                                     {
                                         Minimum = 0,
                                         Maximum = 20,
-                                        Resolution = Resolution.Tenth
+                                        Resolution = Resolution.OneDecimal
                                     },
                                     Unit = _durationUnit
                                 });
@@ -460,7 +460,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                                     {
                                         Minimum = 0,
                                         Maximum = 50,
-                                        Resolution = Resolution.Tenth
+                                        Resolution = Resolution.OneDecimal
                                     },
                                     Unit = _durationUnit
                                 });
@@ -475,12 +475,12 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                                     {
                                         Minimum = 0,
                                         Maximum = 999999,
-                                        Resolution = Resolution.Full
+                                        Resolution = Resolution.TooManyDecimals
                                     },
                                     Unit = stabilityCriteriaUnit
                                 });
 
-                                if (incrementalAdditionParameters.AdditionMode.Equals(IncrementalAdditionMode.Fixed))
+                                if (incrementalAdditionParameters.AdditionMode.Equals(IncrementalAdditionMode.Monotonic))
                                 {
                                     titrantGroup_addStabilizationTest.Add(new EditableProperty
                                     {
@@ -491,7 +491,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                                         {
                                             Minimum = 0,
                                             Maximum = 2.50,
-                                            Resolution = Resolution.Ten_thousandth
+                                            Resolution = Resolution.FourDecimals
                                         },
                                         Unit = _volumeUnit
                                     });
@@ -507,7 +507,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                                         {
                                             Minimum = 0,
                                             Maximum = incrementalAdditionParameters.IncrementLimit.Maximum,
-                                            Resolution = Resolution.Ten_thousandth
+                                            Resolution = Resolution.FourDecimals
                                         },
                                         Unit = _volumeUnit
                                     });
@@ -521,7 +521,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                                         {
                                             Minimum = incrementalAdditionParameters.IncrementLimit.Minimum,
                                             Maximum = 2.50,
-                                            Resolution = Resolution.Ten_thousandth
+                                            Resolution = Resolution.FourDecimals
                                         },
                                         Unit = _volumeUnit
                                     });
@@ -558,7 +558,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                                     {
                                         Minimum = 0,
                                         Maximum = 9,
-                                        Resolution = Resolution.Full
+                                        Resolution = Resolution.TooManyDecimals
                                     }
                                 });
                           
@@ -617,7 +617,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                                         {
                                             Minimum = titrantOrdinateParameters.Scale.Minimum,
                                             Maximum = titrantOrdinateParameters.Scale.Maximum,
-                                            Resolution = Resolution.Second
+                                            Resolution = Resolution.TwoDecimals
                                         }
                                         : new DoublePropertyModifier(() => epDetectionParameters.EPOrdinates[copy].ToString(DisplayCulture)),
                                     Unit = titrantOrdinateParameters.Unit
@@ -641,7 +641,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                                     {
                                         Minimum = 0,
                                         Maximum = 999,
-                                        Resolution = Resolution.Thousandth
+                                        Resolution = Resolution.ThreeDecimals
                                     }
                                 });
 
@@ -678,7 +678,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                                     {
                                         Minimum = 0,
                                         Maximum = 9,
-                                        Resolution = Resolution.Tenth
+                                        Resolution = Resolution.OneDecimal
                                     }
                                 });
 
@@ -691,11 +691,11 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                                     {
                                         Minimum = 0,
                                         Maximum = 9,
-                                        Resolution = Resolution.Tenth
+                                        Resolution = Resolution.OneDecimal
                                     }
                                 });
 
-                                if (titrantMethod.Addition.TitrationDirection == TitrationDirection.Reverse)
+                                if (titrantMethod.Addition.TitrationDirection == TitrationDirection.Decreasing)
                                 {
                                     titrantGroup_addStabilizationTest.Add(new EditableProperty
                                     {
@@ -728,7 +728,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                                             {
                                                 Minimum = -9.9,
                                                 Maximum = angledetectionParameters.FlatDetection.LowDerivativeThreshold.Maximum,
-                                                Resolution = Resolution.Second
+                                                Resolution = Resolution.TwoDecimals
                                             }
                                         });
 
@@ -741,7 +741,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                                             {
                                                 Minimum = angledetectionParameters.FlatDetection.LowDerivativeThreshold.Minimum,
                                                 Maximum = 9.9,
-                                                Resolution = Resolution.Second
+                                                Resolution = Resolution.TwoDecimals
                                             }
                                         });
 
@@ -804,7 +804,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                                         {
                                             Name = Resources.ApplicationEdit_Resolution,
                                             Description = Resources.ApplicationEdit_TitrantResultResolutionHelp,
-                                            Modifier = new EnumPropertyModifier(() => resultCopy.Resolution.GetDescription(), resolution => resultCopy.Resolution = (Resolution)EnumHelper.FromDescription(Resolution.Tenth, resolution), null, EnumHelper.EnumerateDescription(Resolution.Tenth))
+                                            Modifier = new EnumPropertyModifier(() => resultCopy.Resolution.GetDescription(), resolution => resultCopy.Resolution = (Resolution)EnumHelper.FromDescription(Resolution.OneDecimal, resolution), null, EnumHelper.EnumerateDescription(Resolution.OneDecimal))
                                         });
                                         titrantGroup_addStabilizationTest.Add(new EditableProperty
                                         {
@@ -825,7 +825,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                                                 {
                                                     Minimum = 0,
                                                     Maximum = 999,
-                                                    Resolution = Resolution.Hundred_thousandth
+                                                    Resolution = Resolution.FiveDecimals
                                                 },
                                                 Unit = resultCopy.Unit.GetDescription()
                                             });
@@ -839,7 +839,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                                                 {
                                                     Minimum = 0,
                                                     Maximum = 999,
-                                                    Resolution = Resolution.Hundred_thousandth
+                                                    Resolution = Resolution.FiveDecimals
                                                 },
                                                 Unit = resultCopy.Unit.GetDescription()
                                             });
@@ -903,9 +903,9 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                                 Description = Resources.ApplicationEdit_TitrantStandardUnitHelp,
                                 Modifier = new EnumPropertyModifier(() => titrantMethod.StandardSolution.Amount.Unit.ToString(), unit =>
                                 {
-                                    titrantMethod.StandardSolution.Amount.Unit = (AmountUnit)EnumHelper.FromDescription(AmountUnit.Gram, unit);
+                                    titrantMethod.StandardSolution.Amount.Unit = (AmountUnit)EnumHelper.FromDescription(AmountUnit.g, unit);
                                     titrantMethod.StandardSolution.UpdateStandardConcentrationUnit(false);
-                                }, null, EnumHelper.EnumerateDescription(AmountUnit.Gram))
+                                }, null, EnumHelper.EnumerateDescription(AmountUnit.g))
                             });
                         }
 
@@ -916,8 +916,8 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                                 Name = Resources.ApplicationEdit_Resolution,
                                 Description = Resources.ApplicationEdit_TitrantStandardAmountResolutionHelp,
                                 Modifier = new EnumPropertyModifier(() => titrantMethod.StandardSolution.Amount.Resolution.GetDescription(),
-                                    unit => titrantMethod.StandardSolution.Amount.Resolution = (Resolution)EnumHelper.FromDescription(Resolution.Tenth, unit),
-                                    null, EnumHelper.EnumerateDescription(Resolution.Tenth))
+                                    unit => titrantMethod.StandardSolution.Amount.Resolution = (Resolution)EnumHelper.FromDescription(Resolution.OneDecimal, unit),
+                                    null, EnumHelper.EnumerateDescription(Resolution.OneDecimal))
                             });
                         }
 
@@ -931,7 +931,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                                 {
                                     Minimum = 0,
                                     Maximum = 1000,
-                                    Resolution = Resolution.Ten_thousandth
+                                    Resolution = Resolution.FourDecimals
                                 },
                             Unit = titrantMethod.StandardSolution.Amount.Unit.ToString()
                         });
@@ -946,7 +946,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                                 {
                                     Minimum = 0,
                                     Maximum = 1000,
-                                    Resolution = Resolution.Ten_thousandth
+                                    Resolution = Resolution.FourDecimals
                                 },
                             Unit = titrantMethod.StandardSolution.Amount.Unit.ToString()
                         });
@@ -971,8 +971,8 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                                 Name = Resources.ApplicationEdit_Unit,
                                 Description = Resources.ApplicationEdit_TitrantStandardConcentrationUnitHelp,
                                 Modifier = new EnumPropertyModifier(() => titrantMethod.StandardSolution.Concentration.Unit.GetDescription(),
-                                    unit => titrantMethod.StandardSolution.Concentration.Unit = (StandardConcentrationUnit)EnumHelper.FromDescription(StandardConcentrationUnit.Molar, unit),
-                                    null, titrantMethod.StandardSolution.Amount.Unit.GetStandardConcentrationUnitsDescriptions())
+                                    unit => titrantMethod.StandardSolution.Concentration.Unit = (StandardConcentrationUnit)EnumHelper.FromDescription(StandardConcentrationUnit.molPerL, unit),
+                                    null, titrantMethod.StandardSolution.Amount.Unit.GetStandardConcentrationUnitsDescriptions(titrantMethod.Addition is KFAdditionParameters))
                             });
                         }
 
@@ -983,8 +983,8 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                                 Name = Resources.ApplicationEdit_Resolution,
                                 Description = Resources.ApplicationEdit_TitrantStandardConcentrationResolutionHelp,
                                 Modifier = new EnumPropertyModifier(() => titrantMethod.StandardSolution.Concentration.Resolution.GetDescription(),
-                                    unit => titrantMethod.StandardSolution.Concentration.Resolution = (Resolution)EnumHelper.FromDescription(Resolution.Tenth, unit),
-                                    null, EnumHelper.EnumerateDescription(Resolution.Tenth))
+                                    unit => titrantMethod.StandardSolution.Concentration.Resolution = (Resolution)EnumHelper.FromDescription(Resolution.OneDecimal, unit),
+                                    null, EnumHelper.EnumerateDescription(Resolution.OneDecimal))
                             });
                         }
 
@@ -1023,7 +1023,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                                 {
                                     Minimum = 1,
                                     Maximum = 999,
-                                    Resolution = Resolution.Thousandth
+                                    Resolution = Resolution.ThreeDecimals
                                 },
                                 Unit = "g/mol"
                             });

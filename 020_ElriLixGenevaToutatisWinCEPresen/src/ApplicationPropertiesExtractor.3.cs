@@ -108,7 +108,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
 						Name = ApplicationEdit_CalibrationType,
                         Description = ApplicationEdit_CalibrationTypeHelp,
                         Modifier = expertMode
-                        ? new EnumPropertyModifier(() => conductivityCalibrationParameters.CalibrationType.GetDescription(), type => { conductivityCalibrationParameters.CalibrationType = EnumHelper.FromDescription(ConductivityCalibrationType.None, type); }, null, ConductivityCalibrationType.None.EnumerateDescription())
+                        ? new EnumPropertyModifier(() => conductivityCalibrationParameters.CalibrationType.GetDescription(), type => { conductivityCalibrationParameters.CalibrationType = (ConductivityCalibrationType)EnumHelper.FromDescription(ConductivityCalibrationType.Fixed, type); }, null, ConductivityCalibrationType.Fixed.EnumerateDescription())
 						: new EnumPropertyModifier(() => conductivityCalibrationParameters.CalibrationType.GetDescription())
 					});
 
@@ -139,10 +139,10 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
 							min => { conductivityCalibrationParameters.CellConstantLimit.Minimum = min; })
 						{
 							Maximum = conductivityCalibrationParameters.CellConstantLimit.Maximum,
-							Resolution = ElriLix.Geneva.WinCE.Tools.Resolution.Three
+							Resolution = ElriLix.Geneva.WinCE.Tools.Resolution.ThreeDecimals
 						}
                         : new DoublePropertyModifier(() => conductivityCalibrationParameters.CellConstantLimit.Minimum.ToString(DisplayCulture)),
-						Unit = CellConstantUnit.Kcm.GetDescription()
+						Unit = CellConstantUnit.PerCm.GetDescription()
 					});
 
 					electrodeSection.Add(new EditableProperty
@@ -155,10 +155,10 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
 							max => { conductivityCalibrationParameters.CellConstantLimit.Maximum = max; })
 						{
 							Minimum = conductivityCalibrationParameters.CellConstantLimit.Minimum,
-							Resolution = ElriLix.Geneva.WinCE.Tools.Resolution.Three
+							Resolution = ElriLix.Geneva.WinCE.Tools.Resolution.ThreeDecimals
 						}
                         : new DoublePropertyModifier(() => conductivityCalibrationParameters.CellConstantLimit.Maximum.ToString(DisplayCulture)),
-						Unit = CellConstantUnit.Kcm.GetDescription()
+						Unit = CellConstantUnit.PerCm.GetDescription()
 					});
 				}
 
@@ -196,7 +196,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
 						{
 							Minimum = 90,
 							Maximum = pHParameters.SlopeLimit.Maximum,
-							Resolution = ElriLix.Geneva.WinCE.Tools.Resolution.Zero
+							Resolution = ElriLix.Geneva.WinCE.Tools.Resolution.Integer
 						}
                         : new DoublePropertyModifier(() => pHParameters.SlopeLimit.Minimum.ToString(DisplayCulture)),
 						Unit = "%"
@@ -211,7 +211,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
 						{
 							Minimum = pHParameters.SlopeLimit.Minimum,
 							Maximum = 110,
-							Resolution = ElriLix.Geneva.WinCE.Tools.Resolution.Zero
+							Resolution = ElriLix.Geneva.WinCE.Tools.Resolution.Integer
 						}
                         : new DoublePropertyModifier(() => pHParameters.SlopeLimit.Maximum.ToString(DisplayCulture)),
 						Unit = "%"
@@ -228,7 +228,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
 						{
 							Minimum = -120,
 							Maximum = pHParameters.OffsetLimit.Maximum,
-							Resolution = ElriLix.Geneva.WinCE.Tools.Resolution.Two
+							Resolution = ElriLix.Geneva.WinCE.Tools.Resolution.TwoDecimals
 						}
                         : new DoublePropertyModifier(() => pHParameters.OffsetLimit.Minimum.ToString(DisplayCulture)),
 						Unit = "mV"
@@ -243,7 +243,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
 						{
 							Minimum = pHParameters.OffsetLimit.Minimum,
 							Maximum = 120,
-							Resolution = ElriLix.Geneva.WinCE.Tools.Resolution.Two
+							Resolution = ElriLix.Geneva.WinCE.Tools.Resolution.TwoDecimals
 						}
                         : new DoublePropertyModifier(() => pHParameters.OffsetLimit.Maximum.ToString(DisplayCulture)),
 						Unit = "mV"
@@ -265,24 +265,24 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
 						Name = ApplicationEdit_CalibrationType,
                         Description = ApplicationEdit_CalibrationTypeHelp,
                         Modifier = expertMode
-                        ? new EnumPropertyModifier(() => pHParameters.CalibrationType.GetDescription(), type => { pHParameters.CalibrationType = EnumHelper.FromDescription(pHCalibrationType.ManualOrMultiTouchscreen, type); }, null, pHCalibrationType.ManualOrMultiTouchscreen.EnumerateDescription())
+                        ? new EnumPropertyModifier(() => pHParameters.CalibrationType.GetDescription(), type => { pHParameters.CalibrationType = (pHCalibrationType)EnumHelper.FromDescription(pHCalibrationType.Manual, type); }, null, pHCalibrationType.Manual.EnumerateDescription())
 						: new EnumPropertyModifier(() => pHParameters.CalibrationType.GetDescription())
 					});
 
-					if (pHParameters.CalibrationType == pHCalibrationType.AutomaticWithoutChangeAsPerOriginalName)
+					if (pHParameters.CalibrationType == pHCalibrationType.Auto)
 					{
 						electrodeSection.Add(new EditableProperty
 						{
 							Name = ApplicationEdit_BufferSet,
 							Description = ApplicationEdit_BufferSetHelp + Environment.NewLine + ApplicationEdit_BufferSetHelpPart2 + pHParameters.BufferSet.GetDescription(),
 							Modifier = new EnumPropertyModifier(() => currentBufferShortDescription,
-								@set => { pHParameters.BufferSet = EnumHelper.FromDescription(pHBufferSet.Merck_4, @set); }, null, pHBufferSet.Merck_4.EnumerateDescription())
+								@set => { pHParameters.BufferSet = (pHBufferSet)EnumHelper.FromDescription(pHBufferSet.DIN, @set); }, null, pHBufferSet.DIN.EnumerateDescription())
 						});
 					}
 				}
 
 				int i;
-				if (expertMode && (pHParameters != null) && (pHParameters.CalibrationType == pHCalibrationType.ManualOrMultiTouchscreen))
+				if (expertMode && (pHParameters != null) && (pHParameters.CalibrationType == pHCalibrationType.Manual))
 				{
 					electrodeSection.Add(new EditableProperty
 					{
@@ -299,7 +299,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
 						{
 							Name = String.Format(DisplayCulture, "{0} #{1}", ApplicationEdit_FixedBufferType, copy + 1),
                             Description = ApplicationEdit_FixedBufferTypeHelp,
-                            Modifier = new EnumPropertyModifier(() => pHParameters.FixedBufferTypes[copy].GetDescription(), type => { pHParameters.FixedBufferTypes[copy] = EnumHelper.FromDescription(pHBufferType.DIN8519, type); }, null, pHBufferType.DIN8519.EnumerateDescription())
+                            Modifier = new EnumPropertyModifier(() => pHParameters.FixedBufferTypes[copy].GetDescription(), type => { pHParameters.FixedBufferTypes[copy] = (pHBufferType)EnumHelper.FromDescription(pHBufferType.DIN4, type); }, null, pHBufferType.DIN4.EnumerateDescription())
 						});
 					}
 				}
@@ -314,10 +314,10 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
 						{
 							Name = ApplicationEdit_TemperatureCompensationType,
 							Description = DescriptionTemperatureCompensation(conductivityMeasurementParameters.TemperatureCompensationType),
-							Modifier = new EnumPropertyModifier(() => conductivityMeasurementParameters.TemperatureCompensationType.GetDescription(), comp => { conductivityMeasurementParameters.TemperatureCompensationType = EnumHelper.FromDescription(ConductivityTemperatureCompensationType.LinearTemperatureCompensation, comp); }, null, ConductivityTemperatureCompensationType.LinearTemperatureCompensation.EnumerateDescription())
+							Modifier = new EnumPropertyModifier(() => conductivityMeasurementParameters.TemperatureCompensationType.GetDescription(), comp => { conductivityMeasurementParameters.TemperatureCompensationType = (ConductivityTemperatureCompensationType)EnumHelper.FromDescription(ConductivityTemperatureCompensationType.Linear, comp); }, null, ConductivityTemperatureCompensationType.Linear.EnumerateDescription())
 						});
 
-						if (conductivityMeasurementParameters.TemperatureCompensationType == ConductivityTemperatureCompensationType.LinearTemperatureCompensation)
+						if (conductivityMeasurementParameters.TemperatureCompensationType == ConductivityTemperatureCompensationType.Linear)
 						{
 							electrodeSection.Add(new EditableProperty
 							{
@@ -327,7 +327,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
 								{
 									Minimum = 0,
 									Maximum = 999,
-									Resolution = ElriLix.Geneva.WinCE.Tools.Resolution.One
+									Resolution = ElriLix.Geneva.WinCE.Tools.Resolution.OneDecimal
 								},
 								Unit = "%/°C"
 							});
@@ -339,7 +339,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
 								{
 									Minimum = 0,
 									Maximum = 999,
-									Resolution = ElriLix.Geneva.WinCE.Tools.Resolution.One
+									Resolution = ElriLix.Geneva.WinCE.Tools.Resolution.OneDecimal
 								},
 								Unit = TemperatureUnit.Celsius.GetDescription()
 							});

@@ -28,7 +28,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                             delegate(string value)
                         {
                             method.ActiveOnSampleAnalysis = value == Resources.ApplicationEdit_Start;
-                        }, null, EnumHelper.EnumerateDescription(ExcessTitrantAdditionTime.OnModeStart))
+                        }, null, EnumHelper.EnumerateDescription(ExcessTitrantAdditionTime.Start))
                     });
                 }
                 else

@@ -1,16 +1,10 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using ElriLix.Geneva.Common.Business;
 using ElriLix.Geneva.Common.Data;
-using ElriLix.Geneva.Net.Sntp.Services;
 using ElriLix.Geneva.Toutatis.WinCE.Data;
 using ElriLix.Geneva.WinCE.Tools;
-using ElriLix.Geneva.Toutatis.WinCE.Business.PrintReport;
-using ElriLix.Geneva.Toutatis.WinCE.Business.PrintReport.Parse;
 using ElriLix.Geneva.Toutatis.WinCE.Presenters.Properties;
-using ElriLix.Geneva.Toutatis.Hardware.Drawer;
-using ElriLix.Geneva.WinCE.Tools.Log;
 
 namespace ElriLix.Geneva.Toutatis.WinCE.Presenters {
   internal static partial class ApplicationPropertiesExtractor {
@@ -45,7 +39,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters {
                                                             delay => method.Addition.Delay = delay) {
                                                               Minimum = 0,
                                                               Maximum = 999,
-                                                              Resolution = Resolution.NoDecimal,
+                                                              Resolution = Resolution.Integer,
                                                             },
                       Unit = "s"
                     });
@@ -58,8 +52,8 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters {
                       Name = Resources.ApplicationEdit_TitrationAddtionMode,
                       Description = Resources.ApplicationEdit_TitrationAddtionModeHelp,
                       Modifier = new EnumPropertyModifier(() => additionParameters.AdditionMode.GetDescription(),
-                                                          type => additionParameters.AdditionMode = (IncrementalAdditionMode) IncrementalAdditionMode.Smart.FromDescription(type),
-                                                          null, IncrementalAdditionMode.Smart.EnumerateDescription())
+                                                          type => additionParameters.AdditionMode = (IncrementalAdditionMode) IncrementalAdditionMode.Dynamic.FromDescription(type),
+                                                          null, IncrementalAdditionMode.Dynamic.EnumerateDescription())
                     });
 
         if (kfAdditionParameters == null) {
@@ -133,7 +127,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters {
                                                             endPoint => kfAdditionParameters.EndPoint = endPoint) {
                                                               Minimum = 0,
                                                               Maximum = 1500,
-                                                              Resolution = Resolution.NoDecimal
+                                                              Resolution = Resolution.Integer
                                                             },
                       Unit = "mV"
                     });
@@ -144,7 +138,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters {
                                                             band => kfAdditionParameters.ProportionalBand = band) {
                                                               Minimum = 0,
                                                               Maximum = 800,
-                                                              Resolution = Resolution.NoDecimal
+                                                              Resolution = Resolution.Integer
                                                             },
                       Unit = "mV"
                     });
@@ -209,7 +203,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters {
                                                             minimum => deProperties.RegulationSlopeAngle.Minimum = minimum) {
                                                               Minimum = 0,
                                                               Maximum = 90,
-                                                              Resolution = Resolution.NoDecimal
+                                                              Resolution = Resolution.Integer
                                                             },
                       Unit = "°"
                     });
@@ -220,7 +214,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters {
                                                             maximum => deProperties.RegulationSlopeAngle.Maximum = maximum) {
                                                               Minimum = 0,
                                                               Maximum = 90,
-                                                              Resolution = Resolution.NoDecimal
+                                                              Resolution = Resolution.Integer
                                                             },
                       Unit = "°"
                     });
@@ -256,12 +250,12 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters {
                                                             stabilityCriteria => deProperties.StabilityCriteria = stabilityCriteria) {
                                                               Minimum = 0,
                                                               Maximum = 999999,
-                                                              Resolution = Resolution.NoDecimal
+                                                              Resolution = Resolution.Integer
                                                             },
                       Unit = unit
                     });
 
-          if (deProperties.AdditionMode == IncrementalAdditionMode.Fast) {
+          if (deProperties.AdditionMode == IncrementalAdditionMode.Dynamic) {
             group.Add(new EditableProperty {
                         Name = Resources.ApplicationEdit_AdditionIncrementSize,
                         Description = Resources.ApplicationEdit_AdditionIncrementSizeHelp,
@@ -312,8 +306,8 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters {
                   Modifier = !expertMode || modelParameters.ModelName.Contains("AT11") || backTitrationtitrant == null
                                ? new EnumPropertyModifier(() => method.BackTitration.Type.GetDescription())
                                : new EnumPropertyModifier(() => method.BackTitration.Type.GetDescription(),
-                                                          type => method.BackTitration.Type = (BackTitrationType) BackTitrationType.Normal.FromDescription(type),
-                                                          null, BackTitrationType.Normal.EnumerateDescription())
+                                                          type => method.BackTitration.Type = (BackTitrationType) BackTitrationType.Manual.FromDescription(type),
+                                                          null, BackTitrationType.Manual.EnumerateDescription())
                 });
         group.Add(new EditableProperty {
                   Name = Resources.ApplicationEdit_BackTitrationExcessVol,
@@ -366,10 +360,10 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters {
                     Modifier =
                       new EnumPropertyModifier(() => method.BackTitration.ManualTitrant.NominalConcentration.Unit.GetDescription(),
                                                unit => method.BackTitration.ManualTitrant.NominalConcentration.Unit =
-                                                       (TitrantUnit) TitrantUnit.MilligramsPerMilliliter.FromDescription(unit), null,
+                                                       (TitrantUnit) TitrantUnit.mgPermL.FromDescription(unit), null,
                                                kfAdditionParameters != null
-                                                 ? TitrantUnit.MilligramsPerMilliliter.EnumerateDescription()
-                                                 : AutomaticTitratorOnlyTitrantUnit.MilligramsPerMilliliter.EnumerateDescription())
+                                                 ? TitrantUnit.mgPermL.EnumerateDescription()
+                                                 : AutomaticTitratorOnlyTitrantUnit.mgPermL.EnumerateDescription())
                     });
           }
           group.Add(new EditableProperty {
@@ -564,7 +558,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters {
                                                   }
                   });
 
-          if (method.Addition.TitrationDirection == TitrationDirection.Add) {
+          if (method.Addition.TitrationDirection == TitrationDirection.Increasing) {
             group.Add(new EditableProperty {
               Name = Resources.ApplicationEdit_FlatActive,
               Description = Resources.ApplicationEdit_FlatActiveHelp,
@@ -800,7 +794,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters {
                       Name = Resources.ApplicationEdit_ResultUnit.FormatWithCulture(index),
                       Description = Resources.ApplicationEdit_ResultUnitHelp,
                       Modifier = new EnumPropertyModifier(() => copy.Unit.GetDescription(), unit => copy.Unit =
-                                                                                                    (ResultConcentrationUnit) ResultConcentrationUnit.Volume.FromDescription(unit), null,
+                                                                                                    (ResultConcentrationUnit) ResultConcentrationUnit.mL.FromDescription(unit), null,
                                                           solution.Amount.Unit.GetResultUnitsDescriptions(kfAdditionParameters != null))
                     });
         }
@@ -810,7 +804,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters {
                       Name = Resources.ApplicationEdit_ResultUnit.FormatWithCulture(index),
                       Description = Resources.ApplicationEdit_ResultUnitHelp,
                       Modifier = new EnumPropertyModifier(() => copy.Unit.GetDescription(), unit => copy.Unit =
-                                                                                                    (ResultConcentrationUnit) ResultConcentrationUnit.Volume
+                                                                                                    (ResultConcentrationUnit) ResultConcentrationUnit.mL
                                                                                                       .FromDescription(unit), null,
                                                           solution.Amount.Unit.GetResultUnitsDescriptions(kfAdditionParameters != null))
                     });

@@ -49,7 +49,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
 					{
 						Minimum = minimumValue,
                         Maximum = maximumValue,
-                        Resolution = Resolution.Range0010000
+                        Resolution = Resolution.FourDecimals
 					},
                     Unit = criteriaUnit
 				});
@@ -105,9 +105,9 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                                     Name = string.Format(DisplayCulture, Resources.ApplicationEdit_ResultResolution, 1),
 									Description = Resources.ApplicationEdit_ResultResolutionHelp,
 									Modifier = new EnumPropertyModifier(() => result.Resolution.GetDescription(),
-                                                                        unit => result.Resolution = (Resolution)((Resolution.Auto).FromDescription(unit)),
+                                                                        unit => result.Resolution = (Resolution)((Resolution.TooManyDecimals).FromDescription(unit)),
                                                                         null,
-																		EnumHelper.EnumerateDescription(Resolution.Auto))
+																		EnumHelper.EnumerateDescription(Resolution.TooManyDecimals))
 								});
 				}
 				group.Add(new EditableProperty
@@ -201,15 +201,15 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                     Description = Resources.ApplicationEdit_PredoseTypeHelp,
                     Modifier = new EnumPropertyModifier(
                         () => method.Addition.Predose.Type.GetDescription(),
-                        type => method.Addition.Predose.Type = (PredoseType)((PredoseType.DropCount).FromDescription(type)), 
+                        type => method.Addition.Predose.Type = (PredoseType)((PredoseType.None).FromDescription(type)), 
                         null, 
-                        PredoseType.DropCountVolume.EnumerateDescription()),
+                        PredoseType.Volume.EnumerateDescription()),
                     Unit = String.Empty
                 });
             }
             switch (method.Addition.Predose.Type)
             {
-                case PredoseType.DropCountVolume:
+                case PredoseType.Volume:
                     group.Add(new EditableProperty
                     {
                         Name = Resources.ApplicationEdit_PredoseVolume,
@@ -218,12 +218,12 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                                    {
                                        Minimum = 0.0,
                                        Maximum = method.Addition.StopMode.MaximumVolume,
-                                       Resolution = Resolution.Range0001000
+                                       Resolution = Resolution.ThreeDecimals
                                    },
                         Unit = _volumeUnit
                     });
                     break;
-                case PredoseType.DropCountOrdinate:
+                case PredoseType.Ordinate:
                     group.Add(new EditableProperty
                               {
                                   Name = Resources.ApplicationEdit_PredoseOrdinate,
@@ -256,7 +256,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                                           {
                                               Minimum = 0.01,
                                               Maximum = 40.0,
-                                              Resolution = Resolution.Range0000100
+                                              Resolution = Resolution.TwoDecimals
                                           },
                                       Unit = "mL/min"
                                   });
@@ -273,7 +273,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
 					return Resources.ApplicationEdit_TemperatureCompensationTypeLinearHelp;
 				case ConductivityTemperatureCompensationType.NaturalWater25C:
 					return Resources.ApplicationEdit_TemperatureCompensationTypeNaturalWater25CHelp;
-				case ConductivityTemperatureCompensationType.NaturalWater20C:
+				case ConductivityTemperatureCompensationType.NaturalWaterGermanDrinkingWaterRegulation20C:
 					return Resources.ApplicationEdit_TemperatureCompensationTypeNaturalWater20CHelp;
 				default:
 					return Resources.ApplicationEdit_TemperatureCompensationTypeNoneHelp;

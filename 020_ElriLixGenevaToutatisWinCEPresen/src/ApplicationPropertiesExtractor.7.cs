@@ -48,8 +48,8 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                 });
                 if (expertMode)
                 {
-                    Amount standardConcentration = new Amount { Unit = AmountUnit.MilligramPerLitre };
-                    standardConcentration.Unit.GetStandardConcentrationUnitsDescriptions();
+                    Amount standardConcentration = new Amount { Unit = AmountUnit.mg };
+                    standardConcentration.Unit.GetStandardConcentrationUnitsDescriptions(false);
                     groupBase.Add(new EditableProperty
                     {
                         Name = Resources.ApplicationEdit_Unit,
@@ -57,16 +57,16 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                         Modifier = new EnumPropertyModifier(() => calVolume.SolutionConcentration.Unit.GetDescription(),
                                                             unit => calVolume.SolutionConcentration.Unit = (StandardConcentrationUnit)EnumHelper.FromDescription(StandardConcentrationUnit.Bq, unit),
                                                             null,
-                                                            standardConcentration.Unit.GetStandardConcentrationUnitsDescriptions())
+                                                            standardConcentration.Unit.GetStandardConcentrationUnitsDescriptions(false))
                     });
                     groupBase.Add(new EditableProperty
                     {
                         Name = Resources.ApplicationEdit_Resolution,
                         Description = Resources.ApplicationEdit_TitrantStandardConcentrationResolutionHelp,
                         Modifier = new EnumPropertyModifier(() => calVolume.SolutionConcentration.Resolution.GetDescription(),
-                                                            unit => calVolume.SolutionConcentration.Resolution = (Resolution)EnumHelper.FromDescription(Resolution.High, unit),
+                                                            unit => calVolume.SolutionConcentration.Resolution = (Resolution)EnumHelper.FromDescription(Resolution.TooManyDecimals, unit),
                                                             null,
-                                                            EnumHelper.EnumerateDescription(Resolution.High))
+                                                            EnumHelper.EnumerateDescription(Resolution.TooManyDecimals))
                     });
                 }
             }

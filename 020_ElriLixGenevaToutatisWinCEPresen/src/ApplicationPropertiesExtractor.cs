@@ -27,8 +27,8 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
         IModelParameters modelParameters, IResultsRepository repository, SystemSettings settings)
         {
             // Possible values to the units
-            _volumeUnit = EnumHelper.GetDescription(VolumeUnit.Milliliter);
-            _durationUnit = EnumHelper.GetDescription(DurationUnit.Second);
+            _volumeUnit = EnumHelper.GetDescription(VolumeUnit.mL);
+            _durationUnit = EnumHelper.GetDescription(DurationUnit.s);
 
             List<PropertiesGroup> result = new List<PropertiesGroup>();
 
@@ -123,7 +123,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                     {
                         // This is set before the list is regenerated in the viewmodel to be able to update
                         // results units if needed
-                        sample.Amount.Unit = (AmountUnit)EnumHelper.FromDescription(AmountUnit.Milliliter, unit);
+                        sample.Amount.Unit = (AmountUnit)EnumHelper.FromDescription(AmountUnit.mL, unit);
                         foreach (var method in application.Methods)
                         {
                             var titrationMethod = method as TitrationMethod;
@@ -138,7 +138,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                                 resultParameter.UpdateResultUnit(sample, titrationMethod.Addition is KFAdditionParameters);
                             }
                         }
-                    }, null, EnumHelper.EnumerateDescription(AmountUnit.Milliliter))
+                    }, null, EnumHelper.EnumerateDescription(AmountUnit.mL))
                 });
 
                 // Min acceptance
@@ -151,7 +151,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                     {
                         Minimum = 0,
                         Maximum = 250,
-                        Resolution = Resolution.Resolution0_0001
+                        Resolution = Resolution.FourDecimals
                     },
                     Unit = unit
                 });
@@ -166,7 +166,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                     {
                         Minimum = 0,
                         Maximum = 250,
-                        Resolution = Resolution.Resolution0_0001
+                        Resolution = Resolution.FourDecimals
                     },
                     Unit = unit
                 });
@@ -176,8 +176,8 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                     Name = Resources.ApplicationEdit_Resolution,
                     Description = Resources.ApplicationEdit_SampleResolutionHelp,
                     Modifier = new EnumPropertyModifier(() => EnumHelper.GetDescription(sample.Amount.Resolution),
-                                                        unit => sample.Amount.Resolution = (Resolution)EnumHelper.FromDescription(Resolution.Resolution0_1, unit),
-                                                        null, EnumHelper.EnumerateDescription(Resolution.Resolution0_1))
+                                                        unit => sample.Amount.Resolution = (Resolution)EnumHelper.FromDescription(Resolution.OneDecimal, unit),
+                                                        null, EnumHelper.EnumerateDescription(Resolution.OneDecimal))
 
                 });
             }

@@ -46,7 +46,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
         protected override void InitializePresentation()
         {
             Logger.Log(LoggerSeverity.Information, string.Format(CultureInfo.InvariantCulture,"{0} - InitializePresentation", this),
-                       LogCategory.NavigationUserInterface);
+                       LoggerCategory.Navigator);
             HomeButtonState = true;
             View.Text = Resources.ApplicationSettingsActionTitle;
             View.SetTitleIcon(TitleIcon.Settings);

@@ -89,7 +89,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                                                                       View.DescriptionStatus = StatusIndicator.Connected;
                                                                   }, args);
                         }
-                        else if (weight.BalanceConnectionStatus == BalanceStatus.NotConnected)
+                        else if (weight.BalanceConnectionStatus == BalanceStatus.Disconnected)
                         {
                             View.SynchronizationContext.Post(o => {
                                                                       View.WeightFromBalance = Resources.EmptyString;
@@ -100,7 +100,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                                                                       View.ResponseFromBalance = Resources.EmptyString;
                                                                   }, args);
                         }
-                        else if (weight.BalanceConnectionStatus == BalanceStatus.NotRecognized)
+                        else if (weight.BalanceConnectionStatus == BalanceStatus.WrongFormat)
                         {
                             View.SynchronizationContext.Post(o => {
                                                                       View.ResponseFromBalance = weight.RawWeight;

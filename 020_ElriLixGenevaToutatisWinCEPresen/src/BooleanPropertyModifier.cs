@@ -8,7 +8,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
 {
     public class BooleanPropertyModifier : PropertyModifierBase<bool>
     {
-        public BooleanPropertyModifier(Func<string> getter, Action<bool> setter, Func<bool, bool> verifier)
+        public BooleanPropertyModifier(Func<string> getter, Action<bool> setter, Func<bool, bool> verifier = null)
         {
             Getter = getter;
             Setter = setter;

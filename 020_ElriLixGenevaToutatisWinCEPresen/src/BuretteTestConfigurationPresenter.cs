@@ -46,7 +46,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
         }
         protected override void InitializePresentation()
         {
-            Logger.Log(LoggerSeverity.Debug, LoggerCategory.Nav, "{0}.InitializePresentation", this);
+            Logger.Log(LoggerSeverity.Debug, LoggerCategory.Navigator, "{0}.InitializePresentation", this);
 
           
             HomeButtonState = true;
@@ -73,7 +73,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
             int indexSection;
             foreach (var propertyGroup in _syringeTestProperties)
             {
-                indexSection = View.AddSection(propertyGroup.Name, TypeOfPropertyGroup1.Standard);
+                indexSection = View.AddSection(propertyGroup.Name, TypeOfPropertyGroup1.QC);
                 foreach (var property in propertyGroup)
                 {
                     View.AddItem(indexSection, property.Name, property.Modifier.TextValue, property.Unit, !property.Modifier.IsReadOnly);

@@ -18,7 +18,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
 
         protected override void InitializePresentation()
         {
-            this.Logger.Log(Geneva.WinCE.Tools.LoggerSeverity.Information, CurrentActionCategory, "{0}.InitializePresentation", this);
+            this.Logger.Log(Geneva.WinCE.Tools.LoggerSeverity.Information, LoggerCategory.Navigator, "{0}.InitializePresentation", this);
 
             this.View.Text = Properties.Resources.ElectrodeCalibration;
             this.View.SetTitleIcon(TitleIcon.WellDissolvedIcon);

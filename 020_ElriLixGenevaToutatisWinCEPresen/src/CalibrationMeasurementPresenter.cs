@@ -84,7 +84,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters {
         /// </summary>
         protected override void InitializePresentation()
         {
-            this.Logger.Log(LoggerSeverity.Information, TraceCategories.Navigation, "{0}.InitializePresentation", this);
+            this.Logger.Log(LoggerSeverity.Information, LoggerCategory.Navigator, "{0}.InitializePresentation", this);
 
             // Track state of home button
             this.HomeButtonState = false;
@@ -204,7 +204,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters {
                             case MeasureStatus.Stable:
                                 indicator = StatusIndicator.Stable;
                                 break;
-                            case MeasureStatus.InProgress:
+                            case MeasureStatus.Measuring:
                                 indicator = StatusIndicator.None;
                                 break;
                             default:
@@ -219,7 +219,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters {
 
                     this.View.StatusIndicator = indicator;
 
-                    if (measurement.StabilityStatus == MeasureStatus.End)
+                    if (measurement.StabilityStatus == MeasureStatus.Stable)
                     {
                         Player.PlaySound(SoundId.MeasureEnd);
                     }

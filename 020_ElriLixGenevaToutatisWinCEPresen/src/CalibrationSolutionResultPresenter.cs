@@ -56,7 +56,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
             }
             else
             {
-                _status = currentCalibrationSolution.MeasurementQuality == Quality.Normal ? StatusIndicator.Good : StatusIndicator.Weak;
+                _status = currentCalibrationSolution.MeasurementQuality == Quality.Good ? StatusIndicator.Good : StatusIndicator.Weak;
             }
 
             var infoLine1 = new List<string>
@@ -106,7 +106,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
 
             if (_play)
             {
-                Player.PlaySound( Geneva.Common.Services.SoundId.Alarm );
+                Player.PlaySound( Geneva.Common.Services.SoundId.ErrorAlarm );
             }
         }
 

@@ -31,7 +31,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                 throw new InvalidOperationException("Context's Current Operation Worker is a null reference");
             }
             _currentUser = settings.SelectedUser.ToString();
-            _duration = new Duration(0.0, DurationUnit.Minute);
+            _duration = new Duration(0.0, DurationUnit.min);
             _temperatureUnit = settings.TemperatureUnit;
             _temperature = new Celsius(0.0);
             _canSkip = false;
@@ -65,7 +65,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
             }
             View.SampleAnalysisType = _context.SampleAnalysisType;
             View.Solution = _context.Solution == null ? string.Empty :
-                                _context.SampleAnalysisType == SampleAnalysisType.KFSampleBlank ? 
+                                _context.SampleAnalysisType == SampleAnalysisType.DefineBlank ? 
                                     ((Sample)_context.Solution).ToStringAsBlank() :
                                     _context.Solution.ToString();
 

@@ -56,7 +56,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
             {
                 View.SelectionMessage = string.Empty;
                 var message = string.Format(CultureInfo.CurrentCulture, "\r\n{0}", Resources.CleanPtPtPutInDilute);
-                View.ShowUserMessageBox(message, UserMessageBoxType.YesNo);
+                View.ShowUserMessageBox(message, UserMessageBoxType.YesNo, null);
                 _cleaningElectrodeData.SelectedSmartProbe = _probesPtPt[0];
 
                 Thread cleanTimer = new Thread(DelayForContinue);

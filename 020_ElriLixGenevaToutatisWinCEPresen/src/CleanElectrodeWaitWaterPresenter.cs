@@ -9,13 +9,7 @@
 namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
 {
     using System.Globalization;
-    using Common.Behaviors;
     using Common.Data;
-    using Dto;
-    using ElriLix.Geneva.CommonData;
-    using ElriLix.Geneva.CommonServices.Communication;
-    using ElriLix.Geneva.CommonServices.Dal;
-    using ElriLix.Geneva.Toutatis.WinCE.Behaviors;
     using ElriLix.Geneva.Toutatis.WinCE.Business.Processes;
     using ElriLix.Geneva.Toutatis.WinCE.Data;
     using Properties;

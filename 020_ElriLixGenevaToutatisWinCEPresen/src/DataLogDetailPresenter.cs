@@ -59,7 +59,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
             View.SetTitleIcon(TitleIcon.Results);
             View.Text = Resources.DataLogViewTitle;
 
-            if (_repository.Filter.ResultType == ResultType.Syringe)
+            if (_repository.Filter.ResultType == ResultType.SyringeVerification)
             {
                 var syringeTestResults = _syringeVerificationResultsRepository.GetSyringeResultsByIdForDetaildatalog(
                     _syringeVerificationResultsRepository.SelectedResultId);
@@ -89,30 +89,30 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
 
                     switch (_syringeTestConfigurationProvider.CurrentSettings.VolumeUnit)
                     {
-                        case SyringeVolumeUnit.Percentage:
+                        case SyringeVolumeUnit.Percent:
                             View.AddTitle(Resources.DataLogSyringeDetailFinal +
                                           (syringeTestResult.CurrentVolume/size*100) +
                                           EnumHelper.GetDescription(_syringeTestConfigurationProvider.CurrentSettings.VolumeUnit));
                             break;
-                        case SyringeVolumeUnit.Microlitres:
+                        case SyringeVolumeUnit.mL:
                             View.AddTitle(Resources.DataLogSyringeDetailFinal + syringeTestResult.CurrentVolume +
                                           _syringeTestConfigurationProvider.CurrentSettings.VolumeUnit);
                             break;
                     }
                     View.AddPairs(1, Resources.DatalogAverageMeasurement,
-                        ResolutionHelper.ToString(syringeTestResult.AverageVolume, Resolution.Six));
+                        ResolutionHelper.ToString(syringeTestResult.AverageVolume, Resolution.SixDecimals));
 
                     View.AddPairs(1, Resources.DatalogAverageSysErrorInuL,
-                        ResolutionHelper.ToString(syringeTestResult.AverageSystematicErrorLimitInuL, Resolution.Two));
+                        ResolutionHelper.ToString(syringeTestResult.AverageSystematicErrorLimitInuL, Resolution.TwoDecimals));
 
                     View.AddPairs(1, Resources.DatalogAverageSysErrorInPer,
-                        ResolutionHelper.ToString(syringeTestResult.AverageSystematicErrorLimitInPer, Resolution.Three));
+                        ResolutionHelper.ToString(syringeTestResult.AverageSystematicErrorLimitInPer, Resolution.ThreeDecimals));
 
                     View.AddPairs(1, Resources.DatalogRandomErrorInuL,
-                        ResolutionHelper.ToString(syringeTestResult.RandomErrorInuL, Resolution.Two));
+                        ResolutionHelper.ToString(syringeTestResult.RandomErrorInuL, Resolution.TwoDecimals));
 
                     View.AddPairs(1, Resources.DatalogRandomErrorInPer,
-                        ResolutionHelper.ToString(syringeTestResult.RandomErrorInPer, Resolution.Three));
+                        ResolutionHelper.ToString(syringeTestResult.RandomErrorInPer, Resolution.ThreeDecimals));
 
                     if (syringeTestResult.SyringeTestOneReplicateResults.Count > 0)
                     {
@@ -146,11 +146,11 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                 View.AddPairs(1, Resources.DataLogDetailApplicationName, result.ApplicationName);                
                 switch (result.Type)
                 {
-                    case ResultType.Calibration:
+                    case ResultType.TitrantCalibration:
                         View.AddPairs(1, Resources.DataLogDetailStandard,
                             result.AnalysisResults.Final.Solution.ToString());
                         break;
-                    case ResultType.Standard:
+                    case ResultType.QC:
                         View.AddPairs(1, Resources.DataLogDetailStandard,
                             weightUnit ? result.AnalysisResults.Final.Solution.Name : result.AnalysisResults.Final.Solution.ToString());
                         break;
@@ -166,7 +166,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                     View.AddPairs(1, "Blank", blank != null ? blank.AnalysisResults.Final.ToBlankDisplay() : Resources.DataLogDetailBlankRemovedFromDatabase);
                 }
 
-                if (result.Type == ResultType.Standard)
+                if (result.Type == ResultType.QC)
                 {
                     var firstTitrant = result.AnalysisResults.Final.FirstOrDefault(operationResults => operationResults.Titrant != null);
                     if (firstTitrant != null)
@@ -232,9 +232,9 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                         }
                         else
                         {
-                            if ((result.Type != ResultType.Calibration) && weightUnit)
+                            if ((result.Type != ResultType.TitrantCalibration) && weightUnit)
                             {
-                                View.AddPairs(1, result.Type == ResultType.Standard ? Resources.DataLogDetailStandard : Resources.DataLogDetailSample, analysisResult.Solution.ToString());
+                                View.AddPairs(1, result.Type == ResultType.QC ? Resources.DataLogDetailStandard : Resources.DataLogDetailSample, analysisResult.Solution.ToString());
                             }
                             var measuredResultValue = operationResult as EquivalencePointResult;
                             if (measuredResultValue != null)
@@ -244,15 +244,15 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                                     var currentEquivalencePoint = measuredResultValue.EquivalencePoint;
                                     if (currentEquivalencePoint != null)
                                     {
-                                        if (currentEquivalencePoint.Status == EquivalencePoint.States.Valid
-                                            || currentEquivalencePoint.Status == EquivalencePoint.States.Forced)
+                                        if (currentEquivalencePoint.Status == EquivalencePoint.States.Accepted
+                                            || currentEquivalencePoint.Status == EquivalencePoint.States.Accepted)
                                         {
                                             var epResults = string.Format(CultureInfo.CurrentCulture, "{0}: {1} - {2} - {3} - {4}",
                                                 Resources.DataLogDetailEP, currentEquivalencePoint.Ordinate, currentEquivalencePoint.Volume,
                                                 currentEquivalencePoint.Time, operationResult.Temperature.ToString(_settings.TemperatureUnit));
                                             View.AddValue(1, epResults);
 
-                                            if (currentEquivalencePoint.Status != EquivalencePoint.States.Valid)
+                                            if (currentEquivalencePoint.Status != EquivalencePoint.States.Accepted)
                                             {
                                                 View.AddPairs(2, Resources.DataLogDetailStatus, EnumHelper.GetDescription(currentEquivalencePoint.Status));
                                             }
@@ -288,7 +288,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                                 {
                                     switch ((operationResult.Result as Conductivity).CompensationType)
                                     {
-                                        case ConductivityTemperatureCompensationType.Nonlinear:
+                                        case ConductivityTemperatureCompensationType.Linear:
                                             View.AddPairs(1, Resources.CompensationType, 
                                                 (operationResult.Result as Conductivity).CompensationType.ToString());
                                             View.AddPairs(1, Resources.ReferenceTemperature, 
@@ -302,7 +302,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                                             View.AddPairs(1, Resources.MeasuredTemp, 
                                                 operationResult.Temperature.ToString(TemperatureUnit.Celsius));
                                             break;
-                                        case ConductivityTemperatureCompensationType.NaturalWater:
+                                        case ConductivityTemperatureCompensationType.NaturalWater25C:
                                             View.AddPairs(1, Resources.CompensationType, 
                                                 Resources.NaturalWater25C);
                                             View.AddPairs(1, string.Format("{0} ({1})", 
@@ -311,7 +311,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                                             View.AddPairs(1, Resources.MeasuredTemp, 
                                                 operationResult.Temperature.ToString(TemperatureUnit.Celsius));
                                             break;
-                                        case ConductivityTemperatureCompensationType.GermanDrinkingWaterRegulation:
+                                        case ConductivityTemperatureCompensationType.NaturalWaterGermanDrinkingWaterRegulation20C:
                                             View.AddPairs(1, Resources.CompensationType, 
                                                 Resources.NaturalWaterGermanDrinkingWaterRegulation20C);
                                             View.AddPairs(1, string.Format("{0} ({1})", 
@@ -320,7 +320,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                                             View.AddPairs(1, Resources.MeasuredTemp, 
                                                 operationResult.Temperature.ToString(TemperatureUnit.Celsius));
                                             break;
-                                        case ConductivityTemperatureCompensationType.NoCompensation:
+                                        case ConductivityTemperatureCompensationType.None:
                                             View.AddPairs(1, Resources.CompensationType, 
                                                 Resources.None);
                                             View.AddPairs(1, Resources.MeasuredTemp, 
@@ -362,7 +362,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
             switch (buttonState)
             {
                 case ButtonState.Print:
-                    if (_repository.Filter.ResultType == ResultType.Syringe)
+                    if (_repository.Filter.ResultType == ResultType.SyringeVerification)
                     {
                         var syringeTestResults =
                             _syringeVerificationResultsRepository.GetSyringeResultsByIdForDetaildatalog(_syringeVerificationResultsRepository
@@ -370,9 +370,9 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                         
                         var printSyringeResults = _printer.PrintDetailedResultForSyringe(syringeTestResults, _burette, 
                                 _syringeTestConfigurationProvider, _settings);
-                        if (printSyringeResults == ToutatisPrinter.PrintState.NotConnected)
+                        if (printSyringeResults == ToutatisPrinter.PrintState.Disconnected)
                         {
-                            View.ShowUserMessageBox(Resources.PrinterError, UserMessageBoxType.Error);
+                            View.ShowUserMessageBox(Resources.PrinterError, UserMessageBoxType.Error, null);
                             return;
                         }
                     }
@@ -380,9 +380,9 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                     {
                         var result = _repository.GetItemById(_repository.SelectedResultId);
                         var printSyringeResults = _printer.PrintDataLogDetailedResult(result);
-                        if (printSyringeResults == ToutatisPrinter.PrintState.NotConnected)
+                        if (printSyringeResults == ToutatisPrinter.PrintState.Disconnected)
                         {
-                            View.ShowUserMessageBox(Resources.PrinterError, UserMessageBoxType.Error);
+                            View.ShowUserMessageBox(Resources.PrinterError, UserMessageBoxType.Error, null);
                             return;
                         }
                     }

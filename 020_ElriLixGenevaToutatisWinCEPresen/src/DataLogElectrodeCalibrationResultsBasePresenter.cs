@@ -37,7 +37,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
 
         protected override void InitializePresentation()
         {
-            this.Logger.Log(Geneva.WinCE.Tools.LoggerSeverity.Debug, CurrentActionCategory, "{0} - InitializePresentation", this);
+            this.Logger.Log(Geneva.WinCE.Tools.LoggerSeverity.Debug, LoggerCategory.Navigator, "{0} - InitializePresentation", this);
             this.HomeButtonState = true;
             this.View.SetTitleIcon(TitleIcon.ResultsFileIcon);
 
@@ -82,7 +82,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
 
             switch (this.ElectrodeDescription.ParameterId)
             {
-                case ParameterId.Ph:
+                case ParameterId.pH:
                     {
                         var phProbe = this.ElectrodeDescription as IpHCalibrableSmartProbe;
                         if (phProbe == null)
@@ -92,7 +92,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
 
                         var cals = phProbe.CalibrationHistories as ElectrodeCalibrationHistory[] ?? phProbe.CalibrationHistories.ToArray();
                         this.NRecords = cals.Count();
-                        if (this._resultRepository.Filter.DateFilterType == DateFilterType.ShowAll)
+                        if (this._resultRepository.Filter.DateFilterType == DateFilterType.All)
                         {
                             this.View.ElectrodeCalibrationResults = cals.Reverse();
 
@@ -108,7 +108,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                         break;
                     }
 
-                case ParameterId.Con:
+                case ParameterId.Conductivity:
                     {
                         var conductivityCalibrableSmartProbe = this.ElectrodeDescription as IConductivityCalibrableSmartProbe;
                         if (conductivityCalibrableSmartProbe == null)
@@ -118,7 +118,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
 
                         var cals = conductivityCalibrableSmartProbe.CalibrationHistories as ElectrodeCalibrationHistory[] ?? conductivityCalibrableSmartProbe.CalibrationHistories.ToArray();
                         this.NRecords = cals.Count();
-                        if (this._resultRepository.Filter.DateFilterType == DateFilterType.ShowAll)
+                        if (this._resultRepository.Filter.DateFilterType == DateFilterType.All)
                         {
                             this.View.ElectrodeCalibrationResults = cals.Reverse();
 

@@ -58,7 +58,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                                 case ExportError.Serialization:
                                     messages.Error = Properties.Resources.DataLogExportSerializationError;
                                     break;
-                                case ExportError.None:
+                                case ExportError.NoError:
                                     messages.Information = Properties.Resources.DataLogExportSuccessfull;
                                     break;
                             }

@@ -1,12 +1,9 @@
 using System.Collections.Generic;
 using ElriLix.Geneva.Common.Data;
-using ElriLix.Geneva.Common.Data.Interfaces;
 using ElriLix.Geneva.Common.Services;
 using ElriLix.Geneva.Toutatis.Printer;
 using ElriLix.Geneva.Toutatis.WinCE.Business.Processes;
 using ElriLix.Geneva.Toutatis.WinCE.Data;
-using ElriLix.Geneva.Toutatis.WinCE.Data.Enums;
-using ElriLix.Geneva.Toutatis.WinCE.Services;
 using ElriLix.Geneva.Toutatis.WinCE.Views;
 
 namespace ElriLix.Geneva.Toutatis.WinCE.Presenters

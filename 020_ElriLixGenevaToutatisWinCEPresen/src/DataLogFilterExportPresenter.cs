@@ -3,7 +3,6 @@
  * instrument model and the repository filter. When Process is pressed, it routes forward according
  * to the view's current result type.
  */
-using ElriLix.Geneva.CommonServices;
 using ElriLix.Geneva.Toutatis.WinCE.Business.Processes;
 using ElriLix.Geneva.Toutatis.WinCE.Data;
 using ElriLix.Geneva.Toutatis.WinCE.Presenters.Properties;
@@ -50,7 +49,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                     // The result type is read from the view at press time, so any change made on
                     // screen decides the route. Every type other than Process leads to the
                     // measurement choice.
-                    OnNavigationRequested(NavigationMode.Forward, (View.ResultType == ResultType.Process) ? NavigationProfile.DataLogExportChoiceProcess : NavigationProfile.DataLogExportChoiceMeasurement );
+                    OnNavigationRequested(NavigationMode.Forward, (View.ResultType == ResultType.SampleAnalysis) ? NavigationProfile.DataLogExportChoiceProcess : NavigationProfile.DataLogExportChoiceMeasurement );
 
                     break;                
             }

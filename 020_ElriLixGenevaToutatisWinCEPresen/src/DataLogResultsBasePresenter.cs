@@ -65,7 +65,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
             View.SetTitleIcon(TitleIcon.DataLog);
 
             // When we have Syrimg verification test Results.
-            if (ResultsRepository.Filter.ResultType == ResultType.SyringeTest)
+            if (ResultsRepository.Filter.ResultType == ResultType.SyringeVerification)
             {
                 results = SyringeVerificationResultsRepository.GetSyringeResultForDataLog(false);
                 View.DataLogResult = results;
@@ -115,7 +115,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                 View.SetButtonsState(ButtonState.Back, ButtonState.None, ButtonState.None);
             }
 
-            if (ResultsRepository.Filter.ResultType == ResultType.SyringeTest)
+            if (ResultsRepository.Filter.ResultType == ResultType.SyringeVerification)
             {
                 if (this.SyringeTestResults != null && this.SyringeTestResults.Any())
                 {
@@ -127,7 +127,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                 }
             }
 
-            if (ResultsRepository.Filter.ResultType == ResultType.SyringeTest)
+            if (ResultsRepository.Filter.ResultType == ResultType.SyringeVerification)
             {
                 if (results != null && results.Any())
                 {

@@ -68,7 +68,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
             bool isActionInProgress;
             // The active filter picks which repository deletes, and each repository deletes by
             // that filter.
-            if (ResultsRepository.Filter.ResultType.Equals(ResultType.VerifySyringe))
+            if (ResultsRepository.Filter.ResultType.Equals(ResultType.SyringeVerification))
             {
                 isActionInProgress = SyringeVerificationResultsRepository.DeleteSyringeResultsAccordingFilter();
             }

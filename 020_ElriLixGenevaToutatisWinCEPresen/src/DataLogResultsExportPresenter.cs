@@ -89,7 +89,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                         {
                             var result = new Messages();
                             ExportError error;
-                            if (ResultsRepository.Filter.ResultType.Equals(ResultType.SyringeTest))
+                            if (ResultsRepository.Filter.ResultType.Equals(ResultType.SyringeVerification))
                             {
                                 //// SyringeTest export
                                 var filterSyringeTestResults = SyringeVerificationResultsRepository.GetSyringeResultsByFilter(true);
@@ -104,13 +104,13 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                        
                             switch (error)
                             {
-                                case ExportError.FileAccessError:
+                                case ExportError.FileAccess:
                                     result.Error = Resources.DataLogExportFileAccessError;
                                     break;
-                                case ExportError.SerializationError:
+                                case ExportError.Serialization:
                                     result.Error = Resources.DataLogExportSerializationError;
                                     break;
-                                case ExportError.None:
+                                case ExportError.NoError:
                                     result.Information = Resources.DataLogExportSuccessfull;
                                     break;
                             }

@@ -243,7 +243,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
 						string dateFilter = ResultsRepository.Filter.DateFilterType.GetDescription();
 						string operatorFilter = ResultsRepository.Filter.OperatorName == string.Empty ? Resources.All : ResultsRepository.Filter.OperatorName;
 						ToutatisPrinter.PrintState printerState = _printer.PrintTableResultsForSyringe(results, dateFilter, operatorFilter, _burette);
-						if (printerState == ToutatisPrinter.PrintState.PrinterError)
+						if (printerState == ToutatisPrinter.PrintState.PrintError)
 						{
 							View.ShowUserMessageBox(Resources.PrinterError, UserMessageBoxType.OkOnly, null);
 						}
@@ -258,7 +258,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
 						if (View.ActiveScreen == 0)
 						{
 							ToutatisPrinter.PrintState printerState = _printer.PrintDataLogTableResults(results, appFilter, dateFilter, operatorFilter);
-							if (printerState == ToutatisPrinter.PrintState.PrinterError)
+							if (printerState == ToutatisPrinter.PrintState.PrintError)
 							{
 								View.ShowUserMessageBox(Resources.PrinterError, UserMessageBoxType.OkOnly, null);
 							}

@@ -9,7 +9,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
 {
     public class DoublePropertyModifier : PropertyModifierBase<double>
     {
-        public DoublePropertyModifier(Func<string> getter, Action<double> setter, Func<double, bool> verifier)
+        public DoublePropertyModifier(Func<string> getter, Action<double> setter, Func<double, bool> verifier = null)
         {
             Minimum = Double.MinValue;
             Maximum = Double.MaxValue;

@@ -35,29 +35,29 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
         {
             switch(analysisState)
             {
-                case AnalysisState.Error:
+                case AnalysisState.ShowError:
                     return NavigationProfile.Error;
-                case AnalysisState.WaitingForStirringResetStart:
+                case AnalysisState.Stirring:
                     return NavigationProfile.ElectrodeCalibrationStirringDelay;
-                case AnalysisState.WaitingForMeasurementStabilization:
+                case AnalysisState.Measurement:
                     return NavigationProfile.ElectrodeCalibrationMeasurement;
-                case AnalysisState.WaitingForElectrodeSelection:
+                case AnalysisState.ElectrodeSelection:
                     return NavigationProfile.ElectrodeSelection;
-                case AnalysisState.AbortPreparation:
+                case AnalysisState.ElectrodeCalibrationApplicationSelection:
                     return NavigationProfile.ElectrodeCalibrationApplicationSelection;
-                case AnalysisState.WaitingForStart:
+                case AnalysisState.ElectrodeCalibrationStart:
                     return NavigationProfile.ElectrodeCalibrationStart;
-                case AnalysisState.WaitingForStandardResultValidation:
+                case AnalysisState.ElectrodeCalibrationSolutionResult:
                     return NavigationProfile.ElectrodeCalibrationSolutionResult;
-                case AnalysisState.WaitingForResultValidation:
+                case AnalysisState.ElectrodeCalibrationResult:
                     return NavigationProfile.ElectrodeCalibrationResult;
-                case AnalysisState.Completed:
+                case AnalysisState.ElectrodeCalibrationTerminate:
                     return NavigationProfile.Home;
-                case AnalysisState.WaitingForRejectConfirmation:
+                case AnalysisState.ElectrodeCalibrationReject:
                     return NavigationProfile.CalibrationWarning;
-                case AnalysisState.WaitingForStandard:
+                case AnalysisState.ElectrodeCalibrationpHEntering:
                     return NavigationProfile.ElectrodeCalibrationSolutionEntering;
-                case AnalysisState.CreateNewReplicate:
+                case AnalysisState.ElectrodeCalibrationConductivityEntering:
                     return NavigationProfile.ElectrodeCalibrationCreateNewReplicate;
                 default:
                     // let's put a breakpoint here if we hit this!

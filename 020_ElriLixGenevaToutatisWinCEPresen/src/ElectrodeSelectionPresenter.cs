@@ -95,7 +95,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
             int i = 0;
             foreach (ISmartProbe probe in this._probes)
             {
-                ComOrder order = ComOrder.None;
+                ComOrder order = ComOrder.Unknown;
 
                 string currentProbeComName = probe.ComName;
                 foreach (var port in this.Instrument.ComPorts.Where(port => currentProbeComName == port.Name))
@@ -107,10 +107,10 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                 string electrodeLabel;
                 switch (order)
                 {
-                    case ComOrder.ComPort1:
+                    case ComOrder.First:
                         electrodeLabel = Resources.ElectrodePort1;
                         break;
-                    case ComOrder.ComPort2:
+                    case ComOrder.Second:
                         electrodeLabel = Resources.ElectrodePort2;
                         break;
                     default:

@@ -3,30 +3,12 @@
 using ElriLix.Geneva.Toutatis.WinCE.Views;
 using ElriLix.Geneva.Toutatis.WinCE.Data;
 using ElriLix.Geneva.Toutatis.WinCE.Business.Processes;
-using ElriLix.Geneva.Toutatis.WinCE.Business.Processes.Communication;
 using ElriLix.Geneva.Common.Data;
 
 using ElriLix.Geneva.WinCE.Tools;
-using System.Windows.Controls.WinCE;
-using SWC = System.Windows.Controls.WinCE;
-using System.Windows.Media.WinCE;
-using ElriLix.Geneva.Toutatis.WinCE.Business.Processes.Toutatis;
-using ElriLix.Geneva.Toutatis.WinCE.Data.SqlDataAccess;
-using ElriLix.Geneva.Toutatis.WinCE.Business.Processes.SmartProbe;
-using ElriLix.Geneva.Toutatis.WinCE.Business.Processes.Intellical;
-using ElriLix.Geneva.Toutatis.WinCE.Business.Processes.Legacy;
-using ElriLix.Geneva.Common.CollectionTypes;
 using System.IO.IsolatedStorage;
 using ElriLix.Geneva.Common.Services;
-using ElriLix.Geneva.Toutatis.WinCE.Printer;
-using ElriLix.Geneva.Toutatis.WinCE.Instrumentation.Gal25;
-using ElriLix.Geneva.Toutatis.WinCE.Data.ToutatisDataSetTableAdapters;
 using ElriLix.Geneva.Toutatis.WinCE.Hardware;
-using ElriLix.Geneva.Common.PersistableData;
-using ElriLix.Geneva.Intellical.HaxTypes;
-using ElriLix.Geneva.Common.Exceptions;
-using ElriLix.Geneva.WinCE.Tools.Extensions;
-using ElriLix.Geneva.WinCE.Hardware;
 #endregion
 namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
 {

@@ -1,6 +1,5 @@
 using System;
 using AnalysisState = ElriLix.Geneva.Toutatis.WinCE.Business.Processes.AnalysisState;
-using RunAction = ElriLix.Geneva.Toutatis.WinCE.Business.Processes.RunAction;
 using RunContext = ElriLix.Geneva.Toutatis.WinCE.Business.Processes.RunContext;
 using TypeLogger = ElriLix.Geneva.WinCE.Tools.LoggerSeverity;
 using VolumeCalibrationType = ElriLix.Geneva.Toutatis.WinCE.Business.Processes.VolumeCalibrationType;

@@ -1,3 +1,4 @@
+using System.Globalization;
 using ElriLix.Geneva.Common.Data;
 using ElriLix.Geneva.Toutatis.WinCE.Presenters.Properties;
 using ElriLix.Geneva.WinCE.Tools;
@@ -18,6 +19,17 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                     return Resources.AllSyringes;
             }
             return string.Empty;
+        }
+
+        /// <summary>
+        /// Replaces the format items of a resource string by the given values, in the current culture.
+        /// </summary>
+        /// <param name="format">The format string.</param>
+        /// <param name="args">The values.</param>
+        /// <returns>The formatted string.</returns>
+        public static string FormatWithCulture(this string format, params object[] args)
+        {
+            return string.Format(CultureInfo.CurrentCulture, format, args);
         }
     }
 }

@@ -1,9 +1,7 @@
 using System;
 using ElriLix.Geneva.Toutatis.WinCE.Business.Processes;
-using ElriLix.Geneva.Toutatis.WinCE.Business.Processes.Legacy;
 using ElriLix.Geneva.Toutatis.WinCE.Presenters.Properties;
 using ElriLix.Geneva.WinCE.Tools;
-using LegacyBusineesProcess = ElriLix.Geneva.Toutatis.WinCE.Business.Processes.Legacy;
 using TypeLogger = ElriLix.Geneva.WinCE.Tools.LoggerSeverity;
 using Properties = ElriLix.Geneva.Toutatis.WinCE.Presenters.Properties;
 

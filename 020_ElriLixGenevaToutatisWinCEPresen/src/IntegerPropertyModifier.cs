@@ -12,7 +12,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
 
         #endregion
 
-        public IntegerPropertyModifier(Func<string> getter, Action<int> setter, Func<int, bool> verifier)
+        public IntegerPropertyModifier(Func<string> getter, Action<int> setter, Func<int, bool> verifier = null)
         {
             Getter = getter;
             Setter = setter;

@@ -58,7 +58,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
 
             var celsiusManualTemperature = new Celsius(LegacyArguments.ManualTemperature);
             View.Value = celsiusManualTemperature.ConvertTo(_settings.TemperatureUnit);
-            View.Resolution = Resolution.OneTenth;
+            View.Resolution = Resolution.OneDecimal;
             View.Unit = _settings.TemperatureUnit.GetDescription();
         }
 
@@ -81,14 +81,14 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                     double maximum = _maximumManualTemperature;
                     if (!double.IsNaN(maximum) && View.Value > maximum)
                     {
-                        View.ShowUserMessageBox(Resources.ValueEnteredTooHigh, UserMessageBoxType.Information);
+                        View.ShowUserMessageBox(Resources.ValueEnteredTooHigh, UserMessageBoxType.Information, null);
                         return;
                     }
                     
                     double minimum = _minimumManualTemperature;
                     if (!double.IsNaN(minimum) && View.Value < minimum)
                     {
-                        View.ShowUserMessageBox(Resources.ValueEnteredTooLow, UserMessageBoxType.Information);
+                        View.ShowUserMessageBox(Resources.ValueEnteredTooLow, UserMessageBoxType.Information, null);
                         return;
                     }
 

@@ -2,7 +2,6 @@ using ElriLix.Geneva.Common.Services;
 using ElriLix.Geneva.Toutatis.WinCE.Business.Processes;
 using ElriLix.Geneva.Toutatis.WinCE.Data;
 using ElriLix.Geneva.Toutatis.WinCE.Presenters.Properties;
-using ElriLix.Geneva.Toutatis.WinCE.ProcessSteps;
 using ElriLix.Geneva.Toutatis.WinCE.Views;
 
 namespace ElriLix.Geneva.Toutatis.WinCE.Presenters

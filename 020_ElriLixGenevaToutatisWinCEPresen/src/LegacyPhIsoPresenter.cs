@@ -41,7 +41,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
             HomeButtonState = false;
             View.Text = Resources.LegacySettings;
             View.ValueName = Resources.LegacyPhIso;
-            View.Resolution = Resolution.OneDigitAfterComma;
+            View.Resolution = Resolution.OneDecimal;
             View.Value = LegacyArguments.PhIso;
             View.Unit = Resources.LegacyPh;
             View.Maximum = MaximumPhIso;

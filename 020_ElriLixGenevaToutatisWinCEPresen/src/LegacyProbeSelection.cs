@@ -86,7 +86,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                 string userMessage = string.Format(
                     CultureInfo.CurrentCulture, "{0}\r\n{1}", Resources.LegacyLoadingInformation, Resources.PleaseWait);
 
-                View.ShowUserMessageBox(userMessage, UserMessageBoxType.Information);
+                View.ShowUserMessageBox(userMessage, UserMessageBoxType.Information, null);
 
                 // First time we see the legacy smart probe, delay a little to make sure that the app has time to load the identification and calibration files
                 _probes.Add((ISmartProbe)LegacyArguments.LegacyIntellicalProbe);

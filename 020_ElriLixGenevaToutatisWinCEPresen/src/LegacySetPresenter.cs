@@ -75,11 +75,11 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
             else
             {
                   // Save all parameters
-                if (_legacyArguments.ParameterId == ParameterId.Ph)
+                if (_legacyArguments.ParameterId == ParameterId.pH)
                 {
                     _smartProbe.SaveLegacyParameters(_legacyArguments.Name, _legacyArguments.ManualTemperature, _legacyArguments.PhIso);
                 }
-                else if (_legacyArguments.ParameterId == ParameterId.T50Plus || _legacyArguments.ParameterId == ParameterId.Do)
+                else if (_legacyArguments.ParameterId == ParameterId.T50Plus || _legacyArguments.ParameterId == ParameterId.LDO)
                 {
                     _smartProbe.SaveLegacyParameters(_legacyArguments.Name, _legacyArguments.ManualTemperature);
                 }

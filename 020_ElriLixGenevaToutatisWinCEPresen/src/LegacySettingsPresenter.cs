@@ -26,7 +26,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
          View.SelectionMessage = LegacyArguments.Name + " " + Properties.Resources.LegacySettingsChoice;
          View.AddChoice(0, Properties.Resources.LegacyInputName);
          View.AddChoice(1, Properties.Resources.LegacyInputManualTemperature);
-         if (LegacyArguments.ParameterId == ParameterId.Ph)
+         if (LegacyArguments.ParameterId == ParameterId.pH)
          {
             View.AddChoice(2, Properties.Resources.LegacyInputPhIso);
             View.AddChoice(3, Properties.Resources.LegacyResetSettings);
@@ -56,7 +56,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                   OnNavigationRequested(NavigationMode.Forward,
                            NavigationProfile.LegacyInputManualTemperatureProfile);
                }
-               else if (LegacyArguments.ParameterId == ParameterId.Ph)
+               else if (LegacyArguments.ParameterId == ParameterId.pH)
                {
                   if (View.ChoiceSelected == 2)
                   {

@@ -96,7 +96,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                 this._probeIdChannel1 = this._smartProbe1.Name;
 
                 // No Live With Platium Electrode
-                if (this._smartProbe1.ParameterId == ParameterId.Platinum)
+                if (this._smartProbe1.ParameterId == ParameterId.PtPt)
                 {
                     this.View.SetWarningChannel(1, Resources.NoLiveMeasureWithPtPtElectrode);
                 }
@@ -115,7 +115,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                 this.View.CreateResultChannel(2, "   ", null, "   ", this._probeIdChannel2, StatusIndicator.Clear);
 
                 // No Live With Platium Electrode
-                if (this._smartProbe2 != null && this._smartProbe2.ParameterId == ParameterId.Platinum)
+                if (this._smartProbe2 != null && this._smartProbe2.ParameterId == ParameterId.PtPt)
                 {
                     this.View.SetWarningChannel(2, Resources.NoLiveMeasureWithPtPtElectrode);
                 }
@@ -216,7 +216,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                         this.View.ElapsedTime = new TimeSpan(0, 0, 0, 0, args.TickCount - this._initialTickCount);
 
                         // No live With Platinum electrode
-                        if (this._smartProbe1 != null && this._smartProbe1.ParameterId != ParameterId.Platinum)
+                        if (this._smartProbe1 != null && this._smartProbe1.ParameterId != ParameterId.PtPt)
                         {
                             this.UpdateChannelData(args, 1, this._probeIdChannel1);
                         }
@@ -231,7 +231,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
         private void MeasureReceivedHandler2(object sender, MeasureReceivedEventArgs args)
         {
             // No live With Platinum electrode
-            if (this._smartProbe2 != null && this._smartProbe2.ParameterId != ParameterId.Platinum)
+            if (this._smartProbe2 != null && this._smartProbe2.ParameterId != ParameterId.PtPt)
             {
                 this.View.SynchronizationContext.Send(p => this.UpdateChannelData(args, 2, this._probeIdChannel2));
             }

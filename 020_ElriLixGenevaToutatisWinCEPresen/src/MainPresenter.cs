@@ -48,7 +48,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
 			ToutatisInstrument instrument, IUsersRepository userRepository, IApplicationSorter applicationSorter) : base(view, instrument, context)
 		{
 			_runContext = context;
-			_isKF = (instrument.ModelParameters.InstrumentType == InstrumentType.DL_KF);
+			_isKF = (instrument.ModelParameters.InstrumentType == InstrumentType.KF);
 			view.KfInstrument = _isKF;
 			_smartProbeConnector = smartProbeConnector;
 			_applicationsFirstSyringe = new List<ToutatisApplication>();
@@ -65,7 +65,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
 		{
 			View.SynchronizationContext.Send(delegate
 			{
-				View.SetBuretteActivationControlItem(Instrument.Burette.State == BuretteState.Off);
+				View.SetBuretteActivationControlItem(Instrument.Burette.State == BuretteState.Idle);
 			});
 		}
 		protected override void ControlItemSelectedHandler(object sender, ControlItemSelectedEventArgs args)
@@ -195,7 +195,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
 			if (electrode == null)
 				return;
 
-			_legacyDataArguments.SetDefaultValues(ParameterId.PH);
+			_legacyDataArguments.SetDefaultValues(ParameterId.pH);
 			_legacyDataArguments.LegacyIntellicalProbe = electrode;
 			View.SynchronizationContext.Post(delegate { OnNavigationRequested(NavigationMode.Next, NavigationProfile.LegacyProbeMode); });
 		}
@@ -251,7 +251,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
 				if (_isFirstTimeDisplay)
 					View.ShowPersistentInformationBox(Resources.NoApplication + Environment.NewLine + Resources.InsertUsbDrive);
 				else
-					View.ShowPersistentInformationBox(Resources.NoApplication + Environment.NewLine + Resources.InsertUsbDrive, SoundId.Error);
+					View.ShowPersistentInformationBox(Resources.NoApplication + Environment.NewLine + Resources.InsertUsbDrive, SoundId.ErrorAlarm);
 				View.ActivateKFTiles = false;
 			}
 		}
@@ -281,7 +281,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
 			Logger.Log(LoggerSeverity.Debug, "NAV", "{0}.InitializePresentation", this);
 			if (_isFirstTimeDisplay)
 			{
-				Player.PlaySound(SoundId.Start);
+				Player.PlaySound(SoundId.InstrumentReady);
 				var currentTime = DateTime.Now.ToUniversalTime();
 
 				if (currentTime.Year == 2006)
@@ -319,7 +319,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
 
 			_smartProbeConnector.ElectrodeConnected += ElectrodeConnectedHandler;
 			Instrument.Burette.OperationCompleted += BuretteOperationCompletedHandler;
-			View.SetBuretteActivationControlItem(Instrument.Burette.State == BuretteState.Off);
+			View.SetBuretteActivationControlItem(Instrument.Burette.State == BuretteState.Idle);
 			Instrument.CurrentProcess = ToutatisProcess.None;
 			RefreshApplications();
 			_isFirstTimeDisplay = false;

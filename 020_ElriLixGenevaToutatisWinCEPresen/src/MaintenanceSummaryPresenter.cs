@@ -1,12 +1,9 @@
 using System;
 using System.Globalization;
-using ElriLix.Geneva.Common.Config;
 using ElriLix.Geneva.Common.Data;
 using ElriLix.Geneva.Common.Services;
-using ElriLix.Geneva.Native.Services;
 using ElriLix.Geneva.Toutatis.WinCE.Business.Processes;
 using ElriLix.Geneva.Toutatis.WinCE.Data;
-using ElriLix.Geneva.Toutatis.WinCE.Services;
 using ElriLix.Geneva.Toutatis.WinCE.Views;
 using ElriLix.Geneva.WinCE.Tools;
 
@@ -30,11 +27,11 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
         {
             foreach (var maintenanceBurette in MaintenanceSchedule.CurrentMaintenanceSchedule.MaintenanceBuretteGroups)
             {
-                if (maintenanceBurette.SyringeId == SyringeId.SyringeOne
-                    || (maintenanceBurette.SyringeId == SyringeId.SyringeTwo && Instrument.ModelParameters.NumberOfSyringes > 1))
+                if (maintenanceBurette.SyringeId == SyringeId.One
+                    || (maintenanceBurette.SyringeId == SyringeId.Two && Instrument.ModelParameters.NumberOfSyringes > 1))
                 {
                     var description = maintenanceBurette.SyringeId.GetDescription();
-                    var typeTaskGroup = maintenanceBurette.SyringeId == SyringeId.SyringeOne
+                    var typeTaskGroup = maintenanceBurette.SyringeId == SyringeId.One
                                             ? TypeOfTaskGroup.Burette
                                             : TypeOfTaskGroup.Burette2;
                     int sectionIndex = View.AddSection(description, typeTaskGroup);
@@ -54,14 +51,14 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
         {
             foreach (var maintenancePump in MaintenanceSchedule.CurrentMaintenanceSchedule.MaintenancePumpGroups)
             {
-                if ((maintenancePump.PumpId == PumpId.NumberOnePump && Instrument.ModelParameters.PumpsParameters.NumberOneInstalled)
-                    || (maintenancePump.PumpId == PumpId.NumberTwoPump && Instrument.ModelParameters.PumpsParameters.NumberTwoInstalled)
-                    || (maintenancePump.PumpId == PumpId.ExternalPump && Instrument.ModelParameters.PumpsParameters.ExternalInstalled))
+                if ((maintenancePump.PumpId == PumpId.One && Instrument.ModelParameters.PumpsParameters.NumberOneInstalled)
+                    || (maintenancePump.PumpId == PumpId.Two && Instrument.ModelParameters.PumpsParameters.NumberTwoInstalled)
+                    || (maintenancePump.PumpId == PumpId.External && Instrument.ModelParameters.PumpsParameters.ExternalInstalled))
                 {
                     var description = maintenancePump.PumpId.GetDescription();
-                    var typeTaskGroup = maintenancePump.PumpId == PumpId.NumberOnePump
+                    var typeTaskGroup = maintenancePump.PumpId == PumpId.One
                                             ? TypeOfTaskGroup.Pump1
-                                            : maintenancePump.PumpId == PumpId.NumberTwoPump
+                                            : maintenancePump.PumpId == PumpId.Two
                                                   ? TypeOfTaskGroup.Pump2
                                                   : TypeOfTaskGroup.PumpExternal;
                     int sectionIndex = View.AddSection(description, typeTaskGroup);

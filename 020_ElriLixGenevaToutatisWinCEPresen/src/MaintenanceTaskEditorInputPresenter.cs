@@ -5,7 +5,6 @@ using ElriLix.Geneva.Toutatis.WinCE.Data;
 using ElriLix.Geneva.Toutatis.WinCE.Presenters.Properties;
 using ElriLix.Geneva.Toutatis.WinCE.Views;
 using ElriLix.Geneva.WinCE.Tools;
-using ElriLix.Geneva.WinCE.Tools.Logging;
 
 namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
 {
@@ -30,7 +29,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
 			View.Value = task.Periodicity.Value;
 			View.Minimum = task.Periodicity.Limit.Minimum;
 			View.Maximum = task.Periodicity.Limit.Maximum;
-			View.Resolution = Resolution.Number;
+			View.Resolution = Resolution.Integer;
 		}
 
 		protected override void UpdateButtonsState()

@@ -76,7 +76,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                 {
                     NavigationMode = mode,
                     NavigationProfile = profile,
-                    AnalysisState = AnalysisState.NotInAnalysis
+                    AnalysisState = AnalysisState.None
                 });
             }
         }

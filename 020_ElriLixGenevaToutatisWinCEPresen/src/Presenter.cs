@@ -232,12 +232,12 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
 					}
 					else
 					{
-						PlaySound(SoundId.UnsupportedKeyPress);
+						PlaySound(SoundId.WrongEntry);
 					}
 					break;
 				case ButtonState.More:
 					if (!PrintButtonState)
-						PlaySound(SoundId.UnsupportedKeyPress);
+						PlaySound(SoundId.WrongEntry);
 					break;
 				default:
 					Logger.Log(LoggerSeverity.Notice, "NAV", "{2}.ProcessButtonSelected - Unknown button state={0}, profile={1}", buttonState, Profile, this);
@@ -260,8 +260,20 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
 							View.SynchronizationContext.Post
 								(delegate
 									{
-										View.HideWaitingMessageBox
-											(delegate(ButtonState buttonState) { OnNavigationRequested(modeNext, profileNext); });
+										View.HideWaitingMessageBox();
+										Action<ButtonState> next = delegate(ButtonState buttonState) { OnNavigationRequested(modeNext, profileNext); };
+										if (result != null && result.HasError)
+										{
+											View.ShowUserMessageBox(result.Error, UserMessageBoxType.Error, next);
+										}
+										else if (result != null && result.HasInformation)
+										{
+											View.ShowUserMessageBox(result.Information, UserMessageBoxType.Information, next);
+										}
+										else
+										{
+											next(ButtonState.None);
+										}
 									});
 						}) {Name = "PresenterDoActionAndDisplays"};
 			thread.Start();
@@ -277,8 +289,8 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
 			if (Player == null) return;
 			switch (sound)
 			{
-				case SoundId.UnsupportedKeyPress:
-					Player.PlaySound(SoundId.UnsupportedKeyPress);
+				case SoundId.WrongEntry:
+					Player.PlaySound(SoundId.WrongEntry);
 					break;
 				case SoundId.ClearKeyPress:
 					Player.PlaySound(SoundId.ClearKeyPress);
@@ -303,6 +315,28 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
 		{
             _fullInitializationAndTermination = true;
 			Terminate();
+		}
+
+		public void Terminate()
+		{
+			Logger.Log(LoggerSeverity.Debug, "NAV", "{0}.Terminate", this);
+			CommunicationManager.CommandReceived -= CommandReceivedHandler;
+			TerminatePresentation();
+
+			if (_fullInitializationAndTermination)
+			{
+				View.ControlItemSelected -= ControlItemSelectedHandler;
+				View.ButtonSelected -= ButtonSelectedHandler;
+				Instrument.ApplicationClosing -= ApplicationClosingHandler;
+				Messenger.Default.Unregister<ProbeMessage>(this);
+				USBDetector.FlashDriveConnectionModified -= FlashDriveConnectionModifiedHandler;
+				ToutatisPrinter.PrinterConnectionModified -= PrinterConnectionModifiedHandler;
+				View.Close();
+			}
+			else
+			{
+				View.Hide();
+			}
 		}
 
 		public void ClearButtonStates()
@@ -510,7 +544,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
 			switch (command.Type)
 			{
 				case ExternalCommandType.Ping:
-					CommunicationManager.SendDeviceStatus(CanBeLocked ? DeviceStatus.Free : DeviceStatus.Busy);
+					CommunicationManager.SendDeviceStatus(CanBeLocked ? DeviceStatus.Ready : DeviceStatus.Busy);
 					return true;
 				case ExternalCommandType.Lock:
 					if (CanBeLocked)
@@ -546,20 +580,20 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
 						   this, message.Operation, message.PortComId);
 			View.SynchronizationContext.Post(delegate 
 				{
-					var newState = IntellicalState.NotConnected;
+					var newState = IntellicalState.NoConnection;
 					switch (message.Operation)
 					{
 						case Geneva.WinCE.Tools.ProbeStateMessage.Connected:
-							newState = IntellicalState.Connected;
+							newState = IntellicalState.Ready;
 							break;
 						case Geneva.WinCE.Tools.ProbeStateMessage.Disconnected:
-							newState = IntellicalState.Broken;
+							newState = IntellicalState.Error;
 							break;
 						case Geneva.WinCE.Tools.ProbeStateMessage.Install:
-							newState = IntellicalState.Checking;
+							newState = IntellicalState.Busy;
 							break;
 						case Geneva.WinCE.Tools.ProbeStateMessage.Remove:
-							newState = IntellicalState.NotConnected;
+							newState = IntellicalState.NoConnection;
 							break;
 					}
 					var order = ComOrder.Unknown;
@@ -570,10 +604,10 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
 					}
 					switch (order)
 					{
-						case ComOrder.Order1:
+						case ComOrder.First:
 				    	Instrument.Probe1 = newState;
 							break;
-						case ComOrder.Order2:
+						case ComOrder.Second:
 				    	Instrument.Probe2 = newState;
 							break;
 						default:

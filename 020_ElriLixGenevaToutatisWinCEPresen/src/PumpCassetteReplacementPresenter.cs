@@ -108,7 +108,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
         /// </summary>
         protected override void InitializePresentation()
         {
-            Logger.Log(LoggerSeverity.Information, string.Format(CultureInfo.InvariantCulture, "{0}.InitializePresentation", this.className), TraceCategories.Navigation);
+            Logger.Log(LoggerSeverity.Information, string.Format(CultureInfo.InvariantCulture, "{0}.InitializePresentation", this.className), LoggerCategory.Navigator);
 
             this.HomeButtonState = true;
             this.View.Text = Resources.PumpReplace_PumpCassetteReplacement;
@@ -228,7 +228,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
         /// </summary>
         private void ExecuteStep()
         {
-            Logger.Log(LoggerSeverity.Information, string.Format(CultureInfo.InvariantCulture, "{0}.PerformStep {1}", this.className, replacementStep), TraceCategories.Navigation);
+            Logger.Log(LoggerSeverity.Information, string.Format(CultureInfo.InvariantCulture, "{0}.PerformStep {1}", this.className, replacementStep), LoggerCategory.Navigator);
             bool hasChanged;
             do
             {
@@ -255,7 +255,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                         else
                         {
                             // one pump was found
-                            this.presenterContext.PumpCasseteSelectionChoice = this.instrument.PumpsContainer.InstalledPumps.First() == PumpId.PumpExt
+                            this.presenterContext.PumpCasseteSelectionChoice = this.instrument.PumpsContainer.InstalledPumps.First() == PumpId.External
                                                                                    ? PumpCassetteReplacementSelectionChoice.ExternalPump
                                                                                    : PumpCassetteReplacementSelectionChoice.PumpOne;
 
@@ -329,13 +329,13 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
             switch (this.presenterContext.PumpCasseteSelectionChoice)
             {
                 case PumpCassetteReplacementSelectionChoice.PumpOne:
-                    selectedPump = this.instrument.PumpsContainer.InstalledPumps.IndexOf(PumpId.Pump1);
+                    selectedPump = this.instrument.PumpsContainer.InstalledPumps.IndexOf(PumpId.One);
                     break;
                 case PumpCassetteReplacementSelectionChoice.PumpTwo:
-                    selectedPump = this.instrument.PumpsContainer.InstalledPumps.IndexOf(PumpId.Pump2);
+                    selectedPump = this.instrument.PumpsContainer.InstalledPumps.IndexOf(PumpId.Two);
                     break;
                 case PumpCassetteReplacementSelectionChoice.ExternalPump:
-                    selectedPump = this.instrument.PumpsContainer.InstalledPumps.IndexOf(PumpId.PumpExt);
+                    selectedPump = this.instrument.PumpsContainer.InstalledPumps.IndexOf(PumpId.External);
                     break;
                 default:
                     return string.Empty;
@@ -353,19 +353,19 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
             if (this.presenterContext.PumpCasseteSelectionChoice == PumpCassetteReplacementSelectionChoice.PumpOne)
             {
                 isPumpActivated = true;
-                this.instrument.PumpsContainer.StartPump(PumpId.Pump1);
+                this.instrument.PumpsContainer.StartPump(PumpId.One);
             }
 
             if (this.presenterContext.PumpCasseteSelectionChoice == PumpCassetteReplacementSelectionChoice.PumpTwo)
             {
                 isPumpActivated = true;
-                this.instrument.PumpsContainer.StartPump(PumpId.Pump2);
+                this.instrument.PumpsContainer.StartPump(PumpId.Two);
             }
 
             if (this.presenterContext.PumpCasseteSelectionChoice == PumpCassetteReplacementSelectionChoice.ExternalPump)
             {
                 isPumpActivated = true;
-                this.instrument.PumpsContainer.StartPump(PumpId.PumpExt);
+                this.instrument.PumpsContainer.StartPump(PumpId.External);
             }
 
             if (isPumpActivated)
@@ -407,17 +407,17 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
             int index = 0;
             foreach (PumpId id in this.instrument.PumpsContainer.InstalledPumps)
             {
-                if (id == PumpId.Pump1)
+                if (id == PumpId.One)
                 {
                     this.choiceList.Add(PumpCassetteReplacementSelectionChoice.PumpOne);
                 }
 
-                if (id == PumpId.Pump2)
+                if (id == PumpId.Two)
                 {
                     this.choiceList.Add(PumpCassetteReplacementSelectionChoice.PumpTwo);
                 }
 
-                if (id == PumpId.PumpExt)
+                if (id == PumpId.External)
                 {
                     this.choiceList.Add(PumpCassetteReplacementSelectionChoice.ExternalPump);
                 }

@@ -5,9 +5,9 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
     using System.Collections.Generic;
     using System.Linq;
     using Business.Processes;
+    using ElriLix.Geneva.WinCE.Tools;
     using Data;
     using WinCE;
-    using WinCE.Tools;
     using Common.Services;
     using Data.PCCommunication;
     using System;
@@ -127,7 +127,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                         if (ep != null)
                         {
                             // valid equivalence point
-                            if (ep.Status != EquivalencePoint.States.None && !equivalentPointsAdded.Contains(ep.EQPIndex))
+                            if (ep.Status != EquivalencePoint.States.NotDetected && !equivalentPointsAdded.Contains(ep.EQPIndex))
                             {
                                 var point = new EQP
                                 {
@@ -306,7 +306,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                     _isLastReplicateRejected ? ButtonState.Hidden : ButtonState.HomeAndActionStart);
             }
 
-            Player.PlaySound(_playResultsOkSound ? SoundId.TaskCompleted : SoundId.Error);
+            Player.PlaySound(_playResultsOkSound ? SoundId.ResultsOk : SoundId.ErrorAlarm);
         }
 
         /// <summary>Processes the button selected.</summary>

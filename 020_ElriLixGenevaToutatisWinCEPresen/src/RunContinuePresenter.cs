@@ -5,6 +5,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
     using System;
     using System.Linq;
     using Business.Processes;
+    using ElriLix.Geneva.WinCE.Tools;
     using Data;
     using Data.PCCommunication;
     using WinCE;

@@ -17,7 +17,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
     {
         private readonly RunContext _context;
         private readonly IExcessTitrantAdditionWorker _worker;
-        private readonly Volume _volume = new Volume(0, VolumeUnit.Milliliter);
+        private readonly Volume _volume = new Volume(0, VolumeUnit.mL);
 
         /// <summary>
         /// Initializes a new instance of the <see cref="RunExcessTitrantAdditionPresenter"/> class.
@@ -65,7 +65,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                     // Handle UI
                     switch (e.AdditionMessage)
                     {
-                        case ExcessTitrantAdditionMessage.UserManualAddition:
+                        case ExcessTitrantAdditionMessage.Manual:
 
                             var manualTitrant = method.BackTitration.ManualTitrant;
                             string titrantName = string.Format(CultureInfo.InvariantCulture, "{0} {1} {2}", manualTitrant.SolutionName, manualTitrant.NominalConcentration.Value, EnumHelper.GetDescription(manualTitrant.NominalConcentration.Unit));
@@ -76,7 +76,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                             Instrument.CommunicationManager.SendMessage(message);
 
                             break;
-                        case ExcessTitrantAdditionMessage.AutoAdditionStarting:
+                        case ExcessTitrantAdditionMessage.AutomaticStart:
 
                             var autoTitrant = _context.Application.Titrants.First(titrant => titrant.UsageId == method.BackTitration.AutomaticTitrant);
 
@@ -136,7 +136,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
             SetRunformations(_context);
 
             // Update replicate number
-            SampleFinalAnalysesResults final = _context.AnalysisSequencer.Result.AnalysisResults.Final;
+            SampleAnalysisResults final = _context.AnalysisSequencer.Result.AnalysisResults.Final;
             if (final != null)
             {
                 int number = _context.AnalysisSequencer.Result.AnalysisResults.Replicates.Count();

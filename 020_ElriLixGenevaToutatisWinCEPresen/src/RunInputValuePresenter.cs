@@ -46,7 +46,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
 
         protected override void InitializePresentation()
         {
-            Logger.Log(LoggerSeverity.Trace, LogCategory.NavigationUserInterface, "{0}.InitializePresentation", this);
+            Logger.Log(LoggerSeverity.Trace, LoggerCategory.Navigator, "{0}.InitializePresentation", this);
 
             HomeButtonState = false;
             SetRunformations(_context);
@@ -89,11 +89,11 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                     double value = View.Value;
                     if (value > _inputValueMethod.AcceptanceLimit.Maximum)
                     {
-                        View.ShowUserMessageBox(Resources.ValueEnteredTooHigh, UserMessageBoxType.MessageBoxErrorYesNo);
+                        View.ShowUserMessageBox(Resources.ValueEnteredTooHigh, UserMessageBoxType.MessageBoxErrorYesNo, null);
                     }
                     else if (value < _inputValueMethod.AcceptanceLimit.Minimum)
                     {
-                        View.ShowUserMessageBox(Resources.ValueEnteredTooLow, UserMessageBoxType.MessageBoxErrorYesNo);
+                        View.ShowUserMessageBox(Resources.ValueEnteredTooLow, UserMessageBoxType.MessageBoxErrorYesNo, null);
                     }
                     else
                     {

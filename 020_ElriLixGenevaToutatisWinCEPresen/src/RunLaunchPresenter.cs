@@ -2,6 +2,7 @@ using ElriLix.Geneva.Toutatis.WinCE.Business.Processes;
 using ElriLix.Geneva.Toutatis.WinCE.Data;
 using ElriLix.Geneva.Toutatis.WinCE.Presenters.Properties;
 using ElriLix.Geneva.Toutatis.WinCE.Views;
+using ElriLix.Geneva.WinCE.Tools;
 
 namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
 {

@@ -162,7 +162,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                         string statusMessage;
                         switch (measure.StabilityStatus)
                         {
-                            case MeasureStatus.Collecting:
+                            case MeasureStatus.Measuring:
                                 indicator = warning == string.Empty ? StatusIndicator.Clear : StatusIndicator.Warning;
                                 statusMessage = Resources.MeasurementInProgress;
                                 break;
@@ -184,7 +184,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                         this.View.UpdateResult(mainMagnitude, secondaryMeasure, temperature, currentDuration, this._maximumDuration, indicator);
                     });
 
-            if (measure.StabilityStatus == MeasureStatus.Collected)
+            if (measure.StabilityStatus == MeasureStatus.Stable)
             {
                 // Beep only once during the measure
                 this.Player.PlaySound(SoundId.Clear);

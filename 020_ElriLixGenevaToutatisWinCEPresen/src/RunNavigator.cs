@@ -214,11 +214,11 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
         #region Private Methods
         internal override NavigationProfile GetAnalysisNavigationProfile(AnalysisState analysisState)
         {
-            if (analysisState == AnalysisState.Alarm)
+            if (analysisState == AnalysisState.ShowError)
             {
                 return NavigationProfile.FatalError;
             }
-            else if (analysisState == AnalysisState.ConfirmBeforeAnalysis)
+            else if (analysisState == AnalysisState.Start)
             {
                 return NavigationProfile.RunStart;
             }
@@ -234,11 +234,11 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
             {
                 return NavigationProfile.RunMeasurement;
             }
-            else if (analysisState == AnalysisState.Titration)
+            else if (analysisState == AnalysisState.TitrationPending)
             {
                 return NavigationProfile.RunTitration;
             }
-            else if (analysisState == AnalysisState.EntryWeight)
+            else if (analysisState == AnalysisState.SampleFilling)
             {
                 return NavigationProfile.RunSampleWeightInput;
             }
@@ -246,7 +246,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
             {
                 return NavigationProfile.RunSampleInjection;
             }
-            else if (analysisState == AnalysisState.Result)
+            else if (analysisState == AnalysisState.SampleAnalysisResult)
             {
                 return NavigationProfile.RunApplicationResult;
             }
@@ -262,15 +262,15 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
             {
                 return NavigationProfile.RunLeveling;
             }
-            else if (analysisState == AnalysisState.Solution)
+            else if (analysisState == AnalysisState.AuxiliaryAddition)
             {
                 return NavigationProfile.RunSolutionAddition;
             }
-            else if (analysisState == AnalysisState.ExcessTitrant)
+            else if (analysisState == AnalysisState.AddExcessTitrant)
             {
                 return NavigationProfile.RunExcessTitrantAddition;
             }
-            else if (analysisState == AnalysisState.Main)
+            else if (analysisState == AnalysisState.Terminate)
             {
                 return NavigationProfile.RunBegin;
             }
@@ -278,15 +278,15 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
             {
                 return NavigationProfile.RunMessage;
             }
-            else if (analysisState == AnalysisState.Value)
+            else if (analysisState == AnalysisState.InputValue)
             {
                 return NavigationProfile.RunInputValue;
             }
-            else if (analysisState == AnalysisState.KfCellManagement)
+            else if (analysisState == AnalysisState.CellManagement)
             {
                 return NavigationProfile.KfCellManagement;
             }
-            else if (analysisState == AnalysisState.KfCellConditioning)
+            else if (analysisState == AnalysisState.CellConditioning)
             {
                 return NavigationProfile.KfCellConditioning;
             }
@@ -294,15 +294,15 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
             {
                 return NavigationProfile.RunApplicationResult;
             }
-            else if (analysisState == AnalysisState.TitrantCalibrationContinue)
+            else if (analysisState == AnalysisState.TitrantCalibrationReplicate)
             {
                 return NavigationProfile.CalibrationTitrantContinue;
             }
-            else if (analysisState == AnalysisState.TitrantCalibrationExitSaveOrRejectExit)
+            else if (analysisState == AnalysisState.TitrantCalibrationSaveExitOrRejectExit)
             {
                return NavigationProfile.CalibrationTitrantSaveOrRejectExit;
             }
-            else if (analysisState == AnalysisState.CalibrationWarning)
+            else if (analysisState == AnalysisState.TitrantCalibrationReject)
             {
                 return NavigationProfile.CalibrationWarning;
             }

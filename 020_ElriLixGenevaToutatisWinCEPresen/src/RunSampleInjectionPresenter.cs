@@ -42,7 +42,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
         {
             _context = context;
             _settings = settings;
-            _duration = new Duration(0, DurationUnit.Second);
+            _duration = new Duration(0, DurationUnit.s);
 
             _worker = (ITitrationWorker)context.AnalysisSequencer.CurrentOperationWorker;
             if (_worker == null)

@@ -40,12 +40,12 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
 
             switch (_context.SampleAnalysisType)
             {
-                case SampleAnalysisType.High_StandardNonCertified: // Check standard within sample mode
-                case SampleAnalysisType.Normal_StandardCertified:  // Qc standard within Qc mode
+                case SampleAnalysisType.CalibrationWithBlank: // Check standard within sample mode
+                case SampleAnalysisType.Calibration:  // Qc standard within Qc mode
                     View.ValueName = Resources.ApplicationEdit_QCSampleName;
                     break;
 
-                case SampleAnalysisType.Blank:
+                case SampleAnalysisType.DefineBlank:
                     View.ValueName = Resources.BlankSampleName;
                     break;
 
@@ -77,7 +77,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                     if (string.IsNullOrEmpty(View.Value))
                     {
                         View.ShowUserMessageBox(Resources.SampleNameEmpty,
-                            UserMessageBoxType.MessageBoxOK);
+                            UserMessageBoxType.MessageBoxOK, null);
                     }
                     else
                     {   

@@ -88,7 +88,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
 
             View.Unit = _sampleSolution.Amount.Unit.ToString();
             Instrument.CommunicationManager.SendAmountRequired(Resources.WeightOfSample, _sampleSolution.Amount, _sampleSolution.AmountAcceptanceLimit);
-            Instrument.Player.PlaySound(SoundId.RequestAttention);
+            Instrument.Player.PlaySound(SoundId.Information);
         }
 
         #endregion
@@ -98,7 +98,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
             WeightReceivedEventArgs weightReceivedEventArgs = args as WeightReceivedEventArgs;
             if (weightReceivedEventArgs != null)
             {
-                if (weightReceivedEventArgs.BalanceConnectionStatus == BalanceStatus.ErrorConnectionFailure)
+                if (weightReceivedEventArgs.BalanceConnectionStatus == BalanceStatus.Disconnected)
                 {
                     View.SynchronizationContext.Post(o =>
                                                          {
@@ -109,7 +109,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                 }
 
                 // Bad receiving data format
-                if (weightReceivedEventArgs.BalanceConnectionStatus == BalanceStatus.ErrorReceivingFormat)
+                if (weightReceivedEventArgs.BalanceConnectionStatus == BalanceStatus.WrongFormat)
                 {
                     View.SynchronizationContext.Post(o =>
                     {
@@ -125,10 +125,10 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                 {
                     switch (_sampleSolution.Amount.Unit)
                     {
-                        case AmountUnit.Microgram:
+                        case AmountUnit.mg:
                             weightValue = weightReceivedEventArgs.WeightMagnitude.Tomg();
                             break;
-                        case AmountUnit.Gram:
+                        case AmountUnit.g:
                             weightValue = weightReceivedEventArgs.WeightMagnitude.Tog();
                             break;
                     }
@@ -188,13 +188,13 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                     double sampleSolutionAmountAcceptanceLimitUpperBoundary = _sampleSolution.AmountAcceptanceLimit.Maximum;
                     if (!double.IsNaN(sampleSolutionAmountAcceptanceLimitUpperBoundary) && View.Value > sampleSolutionAmountAcceptanceLimitUpperBoundary)
                     {
-                        View.ShowUserMessageBox(Resources.ValueEnteredTooHigh, UserMessageBoxType.Ok);
+                        View.ShowUserMessageBox(Resources.ValueEnteredTooHigh, UserMessageBoxType.Ok, null);
                         return;
                     }
                     double sampleSolutionAmountAcceptanceLimitLowerBoundary = _sampleSolution.AmountAcceptanceLimit.Minimum;
                     if (!double.IsNaN(sampleSolutionAmountAcceptanceLimitLowerBoundary) && View.Value < sampleSolutionAmountAcceptanceLimitLowerBoundary)
                     {
-                        View.ShowUserMessageBox(Resources.ValueEnteredTooLow, UserMessageBoxType.Ok);
+                        View.ShowUserMessageBox(Resources.ValueEnteredTooLow, UserMessageBoxType.Ok, null);
                         return;
                     }
                     _sampleSolution.Amount.Value = View.Value;

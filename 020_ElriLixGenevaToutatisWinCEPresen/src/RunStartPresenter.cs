@@ -189,7 +189,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
             {
                 switch (_context.Application.StartMessage)
                 {
-                    case StartMessage.KarlFischer:
+                    case StartMessage.KF:
                         View.StartAdvices = ElriLix.Geneva.Toutatis.WinCE.Presenters.Properties.Resources.RunStartPresenterKFStartAdvices;
                         break;
                     case StartMessage.Petroleum:
@@ -286,11 +286,11 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                     {
                         switch (parameters.SampleAnalysisType)
                         {
-                            case SampleAnalysisType.TitrationCheck:
-                                parameters.SampleAnalysisType = SampleAnalysisType.QualityCheck;
+                            case SampleAnalysisType.QCWithBlank:
+                                parameters.SampleAnalysisType = SampleAnalysisType.QC;
                                 break;
                             case SampleAnalysisType.SampleWithBlank:
-                                parameters.SampleAnalysisType = SampleAnalysisType.Default;
+                                parameters.SampleAnalysisType = SampleAnalysisType.Sample;
                                 break;
                         }
                     }
@@ -359,11 +359,11 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
 
             switch (_context.SampleAnalysisType)
             {
-                case SampleAnalysisType.QualityCheck:
-                case SampleAnalysisType.TitrationCheck:
+                case SampleAnalysisType.QC:
+                case SampleAnalysisType.QCWithBlank:
                     _qcName = _context.Solution.Name;
                     break;
-                case SampleAnalysisType.BlankCheck:
+                case SampleAnalysisType.DefineBlank:
                     _blankName = _context.Solution.Name;
                     break;
                 default:
@@ -382,11 +382,11 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                 return;
             }
 
-            _context.Solution.Name = View.SampleAnalysisType == SampleAnalysisType.BlankCheck ? _blankName :
-                View.SampleAnalysisType == SampleAnalysisType.QualityCheck ? _qcName :
-                View.SampleAnalysisType == SampleAnalysisType.TitrationCheck ? _qcName : _sampleName;
+            _context.Solution.Name = View.SampleAnalysisType == SampleAnalysisType.DefineBlank ? _blankName :
+                View.SampleAnalysisType == SampleAnalysisType.QC ? _qcName :
+                View.SampleAnalysisType == SampleAnalysisType.QCWithBlank ? _qcName : _sampleName;
 
-            View.Solution = (View.SampleAnalysisType == SampleAnalysisType.BlankCheck) ? ((Sample)_context.Solution).ToStringAsBlank() : _context.Solution.ToString();
+            View.Solution = (View.SampleAnalysisType == SampleAnalysisType.DefineBlank) ? ((Sample)_context.Solution).ToStringAsBlank() : _context.Solution.ToString();
             View.SolutionName = _context.VolumeCalibrationType == VolumeCalibrationType.Unknown ? _context.Solution.Name : _context.Solution.ToString();
         }
 
@@ -448,7 +448,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
             this.View.StartAdvices = ElriLix.Geneva.Toutatis.WinCE.Presenters.Properties.Resources.CellOverflowAdvice;
             this.View.KFCellStandbyStabilityVisible = false;
             UpdateButtonsState();
-            this.Player.PlaySound(SoundId.Error);
+            this.Player.PlaySound(SoundId.ErrorAlarm);
         }
 
         #endregion KF Cell standby

@@ -143,7 +143,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                 {
                     runView.Solution = context.Solution == null
                         ? string.Empty
-                        : (context.SampleAnalysisType == SampleAnalysisType.Blank)
+                        : (context.SampleAnalysisType == SampleAnalysisType.DefineBlank)
                             ? ((Sample)context.Solution).ToStringAsBlank()
                             : context.Solution.ToString();
                 }
@@ -151,7 +151,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                 {
                     runView.Solution = context.Solution == null
                         ? string.Empty
-                        : (context.SampleAnalysisType == SampleAnalysisType.Blank)
+                        : (context.SampleAnalysisType == SampleAnalysisType.DefineBlank)
                             ? ((Sample)context.Solution).ToStringAsBlank()
                             : context.Solution.Name;
                 }
@@ -159,7 +159,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                 {
                     runView.Solution = context.Solution == null
                         ? string.Empty
-                        : (context.SampleAnalysisType == SampleAnalysisType.Blank)
+                        : (context.SampleAnalysisType == SampleAnalysisType.DefineBlank)
                             ? ((Sample)context.Solution).ToStringAsBlank()
                             : context.Solution.ToString();
                 }

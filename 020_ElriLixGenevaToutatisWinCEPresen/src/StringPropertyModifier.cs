@@ -4,7 +4,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
 {
     public class StringPropertyModifier : PropertyModifierBase<string>
     {
-        public StringPropertyModifier(Func<string> getter, Action<string> setter, Func<string, bool> verifier)
+        public StringPropertyModifier(Func<string> getter, Action<string> setter, Func<string, bool> verifier = null)
         {
             Getter = getter;
             Setter = setter;

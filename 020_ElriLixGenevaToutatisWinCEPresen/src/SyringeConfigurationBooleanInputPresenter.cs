@@ -58,7 +58,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                     var invalidValue = !modifier.Verifier(viewValue == Resources.Yes);
                     if (invalidValue)
                     {
-                        View.ShowUserMessageBox(Resources.ApplicationEditorStringInputPresenterValueOutOfRange, UserMessageBoxType.Error);
+                        View.ShowUserMessageBox(Resources.ApplicationEditorStringInputPresenterValueOutOfRange, UserMessageBoxType.Error, null);
                         return;
                     }
 

@@ -2,7 +2,6 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
 {
     using System;
     using Business.Processes;
-    using Utilities;
     using Views;
     using Geneva.WinCE.Tools;
 
@@ -91,7 +90,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
 
                     if (!valueVerified)
                     {
-                        View.ShowUserMessageBox(Properties.Resources.ApplicationEditorStringInputPresenterValueOutOfRange, UserMessageBoxType.WarningMessageBoxWithPause);
+                        View.ShowUserMessageBox(Properties.Resources.ApplicationEditorStringInputPresenterValueOutOfRange, UserMessageBoxType.WarningMessageBoxWithPause, null);
                         return;
                     }
                     else

@@ -40,7 +40,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
             {
                 View.Minimum = integerModifier.Minimum;
                 View.Maximum = integerModifier.Maximum;
-                View.Resolution = Resolution.One;
+                View.Resolution = Resolution.OneDecimal;
             }
 
             var doubleModifier = property.Modifier as DoublePropertyModifier;
@@ -52,7 +52,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                     View.Maximum = doubleModifier.Maximum;
                 }
 
-                View.Resolution = (doubleModifier.Resolution.HasValue ? doubleModifier.Resolution.Value : Resolution.Six);
+                View.Resolution = (doubleModifier.Resolution.HasValue ? doubleModifier.Resolution.Value : Resolution.SixDecimals);
             }
         }
 
@@ -81,7 +81,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
 
                 if(isValueOutOfRange)
                 {
-                    View.ShowUserMessageBox(Resources.ApplicationEditorStringInputPresenterValueOutOfRange, UserMessageBoxType.ValueOutOfRange);
+                    View.ShowUserMessageBox(Resources.ApplicationEditorStringInputPresenterValueOutOfRange, UserMessageBoxType.ValueOutOfRange, null);
                     break;
                 }
                 var originalValue = _editorContext.CurrentProperty.Modifier.TextValue;

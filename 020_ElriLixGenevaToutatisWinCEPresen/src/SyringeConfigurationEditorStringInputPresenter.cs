@@ -2,7 +2,6 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
 {
     using System;
     using Business.Processes;
-    using Utilities;
     using Views;
     using Geneva.WinCE.Tools;
 
@@ -67,7 +66,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                     bool valuesVerified = editableProperty.Verifier.Invoke(View.Value);
                     if (valuesVerified == false)
                     {
-                        View.ShowUserMessageBox(Properties.Resources.ApplicationEditorStringCanNotBeEmpty, UserMessageBoxType.WarningMessageBoxWithPause);
+                        View.ShowUserMessageBox(Properties.Resources.ApplicationEditorStringCanNotBeEmpty, UserMessageBoxType.WarningMessageBoxWithPause, null);
                         return;
                     }
                     else

@@ -29,12 +29,12 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters {
 		public static IEnumerable<PropertiesGroup> BuildSyringeTestConfiguration(IBurette burette, SystemSettings settings, SyringeTestConfiguration syringeTestConfiguration) {
 
 			//  Temp unit has to be convert to share Magnitude object with other screens (only Celsius magnitude object)
-			double maxCapacity = (syringeTestConfiguration.VolumeUnit == SyringeVolumeUnit.MicroLitres) ?
+			double maxCapacity = (syringeTestConfiguration.VolumeUnit == SyringeVolumeUnit.mL) ?
 				((syringeTestConfiguration.SyringeSelected == SyringeId.Small) ? burette.GetSyringeSize(SyringeId.Small) : burette.GetSyringeSize(SyringeId.Large)) : 100;
 			TemperatureUnit temperatureUnit = settings.TemperatureUnit;
 			syringeTestConfiguration.Temperature.ConvertTo((temperatureUnit == TemperatureUnit.Fahrenheit) ? TemperatureUnit.Fahrenheit : TemperatureUnit.Celsius);
-			Resolution volumeResolution = (syringeTestConfiguration.VolumeUnit == SyringeVolumeUnit.MicroLitres) ? Resolution.TwoDigits : Resolution.ZeroDigit;
-			syringeTestConfiguration.Temperature.Resolution = Resolution.OneDigit;
+			Resolution volumeResolution = (syringeTestConfiguration.VolumeUnit == SyringeVolumeUnit.mL) ? Resolution.TwoDecimals : Resolution.Integer;
+			syringeTestConfiguration.Temperature.Resolution = Resolution.OneDecimal;
 
 			// Preparing list of groups
 			List<PropertiesGroup> propertyGroupList = new List<PropertiesGroup>();
@@ -67,9 +67,9 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters {
 				Description = Resources.UnitToConfigureVolumes,
 				Modifier = new EnumPropertyModifier(
 					() => syringeTestConfiguration.VolumeUnit.GetDescription(),
-					unit => syringeTestConfiguration.VolumeUnit = (SyringeVolumeUnit)SyringeVolumeUnit.MicroLitres.FromDescription(unit),
+					unit => syringeTestConfiguration.VolumeUnit = (SyringeVolumeUnit)SyringeVolumeUnit.mL.FromDescription(unit),
 					null,
-					VolumeUnitForSyringeVerification.MicroLitres.EnumerateDescription()
+					VolumeUnitForSyringeVerification.mL.EnumerateDescription()
 				)
 			});
 
@@ -77,7 +77,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters {
 
 				switch (syringeTestConfiguration.VolumeUnit) {
 
-					case SyringeVolumeUnit.MicroLitres:
+					case SyringeVolumeUnit.mL:
 
 						int volumeIndex = i - 1;
 						group.Add(new EditableProperty {
@@ -131,9 +131,9 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters {
 				Modifier = syringeTestConfiguration.TestMode != SyringeTestMode.TimeMeasurement
 					? new EnumPropertyModifier(
 						() => syringeTestConfiguration.TempMode.GetDescription(),
-						unit => syringeTestConfiguration.TempMode = (SyringeTemperatureMode)SyringeTemperatureMode.Temperature.FromDescription(unit),
+						unit => syringeTestConfiguration.TempMode = (SyringeTemperatureMode)SyringeTemperatureMode.Automatic.FromDescription(unit),
 						null,
-						SyringeTemperatureMode.Temperature.EnumerateDescription()
+						SyringeTemperatureMode.Automatic.EnumerateDescription()
 					)
 					: new EnumPropertyModifier(() => syringeTestConfiguration.TempMode.GetDescription())
 			});
@@ -144,7 +144,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters {
 				Modifier = new DoublePropertyModifier(
 					() => syringeTestConfiguration.SystematicErrorLimitInPercent.ToString(CultureInfo.InvariantCulture),
 					volume => syringeTestConfiguration.SystematicErrorLimitInPercent = volume
-				) { Minimum = 0, Maximum = 100, Resolution = Resolution.TwoDigits },
+				) { Minimum = 0, Maximum = 100, Resolution = Resolution.TwoDecimals },
 				Unit = "%"
 			});
 
@@ -154,7 +154,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters {
 				Modifier = new DoublePropertyModifier(
 					() => syringeTestConfiguration.RandonErrorLimitInPercent.ToString(CultureInfo.InvariantCulture),
 					volume => syringeTestConfiguration.RandonErrorLimitInPercent = volume
-				) { Minimum = 0, Maximum = 100, Resolution = Resolution.TwoDigits },
+				) { Minimum = 0, Maximum = 100, Resolution = Resolution.TwoDecimals },
 				Unit = "%"
 			});
 
@@ -188,7 +188,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters {
 				Modifier = new DoublePropertyModifier(
 					() => syringeTestConfiguration.Presure.ToString(CultureInfo.InvariantCulture),
 					volume => syringeTestConfiguration.Presure = volume
-				) { Minimum = 700, Maximum = 1100, Resolution = Resolution.OneDigit },
+				) { Minimum = 700, Maximum = 1100, Resolution = Resolution.OneDecimal },
 				Unit = "hPa"
 			});
 
@@ -202,7 +202,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters {
 					) {
 						Minimum = 15,
 						Maximum = 30,
-						Resolution = Resolution.OneDigit
+						Resolution = Resolution.OneDecimal
 					},
 					Unit = settings.TemperatureUnit.GetDescription()
 				});
@@ -216,7 +216,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters {
 					) {
 						Minimum = 59,
 						Maximum = 86,
-						Resolution = Resolution.OneDigit
+						Resolution = Resolution.OneDecimal
 					},
 					Unit = settings.TemperatureUnit.GetDescription()
 				});
@@ -231,7 +231,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters {
 				) {
 					Minimum = 20,
 					Maximum = 80,
-					Resolution = Resolution.ZeroDigit
+					Resolution = Resolution.Integer
 				},
 				Unit = "%"
 			});

@@ -97,7 +97,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
 
 		protected override void InitializePresentation()
 		{
-			Logger.Log(LoggerSeverity.Debug, string.Format(CultureInfo.InvariantCulture, "{0}.InitializePresentation", _className), JnlEventCategory.NavigationProcess);
+			Logger.Log(LoggerSeverity.Debug, string.Format(CultureInfo.InvariantCulture, "{0}.InitializePresentation", _className), LoggerCategory.Navigator);
 			HomeButtonState = false;
 			View.Text = Resources.SyringeManagement_SyringeManagement;
 			View.SetTitleIcon(TitleIcon.Locked);
@@ -255,7 +255,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
 		/// </summary>
 		private void ExecuteStep()
 		{
-			Logger.Log(LoggerSeverity.Debug, string.Format(CultureInfo.InvariantCulture, "{0}.PerformStep {1}", _className, _replacementStep), JnlEventCategory.NavigationProcess);
+			Logger.Log(LoggerSeverity.Debug, string.Format(CultureInfo.InvariantCulture, "{0}.PerformStep {1}", _className, _replacementStep), LoggerCategory.Navigator);
 
 			bool keepOnGoing;
 			// Proceed to next step without waiting user pressing Done
@@ -545,7 +545,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
 					CultureInfo.InvariantCulture,
 					"{0}.ApplySyringeParameters: Error while saving parameters in xml file",
 					_className
-					), JnlEventCategory.NavigationProcess);
+					), LoggerCategory.Navigator);
 			}
 		}
 

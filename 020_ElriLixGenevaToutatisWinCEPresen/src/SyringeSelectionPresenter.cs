@@ -96,8 +96,8 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                 case ButtonState.Continue:
                 {
                     _syringeTestConfigurationProvider.CurrentSettings.SyringeSelected = View.ChoiceSelected == 0 ?
-                            SyringeId.Syringe1 :
-                            SyringeId.Syringe2;
+                            SyringeId.One :
+                            SyringeId.Two;
 
                     _syringeTestConfigurationProvider.Save();
                     _syringeTestConfigurationProvider.ResetVolumesAsPerSyringeSelected();

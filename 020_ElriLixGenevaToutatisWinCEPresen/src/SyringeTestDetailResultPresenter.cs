@@ -79,26 +79,26 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
 
                     switch (_configurationProvider.CurrentSettings.VolumeUnit)
                     {
-                        case SyringeVolumeUnit.Percentage:       
+                        case SyringeVolumeUnit.Percent:       
                             View.AddTitle(Resources.DataLogSyringeDetailFinal +
                                           ((syringeTestVolumeResult.CurrentVolume / currentSyringeSizeinuL) * 100 + EnumHelper.GetDescription(_configurationProvider.CurrentSettings.VolumeUnit)));
                             break;
-                        case SyringeVolumeUnit.Microliter:         
+                        case SyringeVolumeUnit.mL:         
                             View.AddTitle(Resources.DataLogSyringeDetailFinal +
                                           syringeTestVolumeResult.CurrentVolume + _configurationProvider.CurrentSettings.VolumeUnit);
                             break;
                     }                     
 
                     View.AddPairs(1, Resources.DatalogAverageMeasurement,
-                                  ResolutionHelper.ToString(syringeTestVolumeResult.AverageVolume, Resolution.Volume));
+                                  ResolutionHelper.ToString(syringeTestVolumeResult.AverageVolume, Resolution.ThreeDecimals));
                     View.AddPairs(1, Resources.DatalogAverageSysErrorInuL,
-                                  ResolutionHelper.ToString(syringeTestVolumeResult.AverageSystematicErrorLimitInuL, Resolution.AbsoluteError));
+                                  ResolutionHelper.ToString(syringeTestVolumeResult.AverageSystematicErrorLimitInuL, Resolution.OneDecimal));
                     View.AddPairs(1, Resources.DatalogAverageSysErrorInPer,
-                                  ResolutionHelper.ToString(syringeTestVolumeResult.AverageSystematicErrorLimitInPer, Resolution.RelativeError));
+                                  ResolutionHelper.ToString(syringeTestVolumeResult.AverageSystematicErrorLimitInPer, Resolution.TwoDecimals));
                     View.AddPairs(1, Resources.DatalogRandomErrorInuL,
-                                  ResolutionHelper.ToString(syringeTestVolumeResult.RandomErrorInuL, Resolution.AbsoluteError));
+                                  ResolutionHelper.ToString(syringeTestVolumeResult.RandomErrorInuL, Resolution.OneDecimal));
                     View.AddPairs(1, Resources.DatalogRandomErrorInPer,
-                                  ResolutionHelper.ToString(syringeTestVolumeResult.RandomErrorInPer, Resolution.RelativeError));
+                                  ResolutionHelper.ToString(syringeTestVolumeResult.RandomErrorInPer, Resolution.TwoDecimals));
 
                     if (syringeTestVolumeResult.SyringeTestOneReplicateResults.Count > 0)
                     {

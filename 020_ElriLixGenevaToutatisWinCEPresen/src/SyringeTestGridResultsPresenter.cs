@@ -4,9 +4,9 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
 
     using System.Collections.Generic;
     using Business.Processes;
+    using ElriLix.Geneva.WinCE.Tools;
     using Data;
     using WinCE;
-    using WinCE.Tools;
     using Views;
 
     #endregion

@@ -82,7 +82,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
         protected override void InitializePresentation()
         {
             View.SetTitleIcon(TitleIcon.GoodWater);
-            Logger.Log(LoggerSeverity.Debug, LoggerCategory.Nav, "{0}.InitializePresentation", this);
+            Logger.Log(LoggerSeverity.Debug, LoggerCategory.Navigator, "{0}.InitializePresentation", this);
         }
 
         protected override void UpdateButtonsState()

@@ -83,7 +83,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
             Logger.Log(LoggerSeverity.Trace, "NAV", "{0}.InitializePresentation", this);
             HomeButtonState = false;
             View.SyringeType = _syringeTestConfigurationProvider.CurrentSettings.SyringeSelected.ToString();//To display the selected size
-            View.SyringeVolume = string.Format("{0} {1}", Instrument.Burette.GetSyringeSize(_syringeTestConfigurationProvider.CurrentSettings.SyringeSelected).ToString(CultureInfo.InvariantCulture), VolumeUnit.Millilitre);//To display the burette size
+            View.SyringeVolume = string.Format("{0} {1}", Instrument.Burette.GetSyringeSize(_syringeTestConfigurationProvider.CurrentSettings.SyringeSelected).ToString(CultureInfo.InvariantCulture), VolumeUnit.mL);//To display the burette size
 
             if (_syringeTestConfigurationProvider.CurrentSettings.TestMode != SyringeTestMode.BurettePrecision)
             {

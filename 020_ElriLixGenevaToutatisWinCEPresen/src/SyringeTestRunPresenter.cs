@@ -165,12 +165,12 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
             _weightFromBalance = 0;
             _counterForBalanceError = 0;
 
-            if(_syringeTestConfigurationProvider.CurrentSettings.TempMode == SyringeTemperatureMode.Sample)
+            if(_syringeTestConfigurationProvider.CurrentSettings.TempMode == SyringeTemperatureMode.Manual)
             {
                 var waterTempPresenter = new SyringeWaterTempInputPresenter(inputValueView, instrument, _settingsProvider, _syringeTestConfigurationProvider, _burette);
                 _waterTemp = waterTempPresenter.WaterTemperature;
-                _waterTempToCelcius = _settingsProvider.CurrentSettings.TemperatureUnit == TemperatureUnit.Celcius ?
-                                                    new Celsius(_waterTemp, TemperatureUnit.Celcius) :
+                _waterTempToCelcius = _settingsProvider.CurrentSettings.TemperatureUnit == TemperatureUnit.Celsius ?
+                                                    new Celsius(_waterTemp, TemperatureUnit.Celsius) :
                                                     new Celsius(_waterTemp, TemperatureUnit.Fahrenheit);
             } 
 
@@ -281,7 +281,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
             {
                 try
                 {
-                    if (weightArgs.BalanceConnectionStatus == BalanceStatus.Online && !_somethingWrongWithBalance)
+                    if (weightArgs.BalanceConnectionStatus == BalanceStatus.Connected && !_somethingWrongWithBalance)
                     {
                         Logger.Log(LoggerSeverity.Debug, "Balance", "Balance Connected");
                         _counterForBalanceError = 0;
@@ -297,7 +297,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                         _prevWeightFromBalance = _presWeightFromBalance;
                     }
 
-                    else if (weightArgs.BalanceConnectionStatus == BalanceStatus.Offline && !_somethingWrongWithBalance)
+                    else if (weightArgs.BalanceConnectionStatus == BalanceStatus.Disconnected && !_somethingWrongWithBalance)
                     {
                         Logger.Log(LoggerSeverity.Debug, "Balance", "Balance Disconnected");
                         _counterForBalanceError++;
@@ -418,7 +418,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                                 secondaryResult = string.Format("{0} {1}{2}", replicateInProgress, "/", numberOfReplicatesTotal);
                                 View.ReplicateInProgress = _currentReplicateInProgress.ToString(CultureInfo.InvariantCulture);
 
-                                if (!_isProbeConnected && _syringeTestConfigurationProvider.CurrentSettings.TempMode != SyringeTemperatureMode.Sample && _syringeTestConfigurationProvider.CurrentSettings.TestMode!=SyringeTestMode.Manual)
+                                if (!_isProbeConnected && _syringeTestConfigurationProvider.CurrentSettings.TempMode != SyringeTemperatureMode.Manual && _syringeTestConfigurationProvider.CurrentSettings.TestMode!=SyringeTestMode.Manual)
                                 {
                                     do
                                     {
@@ -439,13 +439,13 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                                             }
                                         });
                                 }
-                                View.Temperature = _syringeTestConfigurationProvider.CurrentSettings.TempMode==SyringeTemperatureMode.Sample? String.Format("{0} {1}", Math.Round(_waterTemp, 1), _settingsProvider.CurrentSettings.TemperatureUnit.GetDescription()) : String.Format("{0} {1}", Math.Round(_temperature, 1), _settingsProvider.CurrentSettings.TemperatureUnit.GetDescription());
+                                View.Temperature = _syringeTestConfigurationProvider.CurrentSettings.TempMode==SyringeTemperatureMode.Manual? String.Format("{0} {1}", Math.Round(_waterTemp, 1), _settingsProvider.CurrentSettings.TemperatureUnit.GetDescription()) : String.Format("{0} {1}", Math.Round(_temperature, 1), _settingsProvider.CurrentSettings.TemperatureUnit.GetDescription());
                                 _isProbeConnected = false;
                                 double stability = (Convert.ToDouble(_currentReplicateInProgress)/
                                                     _syringeTestConfigurationProvider.CurrentSettings.NoOfReplicates) *
                                                    100;
                                 View.StabilityPercent = stability;
-                                string progress = string.Format("{0} {1} {2}", Resources.ProgressofVolumeUnderTest, ResolutionHelper.ToString(stability, Resolution.Zero), "%");
+                                string progress = string.Format("{0} {1} {2}", Resources.ProgressofVolumeUnderTest, ResolutionHelper.ToString(stability, Resolution.Integer), "%");
                                 View.CreateResult(Resources.NoOfVolumesCompleted, "",
                                                               secondaryResult, new TimeSpan(), new TimeSpan(),
                                                               StatusIndicator.None);
@@ -758,7 +758,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                 case SyringeVolumeUnit.Percent:
                     volUnit = new SyringeVolume((volUnit.Value / 100) * syringeSize);
                     break;
-                case SyringeVolumeUnit.Millilitre:
+                case SyringeVolumeUnit.mL:
                     return volUnit;
             }
             return volUnit;
@@ -784,7 +784,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
 
 
             ToutatisPrinter.PrintState printState = _printer.PrintDetailedResultForSyringe(results,_burette, _syringeTestConfigurationProvider, _settings);
-            if (printState == ToutatisPrinter.PrintState.Comm)
+            if (printState == ToutatisPrinter.PrintState.TimedOut)
             {
                 Logger.Log(LoggerSeverity.Debug, "HARDWARE", "Communication error with the printer");
             }
@@ -958,9 +958,9 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
         public void UpdateVolumeResult()
         {
             double value = CurrentValue * SyringeVerificationHelper.Z_Calculation(ProbeTemperature);
-            SyringeVolume volume = new SyringeVolume(value, SyringeVolumeUnit.Millilitre, Resolution.Normal,
+            SyringeVolume volume = new SyringeVolume(value, SyringeVolumeUnit.mL, Resolution.TwoDecimals,
                                            _burette.GetSyringeSize(_syringeTestConfigurationProvider.CurrentSettings.SyringeSelected));
-            var temp = _syringeTestConfigurationProvider.CurrentSettings.TempMode == SyringeTemperatureMode.Sample ? _waterTemp : _temperature;
+            var temp = _syringeTestConfigurationProvider.CurrentSettings.TempMode == SyringeTemperatureMode.Manual ? _waterTemp : _temperature;
             var deviceTemp = string.Format("{0} {1}", Math.Round(temp, 1), _settingsProvider.CurrentSettings.TemperatureUnit.GetDescription());
             var syringeTestOneReplicateResult = new SyringeTestOneReplicateResult(VolumeInProgress, volume, deviceTemp);
             SyringeTestVolumeResult.AddVolumeReplicate(syringeTestOneReplicateResult);
@@ -970,7 +970,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
         {
             get
             {
-                return _syringeTestConfigurationProvider.CurrentSettings.TempMode == SyringeTemperatureMode.Sample
+                return _syringeTestConfigurationProvider.CurrentSettings.TempMode == SyringeTemperatureMode.Manual
                            ? _waterTempToCelcius.Value
                            : _probeTemperature;
             }

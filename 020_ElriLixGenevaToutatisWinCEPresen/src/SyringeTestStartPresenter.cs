@@ -7,7 +7,6 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
     using Common.Services;
     using Business.Processes;
     using Data;
-    using Utilities;
     using Views;
     using Geneva.WinCE.Tools;
 
@@ -87,7 +86,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
             View.SetTitleIcon(TitleIcon.Processing);
             Logger.Log(LoggerSeverity.Information, "NAV", "{0}.InitializePresentation", this);
 
-            if (_syringeTestConfigurationProvider.CurrentSettings.SyringeSelected == SyringeId.Syringe1)
+            if (_syringeTestConfigurationProvider.CurrentSettings.SyringeSelected == SyringeId.One)
             {
                 View.SyringeName = Properties.Resources.Syringe1;
                 View.SyringeParameters = Instrument.ModelParameters.SyringesParameters[0].ToString();
@@ -215,7 +214,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
 
                     if (_syringeTestConfigurationProvider.CurrentSettings.TestMode != SyringeTestMode.Empty)
                     {
-                        if (!_isProbeConnected && _syringeTestConfigurationProvider.CurrentSettings.TempMode != SyringeTemperatureMode.UseAmbientTemp)
+                        if (!_isProbeConnected && _syringeTestConfigurationProvider.CurrentSettings.TempMode != SyringeTemperatureMode.Automatic)
                         {
                             View.ShowUserMessageBox(Properties.Resources.ProbeDisconnected, UserMessageBoxType.WarningMessageBoxWithPause,
                                                 state =>
@@ -325,7 +324,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
 
         private void TempModeCheck()
         {
-            if (_syringeTestConfigurationProvider.CurrentSettings.TempMode.Equals(SyringeTemperatureMode.UseAmbientTemp))
+            if (_syringeTestConfigurationProvider.CurrentSettings.TempMode.Equals(SyringeTemperatureMode.Automatic))
             {
                 OnNavigationRequested(NavigationMode.Forward, NavigationProfile.Temperature);
             }
@@ -339,7 +338,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
         public double CalculateTheRequiredBeakerVolume()
         {
             //Required beaker volume = volume added during test + burette size * 1.35
-            var burretteSize = _syringeTestConfigurationProvider.CurrentSettings.SyringeSelected == SyringeId.Syringe1 ? _burette.GetSyringeSize(SyringeId.Syringe1) : _burette.GetSyringeSize(SyringeId.Syringe2);
+            var burretteSize = _syringeTestConfigurationProvider.CurrentSettings.SyringeSelected == SyringeId.One ? _burette.GetSyringeSize(SyringeId.One) : _burette.GetSyringeSize(SyringeId.Two);
             double sumOfAddedVoumes = 0;
             for (int i = 0; i < _syringeTestConfigurationProvider.CurrentSettings.NoOfVolumes; i++)
             {

@@ -1,7 +1,6 @@
 using ElriLix.Geneva.Common.Data;
 using ElriLix.Geneva.Toutatis.WinCE.Business.Processes;
 using ElriLix.Geneva.Toutatis.WinCE.Data;
-using ElriLix.Geneva.Toutatis.WinCE.Data.Results;
 using ElriLix.Geneva.Toutatis.WinCE.Views;
 using ElriLix.Geneva.WinCE.Tools;
 
@@ -12,7 +11,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
         public SyringeVerificationHumidityInputPresenter(IMaintenanceInputValueView view, ToutatisInstrument instrument)
             : base(view, instrument)
         {
-            View.SetValueInformation("Enter the humidity of test environment", Resolution.Maximum, "%", new Range(0.0d, 100.0d));
+            View.SetValueInformation("Enter the humidity of test environment", Resolution.TooManyDecimals, "%", new Range(0.0d, 100.0d));
         }
 
         #region Overriden methods

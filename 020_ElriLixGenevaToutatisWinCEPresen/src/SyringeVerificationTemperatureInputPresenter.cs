@@ -10,7 +10,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
         public SyringeVerificationTemperatureInputPresenter(IMaintenanceInputValueView view, ToutatisInstrument instrument)
             : base(view, instrument)
         {
-            View.SetValueInformation("Enter the temperature of test environment", Resolution.te001, "°C", new Range(0, 100));
+            View.SetValueInformation("Enter the temperature of test environment", Resolution.TwoDecimals, "°C", new Range(0, 100));
         }
 
         #region Overrides of Presenter ------------------------------

@@ -41,7 +41,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
             _minimum = _settingsProvider.CurrentSettings.TemperatureUnit.Equals(TemperatureUnit.Celsius) ? MinInCelsius : MinInFahrenheit;
             _maximum = _settingsProvider.CurrentSettings.TemperatureUnit.Equals(TemperatureUnit.Celsius) ? MaxInCelsius : MaxInFahrenheit;
 
-            View.SetValueInformation(Resources.EnterWaterTemp, Resolution.WholeNumber, EnumHelper.GetDescription(_settingsProvider.CurrentSettings.TemperatureUnit), new Range(_minimum, _maximum));
+            View.SetValueInformation(Resources.EnterWaterTemp, Resolution.Integer, EnumHelper.GetDescription(_settingsProvider.CurrentSettings.TemperatureUnit), new Range(_minimum, _maximum));
 
             View.Text = Resources.WaterTemperature;
         }

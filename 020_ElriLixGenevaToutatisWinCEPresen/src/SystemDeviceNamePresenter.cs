@@ -77,7 +77,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                     }
                     else
                     {
-                        this.View.ShowUserMessageBox(Properties.Resources.SystemDeviceNameErrorMessage, UserMessageBoxType.ErrorMessageBox);
+                        this.View.ShowUserMessageBox(Properties.Resources.SystemDeviceNameErrorMessage, UserMessageBoxType.ErrorMessageBox, null);
                     }
 
                     break;

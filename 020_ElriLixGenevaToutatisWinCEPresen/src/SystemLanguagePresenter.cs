@@ -138,14 +138,14 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                     this._settingsProvider.CurrentSettings.Language = culture;
                     this._settingsProvider.Save();
 
-                    if ((int)culture == (int)CultureLCID.FarEast_Asian)
+                    if ((int)culture == (int)CultureLCID.JapaneseJapan)
                     {
-                        LanguageHelper.MapAsianLanguageFont(LanguageHelper.AsianLanguage.Japan);
+                        LanguageHelper.MapAsianLanguageFont(LanguageHelper.AsianLanguage.Japanese);
                     }
 
-                    if ((int)culture == (int)CultureLCID.PRC_Asian)
+                    if ((int)culture == (int)CultureLCID.ChineseSimplified)
                     {
-                        LanguageHelper.MapAsianLanguageFont(LanguageHelper.AsianLanguage.China);
+                        LanguageHelper.MapAsianLanguageFont(LanguageHelper.AsianLanguage.Chinese);
                     }
 
                     this.View.SynchronizationContext.Post(() => this.View.ShowUserMessageBox(Properties.Resources.SystemLanguageInformation, UserMessageBoxType.Information, this.OnAction));

@@ -52,7 +52,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                     break;
                 case ButtonState.DeleteOk:
                     if (string.IsNullOrEmpty(View.Value))
-                        View.ShowUserMessageBox(Resources.SystemOperatorEmpty, UserMessageBoxType.ErrorYesNo);
+                        View.ShowUserMessageBox(Resources.SystemOperatorEmpty, UserMessageBoxType.ErrorYesNo, null);
                     else
                     {
                         var isTheModifiedOperatorSelected = _settingsProvider.CurrentSettings.SelectedUserForEdition == _settingsProvider.CurrentSettings.SelectedUser;
@@ -61,7 +61,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                         {
                             string message = String.Format(CultureInfo.CurrentCulture, Resources.SystemOperatorUpdateFailed,
                                                             View.Value);
-                            View.ShowUserMessageBox(message, UserMessageBoxType.ErrorYesNo);
+                            View.ShowUserMessageBox(message, UserMessageBoxType.ErrorYesNo, null);
                         }
                         else
                         {

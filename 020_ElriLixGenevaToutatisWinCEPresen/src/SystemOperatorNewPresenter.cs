@@ -25,7 +25,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
             View.SetTitleIcon(TitleIcon.SystemSettings);
             View.ValueName = Resources.OperatorIDMaxChar;
             View.MaximumNumberOfCharacter = 25;
-            View.InputMode = AlphaInputMode.AlphaNumeric;
+            View.InputMode = AlphaInputMode.Alphanumeric;
             View.Value = Resources.SystemOperatorNewPresenterUserDefaultValue;
             _users = new List<User>(_usersRepository.AllItems);
 
@@ -59,7 +59,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                 case ButtonState.Save:
                     if (string.IsNullOrEmpty(View.Value))
                     {
-                        View.ShowUserMessageBox(Resources.SystemOperatorEmpty, UserMessageBoxType.Ok);
+                        View.ShowUserMessageBox(Resources.SystemOperatorEmpty, UserMessageBoxType.Ok, null);
                     }
                     else
                     {
@@ -70,7 +70,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                         {
                             if (recordedUser.Name == newUser.Name)
                             {
-                                View.ShowUserMessageBox(Resources.UserAlreadyExists, UserMessageBoxType.Ok);
+                                View.ShowUserMessageBox(Resources.UserAlreadyExists, UserMessageBoxType.Ok, null);
                                 return;
                             }
                         }

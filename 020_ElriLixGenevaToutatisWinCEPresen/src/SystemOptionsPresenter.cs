@@ -36,7 +36,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
             this.Logger.Log(
                 LoggerSeverity.Debug, 
                 string.Format(CultureInfo.InvariantCulture, "{0} - InitializePresentation", this), 
-                CurrentActionCategory);
+                LoggerCategory.Navigator);
             this.HomeButtonState = true;
 
             this.View.Text = RessourceFiles.SystemOptions;
@@ -92,7 +92,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                         settings.SyringeEmptyOnTurnedOff = isChecked;
                         break;
                     case Choice.Farenheit:
-                        settings.TemperatureUnit = isChecked ? TemperatureUnit.Fahrenheit : TemperatureUnit.Centigrade;
+                        settings.TemperatureUnit = isChecked ? TemperatureUnit.Fahrenheit : TemperatureUnit.Celsius;
                         break;
                     case Choice.CellStandby:
                         settings.CellStandby = isChecked;

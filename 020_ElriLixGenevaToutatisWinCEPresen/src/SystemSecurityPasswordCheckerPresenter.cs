@@ -47,7 +47,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
             View.SetTitleIcon(TitleIcon.SystemSecurity);
             View.ValueName = Resources.Password;
             View.Unit = null;
-            View.Resolution = Resolution.Zero;
+            View.Resolution = Resolution.Integer;
             View.Value = 0.0;
         }
 

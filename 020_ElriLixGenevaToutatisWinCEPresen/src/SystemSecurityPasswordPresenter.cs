@@ -64,7 +64,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
             // Initialize value
             this.View.ValueName = Resources.NewPassword;
             this.View.Unit = null;
-            this.View.Resolution = Resolution.Zero;
+            this.View.Resolution = Resolution.Integer;
             this.View.Value = this._settingsProvider.CurrentSettings.SecurityPassword;
         }
 

@@ -21,7 +21,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
         protected override void InitializePresentation()
         {
             Logger.Log(LoggerSeverity.Information,
-                       string.Format(CultureInfo.InvariantCulture, "{0} - InitializePresentation", this), LoggerCategory.Nav);
+                       string.Format(CultureInfo.InvariantCulture, "{0} - InitializePresentation", this), LoggerCategory.Navigator);
             HomeButtonState = true;
             View.Text = Resources.SystemSecurity;
             View.SetTitleIcon(TitleIcon.Settings);

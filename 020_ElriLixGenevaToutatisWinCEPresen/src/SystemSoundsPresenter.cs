@@ -150,7 +150,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                     Player.ForcePlaySound(SoundId.InstrumentReady);
                     break;
                 case 2:
-                    Player.ForcePlaySound(SoundId.InstrumentSwitchOff);
+                    Player.ForcePlaySound(SoundId.SwitchOff);
                     break;
                 case 3:
                     Player.ForcePlaySound(SoundId.Information);

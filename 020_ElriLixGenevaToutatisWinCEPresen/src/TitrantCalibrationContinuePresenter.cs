@@ -78,11 +78,11 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                             case (int)Selection.SaveAndExit:
                                 if (this._context.AnalysisSequencer is TitrantCalibrationSequencer)
                                 {
-                                    View.ShowUserMessageBox( Resources.SavingTitrantCalibration, UserMessageBoxType.Information );
+                                    View.ShowUserMessageBox( Resources.SavingTitrantCalibration, UserMessageBoxType.Information , null);
                                 }
                                 else
                                 {
-                                    View.ShowUserMessageBox( Resources.SavingVolumeCalibration, UserMessageBoxType.Information );
+                                    View.ShowUserMessageBox( Resources.SavingVolumeCalibration, UserMessageBoxType.Information , null);
                                 }
                                 this.SetUserChoice( UserChoice.AbortCalibration );
                                 break;

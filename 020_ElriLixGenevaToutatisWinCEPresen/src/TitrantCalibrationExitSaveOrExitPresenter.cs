@@ -101,11 +101,11 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                         case (int)Selection.SaveAndExit:
                             if (_context.AnalysisSequencer is TitrantCalibrationSequencer)
                             {
-                                View.ShowUserMessageBox(Resources.SavingTitrantCalibration, UserMessageBoxType.MessageBox);
+                                View.ShowUserMessageBox(Resources.SavingTitrantCalibration, UserMessageBoxType.MessageBox, null);
                             }
                             else
                             {
-                                View.ShowUserMessageBox(Resources.SavingVolumeCalibration, UserMessageBoxType.MessageBox);
+                                View.ShowUserMessageBox(Resources.SavingVolumeCalibration, UserMessageBoxType.MessageBox, null);
                             }
                             SetUserChoice(UserChoice.Save);
                             break;

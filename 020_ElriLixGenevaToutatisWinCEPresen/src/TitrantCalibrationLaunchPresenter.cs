@@ -1,9 +1,7 @@
-using ElriLix.Geneva.Common.Exceptions;
 using ElriLix.Geneva.Toutatis.WinCE.Business.Processes;
 using ElriLix.Geneva.Toutatis.WinCE.Presenters.Properties;
 using ElriLix.Geneva.Toutatis.WinCE.Views;
 using ElriLix.Geneva.WinCE.Tools;
-using ElriLix.Geneva.WinCE.Tools.Logging;
 
 namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
 {

@@ -54,61 +54,61 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
         {
             switch (analysisState)
             {
-                case AnalysisState.ExitTitrantCalibrationSelectCalibrationMethod:
+                case AnalysisState.TitrantCalibrationMethodSelection:
                     return NavigationProfile.SelectCalibrationMethodQuestion;
 
-                case AnalysisState.ExitTitrantCalibrationSelectTitrant:
+                case AnalysisState.TitrantCalibrationTitrantSelection:
                     return NavigationProfile.SelectCalibrationTitrantQuestion;
 
-                case AnalysisState.ExitTitrantCalibrationSelectElectrode:
+                case AnalysisState.TitrantCalibrationElectrodeSelection:
                     return NavigationProfile.SelectCalibrationElectrode;
 
-                case AnalysisState.ExitTitrantCalibrationEndCalibration:
+                case AnalysisState.TitrantCalibrationStart:
                     return NavigationProfile.TitrantCalibrationStart;
 
-                case AnalysisState.ExitTitrantCalibrationEnterCalibrationWeight:
+                case AnalysisState.SampleFilling:
                     return NavigationProfile.CalibrationWeight;
 
-                case AnalysisState.ExitTitrantCalibrationWarningMessage:
+                case AnalysisState.TitrantCalibrationReject:
                     return NavigationProfile.CalibrationWarning;
 
-                case AnalysisState.ExitCalibrationEndOfSequenceContinue:
+                case AnalysisState.TitrantCalibrationReplicate:
                     return NavigationProfile.TitrantCalibrationContinue;
 
-                case AnalysisState.ExitCalibrationEndOfSequenceExitOrSaveExit:
+                case AnalysisState.TitrantCalibrationSaveExitOrRejectExit:
                     return NavigationProfile.TitrantCalibrationExitSaveOrRejectExit;
 
-                case AnalysisState.ExitTitrantCalibrationWaitForElectrodeConditioning:
+                case AnalysisState.CellConditioning:
                     return NavigationProfile.KfCellConditioning;
 
-                case AnalysisState.Error:
+                case AnalysisState.ShowError:
                     return NavigationProfile.Error;
 
-                case AnalysisState.ExitCalibrationEndOfSequenceExit:
+                case AnalysisState.TitrantCalibrationTerminate:
                     return NavigationProfile.Home;
 
-                case AnalysisState.RunInteractiveLoadMessage:
+                case AnalysisState.Message:
                     return NavigationProfile.RunMessage;
 
-                case AnalysisState.RunStandardInputValue:
+                case AnalysisState.InputValue:
                     return NavigationProfile.RunInputValue;
 
-                case AnalysisState.RunSampleInjection:
+                case AnalysisState.SampleInjection:
                     return NavigationProfile.RunSampleInjection;
 
-                case AnalysisState.RunAuxiliaryAddition:
+                case AnalysisState.AuxiliaryAddition:
                     return NavigationProfile.RunAuxiliary;
 
-                case AnalysisState.RunLevelingMillivolts:
+                case AnalysisState.Leveling:
                     return NavigationProfile.RunLeveling;
 
-                case AnalysisState.RunStirring:
+                case AnalysisState.Stirring:
                     return NavigationProfile.RunStirring;
 
-                case AnalysisState.ExitTitrantCalibrationTitration:
+                case AnalysisState.TitrationStandardPending:
                     return NavigationProfile.RunTitration;
 
-                case AnalysisState.ExitTitrantCalibrationResult:
+                case AnalysisState.TitrantCalibrationResult:
                     return NavigationProfile.RunApplicationResult;
 
                 default:

@@ -11,7 +11,6 @@ using ElriLix.Geneva.Toutatis.WinCE.Hardware;
 using ElriLix.Geneva.Toutatis.WinCE.Presenters.Properties;
 using ElriLix.Geneva.Toutatis.WinCE.Views;
 using ElriLix.Geneva.WinCE.Tools;
-using ElriLix.Geneva.WinCE.Tools.Diagnostics;
 
 namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
 {
@@ -87,7 +86,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
             var weightReceivedEventArgs = args as WeightReceivedEventArgs;
             if(weightReceivedEventArgs != null)
             {
-                if(weightReceivedEventArgs.BalanceConnectionStatus == BalanceStatus.NotConnected)
+                if(weightReceivedEventArgs.BalanceConnectionStatus == BalanceStatus.Disconnected)
                 {
                     View.SynchronizationContext.Post((o) =>
                     {
@@ -99,7 +98,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                 }
 
 
-                if (weightReceivedEventArgs.BalanceConnectionStatus == BalanceStatus.Invalid)
+                if (weightReceivedEventArgs.BalanceConnectionStatus == BalanceStatus.WrongFormat)
                 {
                     View.SynchronizationContext.Post((o) =>
                     {
@@ -177,14 +176,14 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                     var max = _standardSolution.AmountAcceptanceLimit.Maximum;
                     if (!double.IsNaN(max) && View.Value > max)
                     {
-                        View.ShowUserMessageBox(Resources.ValueEnteredTooHigh, UserMessageBoxType.Ok);
+                        View.ShowUserMessageBox(Resources.ValueEnteredTooHigh, UserMessageBoxType.Ok, null);
                         return;
                     }
                     // Check for too low value
                     var min = _standardSolution.AmountAcceptanceLimit.Minimum;
                     if (!double.IsNaN(min) && View.Value < min)
                     {
-                        View.ShowUserMessageBox(Resources.ValueEnteredTooLow, UserMessageBoxType.Ok);
+                        View.ShowUserMessageBox(Resources.ValueEnteredTooLow, UserMessageBoxType.Ok, null);
                         return;
                     }
 

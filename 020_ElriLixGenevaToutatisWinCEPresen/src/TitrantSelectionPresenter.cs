@@ -5,7 +5,6 @@ using System.Linq;
 using ElriLix.Geneva.Toutatis.WinCE.Business.Processes;
 using ElriLix.Geneva.Toutatis.WinCE.Data;
 using ElriLix.Geneva.Toutatis.WinCE.Data.PCCommunication;
-using ElriLix.Geneva.Toutatis.WinCE.Data.Printer;
 using ElriLix.Geneva.Toutatis.WinCE.Hardware;
 using ElriLix.Geneva.Toutatis.WinCE.Presenters.Properties;
 using ElriLix.Geneva.Toutatis.WinCE.Views;

@@ -50,10 +50,10 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
         /// </summary>
         protected override void InitializePresentation()
         {
-            Logger.Log(LoggerSeverity.Information, TraceCategories.Navigation, "{0}.InitializePresentation", this);
+            Logger.Log(LoggerSeverity.Information, LoggerCategory.Navigator, "{0}.InitializePresentation", this);
 
             // Play Close.wav sound
-            this.Instrument.Player.PlaySound(SoundId.Close);
+            this.Instrument.Player.PlaySound(SoundId.SwitchOff);
 
             // Basic customization for launch view
             this.View.Text = string.Empty;

@@ -77,12 +77,12 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                 case ButtonState.Next:
                     switch (_applicationsAsArray[_matchIndex[View.ChoiceSelected]].VolumeCalibration.SolutionType)
                     {
-                        case SolutionType.Standard:
+                        case SolutionType.Standard1:
                             _context.Application = _applicationsAsArray[_matchIndex[View.ChoiceSelected]];
                             _context.VolumeCalibrationType = VolumeCalibrationType.WithStandard;
                             OnNavigationRequested(NavigationMode.Go, NavigationProfile.BlankBeforeRun_Start);
                             break;
-                        case SolutionType.Standard1Standard2:
+                        case SolutionType.Standard2:
                             _context.Application = _applicationsAsArray[_matchIndex[View.ChoiceSelected]];
                             _context.VolumeCalibrationType = VolumeCalibrationType.WithStandards;
                             OnNavigationRequested(NavigationMode.Go, NavigationProfile.TitrantCalibration_Start);

@@ -6,13 +6,13 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
     {
         String Description { get; set; }
 
-        int AddSection(String name, TypeOfPropertyGroup1 type);
+        int AddSection(String name, TypeOfPropertyGroup type);
 
         void AddItem(int sectionIndex, String name, String value, String unit, bool editable);
 
         void ClearProperties();
 
-        event EventHandler<SelectedParameterChangedEventArgs1> SelectedParameterChanged;
+        event EventHandler<SelectedParameterChangedEventArgs> SelectedParameterChanged;
 
         void SelectItem(int sectionIndex, int itemIndex);
     }

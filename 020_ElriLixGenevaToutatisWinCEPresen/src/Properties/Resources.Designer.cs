@@ -709,7 +709,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters.Properties
         }
 
         /// <summary>
-        /// Looks up a localized string similar to ApplicationEdit_EQP.
+        /// Looks up a localized string similar to ApplicationEdit_EQP {0}.
         /// </summary>
         internal static string ApplicationEdit_EQP
         {
@@ -757,7 +757,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters.Properties
         }
 
         /// <summary>
-        /// Looks up a localized string similar to ApplicationEdit_Equation.
+        /// Looks up a localized string similar to ApplicationEdit_Equation {0}.
         /// </summary>
         internal static string ApplicationEdit_Equation
         {
@@ -765,7 +765,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters.Properties
         }
 
         /// <summary>
-        /// Looks up a localized string similar to ApplicationEdit_EquationFactor.
+        /// Looks up a localized string similar to ApplicationEdit_EquationFactor {0}.
         /// </summary>
         internal static string ApplicationEdit_EquationFactor
         {
@@ -949,7 +949,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters.Properties
         }
 
         /// <summary>
-        /// Looks up a localized string similar to ApplicationEdit_IpMaxOrdinate.
+        /// Looks up a localized string similar to ApplicationEdit_IpMaxOrdinate {0}.
         /// </summary>
         internal static string ApplicationEdit_IpMaxOrdinate
         {
@@ -957,7 +957,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters.Properties
         }
 
         /// <summary>
-        /// Looks up a localized string similar to ApplicationEdit_IpMinOrdinate.
+        /// Looks up a localized string similar to ApplicationEdit_IpMinOrdinate {0}.
         /// </summary>
         internal static string ApplicationEdit_IpMinOrdinate
         {
@@ -1573,7 +1573,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters.Properties
         }
 
         /// <summary>
-        /// Looks up a localized string similar to ApplicationEdit_ResultAcceptanceMaxLimit.
+        /// Looks up a localized string similar to ApplicationEdit_ResultAcceptanceMaxLimit {0}.
         /// </summary>
         internal static string ApplicationEdit_ResultAcceptanceMaxLimit
         {
@@ -1589,7 +1589,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters.Properties
         }
 
         /// <summary>
-        /// Looks up a localized string similar to ApplicationEdit_ResultAcceptanceMinLimit.
+        /// Looks up a localized string similar to ApplicationEdit_ResultAcceptanceMinLimit {0}.
         /// </summary>
         internal static string ApplicationEdit_ResultAcceptanceMinLimit
         {
@@ -1605,7 +1605,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters.Properties
         }
 
         /// <summary>
-        /// Looks up a localized string similar to ApplicationEdit_ResultAcceptanceQCMaxLimit.
+        /// Looks up a localized string similar to ApplicationEdit_ResultAcceptanceQCMaxLimit {0}.
         /// </summary>
         internal static string ApplicationEdit_ResultAcceptanceQCMaxLimit
         {
@@ -1621,7 +1621,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters.Properties
         }
 
         /// <summary>
-        /// Looks up a localized string similar to ApplicationEdit_ResultAcceptanceQCMinLimit.
+        /// Looks up a localized string similar to ApplicationEdit_ResultAcceptanceQCMinLimit {0}.
         /// </summary>
         internal static string ApplicationEdit_ResultAcceptanceQCMinLimit
         {
@@ -1637,7 +1637,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters.Properties
         }
 
         /// <summary>
-        /// Looks up a localized string similar to ApplicationEdit_ResultBoundaryCheck.
+        /// Looks up a localized string similar to ApplicationEdit_ResultBoundaryCheck {0}.
         /// </summary>
         internal static string ApplicationEdit_ResultBoundaryCheck
         {
@@ -1653,7 +1653,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters.Properties
         }
 
         /// <summary>
-        /// Looks up a localized string similar to ApplicationEdit_ResultDirectExchangeElectronSample.
+        /// Looks up a localized string similar to ApplicationEdit_ResultDirectExchangeElectronSample {0}.
         /// </summary>
         internal static string ApplicationEdit_ResultDirectExchangeElectronSample
         {
@@ -1669,7 +1669,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters.Properties
         }
 
         /// <summary>
-        /// Looks up a localized string similar to ApplicationEdit_ResultDirectExchangeElectronTitrant.
+        /// Looks up a localized string similar to ApplicationEdit_ResultDirectExchangeElectronTitrant {0}.
         /// </summary>
         internal static string ApplicationEdit_ResultDirectExchangeElectronTitrant
         {
@@ -1685,7 +1685,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters.Properties
         }
 
         /// <summary>
-        /// Looks up a localized string similar to ApplicationEdit_ResultEQP.
+        /// Looks up a localized string similar to ApplicationEdit_ResultEQP {0}.
         /// </summary>
         internal static string ApplicationEdit_ResultEQP
         {
@@ -1701,7 +1701,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters.Properties
         }
 
         /// <summary>
-        /// Looks up a localized string similar to ApplicationEdit_ResultHide.
+        /// Looks up a localized string similar to ApplicationEdit_ResultHide {0}.
         /// </summary>
         internal static string ApplicationEdit_ResultHide
         {
@@ -1717,7 +1717,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters.Properties
         }
 
         /// <summary>
-        /// Looks up a localized string similar to ApplicationEdit_ResultMolarWeight.
+        /// Looks up a localized string similar to ApplicationEdit_ResultMolarWeight {0}.
         /// </summary>
         internal static string ApplicationEdit_ResultMolarWeight
         {
@@ -1733,7 +1733,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters.Properties
         }
 
         /// <summary>
-        /// Looks up a localized string similar to ApplicationEdit_ResultName.
+        /// Looks up a localized string similar to ApplicationEdit_ResultName {0}.
         /// </summary>
         internal static string ApplicationEdit_ResultName
         {
@@ -1749,7 +1749,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters.Properties
         }
 
         /// <summary>
-        /// Looks up a localized string similar to ApplicationEdit_ResultResolution.
+        /// Looks up a localized string similar to ApplicationEdit_ResultResolution {0}.
         /// </summary>
         internal static string ApplicationEdit_ResultResolution
         {
@@ -1765,7 +1765,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters.Properties
         }
 
         /// <summary>
-        /// Looks up a localized string similar to ApplicationEdit_ResultUnit.
+        /// Looks up a localized string similar to ApplicationEdit_ResultUnit {0}.
         /// </summary>
         internal static string ApplicationEdit_ResultUnit
         {

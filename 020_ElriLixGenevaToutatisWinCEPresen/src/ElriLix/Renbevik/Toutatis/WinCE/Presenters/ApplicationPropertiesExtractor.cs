@@ -72,8 +72,8 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                 Description = Resources.ApplicationEdit_PumpIdHelp,
                 Modifier = new EnumPropertyModifier(
                     () => method.PumpId.GetDescription(),
-                    value => method.PumpId = (PumpId)EnumHelper.FromDescription(PumpId.V1, value),
-                    null, PumpId.V1.EnumerateDescription())
+                    value => method.PumpId = (PumpId)EnumHelper.FromDescription(PumpId.One, value),
+                    null, PumpId.One.EnumerateDescription())
             });
         }
 
@@ -109,8 +109,8 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                     Description = Resources.ApplicationEdit_InputValueResolutionHelp,
                     Modifier = new EnumPropertyModifier(
                         () => method.Resolution.GetDescription(),
-                        resolution => method.Resolution = (Resolution)EnumHelper.FromDescription(Resolution.UnitDecimal, resolution),
-                        null, Resolution.UnitDecimal.EnumerateDescription())
+                        resolution => method.Resolution = (Resolution)EnumHelper.FromDescription(Resolution.OneDecimal, resolution),
+                        null, Resolution.OneDecimal.EnumerateDescription())
                 });
             }
 
@@ -194,7 +194,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                     {
                         Minimum = 0,
                         Maximum = 300,
-                        Resolution = Resolution.UnitDecimal
+                        Resolution = Resolution.OneDecimal
                     },
                 Unit = method.Time.Unit.GetDescription()
             });
@@ -238,8 +238,8 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                 Modifier = expertMode && modelParameters.NumberOfInternalPeristaticPumps > 0
                     ? new EnumPropertyModifier(
                         () => method.PumpId.GetDescription(),
-                        pump => method.PumpId = (PumpId)EnumHelper.FromDescription(PumpId.V1, pump),
-                        null, InternalPumpId.V2.EnumerateDescription())
+                        pump => method.PumpId = (PumpId)EnumHelper.FromDescription(PumpId.One, pump),
+                        null, InternalPumpId.Two.EnumerateDescription())
                     : new EnumPropertyModifier(() => method.PumpId.GetDescription())
             });
 
@@ -253,7 +253,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                     {
                         Minimum = 0,
                         Maximum = 150,
-                        Resolution = Resolution.UnitDecimal
+                        Resolution = Resolution.OneDecimal
                     },
                 Unit = method.Time.Unit.GetDescription()
             });
@@ -286,7 +286,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                     {
                         Minimum = 0,
                         Maximum = 60,
-                        Resolution = Resolution.Unit
+                        Resolution = Resolution.Integer
                     },
                 Unit = method.Time.Unit.GetDescription()
             });
@@ -306,7 +306,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                 return;
             }
 
-            if (electrode.Selection.MeasurementType == MeasureId.Pt1000)
+            if (electrode.Selection.MeasurementType == MeasureId.Celsius)
             {
                 group.Add(new EditableProperty
                 {
@@ -351,7 +351,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                                 Minimum = -200,
                                 Maximum = 200
                             },
-                            Unit = CurrentUnit.Microamps.GetDescription()
+                            Unit = CurrentUnit.uA.GetDescription()
                         });
                         if (isPowerFunctionApplication)
                         {
@@ -366,7 +366,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                                     Minimum = -200,
                                     Maximum = 200
                                 },
-                                Unit = CurrentUnit.Microamps.GetDescription()
+                                Unit = CurrentUnit.uA.GetDescription()
                             });
                         }
                         break;
@@ -386,7 +386,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                                 Minimum = -1500,
                                 Maximum = 1500
                             },
-                            Unit = VoltageUnit.Millivolts.GetDescription()
+                            Unit = VoltageUnit.mV.GetDescription()
                         });
                         if (isPowerFunctionApplication)
                         {
@@ -401,7 +401,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                                     Minimum = -1500,
                                     Maximum = 1500
                                 },
-                                Unit = VoltageUnit.Millivolts.GetDescription()
+                                Unit = VoltageUnit.mV.GetDescription()
                             });
                         }
                         break;

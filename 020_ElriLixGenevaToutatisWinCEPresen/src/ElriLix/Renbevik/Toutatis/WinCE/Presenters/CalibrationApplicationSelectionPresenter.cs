@@ -1,7 +1,5 @@
 using System.Collections.Generic;
 using System.Globalization;
-using ElriLix.Geneva.Common.Logging;
-using ElriLix.Geneva.Common.MessageBrokerInterfaceLayer;
 using ElriLix.Geneva.Common.Services;
 using ElriLix.Geneva.Toutatis.WinCE.Business.Processes;
 using ElriLix.Geneva.Toutatis.WinCE.Data;
@@ -35,7 +33,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
 
         protected override void InitializePresentation()
         {
-            Logger.Log(LoggerSeverity.Information, LoggerCategory.Navigation, "{0}.InitializePresentation", this);
+            Logger.Log(LoggerSeverity.Information, LoggerCategory.Navigator, "{0}.InitializePresentation", this);
 
             HomeButtonState = true;
             View.Text = Resources.ElectrodeCalibration;
@@ -87,7 +85,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                     SetUserChoice(UserChoice.Cancel);
                     break;
                 default:
-                    Logger.Log(LoggerSeverity.Trace, string.Format(CultureInfo.InvariantCulture, "{0}.ProcessButtonSelected - No action", this), LoggerCategory.KeyboardKey);
+                    Logger.Log(LoggerSeverity.Trace, string.Format(CultureInfo.InvariantCulture, "{0}.ProcessButtonSelected - No action", this), LoggerCategory.Key);
                     base.ProcessButtonSelected(buttonState);
                     break;
             }

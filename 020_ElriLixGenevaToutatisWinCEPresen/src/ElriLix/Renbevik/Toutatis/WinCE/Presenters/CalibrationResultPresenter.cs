@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
-using ElriLix.Geneva.Common.Logging;
-using ElriLix.Geneva.Common.MessageBrokerInterfaceLayer;
 using ElriLix.Geneva.Common.Services;
 using ElriLix.Geneva.Toutatis.WinCE.Business.Processes;
 using ElriLix.Geneva.Toutatis.WinCE.Data;
@@ -39,7 +37,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
 
         protected override void InitializePresentation()
         {
-            Logger.Log(LoggerSeverity.Information, LoggerCategory.Navigation, "{0}.InitializePresentation", this);
+            Logger.Log(LoggerSeverity.Information, LoggerCategory.Navigator, "{0}.InitializePresentation", this);
             HomeButtonState = false;
             View.Text = Resources.ElectrodeCalibration;
             View.SetTitleIcon(TitleIcon.ElectrodeAnalysis);
@@ -102,7 +100,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
             View.SetButtonsState(ButtonState.Back, ButtonState.OkSave, ButtonState.Continue);
 
             // Play sound: Results OK or Error according to _playResultsOkSound
-            Player.PlaySound(_playResultsOkSound ? SoundId.TaskSuccessful : SoundId.TaskFailed);
+            Player.PlaySound(_playResultsOkSound ? SoundId.ResultsOk : SoundId.ResultsNoOk);
         }
 
         #region ButtonsMethods

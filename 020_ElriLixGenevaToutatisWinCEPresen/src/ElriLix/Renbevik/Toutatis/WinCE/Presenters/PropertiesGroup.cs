@@ -19,7 +19,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
         /// <summary>
         /// Gets or sets the type of property group for presentation purposes
         /// </summary>
-        public Renbevik.Toutatis.WinCE.Views.TypeOfPropertyGroup Type { get; set; }
+        public Views.TypeOfPropertyGroup Type { get; set; }
 
 
         /// <summary>

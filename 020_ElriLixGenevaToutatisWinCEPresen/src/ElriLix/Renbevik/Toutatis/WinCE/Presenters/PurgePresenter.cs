@@ -2,8 +2,6 @@ using System;
 using System.Diagnostics;
 using System.Globalization;
 using System.Threading;
-using ElriLix.Geneva.Common.Logging;
-using ElriLix.Geneva.Common.MessageBrokerInterfaceLayer;
 using ElriLix.Geneva.Common.Services;
 using ElriLix.Geneva.Toutatis.WinCE.Business.Processes;
 using ElriLix.Geneva.Toutatis.WinCE.Data;
@@ -58,7 +56,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
 
         protected override void InitializePresentation()
         {
-            Logger.Log(LoggerSeverity.Information, LoggerCategory.Navigation, "{0}.InitializePresentation", this);
+            Logger.Log(LoggerSeverity.Information, LoggerCategory.Navigator, "{0}.InitializePresentation", this);
 
             HomeButtonState = true;
             View.Text = Resources.PurgeSequence;
@@ -158,7 +156,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
 
         private void ExecuteStep()
         {
-            Logger.Log(LoggerSeverity.Trace, string.Format(CultureInfo.InvariantCulture, "{0}.PerformStep {1}", _className, _purgeStep), LoggerCategory.Navigation);
+            Logger.Log(LoggerSeverity.Trace, string.Format(CultureInfo.InvariantCulture, "{0}.PerformStep {1}", _className, _purgeStep), LoggerCategory.Navigator);
 
             bool executeNextStep;
             do
@@ -173,11 +171,11 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                             switch (_purgeSelectionChoice)
                             {
                                 case PurgeSelectionChoice.FirstSyringe:
-                                    _instrument.Burette.PurgeOne(ElriLix.Geneva.Common.Data.SyringeId.First);
+                                    _instrument.Burette.PurgeOne(ElriLix.Geneva.Common.Data.SyringeId.One);
                                     break;
 
                                 case PurgeSelectionChoice.SecondSyringe:
-                                    _instrument.Burette.PurgeOne(ElriLix.Geneva.Common.Data.SyringeId.Second);
+                                    _instrument.Burette.PurgeOne(ElriLix.Geneva.Common.Data.SyringeId.Two);
                                     break;
 
                                 case PurgeSelectionChoice.AllSyringes:
@@ -204,19 +202,19 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                             if (_purgeSelectionChoice == PurgeSelectionChoice.FirstPump)
                             {
                                 pumpPurgeStarted = true;
-                                _instrument.PumpsContainer.StartPump(ElriLix.Geneva.Common.Data.PumpId.FirstPump);
+                                _instrument.PumpsContainer.StartPump(ElriLix.Geneva.Common.Data.PumpId.One);
                             }
 
                             if (_purgeSelectionChoice == PurgeSelectionChoice.SecondPump)
                             {
                                 pumpPurgeStarted = true;
-                                _instrument.PumpsContainer.StartPump(ElriLix.Geneva.Common.Data.PumpId.SecondPump);
+                                _instrument.PumpsContainer.StartPump(ElriLix.Geneva.Common.Data.PumpId.Two);
                             }
 
                             if (_purgeSelectionChoice == PurgeSelectionChoice.ExternalPump)
                             {
                                 pumpPurgeStarted = true;
-                                _instrument.PumpsContainer.StartPump(ElriLix.Geneva.Common.Data.PumpId.ExternalPump);
+                                _instrument.PumpsContainer.StartPump(ElriLix.Geneva.Common.Data.PumpId.External);
                             }
 
                             if (!pumpPurgeStarted)
@@ -260,7 +258,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                         _instrument.Burette.OperationCompleted -= BuretteOperationCompletedHandler;
 
                         // If burette is running, stop it, wait until it is stopped, then fill the syringes
-                        if (_instrument.Burette.State != BuretteState.Stopped)
+                        if (_instrument.Burette.State != BuretteState.Idle)
                         {
                             _instrument.Burette.StopOperation();
 
@@ -268,7 +266,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                             // Wait a few ticks for the syringe to be stopped before starting to fill it.
                             while (((Environment.TickCount - chrono) < 500) || (Environment.TickCount < chrono))
                             {
-                                if (_instrument.Burette.State == BuretteState.Stopped)
+                                if (_instrument.Burette.State == BuretteState.Idle)
                                 {
                                     break;
                                 }
@@ -287,7 +285,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                         _instrument.Burette.OperationCompleted -= BuretteOperationCompletedHandler;
 
                         // If burette is running, stop the operation
-                        if (_instrument.Burette.State != BuretteState.Stopped)
+                        if (_instrument.Burette.State != BuretteState.Idle)
                         {
                             _instrument.Burette.StopOperation();
                         }

@@ -177,12 +177,12 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
 
                         if (measurementSet.MeasureOutOfRange)
                         {
-                            alarm |= ResultAlarms.AbsOutOfRange;
+                            alarm |= ResultAlarms.ResultOutOfRange;
                         }
 
                         if (measurementSet.TemperatureOutOfRange)
                         {
-                            alarm |= ResultAlarms.TemperatureOutOfRange;
+                            alarm |= ResultAlarms.MeasureTemperatureOutOfRange;
                         }
 
                         if (alarm == _previousAlarm)
@@ -256,7 +256,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
         {
             switch (eventArgs.Action)
             {
-                case MessageEventArgs.MessageAction.DisplayInformationMessage:
+                case MessageEventArgs.MessageAction.Show:
                     View.ShowUserMessageBox(eventArgs.Message, UserMessageBoxType.Information, null);
                     break;
 
@@ -265,7 +265,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                     View.HideUserMessageBox();
                     break;
 
-                case MessageEventArgs.MessageAction.DisplaySkippableMeasurementMessage:
+                case MessageEventArgs.MessageAction.ShowWithStopAndSkipButtons:
                     _iWantToSkipAndIFuckTheWorkerCanSkipState = true;
                     View.ShowUserMessageBox(eventArgs.Message, UserMessageBoxType.SkippableMeasurement, ProcessButtonSelected, false);
                     break;
@@ -331,11 +331,11 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                             //We let the automatic titrator do its job, computing the right amount of titrant to add.
                             break;
 
-                        case ExcessTitrantAdditionMessage.CheckSampleCupFill:
+                        case ExcessTitrantAdditionMessage.Fill:
                             View.ShowUserMessageBox(Properties.Resources.RunAnalysisBackTitrantFill, UserMessageBoxType.Skip, ProcessButtonSelected);
                             break;
 
-                        case ExcessTitrantAdditionMessage.Hide:
+                        case ExcessTitrantAdditionMessage.HideUserMessage:
                             View.HideUserMessageBox();
                             break;
                     }
@@ -397,7 +397,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
 
                 if (_isKFInstrument)
                 {
-                    View.InitializeGraph(CurveAbscisseType.VolumeAddedInMicroliter, CurveOrdinateType.DriftInMicrogramPerMinute,ResultCurveExtensions.GetMinimumRange(CurveOrdinateType.DriftInMicrogramPerMinute));
+                    View.InitializeGraph(CurveAbscisseType.Volume, CurveOrdinateType.DriftInMicrogramPerMinute,ResultCurveExtensions.GetMinimumRange(CurveOrdinateType.DriftInMicrogramPerMinute));
                     View.CellDriftValue = "---";
                     View.CellDriftVisible = true;
                     View.PrimaryAxisFormatString = "N3";
@@ -420,7 +420,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                             View.PrimaryAxisFormatString = "N3";
                             break;
 
-                        case CurveOrdinateType.RedoxPotential:
+                        case CurveOrdinateType.pH:
                             View.PrimaryAxisFormatString = "N2";
                             break;
                     }

@@ -97,9 +97,9 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
             switch (id)
             {
                 case SyringeIdInView.One:
-                    return SyringeId.Syringe1;
+                    return SyringeId.One;
                 case SyringeIdInView.Two:
-                    return SyringeId.Syringe2;
+                    return SyringeId.Two;
                 default:
                     throw new ArgumentOutOfRangeException("id");
             }
@@ -130,7 +130,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                 case ButtonState.Previous:
                 case ButtonState.Escape:
                     _isHomePressed = false;
-                    if (_burette.State != BuretteState.None)
+                    if (_burette.State != BuretteState.Idle)
                     {
                         Messenger.Default.Register<BuretteMessage>(this, BuretteMessageHandler);
                         _burette.StopOperation();
@@ -191,7 +191,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                             break;
 
                         case BuretteCommand.StopOperation:
-                            if (_burette.State != BuretteState.None)
+                            if (_burette.State != BuretteState.Idle)
                             {
                                 _burette.StopOperation();
                                 View.ArrowsUpVisible = true;
@@ -208,7 +208,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
 
                 case ButtonState.HomeSpecial1:
                     _isHomePressed = true;
-                    if (_burette.State != BuretteState.None)
+                    if (_burette.State != BuretteState.Idle)
                     {
                         Messenger.Default.Register<BuretteMessage>(this, BuretteMessageHandler);
                         _burette.StopOperation();
@@ -244,13 +244,13 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
         {
             switch (message.Operation)
             {
-                case BuretteMessageOperation.DrainToBeakerCompleted:
-                case BuretteMessageOperation.DrainToBottleCompleted:
-                case BuretteMessageOperation.ManualFillCompleted:
+                case BuretteMessageOperation.EmptyToBeakerFinished:
+                case BuretteMessageOperation.EmptyToBottleFinished:
+                case BuretteMessageOperation.ManualFillFinished:
                 case BuretteMessageOperation.ZeroingCompleted:
                 case BuretteMessageOperation.Stopped:
-                case BuretteMessageOperation.FillCompleted:
-                case BuretteMessageOperation.PurgeCompleted:
+                case BuretteMessageOperation.FillFinished:
+                case BuretteMessageOperation.PurgeFinished:
                     Messenger.Default.Unregister(this);
                     ExitSequence();
                     break;

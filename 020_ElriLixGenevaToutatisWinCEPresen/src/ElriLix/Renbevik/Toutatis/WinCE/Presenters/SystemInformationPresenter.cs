@@ -137,10 +137,10 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
 
                 switch (comOrder)
                 {
-                    case ComOrder.Primary:
+                    case ComOrder.First:
                         probeDetail.Port = "1";
                         break;
-                    case ComOrder.Secondary:
+                    case ComOrder.Second:
                         probeDetail.Port = "2";
                         break;
                     default:
@@ -180,7 +180,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
             else
             {
                 //Syringe 1
-                View.AddTitle(string.Format(CultureInfo.InvariantCulture, "{0}: {1}", SyringeId.Syringe1.GetDescription(), Instrument.ModelParameters.SyringesParameters[0]));
+                View.AddTitle(string.Format(CultureInfo.InvariantCulture, "{0}: {1}", SyringeId.One.GetDescription(), Instrument.ModelParameters.SyringesParameters[0]));
 
                 if (_applicationSorter.TitrantFirstLine != null)
                 {
@@ -188,15 +188,15 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                 }
 
                 //Syringe 2
-                View.AddTitle(string.Format(CultureInfo.InvariantCulture, "{0}: {1}", SyringeId.Syringe2.GetDescription(), Instrument.ModelParameters.SyringesParameters[1]));
+                View.AddTitle(string.Format(CultureInfo.InvariantCulture, "{0}: {1}", SyringeId.Two.GetDescription(), Instrument.ModelParameters.SyringesParameters[1]));
                 if (_applicationSorter.TitrantSecondLine != null)
                 {
                     View.AddPairs(1, Resources.TitrantTitle, _applicationSorter.TitrantSecondLine.ToString());
                 }
 
-                var syringeDetail1 = new SyringeDetails { Name = string.Format(CultureInfo.InvariantCulture, "{0}: {1}", SyringeId.Syringe1.GetDescription(), Instrument.ModelParameters.SyringesParameters[0]) };
+                var syringeDetail1 = new SyringeDetails { Name = string.Format(CultureInfo.InvariantCulture, "{0}: {1}", SyringeId.One.GetDescription(), Instrument.ModelParameters.SyringesParameters[0]) };
                 _toutatisSystemInformation.SyringeInformations.Add(syringeDetail1);
-                var syringeDetail2 = new SyringeDetails { Name = string.Format(CultureInfo.InvariantCulture, "{0}: {1}", SyringeId.Syringe2.GetDescription(), Instrument.ModelParameters.SyringesParameters[1]) };
+                var syringeDetail2 = new SyringeDetails { Name = string.Format(CultureInfo.InvariantCulture, "{0}: {1}", SyringeId.Two.GetDescription(), Instrument.ModelParameters.SyringesParameters[1]) };
                 _toutatisSystemInformation.SyringeInformations.Add(syringeDetail2);
             }
 
