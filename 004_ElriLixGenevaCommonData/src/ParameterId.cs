@@ -24,6 +24,14 @@ namespace ElriLix.Geneva.Common.Data
 		/// <summary>Analog voltage input, 0 to 5 V.</summary>
 		VoltageInput0to5V = 16,
 		/// <summary>Analog voltage input, 0 to 10 V.</summary>
-		VoltageInput0to10V = 17
+		VoltageInput0to10V = 17,
+		ISEAmmonium = 18,
+		ISECalcium = 19,
+		ISEChloride = 20,
+		ISEFluoride = 21,
+		ISENitrate = 22,
+		ISEPotassium = 23,
+		ISESodium = 24,
+		Turbidity = 25
   }
 }

@@ -42,7 +42,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
                 _sampledCurve.Xmax = Parameters.MaxAbscissa;
                 _sampledCurve.Ymin = titrationData.OrdinateScale.Minimum;
                 _sampledCurve.Ymax = titrationData.OrdinateScale.Maximum;
-                _sampledCurve.BaseType = SplineBase.BaseTypes.Exponential;
+                _sampledCurve.BaseType = SplineBase.BaseTypes.Gauss_1;
                 _sampledCurve.BaseExpense = Parameters.CurveFilter;
 
                 // Initialize curvature curve
@@ -50,7 +50,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
                 _curvatureCurve.Xmax = Parameters.MaxAbscissa;
                 _curvatureCurve.Ymin = titrationData.OrdinateScale.Minimum;
                 _curvatureCurve.Ymax = titrationData.OrdinateScale.Maximum;
-                _curvatureCurve.BaseType = SplineBase.BaseTypes.Cubic;
+                _curvatureCurve.BaseType = SplineBase.BaseTypes.BSpline_3;
                 _curvatureCurve.BaseExpense = Parameters.CurvatureFilter;
                 _curvatureCurve.EQPCurvatureSign = Parameters.CurvatureSign == CurvatureSign.Negative ? 1 : -1;
 

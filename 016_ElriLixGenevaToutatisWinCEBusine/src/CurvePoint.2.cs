@@ -48,7 +48,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
 
             Curve = new Curve();
             Reset();
-            BaseType = SplineBase.BaseTypes.MonotoneHermite;
+            BaseType = SplineBase.BaseTypes.Tgtes_3;
             BaseExpense = 24;
             EQPCurvatureSign = 1;
         }

@@ -33,7 +33,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
         public void Reset()
         {
             _derivativeCurve.Reset();
-            _derivativeCurve.Base.BaseType = SplineBase.BaseTypes.ddcc_3;
+            _derivativeCurve.Base.BaseType = SplineBase.BaseTypes.Gauss_3;
             _derivativeCurve.Base.W_Coef = 2.0;
             _derivativeCurve.Base.X_Offset = 0.0;
 

@@ -17,7 +17,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
         {
             Curve.Resize(-1, 1);
 
-            BaseType = SplineBase.BaseTypes.XWeightM;
+            BaseType = SplineBase.BaseTypes.Gauss_3;
             BaseWCoef = 1.0;
 
             Curve.Base.BaseType = BaseType;

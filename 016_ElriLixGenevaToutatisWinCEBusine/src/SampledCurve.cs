@@ -36,7 +36,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
             Curve = new Curve();
             Reset();
             _di = 0.05;
-            BaseType = SplineBase.BaseTypes.CubicTriangular;
+            BaseType = SplineBase.BaseTypes.BSpline_2;
             BaseExpense = 8.0;
         }
         #endregion

@@ -67,7 +67,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
             Curve.Resize(-1, ColBound);
 
             // Set the interpolation base.
-            InterpolationBaseType = SplineBase.BaseTypes.Linear;
+            InterpolationBaseType = SplineBase.BaseTypes.BSpline_1;
             InterpolationBaseWCoef = 1;
             Curve.Base.BaseType = InterpolationBaseType;
             Curve.Base.W_Coef = InterpolationBaseWCoef;
@@ -75,7 +75,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
             InterpolationBaseOffset = Curve.Base.Xmax;
 
             // Set the derivation base.
-            DerivationBaseType = SplineBase.BaseTypes.CardinalSpline;
+            DerivationBaseType = SplineBase.BaseTypes.Tgtes_3;
             Curve.Base.BaseType = DerivationBaseType;
             DerivationBaseWCoef = Curve.Base.PointsToWCoef(derivativeFilter);
             Curve.Base.W_Coef = DerivationBaseWCoef;
