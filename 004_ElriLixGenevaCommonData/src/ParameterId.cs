@@ -32,6 +32,9 @@ namespace ElriLix.Geneva.Common.Data
 		ISENitrate = 22,
 		ISEPotassium = 23,
 		ISESodium = 24,
-		Turbidity = 25
+		Turbidity = 25,
+		BuretteAdjust,
+		LegacyAdapterReset,
+		T50Plus
   }
 }

@@ -12,5 +12,10 @@ namespace ElriLix.Geneva.Common.Services
         ResultsOk,
         ResultsNoOk,
         WrongEntry,
+        ClearKeyPress,
+        AcceptKeyPress,
+        MoreKeyPress,
+        DirectionKeyPress,
+        NumericKeyPress
     };
 }

@@ -8,6 +8,10 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
         HideUserMessage,
         Fill,
         Manual,
-        AutomaticStart
+        AutomaticStart,
+        CheckTitrantUsedForAdditionWithCube,
+        CheckTitrantUsedForAdditionWithAutomaticTitrator,
+        AutoAdditionWaitingForReaction,
+        AdditionEnding
     }
 }

@@ -126,7 +126,9 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Data
         dY,
 
         [EnumLocalization(EnumLocalizationType.ResourceName, "OrdinateType_Volume")]
-        Volume
+        Volume,
+        DriftInMicrogramPerMinute,
+        Absorbance
     }
 
     public enum CurvatureSign

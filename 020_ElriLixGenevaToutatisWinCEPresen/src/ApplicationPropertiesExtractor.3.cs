@@ -126,7 +126,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
 					{
 						Name = ApplicationEdit_CalibrationFixedStandardType,
 						Description = ApplicationEdit_CalibrationFixedStandardTypeHelp + Environment.NewLine + ApplicationEdit_BufferSetHelpPart2 + conductivityCalibrationParameters.FixedStandardType.GetDescription(),
-						Modifier = new EnumPropertyModifier(() => currentBufferShortDescription, type => { conductivityCalibrationParameters.FixedStandardType = EnumHelper.FromDescription(ConductivityStandardType.CommercialStandards, type); }, null, ConductivityStandardType.Barnstead_10x3uS_cm_20C.EnumerateDescription())
+						Modifier = new EnumPropertyModifier(() => currentBufferShortDescription, type => { conductivityCalibrationParameters.FixedStandardType = (ConductivityStandardType)EnumHelper.FromDescription(ConductivityStandardType.KCl_1D, type); }, null, ConductivityStandardType.KCl_1D.EnumerateDescription())
 					});
 
 					electrodeSection.Add(new EditableProperty

@@ -363,7 +363,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters {
                                                        (TitrantUnit) TitrantUnit.mgPermL.FromDescription(unit), null,
                                                kfAdditionParameters != null
                                                  ? TitrantUnit.mgPermL.EnumerateDescription()
-                                                 : AutomaticTitratorOnlyTitrantUnit.mgPermL.EnumerateDescription())
+                                                 : AutomaticTitratorOnlyTitrantUnit.mmolPerL.EnumerateDescription())
                     });
           }
           group.Add(new EditableProperty {

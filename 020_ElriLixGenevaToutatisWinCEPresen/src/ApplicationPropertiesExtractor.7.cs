@@ -55,7 +55,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                         Name = Resources.ApplicationEdit_Unit,
                         Description = Resources.ApplicationEdit_TitrantStandardConcentrationUnitHelp,
                         Modifier = new EnumPropertyModifier(() => calVolume.SolutionConcentration.Unit.GetDescription(),
-                                                            unit => calVolume.SolutionConcentration.Unit = (StandardConcentrationUnit)EnumHelper.FromDescription(StandardConcentrationUnit.Bq, unit),
+                                                            unit => calVolume.SolutionConcentration.Unit = (StandardConcentrationUnit)EnumHelper.FromDescription(StandardConcentrationUnit.molPerL, unit),
                                                             null,
                                                             standardConcentration.Unit.GetStandardConcentrationUnitsDescriptions(false))
                     });

@@ -43,7 +43,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                 var loadableApplication = new LoadableApplication
                 {
                     Application = newAppli,
-                    State = LoadableState.Warning
+                    State = LoadableState.Loadable
                 };
 
                 applicationImportManager.LoadableApplications.Add(loadableApplication);

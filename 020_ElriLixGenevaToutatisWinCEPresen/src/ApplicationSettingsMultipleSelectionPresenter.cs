@@ -116,7 +116,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                                                                                               Resources.ApplicationAlreadyPresent + Environment.NewLine + Resources.DoYouWantToReplaceIt,
                                                                                               application.Name)))
                                 {
-                                    Player.PlaySound(SoundId.ApplicationAlreadyPresent);
+                                    Player.PlaySound(SoundId.WrongEntry);
                                     View.ShowUserMessageBox(message, UserMessageBoxType.YesNo,
                                                             action ??( action = state =>
                                                                             {

@@ -66,14 +66,14 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
         private void DisplayApplicationProperties()
         {
             _syringeTestProperties = new List<PropertiesGroup>();
-            _syringeTestProperties = SyringeConfigurationExtractor.BuildSyringeTestConfiguration(_burette, _settings, _syringeTestConfigurationProvider.CurrentSettings);
+            _syringeTestProperties = SyringeConfigurationExtractor.BuildSyringeTestConfiguration(_burette, _settings, _syringeTestConfigurationProvider.CurrentSettings).ToList();
             
             View.ClearProperties();
 
             int indexSection;
             foreach (var propertyGroup in _syringeTestProperties)
             {
-                indexSection = View.AddSection(propertyGroup.Name, TypeOfPropertyGroup1.QC);
+                indexSection = View.AddSection(propertyGroup.Name, propertyGroup.Type);
                 foreach (var property in propertyGroup)
                 {
                     View.AddItem(indexSection, property.Name, property.Modifier.TextValue, property.Unit, !property.Modifier.IsReadOnly);
@@ -88,7 +88,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                 View.SelectItem(0, 0);
             }
         }
-        private void SelectedParameterChangedHandler1(object sender, SelectedParameterChangedEventArgs1 args)
+        private void SelectedParameterChangedHandler1(object sender, SelectedParameterChangedEventArgs args)
         {
             var indexSection = args.SelectedSectionIndex;
 
@@ -196,7 +196,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
 
         public double CalculateTheRequiredBeakerVolume()
         {
-            var syringeVolume = _syringeTestConfigurationProvider.CurrentSettings.SyringeSelected==SyringeId.Twentyfive?_burette.GetSyringeSize(SyringeId.Twentyfive) : _burette.GetSyringeSize(SyringeId.Fifty);
+            var syringeVolume = _syringeTestConfigurationProvider.CurrentSettings.SyringeSelected==SyringeId.One?_burette.GetSyringeSize(SyringeId.One) : _burette.GetSyringeSize(SyringeId.Two);
             double volume = 0;
             for (var number = 0; number < _syringeTestConfigurationProvider.CurrentSettings.NoOfVolumes; number++)
             {

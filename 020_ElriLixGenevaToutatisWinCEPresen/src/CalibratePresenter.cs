@@ -78,11 +78,11 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                     switch (View.ChoiceSelected)
                     {
                         case (int)Selection.Electrode:
-                            _context.VolumeCalibrationType = VolumeCalibrationType.Electrode;
+                            _context.VolumeCalibrationType = VolumeCalibrationType.EndPoint;
                             OnNavigationRequested(NavigationMode.Push, NavigationProfile.VolumeCalibElectrode);
                             break;
                         case (int)Selection.Titrant:
-                            _context.VolumeCalibrationType = VolumeCalibrationType.Electrode;
+                            _context.VolumeCalibrationType = VolumeCalibrationType.EndPoint;
                             OnNavigationRequested(NavigationMode.Push, NavigationProfile.VolumeCalibTitrant);
                             break;
                         case (int)Selection.Volume:
@@ -99,21 +99,21 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                                 {
                                     switch (applicationsArray[_matchIndex[0]].VolumeCalibration.SolutionType)
                                     {
-                                        case SolutionType.Aqueous:
+                                        case SolutionType.Sample:
                                             _context.VolumeCalibrationType =
-                                                VolumeCalibrationType.AqueousVolume;
+                                                VolumeCalibrationType.Sample;
                                             OnNavigationRequested(NavigationMode.Push,
                                                 NavigationProfile.VolumeCalibAqueous);
                                             break;
-                                        case SolutionType.NonAqueous:
+                                        case SolutionType.Standard1:
                                             _context.VolumeCalibrationType =
-                                                VolumeCalibrationType.NonAqueousVolume;
+                                                VolumeCalibrationType.Titrant1;
                                             OnNavigationRequested(NavigationMode.Push,
                                                 NavigationProfile.VolumeCalibNonAqueous);
                                             break;
-                                        case SolutionType.MixedSolvent:
+                                        case SolutionType.Standard2:
                                             _context.VolumeCalibrationType =
-                                                VolumeCalibrationType.MixedVolume;
+                                                VolumeCalibrationType.Titrant2;
                                             OnNavigationRequested(NavigationMode.Push,
                                                 NavigationProfile.VolumeCalibMixed);
                                             break;
@@ -165,7 +165,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                     return true;
                 case ExternalCommandType.ApplicationId:
                     View.ChoiceSelected = (int) Selection.Electrode;
-                    _context.Application = _applicationsRepository.GetApplicationByName(command.Parameter);
+                    _context.Application = _applicationsRepository.GetApplicationByName((string)command.Parameter);
                     ProcessButtonSelected(ButtonState.Select);
                     return true;
                 case ExternalCommandType.Cancel:

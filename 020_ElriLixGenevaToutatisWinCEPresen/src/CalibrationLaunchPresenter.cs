@@ -2,6 +2,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
 {
     using ElriLix.Geneva.Toutatis.WinCE.Business.Processes;
     using ElriLix.Geneva.Toutatis.WinCE.Views;
+    using ElriLix.Geneva.WinCE.Tools;
 
     public class CalibrationLaunchPresenter : Presenter<ILaunchView>
     {

@@ -221,7 +221,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters {
 
                     if (measurement.StabilityStatus == MeasureStatus.Stable)
                     {
-                        Player.PlaySound(SoundId.MeasureEnd);
+                        Player.PlaySound(SoundId.Information);
                     }
                 },
                 args.Measurement);

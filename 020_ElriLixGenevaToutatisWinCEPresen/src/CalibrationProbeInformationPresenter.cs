@@ -98,7 +98,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                     this.OnNavigationRequested(NavigationMode.Forward, NavigationProfile.None);
                     break;
                 case ButtonState.Cancel:
-                    this.SetUserChoice(UserChoice.Back);
+                    this.SetUserChoice(UserChoice.Exit);
                     break;
 
                 default:

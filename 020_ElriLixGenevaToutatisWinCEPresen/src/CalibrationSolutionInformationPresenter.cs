@@ -58,7 +58,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                     break;
 
                 case ButtonState.Select:
-                    SetUserChoice(UserChoice.Yes);
+                    SetUserChoice(UserChoice.Next);
                     break;
 
                 default:

@@ -115,13 +115,13 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
             switch (buttonState)
             {
                 case ButtonState.Reset:
-                    this.SetUserChoice(UserChoice.StopCalibration);
+                    this.SetUserChoice(UserChoice.Exit);
                     break;
                 case ButtonState.Resume:
-                    this.SetUserChoice(UserChoice.SelectNextBuffer);
+                    this.SetUserChoice(UserChoice.Next);
                     break;
                 case ButtonState.Validate:
-                    this.SetUserChoice(UserChoice.StopCalibration);
+                    this.SetUserChoice(UserChoice.Exit);
                     break;
                 case ButtonState.Cancel:
                     break;

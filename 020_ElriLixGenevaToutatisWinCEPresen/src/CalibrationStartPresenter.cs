@@ -90,7 +90,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                 {
                     if (Profile == NavigationProfile.Task)
                     {
-                        SetUserChoice(UserChoice.Skip);
+                        SetUserChoice(UserChoice.Next);
                     }
                     else
                     {
@@ -105,7 +105,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                 {
                     if (_sequencer.IsRunning)
                     {
-                        SetUserChoice(UserChoice.Abort);
+                        SetUserChoice(UserChoice.Exit);
                     }
                     else
                     {
@@ -119,7 +119,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                     // Test launched
                     if (_sequencer.IsRunning)
                     {
-                        SetUserChoice(UserChoice.Abort);
+                        SetUserChoice(UserChoice.Exit);
                     }
                     else
                     {

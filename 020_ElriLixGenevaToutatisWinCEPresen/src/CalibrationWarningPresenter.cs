@@ -46,11 +46,11 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                 View.Line2Title = LocalSR.CalibrationTitrantTitle;
                 switch(_context.VolumeCalibrationType)
                 {
-                    case VolumeCalibrationType.Standard:
-                    case VolumeCalibrationType.TitrantOne:
+                    case VolumeCalibrationType.Sample:
+                    case VolumeCalibrationType.Titrant1:
                         View.Line2Value = _context.Application.Titrants[0].ToShortString();
                         break;
-                    case VolumeCalibrationType.TitrantTwo:
+                    case VolumeCalibrationType.Titrant2:
                         View.Line2Value = _context.Application.Titrants[1].ToShortString();
                         break;
                 }
@@ -102,10 +102,10 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
             {
                 case ButtonState.Abort:
                 case ButtonState.Home:
-                    SetUserChoice(UserChoice.Abort);
+                    SetUserChoice(UserChoice.Exit);
                     break;
                 case ButtonState.Accept:
-                    SetUserChoice(UserChoice.Continue);
+                    SetUserChoice(UserChoice.Next);
                     break;
                 default:
                     base.ProcessButtonSelected(buttonState);

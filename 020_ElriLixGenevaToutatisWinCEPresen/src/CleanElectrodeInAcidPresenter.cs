@@ -73,7 +73,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
         {
             _settingsProvider.CurrentSettings.CurrentStirring = _stirrerSpeed;
             _settingsProvider.Save();
-            _ptptProbe.SetPtPtWorkingMode(PtPtWorkingMode.Stop);
+            _ptptProbe.SetPtPtWorkingMode(PtPtWorkingMode.NoImposedSignal);
             StopStirring();
             View.Terminate();
         }
@@ -93,7 +93,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
         protected virtual void InitialAction()
         {
             StartStirring();
-            _ptptProbe.SetPtPtWorkingMode(PtPtWorkingMode.Automatic);
+            _ptptProbe.SetPtPtWorkingMode(PtPtWorkingMode.ContinuousImposedVoltage);
             SetImposedVoltage();
             DurationStep = StepTime;
         }
@@ -163,7 +163,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                     break;
                 case ButtonState.Cancel:
                     _userBreak = true;
-                    _ptptProbe.SetPtPtWorkingMode(PtPtWorkingMode.Stop);
+                    _ptptProbe.SetPtPtWorkingMode(PtPtWorkingMode.NoImposedSignal);
                     View.ShowUserMessageBox(Resources.CleanPtPtCancel, UserMessageBoxType.Question, state =>
                     {
                         if (state == ButtonState.Yes)

@@ -239,7 +239,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                             var measuredResultValue = operationResult as EquivalencePointResult;
                             if (measuredResultValue != null)
                             {
-                                if (Instrument.ModelParameters.InstrumentType == InstrumentType.Titrimetry)
+                                if (Instrument.ModelParameters.InstrumentType == InstrumentType.AT)
                                 {
                                     var currentEquivalencePoint = measuredResultValue.EquivalencePoint;
                                     if (currentEquivalencePoint != null)

@@ -10,6 +10,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
     using ElriLix.Geneva.Toutatis.WinCE.Business.Processes;
     using ElriLix.Geneva.Toutatis.WinCE.Data;
     using ElriLix.Geneva.Toutatis.WinCE.Views;
+    using ElriLix.Geneva.WinCE.Tools;
 
     public abstract class DataLogElectrodeCalibrationResultsBasePresenter : Presenter<IDataLogElectrodeCalibrationsView>
     {

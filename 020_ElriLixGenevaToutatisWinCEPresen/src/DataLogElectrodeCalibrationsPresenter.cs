@@ -5,6 +5,7 @@ using ElriLix.Geneva.Toutatis.Printer;
 using ElriLix.Geneva.Toutatis.WinCE.Business.Processes;
 using ElriLix.Geneva.Toutatis.WinCE.Data;
 using ElriLix.Geneva.Toutatis.WinCE.Views;
+using ElriLix.Geneva.WinCE.Tools;
 
 namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
 {
@@ -55,7 +56,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
 
                     string filterTwo = (_resultRepository.Filter.OperatorName == string.Empty) ? Properties.Resources.All : _resultRepository.Filter.OperatorName;
 
-                    if (View.ActiveScreen == (int)DataLogResultsGridGraphDetailsView.Tabular)
+                    if (View.ActiveScreen == 0)
                     {
                         _printer.PrintElectrodeCalibrations(FilteredCalibration, ElectrodeDescription, filterOne, filterTwo);
 

@@ -28,7 +28,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
             base.InitializePresentation();
 
             View.Text = Resources.DataLogExportTitle;
-            View.AddElectrodeCalibration = (Instrument.ModelParameters.InstrumentType != InstrumentType.SC1000Classic);
+            View.AddElectrodeCalibration = (Instrument.ModelParameters.InstrumentType != InstrumentType.KF);
             View.ResultType = ResultsRepository.Filter.ResultType;
         }
 

@@ -30,7 +30,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
             View.Text = Properties.Resources.DataLogViewTitle;
 
             // Electrode calibration is offered on every instrument type except SpectroDirect.
-            View.AddElectrodeCalibration = Instrument.ModelParameters.InstrumentType != InstrumentType.SpectroDirect;
+            View.AddElectrodeCalibration = Instrument.ModelParameters.InstrumentType != InstrumentType.KF;
             // The screen starts from the record type in the stored filter, not a default.
             View.ResultType = ResultsRepository.Filter.ResultType;
         }

@@ -77,7 +77,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                 this.View.SetTitleIcon(TitleIcon.CalibrationElectrode);
             }
 
-            if (this._context.VolumeCalibrationType != VolumeCalibrationType.NoCalibration)
+            if (this._context.VolumeCalibrationType != VolumeCalibrationType.None)
             {
                 this.View.Text = Resources.VolumeCalibration;
                 this.View.SetTitleIcon(TitleIcon.CalibrationElectrode);
@@ -153,13 +153,13 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
             {
                 case ButtonState.Apply:
                     this._sequencer.UserSelectedSmartProbe = this._probes[this.View.ChoiceSelected];
-                    this.SetUserChoice(UserChoice.ElectrodeParameters);
+                    this.SetUserChoice(UserChoice.Select);
                     break;
                 case ButtonState.More:
                 case ButtonState.Home:
                 case ButtonState.Stop:
                 case ButtonState.Cancel:
-                    this.SetUserChoice(UserChoice.Back);
+                    this.SetUserChoice(UserChoice.Exit);
                     break;
 
                 default:

@@ -41,7 +41,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
 
             HomeButtonState = true;
 
-            if (_runContext.VolumeCalibrationType != VolumeCalibrationType.NotVolumeCalibration)
+            if (_runContext.VolumeCalibrationType != VolumeCalibrationType.None)
             {
                 View.Text = Properties.Resources.VolumeCalibration;
                 View.SetTitleIcon(Views.TitleIcon.Calibration);
@@ -63,7 +63,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
             }
             View.HideWaitingMessageBox();
             View.ShowUserMessageBox(_runContext.ErrorMessage, _runContext.IsWarningMessage ? Views.UserMessageBoxType.Warning : Views.UserMessageBoxType.Alarm, state =>
-                                                                                   SetUserChoice(Business.Processes.UserChoice.Fatal));
+                                                                                   SetUserChoice(Business.Processes.UserChoice.Exit));
         }
 
         #endregion

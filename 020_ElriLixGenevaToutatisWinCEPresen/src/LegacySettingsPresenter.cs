@@ -64,13 +64,13 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                   }
                   else if (View.ChoiceSelected == 3)
                   {
-                     LegacyArguments.ParameterId = ParameterId.PhysicalChemical;
+                     LegacyArguments.ParameterId = ParameterId.LegacyAdapterReset;
                      OnNavigationRequested(NavigationMode.Forward, NavigationProfile.LegacyResetProfile);
                   }
                }
                else if (View.ChoiceSelected == 2)
                {
-                  LegacyArguments.ParameterId = ParameterId.PhysicalChemical;
+                  LegacyArguments.ParameterId = ParameterId.LegacyAdapterReset;
                   OnNavigationRequested(NavigationMode.Forward, NavigationProfile.LegacyResetProfile);
                }
                break;

@@ -158,7 +158,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                         }
 
                         this.View.DeleteResultChannels();
-                    });
+                    }, null);
         }
 
         /// <summary>
@@ -220,7 +220,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                         {
                             this.UpdateChannelData(args, 1, this._probeIdChannel1);
                         }
-                    });
+                    }, null);
         }
 
         /// <summary>
@@ -233,7 +233,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
             // No live With Platinum electrode
             if (this._smartProbe2 != null && this._smartProbe2.ParameterId != ParameterId.PtPt)
             {
-                this.View.SynchronizationContext.Send(p => this.UpdateChannelData(args, 2, this._probeIdChannel2));
+                this.View.SynchronizationContext.Send(p => this.UpdateChannelData(args, 2, this._probeIdChannel2), null);
             }
         }
 

@@ -173,8 +173,8 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
 					var loadableApplications = _runContext.ApplicationsLoaded.AllItems;
 
 					// Determine which of the probe can be calibrated
-					var calibrableSmartProbes = loadableApplications
-						.SelectElectrodesToCalibrate(_smartProbeConnector)
+					var calibrableSmartProbes = ElectrodeResolver
+						.SelectElectrodesToCalibrate(loadableApplications, _smartProbeConnector)
 						.ToList();
 
 					var electrodeNames = calibrableSmartProbes

@@ -163,7 +163,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                 {
                     if (!cleanPtPtElectrodeVisible)
                     {
-                        cleanPtPtElectrodeVisible = smartProbe.ParameterId == ParameterId.PtPtNonFieldNonMonitoring;
+                        cleanPtPtElectrodeVisible = smartProbe.ParameterId == ParameterId.PtPt;
                     }
                 }
             }

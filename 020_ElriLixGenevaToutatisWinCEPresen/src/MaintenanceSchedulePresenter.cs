@@ -95,7 +95,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
         {
             foreach (var probe in _probeConnector)
             {
-                if (probe.ParameterId == ParameterId.InductiveConductivity)
+                if (probe.ParameterId == ParameterId.Conductivity)
                 {
                     AddMaintenanceGroup(MaintenanceGroupType.Probes, TypeOfTaskGroup.Mtc695Probe);
                 }

@@ -49,7 +49,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
 
             SetRunformations(_context, true);
 
-            if (_context.VolumeCalibrationType != VolumeCalibrationType.Measured)
+            if (_context.VolumeCalibrationType != VolumeCalibrationType.None)
             {
                 if (_context.AnalysisSequencer as SampleAnalysisSequencer != null)
                 {
@@ -285,7 +285,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
         /// <param name="alarm">The alarm.</param>
         private static StatusIndicator GetColorIndicator(ResultAlarms alarm)
         {
-            return (alarm != ResultAlarms.None) ? (AlarmExtensions.HasFlag(alarm, ResultAlarms.Warning) ? StatusIndicator.Warning : StatusIndicator.Error) : StatusIndicator.Success;
+            return (alarm != ResultAlarms.None) ? ((AlarmExtensions.HasFlag(alarm, ResultAlarms.ElectrodeCalibrationExpired) || AlarmExtensions.HasFlag(alarm, ResultAlarms.TitrantCalibrationExpired)) ? StatusIndicator.Warning : StatusIndicator.Error) : StatusIndicator.Success;
         }
 
         /// <summary>Updates the buttons state.</summary>
@@ -296,7 +296,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                 View.SetButtonsState(ButtonState.HomeAndActionOk, ButtonState.TitrationGraph, 
                     _isLastReplicateRejected ? ButtonState.Hidden : ButtonState.HomeAndActionStart);
             }
-            else if (_context.VolumeCalibrationType == VolumeCalibrationType.Measured)
+            else if (_context.VolumeCalibrationType == VolumeCalibrationType.None)
             {
                 View.SetButtonsState(ButtonState.Home, ButtonState.TitrationGraph, ButtonState.HomeAndActionSkip);
             }
@@ -319,7 +319,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                     SetUserChoice(UserChoice.Replicate);
                     break;
                 case ButtonState.HomeAndActionOk:
-                    SetUserChoice(UserChoice.RejectReplicate);
+                    SetUserChoice(UserChoice.RejectCalibration);
                     break;
                 case ButtonState.HomeAndActionStart:
                     SetUserChoice(UserChoice.Replicate);
@@ -329,7 +329,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                 case ButtonState.HomeAndActionStop:
                 case ButtonState.TitrationProgress:
                     View.HideResults();
-                    SetUserChoice(UserChoice.No);
+                    SetUserChoice(UserChoice.Exit);
                     break;
                 default:
                     base.ProcessButtonSelected(buttonState);
@@ -341,7 +341,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
         /// <param name="command">The command.</param>
         protected override bool ProcessExternalCommand(ExternalCommand command)
         {
-            if (_context.AnalysisSequencer as TitrantCalibrationSequencer != null || _context.VolumeCalibrationType != VolumeCalibrationType.Measured)
+            if (_context.AnalysisSequencer as TitrantCalibrationSequencer != null || _context.VolumeCalibrationType != VolumeCalibrationType.None)
             {
                 switch (command.Type)
                 {

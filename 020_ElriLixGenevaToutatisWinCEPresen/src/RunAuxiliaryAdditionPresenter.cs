@@ -11,6 +11,16 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
 {
     public class RunAuxiliaryAdditionPresenter : SequencablePresenter<IRunActionView>
     {
+        /// <summary>
+        /// Identifiers of the boxes of the run action view.
+        /// </summary>
+        private enum RunActionViewControlId
+        {
+            RunName,
+            Rinse,
+            Duration
+        }
+
         private readonly RunContext _context;
         private readonly IAuxiliaryAdditionWorker _methodWorker;
 

@@ -42,7 +42,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
             HomeButtonState = true;
 
             // Set Titration Title
-            if (_context.VolumeCalibrationType != VolumeCalibrationType.Measured)
+            if (_context.VolumeCalibrationType != VolumeCalibrationType.None)
             {
                 View.Text = Properties.Resources.VolumeCalibration;
                 View.SetTitleIcon(TitleIcon.Calibration);
@@ -92,10 +92,10 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                     switch ((Selection)View.ChoiceSelected)
                     {
                         case Selection.NewSample:
-                            SetUserChoice(UserChoice.NewVolumeCalibration);
+                            SetUserChoice(UserChoice.NewSample);
                             break;
                         case Selection.Replicate:
-                            SetUserChoice(UserChoice.NewReplicate);
+                            SetUserChoice(UserChoice.Replicate);
                             break;
                         case Selection.CellManagement:
                             SetUserChoice(UserChoice.CellManagement);
@@ -108,7 +108,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                 case ButtonState.HomeAndActionNo:
                 case ButtonState.HomeAndActionStop:
                 case ButtonState.TitrationProgress:
-                    SetUserChoice(UserChoice.No);
+                    SetUserChoice(UserChoice.Exit);
                     break;
                 default:
                     base.ProcessButtonSelected(buttonState);

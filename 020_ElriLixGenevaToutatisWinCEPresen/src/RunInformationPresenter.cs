@@ -233,7 +233,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                     break;
 
                 case ButtonState.Right | ButtonState.Down:
-                    SetUserChoice(UserChoice.OK);
+                    SetUserChoice(UserChoice.Next);
                     break;
 
                 default:

@@ -70,7 +70,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
             View.Value = value;
             View.StirringSpeedPercent = _worker.StirrerSpeed;
             View.StirringVisible = true;
-            Instrument.Player.PlaySound(SoundId.BeginSection);
+            Instrument.Player.PlaySound(SoundId.Information);
         }
 
         protected override void UpdateButtonsState()

@@ -182,12 +182,12 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                         TimeSpan currentDuration = new TimeSpan(0, 0, 0, 0, measure.ElapsedTime.Toms());
 
                         this.View.UpdateResult(mainMagnitude, secondaryMeasure, temperature, currentDuration, this._maximumDuration, indicator);
-                    });
+                    }, null);
 
             if (measure.StabilityStatus == MeasureStatus.Stable)
             {
                 // Beep only once during the measure
-                this.Player.PlaySound(SoundId.Clear);
+                this.Player.PlaySound(SoundId.Information);
             }
         }
 

@@ -46,7 +46,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                 View.ShowUserMessageBox(Resources.SystemOperatorNoOperatorCreated, UserMessageBoxType.Information, state =>
                                                                                      {
                                                                                          if(state == ButtonState.ManageButton)
-                                                                                             SetUserChoice(UserChoice.ManageOperatorIdList);
+                                                                                             SetUserChoice(UserChoice.Select);
                                                                                          else
                                                                                              OnNavigationRequested(NavigationMode.GoBack, NavigationProfile.None);
                                                                                      });
@@ -77,7 +77,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                     OnNavigationRequested(NavigationMode.GoBack, NavigationProfile.None);
                     break;
                 case ButtonState.ManageButton:
-                    SetUserChoice(UserChoice.ManageOperatorIdList);
+                    SetUserChoice(UserChoice.Select);
                     break;
                 default:
                     base.ProcessButtonSelected(buttonState);

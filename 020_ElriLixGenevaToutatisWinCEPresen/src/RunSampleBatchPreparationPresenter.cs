@@ -147,7 +147,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
         {
             this.HomeButtonState = true;
             this._isViewTerminated = false;
-            if (this._context.VolumeCalibrationType != VolumeCalibrationType.Disabled)
+            if (this._context.VolumeCalibrationType != VolumeCalibrationType.None)
             {
                 this.View.Text = Resources.VolumeCalibration;
                 this.View.SetTitleIcon(TitleIcon.VolumeCalibration);

@@ -77,7 +77,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
 
             _worker.KFRegulationUpdated += KFRegulationUpdateHandler;
 
-            Instrument.Player.PlaySound(SoundId.Buz);
+            Instrument.Player.PlaySound(SoundId.Information);
         }
 
         /// <summary>
@@ -143,7 +143,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                     break;
 
                 case ButtonState.Right | ButtonState.Ok:
-                    _context.AnalysisSequencer.SetForegroundUserChoice(UserChoice.Dispensed);
+                    _context.AnalysisSequencer.SetForegroundUserChoice(UserChoice.Next);
                     break;
             }
         }

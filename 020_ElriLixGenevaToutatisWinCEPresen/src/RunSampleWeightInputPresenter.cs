@@ -181,7 +181,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                 case ButtonState.Stop:
                     // When the stop button is pressed, the current analysis is stopped and the informations are removed from the queue.
                     _context.AnalysisSequencer.StopCurrentOperation();
-                    _context.AnalysisSequencer.SetForegroundUserChoice(UserChoice.BackNewAnalysis);
+                    _context.AnalysisSequencer.SetForegroundUserChoice(UserChoice.NewSample);
                     break;
                 case ButtonState.Select:
                     Logger.Log(LoggerSeverity.Debug, string.Format(CultureInfo.InvariantCulture, "{0}.ProcessButtonSelected: Select, value={1}", this, View.Value), "KEY");
@@ -198,7 +198,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                         return;
                     }
                     _sampleSolution.Amount.Value = View.Value;
-                    _context.AnalysisSequencer.SetForegroundUserChoice(UserChoice.Yes);
+                    _context.AnalysisSequencer.SetForegroundUserChoice(UserChoice.Next);
                     break;
                 case ButtonState.Back:
                     break;

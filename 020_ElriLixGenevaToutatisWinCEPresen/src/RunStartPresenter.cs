@@ -66,7 +66,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
             Logger.Log(LoggerSeverity.Information, "NAV", "{0} - InitializePresentation", this); 
             HomeButtonState = true;
 
-            if (_context.VolumeCalibrationType != VolumeCalibrationType.Unknown)
+            if (_context.VolumeCalibrationType != VolumeCalibrationType.None)
             {
                 this.View.Text = ElriLix.Geneva.Toutatis.WinCE.Presenters.Properties.Resources.VolumeCalibration;
                 this.View.SetTitleIcon(TitleIcon.MethodParameters);
@@ -254,7 +254,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                 case ButtonState.Available:
                 case ButtonState.Activated:
                 case ButtonState.DefaultActivated:
-                    SetUserChoice(UserChoice.Back);
+                    SetUserChoice(UserChoice.Exit);
                     break;
                 case ButtonState.Selected:
                 case ButtonState.Selectable:
@@ -387,7 +387,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                 View.SampleAnalysisType == SampleAnalysisType.QCWithBlank ? _qcName : _sampleName;
 
             View.Solution = (View.SampleAnalysisType == SampleAnalysisType.DefineBlank) ? ((Sample)_context.Solution).ToStringAsBlank() : _context.Solution.ToString();
-            View.SolutionName = _context.VolumeCalibrationType == VolumeCalibrationType.Unknown ? _context.Solution.Name : _context.Solution.ToString();
+            View.SolutionName = _context.VolumeCalibrationType == VolumeCalibrationType.None ? _context.Solution.Name : _context.Solution.ToString();
         }
 
         #region KF Cell standby

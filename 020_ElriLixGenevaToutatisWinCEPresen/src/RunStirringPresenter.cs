@@ -15,6 +15,15 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
     /// </summary>
     public class RunStirringPresenter : SequencablePresenter<IRunActionView>
     {
+        /// <summary>
+        /// Identifiers of the boxes of the run action view.
+        /// </summary>
+        private enum RunStandardMethodBox
+        {
+            MethodName,
+            ElapsedTime
+        }
+
         #region Fields
         private readonly RunContext _context;
         private readonly IStirringWorker _methodWorker;
@@ -88,7 +97,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                 View.ReplicateNumber = replicateCount + 1;
             }
 
-            View.CreateBoxItem((int)RunStandardMethodBox.MethodName, _methodWorker.Message);
+            View.CreateBoxItem((int)RunStandardMethodBox.MethodName, _methodWorker.Message, string.Empty);
             View.CreateBoxItem((int)RunStandardMethodBox.ElapsedTime, new TimeSpan(0, 0, (int)_methodWorker.Time));
             View.AdditionalInformationLine1 = string.Empty;
             View.AdditionalInformationLine2 = string.Empty;
@@ -120,7 +129,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
 
             View.SynchronizationContext.Send(() =>
             {
-                int time = (int)((_methodWorker.Time * AsyncAnalysisConstants.MillisecondPerSecond) - measure.ElapsedTime.Toms());
+                int time = (int)((_methodWorker.Time * 1000) - measure.ElapsedTime.Toms());
                 View.UpdateBoxItem((int)RunStandardMethodBox.ElapsedTime, TimeSpan.FromMilliseconds(time < 0 ? 0 : time));
 
                 if (measure.MainMagnitude != null)

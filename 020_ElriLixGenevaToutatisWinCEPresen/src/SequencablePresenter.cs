@@ -111,12 +111,12 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                 runView.Solution = context.Solution == null ? string.Empty : context.Solution.ToString();
                 switch (context.VolumeCalibrationType)
                 {
-                    case VolumeCalibrationType.Volume:
-                    case VolumeCalibrationType.ManualVolume:
+                    case VolumeCalibrationType.Titrant1:
+                    case VolumeCalibrationType.Sample:
                         runView.Titrant = context.Application.Titrants[0]
                             .GetTitrantShortInformation();
                         break;
-                    case VolumeCalibrationType.ManualKf:
+                    case VolumeCalibrationType.Titrant2:
                         runView.Titrant = context.Application.Titrants[1]
                             .GetTitrantShortInformation();
                         break;

@@ -30,7 +30,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters {
 
 			//  Temp unit has to be convert to share Magnitude object with other screens (only Celsius magnitude object)
 			double maxCapacity = (syringeTestConfiguration.VolumeUnit == SyringeVolumeUnit.mL) ?
-				((syringeTestConfiguration.SyringeSelected == SyringeId.Small) ? burette.GetSyringeSize(SyringeId.Small) : burette.GetSyringeSize(SyringeId.Large)) : 100;
+				((syringeTestConfiguration.SyringeSelected == SyringeId.One) ? burette.GetSyringeSize(SyringeId.One) : burette.GetSyringeSize(SyringeId.Two)) : 100;
 			TemperatureUnit temperatureUnit = settings.TemperatureUnit;
 			syringeTestConfiguration.Temperature.ConvertTo((temperatureUnit == TemperatureUnit.Fahrenheit) ? TemperatureUnit.Fahrenheit : TemperatureUnit.Celsius);
 			Resolution volumeResolution = (syringeTestConfiguration.VolumeUnit == SyringeVolumeUnit.mL) ? Resolution.TwoDecimals : Resolution.Integer;
@@ -47,9 +47,9 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters {
 				Description = Resources.TestMode,
 				Modifier = new EnumPropertyModifier(
 					() => syringeTestConfiguration.TestMode.GetDescription(),
-					unit => syringeTestConfiguration.TestMode = (SyringeTestMode)SyringeTestMode.VolumeMeasurement.FromDescription(unit),
+					unit => syringeTestConfiguration.TestMode = (SyringeTestMode)SyringeTestMode.FullyAutomated.FromDescription(unit),
 					null,
-					SyringeTestMode.TimeMeasurement.EnumerateDescription()
+					SyringeTestMode.DispenseOnly.EnumerateDescription()
 				)
 			});
 
@@ -128,7 +128,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters {
 			group.Add(new EditableProperty {
 				Name = Resources.TemperatureMode,
 				Description = Resources.TemperatureMode,
-				Modifier = syringeTestConfiguration.TestMode != SyringeTestMode.TimeMeasurement
+				Modifier = syringeTestConfiguration.TestMode != SyringeTestMode.DispenseOnly
 					? new EnumPropertyModifier(
 						() => syringeTestConfiguration.TempMode.GetDescription(),
 						unit => syringeTestConfiguration.TempMode = (SyringeTemperatureMode)SyringeTemperatureMode.Automatic.FromDescription(unit),

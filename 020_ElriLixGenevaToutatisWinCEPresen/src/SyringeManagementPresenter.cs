@@ -85,7 +85,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
 			if (syringesDefinitions == null)
 				throw new ArgumentNullException("syringesDefinitions", "Given syringes definitions are null");
 			_syringesDefinitions = syringesDefinitions;
-			_isKF = instrument.ModelParameters.InstrumentType == InstrumentType.Toutatis;
+			_isKF = instrument.ModelParameters.InstrumentType == InstrumentType.KF;
 
 			Instrument.Burette.OperationCompleted += BuretteOperationCompletedHandler;
 			Instrument.ApplicationClosing += OnCloseApplicationHandler;

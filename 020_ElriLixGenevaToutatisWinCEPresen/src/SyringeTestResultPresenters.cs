@@ -85,7 +85,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
             View.SyringeType = _syringeTestConfigurationProvider.CurrentSettings.SyringeSelected.ToString();//To display the selected size
             View.SyringeVolume = string.Format("{0} {1}", Instrument.Burette.GetSyringeSize(_syringeTestConfigurationProvider.CurrentSettings.SyringeSelected).ToString(CultureInfo.InvariantCulture), VolumeUnit.mL);//To display the burette size
 
-            if (_syringeTestConfigurationProvider.CurrentSettings.TestMode != SyringeTestMode.BurettePrecision)
+            if (_syringeTestConfigurationProvider.CurrentSettings.TestMode != SyringeTestMode.DispenseOnly)
             {
                 View.Temperature = View.Temperature = _syringeTestConfigurationProvider.CurrentSettings.TempMode.Equals(SyringeTemperatureMode.Manual) ? string.Format("{0} {1}", Math.Round(_waterTemp, 1),
                                          _settingsProvider.CurrentSettings.TemperatureUnit.GetDescription())
@@ -108,11 +108,11 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
 
 			switch (_syringeTestConfigurationProvider.CurrentSettings.TestMode)
         		{
-        		  case SyringeTestMode.BurettePrecision://If test mode selected is BurettePrecision
+        		  case SyringeTestMode.DispenseOnly://If test mode selected is BurettePrecision
 					View.MainInformation(Resources.SyringeTestCompleted, "",StatusIndicator.Success);
 					break;
 
-            		case SyringeTestMode.FlexibleTest://Test mode selected is Flexible
+            		case SyringeTestMode.PartiallyAutomated://Test mode selected is Flexible
 						if (SyringeVerificationResultsDao.ResultIds.Count!=0)
 						{
 							bool statusVolume = GetTestVolumesandStatus(SyringeVerificationResultsDao.ResultIds);
@@ -132,7 +132,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
 						}
                     break;
 
-			case SyringeTestMode.StandardTest:
+			case SyringeTestMode.FullyAutomated:
 				if (SyringeVerificationResultsDao.ResultIds.Count != 0)
 				{
 					bool statusVolume = GetTestVolumesandStatus(SyringeVerificationResultsDao.ResultIds);
@@ -183,7 +183,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
             Logger.Log(LoggerSeverity.Information, "MEAS", "Probe temperature : {0}", args.Temperature);
 			View.SynchronizationContext.Send(delegate
 				{
-                    if (_syringeTestConfigurationProvider.CurrentSettings.TestMode != SyringeTestMode.BurettePrecision)
+                    if (_syringeTestConfigurationProvider.CurrentSettings.TestMode != SyringeTestMode.DispenseOnly)
 					{
 						View.Temperature = _syringeTestConfigurationProvider.CurrentSettings.TempMode.Equals(SyringeTemperatureMode.Manual) ? 
                                                           string.Format("{0} {1}", Math.Round(_waterTemp, 1),
@@ -292,7 +292,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
 		/// </summary>
         protected override void UpdateButtonsState()
         {
-            if (_syringeTestConfigurationProvider.CurrentSettings.TestMode!=SyringeTestMode.BurettePrecision)
+            if (_syringeTestConfigurationProvider.CurrentSettings.TestMode!=SyringeTestMode.DispenseOnly)
             {
                 View.SetButtonsState(ButtonState.Home, ButtonState.Validate, ButtonState.None);
             }

@@ -373,7 +373,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
             VolumeDispenseWorker.PurgeCompleted = false;
 
             if (_syringeTestConfigurationProvider.CurrentSettings.TestMode ==
-                SyringeTestMode.SingleBalance)
+                SyringeTestMode.FullyAutomated)
             {
                 ConnectToBalance();
             }
@@ -386,7 +386,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
             if (VolumeDispenseWorker.PurgeCompleted)
             {
                 if (_syringeTestConfigurationProvider.CurrentSettings.TestMode ==
-                    SyringeTestMode.SingleBalance)
+                    SyringeTestMode.FullyAutomated)
                 {
                     _okInPriming = false;
                     CurrentValue = _weightFromBalance;
@@ -418,12 +418,12 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                                 secondaryResult = string.Format("{0} {1}{2}", replicateInProgress, "/", numberOfReplicatesTotal);
                                 View.ReplicateInProgress = _currentReplicateInProgress.ToString(CultureInfo.InvariantCulture);
 
-                                if (!_isProbeConnected && _syringeTestConfigurationProvider.CurrentSettings.TempMode != SyringeTemperatureMode.Manual && _syringeTestConfigurationProvider.CurrentSettings.TestMode!=SyringeTestMode.Manual)
+                                if (!_isProbeConnected && _syringeTestConfigurationProvider.CurrentSettings.TempMode != SyringeTemperatureMode.Manual && _syringeTestConfigurationProvider.CurrentSettings.TestMode!=SyringeTestMode.DispenseOnly)
                                 {
                                     do
                                     {
                                         Thread.Sleep(200);
-                                    } while (_burette.State == BuretteState.ExecutingTask);
+                                    } while (_burette.State != BuretteState.Idle);
                                     _worker.StopExecution();
                                     _skippedOrStopped = true;
                                     _volumeDispenseThread = null;
@@ -449,7 +449,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                                 View.CreateResult(Resources.NoOfVolumesCompleted, "",
                                                               secondaryResult, new TimeSpan(), new TimeSpan(),
                                                               StatusIndicator.None);
-                                if (_syringeTestConfigurationProvider.CurrentSettings.TestMode == SyringeTestMode.SingleBalance)
+                                if (_syringeTestConfigurationProvider.CurrentSettings.TestMode == SyringeTestMode.FullyAutomated)
                                 {
                                     View.ProgressVisible = true;
                                     View.StabilityMessage = progress;
@@ -478,7 +478,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                         {
                             switch (_syringeTestConfigurationProvider.CurrentSettings.TestMode)
                             {
-                                case SyringeTestMode.Manual:
+                                case SyringeTestMode.DispenseOnly:
                                     {
                                         int index1 = index;
                                         View.SynchronizationContext.Post(() =>
@@ -495,7 +495,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                                         });   
                                     }
                                     break;
-                                case SyringeTestMode.DualBalance:
+                                case SyringeTestMode.PartiallyAutomated:
                                     View.SynchronizationContext.Post(() =>
                                     {
                                         View.StabilityMessage = string.Empty;
@@ -506,7 +506,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                                         View.SetButtonsState(ButtonState.None, ButtonState.Enter, ButtonState.Ok);
                                     });
                                     break;
-                                case SyringeTestMode.SingleBalance:
+                                case SyringeTestMode.FullyAutomated:
                                     Thread.Sleep(StabilizationTime);
                                     if (!_skippedOrStopped)
                                     {
@@ -537,7 +537,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                             }
                         }
 
-                        if (_syringeTestConfigurationProvider.CurrentSettings.TestMode.Equals(SyringeTestMode.SingleBalance))
+                        if (_syringeTestConfigurationProvider.CurrentSettings.TestMode.Equals(SyringeTestMode.FullyAutomated))
                         {
                             do
                             {
@@ -554,16 +554,16 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                                 _nextDispense = false;
                                 switch (_syringeTestConfigurationProvider.CurrentSettings.TestMode)
                                 {
-                                    case SyringeTestMode.Manual:
+                                    case SyringeTestMode.DispenseOnly:
                                         OnNavigationRequested(NavigationMode.Exit, NavigationProfile.HomeTestPage);
                                         break;
-                                    case SyringeTestMode.SingleBalance:
+                                    case SyringeTestMode.FullyAutomated:
                                         _syringeTestVolumeResult = SyringeTestVolumeResult.DeepCopy();
                                         _syringeTestResults.AddSyringeTestVolumeResult(_syringeTestVolumeResult);
                                         SyringeTestVolumeResult.ClearTestVolumeResults();
                                             OnNavigationRequested(NavigationMode.Exit, NavigationProfile.HomeTestPage);
                                         break;
-                                    case SyringeTestMode.DualBalance:
+                                    case SyringeTestMode.PartiallyAutomated:
                                         _allVolumesCompleted = true;
                                         break;
                                 }
@@ -576,7 +576,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                             Thread.Sleep(100);
                         } while (!_nextDispense);
                     }
-                    if (_syringeTestConfigurationProvider.CurrentSettings.TestMode != SyringeTestMode.Manual)
+                    if (_syringeTestConfigurationProvider.CurrentSettings.TestMode != SyringeTestMode.DispenseOnly)
                     {
                         _syringeTestVolumeResult = SyringeTestVolumeResult.DeepCopy();
                         _syringeTestResults.AddSyringeTestVolumeResult(_syringeTestVolumeResult);
@@ -685,7 +685,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
             } while (!VolumeDispenseWorker.PurgeCompleted);
 
             if (VolumeDispenseWorker.PurgeCompleted &&
-                _syringeTestConfigurationProvider.CurrentSettings.TestMode == SyringeTestMode.DualBalance)
+                _syringeTestConfigurationProvider.CurrentSettings.TestMode == SyringeTestMode.PartiallyAutomated)
             {
                 View.SynchronizationContext.Post(() =>
                 {
@@ -703,7 +703,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
             }
 
             if (VolumeDispenseWorker.PurgeCompleted &&
-                _syringeTestConfigurationProvider.CurrentSettings.TestMode == SyringeTestMode.Manual)
+                _syringeTestConfigurationProvider.CurrentSettings.TestMode == SyringeTestMode.DispenseOnly)
             {
                 View.SynchronizationContext.Post(() =>
                 {
@@ -717,7 +717,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
             }
 
             if (VolumeDispenseWorker.PurgeCompleted &&
-                _syringeTestConfigurationProvider.CurrentSettings.TestMode == SyringeTestMode.SingleBalance)
+                _syringeTestConfigurationProvider.CurrentSettings.TestMode == SyringeTestMode.FullyAutomated)
             {
                 Thread.Sleep(StabilizationTime);
                 if (!_skippedOrStopped)
@@ -798,7 +798,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
             
             View.SynchronizationContext.Send(() =>
             {
-                if (_syringeTestConfigurationProvider.CurrentSettings.TestMode == SyringeTestMode.SingleBalance &&
+                if (_syringeTestConfigurationProvider.CurrentSettings.TestMode == SyringeTestMode.FullyAutomated &&
                 _isConnectedToBalance)
             {
                 _context.WeightProvider.WeightReceived -= WeightHandler;
@@ -806,7 +806,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                 _balanceSerialPort.Close();
             }
 
-                if (_syringeTestConfigurationProvider.CurrentSettings.TestMode != SyringeTestMode.Manual)
+                if (_syringeTestConfigurationProvider.CurrentSettings.TestMode != SyringeTestMode.DispenseOnly)
                 {
                     if (_buttonState != ButtonState.Stop)
                     {
@@ -825,7 +825,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                     do
                     {
                         Thread.Sleep(100);   
-                    } while (_burette.State == BuretteState.ExecutingTask);                   
+                    } while (_burette.State != BuretteState.Idle);                   
                 }
                 if (_smartProbe1 != null)
                 {
@@ -860,7 +860,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                                                                      do
                                                                      {
                                                                          Thread.Sleep(100);   
-                                                                     } while (_burette.State == BuretteState.ExecutingTask);
+                                                                     } while (_burette.State != BuretteState.Idle);
                                                                      _worker.StopExecution();
                                                                      _skippedOrStopped = true;
                                                                      _volumeDispenseThread = null;
@@ -882,7 +882,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                                                      do
                                                      {
                                                          Thread.Sleep(100);   
-                                                     } while (_burette.State == BuretteState.ExecutingTask);
+                                                     } while (_burette.State != BuretteState.Idle);
                                                      _worker.StopExecution();
                                                      _skippedOrStopped = true;
                                                      _volumeDispenseThread = null;
@@ -896,7 +896,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                     View.SetButtonsState(ButtonState.Stop, ButtonState.Enter, ButtonState.Skip);
                     break;
                 case ButtonState.Ok:
-                    if (_syringeTestConfigurationProvider.CurrentSettings.TestMode == SyringeTestMode.SingleBalance &&
+                    if (_syringeTestConfigurationProvider.CurrentSettings.TestMode == SyringeTestMode.FullyAutomated &&
                         _somethingWrongWithBalance)
                     {
                         _context.WeightProvider.WeightReceived -= WeightHandler;
@@ -907,7 +907,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                     }
                     else
                     {
-                        if (_syringeTestConfigurationProvider.CurrentSettings.TestMode == SyringeTestMode.DualBalance)
+                        if (_syringeTestConfigurationProvider.CurrentSettings.TestMode == SyringeTestMode.PartiallyAutomated)
                         {
                             if (!_okInPriming)
                             {

@@ -212,7 +212,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
             {
                 case ButtonState.Usb:
 
-                    if (_syringeTestConfigurationProvider.CurrentSettings.TestMode != SyringeTestMode.Empty)
+                    if (_syringeTestConfigurationProvider.CurrentSettings.TestMode != SyringeTestMode.DispenseOnly)
                     {
                         if (!_isProbeConnected && _syringeTestConfigurationProvider.CurrentSettings.TempMode != SyringeTemperatureMode.Automatic)
                         {
@@ -227,7 +227,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                                                 });
                             return;
                         }
-                        if (_syringeTestConfigurationProvider.CurrentSettings.TestMode == SyringeTestMode.WithWeight)
+                        if (_syringeTestConfigurationProvider.CurrentSettings.TestMode == SyringeTestMode.FullyAutomated)
                         {
                             if (!_settings.Balance)
                             {

@@ -85,7 +85,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
 
         public double CalculateTheRequiredBeakerVolume()
         {
-            double burettePlateDeadVolume = _syringeTestConfigurationProvider.CurrentSettings.SyringeSelected == SyringeId.NotNist ? _burette.GetSyringeSize(SyringeId.NotNist) : _burette.GetSyringeSize(SyringeId.Nist);
+            double burettePlateDeadVolume = _syringeTestConfigurationProvider.CurrentSettings.SyringeSelected == SyringeId.One ? _burette.GetSyringeSize(SyringeId.One) : _burette.GetSyringeSize(SyringeId.Two);
 
             double fillVolumes = 0;
 

@@ -36,7 +36,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
 
             this.View.WarningMessage = string.Empty;
             this.View.SelectionMessage = string.Empty;
-            this.View.Text = _context.VolumeCalibrationType == Business.Processes.VolumeCalibrationType.TitrantStandardCalibration ? Resources.TitrantCalibration : Resources.VolumeCalibration;
+            this.View.Text = _context.VolumeCalibrationType == Business.Processes.VolumeCalibrationType.None ? Resources.TitrantCalibration : Resources.VolumeCalibration;
 
             bool canSave = false;
             if (_context.AnalysisSequencer.Result.AnalysisResults.Final != null)
@@ -72,7 +72,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                         switch (this.View.ChoiceSelected)
                         {
                             case (int)Selection.Replicate:
-                                this.SetUserChoice( UserChoice.CalibrateNextReplicate );
+                                this.SetUserChoice( UserChoice.Replicate );
                                 break;
 
                             case (int)Selection.SaveAndExit:
@@ -84,7 +84,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                                 {
                                     View.ShowUserMessageBox( Resources.SavingVolumeCalibration, UserMessageBoxType.Information , null);
                                 }
-                                this.SetUserChoice( UserChoice.AbortCalibration );
+                                this.SetUserChoice( UserChoice.Exit );
                                 break;
 
                             case (int)Selection.Exit:
@@ -97,7 +97,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
 
                 case ButtonState.Stop:
                     {
-                        this.SetUserChoice( UserChoice.AbortCalibration );
+                        this.SetUserChoice( UserChoice.Exit );
                         break;
                     }
             }

@@ -93,7 +93,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
             {
                 case ButtonState.Process:
                 case ButtonState.Abort:
-                    SetUserChoice(UserChoice.Reject);
+                    SetUserChoice(UserChoice.RejectCalibration);
                     break;
                 case ButtonState.Ok:
                     switch (View.ChoiceSelected)
@@ -107,10 +107,10 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                             {
                                 View.ShowUserMessageBox(Resources.SavingVolumeCalibration, UserMessageBoxType.MessageBox, null);
                             }
-                            SetUserChoice(UserChoice.Save);
+                            SetUserChoice(UserChoice.ValidateCalibration);
                             break;
                         case (int)Selection.Exit:
-                            SetUserChoice(UserChoice.SavePreferences);
+                            SetUserChoice(UserChoice.ValidateCalibration);
                             break;
                     }
                     break;

@@ -90,7 +90,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
             if (_context.Blank != null)
             {
                 // Populate possible choices
-                foreach (var choice in SampleAnalysisTypeExtends.TakeTitrantCalibrationTypeChoices())
+                foreach (string choice in SampleAnalysisTypeExtends.TakeTitrantCalibrationTypeChoices())
                 {
                     View.AddSampleAnalysisTypeChoice(choice);
                 }
@@ -119,7 +119,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
             View.LastCalibrationTitrant = (isTitrantCalibration && information.CalibrationDate.HasValue) ? information.CalibrationDate.Value.ToStringChecked() : Resources.NoData;
             View.TitrantStatus = DataHelper.GetTitrantCalibrationExpired(titrant, information) ? Resources.CalibrationExpired : string.Empty;
 
-            string instructions = Instrument.ModelParameters.InstrumentType == InstrumentType.TitrationAumentaire ? Resources.RunStartKFAdvice :
+            string instructions = Instrument.ModelParameters.InstrumentType == InstrumentType.KF ? Resources.RunStartKFAdvice :
                                         isTitrantCalibration ? Resources.TitrantCalibrationStartPresenterStartAdvices : Resources.RunStartPresenterVolumeCalibrationAdvice;
             View.StartAdvices = instructions;
             Instrument.CommunicationManager.SendInformation(instructions);
@@ -156,7 +156,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
 
                     if (Profile == NavigationProfile.TitrantCalibration_AfterCalibration)
                     {
-                        SetUserChoice(UserChoice.User2_StartCalibration_Replicate);
+                        SetUserChoice(UserChoice.Replicate);
                         break;
                     }
                     OnNavigationRequested(NavigationMode.Go, Profile);
@@ -166,7 +166,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                 case ButtonState.BackHome:
                 case ButtonState.HomeDiscard:
                     if (_sequencer.IsRunning)
-                        SetUserChoice(UserChoice.User3_StopCalibration);
+                        SetUserChoice(UserChoice.Exit);
                     else
                         OnNavigationRequested(NavigationMode.Back);
                     break;

@@ -35,7 +35,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
         protected override void InitializePresentation()
         {
             Logger.Log(LoggerSeverity.Information, "NAV", "{0}.InitializePresentation", this);
-            View.Text = _context.VolumeCalibrationType == VolumeCalibrationType.ReagentDosingCalibration ?
+            View.Text = _context.VolumeCalibrationType == VolumeCalibrationType.Titrant1 ?
                 Resources.TitrantCalibration : Resources.VolumeCalibration;
             View.SetTitleIcon(TitleIcon.Reactive);
             View.ValueName = Resources.WeightOfStandard;
@@ -77,7 +77,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
             View.Unit = _standardSolution.Amount.Unit.ToString();
             Instrument.CommunicationManager.SendAmountRequired(Resources.WeightOfSample, _standardSolution.Amount,
                                                                _standardSolution.AmountAcceptanceLimit);
-            Instrument.Player.PlaySound(SoundId.Titration);
+            Instrument.Player.PlaySound(SoundId.Information);
     
         }
 
@@ -164,7 +164,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
             {
                 case ButtonState.Cancel:
                     _sequencer.StopCurrentOperation();
-                    _sequencer.SetForegroundUserChoice(UserChoice.Escape);
+                    _sequencer.SetForegroundUserChoice(UserChoice.Exit);
                     break;
 
                 case ButtonState.Select:
@@ -190,7 +190,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                     // Store the entered sample amount in the sample
                     _standardSolution.Amount.Value = View.Value;
 
-                    _sequencer.SetForegroundUserChoice(UserChoice.OK);
+                    _sequencer.SetForegroundUserChoice(UserChoice.Next);
                     break;
 
                 default:

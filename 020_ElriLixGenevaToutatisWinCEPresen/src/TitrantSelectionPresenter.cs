@@ -59,7 +59,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
         protected override void InitializePresentation()
         {
             Logger.Log(LoggerSeverity.Information, "NAV", "{0}.InitializePresentation", this);
-            View.Text = _context.VolumeCalibrationType == VolumeCalibrationType.Titrant ? Resources.TitrantCalibration : Resources.VolumeCalibration;
+            View.Text = _context.VolumeCalibrationType == VolumeCalibrationType.Titrant1 ? Resources.TitrantCalibration : Resources.VolumeCalibration;
             View.SetTitleIcon(TitleIcon.Burette);
             View.WarningMessage = Resources.SeveralTitrantCanBeCalibrated;
             string selectMessage = Resources.SelectTitrantToCalibrate;
@@ -97,14 +97,14 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                 case ButtonState.Ready:
                     {
                         _sequencer.UserSelectedCalibrableTitrant = _sequencer.CalibrableTitrants[View.ChoiceSelected];
-                        SetUserChoice(UserChoice.UserTitrantSelected);
+                        SetUserChoice(UserChoice.Select);
                         break;
                     }
                 case ButtonState.Stop:
                 case ButtonState.Back:
                 case ButtonState.No:
                     {
-                        SetUserChoice(UserChoice.Canceled);
+                        SetUserChoice(UserChoice.Exit);
                         break;
                     }
                 default:

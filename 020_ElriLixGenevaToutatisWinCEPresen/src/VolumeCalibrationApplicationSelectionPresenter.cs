@@ -79,17 +79,17 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                     {
                         case SolutionType.Standard1:
                             _context.Application = _applicationsAsArray[_matchIndex[View.ChoiceSelected]];
-                            _context.VolumeCalibrationType = VolumeCalibrationType.WithStandard;
+                            _context.VolumeCalibrationType = VolumeCalibrationType.Titrant1;
                             OnNavigationRequested(NavigationMode.Go, NavigationProfile.BlankBeforeRun_Start);
                             break;
                         case SolutionType.Standard2:
                             _context.Application = _applicationsAsArray[_matchIndex[View.ChoiceSelected]];
-                            _context.VolumeCalibrationType = VolumeCalibrationType.WithStandards;
+                            _context.VolumeCalibrationType = VolumeCalibrationType.Titrant2;
                             OnNavigationRequested(NavigationMode.Go, NavigationProfile.TitrantCalibration_Start);
                             break;
-                        case SolutionType.Standard1Standard2Standard3:
+                        case SolutionType.Sample:
                             _context.Application = _applicationsAsArray[_matchIndex[View.ChoiceSelected]];
-                            _context.VolumeCalibrationType = VolumeCalibrationType.WithStandardsAndStandard3;
+                            _context.VolumeCalibrationType = VolumeCalibrationType.EndPoint;
                             OnNavigationRequested(NavigationMode.Go, NavigationProfile.TitrantCalibration_Start);
                             break;
                     }

@@ -314,8 +314,8 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                     Description = Resources.ApplicationEdit_PtPtVoltageModeHelp,
                     Modifier = new EnumPropertyModifier(
                         () => ptPtMeasurementParameters.WorkingMode.PtPtWorkingModeToPtPtVoltageMode().GetDescription(),
-                        mode => ptPtMeasurementParameters.WorkingMode = PtPtWorkingModeHelper.PtPtVoltageModeToPtPtWorkingMode(PtPtVoltageMode.DeviceDriven, mode),
-                        null, PtPtVoltageMode.DeviceDriven.EnumerateDescription())
+                        mode => ptPtMeasurementParameters.WorkingMode = PtPtWorkingModeHelper.PtPtVoltageModeToPtPtWorkingMode(PtPtVoltageMode.ContinuousImposedVoltage, mode),
+                        null, PtPtVoltageMode.ContinuousImposedVoltage.EnumerateDescription())
                 });
             }
             else
@@ -326,8 +326,8 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                     Description = Resources.ApplicationEdit_PtPtCurrentModeHelp,
                     Modifier = new EnumPropertyModifier(
                         () => ptPtMeasurementParameters.WorkingMode.PtPtWorkingModeToPtPtCurrentMode().GetDescription(),
-                        mode => ptPtMeasurementParameters.WorkingMode = PtPtWorkingModeHelper.PtPtCurrentModeToPtPtWorkingMode(PtPtCurrentMode.DeviceDriven, mode),
-                        null, PtPtCurrentMode.DeviceDriven.EnumerateDescription())
+                        mode => ptPtMeasurementParameters.WorkingMode = PtPtWorkingModeHelper.PtPtCurrentModeToPtPtWorkingMode(PtPtCurrentMode.ContinuousImposedCurrent, mode),
+                        null, PtPtCurrentMode.ContinuousImposedCurrent.EnumerateDescription())
                 }
                     );
             }
@@ -337,8 +337,8 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
 
             switch (workingMode)
             {
-                case PtPtWorkingMode.DefinedTitrationCurrent:
-                case PtPtWorkingMode.DefinedSweepCurrent:
+                case PtPtWorkingMode.ContinuousImposedCurrent:
+                case PtPtWorkingMode.AlternatingImposedCurrent:
                     {
                         group.Add(new EditableProperty
                         {
@@ -371,9 +371,9 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                         }
                         break;
                     }
-                case PtPtWorkingMode.DefinedSweepVoltage:
-                case PtPtWorkingMode.DefinedTitrationVoltage:
-                case PtPtWorkingMode.DefinedEquilibriumVoltage:
+                case PtPtWorkingMode.AlternatingImposedVoltage:
+                case PtPtWorkingMode.ContinuousImposedVoltage:
+                case PtPtWorkingMode.ContinuousSwitchImposedVoltage:
                     {
                         group.Add(new EditableProperty
                         {

@@ -77,12 +77,12 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
             {
                 case ButtonState.Ok:
                     _sequencer.CalibrationData.UserSelectedApplication = _applications[View.ChoiceSelected];
-                    SetUserChoice(UserChoice.Confirm);
+                    SetUserChoice(UserChoice.Next);
                     break;
                 case ButtonState.CancelOrBack:
                 case ButtonState.Cancel:
                 case ButtonState.CancelPressed:
-                    SetUserChoice(UserChoice.Cancel);
+                    SetUserChoice(UserChoice.Exit);
                     break;
                 default:
                     Logger.Log(LoggerSeverity.Trace, string.Format(CultureInfo.InvariantCulture, "{0}.ProcessButtonSelected - No action", this), LoggerCategory.Key);

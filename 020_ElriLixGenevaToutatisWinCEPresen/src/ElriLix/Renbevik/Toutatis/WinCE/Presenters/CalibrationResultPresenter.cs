@@ -110,10 +110,10 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
             switch (buttonState)
             {
                 case ButtonState.Back:
-                    SetUserChoice(UserChoice.ElectrodeCalibrationSaveResults);
+                    SetUserChoice(UserChoice.ValidateCalibration);
                     break;
                 case ButtonState.Continue:
-                    SetUserChoice(UserChoice.ElectrodeCalibrationIgnoreResults);
+                    SetUserChoice(UserChoice.RejectCalibration);
                     break;
                 case ButtonState.Cancel:
                     break;

@@ -14,7 +14,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters {
         }
 
         protected override void InitializePresentation() {
-            Logger.Log(Renbevik.WinCE.Tools.LoggerSeverity.Trace, "NAV", "{0}.InitializePresentation", this);
+            Logger.Log(Geneva.WinCE.Tools.LoggerSeverity.Trace, "NAV", "{0}.InitializePresentation", this);
             HomeButtonState = true;
             View.ApplicationNamesToDisplay = ResultsRepository.ApplicationNames;
             View.OperatorNamesToDisplay = ResultsRepository.UserNames;

@@ -247,8 +247,8 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                 case BuretteMessageOperation.EmptyToBeakerFinished:
                 case BuretteMessageOperation.EmptyToBottleFinished:
                 case BuretteMessageOperation.ManualFillFinished:
-                case BuretteMessageOperation.ZeroingCompleted:
-                case BuretteMessageOperation.Stopped:
+                case BuretteMessageOperation.DeliverFinished:
+                case BuretteMessageOperation.ManualFillCanceled:
                 case BuretteMessageOperation.FillFinished:
                 case BuretteMessageOperation.PurgeFinished:
                     Messenger.Default.Unregister(this);

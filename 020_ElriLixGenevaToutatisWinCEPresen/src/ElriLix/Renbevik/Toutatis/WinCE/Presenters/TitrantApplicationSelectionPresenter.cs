@@ -60,7 +60,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
         {
             Logger.Log(ElriLix.Geneva.WinCE.Tools.LoggerSeverity.Debug, "NAV", "{0}.InitializePresentation", this);
 
-            View.Text = _context.VolumeCalibrationType == VolumeCalibrationType.Titrant ? Toutatis.WinCE.Presenters.Properties.Resources.TitrantCalibration : Toutatis.WinCE.Presenters.Properties.Resources.VolumeCalibration;
+            View.Text = _context.VolumeCalibrationType == VolumeCalibrationType.Titrant1 ? Toutatis.WinCE.Presenters.Properties.Resources.TitrantCalibration : Toutatis.WinCE.Presenters.Properties.Resources.VolumeCalibration;
             View.SetTitleIcon(TitleIcon.Calibration);
 
             // Fill the warning based on the first titrant in the list
@@ -104,13 +104,13 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                 case ButtonState.Select:
                     _sequencer.UserSelectedCalibrableTitrant = _sequencer.CalibrableTitrants[View.ChoiceSelected];
 
-                    this.SetUserChoice(UserChoice.Approved);
+                    this.SetUserChoice(UserChoice.Next);
                     break;
 
                 case ButtonState.Previous:
                 case ButtonState.Cancel:
                 case ButtonState.Escape:
-                    this.SetUserChoice(UserChoice.Denied);
+                    this.SetUserChoice(UserChoice.Exit);
                     break;
 
                 default:
