@@ -8,7 +8,6 @@ using System.Reflection;
 using System.Runtime.InteropServices;
 using System.Threading;
 using System.Windows.Forms;
-using ElriLix.Geneva.Toutatis.Common.Hardware;
 using ElriLix.Geneva.Toutatis.Printer;
 using ElriLix.Geneva.Toutatis.WinCE.Business.Processes;
 using ElriLix.Geneva.Toutatis.WinCE.Data;
