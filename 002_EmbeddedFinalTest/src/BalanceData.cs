@@ -2,7 +2,6 @@
  * Holds raw balance readings as a replaceable string array.
  */
 using System;
-using ElriLixGeneva.Common.Data;
 
 namespace Embedded_FinalTest
 {

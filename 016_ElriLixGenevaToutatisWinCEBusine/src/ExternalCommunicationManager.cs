@@ -128,7 +128,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
                         _server.Send(ParameterErrorMessage);
                     break;
 
-                case ExternalCommandType.StartMeasurement:
+                case ExternalCommandType.SampleAnalysisParameters:
                     var parameters = ExtractObject<SampleAnalysisParameters>(e.MessageString);
                     if (parameters != null)
                         AddCommandToProcess(type, parameters);

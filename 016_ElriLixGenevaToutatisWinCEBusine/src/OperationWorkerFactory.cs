@@ -117,8 +117,8 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
               volumeCalculation.Name = Resources.SampleVolumeCalibration;
               volumeCalculation.SolutionType =
                 context.VolumeCalibrationType == VolumeCalibrationType.Titrant1
-                  ? SolutionType.Titrant1
-                  : SolutionType.Titrant2;
+                  ? SolutionType.Standard1
+                  : SolutionType.Standard2;
               volumeCalculation.TitrantUsageId = titrantCalibrationParameters.TitrantUsageId;
               volumeCalculation.ElectrodeUsageId = titrantCalibrationParameters.ElectrodeUsageId;
               volumeCalculation.MeasurementType = titrantCalibrationParameters.MeasurementType;

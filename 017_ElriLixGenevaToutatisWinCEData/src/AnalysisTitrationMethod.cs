@@ -25,5 +25,10 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Data
         /// Gets or sets the back titration, or null for a direct titration.
         /// </summary>
         public BackTitrationParameters BackTitration { get; set; }
+
+        /// <summary>
+        /// Gets or sets the identifier an excess titrant addition uses to name this titration.
+        /// </summary>
+        public string UsageId { get; set; }
     }
 }

@@ -72,7 +72,13 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Data
         /// Syringe verification result.
         /// </summary>
         [EnumLocalization(EnumLocalizationType.ResourceName, "ResultType_SyringeVerification")]
-        SyringeVerification
+        SyringeVerification,
+
+        /// <summary>
+        /// Titrant concentration set by hand (direct calibration).
+        /// </summary>
+        [EnumLocalization(EnumLocalizationType.Description, "Titrant concentration")]
+        CalibrationDirect
     }
 
     public enum SampleAnalysisType

@@ -56,7 +56,11 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Data
             TooMuchIP,
 
             [EnumLocalization(EnumLocalizationType.ResourceName, "States_Ignored")]
-            Ignored
+            Ignored,
+
+            /// <summary>Found, but the temperature of the measurement was not reached.</summary>
+            [EnumLocalization(EnumLocalizationType.Description, "Temperature not reached")]
+            TempNotReached
         }
 
         #region Properties

@@ -18,6 +18,16 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Data
         /// </summary>
         public int EQPIndex { get; set; }
 
+        /// <summary>
+        /// Gets or sets the electrons exchanged by the sample and the titrant.
+        /// </summary>
+        public SampleStoichiometry DirectExchangedElectrons { get; set; } = new SampleStoichiometry();
+
+        /// <summary>
+        /// Gets or sets the molar weight of the sample, in g/mol.
+        /// </summary>
+        public double MolarWeight { get; set; }
+
         /// <inheritdoc />
         public override string ToString()
         {
@@ -36,13 +46,15 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Data
             bool isSameObject = base.Equals(obj);
             isSameObject &= EqualityHelper.AreEquals(Unit, theOther.Unit);
             isSameObject &= EqualityHelper.AreEquals(EQPIndex, theOther.EQPIndex);
+            isSameObject &= EqualityHelper.AreEquals(DirectExchangedElectrons, theOther.DirectExchangedElectrons);
+            isSameObject &= EqualityHelper.AreEquals(MolarWeight, theOther.MolarWeight);
             return isSameObject;
         }
 
         /// <inheritdoc />
         public override int GetHashCode()
         {
-            return base.GetHashCode().AddToHashCode(Unit).AddToHashCode(EQPIndex);
+            return base.GetHashCode().AddToHashCode(Unit).AddToHashCode(EQPIndex).AddToHashCode(DirectExchangedElectrons).AddToHashCode(MolarWeight);
         }
     }
 }
