@@ -132,7 +132,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
 
                 switch (_electrodeId)
                 {
-                    case ParameterId.pHElectrodeId:
+                    case ParameterId.pH:
                         smartGridResult.Columns.Add(new ColumnElement { HeaderText = Properties.Resources.CalibrationHistorypHSlope, FillWeight = 80, MinimumWidth = 10 });
                         smartGridResult.Columns.Add(new ColumnElement { HeaderText = Properties.Resources.CalibrationHistorypHOffset, FillWeight = 80, MinimumWidth = 10 });
                         if (null == ElectrodeCalibrationResults)
@@ -160,7 +160,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
 
                         break;
 
-                    case ParameterId.ConductivityElectrodeId:
+                    case ParameterId.Conductivity:
                         smartGridResult.Columns.Add(new ColumnElement { HeaderText = Properties.Resources.CalibrationHistoryConductivityCell, FillWeight = 80, MinimumWidth = 10 });
 
                         if (null == ElectrodeCalibrationResults)
@@ -403,13 +403,13 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
 
                 switch (_electrodeId)
                 {
-                    case ParameterId.pHElectrodeId:
+                    case ParameterId.pH:
                         _numberOfPanels = 3;
                         DrawGraphs(1, chart1, pairResult1);
                         DrawGraphs(2, chart2, pairResult2);
                         break;
 
-                    case ParameterId.ConductivityElectrodeId:
+                    case ParameterId.Conductivity:
                         _numberOfPanels = 2;
                         DrawGraphs(1, chart1, pairResult1);
                         break;
@@ -428,7 +428,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
 
             switch (_electrodeId)
             {
-                case ParameterId.pHElectrodeId:
+                case ParameterId.pH:
                     resultPairs.BoldText = Properties.Resources.ResultViewResultName;
 
                     pName = pos == 1 ? "offset" : "slope";
@@ -451,7 +451,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
                     }
                     break;
 
-                case ParameterId.ConductivityElectrodeId:
+                case ParameterId.Conductivity:
                     pName = "K";
                     resultPairs.BoldText = Properties.Resources.ResultViewResultName;
 
@@ -489,7 +489,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
 
             switch (_electrodeId)
             {
-                case ParameterId.pHElectrodeId:
+                case ParameterId.pH:
                     resultName = pos == 1 ? Properties.Resources.CalibrationHistorypHOffset : Properties.Resources.CalibrationHistorypHSlope;
 
                     foreach (var history in ElectrodeCalibrationResults.OfType<pHHistory>())
@@ -508,7 +508,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
                     }
                     break;
 
-                case ParameterId.ConductivityElectrodeId:
+                case ParameterId.Conductivity:
                     resultName = Properties.Resources.CalibrationHistoryConductivityCell;
                     foreach (var history in ElectrodeCalibrationResults.OfType<ConductivityHistory>())
                     {

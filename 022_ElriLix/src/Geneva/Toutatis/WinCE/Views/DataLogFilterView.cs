@@ -20,7 +20,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
 
             // Result types can be selected from a constant list
             foreach (var resultTypeChoice in
-                from Enum resultTypeChoice in EnumHelper.Enumerate(ResultType.VfOperation) 
+                from Enum resultTypeChoice in EnumHelper.Enumerate(ResultType.SampleAnalysis) 
                 where (ResultType) resultTypeChoice != ResultType.ElectrodeCalibration 
                 select resultTypeChoice)
             {
@@ -29,7 +29,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
             // The same for date
             foreach (var dateFilterChoiceType in 
                 from Enum dateFilterChoiceType in
-                    EnumHelper.Enumerate(DateFilterType.Unknown) select dateFilterChoiceType)
+                    EnumHelper.Enumerate(DateFilterType.All) select dateFilterChoiceType)
             {
                 choiceListDate.Items.Add(EnumHelper.GetDescription(dateFilterChoiceType));
             }
@@ -56,9 +56,9 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
         {
             var selectedIndex = choiceListResultType.SelectedIndex;
             var resultTypeString = choiceListResultType.Items[selectedIndex];
-            var resultType = (EnumHelper.ParseDescription(ResultType.VfOperation, resultTypeString) ?? ResultType.VfOperation);
+            var resultType = (EnumHelper.ParseDescription(ResultType.SampleAnalysis, resultTypeString) ?? ResultType.SampleAnalysis);
 
-            if ((ResultType)resultType == ResultType.ElectrodeCalibration || (ResultType)resultType == ResultType.CfgModify)
+            if ((ResultType)resultType == ResultType.ElectrodeCalibration || (ResultType)resultType == ResultType.SyringeVerification)
             {
                 choiceListApplication.Enabled = false;
                 choiceListOperator.Enabled = false;
@@ -112,8 +112,8 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
         {
             get
             {
-                var resultType = EnumHelper.ParseDescription(ResultType.VfOperation, choiceListResultType.Value) ??
-                       ResultType.VfOperation;
+                var resultType = EnumHelper.ParseDescription(ResultType.SampleAnalysis, choiceListResultType.Value) ??
+                       ResultType.SampleAnalysis;
 
                 return (ResultType)resultType;
             }
@@ -156,7 +156,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
             }
             get
             {
-                return (DateFilterType)(EnumHelper.ParseDescription(DateFilterType.Unknown, choiceListDate.Value) ?? DateFilterType.Unknown);
+                return (DateFilterType)(EnumHelper.ParseDescription(DateFilterType.All, choiceListDate.Value) ?? DateFilterType.All);
             }
         }
 

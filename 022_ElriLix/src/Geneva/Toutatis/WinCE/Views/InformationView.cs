@@ -4,8 +4,6 @@ using System.Globalization;
 using System.Linq;
 using System.Text;
 using System.Windows.Forms;
-using ElriLix.Geneva.Devices.Toutatis.Core;
-using ElriLix.Geneva.Devices.Toutatis.Types;
 using ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary;
 using ElriLix.Geneva.Toutatis.WinCE.Presenters;
 using ElriLix.Geneva.WinCE.Tools;

@@ -9,7 +9,6 @@
  */
 using System.Windows.Forms;
 using ElriLix.Geneva.Common.Services;
-using ElriLix.Geneva.Toutatis.WinCE.Controllers;
 using ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary;
 using ElriLix.Geneva.WinCE.Tools;
 using Label = ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.Label;

@@ -9,7 +9,6 @@
 using System;
 using ElriLix.Geneva.Common.Data;
 using ElriLix.Geneva.Common.Services;
-using ElriLix.Geneva.Toutatis.WinCE.Controllers;
 using ElriLix.Geneva.WinCE.Tools;
 
 namespace ElriLix.Geneva.Toutatis.WinCE.Views

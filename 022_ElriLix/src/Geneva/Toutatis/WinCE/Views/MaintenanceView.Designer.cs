@@ -1,3 +1,4 @@
+using System;
 using ElriLix.Geneva.WinCE.Tools;
 using ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary;
 using ElriLix.Geneva.Toutatis.WinCE.Presenters;

@@ -21,7 +21,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
             this.spinButton.Mode = GraphicLibrary.SpinButtonMode.Integer;
             this.spinButton.MinValue = 0;
             this.spinButton.MaxValue = 9999;
-            this.Resolution = Resolution.High;
+            this.Resolution = Resolution.Integer;
         }
 
         #region IPasswordInputView Members

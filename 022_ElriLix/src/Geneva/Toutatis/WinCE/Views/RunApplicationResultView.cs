@@ -9,10 +9,8 @@ using ElriLix.Geneva.Common.Data;
 using ElriLix.Geneva.Common.Services;
 using ElriLix.Geneva.Toutatis.WinCE.Data;
 using ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary;
-using ElriLix.Geneva.Toutatis.WinCE.Interfaces;
 using ElriLix.Geneva.Toutatis.WinCE.Views.Properties;
 using ElriLix.Geneva.WinCE.Tools;
-using ElriLix.Geneva.WinCE.WindowsFormsTools;
 using Label = ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.Label;
 
 namespace ElriLix.Geneva.Toutatis.WinCE.Views
@@ -344,14 +342,14 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
         if (_isKFInstrument)
         {
           chart.XAxis.Name = "s";
-          chart.PrimaryAxis.Name = VolumeUnit.Milliliter.GetDescription();
+          chart.PrimaryAxis.Name = VolumeUnit.mL.GetDescription();
           chart.AddXValues(ResultCurves[paneNumber].Times);
           chart.YSeries.Add(new XYSerie("volumes", Color.DarkBlue, ResultCurves[paneNumber].Volumes));
           chart.PrimaryAxis.LabelsFormat ="N3";
 
           if (DerivativeCurves[paneNumber] != null)
           {
-            chart.SecondaryAxis.Name = VoltageUnit.Millivolt.GetDescription();
+            chart.SecondaryAxis.Name = VoltageUnit.mV.GetDescription();
             _secondarySerie = new XYSerie("potentials", Color.DarkOrange, ResultCurves[paneNumber].Potentials) {SecondaryAxisDisplay = true};
             chart.YSeries.Add(_secondarySerie);
             chart.SecondaryAxis.LabelsFormat = "N1";
@@ -359,7 +357,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
         }
         else
         {
-          chart.XAxis.Name = VolumeUnit.Milliliter.GetDescription();
+          chart.XAxis.Name = VolumeUnit.mL.GetDescription();
           chart.PrimaryAxis.Name = ResultCurves[paneNumber].OrdinateType.GetDescription();
           chart.AddXValues(ResultCurves[paneNumber].Volumes);
           chart.YSeries.Add(new XYSerie("ordinates", Color.DarkBlue, ResultCurves[paneNumber].Ordinates));
@@ -377,10 +375,10 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
             case CurveOrdinateType.pH:
               chart.PrimaryAxis.LabelsFormat = chart.SecondaryAxis.LabelsFormat = "N2";
               break;
-            case CurveOrdinateType.mV:
+            case CurveOrdinateType.Potential:
               chart.PrimaryAxis.LabelsFormat = chart.SecondaryAxis.LabelsFormat = "N1";
               break;
-            case CurveOrdinateType.dH:
+            case CurveOrdinateType.dY:
               chart.PrimaryAxis.LabelsFormat = chart.SecondaryAxis.LabelsFormat = "N3";
               break;
           }

@@ -7,11 +7,9 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
 {
     using Common.Data.Properties;
     using Common.Services;
-    using Data.Properties;
-    using Interfaces;
     using Properties;
     using System;
-    using WinCE.Tools;
+    using ElriLix.Geneva.WinCE.Tools;
 
     public partial class RunSampleInjectionView : View, IRunSampleInjectionView
     {

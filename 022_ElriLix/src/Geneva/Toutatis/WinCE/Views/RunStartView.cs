@@ -206,11 +206,11 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
             choiceListSolutionName.Value = sampleIdentifier;
         }
 
-        public Geneva.Toutatis.WinCE.Data.AnalysisType AnalysisType
+        public AnalysisType AnalysisType
         {
             set
             {
-                if (value == Toutatis.WinCE.Data.AnalysisType.Calibration)
+                if (value == AnalysisType.Calibration)
                 {
                     pairsSampleStandardOrLastCalibration.BoldText = Properties.Resources.LastTitrantCalibration;
                     labelSolutionName.Text = Properties.Resources.Standard;

@@ -52,7 +52,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
 
             // 2nd line
             DefineControlNavigation(0, 1, tileLanguage, Presenters.NavigationProfile.SystemLanguage);
-            DefineControlNavigation(1, 1, tileDataIO, Presenters.NavigationProfile.SystemDataIO);
+            DefineControlNavigation(1, 1, tileDataIO, Presenters.NavigationProfile.SystemDataIo);
             DefineControlNavigation(2, 1, tileLegacySettings, Presenters.NavigationProfile.LegacySettings);
 
             // 3rd line

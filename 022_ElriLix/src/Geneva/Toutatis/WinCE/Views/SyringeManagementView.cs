@@ -7,7 +7,6 @@
  */
 using ElriLix.Geneva.Common.Data;
 using ElriLix.Geneva.Common.Services;
-using ElriLix.Geneva.Toutatis.WinCE.Controllers;
 using ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary;
 using ElriLix.Geneva.WinCE.Tools;
 

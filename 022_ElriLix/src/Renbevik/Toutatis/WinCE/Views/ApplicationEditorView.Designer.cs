@@ -2,7 +2,6 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary;
-using ElriLix.Geneva.Toutatis.WinCE.Resources;
 
 namespace ElriLix.Geneva.Toutatis.WinCE.Views
 {

@@ -2,15 +2,12 @@ using System;
 using System.ComponentModel;
 using System.Windows.Forms;
 using ElriLix.Geneva.Common.Services;
-using ElriLix.Geneva.Generic.Tools;
-using ElriLix.Geneva.Toutatis.WinCE.EditableObjects;
 using ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary;
-using ElriLix.Geneva.Toutatis.WinCE.Resources;
 using ElriLix.Geneva.WinCE.Tools;
 
 namespace ElriLix.Geneva.Toutatis.WinCE.Views
 {
-    public class ApplicationEditorView : View, IApplicationEditorView
+    public partial class ApplicationEditorView : View, IApplicationEditorView
     {
         public ApplicationEditorView(ILogger logger, ISoundsPlayer player)  : base (logger, player)
         {

@@ -1,6 +1,5 @@
 using System.Globalization;
 using System.Windows.Forms;
-using ElriLix.Geneva.Common.Domain;
 using ElriLix.Geneva.Common.Services;
 using ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary;
 using ElriLix.Geneva.Toutatis.WinCE.Views.Properties;

@@ -26,7 +26,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
             spinButton.MinValue = -999999;
             spinButton.MaxValue = 999999;
             //defaut value
-            Resolution = Resolution.One;
+            Resolution = Resolution.OneDecimal;
         }
 
         #endregion

@@ -21,7 +21,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
             : base(logger, player)
         {
             InitializeComponent();
-            _volume = new Volume(0.0, VolumeUnit.μL);
+            _volume = new Volume(0.0, VolumeUnit.uL);
             resultBoxInformation.Visible = false;
             lblWarning.Text = string.Empty;
             lblWarning.ForeColor = GraphicLibrary.Constants.ColorWarning;
@@ -177,7 +177,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
                 chart.AddXValue(_xAxisType == CurveAbscisseType.Time
                                     ? point.Time
                                     : point.Volume);
-                chart.YSeries.First().AddValue(_yAxisType == CurveOrdinateType.V
+                chart.YSeries.First().AddValue(_yAxisType == CurveOrdinateType.Volume
                                                    ? point.Volume
                                                    : point.Ordinate);
             }
@@ -186,7 +186,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
                 chart.AddXValues(points.Select(point => _xAxisType == CurveAbscisseType.Time
                                                             ? point.Time
                                                             : point.Volume));
-                chart.YSeries.First().AddValues(points.Select(point => _yAxisType == CurveOrdinateType.V
+                chart.YSeries.First().AddValues(points.Select(point => _yAxisType == CurveOrdinateType.Volume
                                                                            ? point.Volume
                                                                            : point.Ordinate));
             }

@@ -159,7 +159,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
         private void HandleEmptyToBeaker()
         {
             Command = BuretteCommand.EmptyToBeaker;
-            OnButtonSelected(WinCE.ButtonState.OK);
+            OnButtonSelected(WinCE.ButtonState.Ok);
         }
        
         /// <summary>
@@ -168,7 +168,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
         private void HandleFill()
         {
             Command = BuretteCommand.Fill;
-            OnButtonSelected(WinCE.ButtonState.OK);
+            OnButtonSelected(WinCE.ButtonState.Ok);
         }
        
         /// <summary>
@@ -177,7 +177,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
         private void HandleEmptyToBottle()
         {
             Command = BuretteCommand.EmptyToBottle;
-            OnButtonSelected(WinCE.ButtonState.OK);
+            OnButtonSelected(WinCE.ButtonState.Ok);
         }
         
         /// <summary>
@@ -186,7 +186,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
         private void HandleStop()
         {
             Command = BuretteCommand.Stop;
-            OnButtonSelected(WinCE.ButtonState.OK);
+            OnButtonSelected(WinCE.ButtonState.Ok);
         }
 
         #endregion

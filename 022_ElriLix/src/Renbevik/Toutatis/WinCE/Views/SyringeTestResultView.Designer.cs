@@ -127,7 +127,8 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
         #endregion
 
 
-        public SyringeTestResultView()
+        public SyringeTestResultView(ElriLix.Geneva.WinCE.Tools.ILogger logger, ElriLix.Geneva.Common.Services.ISoundsPlayer player)
+            : base(logger, player)
         {
             this.InitializeComponent();
         }
@@ -139,7 +140,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
             {
                 MainResultText = firstInfo,
                 SecondaryResultText = secondaryInfo,
-                Status = status
+                Status = status.ToResultStatus()
             });
             this.resultBox.StartAnimation();
         }

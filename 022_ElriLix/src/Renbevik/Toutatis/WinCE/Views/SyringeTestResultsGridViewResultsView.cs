@@ -101,11 +101,11 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
                     {
                        
                         var targetvolume = ResolutionHelper.ToString(result.CurrentVolume, Resolution.TwoDecimals);
-                        var avgMeasuredVolume = ResolutionHelper.ToString(result.AverageVolume, Resolution.Four);
+                        var avgMeasuredVolume = ResolutionHelper.ToString(result.AverageVolume, Resolution.FourDecimals);
                         var averageSystematicError = ResolutionHelper.ToString(result.AverageSystematicErrorLimitInPer, Resolution.TwoDecimals);
-                        var averageSysErrorInuL= ResolutionHelper.ToString(result.AverageSystematicErrorLimitInuL, Resolution.One);
+                        var averageSysErrorInuL= ResolutionHelper.ToString(result.AverageSystematicErrorLimitInuL, Resolution.OneDecimal);
                         var randomErrorInPer = ResolutionHelper.ToString(result.RandomErrorInPer, Resolution.TwoDecimals);
-                        var randomErrorInuL = ResolutionHelper.ToString(result.RandomErrorInuL, Resolution.One);
+                        var randomErrorInuL = ResolutionHelper.ToString(result.RandomErrorInuL, Resolution.OneDecimal);
                         var Status = result.TestStatus.ToString();
                         _referenceIdList.Add(result.DatabaseId);
                         gridResults.Rows.Add(new RowElement() { Data = new string[] { targetvolume,avgMeasuredVolume,averageSystematicError,averageSysErrorInuL,randomErrorInPer,randomErrorInuL,Status } });

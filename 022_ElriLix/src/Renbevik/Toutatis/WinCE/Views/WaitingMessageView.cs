@@ -1,7 +1,6 @@
 using System;
 using System.Globalization;
 using System.Windows.Forms;
-using ElriLix.Geneva.Generic.Tools;
 using ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary;
 using WinFormsProperties = ElriLix.Geneva.Toutatis.WinCE.Views.Properties.Resources;
 
