@@ -74,7 +74,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
             switch (buttonState)
             {
                 case ButtonState.Cancel:
-                    OnNavigationRequested(NavigationMode.Next, NavigationProfile.ApplicationEdit);
+                    OnNavigationRequested(NavigationMode.Forward, NavigationProfile.ApplicationEditor);
                     break;
 
                 case ButtonState.Continue:
@@ -98,7 +98,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                             propertyModifier.TextValue = (selectionString == Resources.Yes).ToString();
                         }
                         // navigate to application edit
-                        OnNavigationRequested(NavigationMode.Next, NavigationProfile.ApplicationEdit);
+                        OnNavigationRequested(NavigationMode.Forward, NavigationProfile.ApplicationEditor);
                     }
                     break;
                 default:

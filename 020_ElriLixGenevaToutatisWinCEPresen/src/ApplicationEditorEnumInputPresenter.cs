@@ -81,7 +81,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
             switch (buttonState)
             {
                 case ButtonState.Cancel:
-                    OnNavigationRequested(NavigationMode.Back, NavigationProfile.ApplicationEditView);
+                    OnNavigationRequested(NavigationMode.Forward, NavigationProfile.ApplicationEditor);
                     break;
                 case ButtonState.Ok:
                     EnumPropertyModifier modifier = (EnumPropertyModifier)_editorContext.CurrentProperty.Modifier;
@@ -99,7 +99,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                         _editorContext.ModifiedStatus |= modifier.IsApplicationModified;
                         modifier.TextValue = text;
                     }
-                    OnNavigationRequested(NavigationMode.Back, NavigationProfile.ApplicationEditView);
+                    OnNavigationRequested(NavigationMode.Forward, NavigationProfile.ApplicationEditor);
                     break;
                 default:
                     base.ProcessButtonSelected(buttonState);

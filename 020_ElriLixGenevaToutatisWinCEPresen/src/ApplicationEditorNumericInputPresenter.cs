@@ -97,7 +97,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
             switch (buttonState)
             {
                 case ButtonState.Cancel:
-                    this.OnNavigationRequested(NavigationMode.Forward, NavigationProfile.ApplicationEditChildSettingsDetails);
+                    this.OnNavigationRequested(NavigationMode.Forward, NavigationProfile.ApplicationEditor);
                     break;
 
                 case ButtonState.Ok:
@@ -131,7 +131,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                             _editorContext.ModifiedStatus |= _editorContext.CurrentProperty.Modifier.IsApplicationModified;
                         }
 
-                        this.OnNavigationRequested(NavigationMode.Forward, NavigationProfile.ApplicationEditChildSettingsDetails);
+                        this.OnNavigationRequested(NavigationMode.Forward, NavigationProfile.ApplicationEditor);
                     }
                     break;
                 default:

@@ -75,13 +75,13 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
             _selectedProperty = _applicationProperties[sectionIdx][itemIdx];
 
             View.Description = _selectedProperty.Description;
-            View.SetButtonsState(ButtonState.ApplicationEditorView, ButtonState.Print,
+            View.SetButtonsState(ButtonState.Back, ButtonState.Print,
                 _selectedProperty.Modifier.IsReadOnly ? ButtonState.NoButton : ButtonState.Edit);
         }
 
         protected override void UpdateButtonsState()
         {
-            View.SetButtonsState(ButtonState.ApplicationEditorView, ButtonState.Print, ButtonState.Edit);
+            View.SetButtonsState(ButtonState.Back, ButtonState.Print, ButtonState.Edit);
         }
 
         protected override void ProcessButtonSelected(ButtonState buttonState)
@@ -141,20 +141,20 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                     _editorContext.CurrentProperty = _selectedProperty;
                     if (_selectedProperty.Modifier is StringPropertyModifier)
                     {
-                        OnNavigationRequested(NavigationMode.Push, NavigationProfile.StringEditor);
+                        OnNavigationRequested(NavigationMode.Forward, NavigationProfile.ApplicationSettingsPropertyStringEditor);
                     }
                     else if (_selectedProperty.Modifier is DoublePropertyModifier ||
                         _selectedProperty.Modifier is IntegerPropertyModifier)
                     {
-                        OnNavigationRequested(NavigationMode.Push, NavigationProfile.NumericEditor);
+                        OnNavigationRequested(NavigationMode.Forward, NavigationProfile.ApplicationSettingsPropertyNumericEditor);
                     }
                     else if (_selectedProperty.Modifier is EnumPropertyModifier)
                     {
-                        OnNavigationRequested(NavigationMode.Push, NavigationProfile.EnumEditor);
+                        OnNavigationRequested(NavigationMode.Forward, NavigationProfile.ApplicationSettingsPropertyEnumEditor);
                     }
                     else if (_selectedProperty.Modifier is BooleanPropertyModifier)
                     {
-                        OnNavigationRequested(NavigationMode.Push, NavigationProfile.BooleanEditor);
+                        OnNavigationRequested(NavigationMode.Forward, NavigationProfile.ApplicationSettingsPropertyBooleanEditor);
                     }
                     break;
                 case ButtonState.PrintApplication:

@@ -42,7 +42,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
             switch (buttonState)
             {
                 case ButtonState.Cancel:
-                    OnNavigationRequested(NavigationMode.Next, NavigationProfile.ApplicationEditorSelectProperty);
+                    OnNavigationRequested(NavigationMode.Forward, NavigationProfile.ApplicationEditor);
                     break;
                 case ButtonState.Enter:
                     var modifier = (StringPropertyModifier)_editorContext.CurrentProperty.Modifier;
@@ -58,7 +58,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                         _editorContext.ModifiedStatus |= modifier.IsApplicationModified;
                         modifier.TextValue = View.Value;
                     }
-                    OnNavigationRequested(NavigationMode.Next, NavigationProfile.ApplicationEditorSelectProperty);
+                    OnNavigationRequested(NavigationMode.Forward, NavigationProfile.ApplicationEditor);
                     break;
                 default:
                     base.ProcessButtonSelected(buttonState);

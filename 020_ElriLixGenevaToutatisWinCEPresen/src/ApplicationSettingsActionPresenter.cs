@@ -89,27 +89,27 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                     switch ((Action)View.ChoiceSelected)
                     {
                         case Action.Export:
-                            OnNavigationRequested(NavigationMode.Next, NavigationProfile.ExportEntry);
+                            OnNavigationRequested(NavigationMode.Forward, NavigationProfile.ApplicationSettingsExport);
                             break;
                         case Action.Edit:
                             applications = new List<ToutatisApplication>(_applicationsRepository.AllItems);
                             if (applications.Count > 1)
                             {
-                                OnNavigationRequested(NavigationMode.Next, NavigationProfile.ApplicationSelectEdit);
+                                OnNavigationRequested(NavigationMode.Forward, NavigationProfile.ApplicationSettingsEdit);
                             }
 
                             if (applications.Count == 1)
                             {
                                 _editorContext.CurrentApplication = applications[0];
-                                OnNavigationRequested(NavigationMode.Next, NavigationProfile.ApplicationEdit);
+                                OnNavigationRequested(NavigationMode.Forward, NavigationProfile.ApplicationEditor);
                                 break;
                             }
                             break;
                         case Action.Delete:
-                            OnNavigationRequested(NavigationMode.Next, NavigationProfile.ApplicationSelectDelete);
+                            OnNavigationRequested(NavigationMode.Forward, NavigationProfile.ApplicationSettingsDelete);
                             break;
                         case Action.Duplicate:
-                            OnNavigationRequested(NavigationMode.Next, NavigationProfile.ApplicationSelectDuplicate);
+                            OnNavigationRequested(NavigationMode.Forward, NavigationProfile.ApplicationSettingsDuplicate);
                             break;
                     }
                     break;

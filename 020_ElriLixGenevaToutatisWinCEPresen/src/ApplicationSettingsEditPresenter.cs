@@ -99,7 +99,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                     ToutatisApplication application = this._installedApplications[this.View.ChoiceSelected];
                     _editorContext.CurrentApplication = application;
 
-                    this.OnNavigationRequested(NavigationMode.Forward, NavigationProfile.ApplicationEditChildSettingsDetails);
+                    this.OnNavigationRequested(NavigationMode.Forward, NavigationProfile.ApplicationEditor);
                     break;
 
                 case ButtonState.PrintAll:

@@ -76,7 +76,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                     {
                         View.SynchronizationContext.Send(() =>
                             {
-                                OnNavigationRequested(NavigationMode.Backward, NavigationProfile.GotoMainMenu);
+                                OnNavigationRequested(NavigationMode.Back, NavigationProfile.GotoMainMenu);
                             });
                     }
                     else
@@ -134,11 +134,11 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                                                                                     {
                                                                                         DoActionAndDisplayInfoAndErrorMessages
                                                                                             (_actionWaitingMessage, Action,
-                                                                                             NavigationMode.Backward, NavigationProfile.GotoMainMenu);
+                                                                                             NavigationMode.Back, NavigationProfile.GotoMainMenu);
                                                                                     }
                                                                                     else
                                                                                     {
-                                                                                        OnNavigationRequested(NavigationMode.Backward,
+                                                                                        OnNavigationRequested(NavigationMode.Back,
                                                                                                               NavigationProfile.GotoMainMenu);
                                                                                     }
                                                                                 }
@@ -147,7 +147,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                             }
                             else
                             {
-                                DoActionAndDisplayInfoAndErrorMessages(_actionWaitingMessage, Action, NavigationMode.Backward, NavigationProfile.GotoMainMenu);
+                                DoActionAndDisplayInfoAndErrorMessages(_actionWaitingMessage, Action, NavigationMode.Back, NavigationProfile.GotoMainMenu);
                             }
                         })
                                               {
@@ -158,7 +158,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                     }
                     break;
                 case ButtonState.Back:
-                    OnNavigationRequested(NavigationMode.Backward, NavigationProfile.GotoMainMenu);
+                    OnNavigationRequested(NavigationMode.Back, NavigationProfile.GotoMainMenu);
                     break;
                 case ButtonState.Print:
                     var tmpApplis = new List<ToutatisApplication>(ApplicationsRepository.AllItems);

@@ -42,31 +42,31 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                         case NavigationProfile.Settings:
                             target = Context.Factory.GetPresenter(PresentableId.ApplicationSettingsActionSelection);
                             break;
-                        case NavigationProfile.SettingsExport:
+                        case NavigationProfile.ApplicationSettingsExport:
                             target = Context.Factory.GetPresenter(PresentableId.ApplicationSettingsExportApplications);
                             break;
-                        case NavigationProfile.SettingsEdit:
+                        case NavigationProfile.ApplicationSettingsEdit:
                             target = Context.Factory.GetPresenter(PresentableId.ApplicationSettingsEditApplications);
                             break;
-                        case NavigationProfile.SettingsEditPropertyString:
+                        case NavigationProfile.ApplicationSettingsPropertyStringEditor:
                             target = Context.Factory.GetPresenter(PresentableId.ApplicationSettingEditorPropertyString);
                             break;
-                        case NavigationProfile.SettingsEditPropertyNumeric:
+                        case NavigationProfile.ApplicationSettingsPropertyNumericEditor:
                             target = Context.Factory.GetPresenter(PresentableId.ApplicationSettingEditorPropertyNumeric);
                             break;
-                        case NavigationProfile.SettingsEditPropertyEnum:
+                        case NavigationProfile.ApplicationSettingsPropertyEnumEditor:
                             target = Context.Factory.GetPresenter(PresentableId.ApplicationSettingEditorPropertyEnum);
                             break;
-                        case NavigationProfile.SettingsEditPropertyBoolean:
+                        case NavigationProfile.ApplicationSettingsPropertyBooleanEditor:
                             target = Context.Factory.GetPresenter(PresentableId.ApplicationSettingEditorPropertyBoolean);
                             break;
-                        case NavigationProfile.SettingsDelete:
+                        case NavigationProfile.ApplicationSettingsDelete:
                             target = Context.Factory.GetPresenter(PresentableId.ApplicationSettingsDeleteApplications);
                             break;
-                        case NavigationProfile.SettingsDuplicate:
+                        case NavigationProfile.ApplicationSettingsDuplicate:
                             target = Context.Factory.GetPresenter(PresentableId.ApplicationSettingsDuplicateApplications);
                             break;
-                        case NavigationProfile.SettingsNew:
+                        case NavigationProfile.ApplicationEditor:
                             target = Context.Factory.GetPresenter(PresentableId.ApplicationEditor);
                             break;
                         case NavigationProfile.System:

@@ -1,7 +1,7 @@
 /*
  * Drives the data-log filter screen for viewing stored results: it sets the title, whether
  * electrode calibration records can be picked, and the current record type from the repository's
- * filter, then offers only Next and Previous. Pressing Previous goes back to the details screen
+ * filter, then offers only Next and Previous. Pressing Previous opens the results screen
  * that matches the chosen record type.
  */
 using ElriLix.Geneva.Toutatis.WinCE.Business.Processes;
@@ -29,7 +29,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
             base.InitializePresentation();
             View.Text = Properties.Resources.DataLogViewTitle;
 
-            // Electrode calibration is offered on every instrument type except SpectroDirect.
+            // Electrode calibration is offered on every instrument type except KF.
             View.AddElectrodeCalibration = Instrument.ModelParameters.InstrumentType != InstrumentType.KF;
             // The screen starts from the record type in the stored filter, not a default.
             View.ResultType = ResultsRepository.Filter.ResultType;
@@ -55,8 +55,8 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
 
                 case ButtonState.PreviousEnabled:
                     // Uses the type now on the view: ElectrodeCalibration leads to
-                    // ElectrodeCalibrationViewDetails, any other type to DataLogViewDetails.
-                    OnNavigationRequested(NavigationMode.Back, View.ResultType != ResultType.ElectrodeCalibration ? NavigationProfile.DataLogViewDetails : NavigationProfile.ElectrodeCalibrationViewDetails);
+                    // DataLogElectrodeCalibrationView, any other type to DataLogResultsView.
+                    OnNavigationRequested(NavigationMode.Forward, View.ResultType != ResultType.ElectrodeCalibration ? NavigationProfile.DataLogResultsView : NavigationProfile.DataLogElectrodeCalibrationView);
                     break;
                 // Next and any other button get no extra handling here.
                 default:

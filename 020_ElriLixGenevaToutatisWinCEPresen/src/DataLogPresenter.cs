@@ -54,18 +54,18 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                     switch (View.ChoiceSelected)
                     {
                         case (int)Selection.Export:
-                            OnNavigationRequested(NavigationMode.PushProfile, NavigationProfile.DataLogExport);
+                            OnNavigationRequested(NavigationMode.Forward, NavigationProfile.DataLogExport);
                             break;
                         case (int)Selection.Delete:
-                            OnNavigationRequested(NavigationMode.PushProfile, NavigationProfile.DataLogDelete);
+                            OnNavigationRequested(NavigationMode.Forward, NavigationProfile.DataLogDelete);
                             break;
                         case (int)Selection.View:
-                            OnNavigationRequested(NavigationMode.PushProfile, NavigationProfile.DataLogView);
+                            OnNavigationRequested(NavigationMode.Forward, NavigationProfile.DataLogView);
                             break;
                     }
                     break;
                 case ButtonState.BackVisible:
-                    OnNavigationRequested(NavigationMode.PopProfile);
+                    OnNavigationRequested(NavigationMode.Back);
                     break;
                 default:
                     base.ProcessButtonSelected(buttonState);

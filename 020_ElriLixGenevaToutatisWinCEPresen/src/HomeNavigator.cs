@@ -117,13 +117,13 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                         return null;
                     }
                     
-                case NavigationProfile.DataLogMode:
+                case NavigationProfile.DataLog:
                     {
                         changeNavigator(new DataLogNavigator(Context));
                         return null;
                     }
                     
-                case NavigationProfile.MaintenanceMode:
+                case NavigationProfile.Maintenance:
                     {
                             changeNavigator(new MaintenanceNavigator(Context));
                         return null;
@@ -132,12 +132,13 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                     {
                         return Context.Factory.GetPresenter(PresentableId.ApplicationLoadSelection);
                     }
-                case NavigationProfile.SystemMode:
+                case NavigationProfile.Settings:
                     {
                         changeNavigator(new SystemNavigator(Context));
                         return null;
                     }
-                case NavigationProfile.Calibrate:
+                case NavigationProfile.Calibration:
+                case NavigationProfile.KfCalibration:
                     {
                         return Context.Factory.GetPresenter(PresentableId.Calibration);
                     }
@@ -168,11 +169,11 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                     {
                         return Context.Factory.GetPresenter(PresentableId.Run_SampleBatchPreparation);
                     }
-                case NavigationProfile.PurgeMode:
+                case NavigationProfile.Purge:
                     {
                         return Context.Factory.GetPresenter(PresentableId.MaintenancePurgeSelection);
                     }
-                case NavigationProfile.SyringeManualActivationMode:
+                case NavigationProfile.SyringeActivation:
                     {
                         return Context.Factory.GetPresenter(PresentableId.MaintenanceSyringeManualActivation);
                     }
@@ -180,7 +181,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                     {
                         return Context.Factory.GetPresenter(PresentableId.MaintenancePurge);
                     }
-                case NavigationProfile.KfCellManagement:
+                case NavigationProfile.CellManagement:
                     {
                         return Context.Factory.GetPresenter(PresentableId.KfCellManagement);
                     }

@@ -73,7 +73,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
 			base.ControlItemSelectedHandler(sender, args);
 
 			var profileIndex = args.Index;
-			if (Profile != NavigationProfile.MainPage && Profile != NavigationProfile.PauseInMethodForSuspendedRunPage)
+			if (Profile != NavigationProfile.SampleBatchLaunch && Profile != NavigationProfile.RunSampleBatchPreparation)
 				return;
 
 			if (profileIndex >= 0 && profileIndex <= _applicationsFirstSyringe.Count)
@@ -94,7 +94,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
 		#region Protected methods
 		protected override void UpdateButtonsState()
 		{
-			View.SetButtonsState(ButtonState.None, ButtonState.Insert | ButtonState.Run, ButtonState.Substract);
+			View.SetButtonsState(ButtonState.None, ButtonState.Insert | ButtonState.Run, ButtonState.Read);
 		}
 		protected override void ProcessButtonSelected(ButtonState buttonState)
 		{
@@ -107,7 +107,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
 			if (buttonState == ButtonState.Read)
 			{
 				_runContext.VolumeCalibrationType = VolumeCalibrationType.None;
-				OnNavigationRequested(NavigationMode.Next, Profile);
+				OnNavigationRequested(NavigationMode.Continue, Profile);
 				return;
 			}
 			if (buttonState == ButtonState.Stir)
@@ -138,7 +138,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
 				View.HideWaitingMessageBox();
 				if (!loadOk || _loadableApplicationManager.LoadableApplications.Count == 0)
 					return;
-				OnNavigationRequested(NavigationMode.Next, NavigationProfile.MethodSelection);
+				OnNavigationRequested(NavigationMode.Continue, NavigationProfile.MethodSelection);
 			});
 		}
 
@@ -156,17 +156,17 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
 					if (methodToRun != null)
 					{
 						var nextProfile = methodToRun.Methods.Any(m => m is SampleBatchPreparationMethod)
-							? NavigationProfile.PauseInMethodForSuspendedRunPage
-							: NavigationProfile.MainPage;
+							? NavigationProfile.RunSampleBatchPreparation
+							: NavigationProfile.SampleBatchLaunch;
 						_runContext.Application = methodToRun;
 						_runContext.VolumeCalibrationType = VolumeCalibrationType.None;
-						OnNavigationRequested(NavigationMode.Next, nextProfile);
+						OnNavigationRequested(NavigationMode.Continue, nextProfile);
 					}
 
 					CommunicationManager.SendCommandExecutionSuccess(methodToRun != null);
 					return true;
 				case ExternalCommandType.ForceInstrumentIntoManualMode:
-					OnNavigationRequested(NavigationMode.Next, NavigationProfile.ExternalPCCommunicationAssistedMode);
+					OnNavigationRequested(NavigationMode.Continue, NavigationProfile.ExternalPCCommunicationAssistedMode);
 					CommunicationManager.SendCommandExecutionSuccess(true);
 					return true;
 				case ExternalCommandType.GetElectrodesConnected:
@@ -197,7 +197,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
 
 			_legacyDataArguments.SetDefaultValues(ParameterId.pH);
 			_legacyDataArguments.LegacyIntellicalProbe = electrode;
-			View.SynchronizationContext.Post(delegate { OnNavigationRequested(NavigationMode.Next, NavigationProfile.LegacyProbeMode); });
+			View.SynchronizationContext.Post(delegate { OnNavigationRequested(NavigationMode.Continue, NavigationProfile.LegacyProbeMode); });
 		}
 
 		private void RefreshApplications()
@@ -266,8 +266,8 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
 				foreach (var application in firstOrSecondSyringe)
 				{
 					var appType = application.Methods.Any(m => m is SampleBatchPreparationMethod)
-						? NavigationProfile.PauseInMethodForSuspendedRunPage
-						: NavigationProfile.MainPage;
+						? NavigationProfile.RunSampleBatchPreparation
+						: NavigationProfile.SampleBatchLaunch;
 					View.SetApplicationControlItem(firstSyringe, appType, appCounter, application.Name);
 					appCounter++;
 				}

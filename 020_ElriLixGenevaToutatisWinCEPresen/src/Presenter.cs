@@ -213,22 +213,23 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
 			switch (buttonState)
 			{
 				case ButtonState.No:
+				case ButtonState.Back:
 				case ButtonState.Cancel:
-					OnNavigationRequested(NavigationMode.Previous);
+					OnNavigationRequested(NavigationMode.Back);
 					break;
 				case ButtonState.Accept:
 				case ButtonState.Yes:
 				case ButtonState.Clear:
 				case ButtonState.EnterText:
-					OnNavigationRequested(NavigationMode.Next, Profile);
+					OnNavigationRequested(NavigationMode.Forward, Profile);
 					break;
 				case ButtonState.Stop:
-					OnNavigationRequested(NavigationMode.Root);
+					OnNavigationRequested(NavigationMode.Home);
 					break;
 				case ButtonState.Home:
 					if (HomeButtonState)
 					{
-						OnNavigationRequested(NavigationMode.Root);
+						OnNavigationRequested(NavigationMode.Home);
 					}
 					else
 					{
@@ -550,7 +551,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
 					if (CanBeLocked)
 					{
 						Instrument.IsLocked = true;
-						OnNavigationRequested(NavigationMode.Root);
+						OnNavigationRequested(NavigationMode.Home);
 					}
 					CommunicationManager.SendLockStatus(Instrument.IsLocked);
 					return true;

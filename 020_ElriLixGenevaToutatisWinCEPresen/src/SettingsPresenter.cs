@@ -43,7 +43,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
 
         protected override void UpdateButtonsState()
         {
-            View.SetButtonsState(ButtonState.Enabled, ButtonState.Default, ButtonState.Selected);
+            View.SetButtonsState(ButtonState.Cancel, ButtonState.Default, ButtonState.Accept);
         }
 
         void ElectrodeConnectedHandler(object sender, EventArgs e)

@@ -65,7 +65,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
             switch (buttonState)
             {
                 case ButtonState.Back:
-                    OnNavigationRequested(NavigationMode.Previous);
+                    OnNavigationRequested(NavigationMode.Back);
                     break;
 
                 case ButtonState.Yes:

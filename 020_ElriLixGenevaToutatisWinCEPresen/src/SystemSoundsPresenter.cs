@@ -97,11 +97,11 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
             {
                 case ButtonState.Cancel:
                     Instrument.Player.ConfigureKeyPressSound(_settingsProvider.CurrentSettings.SoundKeyPress);
-                    this.OnNavigationRequested(NavigationMode.Forward, NavigationProfile.SettingsMainMenu);
+                    this.OnNavigationRequested(NavigationMode.Back, NavigationProfile.SettingsMainMenu);
                     break;
                 case ButtonState.Validate:
                     UpdateSettings();
-                    this.OnNavigationRequested(NavigationMode.Forward, NavigationProfile.SettingsMainMenu);
+                    this.OnNavigationRequested(NavigationMode.Back, NavigationProfile.SettingsMainMenu);
                     break;
                 default:
                     base.ProcessButtonSelected(buttonState);

@@ -52,7 +52,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                     changeNavigator((Navigator)new HomeNavigator(this.Context));
                     break;
 
-                case NavigationMode.Next:
+                case NavigationMode.Forward:
                     if (this.Context.CurrentPresenter.Id == PresentableId.SystemSettings_Security_PasswordChecker)
                     {
                         switch (args.Profile)
@@ -63,7 +63,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                             case NavigationProfile.SystemOperator:
                                 returnTarget = (IPresentable)this.Context.Factory.GetPresenter(PresentableId.SystemSettings_Operators);
                                 break;
-                            case NavigationProfile.ApplicationSettings:
+                            case NavigationProfile.Applications:
                                 changeNavigator((Navigator)new ApplicationSettingsNavigator(this.Context));
                                 break;
                             case NavigationProfile.LegacySettings:
@@ -107,7 +107,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                     }
                     break;
 
-                case NavigationMode.Previous:
+                case NavigationMode.Back:
                     switch (this.Context.CurrentPresenter.Id)
                     {
                         case PresentableId.SystemInformation:
@@ -159,11 +159,11 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
             {
                 returnTarget = (IPresentable)this.Context.Factory.GetPresenter(PresentableId.SystemSettings);
             }
-            else if (args.Profile == NavigationProfile.Information)
+            else if (args.Profile == NavigationProfile.Info)
             {
                 returnTarget = (IPresentable)this.Context.Factory.GetPresenter(PresentableId.SystemInformation);
             }
-            else if (args.Profile == NavigationProfile.ApplicationSettings)
+            else if (args.Profile == NavigationProfile.Applications)
             {
                 if (this.Context.SystemSettingsProvider.CurrentSettings.SecuritySettings)
                 {
