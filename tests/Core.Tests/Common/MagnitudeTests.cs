@@ -44,6 +44,10 @@ namespace Core.Tests.Common
             Assert.Equal("1.500 mL", new Volume(1.5, VolumeUnit.mL, Resolution.ThreeDecimals).ToString());
             Assert.Equal("77.0 °F", new Celsius(25).ToString(TemperatureUnit.Fahrenheit));
             Assert.Equal(string.Empty, new Volume(double.NaN).ToString());
+
+            // Names from the part's resources.
+            Assert.Equal("Pump 1", PumpId.One.GetDescription());
+            Assert.Equal("Volume", new Volume(1).TypeName);
         }
     }
 }
