@@ -33,6 +33,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
         private readonly ButtonState[] _buttons = { ButtonState.None, ButtonState.None, ButtonState.None };
         private readonly ButtonState[] _messageBoxButtons = { ButtonState.None, ButtonState.None, ButtonState.None };
         private Action<ButtonState> _messageBoxAction;
+        private readonly Dictionary<Control, Point> _navigationCells = new Dictionary<Control, Point>();
         private Control _currentSelectableControl;
         private bool _forwardKey;
 
@@ -562,6 +563,8 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
                 ArrowKeyManager.AddControlItem(defaultIndex, defaultSubIndex, defaultControl);
             }
 
+            _navigationCells[defaultControl] = new Point(defaultIndex, defaultSubIndex);
+
             if (_currentSelectableControl == null)
             {
                 _currentSelectableControl = defaultControl;
@@ -702,6 +705,73 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
             if (_buttons[position] != ButtonState.None)
             {
                 OnButtonSelected(_buttons[position]);
+            }
+        }
+
+        #endregion
+
+        #region Layout
+
+        /// <summary>
+        /// Lays out the controls that no form resource placed and selects the current control, before the view is
+        /// first shown (the presenter asks for the selection again when it shows the view anew).
+        /// </summary>
+        protected override void OnLoad(EventArgs e)
+        {
+            base.OnLoad(e);
+            LayOutUnplacedControls();
+            RefreshCurrentSelectableControl();
+        }
+
+        /// <summary>
+        /// Plain layout of the controls left at the origin (the views' form resources are not shipped): the
+        /// selectable controls on the grid of their navigation cells, the others stacked above them.
+        /// </summary>
+        private void LayOutUnplacedControls()
+        {
+            const int Margin = 6;
+            const int LineHeight = 36;
+            var stacked = new List<Control>();
+            var cells = new List<Control>();
+            foreach (Control control in Controls)
+            {
+                if (control == _header || control == _footer || control == _messageBox || control.Dock != DockStyle.None || control.Location != Point.Empty)
+                {
+                    continue;
+                }
+
+                (_navigationCells.ContainsKey(control) ? cells : stacked).Add(control);
+            }
+
+            stacked.Reverse();
+            int top = _header.Bottom + Margin;
+            int bottom = _footer.Top - Margin;
+            int width = ClientSize.Width - (2 * Margin);
+            int lineHeight = stacked.Count == 0 ? 0 : Math.Min(LineHeight, (bottom - top) / (stacked.Count + (cells.Count > 0 ? 2 : 0)));
+            foreach (Control control in stacked)
+            {
+                control.Bounds = new Rectangle(Margin, top, width, lineHeight - Margin);
+                top += lineHeight;
+            }
+
+            if (cells.Count == 0)
+            {
+                return;
+            }
+
+            int columns = 1, rows = 1;
+            foreach (Control control in cells)
+            {
+                columns = Math.Max(columns, _navigationCells[control].X + 1);
+                rows = Math.Max(rows, _navigationCells[control].Y + 1);
+            }
+
+            int cellWidth = width / columns;
+            int cellHeight = (bottom - top) / rows;
+            foreach (Control control in cells)
+            {
+                Point cell = _navigationCells[control];
+                control.Bounds = new Rectangle(Margin + (cell.X * cellWidth), top + (cell.Y * cellHeight), cellWidth - Margin, cellHeight - Margin);
             }
         }
 
