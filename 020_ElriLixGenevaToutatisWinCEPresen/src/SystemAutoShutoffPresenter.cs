@@ -35,7 +35,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
 
         protected override void UpdateButtonsState()
         {
-            View.SetButtonsState(ButtonState.Abort, ButtonState.Arrows, ButtonState.Save);
+            View.SetButtonsState(ButtonState.Cancel, ButtonState.Arrows, ButtonState.Save);
         }
 
         protected override void ProcessButtonSelected(ButtonState buttonState)
@@ -45,7 +45,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                 case ButtonState.Save:
                     _settingsProvider.CurrentSettings.AutoShutoffTimeTicks = View.TimeOfDay.Ticks;
                     _settingsProvider.Save();
-                    OnNavigationRequested(NavigationMode.Normal, NavigationProfile.MaintenanceMenu);
+                    OnNavigationRequested(NavigationMode.Back, NavigationProfile.MaintenanceMenu);
                     break;
                 default:
                     base.ProcessButtonSelected(buttonState);

@@ -35,7 +35,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                 case ButtonState.Save:
                     var coordinatedUniversalTime = View.CurrentDateTime.ToUniversalTime();
                     ElriLix.Geneva.WinCE.Tools.Native.SetSystemTime(coordinatedUniversalTime);
-                    OnNavigationRequested(NavigationMode.Profile, NavigationProfile.SettingsOptions);
+                    OnNavigationRequested(NavigationMode.Back, NavigationProfile.SettingsOptions);
                     break;
 
                 default:

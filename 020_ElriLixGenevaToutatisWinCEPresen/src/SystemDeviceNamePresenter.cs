@@ -63,7 +63,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
             switch (buttonState)
             {
                 case ButtonState.Cancel:
-                    this.OnNavigationRequested(NavigationMode.Backward, NavigationProfile.SystemNetwork);
+                    this.OnNavigationRequested(NavigationMode.Back, NavigationProfile.SystemNetwork);
                     break;
 
                 case ButtonState.Ok:
@@ -73,7 +73,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                     {
                         // That is a valid system device name.
                         RegistryHelper.SetDeviceName(systemDeviceName);
-                        this.OnNavigationRequested(NavigationMode.Backward, NavigationProfile.SystemNetwork);
+                        this.OnNavigationRequested(NavigationMode.Back, NavigationProfile.SystemNetwork);
                     }
                     else
                     {

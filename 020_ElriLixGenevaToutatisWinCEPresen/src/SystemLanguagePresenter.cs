@@ -154,7 +154,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
 
                     break;
                 case ButtonState.Back:
-                    this.OnNavigationRequested(NavigationMode.ParentView);
+                    this.OnNavigationRequested(NavigationMode.Back);
                     break;
                 default:
                     base.ProcessButtonSelected(buttonState);
@@ -171,7 +171,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
         private void OnAction(ButtonState buttonState)
         {
             // Direct siblings are not authorized.
-            this.OnNavigationRequested(NavigationMode.GrandParentView, NavigationProfile.Home);
+            this.OnNavigationRequested(NavigationMode.Home, NavigationProfile.Home);
         }
     }
 }

@@ -67,7 +67,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                                                 }
                                                 else
                                                 {
-                                                    OnNavigationRequested(NavigationMode.Close);
+                                                    OnNavigationRequested(NavigationMode.Back);
                                                 }
                                             });
 
@@ -105,7 +105,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
             {
                 case ButtonState.Delete:
                     {
-                        DoActionAndDisplayInfoAndErrorMessages(Resources.SystemOperatorDeletionProgress, Action, NavigationMode.Close, NavigationProfile.MenuOperatorAdmin);
+                        DoActionAndDisplayInfoAndErrorMessages(Resources.SystemOperatorDeletionProgress, Action, NavigationMode.Back, NavigationProfile.MenuOperatorAdmin);
                     }
                     break;
                 case ButtonState.Print:
@@ -122,7 +122,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                     break;
                 case ButtonState.No:
                     {
-                        OnNavigationRequested(NavigationMode.Close);
+                        OnNavigationRequested(NavigationMode.Back);
                     }
                     break;
                 default:

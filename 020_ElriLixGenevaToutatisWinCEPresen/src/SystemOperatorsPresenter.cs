@@ -111,7 +111,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
         /// <inheritdoc />
         protected override void UpdateButtonsState()
         {
-            View.SetButtonsState(ButtonState.Abort, ButtonState.None, ButtonState.Ok);
+            View.SetButtonsState(ButtonState.Cancel, ButtonState.None, ButtonState.Ok);
         }
 
         /// <inheritdoc />
@@ -124,18 +124,18 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                     switch ((Option)View.ChoiceSelected)
                     {
                         case Option.NewId:
-                            OnNavigationRequested(NavigationMode.Automatic, NavigationProfile.UsersNew);
+                            OnNavigationRequested(NavigationMode.Forward, NavigationProfile.UsersNew);
                             break;
                         case Option.EditId:
-                            OnNavigationRequested(NavigationMode.Automatic, NavigationProfile.UsersEdit);
+                            OnNavigationRequested(NavigationMode.Forward, NavigationProfile.UsersEdit);
                             break;
                         case Option.DeleteId:
-                            OnNavigationRequested(NavigationMode.Automatic, NavigationProfile.UsersDelete);
+                            OnNavigationRequested(NavigationMode.Forward, NavigationProfile.UsersDelete);
                             break;
                     }
                     break;
                 case ButtonState.Abort:
-                    OnNavigationRequested(NavigationMode.Backward);
+                    OnNavigationRequested(NavigationMode.Back);
                     break;
                 case ButtonState.Print:
                     if (PrintButtonState)

@@ -127,7 +127,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
             {
                 case ButtonState.ButtonReturnHome:
                     this.UpdateSettings();
-                    this.OnNavigationRequested(NavigationMode.Forward, NavigationProfile.SettingsFromSystemOption);
+                    this.OnNavigationRequested(NavigationMode.Back, NavigationProfile.SettingsFromSystemOption);
                     break;
                 default:
                     base.ProcessButtonSelected(buttonState);

@@ -37,10 +37,10 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                                         if (state == ButtonState.Yes)
                                         {
                                             View.WarningMessage = string.Empty;
-                                            DoActionAndDisplayInfoAndErrorMessages(Resources.SystemRestoring, Action, NavigationMode.GoBack, NavigationProfile.SysManageSystemSystemDefaults);
+                                            DoActionAndDisplayInfoAndErrorMessages(Resources.SystemRestoring, Action, NavigationMode.Back, NavigationProfile.SysManageSystemSystemDefaults);
                                         }
                                         else
-                                            OnNavigationRequested(NavigationMode.GoBack);
+                                            OnNavigationRequested(NavigationMode.Back);
                                     });
 		}
 

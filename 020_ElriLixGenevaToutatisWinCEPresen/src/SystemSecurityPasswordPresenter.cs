@@ -87,14 +87,14 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
             switch (buttonState)
             {
                 case ButtonState.Back:
-                    this.OnNavigationRequested(NavigationMode.ParentView);
+                    this.OnNavigationRequested(NavigationMode.Back);
                     break;
                 case ButtonState.Validate:
                     // Set new value in Settings provider.
                     this._settingsProvider.CurrentSettings.SecurityPassword = (int)this.View.Value;
                     this._settingsProvider.Save();
 
-                    this.OnNavigationRequested(NavigationMode.ParentView);
+                    this.OnNavigationRequested(NavigationMode.Back);
                     break;
                 default:
                     base.ProcessButtonSelected(buttonState);

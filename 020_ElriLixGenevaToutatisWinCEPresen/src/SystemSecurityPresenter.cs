@@ -46,7 +46,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                     var selectedIndex = View.ChoiceSelected;
                     {
                         _settingsProvider.CurrentSettings.CurrentChoice = selectedIndex;
-                        OnNavigationRequested(NavigationMode.Profile, selectedIndex == (int)Option.CreatePassword ? NavigationProfile.SystemSecurityPassword : NavigationProfile.SystemSecurityItemsList);
+                        OnNavigationRequested(NavigationMode.Forward, selectedIndex == (int)Option.CreatePassword ? NavigationProfile.SystemSecurityPassword : NavigationProfile.SystemSecurityItemsList);
                     }
                     break;
 

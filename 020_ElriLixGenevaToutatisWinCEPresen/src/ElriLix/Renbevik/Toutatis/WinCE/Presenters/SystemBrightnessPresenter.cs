@@ -87,7 +87,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                     break;
                 case ButtonState.Ok:
                     _brightness.SetBrightness(View.Brightness);
-                    OnNavigationRequested(NavigationMode.Forward, NavigationProfile.Setup);
+                    OnNavigationRequested(NavigationMode.Back, NavigationProfile.Setup);
                     break;
                 default:
                     base.ProcessButtonSelected(buttonState);
