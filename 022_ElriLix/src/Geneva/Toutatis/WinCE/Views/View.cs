@@ -261,16 +261,19 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
             _header.Icon6 = visible ? ToutatisIconImage.Lock : ToutatisIconImage.None;
         }
 
-        /// <summary>Sets the states of the left, middle and right soft keys.</summary>
+        /// <summary>Sets the states of the left, middle and right soft keys (presenters call it from their worker threads too).</summary>
         public void SetButtonsState(ButtonState leftButton, ButtonState middleButton, ButtonState rightButton)
         {
             _buttons[0] = leftButton;
             _buttons[1] = middleButton;
             _buttons[2] = rightButton;
-            if (_messageBoxAction == null)
+            this.BeginInvokeIfRequired(() =>
             {
-                ShowButtons(_buttons);
-            }
+                if (_messageBoxAction == null)
+                {
+                    ShowButtons(_buttons);
+                }
+            });
         }
 
         private static ToutatisIconImage GetProbeIcon(IntellicalState state, ToutatisIconImage connected)
