@@ -17,21 +17,23 @@ namespace Core.Tests.Common
     public class SmartProbeTests
     {
         [Fact]
-        public void SimulatedpHProbeIsDetectedAndItsPotentialIsTurnedIntopHByItsCalibration()
+        public void SimulatedProbesAreDetectedAndTheirReadingsTurnedIntopHAndConductivityByTheirCalibration()
         {
             var folder = Path.Combine(PathHelper.GetApplicationPath(), "Simulated data");
             Directory.CreateDirectory(folder);
             // pH probe; each line: potential in mV; temperature in °C.
             File.WriteAllText(Path.Combine(folder, "CH1_ph.csv"), "pH;SIMPH;-59.16;0;7\n-59.16;25\n-59.16;25\n");
+            // Conductivity probe on the second port; each line: conductance in S; temperature in °C.
+            File.WriteAllText(Path.Combine(folder, "CH2_conductivity.csv"), "Conductivity;SIMCOND;0.4\n0.001413;25\n");
 
             var connector = new CommonServicesProvider(new NullLogger()).GetSmartProbeConnector();
-            var connected = new ManualResetEvent(false);
-            connector.ElectrodeConnected += (s, e) => connected.Set();
-            connector.StartElectrodeDetection(new[] { "COM3" });
+            var connected = new CountdownEvent(2);
+            connector.ElectrodeConnected += (s, e) => connected.Signal();
+            connector.StartElectrodeDetection(new[] { "COM3", "COM4" });
             try
             {
-                Assert.True(connected.WaitOne(20000), "no probe detected");
-                var probe = connector.Single();
+                Assert.True(connected.Wait(20000), "probes not detected");
+                var probe = connector.Single(p => p.ParameterId == ParameterId.pH);
                 Assert.Equal(ParameterId.pH, probe.ParameterId);
 
                 // Calibration read from the probe: slope -59.16 mV/pH, offset 0 mV, pH iso 7.
@@ -53,6 +55,22 @@ namespace Core.Tests.Common
                 Assert.True(received.WaitOne(20000), "no measurement received");
                 Assert.Equal(8.0, ((Magnitude)measure.MainMagnitude).Value, 2);
                 Assert.Equal(25.0, measure.Temperature.Value, 2);
+
+                // Conductance times the probe's cell constant (0.40 /cm): 1413 µS -> 565.2 µS/cm.
+                var conductivityProbe = connector.Single(p => p.ParameterId == ParameterId.Conductivity);
+                var conductivity = new ManualResetEvent(false);
+                conductivityProbe.MeasureReceived += (s, e) =>
+                {
+                    var value = e.MainMagnitude as Conductivity;
+                    if (value != null && value.Value > 0)
+                    {
+                        measure = e;
+                        conductivity.Set();
+                    }
+                };
+                conductivityProbe.UseNextSimulationData();
+                Assert.True(conductivity.WaitOne(20000), "no conductivity received");
+                Assert.Equal(565.2, ((Conductivity)measure.MainMagnitude).ConvertTo(ConductivityUnit.uSPerCm), 1);
             }
             finally
             {
