@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel;
 using System.Drawing;
 using Renvaren.UIElements;
-using Renvaren.UIElements.Xml;
 using System.Xml.Serialization;
 
 namespace Renvaren.UICharts

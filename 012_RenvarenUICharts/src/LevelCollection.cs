@@ -217,7 +217,7 @@ namespace Renvaren.UICharts
 				ValueRange range = m_axis.VisibleRange;
 				AxisLabels labels = m_axis.Labels;
 				Pen axisPen = m_pen == null ? m_defaultPen : m_pen;
-				MarksDisplay marksType = labels.DisplayType;
+				AxisLabelDisplay marksType = labels.DisplayType;
 				int count = base.List.Count;
 
 				if (range.m_min < 0 && range.m_max > 0 && m_axis.ScaleType == ScaleType.Numeric)

@@ -7,6 +7,7 @@ namespace Renvaren.UICharts
 	{
 		Outside,
 		Inside,
-		Cross
+		Cross,
+		Invisible
 	}
 }

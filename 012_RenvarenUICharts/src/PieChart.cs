@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Drawing;
 using Renvaren.UIElements;
 using System.Xml.Serialization;
-using Renvaren.UIElements.LayoutEngine;
 
 namespace Renvaren.UICharts
 {

@@ -27,7 +27,7 @@ namespace Renvaren.UICharts
 
 			if(position == PieLabelPosition.Outside)
 				m_bOutsideLabels = true;
-			else if(position == PieLabelPosition.Auto && R < Constants.DPIScaleX(50))
+			else if(position == PieLabelPosition.Default && R < Constants.DPIScaleX(50))
 				m_bOutsideLabels = true;
 
 			if(position == PieLabelPosition.Inside || position == PieLabelPosition.InsideCentered)

@@ -19,6 +19,7 @@ namespace Renvaren.UICharts
 		LegendChange = 0x00000400 + ViewChange,
 		LabelsChange = 0x00000800 + ViewChange,
 		SelectionChange = 0x00001000 + ViewChange,
+		MarksChange = 0x00002000 + ViewChange,
 		LayoutChange = 0x20000000 + GridSpaceChange,
 		
 		SizeChange = LayoutChange + 0x40000000,

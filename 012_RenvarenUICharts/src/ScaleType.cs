@@ -7,6 +7,7 @@ namespace Renvaren.UICharts
 		Auto = 0,
 		String,
 		Numeric,
-		DateTime
+		DateTime,
+		Hybrid
 	}
 }

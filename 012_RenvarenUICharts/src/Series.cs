@@ -1213,10 +1213,10 @@ namespace Renvaren.UICharts
 			if (this.Paint == null || !this.Paint(this, e, chartArea, pointShift, pointWidth))
 				view.OnPaint(e, chartArea);
 
-            if (Labels.DisplayType != PointDisplayType.NoDrawing)
+            if (Labels.DisplayType != PointDisplayType.Invisible)
 			    view.OnPaintPointLabels(e, chartArea, m_labels);
 
-            if (Markers.DisplayType != PointDisplayType.NoDrawing)
+            if (Markers.DisplayType != PointDisplayType.Invisible)
 			{
 				if (this.m_markers.DisplayType == PointDisplayType.VisibleForAllPoints || IsSelected)
 				{

@@ -12,7 +12,9 @@ namespace Renvaren.UICharts
 		IsEmpty = 0x0010,
 		ShowInLegend = 0x0020,  // show source in legend
 		InternalGroup = 0x0040,  // for internal use
-		UseForAxisAutoRange = 0x0080,  // for internal use
+		UseForAxisAutoRange = 0x0080,
+		Drawable = 0x0100,
+		SeriesAccess = 0x0200,  // for internal use
 
 		AllSelected = IsSelectable + IsSelected,
 		SortFlags = IsSorted + IsSortable,

@@ -21,20 +21,20 @@ namespace Renvaren.UICharts
 		#region Constructors
 		public TableSeries()
 		{
-			m_flags &= ~(SeriesInternalFlags.Selectable | SeriesInternalFlags.Drawable);
+			m_flags &= ~(SeriesInternalFlags.IsSelectable | SeriesInternalFlags.Drawable);
 			m_column = new SeriesCollection(this);
 		}
 
 		internal TableSeries(UIChartBase chart)
 		{
-			m_flags &= ~(SeriesInternalFlags.Selectable | SeriesInternalFlags.Drawable);
+			m_flags &= ~(SeriesInternalFlags.IsSelectable | SeriesInternalFlags.Drawable);
 			m_column = new SeriesCollection(this);
 			m_chart = chart;
 		}
 
 		public TableSeries(Series[] columns)
 		{
-			m_flags &= ~(SeriesInternalFlags.Selectable | SeriesInternalFlags.Drawable);
+			m_flags &= ~(SeriesInternalFlags.IsSelectable | SeriesInternalFlags.Drawable);
 			m_column = new SeriesCollection(this);
 			if (columns != null)
 			{

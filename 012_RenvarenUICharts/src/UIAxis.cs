@@ -1855,7 +1855,7 @@ namespace Renvaren.UICharts
     
 				int pad = (m_actualDisplayType == AxisDisplay.OnZeroLevel) ? 0 : m_padding;
 
-				if (m_tickmarks.m_displayType != MarksDisplay.Invisible)
+				if (m_tickmarks.m_displayType != MarksDisplay.Hidden)
 				{
 					// axis will be invisible if padding is from chartarea edges
 					if(m_scrollerSize > 0 && m_tickmarks.m_type != MarksType.Invisible)
@@ -1960,7 +1960,7 @@ namespace Renvaren.UICharts
 
 				int pad = (m_actualDisplayType == AxisDisplay.OnZeroLevel) ? 0 : m_padding;
 
-				if (m_tickmarks.m_displayType != MarksDisplay.Invisible)
+				if (m_tickmarks.m_displayType != MarksDisplay.Hidden)
 				{
 					// axis will be invisible if padding is from chartarea edges
 					if (m_scrollerSize > 0 && m_tickmarks.m_type != MarksType.Invisible)
@@ -2126,7 +2126,6 @@ namespace Renvaren.UICharts
 			}
 			else
 			{
-				Debug.Assert(m_chart.ChartType != ChartType.Polar);
 				m_axisPosition -= (int)(m_linePen.Width /2);
 				if (chartArea.Bottom - m_axisPosition > m_size.Height)
 				{
@@ -2173,7 +2172,7 @@ namespace Renvaren.UICharts
 
 				int pad = (m_actualDisplayType == AxisDisplay.OnZeroLevel) ? 0 : m_padding;
 
-				if (m_tickmarks.m_displayType != MarksDisplay.Invisible)
+				if (m_tickmarks.m_displayType != MarksDisplay.Hidden)
 				{
 					if (m_scrollerSize > 0 && m_tickmarks.m_type != MarksType.Invisible)
 					{
@@ -2288,7 +2287,7 @@ namespace Renvaren.UICharts
 
 				int pad = (m_actualDisplayType == AxisDisplay.OnZeroLevel) ? 0 : m_padding;
 
-				if (m_tickmarks.m_displayType != MarksDisplay.Invisible)
+				if (m_tickmarks.m_displayType != MarksDisplay.Hidden)
 				{
 					if (m_scrollerSize > 0 && m_tickmarks.m_type != MarksType.Invisible)
 					{
@@ -2384,7 +2383,6 @@ namespace Renvaren.UICharts
 			}
 			else
 			{
-				Debug.Assert(m_chart.ChartType != ChartType.Polar);
 				m_axisPosition -= (int)(m_linePen.Width /2);
 				if (m_axisPosition - chartArea.Left > m_size.Width)
 				{
@@ -2978,7 +2976,7 @@ namespace Renvaren.UICharts
 
 				sizeLevelSize += m_padding + m_scrollerSize;
 
-				if (m_tickmarks.m_displayType != MarksDisplay.Invisible)
+				if (m_tickmarks.m_displayType != MarksDisplay.Hidden)
 				{
 					int s = (m_tickmarks.m_displayType == MarksDisplay.MajorAndMinors) ? m_tickmarks.m_minorLength : 0;
 
@@ -3066,7 +3064,7 @@ namespace Renvaren.UICharts
 				n += m_labelSize + m_labels.m_distanceFromAxis;
 			}
 
-			if (m_tickmarks.m_displayType != MarksDisplay.Invisible)
+			if (m_tickmarks.m_displayType != MarksDisplay.Hidden)
 			{
 				int x = (m_tickmarks.m_displayType == MarksDisplay.MajorAndMinors) ? m_tickmarks.m_minorLength : 0;
 

@@ -8,10 +8,6 @@ namespace Renvaren.UICharts
 	using Renvaren.Drawing;
 	using Renvaren.UIElements;
 
-	#region Delegates and EventArgs
-	public delegate bool UIChartPaintEventArgsHandler(object sender, UIChartPaintEventArgs e, Rectangle chartArea, int startPos, int pointSpacing);
-	#endregion
-
 	/// <summary>
 	/// UIChart element is suitable when displaying charts in non-complex GUI. Inherits from UIChartBase.
 	/// </summary>
@@ -674,7 +670,7 @@ namespace Renvaren.UICharts
 
 		void SetDefaultArgumentAutoRange()
 		{
-			if (RangeMode.Auto != m_axisX.RangeMode)
+			if (RangeMode.AutoRange != m_axisX.RangeMode)
 			{
 				Series arguments = m_axisX.m_series;
 				arguments.SetDataSource(null, Series.MaxDataIndex);
@@ -756,7 +752,7 @@ namespace Renvaren.UICharts
 							m_axisX.DateTimeOptions.MeasurementUnit = (DateTimeMeasurementUnit)((uint)financialSeries.TimeFrame * 60);
 						}
 
-						if (RangeMode.Auto != m_axisX.RangeMode && series.Count > 0)
+						if (RangeMode.AutoRange != m_axisX.RangeMode && series.Count > 0)
 						{
 							m_axisX.SetTotalRange(series.TotalRange);
 						}

@@ -454,7 +454,7 @@ namespace Renvaren.UICharts
 				m_R = Math.Min(m_center.X, m_center.Y);
 				if (m_dataTable.IsSelectable)
 					m_R -= shift;
-				if (m_labels.DisplayType == LabelDisplayType.None)
+				if (m_labels.DisplayType == PointDisplayType.Invisible)
 					m_drawLabels = null;
 				else if (m_drawLabels == null)
 					m_drawLabels = new PieDrawLabels(this, m_labels, m_R);

@@ -111,7 +111,7 @@ namespace Renvaren.UICharts
 			Graphics graph = e.Graphics;
 
 			Pen p = m_series.IsSelected ? m_selectedPen : m_pen;
-			if (m_style == StepLineStyle.Plain)
+			if (m_style == StepLineStyle.Default)
 			{
 				Point[] pts = StepPoints(firstIdx, lastIdx);
 				if (pts != null && pts.Length > 0)

@@ -67,6 +67,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                     changeNavigator(new HomeNavigator(Context));
                     break;
                 case NavigationMode.Forward:
+                case NavigationMode.Back:
                     if (Context.CurrentPresenter.Id == PresentableId.Maintenance)
                     {
                         changeNavigator(new HomeNavigator(Context));
@@ -80,32 +81,32 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                     //We use the profile to find the navigation target
                     switch (args.Profile)
                     {
-                        case NavigationProfile.SyringeManualActivationMode:
+                        case NavigationProfile.BuretteActivationMenu:
                             {
                                 ret = Context.Factory.GetPresenter(PresentableId.MaintenanceSyringeManualActivation);
                                 break;
                             }
-                        case NavigationProfile.ManualPumpActivation:
+                        case NavigationProfile.PumpActivationMenu:
                             {
                                 ret = Context.Factory.GetPresenter(PresentableId.MaintenancePumpManualActivation);
                                 break;
                             }
-                        case NavigationProfile.ManualStirringActivation:
+                        case NavigationProfile.StirringActivationMenu:
                             {
                                 ret = Context.Factory.GetPresenter(PresentableId.MaintenanceStirringManualActivation);
                                 break;
                             }
-                        case NavigationProfile.LiveMeasurements:
+                        case NavigationProfile.LiveMeasurement:
                             {
                                 ret = Context.Factory.GetPresenter(PresentableId.MaintenanceLiveMeasure);
                                 break;
                             }
-                        case NavigationProfile.SyringeManagement:
+                        case NavigationProfile.BuretteManagement:
                             {
                                 ret = Context.Factory.GetPresenter(PresentableId.MaintenanceSyringeManagement);
                                 break;
                             }
-                        case NavigationProfile.PumpReplacement:
+                        case NavigationProfile.PumpManagement:
                             {
                                 ret = Context.Factory.GetPresenter(PresentableId.MaintenancePumpCassetteReplacement);
                                 break;
@@ -206,7 +207,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                                 ret = Context.Factory.GetPresenter(PresentableId.TaskEditorNumericInputPresenter);
                                 break;
                             }
-                        case NavigationProfile.CleanPtPtStep1:
+                        case NavigationProfile.PtPtElectrode:
                             {
                                 ret = Context.Factory.GetPresenter(PresentableId.CleanElectrodeSelection);
                                 break;
@@ -231,12 +232,13 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                                 ret = Context.Factory.GetPresenter(PresentableId.CleanElectrodeInWater);
                                 break;
                             }
-                         case NavigationProfile.BalanceTesting:
+                         case NavigationProfile.Balance:
                             {
                                 ret = Context.Factory.GetPresenter(PresentableId.BalanceTesting);
                                 break;
                             }
-                        case NavigationProfile.SyringeVerificationConfiguration:
+                        case NavigationProfile.SyringeVerification:
+                        case NavigationProfile.BuretteTest:
                             {
                                 _validLicense = LicenseCheck();
                                 if (Context.SystemSettingsProvider.CurrentSettings.SecuritySyringeVerification)

@@ -101,7 +101,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
         /// </summary>
         protected override void UpdateButtonsState()
         {
-            this.View.SetButtonsState(ButtonState.Enter, ButtonState.PreviousNext, ButtonState.Back);
+            this.View.SetButtonsState(ButtonState.Back, ButtonState.PreviousNext, ButtonState.Enter);
         }
 
         /// <summary>
@@ -112,11 +112,11 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
         {
             switch (buttonState)
             {
-                case ButtonState.Enter:
+                case ButtonState.Back:
                     this.OnNavigationRequested(NavigationMode.Forward, NavigationProfile.MaintenanceNext);
                     break;
-                case ButtonState.Back:
-                    this.OnNavigationRequested(NavigationMode.Backward, this.Profile);
+                case ButtonState.Enter:
+                    this.OnNavigationRequested(NavigationMode.Continue, this.Profile);
                     break;
                 default:
                     base.ProcessButtonSelected(buttonState);

@@ -124,13 +124,13 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                     switch ((Option)View.ChoiceSelected)
                     {
                         case Option.NewId:
-                            OnNavigationRequested(NavigationMode.Forward, NavigationProfile.UsersNew);
+                            OnNavigationRequested(NavigationMode.Forward, NavigationProfile.SystemOperatorNew);
                             break;
                         case Option.EditId:
-                            OnNavigationRequested(NavigationMode.Forward, NavigationProfile.UsersEdit);
+                            OnNavigationRequested(NavigationMode.Forward, NavigationProfile.SystemOperatorList);
                             break;
                         case Option.DeleteId:
-                            OnNavigationRequested(NavigationMode.Forward, NavigationProfile.UsersDelete);
+                            OnNavigationRequested(NavigationMode.Forward, NavigationProfile.SystemOperatorDelete);
                             break;
                     }
                     break;

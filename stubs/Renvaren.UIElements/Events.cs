@@ -100,7 +100,7 @@ namespace Renvaren.UIElements
     }
 
     /// <summary>What an element draws with.</summary>
-    public class UIPaintEventArgs : EventArgs
+    public class UIPaintEventArgs : EventArgs, IDisposable
     {
         UIClip m_clip;
 
@@ -119,6 +119,12 @@ namespace Renvaren.UIElements
             m_clip = clip;
             if (clip.Region != null) Graphics.Clip = clip.Region;
             else Graphics.SetClip(clip.Rectangle);
+        }
+
+        /// <summary>Releases the clip region made for these arguments.</summary>
+        public void Dispose()
+        {
+            if (m_clip.Region != null) m_clip.Region.Dispose();
         }
     }
 }

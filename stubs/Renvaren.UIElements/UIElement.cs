@@ -259,7 +259,7 @@ namespace Renvaren.UIElements
         internal void ValidateAutoSize()
         {
             m_privateFlags |= ElementInternalFlags.ValidAutosize;
-            if (!AutoSize && !(this is UIRectangle)) return;
+            if (!AutoSize && !(this is UIRectangle && !(this is UIControl))) return;
             Size d = DesiredSize;
             if (m_layout.HorizontalAlignment != HAlignment.Stretch) m_layout.Width = d.Width;
             if (m_layout.VerticalAlignment != VAlignment.Stretch) m_layout.Height = d.Height;
@@ -634,8 +634,15 @@ namespace Renvaren.UIElements
         }
     }
 
+    /// <summary>A plain rectangle element (the base of the controls and of the chart legend).</summary>
+    public class UIRectangle : UIElement
+    {
+        /// <summary>The control that hosts this element's tree.</summary>
+        public Control ElementContainer { get { return Host; } }
+    }
+
     /// <summary>An element with text: the base of the controls and of the charts.</summary>
-    public class UIControl : UIElement
+    public class UIControl : UIRectangle
     {
         string m_text = string.Empty;
         Alignment m_textAlignment = Alignment.MiddleLeft;
@@ -647,12 +654,5 @@ namespace Renvaren.UIElements
         }
 
         public Alignment TextAlignment { get { return m_textAlignment; } set { m_textAlignment = value; Invalidate(); } }
-    }
-
-    /// <summary>A plain rectangle element that sizes itself to its content (the base of the chart legend).</summary>
-    public class UIRectangle : UIControl
-    {
-        /// <summary>The element that holds this one.</summary>
-        public UIElement ElementContainer { get { return m_parent; } }
     }
 }
