@@ -79,18 +79,18 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                     {
                         case (int)Selection.Electrode:
                             _context.VolumeCalibrationType = VolumeCalibrationType.EndPoint;
-                            OnNavigationRequested(NavigationMode.Push, NavigationProfile.VolumeCalibElectrode);
+                            OnNavigationRequested(NavigationMode.Continue, NavigationProfile.CalibrateElectrode);
                             break;
                         case (int)Selection.Titrant:
                             _context.VolumeCalibrationType = VolumeCalibrationType.EndPoint;
-                            OnNavigationRequested(NavigationMode.Push, NavigationProfile.VolumeCalibTitrant);
+                            OnNavigationRequested(NavigationMode.Continue, NavigationProfile.CalibrateTitrant);
                             break;
                         case (int)Selection.Volume:
                             var applications = _context.ApplicationsLoaded.AllItems;
                             var applicationsArray = applications as ToutatisApplication[] ?? applications.ToArray();
                             if (_matchIndex.Count() > 1)
                             {
-                                OnNavigationRequested(NavigationMode.Push, NavigationProfile.VolumeCalibSelectApplication);
+                                OnNavigationRequested(NavigationMode.Continue, NavigationProfile.CalibrateVp);
                             }
                             else
                             {
@@ -102,24 +102,24 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                                         case SolutionType.Sample:
                                             _context.VolumeCalibrationType =
                                                 VolumeCalibrationType.Sample;
-                                            OnNavigationRequested(NavigationMode.Push,
-                                                NavigationProfile.VolumeCalibAqueous);
+                                            OnNavigationRequested(NavigationMode.Continue,
+                                                NavigationProfile.CalibrateVolume);
                                             break;
                                         case SolutionType.Standard1:
                                             _context.VolumeCalibrationType =
                                                 VolumeCalibrationType.Titrant1;
-                                            OnNavigationRequested(NavigationMode.Push,
-                                                NavigationProfile.VolumeCalibNonAqueous);
+                                            OnNavigationRequested(NavigationMode.Continue,
+                                                NavigationProfile.CalibrateVolume);
                                             break;
                                         case SolutionType.Standard2:
                                             _context.VolumeCalibrationType =
                                                 VolumeCalibrationType.Titrant2;
-                                            OnNavigationRequested(NavigationMode.Push,
-                                                NavigationProfile.VolumeCalibMixed);
+                                            OnNavigationRequested(NavigationMode.Continue,
+                                                NavigationProfile.CalibrateVolume);
                                             break;
                                     }
                                 }
-                                OnNavigationRequested(NavigationMode.PopToRoot, NavigationProfile.None);
+                                OnNavigationRequested(NavigationMode.Back, NavigationProfile.None);
                             }
                             break;
                     }
@@ -127,7 +127,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                 case ButtonState.Continue:
                 case ButtonState.Cancel:
                 case ButtonState.Back:
-                    OnNavigationRequested(NavigationMode.PopToRoot, NavigationProfile.None);
+                    OnNavigationRequested(NavigationMode.Back, NavigationProfile.None);
                     break;
                 default:
                     base.ProcessButtonSelected(buttonState);

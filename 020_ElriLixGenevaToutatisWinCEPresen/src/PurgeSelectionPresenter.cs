@@ -55,11 +55,11 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
             {
                 case ButtonState.Ok:
                     _presenterContext.PurgeSelectionChoice = _choiceList[View.ChoiceSelected];
-                    OnNavigationRequested(NavigationMode.GoTo, NavigationProfile.P106_Purge);
+                    OnNavigationRequested(NavigationMode.Continue, NavigationProfile.PurgeModeInBatch);
                     break;
 
                 case ButtonState.Cancel:
-                    OnNavigationRequested(NavigationMode.Previous);
+                    OnNavigationRequested(NavigationMode.Back);
                     break;
                 default:
                     base.ProcessButtonSelected(buttonState);

@@ -95,7 +95,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
             {
                 case ButtonState.Back:
                     // Back is just used to exit the purge sequence
-                    OnNavigationRequested(NavigationMode.Push, NavigationProfile.MainMenu);
+                    OnNavigationRequested(NavigationMode.Back, NavigationProfile.MainMenu);
                     break;
 
                 default:
