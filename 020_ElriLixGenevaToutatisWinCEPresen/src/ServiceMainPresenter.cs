@@ -60,7 +60,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                 case ButtonState.Select:
                     switch (Profile)
 			    {
-                case NavigationProfile.ImportDataBase:
+                case NavigationProfile.MainMenuServiceImportDatabase:
 			        if (!CheckUSBDrivePlugged())
 			        {
 					     //document not found or improper cable connection.
@@ -92,22 +92,22 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
 					}
 
 				    break;
-                case NavigationProfile.DataExport:
+                case NavigationProfile.MainMenuServiceExportDatabase:
 				    CopyDirectoryOnHardDisk(PathParameters.ToutatisDatabaseFolder, PathParameters.HardDiskDatabaseExportFolder);
 				    break;
-                case NavigationProfile.TraceExport:
+                case NavigationProfile.MainMenuServiceTraceDownload:
 				    CopyDirectoryOnHardDisk(PathParameters.ToutatisTracesFolder, PathParameters.HardDiskTracesFolder);
 				    break;
-                case NavigationProfile.InspectionTests:
+                case NavigationProfile.MainMenuServiceInspectionTest:
 				    View.LaunchInspectionTest();
 				    break;
-                case NavigationProfile.TracesParameters:
-                    OnNavigationRequested(NavigationMode.Normal, NavigationProfile.TracesParameters);
+                case NavigationProfile.MainMenuServiceTraceLevel:
+                    OnNavigationRequested(NavigationMode.Push, NavigationProfile.ServiceTraceLevel);
 				    break;
-                case NavigationProfile.ClearServiceValues:
-                    OnNavigationRequested(NavigationMode.Normal, NavigationProfile.ClearServiceValues);
+                case NavigationProfile.MainMenuServiceClearAnalysisCounter:
+                    OnNavigationRequested(NavigationMode.Push, NavigationProfile.ServiceClearCounter);
 				    break;
-                case NavigationProfile.Exit:
+                case NavigationProfile.MainMenuServiceExit:
 				    View.LaunchExplorer();
                     Instrument.CloseApplicationAction(false);
 				    ApplicationClosingHandler(null, null);
@@ -170,26 +170,26 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
 		{
 			switch (args.Profile)
 			{
-                case NavigationProfile.ImportDataBase:
+                case NavigationProfile.MainMenuServiceImportDatabase:
 					View.ActionDetails = string.Format("Import database from USB flash drive: {0}",
 						Path.Combine(DatabaseImportPathOnHardDisk, @"ToutatisDatabase.sdf"));
 				    break;
-                case NavigationProfile.DataExport:
+                case NavigationProfile.MainMenuServiceExportDatabase:
 					View.ActionDetails = "Export database to USB flash drive";
 				    break;
-                case NavigationProfile.TraceExport:
+                case NavigationProfile.MainMenuServiceTraceDownload:
 					View.ActionDetails = "Export traces to USB flash drive";
 				    break;
-                case NavigationProfile.InspectionTests:
+                case NavigationProfile.MainMenuServiceInspectionTest:
 				    View.ActionDetails = "Launch Final Inspection Test";
 				    break;
-                case NavigationProfile.TracesParameters:
+                case NavigationProfile.MainMenuServiceTraceLevel:
 					View.ActionDetails = "Modify the trace level";
 				    break;
-                case NavigationProfile.ClearServiceValues:
+                case NavigationProfile.MainMenuServiceClearAnalysisCounter:
 					View.ActionDetails = "Clear Analyses Counters";
 				    break;
-                case NavigationProfile.Exit:
+                case NavigationProfile.MainMenuServiceExit:
 					View.ActionDetails = "Exit and launch Windows Explorer";
 				    break;
 			}

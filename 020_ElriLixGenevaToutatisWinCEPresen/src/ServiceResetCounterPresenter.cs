@@ -48,11 +48,11 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                     {
                         View.WarningMessage = string.Empty;
                         DoActionAndDisplayInfoAndErrorMessages(
-                            Properties.Resources.ServiceResetCounterStatus, Action, NavigationMode.Back, NavigationProfile.ServiceFunctions);
+                            Properties.Resources.ServiceResetCounterStatus, Action, NavigationMode.Return, NavigationProfile.ServiceFunctions);
                     }
                     else
                     {
-                        OnNavigationRequested(NavigationMode.Back);
+                        OnNavigationRequested(NavigationMode.Return);
                     }
                 });
         }

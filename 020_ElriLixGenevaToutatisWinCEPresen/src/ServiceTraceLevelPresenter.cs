@@ -70,11 +70,11 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                         _systemSettingsProvider.CurrentSettings.SeverityLevel = loggerSeverity;
                         _systemSettingsProvider.CurrentSettings.SeverityLevelValidity = DateTime.Now.AddDays(1);
                         _systemSettingsProvider.Save();
-                        OnNavigationRequested(NavigationMode.Previous);
+                        OnNavigationRequested(NavigationMode.Return);
                     break;
 
                 case ButtonState.Back:
-                    OnNavigationRequested(NavigationMode.Previous);
+                    OnNavigationRequested(NavigationMode.Return);
                     break;
             }
         }
