@@ -36,7 +36,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
             switch (buttonState)
             {
                 case ButtonState.Cancel:
-                    OnNavigationRequested(NavigationMode.Previous);
+                    OnNavigationRequested(NavigationMode.Backward);
                     break;
                 case ButtonState.Select:
                     if (string.IsNullOrEmpty(View.Value))
@@ -50,11 +50,11 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
 
                         if (SmartProbe.IsLegacyAdapter)
                         {
-                            OnNavigationRequested(NavigationMode.Next, NavigationProfile.LegacyAdapterToProbeSetting);
+                            OnNavigationRequested(NavigationMode.Forward, NavigationProfile.LegacyAdapterToProbeSetting);
                         }
                         else
                         {
-                            OnNavigationRequested(NavigationMode.Previous);
+                            OnNavigationRequested(NavigationMode.Backward);
                         }
                     }
                     break;

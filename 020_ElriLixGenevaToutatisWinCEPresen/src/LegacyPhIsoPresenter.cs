@@ -70,7 +70,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
 			switch (buttonState)
 			{
 				case ButtonState.Validate:
-					OnNavigationRequested(NavigationMode.Back);
+					OnNavigationRequested(NavigationMode.Backward);
 					break;
 
                 case ButtonState.Select:
@@ -98,7 +98,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                     LegacyArguments.PhIso = View.Value;
                     LegacyArguments.DataModified = true;
 
-                    OnNavigationRequested(NavigationMode.Normal, NavigationProfile.TestRunning);
+                    OnNavigationRequested(NavigationMode.Forward, NavigationProfile.TestRunning);
 					break;
 
 				default:

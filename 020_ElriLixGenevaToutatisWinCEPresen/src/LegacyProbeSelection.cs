@@ -109,7 +109,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
 
             View.SetButtonsState(ButtonState.None, ButtonState.None, ButtonState.None);
             Thread.Sleep(200);
-            View.SynchronizationContext.Send(() => OnNavigationRequested(NavigationMode.MoveTo, NavigationProfile.LegacyMenu));
+            View.SynchronizationContext.Send(() => OnNavigationRequested(NavigationMode.Forward, NavigationProfile.LegacyMenu));
         }
 
         /// <summary>
@@ -140,7 +140,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                         LegacyArguments.ManualTemperature = SmartProbe.ManualTemperature;
                         LegacyArguments.PhIso = SmartProbe.GetLegacyParameters();
                         LegacyArguments.DataModified = false;
-                        OnNavigationRequested(NavigationMode.MoveTo, NavigationProfile.LegacyMenu);
+                        OnNavigationRequested(NavigationMode.Forward, NavigationProfile.LegacyMenu);
                         break;
                 }
 
@@ -148,7 +148,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                 case ButtonState.Clear:
                 {
                         LegacyArguments.LegacyIntellicalProbe = null;
-                        OnNavigationRequested(NavigationMode.MoveBack);
+                        OnNavigationRequested(NavigationMode.Backward);
                         break;
                 }
 

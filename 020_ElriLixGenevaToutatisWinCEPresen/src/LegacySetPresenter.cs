@@ -70,7 +70,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
             {
                 _smartProbe.LegacyAdapterToStandardIntelliCal(_legacyArguments);
                 _smartProbe.LegacyAdapterDisconnect();
-                View.SynchronizationContext.Send(() => OnNavigationRequested(NavigationMode.ChangeInstrument));
+                View.SynchronizationContext.Send(() => OnNavigationRequested(NavigationMode.Home));
             }
             else
             {
@@ -94,14 +94,14 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                     {
                         View.HidePersistentInformationBox();
                         View.SetButtonsState(ButtonState.None, ButtonState.None, ButtonState.Quit);
-                        View.ShowUserMessageBox(Resources.LegacyFinalResetMessage, UserMessageBoxType.Ok, state => OnNavigationRequested(NavigationMode.ChangeInstrument));
+                        View.ShowUserMessageBox(Resources.LegacyFinalResetMessage, UserMessageBoxType.Ok, state => OnNavigationRequested(NavigationMode.Home));
                     });
                 }
                 else
                 {
                     View.SynchronizationContext.Send(() => OnNavigationRequested(_legacyArguments.HomeButtonPressed
-                            ? NavigationMode.ChangeInstrument
-                            : NavigationMode.Back));
+                            ? NavigationMode.Home
+                            : NavigationMode.Backward));
                 }
             }
             _smartProbe = null;

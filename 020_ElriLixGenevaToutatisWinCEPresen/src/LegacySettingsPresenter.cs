@@ -49,29 +49,29 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                if (View.ChoiceSelected == 0)
                {
                   OnNavigationRequested(NavigationMode.Forward,
-                           NavigationProfile.LegacyInputNameProfile);
+                           NavigationProfile.SettingsFromLegacyProbename);
                }
                else if (View.ChoiceSelected == 1)
                {
                   OnNavigationRequested(NavigationMode.Forward,
-                           NavigationProfile.LegacyInputManualTemperatureProfile);
+                           NavigationProfile.SettingsFromLegacyTemperature);
                }
                else if (LegacyArguments.ParameterId == ParameterId.pH)
                {
                   if (View.ChoiceSelected == 2)
                   {
-                     OnNavigationRequested(NavigationMode.Forward, NavigationProfile.LegacyInputPhIsoProfile);
+                     OnNavigationRequested(NavigationMode.Forward, NavigationProfile.SettingsFromLegacyPhType);
                   }
                   else if (View.ChoiceSelected == 3)
                   {
                      LegacyArguments.ParameterId = ParameterId.LegacyAdapterReset;
-                     OnNavigationRequested(NavigationMode.Forward, NavigationProfile.LegacyResetProfile);
+                     OnNavigationRequested(NavigationMode.Forward, NavigationProfile.SettingsFromLegacySettings);
                   }
                }
                else if (View.ChoiceSelected == 2)
                {
                   LegacyArguments.ParameterId = ParameterId.LegacyAdapterReset;
-                  OnNavigationRequested(NavigationMode.Forward, NavigationProfile.LegacyResetProfile);
+                  OnNavigationRequested(NavigationMode.Forward, NavigationProfile.SettingsFromLegacySettings);
                }
                break;
             case ButtonState.Back:
@@ -80,7 +80,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                LegacyArguments.HomeButtonPressed = buttonState == ButtonState.ExitToHome;
                if (LegacyArguments.DataModified)
                {
-                  OnNavigationRequested(NavigationMode.Forward, NavigationProfile.LegacyResetProfile);
+                  OnNavigationRequested(NavigationMode.Forward, NavigationProfile.SettingsFromLegacySettings);
                }
                else
                {
