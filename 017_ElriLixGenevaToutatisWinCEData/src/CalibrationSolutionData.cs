@@ -53,7 +53,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Data
       {
         // MeasurementQuality as computed below is always Good or Acceptable, so this quality test
         // holds for any alarm state and acceptance depends on IsRecognized and IsAlreadyUsed.
-        return IsRecognized && !IsAlreadyUsed && (MeasurementQuality == Quality.Good || MeasurementQuality == Quality.Acceptable);
+        return IsRecognized && !IsAlreadyUsed && (MeasurementQuality == Quality.Good || MeasurementQuality == Quality.Warning);
       }
     }
     /// <summary>
@@ -74,7 +74,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Data
     public Quality MeasurementQuality
     {
       // Any alarm bit at all lowers the quality from Good to Acceptable; only None gives Good.
-      get { return (this.Alarms == ResultAlarms.None) ? Quality.Good : Quality.Acceptable; }
+      get { return (this.Alarms == ResultAlarms.None) ? Quality.Good : Quality.Warning; }
     }
   }
 }

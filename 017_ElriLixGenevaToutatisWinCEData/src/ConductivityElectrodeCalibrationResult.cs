@@ -14,7 +14,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Data
 
         public ConductivityElectrodeCalibrationResult(double cellConstant, DateTime date) : base(date)
         {
-            CellConstant = new CellConstant(cellConstant, CellConstantUnit.OneOverCentimeter);
+            CellConstant = new CellConstant(cellConstant, CellConstantUnit.PerCm);
         }
 
         public CellConstant CellConstant { get; set; }

@@ -19,7 +19,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Data
         /// </summary>
         /// <param name="ordinate">EQP ordinate</param>
         public EquivalencePoint(MeasurementMagnitude ordinate)
-            : this(new Volume(0.0), ordinate, new Celsius(double.NaN), new Duration(0, DurationUnit.Seconds))
+            : this(new Volume(0.0), ordinate, new Celsius(double.NaN), new Duration(0, DurationUnit.s))
         {
         }
 

@@ -62,7 +62,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Data
             ResetBuretteGroup(SyringeId.Two);
             ResetPumpGroup(PumpId.One);
             ResetPumpGroup(PumpId.Two);
-            ResetPumpGroup(PumpId.Three);
+            ResetPumpGroup(PumpId.External);
             ResetBottlesGroup();
             ResetProbeGroup();
             ResetKfGroup();

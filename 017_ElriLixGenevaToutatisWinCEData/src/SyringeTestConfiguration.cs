@@ -42,16 +42,16 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Data
             NoOfReplicates = 10;
             Volumes = new List<SyringeVolume>
                 {
-                    new SyringeVolume(tenPercentVolume, SyringeVolumeUnit.uL, Resolution.Integer,hundredPercentVolume),
-                    new SyringeVolume(fiftyPercentVolume,SyringeVolumeUnit.uL,Resolution.Integer,hundredPercentVolume),
-                    new SyringeVolume(hundredPercentVolume, SyringeVolumeUnit.uL,Resolution.Integer,hundredPercentVolume),
-                    new SyringeVolume(0,SyringeVolumeUnit.uL,Resolution.Integer,hundredPercentVolume),
-                    new SyringeVolume(0,SyringeVolumeUnit.uL,Resolution.Integer,hundredPercentVolume),
-                    new SyringeVolume(0,SyringeVolumeUnit.uL,Resolution.Integer,hundredPercentVolume),
-                    new SyringeVolume(0,SyringeVolumeUnit.uL,Resolution.Integer,hundredPercentVolume),
-                    new SyringeVolume(0,SyringeVolumeUnit.uL,Resolution.Integer,hundredPercentVolume),
-                    new SyringeVolume(0,SyringeVolumeUnit.uL,Resolution.Integer,hundredPercentVolume),
-                    new SyringeVolume(0,SyringeVolumeUnit.uL,Resolution.Integer,hundredPercentVolume),
+                    new SyringeVolume(tenPercentVolume, SyringeVolumeUnit.mL, Resolution.Integer,hundredPercentVolume),
+                    new SyringeVolume(fiftyPercentVolume,SyringeVolumeUnit.mL,Resolution.Integer,hundredPercentVolume),
+                    new SyringeVolume(hundredPercentVolume, SyringeVolumeUnit.mL,Resolution.Integer,hundredPercentVolume),
+                    new SyringeVolume(0,SyringeVolumeUnit.mL,Resolution.Integer,hundredPercentVolume),
+                    new SyringeVolume(0,SyringeVolumeUnit.mL,Resolution.Integer,hundredPercentVolume),
+                    new SyringeVolume(0,SyringeVolumeUnit.mL,Resolution.Integer,hundredPercentVolume),
+                    new SyringeVolume(0,SyringeVolumeUnit.mL,Resolution.Integer,hundredPercentVolume),
+                    new SyringeVolume(0,SyringeVolumeUnit.mL,Resolution.Integer,hundredPercentVolume),
+                    new SyringeVolume(0,SyringeVolumeUnit.mL,Resolution.Integer,hundredPercentVolume),
+                    new SyringeVolume(0,SyringeVolumeUnit.mL,Resolution.Integer,hundredPercentVolume),
                 };
 
             if (hundredPercentVolume.Equals(2.5) || hundredPercentVolume.Equals(5))
@@ -82,38 +82,22 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Data
             Temperature = temperatureUnit==TemperatureUnit.Celsius ? new Celsius(25.0,TemperatureUnit.Celsius) : new Celsius(77.0,TemperatureUnit.Fahrenheit);
 
             TestMode = SyringeTestMode.PartiallyAutomated;
-            VolumeUnit = SyringeVolumeUnit.uL;
+            VolumeUnit = SyringeVolumeUnit.mL;
             this.SystematicErrorLimitInPercent = 0.2;
             this.RandonErrorLimitInPercent = 0.07;
-            SyringeSelected = SyringeId.SyringeOne;
+            SyringeSelected = SyringeId.One;
             TempMode = SyringeTemperatureMode.Manual;
         }
 
         public void RestoreVolumes(double tenPercentVolume, double fiftyPercentVolume, double hundredPercentVolume)
         {
-            if (VolumeUnit == SyringeVolumeUnit.uL)
+            if (VolumeUnit == SyringeVolumeUnit.mL)
             {                
                 Volumes = new List<SyringeVolume>
                 {
-                    new SyringeVolume(tenPercentVolume,SyringeVolumeUnit.uL,Resolution.ThreeDecimals,hundredPercentVolume),
-                    new SyringeVolume(fiftyPercentVolume,SyringeVolumeUnit.uL,Resolution.ThreeDecimals,hundredPercentVolume),
-                    new SyringeVolume(hundredPercentVolume,SyringeVolumeUnit.uL,Resolution.ThreeDecimals, hundredPercentVolume),
-                    new SyringeVolume(0,SyringeVolumeUnit.uL,Resolution.ThreeDecimals,hundredPercentVolume),
-                    new SyringeVolume(0,SyringeVolumeUnit.uL,Resolution.ThreeDecimals,hundredPercentVolume),
-                    new SyringeVolume(0,SyringeVolumeUnit.uL,Resolution.ThreeDecimals,hundredPercentVolume),
-                    new SyringeVolume(0,SyringeVolumeUnit.uL,Resolution.ThreeDecimals,hundredPercentVolume),
-                    new SyringeVolume(0,SyringeVolumeUnit.uL,Resolution.ThreeDecimals,hundredPercentVolume),
-                    new SyringeVolume(0,SyringeVolumeUnit.uL,Resolution.ThreeDecimals,hundredPercentVolume),
-                    new SyringeVolume(0,SyringeVolumeUnit.uL,Resolution.ThreeDecimals,hundredPercentVolume)
-                };
-            }
-            else if (VolumeUnit == SyringeVolumeUnit.mL)
-            {
-                Volumes = new List<SyringeVolume>
-                {
-                    new SyringeVolume(10,SyringeVolumeUnit.mL,Resolution.ThreeDecimals,hundredPercentVolume),
-                    new SyringeVolume(50,SyringeVolumeUnit.mL,Resolution.ThreeDecimals,hundredPercentVolume),
-                    new SyringeVolume(100,SyringeVolumeUnit.mL,Resolution.ThreeDecimals,hundredPercentVolume),
+                    new SyringeVolume(tenPercentVolume,SyringeVolumeUnit.mL,Resolution.ThreeDecimals,hundredPercentVolume),
+                    new SyringeVolume(fiftyPercentVolume,SyringeVolumeUnit.mL,Resolution.ThreeDecimals,hundredPercentVolume),
+                    new SyringeVolume(hundredPercentVolume,SyringeVolumeUnit.mL,Resolution.ThreeDecimals, hundredPercentVolume),
                     new SyringeVolume(0,SyringeVolumeUnit.mL,Resolution.ThreeDecimals,hundredPercentVolume),
                     new SyringeVolume(0,SyringeVolumeUnit.mL,Resolution.ThreeDecimals,hundredPercentVolume),
                     new SyringeVolume(0,SyringeVolumeUnit.mL,Resolution.ThreeDecimals,hundredPercentVolume),
@@ -121,6 +105,22 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Data
                     new SyringeVolume(0,SyringeVolumeUnit.mL,Resolution.ThreeDecimals,hundredPercentVolume),
                     new SyringeVolume(0,SyringeVolumeUnit.mL,Resolution.ThreeDecimals,hundredPercentVolume),
                     new SyringeVolume(0,SyringeVolumeUnit.mL,Resolution.ThreeDecimals,hundredPercentVolume)
+                };
+            }
+            else if (VolumeUnit == SyringeVolumeUnit.Percent)
+            {
+                Volumes = new List<SyringeVolume>
+                {
+                    new SyringeVolume(10,SyringeVolumeUnit.Percent,Resolution.ThreeDecimals,hundredPercentVolume),
+                    new SyringeVolume(50,SyringeVolumeUnit.Percent,Resolution.ThreeDecimals,hundredPercentVolume),
+                    new SyringeVolume(100,SyringeVolumeUnit.Percent,Resolution.ThreeDecimals,hundredPercentVolume),
+                    new SyringeVolume(0,SyringeVolumeUnit.Percent,Resolution.ThreeDecimals,hundredPercentVolume),
+                    new SyringeVolume(0,SyringeVolumeUnit.Percent,Resolution.ThreeDecimals,hundredPercentVolume),
+                    new SyringeVolume(0,SyringeVolumeUnit.Percent,Resolution.ThreeDecimals,hundredPercentVolume),
+                    new SyringeVolume(0,SyringeVolumeUnit.Percent,Resolution.ThreeDecimals,hundredPercentVolume),
+                    new SyringeVolume(0,SyringeVolumeUnit.Percent,Resolution.ThreeDecimals,hundredPercentVolume),
+                    new SyringeVolume(0,SyringeVolumeUnit.Percent,Resolution.ThreeDecimals,hundredPercentVolume),
+                    new SyringeVolume(0,SyringeVolumeUnit.Percent,Resolution.ThreeDecimals,hundredPercentVolume)
 
                 };
             }

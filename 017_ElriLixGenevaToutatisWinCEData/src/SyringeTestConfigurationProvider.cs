@@ -98,9 +98,9 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Data
 
         public void Reset(bool resetNumberOfAnalysis)
         {
-            double hundredPercentVolume = _burette.GetSyringeSize(SyringeId.SyringeOne);
-            double fiftyPercentVolume = _burette.GetSyringeSize(SyringeId.SyringeOne)*0.5;
-            double tenPercentVolume = _burette.GetSyringeSize(SyringeId.SyringeOne) * 0.1;
+            double hundredPercentVolume = _burette.GetSyringeSize(SyringeId.One);
+            double fiftyPercentVolume = _burette.GetSyringeSize(SyringeId.One)*0.5;
+            double tenPercentVolume = _burette.GetSyringeSize(SyringeId.One) * 0.1;
             if (this.CurrentSettings == null)
                 this.CurrentSettings = new SyringeTestConfiguration();
 
@@ -111,18 +111,18 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Data
 
         public void ResetVolumesAsPerSyringeSelected()
         {
-            if (this.CurrentSettings.SyringeSelected == SyringeId.SyringeOne)
+            if (this.CurrentSettings.SyringeSelected == SyringeId.One)
             {
-                double hundredPercentVolume = _burette.GetSyringeSize(SyringeId.SyringeOne);
-                double fiftyPercentVolume = _burette.GetSyringeSize(SyringeId.SyringeOne) * 0.5;
-                double tenPercentVolume = _burette.GetSyringeSize(SyringeId.SyringeOne) * 0.1;
+                double hundredPercentVolume = _burette.GetSyringeSize(SyringeId.One);
+                double fiftyPercentVolume = _burette.GetSyringeSize(SyringeId.One) * 0.5;
+                double tenPercentVolume = _burette.GetSyringeSize(SyringeId.One) * 0.1;
                 this.CurrentSettings.RestoreVolumes(tenPercentVolume, fiftyPercentVolume, hundredPercentVolume);
             }
             else
             {
-                double hundredPercentVolume = _burette.GetSyringeSize(SyringeId.SyringeTwo);
-                double fiftyPercentVolume = _burette.GetSyringeSize(SyringeId.SyringeTwo) * 0.5;
-                double tenPercentVolume = _burette.GetSyringeSize(SyringeId.SyringeTwo) * 0.1;
+                double hundredPercentVolume = _burette.GetSyringeSize(SyringeId.Two);
+                double fiftyPercentVolume = _burette.GetSyringeSize(SyringeId.Two) * 0.5;
+                double tenPercentVolume = _burette.GetSyringeSize(SyringeId.Two) * 0.1;
                 this.CurrentSettings.RestoreVolumes(tenPercentVolume, fiftyPercentVolume, hundredPercentVolume);
  
             }

@@ -68,7 +68,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Data
             AverageSystematicErrorLimitInuL =Math.Abs(this.SystematicErrorLimitInuL.Average());
             AverageSystematicErrorLimitInPer = Math.Abs(this.SystematicErrorLimitInPer.Average());
             AverageVolume = Math.Abs(this.VolumeReplicates.Average());
-            SyringeType = SyringeId.SyringeOne;
+            SyringeType = SyringeId.One;
         }
 
         private double CalculateStdDev(List<double> values)

@@ -113,7 +113,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Data
     {
         public Titrant()
         {
-            SyringeId = SyringeId.Second;
+            SyringeId = SyringeId.Two;
             ActionMethods = new List<ActionMethod>();
         }
 

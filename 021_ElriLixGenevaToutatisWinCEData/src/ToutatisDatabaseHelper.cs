@@ -78,13 +78,13 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Data
                 {
                     conductivity.CompensationType = ConductivityTemperatureCompensationType.Ashrae;
                 }
-                else if (compensationType == ConductivityTemperatureCompensationType.Pure.ToString())
+                else if (compensationType == ConductivityTemperatureCompensationType.Ultrapure.ToString())
                 {
-                    conductivity.CompensationType = ConductivityTemperatureCompensationType.Pure;
+                    conductivity.CompensationType = ConductivityTemperatureCompensationType.Ultrapure;
                 }
-                else if (compensationType == ConductivityTemperatureCompensationType.NoCompensation.ToString())
+                else if (compensationType == ConductivityTemperatureCompensationType.None.ToString())
                 {
-                    conductivity.CompensationType = ConductivityTemperatureCompensationType.NoCompensation;
+                    conductivity.CompensationType = ConductivityTemperatureCompensationType.None;
                 }
             }
 
@@ -106,10 +106,10 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Data
                     case ConductivityTemperatureCompensationType.Ashrae:
                         record.SetString(record.GetOrdinal("compensationtype"), conductivity.CompensationType.ToString());
                         break;
-                    case ConductivityTemperatureCompensationType.Pure:
+                    case ConductivityTemperatureCompensationType.Ultrapure:
                         record.SetString(record.GetOrdinal("compensationtype"), conductivity.CompensationType.ToString());
                         break;
-                    case ConductivityTemperatureCompensationType.NoCompensation:
+                    case ConductivityTemperatureCompensationType.None:
                         record.SetString(record.GetOrdinal("compensationtype"), conductivity.CompensationType.ToString());
                         break;
                 }

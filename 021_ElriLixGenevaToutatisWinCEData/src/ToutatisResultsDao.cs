@@ -589,17 +589,17 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Data
 
                     switch (conductivityMeasurementParameters.CompensationType)
                     {
-                        case ConductivityTemperatureCompensationType.NaCl:
+                        case ConductivityTemperatureCompensationType.Linear:
                             {
-                                (result.Result as Conductivity).CompensationType = ConductivityTemperatureCompensationType.NaCl;
+                                (result.Result as Conductivity).CompensationType = ConductivityTemperatureCompensationType.Linear;
                                 (result.Result as Conductivity).ReferenceTemperature = conductivityMeasurementParameters.ReferenceTemperature;
                                 (result.Result as Conductivity).TemperatureCoefficient = conductivityMeasurementParameters.TemperatureCoefficient;
                             }
 
                             break;
-                        case ConductivityTemperatureCompensationType.NaturalWater:
+                        case ConductivityTemperatureCompensationType.NaturalWater25C:
                             {
-                                (result.Result as Conductivity).CompensationType = ConductivityTemperatureCompensationType.NaturalWater;
+                                (result.Result as Conductivity).CompensationType = ConductivityTemperatureCompensationType.NaturalWater25C;
                             }
 
                             break;
