@@ -12,8 +12,6 @@ namespace ElriLix.Geneva.Common.Data
     NaturalWater25C,
     [EnumLocalization(EnumLocalizationType.ResourceName, "TemperatureCompensation_NaturalWater20C")]
     NaturalWaterGermanDrinkingWaterRegulation20C,
-    /// <summary>ASHRAE compensation (stored by name with the results).</summary>
-    Ashrae,
     /// <summary>Ultrapure water compensation (stored by name with the results).</summary>
     Ultrapure
   }

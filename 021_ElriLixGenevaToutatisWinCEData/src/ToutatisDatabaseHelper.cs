@@ -74,9 +74,9 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Data
                     conductivity.ReferenceTemperature = new Celsius(reader.GetDouble(reader.GetOrdinal("referencetemperature")));
                     conductivity.TemperatureCoefficient = reader.GetDouble(reader.GetOrdinal("temperaturecoefficient"));
                 }
-                else if (compensationType == ConductivityTemperatureCompensationType.Ashrae.ToString())
+                else if (compensationType == ConductivityTemperatureCompensationType.NaturalWater25C.ToString())
                 {
-                    conductivity.CompensationType = ConductivityTemperatureCompensationType.Ashrae;
+                    conductivity.CompensationType = ConductivityTemperatureCompensationType.NaturalWater25C;
                 }
                 else if (compensationType == ConductivityTemperatureCompensationType.Ultrapure.ToString())
                 {
@@ -103,7 +103,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Data
                         record.SetDouble(record.GetOrdinal("referencetemperature"), ((Magnitude)conductivity.ReferenceTemperature).Value);
                         record.SetDouble(record.GetOrdinal("temperaturecoefficient"), conductivity.TemperatureCoefficient);
                         break;
-                    case ConductivityTemperatureCompensationType.Ashrae:
+                    case ConductivityTemperatureCompensationType.NaturalWater25C:
                         record.SetString(record.GetOrdinal("compensationtype"), conductivity.CompensationType.ToString());
                         break;
                     case ConductivityTemperatureCompensationType.Ultrapure:
