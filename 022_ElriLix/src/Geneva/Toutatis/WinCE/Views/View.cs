@@ -425,6 +425,9 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
                 case UserMessageBoxType.SkippableMeasurement:
                     right = ButtonState.Skip;
                     break;
+                case UserMessageBoxType.Yes:
+                    right = ButtonState.Yes;
+                    break;
                 case UserMessageBoxType.OkCancel:
                 case UserMessageBoxType.OkCancelInformation:
                 case UserMessageBoxType.ConfirmApply:
@@ -442,7 +445,6 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
                     break;
                 case UserMessageBoxType.YesNoQuestion:
                 case UserMessageBoxType.YesNo:
-                case UserMessageBoxType.Yes:
                 case UserMessageBoxType.Question:
                 case UserMessageBoxType.Confirmation:
                     left = ButtonState.No;
@@ -727,8 +729,8 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
         }
 
         /// <summary>
-        /// Plain layout of the controls left at the origin (the views' form resources are not shipped): the
-        /// selectable controls on the grid of their navigation cells, the others stacked above them.
+        /// Plain layout of the controls left at the origin (the views' form resources hold no layout): the
+        /// selectable controls on the grid of their navigation cells, the other visible ones stacked above them.
         /// </summary>
         private void LayOutUnplacedControls()
         {
@@ -743,12 +745,19 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
                     continue;
                 }
 
-                (_navigationCells.ContainsKey(control) ? cells : stacked).Add(control);
+                if (_navigationCells.ContainsKey(control))
+                {
+                    cells.Add(control);
+                }
+                else if (control.Visible)
+                {
+                    stacked.Add(control);
+                }
             }
 
             stacked.Reverse();
-            int top = _header.Bottom + Margin;
-            int bottom = _footer.Top - Margin;
+            int top = _header.Height + Margin;
+            int bottom = ClientSize.Height - _footer.Height - Margin;
             int width = ClientSize.Width - (2 * Margin);
             int lineHeight = stacked.Count == 0 ? 0 : Math.Min(LineHeight, (bottom - top) / (stacked.Count + (cells.Count > 0 ? 2 : 0)));
             foreach (Control control in stacked)
