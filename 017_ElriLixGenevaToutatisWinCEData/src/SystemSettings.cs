@@ -266,7 +266,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Data
 
             foreach (ISharedSerialPort serialPort in _sharedSerialPorts)
             {
-                serialPort.SetAccessRight(value ? SharedOwner.Balance : SharedOwner.Sensor);
+                serialPort.SetAccessRight(value ? SharedOwner.Balance : SharedOwner.RemoteDebugger);
             }
         }
 
