@@ -190,22 +190,38 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
             switch (titleIcon)
             {
                 case TitleIcon.Calibrate:
+                case TitleIcon.CalibrateElectrode:
+                case TitleIcon.Calibration:
+                case TitleIcon.CalibrationElectrode:
+                case TitleIcon.ElectrodeCalibration:
+                case TitleIcon.VolumeCalibration:
                     _header.HeaderImage = ToutatisMenuImage.Calibrate;
                     break;
                 case TitleIcon.Folder:
+                case TitleIcon.DataLog:
+                case TitleIcon.Results:
                     _header.HeaderImage = ToutatisMenuImage.Folder;
                     break;
                 case TitleIcon.Home:
                     _header.HeaderImage = ToutatisMenuImage.Home;
                     break;
                 case TitleIcon.Maintenance:
+                case TitleIcon.MaintenanceBalance:
+                case TitleIcon.PumpCassetteReplacement:
                     _header.HeaderImage = ToutatisMenuImage.Maintenance;
                     break;
                 case TitleIcon.Settings:
+                case TitleIcon.Setting:
+                case TitleIcon.SystemSettings:
+                case TitleIcon.SystemSecurity:
                     _header.HeaderImage = ToutatisMenuImage.Settings;
                     break;
                 case TitleIcon.SyringeResults:
+                case TitleIcon.SyringeTest:
                     _header.HeaderImage = ToutatisMenuImage.SyringeResults;
+                    break;
+                case TitleIcon.None:
+                    _header.HeaderImage = ToutatisMenuImage.None;
                     break;
                 default:
                     _header.HeaderImage = ToutatisMenuImage.Sample;
