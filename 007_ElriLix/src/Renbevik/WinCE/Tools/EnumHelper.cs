@@ -61,6 +61,12 @@ namespace ElriLix.Geneva.WinCE.Tools
                         Assembly assembly = enumerationValue.GetType().Assembly;
                         foreach (string resourceName in assembly.GetManifestResourceNames())
                         {
+                            // Only string tables hold the names; other embedded files (scripts, images) are skipped.
+                            if (!resourceName.EndsWith(".resources", StringComparison.Ordinal))
+                            {
+                                continue;
+                            }
+
                             // Get the name of the resource file.
                             string resourceFileName = Path.GetFileNameWithoutExtension(resourceName);
 

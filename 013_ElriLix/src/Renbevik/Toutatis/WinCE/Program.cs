@@ -175,7 +175,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE
             splashForm.Close();
 
             _logger.Log(LoggerSeverity.Trace, "Program.Main: Show main view.", "SYSTEM");
-            Application.Run(firstPresenter.BaseView);
+            Application.Run((Form)firstPresenter.BaseView);
 
             // Exit
             _logger.Log(LoggerSeverity.Trace, "Program.Main: application terminated.", "SYSTEM");
