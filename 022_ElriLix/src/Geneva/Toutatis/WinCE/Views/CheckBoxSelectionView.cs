@@ -138,7 +138,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
             // si le state est persistant, on l'applique quoi qu'il arrive, même si c'est none
             var buttonState = (ActionButtonStatePersistant || ChoicesSelected.Any()) ? ActionButtonState : ButtonState.None;
 
-            SetButtonsState(ButtonState.Left | ButtonState.Right | ButtonState.Up, ButtonState.Right | ButtonState.Action, buttonState);
+            SetButtonsState(ButtonState.Cancel, ButtonState.UpDown, buttonState);
         }
 
         private void OnCheckedChangedEvent(int selectedIndex)

@@ -45,7 +45,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
         {
             // 1st line
             DefineControlNavigation(0, 0, tileApplications, Presenters.NavigationProfile.Applications);
-            DefineControlNavigation(1, 0, tileOperatorList, Presenters.NavigationProfile.SystemOperatorList);
+            DefineControlNavigation(1, 0, tileOperatorList, Presenters.NavigationProfile.SystemOperator);
             DefineControlNavigation(2, 0, tileDateTime, Presenters.NavigationProfile.SystemDateTime);
             DefineControlNavigation(3, 0, tileBrightness, Presenters.NavigationProfile.SystemBrightness);
             DefineControlNavigation(4, 0, tileSounds, Presenters.NavigationProfile.SystemSounds);
