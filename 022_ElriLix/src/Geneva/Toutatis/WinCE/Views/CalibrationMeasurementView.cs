@@ -419,12 +419,12 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
         {
             if (key == Keys.Up)
             {
-                OnButtonSelected(ButtonState.DialUp);
+                OnButtonSelected(ButtonState.Up);
                 SendKeyDownToCurrentSelectableControl = false;
             }
             else if (key == Keys.Down)
             {
-                OnButtonSelected(ButtonState.DialDown);
+                OnButtonSelected(ButtonState.Down);
                 SendKeyDownToCurrentSelectableControl = false;
             }
             else

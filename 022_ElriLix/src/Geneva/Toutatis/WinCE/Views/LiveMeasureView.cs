@@ -194,13 +194,13 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
             {
                 case Keys.Up:
 
-                    OnButtonSelected(ButtonState.Up);
+                    OnButtonSelected(ButtonState.IncreaseStirring);
                     SendKeyDownToCurrentSelectableControl = false;
                     return;
 
                 case Keys.Down:
 
-                    OnButtonSelected(ButtonState.Down);
+                    OnButtonSelected(ButtonState.DecreaseStirring);
                     SendKeyDownToCurrentSelectableControl = false;
                     return;
 

@@ -165,7 +165,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
         private void HandleStart()
         {
             Command = PumpCommand.Start;
-            OnButtonSelected(ButtonState.Accept);
+            OnButtonSelected(ButtonState.Run);
         }
 
         /// <summary>
@@ -174,7 +174,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
         private void HandleStop()
         {
             Command = PumpCommand.Stop;
-            OnButtonSelected(ButtonState.Accept);
+            OnButtonSelected(ButtonState.Run);
         }
 
         /// <summary>

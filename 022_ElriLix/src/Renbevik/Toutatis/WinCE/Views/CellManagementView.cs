@@ -42,28 +42,28 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
 		{
 			this.Command = CellManagementCommand.EmptyCell;
 
-			OnButtonSelected(ButtonState.Maintenance);
+			OnButtonSelected(ButtonState.Up);
 		}
 
 		private void SendCommandFillCell()
 		{
 			this.Command = CellManagementCommand.FillCell;
 
-			OnButtonSelected(ButtonState.Maintenance);
+			OnButtonSelected(ButtonState.Up);
 		}
 
 		private void SendCommandStop()
 		{
 			this.Command = CellManagementCommand.Stop;
 
-			OnButtonSelected(ButtonState.Maintenance);
+			OnButtonSelected(ButtonState.Up);
 		}
 
 		private void SendCommandToggleStirring()
 		{
 			this.Command = CellManagementCommand.DisableStirring;
 
-			OnButtonSelected(ButtonState.Maintenance);
+			OnButtonSelected(ButtonState.Up);
 		}
 
 		public bool ArrowsUpVisible

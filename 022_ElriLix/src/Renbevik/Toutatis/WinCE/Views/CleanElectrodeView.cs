@@ -143,12 +143,12 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
         {
             if (clStirring.Visible && key == Keys.Up)
             {
-                OnButtonSelected(ButtonState.SpinUp);
+                OnButtonSelected(ButtonState.StirringIncrease);
                 SendKeyDownToCurrentSelectableControl = false;
             }
             else if (clStirring.Visible && key == Keys.Down)
             {
-                OnButtonSelected(ButtonState.SpinDown);
+                OnButtonSelected(ButtonState.StirringDecrease);
                 SendKeyDownToCurrentSelectableControl = false;
             }
             else
