@@ -58,27 +58,27 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Data
             {
                 case TitrationMeasurementType.pH:
                     r.Unit = "pH";
-                    r.Resolution = ElriLix.Geneva.WinCE.Tools.Resolution.Two;
+                    r.Resolution = ElriLix.Geneva.WinCE.Tools.Resolution.TwoDecimals;
                     r.Scale = new Range(0, 14);
                     break;
                 case TitrationMeasurementType.mV:
                     r.Unit = "mV";
-                    r.Resolution = ElriLix.Geneva.WinCE.Tools.Resolution.Two;
+                    r.Resolution = ElriLix.Geneva.WinCE.Tools.Resolution.TwoDecimals;
                     r.Scale =  (Addition is KFAdditionParameters) ? new Range(-1500, 1500) : new Range(-1200, 1200);
                     break;
                 case TitrationMeasurementType.uA:
                     r.Unit = "µA";
-                    r.Resolution = ElriLix.Geneva.WinCE.Tools.Resolution.Two;
+                    r.Resolution = ElriLix.Geneva.WinCE.Tools.Resolution.TwoDecimals;
                     r.Scale = new Range(-200, 200);
                     break;
                 case TitrationMeasurementType.uSperCm:
                     r.Unit = "µS/cm";
-                    r.Resolution = ElriLix.Geneva.WinCE.Tools.Resolution.Two;
+                    r.Resolution = ElriLix.Geneva.WinCE.Tools.Resolution.TwoDecimals;
                     r.Scale = new Range(0, 99999);
                     break;
                 default:
                     r.Unit = string.Empty;
-                    r.Resolution = ElriLix.Geneva.WinCE.Tools.Resolution.Two;
+                    r.Resolution = ElriLix.Geneva.WinCE.Tools.Resolution.TwoDecimals;
                     r.Scale = new Range();
                     break;
             }

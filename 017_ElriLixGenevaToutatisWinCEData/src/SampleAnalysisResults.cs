@@ -29,7 +29,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Data
         /// </summary>
         public Duration Duration
         {
-            get { return new Duration(this.Sum(operations => operations.Duration.ToSeconds()), DurationUnit.Second); }
+            get { return new Duration(this.Sum(operations => operations.Duration.ToSeconds()), DurationUnit.s); }
         }
 
         /// <summary>
@@ -39,6 +39,14 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Data
         {
             var blank = this.SelectMany(operations => operations).OfType<TitrationResult>().First().Result;
             return new Volume(blank.Value, VolumeUnit.mL, blank.Resolution);
+        }
+
+        /// <summary>
+        /// Gives the text that shows this result where it serves as a blank: its blank volume.
+        /// </summary>
+        public string ToBlankDisplay()
+        {
+            return GetAsBlankVolume().ToString();
         }
     }
 }

@@ -53,7 +53,19 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Data
         /// </summary>
         public Duration Duration
         {
-            get { return new Duration(this.Where(result => result.Duration != null).Sum(result => result.Duration.ToSeconds()), DurationUnit.Second); }
+            get { return new Duration(this.Where(result => result.Duration != null).Sum(result => result.Duration.ToSeconds()), DurationUnit.s); }
+        }
+
+        /// <summary>
+        /// Gets the temperature of the operations: that of the first result that measured one, else unknown (NaN).
+        /// </summary>
+        public Celsius Temperature
+        {
+            get
+            {
+                var measured = this.FirstOrDefault(result => result.Temperature != null && !double.IsNaN(result.Temperature.Value));
+                return measured != null ? measured.Temperature : new Celsius(double.NaN);
+            }
         }
     }
 }

@@ -28,34 +28,34 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Data
             {
                 if (standardAmountUnit.IsVolume())
                 {
-                    yield return StandardConcentrationUnit.PercentageMassMass;
+                    yield return StandardConcentrationUnit.mgPermL;
                 }
                 else
                 {
-                    yield return StandardConcentrationUnit.PercentageMass;
+                    yield return StandardConcentrationUnit.percent;
                 }
             }
             else
             {
                 if (standardAmountUnit.IsVolume())
                 {
-                    yield return StandardConcentrationUnit.Mol;
-                    yield return StandardConcentrationUnit.L;
-                    yield return StandardConcentrationUnit.BNV;
-                    yield return StandardConcentrationUnit.BSV;
-                    yield return StandardConcentrationUnit.Ncm3;
-                    yield return StandardConcentrationUnit.PercentageMassVolume;
-                    yield return StandardConcentrationUnit.PercentageMassMass;
+                    yield return StandardConcentrationUnit.molPerL;
+                    yield return StandardConcentrationUnit.mmolPerL;
+                    yield return StandardConcentrationUnit.eqPerL;
+                    yield return StandardConcentrationUnit.meqPerL;
+                    yield return StandardConcentrationUnit.gPerL;
+                    yield return StandardConcentrationUnit.mgPerL;
+                    yield return StandardConcentrationUnit.mgPermL;
                 }
                 else
                 {
-                    yield return StandardConcentrationUnit.Mg;
-                    yield return StandardConcentrationUnit.G;
-                    yield return StandardConcentrationUnit.Ppm;
-                    yield return StandardConcentrationUnit.Ppb;
-                    yield return StandardConcentrationUnit.KGram;
-                    yield return StandardConcentrationUnit.LPerMass;
-                    yield return StandardConcentrationUnit.PercentageMass;
+                    yield return StandardConcentrationUnit.molPerKg;
+                    yield return StandardConcentrationUnit.mmolPerKg;
+                    yield return StandardConcentrationUnit.eqPerKg;
+                    yield return StandardConcentrationUnit.meqPerKg;
+                    yield return StandardConcentrationUnit.mgPerKg;
+                    yield return StandardConcentrationUnit.ppm;
+                    yield return StandardConcentrationUnit.percent;
                 }
             }
         }
@@ -70,18 +70,18 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Data
             if (titrant.CalibrationMethod != null)
             {
                 if (titrant.CalibrationMethod.Addition is KFAdditionParameters)
-                    yield return TitrantUnit.MgConc;
+                    yield return TitrantUnit.mgPermL;
                 else
                 {
-                    yield return TitrantUnit.PercentageMassVolume;
-                    yield return TitrantUnit.Mol;
-                    yield return TitrantUnit.PercentageMass;
-                    yield return TitrantUnit.PercentageMassMass;
+                    yield return TitrantUnit.molPerL;
+                    yield return TitrantUnit.mmolPerL;
+                    yield return TitrantUnit.eqPerL;
+                    yield return TitrantUnit.meqPerL;
                 }
             }
             else
             {
-                foreach (TitrantUnit item in EnumHelper.Enumerate(TitrantUnit.PercentageMass))
+                foreach (TitrantUnit item in EnumHelper.Enumerate(TitrantUnit.percent))
                 {
                     yield return item;
                 }
@@ -124,65 +124,59 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Data
 
         private static IEnumerable<ResultConcentrationUnit> GetResultConcentrationUnits(AmountUnit sampleUnit)
         {
-            yield return ResultConcentrationUnit.Mol;
-            yield return ResultConcentrationUnit.L;
-            yield return ResultConcentrationUnit.BNV;
-            yield return ResultConcentrationUnit.BSV;
-            yield return ResultConcentrationUnit.PercentageMass;
-            yield return ResultConcentrationUnit.Ncm3;
-            yield return ResultConcentrationUnit.Mgconc;
+            yield return ResultConcentrationUnit.mol;
+            yield return ResultConcentrationUnit.mmol;
+            yield return ResultConcentrationUnit.g;
+            yield return ResultConcentrationUnit.mg;
+            yield return ResultConcentrationUnit.ug;
+            yield return ResultConcentrationUnit.percent;
+            yield return ResultConcentrationUnit.ppm;
 
             if (sampleUnit.IsVolume())
             {
-                yield return ResultConcentrationUnit.Mg;
-                yield return ResultConcentrationUnit.G;
-                yield return ResultConcentrationUnit.Ppm;
-                yield return ResultConcentrationUnit.Ppb;
-                yield return ResultConcentrationUnit.KGram;
-                yield return ResultConcentrationUnit.Vol;
-                yield return ResultConcentrationUnit.Ugconc;
-                yield return ResultConcentrationUnit.Gconc;
-                yield return ResultConcentrationUnit.Kgconc;
+                yield return ResultConcentrationUnit.eqPerL;
+                yield return ResultConcentrationUnit.meqPerL;
+                yield return ResultConcentrationUnit.molPerL;
+                yield return ResultConcentrationUnit.mmolPerL;
+                yield return ResultConcentrationUnit.gPerL;
+                yield return ResultConcentrationUnit.mgPerL;
+                yield return ResultConcentrationUnit.ugPerL;
+                yield return ResultConcentrationUnit.mgPermL;
+                yield return ResultConcentrationUnit.ugPermL;
             }
             else
             {
-                yield return ResultConcentrationUnit.Ngconc;
-                yield return ResultConcentrationUnit.Pgconc;
-                yield return ResultConcentrationUnit.Percms;
-                yield return ResultConcentrationUnit.PercVol;
-                yield return ResultConcentrationUnit.FixedUnit6;
-                yield return ResultConcentrationUnit.FixedUnit5;
-                yield return ResultConcentrationUnit.FixedUnit3;
-                yield return ResultConcentrationUnit.FixedUnit4;
-                yield return ResultConcentrationUnit.FixedUnit7;
-                yield return ResultConcentrationUnit.FixedUnit1;
-                yield return ResultConcentrationUnit.FixedUnit2;
+                yield return ResultConcentrationUnit.eqPerKg;
+                yield return ResultConcentrationUnit.meqPerKg;
+                yield return ResultConcentrationUnit.molPerKg;
+                yield return ResultConcentrationUnit.mmolPerKg;
+                yield return ResultConcentrationUnit.gPerKg;
+                yield return ResultConcentrationUnit.mgPerKg;
+                yield return ResultConcentrationUnit.mgPerG;
+                yield return ResultConcentrationUnit.ugPerG;
+                yield return ResultConcentrationUnit.mol_g;
+                yield return ResultConcentrationUnit.mmol_g;
             }
         }
 
         private static IEnumerable<ResultConcentrationUnit> GetKFResultConcentrationUnits(AmountUnit sampleUnit)
         {
-            yield return ResultConcentrationUnit.BNV;
-            yield return ResultConcentrationUnit.BSV;
-            yield return ResultConcentrationUnit.PercentageMass;
-            yield return ResultConcentrationUnit.Ncm3;
-            yield return ResultConcentrationUnit.Mgconc;
+            yield return ResultConcentrationUnit.percent;
+            yield return ResultConcentrationUnit.ppm;
+            yield return ResultConcentrationUnit.mg;
+            yield return ResultConcentrationUnit.ug;
 
             if (sampleUnit.IsVolume())
             {
-                yield return ResultConcentrationUnit.KGram;
-                yield return ResultConcentrationUnit.Vol;
-                yield return ResultConcentrationUnit.Ugconc;
-                yield return ResultConcentrationUnit.Kgconc;
+                yield return ResultConcentrationUnit.mgPerL;
+                yield return ResultConcentrationUnit.mgPermL;
+                yield return ResultConcentrationUnit.ugPermL;
             }
             else
             {
-                yield return ResultConcentrationUnit.FixedUnit6;
-                yield return ResultConcentrationUnit.FixedUnit3;
-                yield return ResultConcentrationUnit.FixedUnit5;
-                yield return ResultConcentrationUnit.FixedUnit4;
-                yield return ResultConcentrationUnit.FixedUnit7;
-                yield return ResultConcentrationUnit.FixedUnit1;
+                yield return ResultConcentrationUnit.mgPerKg;
+                yield return ResultConcentrationUnit.mgPerG;
+                yield return ResultConcentrationUnit.ugPerG;
             }
         }
         #endregion

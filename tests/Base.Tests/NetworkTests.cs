@@ -11,6 +11,10 @@ namespace Base.Tests
         [Fact]
         public void MessageServerAndClientExchangeFramedMessagesOverLoopback()
         {
+            var probe = new System.Net.Sockets.TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            System.Environment.SetEnvironmentVariable("TOUTATIS_PCLINK_PORT", ((IPEndPoint)probe.LocalEndpoint).Port.ToString());
+            probe.Stop();
             var server = new MessageServer(new NullLogger());
             Assert.True(server.Start());
             try

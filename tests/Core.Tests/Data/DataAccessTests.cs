@@ -43,7 +43,7 @@ namespace Core.Tests.Data
             var applications = new ApplicationsSqlDataAccess(new NullLogger());
             var application = new ToutatisApplication { Name = "Acidity" };
             application.Methods.Add(new MeasurementMethod { Name = "pH", Result = new MeasurementResultParameters { Name = "Value" } });
-            application.Methods.Add(new AgitationMethod { Name = "Stir", Time = new Duration(5, DurationUnit.Second) });
+            application.Methods.Add(new AgitationMethod { Name = "Stir", Time = new Duration(5, DurationUnit.s) });
 
             var id = applications.Save(application);
             var readBack = applications.GetItemById(id);
@@ -124,8 +124,8 @@ namespace Core.Tests.Data
         private static ToutatisResult CreateResult(string applicationName, double pH)
         {
             var operations = new SampleOperationResults { Date = DateTime.Now, ElectrodeName = "PHC" };
-            operations.Add(new MeasurementResult("pH", new pH(pH, Resolution.Two), new Celsius(25), new Duration(10, DurationUnit.Second)));
-            var sample = new SampleAnalysisResults { Solution = new Sample("S1", new Amount(1.5, AmountUnit.mL, Resolution.Two)) };
+            operations.Add(new MeasurementResult("pH", new pH(pH, Resolution.TwoDecimals), new Celsius(25), new Duration(10, DurationUnit.s)));
+            var sample = new SampleAnalysisResults { Solution = new Sample("S1", new Amount(1.5, AmountUnit.mL, Resolution.TwoDecimals)) };
             sample.Add(operations);
             var result = new ToutatisResult { Type = ResultType.SampleAnalysis, Date = DateTime.Now, User = new User("Alice"), ApplicationName = applicationName, ApplicationId = 1 };
             result.AnalysisResults.Add(sample);
