@@ -229,7 +229,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
             switch (buttonState)
             {
                 case ButtonState.Home:
-                    OnNavigationRequested(NavigationMode.Back, NavigationProfile.Standard);
+                    OnNavigationRequested(NavigationMode.Forward, NavigationProfile.None);
                     break;
 
                 case ButtonState.Right | ButtonState.Down:

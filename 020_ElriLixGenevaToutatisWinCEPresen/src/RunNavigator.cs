@@ -73,7 +73,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
             }
 
             // Shortcut to home (from alarms during calibration)
-            if (args.Profile == NavigationProfile.None && args.Mode == NavigationMode.Forward)
+            if (args.Profile == NavigationProfile.None && (args.Mode == NavigationMode.Forward || args.Mode == NavigationMode.Back))
             {
                 if (Context.CurrentPresenter.Id == PresentableId.Run_Launch || Context.CurrentPresenter.Id == PresentableId.SystemSettings_Security_PasswordChecker)
                 {
@@ -102,15 +102,15 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
             {
                 return Context.Factory.GetPresenter(PresentableId.CalibrationVolumeApplicationSelection);
             }
-            else if (args.Profile == NavigationProfile.RunSampleTypeId)
+            else if (args.Profile == NavigationProfile.GoToSameView)
             {
                 return Context.Factory.GetPresenter(PresentableId.Run_SampleName);
             }
-            else if (args.Profile == NavigationProfile.RunOperatorTypeId)
+            else if (args.Profile == NavigationProfile.GoToOperatorChoiceListViewOnSort)
             {
                 return Context.Factory.GetPresenter(PresentableId.Run_OperatorId);
             }
-            else if (args.Profile == NavigationProfile.RunInformation)
+            else if (args.Profile == NavigationProfile.GoToMachineInformationViewOnSort)
             {
                 return Context.Factory.GetPresenter(PresentableId.Run_Information);
             }

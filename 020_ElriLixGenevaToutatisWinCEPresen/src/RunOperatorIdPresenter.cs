@@ -48,7 +48,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                                                                                          if(state == ButtonState.ManageButton)
                                                                                              SetUserChoice(UserChoice.Select);
                                                                                          else
-                                                                                             OnNavigationRequested(NavigationMode.GoBack, NavigationProfile.None);
+                                                                                             OnNavigationRequested(NavigationMode.Forward, NavigationProfile.None);
                                                                                      });
 
             for (int i = 0; i < _users.Count;  i++)
@@ -71,10 +71,10 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                 case ButtonState.Accept:
                     _settingsProvider.CurrentSettings.SelectedUser = _users[View.ChoiceSelected];
                     _settingsProvider.Save();
-                    OnNavigationRequested(NavigationMode.GoBack, NavigationProfile.None);
+                    OnNavigationRequested(NavigationMode.Forward, NavigationProfile.None);
                     break;
                 case ButtonState.Home:
-                    OnNavigationRequested(NavigationMode.GoBack, NavigationProfile.None);
+                    OnNavigationRequested(NavigationMode.Forward, NavigationProfile.None);
                     break;
                 case ButtonState.ManageButton:
                     SetUserChoice(UserChoice.Select);

@@ -68,7 +68,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
             switch (buttonState)
             {
                 case ButtonState.Cancel:
-                    OnNavigationRequested(NavigationMode.GoBack);
+                    OnNavigationRequested(NavigationMode.Forward);
                     break;
 
                 case ButtonState.Ok:
@@ -82,7 +82,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                     else
                     {   
                         _context.Solution.Name = View.Value;
-                        OnNavigationRequested(NavigationMode.GoBack);
+                        OnNavigationRequested(NavigationMode.Forward);
                     }
                     
                     break;

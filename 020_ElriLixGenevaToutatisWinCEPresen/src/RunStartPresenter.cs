@@ -235,7 +235,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                 case NavigationProfile.None:
                     backButton = ButtonState.Unavailable;
                     break;
-                case NavigationProfile.Application:
+                case NavigationProfile.RunStart:
                     backButton = _cellOverflowed ? ButtonState.Unavailable : ButtonState.Selectable;
                     break;
                 default:
@@ -259,7 +259,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                 case ButtonState.Selected:
                 case ButtonState.Selectable:
                     this._context.SampleAnalysisType = View.SampleAnalysisType;
-                    if (Profile == NavigationProfile.Application)
+                    if (Profile == NavigationProfile.RunStart)
                     {
                         _startSelected = true;
                         SetUserChoice(UserChoice.Start);
@@ -308,7 +308,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                     return true;
 
                 case ExternalCommandType.StartMeasurement:
-                    ControlItemSelectedHandler(this, new ControlItemSelectedEventArgs(NavigationProfile.Application, 0));
+                    ControlItemSelectedHandler(this, new ControlItemSelectedEventArgs(NavigationProfile.RunStart, 0));
                     ProcessButtonSelected(ButtonState.Selectable);
                     return true;
 
