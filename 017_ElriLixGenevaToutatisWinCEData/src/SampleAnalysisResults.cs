@@ -25,6 +25,18 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Data
         public bool Rejected { get; set; }
 
         /// <summary>
+        /// Gets the temperature of the sample: that of its first operation that measured one, else unknown (NaN).
+        /// </summary>
+        public Celsius Temperature
+        {
+            get
+            {
+                var measured = this.FirstOrDefault(operations => !double.IsNaN(operations.Temperature.Value));
+                return measured != null ? measured.Temperature : new Celsius(double.NaN);
+            }
+        }
+
+        /// <summary>
         /// Gets how long the sample's operations lasted.
         /// </summary>
         public Duration Duration
