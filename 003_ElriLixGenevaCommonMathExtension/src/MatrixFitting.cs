@@ -31,6 +31,22 @@ namespace ElriLix.Geneva.Common.MathExtension
         }
 
         /// <summary>
+        /// Gets the value at line I, column J (0 outside the bounds).
+        /// </summary>
+        public double GetArray(int I, int J)
+        {
+            return this[I, J];
+        }
+
+        /// <summary>
+        /// Sets the value at line I, column J (nothing outside the bounds).
+        /// </summary>
+        public void SetArray(int I, int J, double Value)
+        {
+            this[I, J] = Value;
+        }
+
+        /// <summary>
         /// Makes this matrix a copy of the lines FirstLine to LastLine of MSrc.
         /// </summary>
         public void CopyFrom(Matrix MSrc, int FirstLine, int LastLine)
