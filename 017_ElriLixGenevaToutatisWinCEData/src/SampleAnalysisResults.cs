@@ -54,6 +54,30 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Data
         }
 
         /// <summary>
+        /// Creates a copy whose operation results can be changed without changing these (the solution, titrants and curves are shared).
+        /// </summary>
+        public object Clone()
+        {
+            var clone = new SampleAnalysisResults { DatabaseId = DatabaseId, Solution = Solution, Rejected = Rejected };
+            foreach (var operations in this)
+            {
+                var operationsClone = new SampleOperationResults
+                                          {
+                                              DatabaseId = operations.DatabaseId,
+                                              Date = operations.Date,
+                                              ElectrodeName = operations.ElectrodeName,
+                                              Titrant = operations.Titrant,
+                                              Curve = operations.Curve,
+                                              SecondaryCurve = operations.SecondaryCurve
+                                          };
+                operationsClone.AddRange(operations.Select(result => (OperationResult)result.Clone()));
+                clone.Add(operationsClone);
+            }
+
+            return clone;
+        }
+
+        /// <summary>
         /// Gives the text that shows this result where it serves as a blank: its blank volume.
         /// </summary>
         public string ToBlankDisplay()
