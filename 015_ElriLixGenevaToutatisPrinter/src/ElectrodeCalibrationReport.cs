@@ -116,7 +116,7 @@ namespace ElriLix.Geneva.Toutatis.Printer
 					.Append(" - ").Append(" ");
 				descriptionResult.Append(Resources.Duration).Append(": ").Append(operationResult.MeasurementResult.Duration).Append(Environment.NewLine);
 
-				if ((operationResult.Alarms != ResultAlarms.NoAlarm))
+				if ((operationResult.Alarms != ResultAlarms.None))
 				{
 					descriptionResult.Append(operationResult.Alarms.GetLocalizedValues()).Append(Environment.NewLine);
 				}

@@ -18,7 +18,7 @@ namespace ElriLix.Geneva.Toutatis.Printer
 			return builder;
 		}
 
-		public static StringBuilder AppendLineKeyValues(this StringBuilder builder, string key, IEnumerable<object> values)
+		public static StringBuilder AppendLineKeyValues(this StringBuilder builder, string key, params object[] values)
 		{
 			bool isFirst = true;
 			StringBuilder valueString = new StringBuilder();

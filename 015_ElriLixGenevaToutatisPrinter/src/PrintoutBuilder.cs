@@ -326,7 +326,7 @@ namespace ElriLix.Geneva.Toutatis.Printer
             table.Columns.Add(Resources.Date);
             table.Columns.Add(Resources.Time);
 
-            if (electrodeDescription.ParameterId == ParameterId.Conductometry)
+            if (electrodeDescription.ParameterId == ParameterId.Conductivity)
             {
                 table.Columns.Add(Resources.CellConstant);
                 table.Columns.Add(" ");
@@ -351,7 +351,7 @@ namespace ElriLix.Geneva.Toutatis.Printer
                 values[0] = i.ToString(CultureInfo.InvariantCulture);
                 values[1] = calibration.CalibrationDate.ToShortDateString();
                 values[2] = calibration.CalibrationDate.TimeOfDay;
-                if (electrodeDescription.ParameterId == ParameterId.Conductometry)
+                if (electrodeDescription.ParameterId == ParameterId.Conductivity)
                 {
                     var conductivityCalibrationHistory = calibration as ConductivityHistory;
                     if (conductivityCalibrationHistory != null)
@@ -428,7 +428,7 @@ namespace ElriLix.Geneva.Toutatis.Printer
             var table = new DataTable();
             table.Columns.Add(Resources.Number);
             table.Columns.Add(Resources.Date);
-            table.Columns.Add(resultType == ResultType.Gran || resultType == ResultType.SweepEndPoints
+            table.Columns.Add(resultType == ResultType.QC || resultType == ResultType.TitrantCalibration
                                   ? Resources.StandardName
                                   : Resources.SampleName);
             
@@ -516,7 +516,7 @@ namespace ElriLix.Geneva.Toutatis.Printer
                                 case ConductivityTemperatureCompensationType.NaturalWater25C:
                                     values[4] = Resources.Temp25C;
                                     break;
-                                case ConductivityTemperatureCompensationType.NaturalWaterEnDIN27888_20C:
+                                case ConductivityTemperatureCompensationType.NaturalWaterGermanDrinkingWaterRegulation20C:
                                     values[4] = Resources.Temp20C;
                                     break;
                                 case ConductivityTemperatureCompensationType.None:
@@ -689,7 +689,7 @@ namespace ElriLix.Geneva.Toutatis.Printer
             });
 
             StringHelper.Clear(sb);
-            string current = result.Type == ResultType.Gran || result.Type == ResultType.SweepEndPoints
+            string current = result.Type == ResultType.QC || result.Type == ResultType.TitrantCalibration
                                  ? Resources.Standard
                                  : Resources.DetailSample;
 
@@ -711,7 +711,7 @@ namespace ElriLix.Geneva.Toutatis.Printer
 
             StringHelper.Clear(sb);
             sb.Append(Resources.Titrant.PadRight(15)).Append(": ");
-            if (result.Type == ResultType.Gran)
+            if (result.Type == ResultType.QC)
             {
                 SampleOperationResults titrant =
                     result.AnalysisResults.Final.FirstOrDefault(
@@ -798,7 +798,7 @@ namespace ElriLix.Geneva.Toutatis.Printer
                                                                          operationResult.Result.UnitDescription);
                             string relativeDeviation =
                                 ResolutionHelper.ToString(operationResult.RelativeStandardDeviation.Value,
-                                                          Resolution.Normal, "%");
+                                                          Resolution.TwoDecimals, "%");
                             // Write StandardDeviation and RelativeStandardDeviation
                             sb.Append("    ").
                                 AppendLine(string.Format("{0}{1}", Resources.DetailStandardDeviation, deviation));
@@ -818,7 +818,7 @@ namespace ElriLix.Geneva.Toutatis.Printer
                             }
 
                             // If an equivalence point occurs print its name@volume since it reflects the result
-                            if (_instrumentType == InstrumentType.AutomaticTitrator)
+                            if (_instrumentType == InstrumentType.AT)
                             {
                                 var equivalencePointResult = operationResult as EquivalencePointResult;
                                 if (equivalencePointResult != null)
@@ -826,12 +826,12 @@ namespace ElriLix.Geneva.Toutatis.Printer
                                     EquivalencePoint equivalencePoint = equivalencePointResult.EquivalencePoint;
                                     if (equivalencePoint != null)
                                     {
-                                        if (equivalencePoint.Status != EquivalencePoint.States.EPNotFound)
+                                        if (equivalencePoint.Status != EquivalencePoint.States.NotDetected)
                                         {
                                             sb.Append("    ").Append(Resources.DetailEP).Append(": ").Append(
                                                 equivalencePoint.Ordinate).Append(" - ").Append(
                                                     equivalencePoint.Volume).Append(" - ").Append(equivalencePoint.Time).Append(" - ").AppendLine(operationResult.Temperature.ToString(temperatureUnit));
-                                            if (equivalencePoint.Status != EquivalencePoint.States.Ok)
+                                            if (equivalencePoint.Status != EquivalencePoint.States.Accepted)
                                             {
                                                 sb.Append("    ").Append("    ").Append(Resources.DetailStatus).AppendLine(
                                                     EnumHelper.GetDescription(equivalencePoint.Status));
@@ -893,7 +893,7 @@ namespace ElriLix.Geneva.Toutatis.Printer
                                     sb.Append("    ").Append(Resources.CompensationType).Append(
                                         Resources.NaturalWater25C).Append(Environment.NewLine);
                                     break;
-                                case ConductivityTemperatureCompensationType.NaturalWaterEnDIN27888_20C:
+                                case ConductivityTemperatureCompensationType.NaturalWaterGermanDrinkingWaterRegulation20C:
                                     sb.Append("    ").Append(Resources.MeasuredTemp).
                                         Append(operationResult.Temperature.ToString(_temperatureUnit)).Append(
                                             Environment.NewLine);
@@ -911,7 +911,7 @@ namespace ElriLix.Geneva.Toutatis.Printer
 
 
                         // add alarms if we have any
-                        if (operationResult.Alarms != ResultAlarms.NoAlarms)
+                        if (operationResult.Alarms != ResultAlarms.None)
                         {
                             sb.Append("    ").Append(Resources.DetailAlarms).Append(operationResult.Alarms.GetLocalizedValues()).Append(Environment.NewLine);
                         }
@@ -961,7 +961,7 @@ namespace ElriLix.Geneva.Toutatis.Printer
 
 
             // Result of the test all volume tested
-            string testStatus = result._syringeTestVolumeResults.Any(item => item.TestStatus == TestStatus.Rejected)
+            string testStatus = result._syringeTestVolumeResults.Any(item => item.TestStatus == TestStatus.Failed)
                                     ? Resources.SyringeResultFail
                                     : Resources.SyringeResultPass;
             DateTime lastVolumeTestedDateTime = result._syringeTestVolumeResults.Max(item => item.DateTime);
@@ -993,7 +993,7 @@ namespace ElriLix.Geneva.Toutatis.Printer
                 double valueSyringe = burette.GetSyringeSize(syringeTestConfigurationProvider.CurrentSettings.SyringeSelected);
                 switch (syringeTestConfigurationProvider.CurrentSettings.VolumeUnit)
                 {
-                    case SyringeVolumeUnit.Percentage:
+                    case SyringeVolumeUnit.Percent:
                         sb.Append(Environment.NewLine).AppendKeyValue(Resources.DetailFinal,
                                                                       string.Format("{0} {1}",
                                                                                     (volume.CurrentVolume / valueSyringe * 100),
@@ -1001,7 +1001,7 @@ namespace ElriLix.Geneva.Toutatis.Printer
                             AppendLineKeyValue(Resources.StautsWithSpace,
                                                volume.TestStatus);
                         break;
-                    case SyringeVolumeUnit.Volume:
+                    case SyringeVolumeUnit.mL:
                         sb.Append(Environment.NewLine).AppendKeyValue(Resources.DetailFinal,
                                                                       string.Format("{0} {1}", volume.CurrentVolume,
                                                                                     EnumHelper.GetDescription(

@@ -168,12 +168,12 @@ namespace ElriLix.Geneva.Toutatis.Printer
                                             stringBuilder1.AppendLine(string.Format("{0} ({1})", Resources.MeasuredTemp, result.Temperature.ToString(_temperatureUnit)));
                                             break;
 
-                                        case Common.Data.ConductivityTemperatureCompensationType.Temp25:
+                                        case Common.Data.ConductivityTemperatureCompensationType.NaturalWater25C:
                                             stringBuilder1.AppendLine(string.Format("{0} ({1} {2})", Resources.Temp, result.Name, Resources.Temp25C));
                                             stringBuilder1.AppendLine(string.Format("{0} ({1})", Resources.MeasuredTemp, result.Temperature.ToString(_temperatureUnit)));
                                             break;
 
-                                        case Common.Data.ConductivityTemperatureCompensationType.Temp20:
+                                        case Common.Data.ConductivityTemperatureCompensationType.NaturalWaterGermanDrinkingWaterRegulation20C:
                                             stringBuilder1.AppendLine(string.Format("{0} ({1} {2})", Resources.Temp, result.Name, Resources.Temp20C));
                                             stringBuilder1.AppendLine(string.Format("{0} ({1})", Resources.MeasuredTemp, result.Temperature.ToString(_temperatureUnit)));
                                             break;
@@ -201,7 +201,7 @@ namespace ElriLix.Geneva.Toutatis.Printer
                             images = avgImage.CreateGraph(operationResult, Resources.ReplicateCurve + counter.ToString(System.Globalization.CultureInfo.InvariantCulture), _printMeasurementCurve, _printDerivativeCurve, InstrumentType);
                         }
 
-                        if (InstrumentType == InstrumentType.Potentiometric)
+                        if (InstrumentType == InstrumentType.AT)
                         {
                             allTogetherInOneBuilderTimings.Append(stringBuilder);
                         }
@@ -263,7 +263,7 @@ namespace ElriLix.Geneva.Toutatis.Printer
                         if (!result.Hide)
                         {
                             var standardDeviation = ResolutionHelper.ToString(result.StandardDeviation.Value, result.Result.Resolution, result.Result.UnitDescription);
-                            var standardDeviationRelative = ResolutionHelper.ToString(result.RelativeStandardDeviation.Value, Resolution.Round, "%");
+                            var standardDeviationRelative = ResolutionHelper.ToString(result.RelativeStandardDeviation.Value, Resolution.TwoDecimals, "%");
                             _ = stringBuilder.AppendLineKeyValue(result.Name, result.Result).Append("    ")
                                 .AppendKeyValue(Resources.StandardDeviation, standardDeviation).Append(" - ")
                                 .AppendLineKeyValue(Resources.RelativeStandardDeviation, standardDeviationRelative);

@@ -113,15 +113,15 @@ namespace ElriLix.Geneva.Toutatis.Printer
 						}
 						descriptionBuilder.Append(sampleOperationResult.Date.ToShortDateString()).Append(" - ").AppendLine(sampleOperationResult.Date.ToString(Resources.TimeFormat, CultureInfo.InvariantCulture))
 							.AppendLineKeyValue(Resources.Amount, sampleAnalysisResult.Solution.Amount);
-						if (base.InstrumentType == InstrumentType.Potentiometric)
+						if (base.InstrumentType == InstrumentType.AT)
 						{
 							double initialOrdinate = sampleOperationResult.Curve.Ordinates.ElementAt(0);
 							switch (sampleOperationResult.Curve.OrdinateType)
 							{
-							case CurveOrdinateType.PH:
+							case CurveOrdinateType.pH:
 								descriptionBuilder.AppendLineKeyValue(Resources.Initial, new pH(initialOrdinate));
 								break;
-							case CurveOrdinateType.Mv:
+							case CurveOrdinateType.Potential:
 								descriptionBuilder.AppendLineKeyValue(Resources.Initial, new Voltage(initialOrdinate));
 								break;
 							}
@@ -175,7 +175,7 @@ namespace ElriLix.Geneva.Toutatis.Printer
 					{
 						double standardDeviationValue = operationResult.StandardDeviation.Value;
 						string standardDeviationString = ResolutionHelper.ToString(standardDeviationValue, operationResult.Result.Resolution, operationResult.Result.UnitDescription);
-						string relativeStandardDeviationString = ResolutionHelper.ToString(operationResult.RelativeStandardDeviation.Value, Resolution.Digits4, "%");
+						string relativeStandardDeviationString = ResolutionHelper.ToString(operationResult.RelativeStandardDeviation.Value, Resolution.FourDecimals, "%");
 						finalResultBuilder.AppendLineKeyValue(operationResult.Name, operationResult.Result).Append("    ").AppendKeyValue(Resources.StandardDeviation, standardDeviationString)
 							.Append(" - ")
 							.AppendLineKeyValue(Resources.RelativeStandardDeviation, relativeStandardDeviationString);
@@ -219,7 +219,7 @@ namespace ElriLix.Geneva.Toutatis.Printer
 			List<int> additionNumbers = new List<int>();
 			foreach (EquivalencePointResult equivalencePointResult in sampleOperationResult.OfType<EquivalencePointResult>())
 			{
-				if (base.InstrumentType == InstrumentType.Potentiometric && equivalencePointResult.EquivalencePoint.Status != 0)
+				if (base.InstrumentType == InstrumentType.AT && equivalencePointResult.EquivalencePoint.Status != 0)
 				{
 					AddEquivalencePointDescription(titrationDescriptionBuilder, equivalencePointResult, additionNumbers);
 				}

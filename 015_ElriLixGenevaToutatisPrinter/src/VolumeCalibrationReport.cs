@@ -139,7 +139,7 @@ namespace ElriLix.Geneva.Toutatis.Printer
 					case CurveOrdinateType.pH:
 						descriptionResult.AppendLineKeyValue(Resources.Initial, new pH(initialValue));
 						break;
-					case CurveOrdinateType.ORP:
+					case CurveOrdinateType.Potential:
 						descriptionResult.AppendLineKeyValue(Resources.Initial, new Voltage(initialValue));
 						break;
 				}
@@ -151,7 +151,7 @@ namespace ElriLix.Geneva.Toutatis.Printer
 				{
 					counterEquivalencePoint++;
 					var printerGraphic = new PrinterGraphic();
-					chartFullPath = printerGraphic.CreateGraph(sampleOperationResultUnderAnalyse, Resources.ReplicateCurve + counterEquivalencePoint.ToString(CultureInfo.InvariantCulture), _printMeasurementCurve,_printDerivativeCurve, InstrumentType.Volume);
+					chartFullPath = printerGraphic.CreateGraph(sampleOperationResultUnderAnalyse, Resources.ReplicateCurve + counterEquivalencePoint.ToString(CultureInfo.InvariantCulture), _printMeasurementCurve,_printDerivativeCurve, InstrumentType.KF);
 				}
 
 				PrintoutContent.Description.Add(new PrintDataContent
@@ -192,14 +192,14 @@ namespace ElriLix.Geneva.Toutatis.Printer
 						continue;
 					}
 					var sValueStandardDeviation = ResolutionHelper.ToString((Double)sampleOperationResult.StandardDeviation, sampleOperationResult.Result.Resolution, sampleOperationResult.Result.UnitDescription);
-					var sValueRelativeStandardDeviation = ResolutionHelper.ToString((Double)sampleOperationResult.RelativeStandardDeviation, Resolution.r2, "%");
+					var sValueRelativeStandardDeviation = ResolutionHelper.ToString((Double)sampleOperationResult.RelativeStandardDeviation, Resolution.TwoDecimals, "%");
 
 					stringBuilder.AppendLineKeyValue((sampleOperationResult).Name, sampleOperationResult.Result)
 						.Append("    ")
 						.AppendKeyValue(Resources.StandardDeviation, sValueStandardDeviation).Append(" - ")
 						.AppendLineKeyValue(Resources.RelativeStandardDeviation, sValueRelativeStandardDeviation);
 
-					if (sampleOperationResult.Alarms != ResultAlarms.NoAlarm)
+					if (sampleOperationResult.Alarms != ResultAlarms.None)
 					{
 						stringBuilder.Append("    ").Append(sampleOperationResult.Alarms.GetLocalizedValues()).Append(Environment.NewLine);
 					}
@@ -240,7 +240,7 @@ namespace ElriLix.Geneva.Toutatis.Printer
 				.Append(Environment.NewLine)
 				.Append(volumeResult);
 
-			if (volumeResult.Alarms != ResultAlarms.NoAlarm)
+			if (volumeResult.Alarms != ResultAlarms.None)
 			{
 				calibrationResultContent
 					.Append(" ").Append(" - ").Append(" ")

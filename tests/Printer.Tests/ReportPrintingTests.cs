@@ -1,0 +1,95 @@
+using System;
+using System.IO;
+using System.Text;
+using ElriLix.Geneva.Common.Data;
+using ElriLix.Geneva.Toutatis.Printer;
+using ElriLix.Geneva.Toutatis.WinCE.Data;
+using Xunit;
+
+namespace Printer.Tests
+{
+    /// <summary>
+    /// Prints reports of result objects through ToutatisPrinter and reads what reached the printer stand-in.
+    /// </summary>
+    public class ReportPrintingTests : IDisposable
+    {
+        private readonly string _output = Path.Combine(Path.GetTempPath(), "Printer.Tests." + Guid.NewGuid().ToString("N") + ".txt");
+        private readonly ToutatisPrinter _printer;
+
+        public ReportPrintingTests()
+        {
+            Environment.SetEnvironmentVariable("SII_PRINTER_OUTPUT", _output);
+            _printer = new ToutatisPrinter(new SystemSettings(), new FakeModelParameters(), new FakeResultsRepository());
+        }
+
+        public void Dispose()
+        {
+            File.Delete(_output);
+        }
+
+        private string Printed
+        {
+            get { return File.Exists(_output) ? Encoding.GetEncoding(28591).GetString(File.ReadAllBytes(_output)) : string.Empty; }
+        }
+
+        [Fact]
+        public void PrintsTheSampleAnalysisWithItsApplicationOperatorAndResults()
+        {
+            var date = new DateTime(2024, 3, 5, 14, 30, 0);
+            var operation = new SampleOperationResults { Date = date, ElectrodeName = "pH probe 1" };
+            operation.Add(new MeasurementResult("pH", new pH(7.02), new Celsius(22.5), new Duration(30, DurationUnit.s)));
+            var analysis = new SampleAnalysisResults { Solution = new Sample("Tap water", new Amount(50, AmountUnit.mL)) };
+            analysis.Add(operation);
+            var result = new ToutatisResult { Type = ResultType.SampleAnalysis, ApplicationName = "Water pH", User = new User("Anna"), Date = date };
+            result.AnalysisResults.Final = analysis;
+
+            Assert.Equal(ToutatisPrinter.PrintState.PrintSuccess, _printer.PrintSampleAnalysis(result));
+
+            string printed = Printed;
+            Assert.Contains("\u001BE\u001Bw\u00FF" + "AnalysisReport" + "\u001BF\u001Bw\0", printed);
+            Assert.Contains("Fake ModelName - ", printed);
+            Assert.Contains("ApplicationName: Water pH", printed);
+            Assert.Contains("Operator: Anna", printed);
+            Assert.Contains("Probe: pH probe 1", printed);
+            Assert.Contains("Tap water", printed);
+            Assert.Contains("pH:  " + new pH(7.02), printed);
+            Assert.EndsWith(Environment.NewLine + Environment.NewLine + Environment.NewLine, printed);
+        }
+
+        [Theory]
+        [InlineData(false, "Accepted")]
+        [InlineData(true, "Rejected")]
+        public void PrintsTheElectrodeCalibrationWithEachBufferAndItsVerdict(bool rejected, string verdict)
+        {
+            var date = new DateTime(2024, 3, 5, 9, 0, 0);
+            var calibration = new ElectrodeCalibrationResult<SpecificElectrodeCalibrationResult>(new pHElectrodeCalibrationResult(new pHSlope(-58.5), 3.2, date));
+            foreach (double buffer in new[] { 4.01, 7.0 })
+            {
+                var measurement = new MeasurementResult("pH", new pH(buffer), new Voltage(177 - 59 * (buffer - 4.01)), new Celsius(25), new Duration(40, DurationUnit.s));
+                calibration.OperationResults.Add(new ElectrodeOperationResult(measurement, date) { SolutionName = "Buffer " + buffer });
+            }
+            var result = new ToutatisResult { Type = ResultType.ElectrodeCalibration, ApplicationName = "pH calibration", User = new User("Anna"), Date = date };
+            result.ElectrodeCalibrations.Final = calibration;
+
+            Assert.Equal(ToutatisPrinter.PrintState.PrintSuccess, _printer.PrintElectrodeCalibrationAnalysis(result, null, rejected));
+
+            string printed = Printed;
+            Assert.Contains("ElectrodeCalibrationReport", printed);
+            Assert.Contains("ApplicationName: pH calibration", printed);
+            Assert.Contains("1 #  Buffer 4.01", printed);
+            Assert.Contains("2 #  Buffer 7", printed);
+            Assert.Contains("Buffer Counter = 2", printed);
+            Assert.Contains(verdict, printed);
+            Assert.Equal(rejected, printed.Contains("CurrentCalibrationDataUsed"));
+        }
+
+        [Fact]
+        public void PrintsNothingForAResultOfAnotherKindThanTheReport()
+        {
+            var result = new ToutatisResult { Type = ResultType.SampleAnalysis };
+
+            Assert.Equal(ToutatisPrinter.PrintState.PrintError, _printer.PrintElectrodeCalibrationAnalysis(result, null, false));
+            Assert.Equal(string.Empty, Printed);
+        }
+    }
+}
