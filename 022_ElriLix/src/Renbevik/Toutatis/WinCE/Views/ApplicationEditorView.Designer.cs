@@ -61,11 +61,11 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
             // descriptionBox
             // 
             this.descriptionBox.BackColor = System.Drawing.Color.Transparent;
-            this.descriptionBox.BorderThickness = 1D;
+            this.descriptionBox.BorderThickness = 1;
             this.descriptionBox.CornerRadius = 8;
             this.descriptionBox.ImageTextRelation = ImageTextRelation.ImageNearText;
             resources.ApplyResources(this.descriptionBox, "descriptionBox");
-            this.descriptionBox.MarginThickness = 0D;
+            this.descriptionBox.MarginThickness = 0;
             this.descriptionBox.Name = "descriptionBox";
             this.descriptionBox.TextFont = ToutatisFont.Medium;
             // 

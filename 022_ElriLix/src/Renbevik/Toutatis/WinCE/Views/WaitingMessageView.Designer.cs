@@ -43,7 +43,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
             // WaitingMessage
             // 
             this.WaitingMessage.BackColor = System.Drawing.Color.Transparent;
-            this.WaitingMessage.BorderThickness = 5D;
+            this.WaitingMessage.BorderThickness = 5;
             this.WaitingMessage.CornerRadius = 10;
             this.WaitingMessage.ImageTextRelation = ImageTextRelation.ImageNearText;
             resources.ApplyResources(this.WaitingMessage, "WaitingMessage");
