@@ -147,9 +147,9 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Data
 
         public User SelectedUser { get; set; }
 
-        public long TotalNumberOfAnalysis { get; private set; }
+        public long TotalNumberOfAnalysis { get; set; }
 
-        public long NumberOfAnalysisSinceLastService { get; private set; }
+        public long NumberOfAnalysisSinceLastService { get; set; }
 
         public int CurrentStirring { get; set; }
 

@@ -25,7 +25,6 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
 		public ServiceMainPresenter(IServiceMainView view, ToutatisInstrument instrument)
 			:base(view, instrument)
 		{
-		    var test = new TestResults();
             Persistant = true;
 		}
 		#endregion

@@ -1,0 +1,106 @@
+using System;
+using System.Reflection;
+using System.Windows.Forms;
+using ElriLix.Geneva.Toutatis.WinCE.Data;
+using ElriLix.Geneva.Toutatis.WinCE.Presenters;
+using ElriLix.Geneva.Toutatis.WinCE.Views;
+using ElriLix.Geneva.WinCE.Tools;
+using Ninject;
+
+namespace Presenters.Tests
+{
+    /// <summary>
+    /// The instrument program as its Main builds it off the device: the Ninject kernel of Program (simulation
+    /// bindings: fake drivers and repositories), the settings loaded, then the home navigation on the main view.
+    /// Drives the views as a user does: a tap on a tile, the soft keys (F1, F3) and the Home key.
+    /// </summary>
+    internal sealed class InstrumentProgram : IDisposable
+    {
+        private const BindingFlags Private = BindingFlags.NonPublic | BindingFlags.Instance;
+
+        private readonly NavigationManager _navigation;
+
+        public InstrumentProgram(Action<IKernel> rebind = null)
+        {
+            Type program = Assembly.Load("Toutatis").GetType("ElriLix.Geneva.Toutatis.WinCE.Program", true);
+            Messenger.Reset();
+            Kernel = (IKernel)program.GetMethod("ConfigureDependencyInjectionContainer", BindingFlags.NonPublic | BindingFlags.Static)
+                .Invoke(null, new object[] { true });
+            program.GetField("_logger", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, Kernel.Get<ILogger>());
+            if (rebind != null)
+            {
+                rebind(Kernel);
+            }
+
+            Kernel.Get<ISystemSettingsProvider>().Load();
+            _navigation = Kernel.Get<NavigationManager>();
+            _navigation.Initialize(false);
+            Pump();
+        }
+
+        public IKernel Kernel { get; private set; }
+
+        /// <summary>The presenter on screen.</summary>
+        public IPresentable Current
+        {
+            get
+            {
+                object context = typeof(NavigationManager).GetField("_context", Private).GetValue(_navigation);
+                return (IPresentable)context.GetType().GetProperty("CurrentPresenter").GetValue(context, null);
+            }
+        }
+
+        /// <summary>The view of the presenter on screen.</summary>
+        public IView View
+        {
+            get { return Current.BaseView; }
+        }
+
+        /// <summary>Taps the tile held in the given field of the view on screen.</summary>
+        public void Tap(string tileField)
+        {
+            var tile = (Control)FindField(View.GetType(), tileField).GetValue(View);
+            typeof(Control).GetMethod("OnClick", Private).Invoke(tile, new object[] { EventArgs.Empty });
+            Pump();
+        }
+
+        /// <summary>Presses a key of the instrument (F1/F3: left/right soft key, Home).</summary>
+        public void Press(Keys key)
+        {
+            MethodInfo processCmdKey = View.GetType().GetMethod("ProcessCmdKey", Private, null,
+                new[] { typeof(Message).MakeByRefType(), typeof(Keys) }, null);
+            processCmdKey.Invoke(View, new object[] { new Message(), key });
+            Pump();
+        }
+
+        /// <summary>Runs the messages that the presenters posted to the user interface.</summary>
+        public static void Pump()
+        {
+            for (int i = 0; i < 5; i++)
+            {
+                Application.DoEvents();
+            }
+        }
+
+        public void Dispose()
+        {
+            _navigation.Terminate();
+            Pump();
+            Kernel.Dispose();
+        }
+
+        private static FieldInfo FindField(Type type, string name)
+        {
+            for (; type != null; type = type.BaseType)
+            {
+                FieldInfo field = type.GetField(name, Private);
+                if (field != null)
+                {
+                    return field;
+                }
+            }
+
+            throw new MissingFieldException(name);
+        }
+    }
+}

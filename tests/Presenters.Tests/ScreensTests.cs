@@ -1,0 +1,135 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using ElriLix.Geneva.Common.Data;
+using ElriLix.Geneva.Toutatis.WinCE.Data;
+using ElriLix.Geneva.Toutatis.WinCE.Presenters;
+using ElriLix.Geneva.Toutatis.WinCE.Views;
+using ElriLix.Geneva.WinCE.Tools;
+using Ninject;
+using Xunit;
+
+namespace Presenters.Tests
+{
+    /// <summary>
+    /// The jobs of the main menu, the data log and the settings, done on the program's own screens.
+    /// </summary>
+    public class ScreensTests
+    {
+        [Fact]
+        public void MainMenuOpensTheDataLogFilterAndHomeComesBack()
+        {
+            using (var program = new InstrumentProgram())
+            {
+                Assert.IsType<MainPresenter>(program.Current);
+
+                program.Tap("tileDataLog");
+                Assert.IsType<DataLogPresenter>(program.Current);
+
+                program.Press(Keys.F3);
+                Assert.IsType<DataLogFilterViewPresenter>(program.Current);
+
+                program.Press(Keys.Home);
+                Assert.IsType<MainPresenter>(program.Current);
+            }
+        }
+
+        [Fact]
+        public void AutoShutoffTimeChangedIsSavedAndTheSettingsMenuComesBack()
+        {
+            using (var program = new InstrumentProgram())
+            {
+                program.Tap("tileSettings");
+                program.Tap("tileAutoShutoff");
+                var time = new TimeSpan(21, 45, 0);
+                ((ISystemAutoShutoffView)program.View).TimeOfDay = time;
+
+                program.Press(Keys.F3);
+
+                Assert.IsType<SettingsPresenter>(program.Current);
+                var settings = program.Kernel.Get<ISystemSettingsProvider>();
+                settings.Load();
+                Assert.Equal(time.Ticks, settings.CurrentSettings.AutoShutoffTimeTicks);
+            }
+        }
+
+        [Fact]
+        public void SecurityAsksThePasswordRefusesAWrongOneAndOpensOnTheRightOne()
+        {
+            using (var program = new InstrumentProgram())
+            {
+                program.Tap("tileSettings");
+                program.Tap("tileSecurity");
+                Assert.IsType<SystemSecurityPasswordCheckerPresenter>(program.Current);
+                int password = program.Kernel.Get<ISystemSettingsProvider>().CurrentSettings.SecurityPassword;
+
+                ((IPasswordInputView)program.View).Value = password + 1;
+                program.Press(Keys.F3);
+                Assert.IsType<SystemSecurityPasswordCheckerPresenter>(program.Current);
+                Assert.True(program.View.IsBlockingMessageBoxDisplayed);
+
+                program.Press(Keys.F3);
+                ((IPasswordInputView)program.View).Value = password;
+                program.Press(Keys.F3);
+                Assert.IsType<SystemSecurityPresenter>(program.Current);
+            }
+        }
+
+        [Fact]
+        public void ApplicationEditedIsSavedInTheDatabase()
+        {
+            string database = Path.Combine(PathParameters.ToutatisDatabaseFolder, PathParameters.ToutatisDatabaseFileName);
+            if (File.Exists(database))
+            {
+                File.Delete(database);
+            }
+
+            Assert.True(new DatabaseVersionManager(new NullLogger()).UpdateDatabaseToLastVersion());
+            var application = new ToutatisApplication { Name = "Acidity" };
+            application.Methods.Add(new AgitationMethod { Name = "Stir", ActiveOnSampleAnalysis = true, Time = new Duration(5, DurationUnit.s) });
+            new ApplicationsSqlDataAccess(new NullLogger()).Save(application);
+
+            // The applications repository of the instrument, as Program binds it on the device.
+            using (var program = new InstrumentProgram(kernel => kernel.Rebind<IApplicationsRepository>().To<ApplicationsCacheAccess>()
+                .InSingletonScope().WithConstructorArgument("repository", kernel.Get<ApplicationsSqlDataAccess>())))
+            {
+                // The main menu tells that the application was brought to the current data model.
+                Assert.True(program.View.IsBlockingMessageBoxDisplayed);
+                program.Press(Keys.F3);
+                program.Tap("tileSettings");
+                program.Tap("tileApplications");
+                Assert.IsType<ApplicationSettingsActionPresenter>(program.Current);
+
+                ((IListBoxSelectionView)program.View).ChoiceSelected = 0;
+                program.Press(Keys.F3);
+                Assert.IsType<ApplicationEditorPresenter>(program.Current);
+
+                var properties = (List<PropertiesGroup>)typeof(ApplicationEditorPresenter)
+                    .GetField("_applicationProperties", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(program.Current);
+                int section = properties.FindIndex(group => group.Any(IsStirringDuration));
+                ((IApplicationEditorView)program.View).SelectItem(section, properties[section].FindIndex(IsStirringDuration));
+                InstrumentProgram.Pump();
+
+                program.Press(Keys.F3);
+                Assert.IsType<ApplicationEditorNumericInputPresenter>(program.Current);
+                ((INumericalInputView)program.View).Value = 12;
+                program.Press(Keys.F3);
+                Assert.IsType<ApplicationEditorPresenter>(program.Current);
+
+                program.Press(Keys.F1);
+                Assert.IsType<ApplicationSettingsActionPresenter>(program.Current);
+            }
+
+            var saved = new ApplicationsSqlDataAccess(new NullLogger()).GetApplicationByName("Acidity");
+            Assert.Equal(12, saved.Methods.OfType<AgitationMethod>().Single().Time.Value);
+        }
+
+        private static bool IsStirringDuration(EditableProperty property)
+        {
+            return property.Modifier is DoublePropertyModifier && !property.Modifier.IsReadOnly && property.Modifier.TextValue == "5";
+        }
+    }
+}
