@@ -61,12 +61,14 @@ namespace Renvaren.Drawing
 
 namespace Renvaren.Controls
 {
-    /// <summary>A list of images (used by UIButton.ImageList).</summary>
-    public class ImageListEx
+    /// <summary>A list of images (used by UIButton.ImageList); designers bracket its setup in BeginInit/EndInit.</summary>
+    public class ImageListEx : System.ComponentModel.ISupportInitialize
     {
         readonly List<Image> m_images = new List<Image>();
         public List<Image> Images { get { return m_images; } }
         public SizeF AutoScaleDimensions { get; set; }
+        public void BeginInit() { }
+        public void EndInit() { }
     }
 }
 

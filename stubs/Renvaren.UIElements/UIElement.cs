@@ -563,7 +563,8 @@ namespace Renvaren.UIElements
             internal UIElementCollection(UIElement owner) { m_owner = owner; }
 
             public int Count { get { return m_list.Count; } }
-            public UIElement this[int index] { get { return m_list[index]; } set { RemoveAt(index); Insert(index, value); } }
+            /// <summary>The child at an index; null outside the children (callers test the element they get).</summary>
+            public UIElement this[int index] { get { return index >= 0 && index < m_list.Count ? m_list[index] : null; } set { RemoveAt(index); Insert(index, value); } }
             public bool IsReadOnly { get { return false; } }
 
             public void Add(UIElement item) { Insert(m_list.Count, item); }
