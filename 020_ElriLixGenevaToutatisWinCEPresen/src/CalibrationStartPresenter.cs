@@ -71,7 +71,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
 
         protected override void UpdateButtonsState()
         {
-            if (Profile == NavigationProfile.Task)
+            if (Profile == NavigationProfile.ElectrodeCalibrationStart)
             {
                 View.SetButtonsState(ButtonState.Cancel, ButtonState.None, ButtonState.TaskUser);
             }
@@ -88,7 +88,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                 case ButtonState.Continue:
                 case ButtonState.TaskUser:
                 {
-                    if (Profile == NavigationProfile.Task)
+                    if (Profile == NavigationProfile.ElectrodeCalibrationStart)
                     {
                         SetUserChoice(UserChoice.Next);
                     }
@@ -150,7 +150,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                 {
                     ControlItemSelectedHandler(
                         this,
-                        new ControlItemSelectedEventArgs(NavigationProfile.Task, 0));
+                        new ControlItemSelectedEventArgs(NavigationProfile.ElectrodeCalibrationStart, 0));
 
                     ProcessButtonSelected(ButtonState.TaskUser);
                     return true;

@@ -71,6 +71,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
             switch (args.Mode)
             {
                 case NavigationMode.Cancel:
+                case NavigationMode.Back:
                     switch (Context.CurrentPresenter.Id)
                     {
                         case PresentableId.SystemSettings_Security_PasswordChecker:
@@ -83,10 +84,13 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                     }
 
                 case NavigationMode.Abort:
+                case NavigationMode.Home:
                     changeNavigator(new HomeNavigator(Context));
                     break;
 
                 case NavigationMode.Normal:
+                case NavigationMode.Forward:
+                case NavigationMode.Automatic:
                     switch(args.Profile)
                     {
                         case NavigationProfile.Error:
