@@ -130,7 +130,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                 return null;
             }
 
-            if (args.Profile == NavigationProfile.None && args.Mode == NavigationMode.PopProfile)
+            if (args.Profile == NavigationProfile.None && (args.Mode == NavigationMode.PopProfile || args.Mode == NavigationMode.Back))
             {
                 if (Context.CurrentPresenter.Id == PresentableId.CalibrationTitrantLaunch ||
                     Context.CurrentPresenter.Id == PresentableId.SystemSettings_Security_PasswordChecker)
