@@ -108,11 +108,11 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                     _sequencer.StopCurrentOperation();
                     break;
 
-                case ButtonState.IncreaseStirringSpeed:
-                case ButtonState.DecreaseStirringSpeed:
+                case ButtonState.Up:
+                case ButtonState.Down:
                     _sequencer.CalibrationData.StirrerSpeed = 
                         _measWorker.AdjustStirrerSpeed(
-                        buttonState == ButtonState.IncreaseStirringSpeed ? 1 : -1);
+                        buttonState == ButtonState.Up ? 1 : -1);
 
                     View.StirringSpeedPercent = _sequencer.CalibrationData.StirrerSpeed;
                     break;

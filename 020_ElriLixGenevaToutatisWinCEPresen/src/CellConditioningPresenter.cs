@@ -158,9 +158,9 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                 case ButtonState.Skip:
                     _context.AnalysisSequencer.SkipCurrentOperation();
                     break;
-                case ButtonState.StirringSpeedIncrease:
-                case ButtonState.StirringSpeedDecrease:
-                    View.StirringSpeedPercent = _worker.AdjustStirrerSpeed(buttonState == ButtonState.StirringSpeedIncrease ? 1 : -1);
+                case ButtonState.StirringUp:
+                case ButtonState.StirringDown:
+                    View.StirringSpeedPercent = _worker.AdjustStirrerSpeed(buttonState == ButtonState.StirringUp ? 1 : -1);
                     break;
             }
         }

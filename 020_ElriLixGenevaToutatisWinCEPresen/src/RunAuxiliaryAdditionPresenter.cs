@@ -116,9 +116,9 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                     _context.AnalysisSequencer.SkipCurrentOperation();
                     break;
 
-                case ButtonState.Up:
-                case ButtonState.Down:
-                    View.StirringSpeedPercent = _methodWorker.AdjustStirrerSpeed(buttonState == ButtonState.Up ? 1 : -1);
+                case ButtonState.StirringUp:
+                case ButtonState.StirringDown:
+                    View.StirringSpeedPercent = _methodWorker.AdjustStirrerSpeed(buttonState == ButtonState.StirringUp ? 1 : -1);
                     break;
 
                 default:

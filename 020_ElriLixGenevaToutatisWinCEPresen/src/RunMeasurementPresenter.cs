@@ -122,9 +122,9 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                 case ButtonState.Skip:
                     this._context.AnalysisSequencer.SkipCurrentOperation();
                     break;
-                case ButtonState.IncreaseStirring:
-                case ButtonState.DecreaseStirring:
-                    this.View.StirringSpeedPercent = this._methodWorker.AdjustStirrerSpeed(buttonState == ButtonState.IncreaseStirring ? 1 : -1);
+                case ButtonState.StirringUp:
+                case ButtonState.StirringDown:
+                    this.View.StirringSpeedPercent = this._methodWorker.AdjustStirrerSpeed(buttonState == ButtonState.StirringUp ? 1 : -1);
                     break;
 
                 default:

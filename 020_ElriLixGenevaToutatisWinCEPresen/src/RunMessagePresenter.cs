@@ -102,9 +102,9 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                 case ButtonState.Stop:
                     _context.AnalysisSequencer.StopCurrentOperation();
                     break;
-                case ButtonState.Down:
-                case ButtonState.Up:
-                    View.StirringSpeedPercent = _methodWorker.AdjustStirrerSpeed(buttonState == ButtonState.Up ? 1 : -1);
+                case ButtonState.StirringDown:
+                case ButtonState.StirringUp:
+                    View.StirringSpeedPercent = _methodWorker.AdjustStirrerSpeed(buttonState == ButtonState.StirringUp ? 1 : -1);
                     break;
 
                 default:

@@ -180,9 +180,9 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                 case ButtonState.Skip:
                     _context.AnalysisSequencer.SkipCurrentOperation();
                     break;
-                case ButtonState.Max:
-                case ButtonState.Min:
-                    View.StirringSpeedPercent = _methodWorker.AdjustStirrerSpeed(buttonState == ButtonState.Max ? 1 : -1);
+                case ButtonState.StirringUp:
+                case ButtonState.StirringDown:
+                    View.StirringSpeedPercent = _methodWorker.AdjustStirrerSpeed(buttonState == ButtonState.StirringUp ? 1 : -1);
                     break;
                 default:
                     base.ProcessButtonSelected(buttonState);

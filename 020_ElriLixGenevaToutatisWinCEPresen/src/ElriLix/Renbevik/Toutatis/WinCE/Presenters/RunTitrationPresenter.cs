@@ -465,9 +465,9 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                     _context.AnalysisSequencer.SkipCurrentOperation();
                     break;
 
-                case ButtonState.StirrerUp:
-                case ButtonState.StirrerDown:
-                    View.StirringSpeedPercent = _worker.AdjustStirrerSpeed(buttonState == ButtonState.StirrerUp ? 1 : -1);
+                case ButtonState.StirringUp:
+                case ButtonState.StirringDown:
+                    View.StirringSpeedPercent = _worker.AdjustStirrerSpeed(buttonState == ButtonState.StirringUp ? 1 : -1);
                     break;
 
                 default:
