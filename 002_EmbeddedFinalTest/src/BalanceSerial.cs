@@ -8,6 +8,7 @@
 using System;
 using System.IO.Ports;
 using System.Collections.Generic;
+using System.Threading;
 
 namespace Embedded_FinalTest
 {
@@ -79,6 +80,11 @@ namespace Embedded_FinalTest
                 // they are not parsed as readings.
                 this.SerialPort.DiscardInBuffer();
                 this.SerialPort.DiscardOutBuffer();
+                // Mono on Unix raises no DataReceived: a reader stands in for it there.
+                if (Environment.OSVersion.Platform == PlatformID.Unix)
+                {
+                    new Thread(ReadWhileOpen) { Name = "Balance reader", IsBackground = true }.Start(this.SerialPort);
+                }
                 return true;
             }
             catch
@@ -132,6 +138,27 @@ namespace Embedded_FinalTest
                 }
             }
             this.OnBalanceDataReceived(balanceInfo);
+        }
+
+        /// <summary>
+        /// Hands each arrival of the given port to SerialDataReceived until the port closes.
+        /// </summary>
+        private void ReadWhileOpen(object port)
+        {
+            SerialPort serialPort = (SerialPort)port;
+            try
+            {
+                while (serialPort.IsOpen)
+                {
+                    if (serialPort.BytesToRead > 0)
+                        this.SerialDataReceived(serialPort, EventArgs.Empty);
+                    else
+                        Thread.Sleep(50);
+                }
+            }
+            catch (InvalidOperationException)
+            {
+            }
         }
 
         public void SendDebugMeassage(string str)

@@ -57,7 +57,7 @@ namespace Embedded_FinalTest
             // 
             this.syringeChart.BarChart.MainAxis.CrossingValue = 1D;
             this.syringeChart.CandleStickChart.MainAxis.CrossingValue = 0.5D;
-            this.syringeChart.ChartType = Renvaren.Controls.CompactChart.ChartType.LineChart;
+            this.syringeChart.ChartType = Renvaren.Controls.CompactChart.ChartType.Line;
             this.syringeChart.Location = new System.Drawing.Point(6, 53);
             this.syringeChart.Name = "syringeChart";
             this.syringeChart.Size = new System.Drawing.Size(631, 296);

@@ -202,7 +202,7 @@ namespace Embedded_FinalTest
 
             syringeChart.BackColor = Color.White;
             syringeChart.Margin = new MarginPadding(40, 16, 20, 16);
-            syringeChart.ChartType = ChartType.LineChart;
+            syringeChart.ChartType = ChartType.Line;
             syringeChart.LineChart.XSeriesName = "Labels";
             syringeChart.LineChart.MarkerStyle = MarkerStyle.Dot;
             syringeChart.LineChart.LineSize = 3;

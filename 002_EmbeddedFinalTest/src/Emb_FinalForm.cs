@@ -276,9 +276,9 @@ namespace Embedded_FinalTest
 
         private void UpdateInitRegistry(string registryPath)
         {
-            // Opened writable. Flush forces the value to storage before the caller restarts the
+            // Opened writable (created where the host lacks it). Flush forces the value to storage before the caller restarts the
             // device straight afterwards.
-            RegistryKey key = Registry.LocalMachine.OpenSubKey(BootRegistryPath, true);
+            RegistryKey key = Registry.LocalMachine.CreateSubKey(BootRegistryPath);
             key.SetValue(FinalTestRegistryAttribute, registryPath, RegistryValueKind.String);
             key.Flush();
             key.Close();
