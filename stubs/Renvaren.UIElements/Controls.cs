@@ -395,6 +395,24 @@ namespace Renvaren.UIElements
 
         internal override string DisplayText { get { return m_shown >= 0 && m_shown < Text.Length ? Text.Substring(0, m_shown) : Text; } }
 
+        /// <summary>Starts the animation again from its beginning (writing text: from the first character).</summary>
+        public void StartAnimation()
+        {
+            if (AnimationType != AnimationType.WritingText || Text.Length == 0) return;
+            m_shown = 0;
+            m_timer.Interval = Math.Max(1, AnimationSpeed);
+            m_timer.Start();
+            Invalidate();
+        }
+
+        /// <summary>Ends the animation: the whole text shows.</summary>
+        public void ResetTextPosition()
+        {
+            m_timer.Stop();
+            m_shown = -1;
+            Invalidate();
+        }
+
         protected override void Dispose(bool disposing)
         {
             if (disposing) m_timer.Dispose();

@@ -8,6 +8,16 @@ using Renvaren.Drawing;
 
 namespace Renvaren.Drawing
 {
+    /// <summary>Colour helpers.</summary>
+    public static class ColorEx
+    {
+        /// <summary>A colour from its alpha, red, green and blue components.</summary>
+        public static Color FromArgb(int alpha, int red, int green, int blue)
+        {
+            return Color.FromArgb(alpha, red, green, blue);
+        }
+    }
+
     /// <summary>Drawing helpers.</summary>
     public static class GraphicsEx
     {
