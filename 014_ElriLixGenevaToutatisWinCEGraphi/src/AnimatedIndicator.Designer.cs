@@ -121,7 +121,9 @@ namespace ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary
 		void DefaultValues()
 		{
 			Assembly assembly = Assembly.GetExecutingAssembly();
-			AnimateCtl.Bitmap = new Bitmap(assembly.GetManifestResourceStream("ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.Resources.AnimatedIndicator.png"));
+			// No image file comes with the code, so a missing animation is a blank placeholder of one frame.
+			var stream = assembly.GetManifestResourceStream("ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.Resources.AnimatedIndicator.png");
+			AnimateCtl.Bitmap = stream != null ? new Bitmap(stream) : new Bitmap(16, 16);
 			AnimateCtl.FrameWidth = 16;
 			AnimateCtl.TimerInterval = 80;
 		}

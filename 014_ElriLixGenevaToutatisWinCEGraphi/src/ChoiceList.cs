@@ -31,15 +31,15 @@ namespace ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary
 		{
 			get
 			{
-				return lblText.TextAlignment;
+				return (ToutatisTextAlignment)lblText.TextAlignment;
 			}
 			set
 			{
 				// The grid is redrawn only when the alignment actually changes.
-				bool flag = lblText.TextAlignment != value;
+				bool flag = (ToutatisTextAlignment)lblText.TextAlignment != value;
 				if (flag)
 				{
-					lblText.TextAlignment = value;
+					lblText.TextAlignment = (Renvaren.Drawing.Alignment)value;
 					this.uiGridPanel1.InvalidateContent();
 				}
 			}

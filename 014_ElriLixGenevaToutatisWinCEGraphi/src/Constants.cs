@@ -6,6 +6,7 @@
  */
 using System.Drawing;
 using Renvaren.Drawing;
+using Renvaren.UIElements;
 
 namespace ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary
 {

@@ -467,7 +467,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary
                     HeaderText = eventArgs.Item.HeaderText,
                     Name = string.Format("column{0}", _columnNum++),
                     Width = eventArgs.Item.Width,
-                    Alignment = eventArgs.Item.Alignment,
+                    Alignment = (Renvaren.Drawing.Alignment)eventArgs.Item.Alignment,
                     FillWeight = eventArgs.Item.FillWeight,
                     MinimumWidth = eventArgs.Item.MinimumWidth,
                     HeaderStyle = "StyleColumnHeader"
@@ -576,7 +576,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary
         public void AutoResizeColumns(AutoSizeColumns autoSizeColumnsMode)
         {
             // Forwarded to the inner grid; the mode values are those of the SmartGrid library.
-            this.sgGrid.AutoResizeColumns(autoSizeColumnsMode);
+            this.sgGrid.AutoResizeColumns((Renvaren.Controls.SmartGrid.AutoSizeColumnsMode)autoSizeColumnsMode);
         }
 
         /// <summary>
@@ -586,7 +586,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary
         public void AutoResizeRows(AutoSizeRows autoSizeRowsMode)
         {
             // Forwarded to the inner grid in the same way as AutoResizeColumns.
-            this.sgGrid.AutoResizeRows(autoSizeRowsMode);
+            this.sgGrid.AutoResizeRows((Renvaren.Controls.SmartGrid.AutoSizeRowsMode)autoSizeRowsMode);
         }
         /// <summary>
         /// Gets the value that determines if the serialization is enabled for "TextFont"

@@ -2,6 +2,7 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 using Renvaren.UIElements;
+using Toutatis.LibImage;
 
 namespace ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary
 {

@@ -216,10 +216,10 @@ namespace ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary
         /// </summary>
         public ImageTextRelation ImageTextRelation
         {
-            get { return uiLabel.TextImageRelation; }
+            get { return (ImageTextRelation)uiLabel.TextImageRelation; }
             set
             {
-                uiLabel.TextImageRelation = value;
+                uiLabel.TextImageRelation = (Renvaren.UIElements.TextImageRelation)value;
                 ResizeControl();
             }
         }

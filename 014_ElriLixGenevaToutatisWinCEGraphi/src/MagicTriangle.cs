@@ -256,8 +256,9 @@ namespace ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary
         {
             Assembly a = System.Reflection.Assembly.GetExecutingAssembly();
             // The name must match the embedded resource name exactly, including its namespace
-            // prefix.
-            return new Bitmap(a.GetManifestResourceStream(name));
+            // prefix. No image file comes with the code, so a missing one is a blank placeholder.
+            var stream = a.GetManifestResourceStream(name);
+            return stream != null ? new Bitmap(stream) : new Bitmap(Constants.AdornmentSize, Constants.AdornmentSize);
         }
 
         /// <summary>

@@ -76,11 +76,11 @@ namespace ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary
             // 
             uiGridPanel.Children.Add(lblBold, 0, 0);
             uiGridPanel.Children.Add(lblNormal, 1, 0);
-            uiGridPanel.Columns.Add(new GridLinePosition(100D, GridLineValueType.Percentage));
-            uiGridPanel.Columns.Add(new GridLinePosition(100D, GridLineValueType.Percentage));
+            uiGridPanel.Columns.Add(new GridLinePosition(100D, GridLineValueType.Percents));
+            uiGridPanel.Columns.Add(new GridLinePosition(100D, GridLineValueType.Percents));
             uiGridPanel.Layout = new ElementLayout(HAlignment.Left, VAlignment.Top, 0, 0, 0, 0, 400, 25);
             uiGridPanel.Name = "uiGridPanel";
-            uiGridPanel.Rows.Add(new GridLinePosition(100D, GridLineValueType.Percentage));
+            uiGridPanel.Rows.Add(new GridLinePosition(100D, GridLineValueType.Percents));
             // 
             // lblBold
             // 
@@ -282,11 +282,11 @@ namespace ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary
         {
             get
             {
-                return lblNormal.TextAlignment;
+                return (ToutatisTextAlignment)lblNormal.TextAlignment;
             }
             set
             {
-                lblNormal.TextAlignment = value;
+                lblNormal.TextAlignment = (Renvaren.Drawing.Alignment)value;
             }
         }
 
@@ -297,11 +297,11 @@ namespace ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary
         {
             get
             {
-                return lblBold.TextAlignment;
+                return (ToutatisTextAlignment)lblBold.TextAlignment;
             }
             set
             {
-                lblBold.TextAlignment = value;
+                lblBold.TextAlignment = (Renvaren.Drawing.Alignment)value;
             }
         }
 

@@ -19,6 +19,8 @@ namespace ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary
 
 	public partial class RadioButton : UserControl
 	{
+		private ToutatisFont _font;
+
 		public RadioButton()
 		{
 			InitializeComponent();

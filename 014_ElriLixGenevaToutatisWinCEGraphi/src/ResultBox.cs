@@ -16,7 +16,6 @@ using System.Windows.Forms;
 using Renvaren.Drawing;
 using Renvaren.UIElements;
 using Renvaren.UIElements.Controls;
-using Renvaren.UIElements.Validators;
 
 namespace ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary
 {
@@ -350,11 +349,11 @@ namespace ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary
                 }
                 else if (counter == 0)
                 {
-                    rcs = label.RoundedCornerStyles = RoundedCornerStyles.Top;
+                    rcs = label.RoundedCornerStyles = Constants.TopCorner;
                 }
                 else if (counter == uiControlStack.Children.Count - 1)
                 {
-                    rcs = label.RoundedCornerStyles = RoundedCornerStyles.Bottom;
+                    rcs = label.RoundedCornerStyles = Constants.BottomCorner;
                 }
                 label.RoundedCornerRadius = 8;
                 label.RoundedCornerStyles = rcs; // this is important to set it like this

@@ -100,16 +100,16 @@ namespace ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary
             // Series.Values still holds the empty array built in Initialize, so the filled list
             // must be pushed again. ValuesAdded is not raised for a marker.
             Values = _points.ToArray();
-            Series.Labels.DisplayType = PointDisplayType.Value;
-            // The marker is drawn as columns with a value label, not as the point set that
+            Series.Labels.DisplayType = PointDisplayType.VisibleForSelectedPoint;
+            // The marker is drawn as columns with a value label, not as the line that
             // Initialize chose.
-            Series.ViewType = ViewType.Columns;
+            Series.ViewType = ViewType.Column;
             // The selected point takes the series colour and is drawn as a circle of radius 5.
             // SelectedIndex is markerIndex, which is the last of the repeated points.
             Series.SelectedColor = Color;
             Series.Markers.SelectedRadius = 5;
             Series.Markers.Type = MarkerType.Circle;
-            Series.Markers.DisplayType = PointDisplayType.Color;
+            Series.Markers.DisplayType = PointDisplayType.VisibleForSelectedPoint;
             Series.SelectedIndex = markerIndex;
             Series.ShowInLegend = true;
             // The coordinates appear only when both labels are non-empty. For example, Name "EP1"
@@ -188,7 +188,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary
             set
             {
                 // _isSecondaryAxis must be updated before Visible is set, because the Visible
-                // setter reads SecondaryAxisDisplay to pick Line or SecondaryLine.
+                // setter reads SecondaryAxisDisplay to pick PrimaryData or SecondaryData.
                 _isSecondaryAxis = value;
                 Series.IsSecondary = value;
                 // Any assignment, including false, makes the series visible and raises
@@ -207,19 +207,19 @@ namespace ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary
             get
             {
                 // Visibility is not stored separately. It is derived from DisplayType, and any
-                // value other than the two line types counts as hidden. A marker series also
-                // starts with DisplayType Line, so it reports visible.
-                return Series.DisplayType == DisplayType.Line ||
-                                Series.DisplayType == DisplayType.SecondaryLine;
+                // value other than the two data types counts as hidden. A marker series also
+                // starts with DisplayType PrimaryData, so it reports visible.
+                return Series.DisplayType == DisplayType.PrimaryData ||
+                                Series.DisplayType == DisplayType.SecondaryData;
             }
 
             set
             {
                 if (value)
                 {
-                    // With the secondary axis on, a visible series uses SecondaryLine; otherwise
-                    // it uses Line.
-                    Series.DisplayType = SecondaryAxisDisplay ? DisplayType.SecondaryLine : DisplayType.Line;
+                    // With the secondary axis on, a visible series uses SecondaryData; otherwise
+                    // it uses PrimaryData.
+                    Series.DisplayType = SecondaryAxisDisplay ? DisplayType.SecondaryData : DisplayType.PrimaryData;
                 }
                 else
                 {
@@ -242,7 +242,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary
                 // Marker series never count as ordinate series, and neither do hidden ones. For
                 // example, a visible series on the secondary axis that is not a marker returns
                 // true.
-                return (!_isMarker && (Series.DisplayType == DisplayType.Line || Series.DisplayType == DisplayType.SecondaryLine));
+                return (!_isMarker && (Series.DisplayType == DisplayType.PrimaryData || Series.DisplayType == DisplayType.SecondaryData));
             }
         }
 
@@ -338,14 +338,14 @@ namespace ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary
         /// </summary>
         private void Initialize()
         {
-            // Series is created with default name, colour, line display and point-set view. Its
+            // Series is created with default name, colour, line display and line view. Its
             // values come from _points, which the public constructor has already filled.
             Series = new NumericSeries
             {
                 Color = Color.Lime,
-                DisplayType = DisplayType.Line,
+                DisplayType = DisplayType.PrimaryData,
                 Name = "SeriesY",
-                ViewType = ViewType.PointSet,
+                ViewType = ViewType.Line,
                 Values = _points.ToArray()
             };
             // This font applies to the point labels, which are shown on marker series.

@@ -105,11 +105,11 @@ namespace ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary
             }
             set
             {
-                // Showing the axis restores Primary or Secondary from the constructor flag, and
-                // hiding it sets Undefined.
+                // Showing the axis restores the near or far side from the constructor flag, and
+                // hiding it sets Hidden.
                 if (value)
-                    _uiAxis.DisplayType = _isPrimary ? AxisDisplay.Primary : AxisDisplay.Secondary;
-                else _uiAxis.DisplayType = AxisDisplay.Undefined;
+                    _uiAxis.DisplayType = _isPrimary ? AxisDisplay.OnNearSide : AxisDisplay.OnFartherSide;
+                else _uiAxis.DisplayType = AxisDisplay.Hidden;
 
                 SetNameVisibility(value);
             }
