@@ -35,6 +35,9 @@ namespace Renvaren.UICharts
 		public SeriesView(Series series)
 		{
 			m_series = series;
+			// A view made after its series got its colours (views are made when first drawn) takes them now.
+			if (series != null && !SeriesColor.IsNullOrEmpty(series.m_colors))
+				OnSeriesColorChanged(series.m_colors);
 		}
 
 		public virtual void Dispose()
