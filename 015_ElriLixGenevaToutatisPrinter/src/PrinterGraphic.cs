@@ -12,7 +12,7 @@ namespace ElriLix.Geneva.Toutatis.Printer
 {
     /// <summary>
     /// Draws the curves of a printout in black on white into a bitmap file that the printer prints
-    /// as an image.
+    /// as an image (24 bits a pixel, so that a full-width graph stays under the printer's 1 MiB file limit).
     /// </summary>
     internal class PrinterGraphic
     {
@@ -59,7 +59,7 @@ namespace ElriLix.Geneva.Toutatis.Printer
             }
 
             string path = Path.Combine(Path.GetTempPath(), name + ".bmp");
-            using (var bitmap = new Bitmap(_bounds.Width, _bounds.Height))
+            using (var bitmap = new Bitmap(_bounds.Width, _bounds.Height, PixelFormat.Format24bppRgb))
             using (Graphics graphics = Graphics.FromImage(bitmap))
             {
                 graphics.Clear(Color.White);
@@ -95,7 +95,7 @@ namespace ElriLix.Geneva.Toutatis.Printer
         public void CreateXYCrossGraph(List<double> x, List<double> y, string yUnit, string xUnit, string fileName,
                                        double upperBound, double lowerBound, bool active, bool joinPoints)
         {
-            using (var bitmap = new Bitmap(_bounds.Width, _bounds.Height))
+            using (var bitmap = new Bitmap(_bounds.Width, _bounds.Height, PixelFormat.Format24bppRgb))
             using (Graphics graphics = Graphics.FromImage(bitmap))
             {
                 graphics.Clear(Color.White);

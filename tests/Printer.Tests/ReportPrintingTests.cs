@@ -14,12 +14,13 @@ namespace Printer.Tests
     public class ReportPrintingTests : IDisposable
     {
         private readonly string _output = Path.Combine(Path.GetTempPath(), "Printer.Tests." + Guid.NewGuid().ToString("N") + ".txt");
+        private readonly SystemSettings _settings = new SystemSettings();
         private readonly ToutatisPrinter _printer;
 
         public ReportPrintingTests()
         {
             Environment.SetEnvironmentVariable("SII_PRINTER_OUTPUT", _output);
-            _printer = new ToutatisPrinter(new SystemSettings(), new FakeModelParameters(), new FakeResultsRepository());
+            _printer = new ToutatisPrinter(_settings, new FakeModelParameters(), new FakeResultsRepository());
         }
 
         public void Dispose()
@@ -38,8 +39,16 @@ namespace Printer.Tests
             var date = new DateTime(2024, 3, 5, 14, 30, 0);
             var operation = new SampleOperationResults { Date = date, ElectrodeName = "pH probe 1" };
             operation.Add(new MeasurementResult("pH", new pH(7.02), new Celsius(22.5), new Duration(30, DurationUnit.s)));
+            var titration = new SampleOperationResults { Date = date, Curve = new ResultCurve("Chloride", CurveAbscisseType.Volume, CurveOrdinateType.Potential) };
+            for (int i = 0; i <= 20; i++)
+            {
+                titration.Curve.AddPoint(new ResultCurvePoint(100 + 200 / (1 + Math.Exp(10 - i)), 0, i * 0.1, i, 22.5));
+            }
+            titration.Add(new TitrationResult("Chloride", new ResultConcentration(12.5, ResultConcentrationUnit.mmol), new EquivalencePoint(new Voltage(200)), new Celsius(22.5), new Duration(120, DurationUnit.s), new Volume(1.0)));
             var analysis = new SampleAnalysisResults { Solution = new Sample("Tap water", new Amount(50, AmountUnit.mL)) };
             analysis.Add(operation);
+            analysis.Add(titration);
+            _settings.PrintMeasurmentCurve = true;
             var result = new ToutatisResult { Type = ResultType.SampleAnalysis, ApplicationName = "Water pH", User = new User("Anna"), Date = date };
             result.AnalysisResults.Final = analysis;
 
@@ -53,6 +62,8 @@ namespace Printer.Tests
             Assert.Contains("Probe: pH probe 1", printed);
             Assert.Contains("Tap water", printed);
             Assert.Contains("pH:  " + new pH(7.02), printed);
+            Assert.Contains("Chloride: " + new ResultConcentration(12.5, ResultConcentrationUnit.mmol), printed);
+            Assert.Contains("BM", printed);
             Assert.EndsWith(Environment.NewLine + Environment.NewLine + Environment.NewLine, printed);
         }
 
