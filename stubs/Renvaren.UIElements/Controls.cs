@@ -171,11 +171,11 @@ namespace Renvaren.UIElements
         }
     }
 
-    /// <summary>A check box: a box (image or drawn) before the text; a click toggles it.</summary>
-    public class UICheckBox : UILabel
+    /// <summary>A label with a checked state and an indicator drawn before its text (check box, radio button).</summary>
+    public abstract class UICheckableLabel : UILabel
     {
         bool m_checked;
-        public UICheckBox() { IsFocusable = true; IsHitTestVisible = true; }
+        protected UICheckableLabel() { IsFocusable = true; IsHitTestVisible = true; }
 
         public event EventHandler CheckedChanged;
 
@@ -186,11 +186,18 @@ namespace Renvaren.UIElements
             {
                 if (m_checked == value) return;
                 m_checked = value;
+                OnCheckedSet();
                 Invalidate();
                 if (CheckedChanged != null) CheckedChanged(this, EventArgs.Empty);
             }
         }
 
+        internal virtual void OnCheckedSet() { }
+    }
+
+    /// <summary>A check box: a box (image or drawn) before the text; a click toggles it.</summary>
+    public class UICheckBox : UICheckableLabel
+    {
         public Bitmap CheckedBoxImage { get; set; }
         public Bitmap UncheckedBoxImage { get; set; }
         public Bitmap IndeterminatedCheckBoxImage { get; set; }
@@ -214,12 +221,12 @@ namespace Renvaren.UIElements
         {
             int box = BoxSize;
             Rectangle br = new Rectangle(rect.X, rect.Y + (rect.Height - box) / 2, box, box);
-            Bitmap img = !Enabled && DisabledCheckBoxImage != null ? DisabledCheckBoxImage : m_checked ? CheckedBoxImage : UncheckedBoxImage;
+            Bitmap img = !Enabled && DisabledCheckBoxImage != null ? DisabledCheckBoxImage : Checked ? CheckedBoxImage : UncheckedBoxImage;
             if (img != null) ElementImage.Draw(e.Graphics, img, br, ImageTransparentColor);
             else
             {
                 using (Pen p = new Pen(ActualForeColor)) e.Graphics.DrawRectangle(p, br.X, br.Y, box - 1, box - 1);
-                if (m_checked)
+                if (Checked)
                     using (Pen p = new Pen(ActualForeColor, 2))
                         e.Graphics.DrawLines(p, new[] { new Point(br.X + 3, br.Y + box / 2), new Point(br.X + box / 2 - 1, br.Bottom - 4), new Point(br.Right - 3, br.Y + 3) });
             }
@@ -229,26 +236,13 @@ namespace Renvaren.UIElements
     }
 
     /// <summary>A radio button: a click checks it and unchecks the other radio buttons of its parent.</summary>
-    public class UIRadioButton : UILabel
+    public class UIRadioButton : UICheckableLabel
     {
-        bool m_checked;
-        public UIRadioButton() { IsFocusable = true; IsHitTestVisible = true; }
-
-        public event EventHandler CheckedChanged;
-
-        public bool Checked
+        internal override void OnCheckedSet()
         {
-            get { return m_checked; }
-            set
-            {
-                if (m_checked == value) return;
-                m_checked = value;
-                if (value && m_parent is UIPanel)
-                    foreach (UIElement sibling in ((UIPanel)m_parent).Children)
-                        if (sibling != this && sibling is UIRadioButton) ((UIRadioButton)sibling).Checked = false;
-                Invalidate();
-                if (CheckedChanged != null) CheckedChanged(this, EventArgs.Empty);
-            }
+            if (Checked && m_parent is UIPanel)
+                foreach (UIElement sibling in ((UIPanel)m_parent).Children)
+                    if (sibling != this && sibling is UIRadioButton) ((UIRadioButton)sibling).Checked = false;
         }
 
         public Bitmap CheckedButtonImage { get; set; }
@@ -262,14 +256,14 @@ namespace Renvaren.UIElements
 
         protected override void OnPaint(UIPaintEventArgs e, Rectangle rect)
         {
-            Bitmap img = m_checked ? CheckedButtonImage : UncheckedButtonImage;
+            Bitmap img = Checked ? CheckedButtonImage : UncheckedButtonImage;
             int size = img != null ? img.Width : ActualFont.Height;
             Rectangle br = new Rectangle(rect.X, rect.Y + (rect.Height - size) / 2, size, size);
             if (img != null) ElementImage.Draw(e.Graphics, img, br, ImageTransparentColor);
             else
             {
                 using (Pen p = new Pen(ActualForeColor)) e.Graphics.DrawEllipse(p, br.X, br.Y, size - 1, size - 1);
-                if (m_checked) using (Brush b = new SolidBrush(ActualForeColor)) e.Graphics.FillEllipse(b, br.X + 3, br.Y + 3, size - 7, size - 7);
+                if (Checked) using (Brush b = new SolidBrush(ActualForeColor)) e.Graphics.FillEllipse(b, br.X + 3, br.Y + 3, size - 7, size - 7);
             }
             int shift = size + TextImageSpacing + 2;
             base.OnPaint(e, new Rectangle(rect.X + shift, rect.Y, Math.Max(0, rect.Width - shift), rect.Height));
@@ -377,21 +371,6 @@ namespace Renvaren.UIElements
         /// <summary>Milliseconds between two steps.</summary>
         public int AnimationSpeed { get; set; }
         public AnimationType AnimationType { get; set; }
-
-        public override string Text
-        {
-            get { return base.Text; }
-            set
-            {
-                base.Text = value;
-                if (AnimationType == AnimationType.WritingText && Text.Length > 0)
-                {
-                    m_shown = 0;
-                    m_timer.Interval = Math.Max(1, AnimationSpeed);
-                    m_timer.Start();
-                }
-            }
-        }
 
         internal override string DisplayText { get { return m_shown >= 0 && m_shown < Text.Length ? Text.Substring(0, m_shown) : Text; } }
 
