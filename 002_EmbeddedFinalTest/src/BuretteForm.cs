@@ -366,7 +366,7 @@ namespace Embedded_FinalTest
         }
 
         /// <summary>
-        /// Starts the run only when the burette state is not filling (the fill of the constructor); otherwise the click does
+        /// Starts the run only once the constructor's fill is over; otherwise the click does
         /// nothing. It clears earlier measurements, resets the counters, subscribes only to ready
         /// devices and begins at PurgeSyringes.
         /// </summary>

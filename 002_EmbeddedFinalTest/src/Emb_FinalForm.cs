@@ -276,8 +276,8 @@ namespace Embedded_FinalTest
 
         private void UpdateInitRegistry(string registryPath)
         {
-            // Opened writable (created where the host lacks it). Flush forces the value to storage before the caller restarts the
-            // device straight afterwards.
+            // Opened writable, created where the host lacks it. Flush forces the value to storage
+            // before the caller restarts the device straight afterwards.
             RegistryKey key = Registry.LocalMachine.CreateSubKey(BootRegistryPath);
             key.SetValue(FinalTestRegistryAttribute, registryPath, RegistryValueKind.String);
             key.Flush();
