@@ -27,7 +27,8 @@ namespace Renvaren.Drawing
             if (string.IsNullOrEmpty(text) || font == null || fore == null) return;
             using (StringFormat sf = MakeFormat(alignment, options))
             {
-                if (shadow != null)
+                var solidShadow = shadow as SolidBrush;
+                if (shadow != null && (solidShadow == null || solidShadow.Color.A > 0))
                 {
                     Rectangle s = r; s.Offset(1, 1);
                     g.DrawString(text, font, shadow, s, sf);
@@ -156,14 +157,7 @@ namespace Renvaren.UIElements
             if (r.Width <= 0 || r.Height <= 0) return;
             if (m_gradient != null && m_gradient.CanDraw()) { m_gradient.Fill(g, r); return; }
             if (m_backColor.A == 0) return;
-            if (radius > 0)
-                using (GraphicsPath path = GraphicsEx.RoundedRectangle(r, radius))
-                {
-                    SmoothingMode old = g.SmoothingMode;
-                    g.SmoothingMode = SmoothingMode.AntiAlias;
-                    g.FillPath(FillBrush, path);
-                    g.SmoothingMode = old;
-                }
+            if (radius > 0) Rounded(g, r, radius, path => g.FillPath(FillBrush, path));
             else g.FillRectangle(FillBrush, r);
         }
 
@@ -176,15 +170,20 @@ namespace Renvaren.UIElements
             {
                 pen.Alignment = PenAlignment.Inset;
                 Rectangle b = new Rectangle(r.X, r.Y, r.Width - 1, r.Height - 1);
-                if (radius > 0)
-                    using (GraphicsPath path = GraphicsEx.RoundedRectangle(b, radius))
-                    {
-                        SmoothingMode old = g.SmoothingMode;
-                        g.SmoothingMode = SmoothingMode.AntiAlias;
-                        g.DrawPath(pen, path);
-                        g.SmoothingMode = old;
-                    }
+                if (radius > 0) Rounded(g, b, radius, path => g.DrawPath(pen, path));
                 else g.DrawRectangle(pen, b);
+            }
+        }
+
+        /// <summary>Draws a rounded rectangle's outline with anti-aliasing.</summary>
+        static void Rounded(Graphics g, Rectangle r, int radius, Action<GraphicsPath> draw)
+        {
+            using (GraphicsPath path = GraphicsEx.RoundedRectangle(r, radius))
+            {
+                SmoothingMode old = g.SmoothingMode;
+                g.SmoothingMode = SmoothingMode.AntiAlias;
+                draw(path);
+                g.SmoothingMode = old;
             }
         }
 
