@@ -1,0 +1,72 @@
+using System.Collections.Generic;
+using System.Reflection;
+using System.Windows.Forms;
+using ElriLix.Geneva.Toutatis.WinCE.Presenters;
+using ElriLix.Geneva.Toutatis.WinCE.Views;
+using ElriLix.Geneva.WinCE.Tools;
+using Xunit;
+using ButtonState = ElriLix.Geneva.Toutatis.WinCE.ButtonState;
+
+namespace Views.Tests
+{
+    /// <summary>
+    /// The base of every screen (View), through real views: the soft keys, the message box that waits for an answer,
+    /// and the tiles chosen by the arrow keys or a tap.
+    /// </summary>
+    public class ViewTests
+    {
+        [Fact]
+        public void MessageBoxTakesTheSoftKeysUntilAnswered()
+        {
+            using (var view = new PurgeView(new BasicLogger(), null))
+            {
+                var raised = new List<ButtonState>();
+                view.ButtonSelected += (sender, args) => raised.Add(args.ButtonState);
+                view.SetButtonsState(ButtonState.Back, ButtonState.None, ButtonState.Select);
+                var answers = new List<ButtonState>();
+                view.ShowUserMessageBox("Delete the results?", UserMessageBoxType.YesNo, answers.Add, false);
+
+                Press(view, Keys.F2);
+                Assert.True(view.IsBlockingMessageBoxDisplayed);
+                Press(view, Keys.F1);
+
+                Assert.Equal("No", string.Join(",", answers));
+                Assert.False(view.IsBlockingMessageBoxDisplayed);
+                Press(view, Keys.F3);
+                Assert.Equal("Select", string.Join(",", raised));
+            }
+        }
+
+        [Fact]
+        public void ArrowsAndTapsChooseTilesOnTheGrid()
+        {
+            using (var view = new MaintenanceView(new BasicLogger(), null))
+            {
+                var profiles = new List<NavigationProfile>();
+                var raised = new List<ButtonState>();
+                view.ControlItemSelected += (sender, args) => profiles.Add(args.Profile);
+                view.ButtonSelected += (sender, args) => raised.Add(args.ButtonState);
+                view.DefineControlNavigation();
+                view.SetButtonsState(ButtonState.Back, ButtonState.None, ButtonState.Select);
+                view.Show();
+                Application.DoEvents();
+
+                Press(view, Keys.Right);
+                Press(view, Keys.Down);
+                Control tile = (Control)typeof(MaintenanceView).GetField("tileReagentReplacement", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(view);
+                typeof(Control).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(tile, new object[] { System.EventArgs.Empty });
+
+                Assert.Equal("BuretteActivationMenu,PumpActivationMenu,PumpManagement,ReagentReplacement", string.Join(",", profiles));
+                Assert.Equal("Select", string.Join(",", raised));
+                Assert.True(tile.Top > 39 && tile.Bottom < 441 && tile.Height > 0, "tile inside the screen between header and footer: " + tile.Bounds);
+                view.Close();
+            }
+        }
+
+        private static void Press(Form view, Keys key)
+        {
+            MethodInfo processCmdKey = typeof(Form).GetMethod("ProcessCmdKey", BindingFlags.NonPublic | BindingFlags.Instance);
+            processCmdKey.Invoke(view, new object[] { new Message(), key });
+        }
+    }
+}
