@@ -62,7 +62,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
             {
                 presenter = Context.Factory.GetPresenter(PresentableId.Main);
             }
-            else if (args.Mode == NavigationMode.Forward || args.Mode == NavigationMode.Back)
+            else if (args.Mode == NavigationMode.Forward || args.Mode == NavigationMode.Back || args.Mode == NavigationMode.Home)
             {
                 presenter = Context.Factory.GetPresenter(PresentableId.Main);
             }

@@ -195,7 +195,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
         /// </summary>
         protected override void UpdateButtonsState()
         {
-            this.View.SetButtonsState(ButtonState.Next, ButtonState.Adjust, ButtonState.None);
+            this.View.SetButtonsState(ButtonState.Back, ButtonState.Adjust, ButtonState.None);
         }
 
         /// <summary>

@@ -63,6 +63,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
             switch (args.Mode)
             {
                 case NavigationMode.Refresh:
+                case NavigationMode.Home:
                     //If the module is online or in Preparation Mode (specific to the Selection Preparation Mode, and was working before implementing the NavigationService in a static pattern)
                     changeNavigator(new HomeNavigator(Context));
                     break;

@@ -80,7 +80,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                 case ButtonState.Abort:
                 case ButtonState.Cancel:
                     StopProcedure();
-                    OnNavigationRequested(NavigationMode.Cancel, NavigationProfile.None);
+                    OnNavigationRequested(NavigationMode.Back, NavigationProfile.None);
                     break;
 
                 case ButtonState.Run:

@@ -154,7 +154,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
 					break;
 				case ButtonState.Back:
 					_replacementStep = ReplacementStep.PreStartStep;
-					OnNavigationRequested(NavigationMode.Backward);
+					OnNavigationRequested(NavigationMode.Back);
 					break;
 				default:
 					base.ProcessButtonSelected(buttonState);
@@ -238,7 +238,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
 				case ReplacementStep.ReplacementDone:   // (info, needs confirm)
 				case ReplacementStep.Cancel:            // (info, needs confirm)
 					_replacementStep = ReplacementStep.PreStartStep;
-					OnNavigationRequested(NavigationMode.Backward);
+					OnNavigationRequested(NavigationMode.Back);
 					break;
 				default:
 					break;

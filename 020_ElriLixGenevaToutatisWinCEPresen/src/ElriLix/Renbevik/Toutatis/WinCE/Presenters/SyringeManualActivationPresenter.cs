@@ -271,7 +271,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
             }
             else
             {
-                View.SynchronizationContext.Send(delegate { OnNavigationRequested(NavigationMode.Previous, NavigationProfile.Home); });
+                View.SynchronizationContext.Send(delegate { OnNavigationRequested(NavigationMode.Back, NavigationProfile.Home); });
             }
         }
         #endregion
