@@ -2,8 +2,8 @@
  * Sets up the shared data log filter screen for choosing which logged measurement results to
  * delete. After the base initialization runs, it sets the delete title, turns off the electrode
  * calibration option and preloads the result type from the repository's current filter. The screen
- * always offers Back, Next and Cancel. Each button is passed to the base class first, and only
- * Cancel gets extra handling here, which leaves the screen for the Settings profile.
+ * offers Back and Next. Each button is passed to the base class first; Next then opens the results
+ * to delete, and Cancel leaves the screen for the Settings profile.
  */
 using ElriLix.Geneva.Toutatis.WinCE.Business.Processes;
 using ElriLix.Geneva.Toutatis.WinCE.Data;
@@ -52,7 +52,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
         protected override void UpdateButtonsState()
         {
             // The same three buttons are set on every call, whatever the state of the filter.
-            View.SetButtonsState( ButtonState.Back, ButtonState.Next, ButtonState.Cancel );
+            View.SetButtonsState( ButtonState.Back, ButtonState.UpDown, ButtonState.Next );
         }
 
         /// <summary>
@@ -74,7 +74,12 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                     OnNavigationRequested( NavigationMode.DisplayCurrentView, NavigationProfile.Settings );
                     break;
 
-                // Every other button, including Back and Next, gets no handling here beyond the
+                case ButtonState.Next:
+                    // Next opens the results that the filter selects, for deletion.
+                    OnNavigationRequested( NavigationMode.Forward, NavigationProfile.DataLogResultsDelete );
+                    break;
+
+                // Every other button, including Back, gets no handling here beyond the
                 // base call above.
                 default:
                     break;

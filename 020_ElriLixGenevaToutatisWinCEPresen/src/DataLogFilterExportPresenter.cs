@@ -36,7 +36,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
         {
             // This screen offers only these three buttons, and Process is the only one it handles
             // itself below.
-            View.SetButtonsState(ButtonState.Previous, ButtonState.Accept, ButtonState.Process);
+            View.SetButtonsState(ButtonState.Back, ButtonState.Accept, ButtonState.Process);
         }
 
         protected override void ProcessButtonSelected(ButtonState buttonState)
@@ -49,7 +49,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                     // The result type is read from the view at press time, so any change made on
                     // screen decides the route. Every type other than Process leads to the
                     // measurement choice.
-                    OnNavigationRequested(NavigationMode.Forward, (View.ResultType == ResultType.SampleAnalysis) ? NavigationProfile.DataLogExportChoiceProcess : NavigationProfile.DataLogExportChoiceMeasurement );
+                    OnNavigationRequested(NavigationMode.Forward, (View.ResultType == ResultType.SampleAnalysis) ? NavigationProfile.DataLogResultsExport : NavigationProfile.DataLogElectrodeCalibrationResultsExport );
 
                     break;                
             }
