@@ -81,6 +81,10 @@ namespace ElriLix.Geneva.Toutatis.WinCE
             _logger = kernel.Get<ILogger>();
             _logger.Log(LoggerSeverity.Trace, "SYSTEM", "{0}.Main - Start Toutatis V{1} {2}", ClassName, _applicationVersion, "=======================================================>>");
 
+            // Upgrade the database (created at first start) before anything reads it
+            if (!kernel.Get<IDatabaseVersionManager>().UpdateDatabaseToLastVersion())
+                MessageBox.Show("Database corrupted or database version unknown by the user software (may be too recent), impossible to use it, please contact service to import a valid database");
+
             // Load settings
             _logger.Log(LoggerSeverity.Trace, "Program.Main: initialize system settings", "SYSTEM");
             var settingsProvider = kernel.Get<ISystemSettingsProvider>();
@@ -110,8 +114,6 @@ namespace ElriLix.Geneva.Toutatis.WinCE
             _logger.Log(LoggerSeverity.Trace, "Program.Main: create and start supervisor thread.", "SYSTEM");
             Supervisor.Launch(_logger, kernel.Get<RunContext>(), instrument, settingsProvider.CurrentSettings, navigationManager);
 
-            if (!kernel.Get<IDatabaseVersionManager>().UpdateDatabaseToLastVersion())
-                MessageBox.Show("Database corrupted or database version unknown by the user software (may be too recent), impossible to use it, please contact service to import a valid database");
             IExternalCommunicationManager toutatisServer = null;
             if (!IsForSimulation)
             {
@@ -482,10 +484,10 @@ namespace ElriLix.Geneva.Toutatis.WinCE
                 kernel.Bind<SyringeResultsSqlDataAccess>().ToSelf().InSingletonScope();
                 kernel.Bind<IResultsSavingFullIndicator>().To<DatabaseFullIndicator>().InSingletonScope();
 
-                kernel.Bind<IApplicationsRepository>().To<ApplicationsCacheAccess>().InSingletonScope().WithConstructorArgument("repository", kernel.Get<ApplicationsSqlDataAccess>());
-                kernel.Bind<IUsersRepository>().To<UsersCacheAccess>().InSingletonScope().WithConstructorArgument("repository", kernel.Get<UsersSqlDataAccess>());
-                kernel.Bind<IResultsRepository>().To<ResultsCacheAccess>().InSingletonScope().WithConstructorArgument("repository", kernel.Get<ResultsSqlDataAccess>());
-                kernel.Bind<ISyringeVerificationResultsRepository>().To<SyringeResultsCacheAccess>().InSingletonScope().WithConstructorArgument("repository", kernel.Get<SyringeResultsSqlDataAccess>());
+                kernel.Bind<IApplicationsRepository>().To<ApplicationsCacheAccess>().InSingletonScope().WithConstructorArgument("repository", context => context.Kernel.Get<ApplicationsSqlDataAccess>());
+                kernel.Bind<IUsersRepository>().To<UsersCacheAccess>().InSingletonScope().WithConstructorArgument("repository", context => context.Kernel.Get<UsersSqlDataAccess>());
+                kernel.Bind<IResultsRepository>().To<ResultsCacheAccess>().InSingletonScope().WithConstructorArgument("repository", context => context.Kernel.Get<ResultsSqlDataAccess>());
+                kernel.Bind<ISyringeVerificationResultsRepository>().To<SyringeResultsCacheAccess>().InSingletonScope().WithConstructorArgument("repository", context => context.Kernel.Get<SyringeResultsSqlDataAccess>());
             }
 
             // Hardware device drivers
