@@ -137,10 +137,13 @@ namespace ElriLix.Geneva.Network.Services
 
         public void Close()
         {
-            foreach (var socket in _sockets)
+            lock (_syncRoot)
             {
-                socket.Shutdown(SocketShutdown.Both);
-                socket.Close();
+                foreach (var socket in _sockets)
+                {
+                    socket.Shutdown(SocketShutdown.Both);
+                    socket.Close();
+                }
             }
 
             if (_listeningSocket == null)
@@ -236,10 +239,12 @@ namespace ElriLix.Geneva.Network.Services
         /// <param name="socket">The socket.</param>
         private void DeleteClientListener(Socket socket)
         {
-            socket.Shutdown(SocketShutdown.Both);
-            socket.Close();
             lock(_syncRoot)
+            {
+                socket.Shutdown(SocketShutdown.Both);
+                socket.Close();
                 _sockets.Remove(socket);
+            }
         }
 
         #endregion
