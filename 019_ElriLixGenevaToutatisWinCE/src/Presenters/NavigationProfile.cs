@@ -270,8 +270,6 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
         DataLogDelete,
         DataLogElectrodeCalibrationView,
         DataLogExport,
-        DataLogExportChoiceMeasurement,
-        DataLogExportChoiceProcess,
         DataLogMenu,
         DataLogResults,
         DataLogResultsDetail,
