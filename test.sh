@@ -10,8 +10,12 @@ if [ -z "${DISPLAY:-}" ]; then
   if ! xdpyinfo -display :99 >/dev/null 2>&1; then (Xvfb :99 -screen 0 800x600x24 >/dev/null 2>&1 &) ; sleep 2; fi
 fi
 runner=~/.nuget/packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe
-status=0
+status=0; passed=0; failed=0
 for dll in tests/*/bin/Debug/net48/*.Tests.dll; do
-  mono "$runner" "$dll" -noappdomain -parallel none || status=1
+  out=$(mono "$runner" "$dll" -noappdomain -parallel none 2>&1) || status=1
+  echo "$out"
+  read -r total errors fails < <(echo "$out" | sed -n 's/.*Total: \([0-9]*\), Errors: \([0-9]*\), Failed: \([0-9]*\).*/\1 \2 \3/p' | tail -1)
+  passed=$((passed + ${total:-0} - ${errors:-0} - ${fails:-0})); failed=$((failed + ${errors:-0} + ${fails:-0}))
 done
+echo "$passed passed, $failed failed"
 exit $status
