@@ -7,7 +7,10 @@ dotnet build Toutatis.sln -nologo -v quiet -clp:NoSummary
 export MONO_IOMAP=all
 if [ -z "${DISPLAY:-}" ]; then
   export DISPLAY=:99
-  if ! xdpyinfo -display :99 >/dev/null 2>&1; then (Xvfb :99 -screen 0 800x600x24 >/dev/null 2>&1 &) ; sleep 2; fi
+  if ! xdpyinfo -display :99 >/dev/null 2>&1; then
+    (Xvfb :99 -screen 0 800x600x24 >/dev/null 2>&1 &)
+    for _ in $(seq 50); do xdpyinfo -display :99 >/dev/null 2>&1 && break; sleep 0.2; done
+  fi
 fi
 runner=~/.nuget/packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe
 status=0; passed=0; failed=0
