@@ -48,13 +48,13 @@ namespace Embedded_FinalTest
         /// Polled at start-up for up to WaitForUsbPlugDelay seconds; in normal mode the parameter
         /// file is deleted from this folder before the restart.
         /// </summary>
-        public static readonly string InstallationFolder = DevicePath(@"\Hard Disk\GARLAVIA\SOFT");         /// Warning : not the same between cold WinCE and real usage
+        public static readonly string InstallationFolder = PathHelper.DevicePath(@"\Hard Disk\GARLAVIA\SOFT");         /// Warning : not the same between cold WinCE and real usage
 
         /// <summary>
         /// Target root for the results copy; CopyTestResult does not return until this folder
         /// exists.
         /// </summary>
-        private static readonly string USBFolder = DevicePath(@"\Hard Disk");                     /// Warning : not the same between cold WinCE and real usage
+        private static readonly string USBFolder = PathHelper.DevicePath(@"\Hard Disk");                     /// Warning : not the same between cold WinCE and real usage
         private const string BootRegistryPath = @"init";
         /// <summary>
         /// Name of the string value under the BootRegistryPath subkey of HKEY_LOCAL_MACHINE that
@@ -237,7 +237,7 @@ namespace Embedded_FinalTest
             // open.
             if (!debugMode && !testParametersFile.ServiceMode)
             {
-                string exePath = Path.Combine(DevicePath(ApplicationFolder), ExeName);
+                string exePath = Path.Combine(PathHelper.DevicePath(ApplicationFolder), ExeName);
                 // The boot value points to the application executable when it is installed,
                 // otherwise to the shell.
                 if (File.Exists(exePath))
@@ -257,21 +257,6 @@ namespace Embedded_FinalTest
             {
                 Close();
             }
-        }
-
-        /// <summary>
-        /// Resolves a path of the device. On the device it stays as is; elsewhere the application
-        /// folder (\IFLASH\Toutatis) is the program's folder and the other roots, such as the
-        /// USB stick (\Hard Disk), are folders in it.
-        /// </summary>
-        internal static string DevicePath(string path)
-        {
-            if (SystemHelper.IsWinCEDevice)
-                return path;
-
-            if (path.StartsWith(ApplicationFolder, StringComparison.OrdinalIgnoreCase))
-                path = path.Substring(ApplicationFolder.Length);
-            return Path.Combine(PathHelper.GetApplicationPath(), path.TrimStart('\\').Replace('\\', Path.DirectorySeparatorChar));
         }
 
         private void UpdateInitRegistry(string registryPath)

@@ -28,7 +28,7 @@ namespace Embedded_FinalTest
 
             if (_modelParameters == null)
             {
-                pathFile = Path.Combine(Emb_FinalForm.DevicePath(Emb_FinalForm.ApplicationFolder), "Model.txt");
+                pathFile = Path.Combine(ElriLix.Geneva.WinCE.Tools.PathHelper.DevicePath(Emb_FinalForm.ApplicationFolder), "Model.txt");
 
                 if (!File.Exists(pathFile))
                 {

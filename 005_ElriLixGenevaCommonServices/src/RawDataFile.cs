@@ -294,7 +294,7 @@ namespace ElriLix.Geneva.Common.Services
             
                 try
                 {
-                    if (!Directory.Exists(@"\Hard Disk"))
+                    if (!Directory.Exists(PathHelper.DevicePath(@"\Hard Disk")))
                     {
                         _logger.Log(LoggerSeverity.Error, "RAWDATA", "{0}.FlushToUSB - Error USB stick has been disconnected", ClassName);
                         Clean();
@@ -345,7 +345,7 @@ namespace ElriLix.Geneva.Common.Services
                     {
                         var destFolder = Path.Combine(_rawDataFolder, folder.Name);
                         _logger.Log(LoggerSeverity.Debug, "RAWDATA", "{0}.FlushToUSB: Copy folder {1}.", ClassName, destFolder);
-                        if (!Directory.Exists(@"\Hard Disk"))
+                        if (!Directory.Exists(PathHelper.DevicePath(@"\Hard Disk")))
                         {
                             _logger.Log(LoggerSeverity.Error, "RAWDATA", "{0}.FlushToUSB - Error USB stick has been disconnected", ClassName);
                             Clean();

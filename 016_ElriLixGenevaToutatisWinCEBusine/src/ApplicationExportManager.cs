@@ -26,7 +26,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
         public ApplicationExportManager(ILogger logger)
         {
             _logger = logger;
-            _serializer = new ApplicationXmlSerializer(logger, Path.Combine(@"\Hard Disk", ApplicationsFolderOnFlashDrive));
+            _serializer = new ApplicationXmlSerializer(logger, Path.Combine(PathHelper.DevicePath(@"\Hard Disk"), ApplicationsFolderOnFlashDrive));
         }
 
         public void RefreshApplicationsFromHardDisk()

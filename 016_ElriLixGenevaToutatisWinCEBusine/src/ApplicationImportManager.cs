@@ -71,7 +71,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
 
             try
             {
-                var applicationPath = Path.Combine(@"\Hard Disk", ApplicationsFolderOnFlashDrive);
+                var applicationPath = Path.Combine(PathHelper.DevicePath(@"\Hard Disk"), ApplicationsFolderOnFlashDrive);
                 var path = new ApplicationXmlSerializer(_logger, applicationPath);
                 var applicationsFound = path.ReadApplications();
                 foreach (var application in applicationsFound)

@@ -16,22 +16,22 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Data
         /// <summary>
         /// Hard disk folder for the traces
         /// </summary>
-        public static readonly string HardDiskTracesFolder = Path.Combine(@"\Hard Disk", @"GARLAVIA\SERVICE\TRACES");
+        public static readonly string HardDiskTracesFolder = Path.Combine(PathHelper.DevicePath(@"\Hard Disk"), @"GARLAVIA\SERVICE\TRACES");
 
         /// <summary>
         /// Hard disk folder for the raw data files
         /// </summary>
-        public static readonly string HardDiskRawDataFolder = Path.Combine(@"\Hard Disk", @"GARLAVIA\SERVICE\RAWDATA");
+        public static readonly string HardDiskRawDataFolder = Path.Combine(PathHelper.DevicePath(@"\Hard Disk"), @"GARLAVIA\SERVICE\RAWDATA");
 
         /// <summary>
         /// Hard disk folder where database file will be taken to be imported into Toutatis.
         /// </summary>
-        public static readonly string HardDiskDatabaseImportFolder = Path.Combine(@"\Hard Disk", @"GARLAVIA\SERVICE\DATABASE\IMPORT"); 
+        public static readonly string HardDiskDatabaseImportFolder = Path.Combine(PathHelper.DevicePath(@"\Hard Disk"), @"GARLAVIA\SERVICE\DATABASE\IMPORT"); 
 
         /// <summary>
         /// Hard disk folder where database file will be placed after being exported from Toutatis.
         /// </summary>
-        public static readonly string HardDiskDatabaseExportFolder = Path.Combine(@"\Hard Disk", @"GARLAVIA\SERVICE\DATABASE\EXPORT");
+        public static readonly string HardDiskDatabaseExportFolder = Path.Combine(PathHelper.DevicePath(@"\Hard Disk"), @"GARLAVIA\SERVICE\DATABASE\EXPORT");
 
         /// <summary>
         /// Folder for Toutatis Traces.

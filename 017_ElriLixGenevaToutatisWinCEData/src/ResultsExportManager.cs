@@ -31,7 +31,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Data
                     return ExportError.FileAccess;
                 }
 
-                filePath = Path.Combine(@"\Hard Disk", ExportFolder);
+                filePath = Path.Combine(PathHelper.DevicePath(@"\Hard Disk"), ExportFolder);
                 if (!Directory.Exists(filePath))
                 {
                     try

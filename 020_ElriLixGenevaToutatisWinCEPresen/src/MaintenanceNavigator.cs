@@ -336,7 +336,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
         {
             bool validLicense = false;
 
-            string fullLicensePath = Path.Combine(FilePath, FileName);
+            string fullLicensePath = Path.Combine(ElriLix.Geneva.WinCE.Tools.PathHelper.DevicePath(FilePath), FileName);
             if (System.IO.File.Exists(fullLicensePath))
             {
                 using (StreamReader reader = new StreamReader(fullLicensePath))

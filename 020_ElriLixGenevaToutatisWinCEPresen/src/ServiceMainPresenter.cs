@@ -14,7 +14,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
 	public class ServiceMainPresenter: Presenter<IServiceMainView>
 	{
 		private static readonly string DatabaseImportPathOnHardDisk = 
-			PathParameters.HardDiskDatabaseImportFolder.Substring(@"\Hard Disk".Length + 1);
+			PathParameters.HardDiskDatabaseImportFolder.Substring(PathHelper.DevicePath(@"\Hard Disk").Length + 1);
 		
 		#region constructors
 		/// <summary>
@@ -125,7 +125,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
 		/// <returns>true if drive is pluged else false.</returns>
 		private bool CheckUSBDrivePlugged()
 		{
-			if (Directory.Exists(@"\Hard Disk"))
+			if (Directory.Exists(PathHelper.DevicePath(@"\Hard Disk")))
 			{
 				return true;
 			}

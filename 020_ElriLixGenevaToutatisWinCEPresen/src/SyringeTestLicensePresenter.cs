@@ -33,7 +33,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
 
         private void LoadInformationOnMacandVer()
         {
-            _licKeyPath = Path.Combine(FilePath, FileName);
+            _licKeyPath = Path.Combine(PathHelper.DevicePath(FilePath), FileName);
            
             View.SpinButtonInFocus();
           

@@ -17,5 +17,28 @@ namespace ElriLix.Geneva.WinCE.Tools
         {
             return Path.GetDirectoryName(new Uri(Assembly.GetExecutingAssembly().GetName().CodeBase).LocalPath);
         }
+
+        /// <summary>
+        /// Resolves a path of the device. On the device it stays as is; elsewhere the application folder
+        /// (\IFLASH\Toutatis) is the program's folder and the other roots, such as the USB stick (\Hard Disk),
+        /// are folders in it.
+        /// </summary>
+        /// <param name="path">The path on the device.</param>
+        /// <returns>The path on this machine.</returns>
+        public static string DevicePath(string path)
+        {
+            const string ApplicationFolder = @"\IFLASH\Toutatis";
+            if (SystemHelper.IsWinCEDevice)
+            {
+                return path;
+            }
+
+            if (path.StartsWith(ApplicationFolder, StringComparison.OrdinalIgnoreCase))
+            {
+                path = path.Substring(ApplicationFolder.Length);
+            }
+
+            return Path.Combine(GetApplicationPath(), path.TrimStart('\\').Replace('\\', Path.DirectorySeparatorChar));
+        }
     }
 }

@@ -23,7 +23,7 @@ namespace ElriLix.Geneva.WinCE.Tools
         /// </summary>
         public static void UpdateConnectionState()
         {
-            bool state = Directory.Exists("\\Hard Disk");
+            bool state = Directory.Exists(PathHelper.DevicePath("\\Hard Disk"));
             if (state == IsUSBConnected)
             {
                 return;
