@@ -38,6 +38,8 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
             // 
             this.checkBoxList.BackColor = System.Drawing.Color.Transparent;
             resources.ApplyResources(this.checkBoxList, "checkBoxList");
+            this.checkBoxList.Location = new System.Drawing.Point(50, 78);
+            this.checkBoxList.Size = new System.Drawing.Size(540, 300);
             this.checkBoxList.Name = "checkBoxList";
             this.checkBoxList.SelectedTextFont = ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.ToutatisFont.Large;
             this.checkBoxList.ShowArrows = true;
@@ -52,6 +54,8 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
             this.labelSelection.BorderThickness = 0;
             this.labelSelection.CornerRadius = 0;
             resources.ApplyResources(this.labelSelection, "labelSelection");
+            this.labelSelection.Location = new System.Drawing.Point(10, 45);
+            this.labelSelection.Size = new System.Drawing.Size(620, 30);
             this.labelSelection.Name = "labelSelection";
             this.labelSelection.TextAlignment = ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.ToutatisTextAlignment.Far;
             this.labelSelection.TextFont = ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.ToutatisFont.Small;
@@ -66,6 +70,8 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
             this.labelWarning.CornerRadius = 0;
             this.labelWarning.ForeColor = System.Drawing.Color.Coral;
             resources.ApplyResources(this.labelWarning, "labelWarning");
+            this.labelWarning.Location = new System.Drawing.Point(10, 382);
+            this.labelWarning.Size = new System.Drawing.Size(620, 52);
             this.labelWarning.Name = "labelWarning";
             this.labelWarning.TextAlignment = ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.ToutatisTextAlignment.Far;
             this.labelWarning.TextFont = ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.ToutatisFont.Small;

@@ -37,6 +37,8 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
             // listBoxDisplayed
             this.listBoxDisplayed.BackColor = System.Drawing.Color.Transparent;
             resources.ApplyResources(this.listBoxDisplayed, "listBoxDisplayed");
+            this.listBoxDisplayed.Location = new System.Drawing.Point(50, 78);
+            this.listBoxDisplayed.Size = new System.Drawing.Size(540, 300);
             this.listBoxDisplayed.Name = "listBoxDisplayed";
             this.listBoxDisplayed.SelectedTextFont = ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.ToutatisFont.EDITBOX_VALIDATED;
             this.listBoxDisplayed.TextFont = ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.ToutatisFont.GENERIC_TEXT;
@@ -50,6 +52,8 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
             this.labelWarning.CornerRadius = 0;
             this.labelWarning.ForeColor = System.Drawing.Color.Coral;
             resources.ApplyResources(this.labelWarning, "labelWarning");
+            this.labelWarning.Location = new System.Drawing.Point(10, 382);
+            this.labelWarning.Size = new System.Drawing.Size(620, 52);
             this.labelWarning.Name = "labelWarning";
             this.labelWarning.TextAlignment = ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.ToutatisTextAlignment.MIDDLE_CENTER;
             this.labelWarning.TextFont = ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.ToutatisFont.GENERIC_TEXT;
@@ -62,6 +66,8 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
             this.labelSelection.BorderThickness = 0;
             this.labelSelection.CornerRadius = 0;
             resources.ApplyResources(this.labelSelection, "labelSelection");
+            this.labelSelection.Location = new System.Drawing.Point(10, 45);
+            this.labelSelection.Size = new System.Drawing.Size(620, 30);
             this.labelSelection.Name = "labelSelection";
             this.labelSelection.TextAlignment = ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.ToutatisTextAlignment.MIDDLE_CENTER;
             this.labelSelection.TextFont = ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.ToutatisFont.GENERIC_TEXT;

@@ -246,12 +246,16 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
             // 
             resultBoxChannel1.BackColor = Color.Transparent;
             resources.ApplyResources(resultBoxChannel1, "resultBoxChannel1");
+            resultBoxChannel1.Location = new System.Drawing.Point(10, 45);
+            resultBoxChannel1.Size = new System.Drawing.Size(620, 150);
             resultBoxChannel1.Name = "resultBoxChannel1";
             // 
             // resultBoxChannel2
             // 
             resultBoxChannel2.BackColor = Color.Transparent;
             resources.ApplyResources(resultBoxChannel2, "resultBoxChannel2");
+            resultBoxChannel2.Location = new System.Drawing.Point(10, 225);
+            resultBoxChannel2.Size = new System.Drawing.Size(620, 150);
             resultBoxChannel2.Name = "resultBoxChannel2";
             // 
             // labelTime
@@ -262,6 +266,8 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
             labelTime.BorderThickness = -1;
             labelTime.CornerRadius = 0;
             resources.ApplyResources(labelTime, "labelTime");
+            labelTime.Location = new System.Drawing.Point(10, 405);
+            labelTime.Size = new System.Drawing.Size(300, 30);
             labelTime.Name = "labelTime";
             labelTime.TextAlignment = ToutatisTextAlignment.Left;
             labelTime.TextFont = ToutatisFont.Large;
@@ -276,6 +282,8 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
             labelWarningChannel2.CornerRadius = 0;
             labelWarningChannel2.ForeColor = Color.Coral;
             resources.ApplyResources(labelWarningChannel2, "labelWarningChannel2");
+            labelWarningChannel2.Location = new System.Drawing.Point(10, 377);
+            labelWarningChannel2.Size = new System.Drawing.Size(620, 25);
             labelWarningChannel2.Name = "labelWarningChannel2";
             labelWarningChannel2.TextAlignment = ToutatisTextAlignment.Left;
             labelWarningChannel2.TextFont = ToutatisFont.Normal;
@@ -290,6 +298,8 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
             labelWarningChannel1.CornerRadius = 0;
             labelWarningChannel1.ForeColor = Color.Coral;
             resources.ApplyResources(labelWarningChannel1, "labelWarningChannel1");
+            labelWarningChannel1.Location = new System.Drawing.Point(10, 197);
+            labelWarningChannel1.Size = new System.Drawing.Size(620, 25);
             labelWarningChannel1.Name = "labelWarningChannel1";
             labelWarningChannel1.TextAlignment = ToutatisTextAlignment.Left;
             labelWarningChannel1.TextFont = ToutatisFont.Normal;
@@ -301,6 +311,8 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
             clStirring.BackColor = Color.Transparent;
             clStirring.IsSpinChanged = true;
             resources.ApplyResources(clStirring, "clStirring");
+            clStirring.Location = new System.Drawing.Point(380, 405);
+            clStirring.Size = new System.Drawing.Size(250, 30);
             clStirring.Name = "clStirring";
             clStirring.SelectedBackColor = Color.Transparent;
             clStirring.SelectedTextFont = ToutatisFont.ExtraLarge;

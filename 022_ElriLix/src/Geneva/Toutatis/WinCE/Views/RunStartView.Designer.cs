@@ -56,6 +56,8 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
             this.tileOperator.BackColor = System.Drawing.Color.Transparent;
             this.tileOperator.Image = ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.ToutatisImage.TechnicianOff;
             resources.ApplyResources(this.tileOperator, "tileOperator");
+            this.tileOperator.Location = new System.Drawing.Point(10, 140);
+            this.tileOperator.Size = new System.Drawing.Size(150, 90);
             this.tileOperator.Name = "tileOperator";
             this.tileOperator.TextFont = ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.ToutatisFont.Bold;
             // 
@@ -64,6 +66,8 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
             this.tileSample.BackColor = System.Drawing.Color.Transparent;
             this.tileSample.Image = ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.ToutatisImage.WaterOff;
             resources.ApplyResources(this.tileSample, "tileSample");
+            this.tileSample.Location = new System.Drawing.Point(10, 235);
+            this.tileSample.Size = new System.Drawing.Size(150, 90);
             this.tileSample.Name = "tileSample";
             this.tileSample.TextFont = ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.ToutatisFont.Bold;
             // 
@@ -72,6 +76,8 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
             this.tileStart.BackColor = System.Drawing.Color.Transparent;
             this.tileStart.Image = ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.ToutatisImage.OperatorOff;
             resources.ApplyResources(this.tileStart, "tileStart");
+            this.tileStart.Location = new System.Drawing.Point(10, 330);
+            this.tileStart.Size = new System.Drawing.Size(150, 100);
             this.tileStart.Name = "tileStart";
             this.tileStart.TextFont = ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.ToutatisFont.Bold;
             // 
@@ -80,6 +86,8 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
             this.tileInformation.BackColor = System.Drawing.Color.Transparent;
             this.tileInformation.Image = ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.ToutatisImage.MaterialOff;
             resources.ApplyResources(this.tileInformation, "tileInformation");
+            this.tileInformation.Location = new System.Drawing.Point(10, 45);
+            this.tileInformation.Size = new System.Drawing.Size(150, 90);
             this.tileInformation.Name = "tileInformation";
             this.tileInformation.TextFont = ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.ToutatisFont.Bold;
             // 
@@ -91,6 +99,8 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
             this.pairOperator.BoldText = "Operator:";
             this.pairOperator.BoldTextFont = ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.ToutatisFont.ItalicBold;
             resources.ApplyResources(this.pairOperator, "pairOperator");
+            this.pairOperator.Location = new System.Drawing.Point(170, 45);
+            this.pairOperator.Size = new System.Drawing.Size(460, 28);
             this.pairOperator.Name = "pairOperator";
             this.pairOperator.NormalLabelColor = System.Drawing.Color.Black;
             this.pairOperator.NormalText = "!Operator!";
@@ -104,6 +114,8 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
             this.pairsSampleStandardOrLastCalibration.BoldText = "!Sample or Cal!:";
             this.pairsSampleStandardOrLastCalibration.BoldTextFont = ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.ToutatisFont.ItalicBold;
             resources.ApplyResources(this.pairsSampleStandardOrLastCalibration, "pairsSampleStandardOrLastCalibration");
+            this.pairsSampleStandardOrLastCalibration.Location = new System.Drawing.Point(170, 75);
+            this.pairsSampleStandardOrLastCalibration.Size = new System.Drawing.Size(460, 28);
             this.pairsSampleStandardOrLastCalibration.Name = "pairsSampleStandardOrLastCalibration";
             this.pairsSampleStandardOrLastCalibration.NormalLabelColor = System.Drawing.Color.Black;
             this.pairsSampleStandardOrLastCalibration.NormalText = "!Sample or Cal!";
@@ -117,6 +129,8 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
             this.pairsTitrant.BoldText = "Titrant:";
             this.pairsTitrant.BoldTextFont = ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.ToutatisFont.ItalicBold;
             resources.ApplyResources(this.pairsTitrant, "pairsTitrant");
+            this.pairsTitrant.Location = new System.Drawing.Point(170, 105);
+            this.pairsTitrant.Size = new System.Drawing.Size(460, 28);
             this.pairsTitrant.Name = "pairsTitrant";
             this.pairsTitrant.NormalLabelColor = System.Drawing.Color.Black;
             this.pairsTitrant.NormalText = "!Titrant!";
@@ -130,6 +144,8 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
             this.pairsElectrode.BoldText = "Electrode: ";
             this.pairsElectrode.BoldTextFont = ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.ToutatisFont.ItalicBold;
             resources.ApplyResources(this.pairsElectrode, "pairsElectrode");
+            this.pairsElectrode.Location = new System.Drawing.Point(170, 135);
+            this.pairsElectrode.Size = new System.Drawing.Size(460, 28);
             this.pairsElectrode.Name = "pairsElectrode";
             this.pairsElectrode.NormalLabelColor = System.Drawing.Color.Black;
             this.pairsElectrode.NormalText = "!Electrode!";
@@ -143,6 +159,8 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
             this.labelAdvices.BorderThickness = -1;
             this.labelAdvices.CornerRadius = 0;
             resources.ApplyResources(this.labelAdvices, "labelAdvices");
+            this.labelAdvices.Location = new System.Drawing.Point(170, 330);
+            this.labelAdvices.Size = new System.Drawing.Size(460, 100);
             this.labelAdvices.Name = "labelAdvices";
             this.labelAdvices.TextFont = ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.ToutatisFont.ItalicBold;
             this.labelAdvices.WordWrap = true;
@@ -155,6 +173,8 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
             this.labelSampleAnalysisType.BorderThickness = -1;
             this.labelSampleAnalysisType.CornerRadius = 0;
             resources.ApplyResources(this.labelSampleAnalysisType, "labelSampleAnalysisType");
+            this.labelSampleAnalysisType.Location = new System.Drawing.Point(170, 240);
+            this.labelSampleAnalysisType.Size = new System.Drawing.Size(200, 30);
             this.labelSampleAnalysisType.Name = "labelSampleAnalysisType";
             this.labelSampleAnalysisType.TextFont = ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.ToutatisFont.ItalicBold;
             this.labelSampleAnalysisType.WordWrap = true;
@@ -165,6 +185,8 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
             this.choiceListSampleAnalysisType.BackColor = System.Drawing.Color.Transparent;
             this.choiceListSampleAnalysisType.IsSpinChanged = false;
             resources.ApplyResources(this.choiceListSampleAnalysisType, "choiceListSampleAnalysisType");
+            this.choiceListSampleAnalysisType.Location = new System.Drawing.Point(375, 240);
+            this.choiceListSampleAnalysisType.Size = new System.Drawing.Size(255, 30);
             this.choiceListSampleAnalysisType.Name = "choiceListSampleAnalysisType";
             this.choiceListSampleAnalysisType.SelectedBackColor = System.Drawing.Color.FromArgb(0, 102, 204);
             this.choiceListSampleAnalysisType.SelectedTextFont = ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.ToutatisFont.ItalicRegular;
@@ -180,6 +202,8 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
             // 
             this.pgbCellStandby.BackColor = System.Drawing.Color.Transparent;
             resources.ApplyResources(this.pgbCellStandby, "pgbCellStandby");
+            this.pgbCellStandby.Location = new System.Drawing.Point(275, 385);
+            this.pgbCellStandby.Size = new System.Drawing.Size(200, 22);
             this.pgbCellStandby.Name = "pgbCellStandby";
             this.pgbCellStandby.ProgressCornerRadius = 11;
             this.pgbCellStandby.RoundedCornerRadius = 13;
@@ -192,6 +216,8 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
             this.labelSolutionName.BorderThickness = -1;
             this.labelSolutionName.CornerRadius = 0;
             resources.ApplyResources(this.labelSolutionName, "labelSolutionName");
+            this.labelSolutionName.Location = new System.Drawing.Point(170, 285);
+            this.labelSolutionName.Size = new System.Drawing.Size(200, 30);
             this.labelSolutionName.Name = "labelSolutionName";
             this.labelSolutionName.TextFont = ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.ToutatisFont.ItalicBold;
             this.labelSolutionName.WordWrap = true;
@@ -202,6 +228,8 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
             this.choiceListSolutionName.BackColor = System.Drawing.Color.Transparent;
             this.choiceListSolutionName.IsSpinChanged = false;
             resources.ApplyResources(this.choiceListSolutionName, "choiceListSolutionName");
+            this.choiceListSolutionName.Location = new System.Drawing.Point(375, 285);
+            this.choiceListSolutionName.Size = new System.Drawing.Size(255, 30);
             this.choiceListSolutionName.Name = "choiceListSolutionName";
             this.choiceListSolutionName.SelectedBackColor = System.Drawing.Color.FromArgb(0, 102, 204);
             this.choiceListSolutionName.SelectedTextFont = ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.ToutatisFont.ItalicRegular;
@@ -220,6 +248,8 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
             this.lblProbeStatus.CornerRadius = 0;
             this.lblProbeStatus.ForeColor = System.Drawing.Color.Coral;
             resources.ApplyResources(this.lblProbeStatus, "lblProbeStatus");
+            this.lblProbeStatus.Location = new System.Drawing.Point(170, 165);
+            this.lblProbeStatus.Size = new System.Drawing.Size(460, 25);
             this.lblProbeStatus.Name = "lblProbeStatus";
             this.lblProbeStatus.TextFont = ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.ToutatisFont.ItalicBold;
             this.lblProbeStatus.WordWrap = true;
@@ -233,6 +263,8 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
             this.lblTitrantStatus.CornerRadius = 0;
             this.lblTitrantStatus.ForeColor = System.Drawing.Color.Coral;
             resources.ApplyResources(this.lblTitrantStatus, "lblTitrantStatus");
+            this.lblTitrantStatus.Location = new System.Drawing.Point(170, 192);
+            this.lblTitrantStatus.Size = new System.Drawing.Size(460, 25);
             this.lblTitrantStatus.Name = "lblTitrantStatus";
             this.lblTitrantStatus.TextFont = ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.ToutatisFont.ItalicBold;
             this.lblTitrantStatus.WordWrap = true;
@@ -246,6 +278,8 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
             this.lblKFWarning.CornerRadius = 0;
             this.lblKFWarning.ForeColor = System.Drawing.Color.Coral;
             resources.ApplyResources(this.lblKFWarning, "lblKFWarning");
+            this.lblKFWarning.Location = new System.Drawing.Point(480, 385);
+            this.lblKFWarning.Size = new System.Drawing.Size(150, 47);
             this.lblKFWarning.Name = "lblKFWarning";
             this.lblKFWarning.TextFont = ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.ToutatisFont.ItalicBold;
             this.lblKFWarning.WordWrap = true;
@@ -258,6 +292,8 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
             this.lblKFCellDriftValue.BorderThickness = -1;
             this.lblKFCellDriftValue.CornerRadius = 0;
             resources.ApplyResources(this.lblKFCellDriftValue, "lblKFCellDriftValue");
+            this.lblKFCellDriftValue.Location = new System.Drawing.Point(325, 410);
+            this.lblKFCellDriftValue.Size = new System.Drawing.Size(150, 22);
             this.lblKFCellDriftValue.Name = "lblKFCellDriftValue";
             this.lblKFCellDriftValue.TextFont = ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.ToutatisFont.Regular;
             this.lblKFCellDriftValue.WordWrap = true;
@@ -270,6 +306,8 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
             this.lblKFStabilityHeader.BorderThickness = -1;
             this.lblKFStabilityHeader.CornerRadius = 0;
             resources.ApplyResources(this.lblKFStabilityHeader, "lblKFStabilityHeader");
+            this.lblKFStabilityHeader.Location = new System.Drawing.Point(170, 385);
+            this.lblKFStabilityHeader.Size = new System.Drawing.Size(100, 22);
             this.lblKFStabilityHeader.Name = "lblKFStabilityHeader";
             this.lblKFStabilityHeader.TextAlignment = ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.ToutatisTextAlignment.Left;
             this.lblKFStabilityHeader.TextFont = ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.ToutatisFont.ItalicBold;
@@ -283,6 +321,8 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
             this.lblKFCellDriftHeader.BorderThickness = -1;
             this.lblKFCellDriftHeader.CornerRadius = 0;
             resources.ApplyResources(this.lblKFCellDriftHeader, "lblKFCellDriftHeader");
+            this.lblKFCellDriftHeader.Location = new System.Drawing.Point(170, 410);
+            this.lblKFCellDriftHeader.Size = new System.Drawing.Size(150, 22);
             this.lblKFCellDriftHeader.Name = "lblKFCellDriftHeader";
             this.lblKFCellDriftHeader.TextFont = ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.ToutatisFont.ItalicBold;
             this.lblKFCellDriftHeader.WordWrap = true;

@@ -751,7 +751,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
         private void LayOutUnplacedControls()
         {
             const int Margin = 6;
-            const int LineHeight = 36;
+            const int LineHeight = 44;
             var stacked = new List<Control>();
             var cells = new List<Control>();
             foreach (Control control in Controls)

@@ -59,6 +59,8 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
             sectionItem1.Title = "Task group";
             this.taskControl.Items.Add(sectionItem1);
             resources.ApplyResources(this.taskControl, "taskControl");
+            this.taskControl.Location = new System.Drawing.Point(5, 45);
+            this.taskControl.Size = new System.Drawing.Size(630, 390);
             this.taskControl.Name = "taskControl";
             this.taskControl.SelectedSectionIndex = -1;
             // 
@@ -69,6 +71,8 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
             this.descriptionBox.CornerRadius = 8;
             this.descriptionBox.ImageTextRelation = ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.ImageTextRelation.TopOfText;
             resources.ApplyResources(this.descriptionBox, "descriptionBox");
+            this.descriptionBox.Location = new System.Drawing.Point(5, 375);
+            this.descriptionBox.Size = new System.Drawing.Size(630, 60);
             this.descriptionBox.MarginThickness = 0;
             this.descriptionBox.Name = "descriptionBox";
             this.descriptionBox.TextFont = ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.ToutatisFont.MiddleBold;
