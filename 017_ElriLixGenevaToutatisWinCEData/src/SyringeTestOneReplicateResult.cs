@@ -24,6 +24,13 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Data
 
 
 
+        /// <summary>
+        /// Creates an empty result (XML serialization, e.g. the results sent to the PC).
+        /// </summary>
+        public SyringeTestOneReplicateResult()
+        {
+        }
+
         public SyringeTestOneReplicateResult(SyringeVolume targetVolume, SyringeVolume dispensedVolume, string probeTemperature)
         {
             this.TargetVolume = targetVolume;
