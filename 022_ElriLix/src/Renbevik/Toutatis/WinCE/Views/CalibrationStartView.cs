@@ -40,10 +40,10 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
         /// </summary>
         public override void DefineControlNavigation()
         {
-            DefineControlNavigation(0, 3, tileStart, NavigationProfile.CalibrationStart);
-            DefineControlNavigation(0, 2, tileBuffer, NavigationProfile.CalibrationBuffer);
-            DefineControlNavigation(0, 1, tileOperator, NavigationProfile.CalibrationOperator);
-            DefineControlNavigation(0, 0, tileElectrode, NavigationProfile.CalibrationElectrode);
+            DefineControlNavigation(0, 3, tileStart, NavigationProfile.ElectrodeCalibrationStart);
+            DefineControlNavigation(0, 2, tileBuffer, NavigationProfile.ElectrodeCalibrationSolutionInformation);
+            DefineControlNavigation(0, 1, tileOperator, NavigationProfile.ElectrodeCalibrationOperatorId);
+            DefineControlNavigation(0, 0, tileElectrode, NavigationProfile.ElectrodeCalibrationInfo);
         }
 
         #endregion
