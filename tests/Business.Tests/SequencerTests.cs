@@ -14,7 +14,7 @@ namespace Business.Tests
     /// </summary>
     public class SequencerTests
     {
-        private static ToutatisApplication CreateTitrationApplication()
+        internal static ToutatisApplication CreateTitrationApplication()
         {
             var application = new ToutatisApplication
             {
