@@ -16,6 +16,7 @@ using ElriLix.Geneva.Common.Services;
 using ElriLix.Geneva.Common.Data;
 using ElriLix.Geneva.Toutatis.WinCE.Hardware;
 using ElriLix.Geneva.WinCE.Tools;
+using BuretteTestStep = ElriLix.Geneva.Toutatis.WinCE.Business.Processes.BuretteTestStep;
 
 namespace Embedded_FinalTest
 {
@@ -43,28 +44,6 @@ namespace Embedded_FinalTest
         #endregion
 
         #region Variables
-
-        /// <summary>
-        /// Member order matters: GoToNextStep advances with ++, so the Init steps run first, then
-        /// the measuring loop from Deliver to Fill, then Computation and End. Inserting or moving a
-        /// member changes every transition.
-        /// </summary>
-        private enum BuretteTestStep
-        {
-            PurgeSyringes,
-            DeliverInit,
-            SamplerBottomInit,
-            SamplerTopInit,
-            BalanceTare,
-            FillInit,
-            Deliver,
-            SamplerBottom,
-            SamplerTop,
-            ReadWeight,
-            Fill,
-            Computation,
-            End
-        }
 
         /// <summary>
         /// Coefficients of the air-density formula in ComputeBuretteError; coeffD is added to the
