@@ -247,7 +247,7 @@ namespace Renvaren.UIElements
         int[] Sizes(GridLineCollection lines, int total, bool columns)
         {
             int[] sizes = new int[lines.Count];
-            double weights = 0;
+            double weights = 0, percents = 0;
             int used = 0;
             for (int i = 0; i < lines.Count; i++)
             {
@@ -257,13 +257,18 @@ namespace Renvaren.UIElements
                 {
                     case GridLineValueType.Pixels:
                     case GridLineValueType.Units: sizes[i] = (int)l.Value; break;
-                    case GridLineValueType.Percents: sizes[i] = (int)(total * l.Value / 100.0); break;
+                    case GridLineValueType.Percents: percents += l.Value; continue;
                     case GridLineValueType.Auto: sizes[i] = AutoSize(i, columns); break;
                     default: weights += l.Value; continue;
                 }
                 used += sizes[i];
             }
+            // Percents share what the fixed lines leave, scaled down when they add up past 100.
             int rest = Math.Max(0, total - used);
+            for (int i = 0; i < lines.Count; i++)
+                if (lines[i].Visible && lines[i].ValueType == GridLineValueType.Percents)
+                    used += sizes[i] = (int)(rest * lines[i].Value / Math.Max(100.0, percents));
+            rest = Math.Max(0, total - used);
             for (int i = 0; i < lines.Count; i++)
                 if (lines[i].Visible && lines[i].ValueType == GridLineValueType.Proportional && weights > 0)
                     sizes[i] = (int)(rest * lines[i].Value / weights);

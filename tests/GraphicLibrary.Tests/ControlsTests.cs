@@ -81,6 +81,37 @@ namespace GraphicLibrary.Tests
         }
 
         /// <summary>
+        /// A choice list with centred text, as the settings views set it, draws its value: the
+        /// grid's three 100% rows share the height, so the label is not three times too tall.
+        /// </summary>
+        [Fact]
+        public void CenteredChoiceListDrawsItsValue()
+        {
+            using (var form = new Form { ClientSize = new Size(640, 80) })
+            {
+                var choiceList = new ChoiceList { Size = new Size(622, 60), TextAlignment = ToutatisTextAlignment.Center };
+                choiceList.Items.Add("Off");
+                choiceList.Items.Add("30 min");
+                choiceList.SelectedIndex = 1;
+                form.Controls.Add(choiceList);
+                form.Show();
+                Application.DoEvents();
+
+                var host = choiceList.Controls.OfType<UIElementPanelControl>().Single();
+                using (var bitmap = new Bitmap(host.Width, host.Height))
+                {
+                    host.DrawToBitmap(bitmap, new Rectangle(Point.Empty, host.Size));
+                    Color background = bitmap.GetPixel(10, host.Height / 2);
+                    int text = 0;
+                    for (int x = 0; x < host.Width; x++)
+                        for (int y = 8; y < host.Height - 8; y++)
+                            if (bitmap.GetPixel(x, y) != background) text++;
+                    Assert.True(text > 50, text + " text pixels");
+                }
+            }
+        }
+
+        /// <summary>
         /// A marker between two X values is inserted in order, and the curve gets the value on the
         /// line between its neighbours there, so the drawn curve keeps its shape.
         /// </summary>
