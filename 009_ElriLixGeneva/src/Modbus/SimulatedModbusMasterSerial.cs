@@ -108,7 +108,7 @@ namespace ElriLix.Geneva.Modbus
 					} while (!this._endSimulationThreadRequest);
 
 					this._endSimulationThreadEvent.Set();
-				}) { Name = "FAKE Modbus Serial" }.Start();
+				}) { Name = "FAKE Modbus Serial", IsBackground = true }.Start();
 		}
 
 		private void StopSimulationThread()
