@@ -17,7 +17,7 @@ status=0; passed=0; failed=0
 for dll in tests/*/bin/Debug/net48/*.Tests.dll; do
   out=$(timeout 900 mono "$runner" "$dll" -noappdomain -parallel none 2>&1) || status=1
   echo "$out"
-  read -r total errors fails < <(echo "$out" | sed -n 's/.*Total: \([0-9]*\), Errors: \([0-9]*\), Failed: \([0-9]*\).*/\1 \2 \3/p' | tail -1)
+  read -r total errors fails < <(echo "$out" | sed -n 's/.*Total: \([0-9]*\), Errors: \([0-9]*\), Failed: \([0-9]*\).*/\1 \2 \3/p' | tail -1) || failed=$((failed + 1))  # no summary: the run died
   passed=$((passed + ${total:-0} - ${errors:-0} - ${fails:-0})); failed=$((failed + ${errors:-0} + ${fails:-0}))
 done
 echo "$passed passed, $failed failed"
