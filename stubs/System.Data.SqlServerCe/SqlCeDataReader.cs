@@ -87,11 +87,12 @@ namespace System.Data.SqlServerCe
         }
 
         /// <summary>
-        /// Gives a float column.
+        /// Gives a float column; SQLite stores a NaN as NULL, so a NULL float reads back as the NaN that SQL Server
+        /// Compact keeps.
         /// </summary>
         public double GetDouble(int ordinal)
         {
-            return Convert.ToDouble(NotNull(GetValue(ordinal)), CultureInfo.InvariantCulture);
+            return IsDBNull(ordinal) ? double.NaN : Convert.ToDouble(GetValue(ordinal), CultureInfo.InvariantCulture);
         }
 
         /// <summary>

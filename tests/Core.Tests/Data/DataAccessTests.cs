@@ -79,6 +79,18 @@ namespace Core.Tests.Data
         }
 
         [Fact]
+        public void ResultWithoutValueIsListedWithItsNaN()
+        {
+            var results = new ResultsSqlDataAccess(new NullLogger(), new FakeResultsSavingFullIndicator());
+            results.Save(CreateResult("Acidity", double.NaN));
+
+            results.Filter = new FilterInformation { ResultType = ResultType.SampleAnalysis, DateFilterType = DateFilterType.Today };
+            var found = results.GetToutatisResultsAccordingFilter(true).Single();
+
+            Assert.True(double.IsNaN(found.AnalysisResults.Final.Single().Single().Result.Value));
+        }
+
+        [Fact]
         public void UserIsAddedOnceAndFound()
         {
             var users = new UsersSqlDataAccess(new NullLogger());
