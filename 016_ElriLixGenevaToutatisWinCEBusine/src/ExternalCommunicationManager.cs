@@ -166,6 +166,14 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
                     AddCommandToProcess(type, volumeWithFlowRateParam);
                     break;
 
+                case ExternalCommandType.RunMethod:
+                    AddCommandToProcess(type, ExtractObject<string>(e.MessageString));
+                    break;
+
+                case ExternalCommandType.TrySelectChannel:
+                    AddCommandToProcess(type, ExtractObject<int>(e.MessageString));
+                    break;
+
                 case ExternalCommandType.CancelFillingAction:
                     AddCommandToProcess(type, null);
                     break;

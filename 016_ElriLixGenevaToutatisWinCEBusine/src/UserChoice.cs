@@ -6,9 +6,9 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
     public enum UserChoice
     {
         None,
-        Start,
         Next,
         Select,
+        Start = Select,
         Exit,
         Replicate,
         NewSample,

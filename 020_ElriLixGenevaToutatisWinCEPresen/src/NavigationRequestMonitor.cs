@@ -55,7 +55,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
 
                 Navigations.Add(new NavigationInformation
                 {
-                    NavigationMode = NavigationMode.Next,
+                    NavigationMode = NavigationMode.Automatic,
                     NavigationProfile = profile,
                     AnalysisState = state
                 });

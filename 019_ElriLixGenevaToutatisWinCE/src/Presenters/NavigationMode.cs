@@ -6,11 +6,10 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
     public enum NavigationMode
     {
         GoTo,
-        GoBack,
-        GoHome,
         Abort,
         Automatic,
         Back,
+        GoBack = Back,
         Backward,
         BackwardToStart,
         Cancel,
@@ -22,6 +21,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
         Forward,
         Go,
         Home,
+        GoHome = Home,
         HomeProfile,
         Menu,
         MoveTo,
