@@ -36,7 +36,7 @@ namespace ElriLix.Geneva.WinCE.Windows.Forms.Tools
                             // early rescue, in case another thread has asked for an invoke
                             if (state == null)
                             {
-                                _contextControl.BeginInvoke(action);
+                                _contextControl.BeginInvoke(action, new object[] { null });
                             }
                             else
                             {
@@ -81,7 +81,7 @@ namespace ElriLix.Geneva.WinCE.Windows.Forms.Tools
                         {
                             if (state == null)
                             {
-                                _contextControl.Invoke(method: action);
+                                _contextControl.Invoke(method: action, args: new object[] { null });
                             }
                             else
                             {

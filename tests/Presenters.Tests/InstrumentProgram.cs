@@ -59,9 +59,15 @@ namespace Presenters.Tests
         /// <summary>Taps the tile held in the given field of the view on screen.</summary>
         public void Tap(string tileField)
         {
-            var tile = (Control)FindField(View.GetType(), tileField).GetValue(View);
+            var tile = (Control)Field(tileField);
             typeof(Control).GetMethod("OnClick", Private).Invoke(tile, new object[] { EventArgs.Empty });
             Pump();
+        }
+
+        /// <summary>The control held in the given field of the view on screen.</summary>
+        public object Field(string name)
+        {
+            return FindField(View.GetType(), name).GetValue(View);
         }
 
         /// <summary>Presses a key of the instrument (F1/F3: left/right soft key, Home).</summary>
