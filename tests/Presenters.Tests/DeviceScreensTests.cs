@@ -1,10 +1,15 @@
 using System;
 using System.Diagnostics;
 using System.Linq;
+using System.Reflection;
 using System.Threading;
+using System.Windows.Forms;
 using ElriLix.Geneva.Common.Services;
 using ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary;
 using ElriLix.Geneva.Toutatis.WinCE.Presenters;
+using ElriLix.Geneva.Toutatis.WinCE.Views;
+using ElriLix.Geneva.WinCE.Tools;
+using Microsoft.Win32;
 using Ninject;
 using Xunit;
 
@@ -31,6 +36,33 @@ namespace Presenters.Tests
                 var channel = (ResultBox)program.Field("resultBoxChannel1");
                 Assert.True(PumpUntil(() => channel.Items[0].MainResultText.Trim().Length > 0));
                 probes.StopElectrodeDetection();
+            }
+        }
+
+        [Fact]
+        public void DeviceNameSavedIsShownAfterARestart()
+        {
+            // Off the device the instrument's key is absent until the program creates it.
+            Registry.LocalMachine.DeleteSubKeyTree("Ident", false);
+            string name = "Lab-" + Environment.TickCount % 10000;
+            using (var program = new InstrumentProgram())
+            {
+                program.Tap("tileSettings");
+                program.Tap("tileDataIO");
+                Assert.IsType<SystemDeviceNamePresenter>(program.Current);
+                ((IAlphaInputView)program.View).Value = name;
+
+                program.Press(Keys.F3);
+                Assert.IsType<SettingsPresenter>(program.Current);
+            }
+
+            // A restart forgets the name the program kept in memory: it is read from the registry again.
+            typeof(RegistryHelper).GetField("_deviceName", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+            using (var program = new InstrumentProgram())
+            {
+                program.Tap("tileSettings");
+                program.Tap("tileDataIO");
+                Assert.Equal(name, ((IAlphaInputView)program.View).Value);
             }
         }
 

@@ -53,7 +53,8 @@ namespace ElriLix.Geneva.WinCE.Tools
         {
             _deviceName = deviceName;
 
-            RegistryKey keyIdent = Registry.LocalMachine.OpenSubKey(Ident, true);
+            // Opened writable, created where the host lacks it.
+            RegistryKey keyIdent = Registry.LocalMachine.CreateSubKey(Ident);
             keyIdent.SetValue(Name, deviceName);
             keyIdent.Flush();
             keyIdent.Close();
