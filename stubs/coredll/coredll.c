@@ -7,12 +7,18 @@
  * GetAsyncKeyState reports as held the virtual keys listed, in decimal and comma separated, in the
  * environment variable COREDLL_KEYS_DOWN; for example COREDLL_KEYS_DOWN=38 holds the up arrow, which
  * asks the instrument program for its service start.
+ *
+ * The power key signals the one named event the code waits on (the power button's): a press is a
+ * file appearing at the path named in the environment variable COREDLL_POWER_KEY; for example, with
+ * COREDLL_POWER_KEY=/tmp/power, `touch /tmp/power` presses the key. The wait takes the press (the
+ * file is removed), as the device's event resets itself once a waiter is released.
  */
 #include <stdint.h>
 #include <stdlib.h>
 #include <string.h>
 #include <unistd.h>
 
+#define WAIT_OBJECT_0 0
 #define WAIT_TIMEOUT 0x102
 
 /* Keys: a key listed in COREDLL_KEYS_DOWN is down (high bit set), any other is up. */
@@ -68,7 +74,8 @@ int32_t SetSystemMemoryDivision(int32_t storePages) { (void)storePages; return 0
 /* Sound: nothing to reload. */
 void AudioUpdateFromRegistry(void) { }
 
-/* Events: a named event that nobody signals; a wait on it lasts its timeout and times out. */
+/* Events: the power key's event, signalled by a press (see above); a wait polls for it every 50 ms
+   until its timeout (INFINITE, -1: none). */
 intptr_t CreateEvent(intptr_t attributes, int32_t manualReset, int32_t initialState, const void *name)
 {
     (void)attributes; (void)manualReset; (void)initialState; (void)name;
@@ -76,8 +83,16 @@ intptr_t CreateEvent(intptr_t attributes, int32_t manualReset, int32_t initialSt
 }
 int32_t WaitForSingleObject(intptr_t handle, int32_t timeout)
 {
+    const char *powerKey = getenv("COREDLL_POWER_KEY");
+    int32_t waited = 0;
     (void)handle;
-    if (timeout > 0)
-        usleep((useconds_t)timeout * 1000);
-    return WAIT_TIMEOUT;
+    for (;;)
+    {
+        if (powerKey != NULL && *powerKey != '\0' && unlink(powerKey) == 0)
+            return WAIT_OBJECT_0;
+        if (timeout >= 0 && waited >= timeout)
+            return WAIT_TIMEOUT;
+        usleep(50 * 1000);
+        waited += 50;
+    }
 }

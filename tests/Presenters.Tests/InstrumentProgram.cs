@@ -40,6 +40,11 @@ namespace Presenters.Tests
 
         public IKernel Kernel { get; private set; }
 
+        public NavigationManager Navigation
+        {
+            get { return _navigation; }
+        }
+
         /// <summary>The presenter on screen.</summary>
         public IPresentable Current
         {
