@@ -113,7 +113,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                             break;
                     }
                     break;
-                case ButtonState.PrintAll:
+                case ButtonState.Print:
                     if (PrintButtonState)
                     {
                         applications = new List<ToutatisApplication>(_applicationsRepository.AllItems);

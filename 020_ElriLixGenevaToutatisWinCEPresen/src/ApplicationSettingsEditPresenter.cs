@@ -102,7 +102,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                     this.OnNavigationRequested(NavigationMode.Forward, NavigationProfile.ApplicationEditor);
                     break;
 
-                case ButtonState.PrintAll:
+                case ButtonState.Print:
 
                     List<ToutatisApplication> _applications = new List<ToutatisApplication>(_applicationsRepository.AllItems);
 

@@ -69,6 +69,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                 case ButtonState.Select:
                 case ButtonState.Validate:
                 case ButtonState.Ok:
+                case ButtonState.Delete:
                     var applicationIndexesSelected = View.ChoicesSelected;
 
 

@@ -65,7 +65,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
 
                             return messages;
                         },
-                        NavigationMode.Forward, NavigationProfile.AnalysisDataLogExport);
+                        NavigationMode.Forward, NavigationProfile.DataLog);
                     break;
                 default:
                     base.ProcessButtonSelected(buttonState);

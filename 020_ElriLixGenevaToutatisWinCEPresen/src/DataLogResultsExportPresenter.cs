@@ -120,7 +120,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                         DoActionAndDisplayInfoAndErrorMessages(
                             Resources.DataLogExportWaitingMessage,
                             setButtonResult,
-                            NavigationMode.MoveTo,
+                            NavigationMode.Forward,
                             NavigationProfile.DataLogMenu);
                         break;
                     }

@@ -69,7 +69,12 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                     break;
                 case NavigationMode.Forward:
                 case NavigationMode.Back:
-                    if (Context.CurrentPresenter.Id == PresentableId.Maintenance)
+                    if (args.Mode == NavigationMode.Forward && args.Profile == NavigationProfile.Refresh)
+                    {
+                        // The replacement presenters keep their step in static fields: a new one shows the next step
+                        ret = Context.Factory.GetPresenter(Context.CurrentPresenter.Id);
+                    }
+                    else if (Context.CurrentPresenter.Id == PresentableId.Maintenance)
                     {
                         changeNavigator(new HomeNavigator(Context));
                     }

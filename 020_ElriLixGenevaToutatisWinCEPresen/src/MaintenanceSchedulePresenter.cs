@@ -223,7 +223,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                 case ButtonState.Check:
                     if (MaintenanceTaskEditorContext.SelectedTask != null)
                     {
-                        OnNavigationRequested(NavigationMode.Push, NavigationProfile.MaintenanceNextMaintenance);
+                        OnNavigationRequested(NavigationMode.Continue, NavigationProfile.MaintenanceEditorTask);
                         break;
                     }
                     else break;

@@ -42,7 +42,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
 			switch (buttonState)
 			{
 				case ButtonState.Cancel:
-					OnNavigationRequested(NavigationMode.Forward, NavigationProfile.MaintenanceTaskView);
+					OnNavigationRequested(NavigationMode.Continue, NavigationProfile.MaintenanceSchedule);
 					break;
 				case ButtonState.Ok:
 					MaintenanceTask task = _maintenanceTaskEditorContext.SelectedTask;
@@ -55,7 +55,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
 					{
 						_maintenanceTaskEditorContext.SelectedTask.Periodicity.Value = (int)View.Value;
 						_maintenanceTaskEditorContext.Dirty = true;
-						OnNavigationRequested(NavigationMode.Forward, NavigationProfile.MaintenanceTaskView);
+						OnNavigationRequested(NavigationMode.Continue, NavigationProfile.MaintenanceSchedule);
 					}
 					break;
 				default:

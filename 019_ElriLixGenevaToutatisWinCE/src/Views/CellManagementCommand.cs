@@ -3,14 +3,14 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
     public enum CellManagementCommand
     {
         StopPumps,
+        Stop = StopPumps,
+        StopPump = StopPumps,
         FillCell,
+        StartFillingCell = FillCell,
         EmptyCell,
+        StartEmptyingCell = EmptyCell,
         ToggleStirring,
-        DisableStirring,
-        StartEmptyingCell,
-        StartFillingCell,
-        StartStopStirrer,
-        Stop,
-        StopPump
+        DisableStirring = ToggleStirring,
+        StartStopStirrer = ToggleStirring,
     }
 }

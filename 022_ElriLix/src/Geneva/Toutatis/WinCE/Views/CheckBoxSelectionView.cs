@@ -84,6 +84,12 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
             }
         }
 
+        /// <summary>The list takes the arrow keys.</summary>
+        public override void DefineControlNavigation()
+        {
+            DefineControlNavigation(0, 0, checkBoxList);
+        }
+
         public void AddChoice(int choiceId, string choice)
         {
             AddChoice(choiceId, choice, ChoiceAppearence.WithoutArrows);

@@ -85,6 +85,12 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
             }
         }
 
+        /// <summary>The list takes the arrow keys.</summary>
+        public override void DefineControlNavigation()
+        {
+            DefineControlNavigation(0, 0, listBoxDisplayed);
+        }
+
         public void AddChoice(int choiceId, string choice)
         {
             AddChoice(choiceId, choice, ChoiceAppearence.Normal);

@@ -1,0 +1,200 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using ElriLix.Geneva.Common.Data;
+using ElriLix.Geneva.Common.Services;
+using ElriLix.Geneva.Toutatis.WinCE.Data;
+using ElriLix.Geneva.Toutatis.WinCE.Presenters;
+using ElriLix.Geneva.Toutatis.WinCE.Views;
+using ElriLix.Geneva.WinCE.Tools;
+using Ninject;
+using Xunit;
+
+namespace Presenters.Tests
+{
+    /// <summary>
+    /// The jobs of the data log, the settings check lists and applications actions, and the maintenance steps, driven
+    /// by the keys of the instrument on the program's own screens.
+    /// </summary>
+    public class SettingsMaintenanceJobsTests
+    {
+        [Fact]
+        public void DataLogDetailsShowTheSelectedResult()
+        {
+            NewDatabase();
+            using (var program = new InstrumentProgram(DatabaseRepositories))
+            {
+                var operations = new SampleOperationResults { Date = DateTime.Now, ElectrodeName = "PHC" };
+                operations.Add(new MeasurementResult("pH", new pH(7.01, Resolution.TwoDecimals), new Celsius(25), new Duration(10, DurationUnit.s)));
+                var sample = new SampleAnalysisResults { Solution = new Sample("S1", new Amount(1.5, AmountUnit.mL, Resolution.TwoDecimals)) };
+                sample.Add(operations);
+                var result = new ToutatisResult { Type = ResultType.SampleAnalysis, Date = DateTime.Now, User = new User("Alice"), ApplicationName = "Acidity", ApplicationId = 1 };
+                result.AnalysisResults.Add(sample);
+                result.AnalysisResults.Final = sample;
+                program.Kernel.Get<IResultsRepository>().Save(result);
+                program.Tap("tileDataLog");
+                program.Press(Keys.F3);
+                program.Press(Keys.F3);
+                Assert.IsType<DataLogResultsViewPresenter>(program.Current);
+
+                // Details, once the results are read.
+                Until(() =>
+                {
+                    program.Press(Keys.F3);
+                    return program.Current is DataLogDetailPresenter;
+                });
+            }
+        }
+
+        [Fact]
+        public void SoundsTickedAreSaved()
+        {
+            using (var program = new InstrumentProgram())
+            {
+                var settings = program.Kernel.Get<ISystemSettingsProvider>();
+                bool keyPress = settings.CurrentSettings.SoundKeyPress, information = settings.CurrentSettings.SoundInformation;
+                program.Tap("tileSettings");
+                program.Tap("tileSounds");
+
+                program.Press(Keys.Right);
+                program.Press(Keys.Down);
+                program.Press(Keys.Down);
+                program.Press(Keys.Down);
+                program.Press(Keys.Left);
+                program.Press(Keys.F3);
+
+                Assert.IsType<SettingsPresenter>(program.Current);
+                settings.Load();
+                Assert.Equal(!keyPress, settings.CurrentSettings.SoundKeyPress);
+                Assert.Equal(!information, settings.CurrentSettings.SoundInformation);
+            }
+        }
+
+        [Fact]
+        public void ApplicationTickedOnTheDeleteScreenIsDeleted()
+        {
+            NewDatabase();
+            new ApplicationsSqlDataAccess(new NullLogger()).Save(new ToutatisApplication { Name = "Acidity" });
+
+            using (var program = new InstrumentProgram(DatabaseRepositories))
+            {
+                // The main menu tells that the application was brought to the current data model.
+                program.Press(Keys.F3);
+                program.Tap("tileSettings");
+                program.Tap("tileApplications");
+                program.Press(Keys.Down);
+                program.Press(Keys.Down);
+                program.Press(Keys.Down);
+                program.Press(Keys.F3);
+                Assert.IsType<ApplicationSettingsDeletePresenter>(program.Current);
+
+                program.Press(Keys.Right);
+                program.Press(Keys.F3);
+                Until(() => program.View.IsBlockingMessageBoxDisplayed);
+                program.Press(Keys.F3);
+
+                Assert.IsType<ApplicationSettingsActionPresenter>(program.Current);
+            }
+
+            Assert.Null(new ApplicationsSqlDataAccess(new NullLogger()).GetApplicationByName("Acidity"));
+        }
+
+        [Fact]
+        public void SyringeFilledByHandStopsOnStop()
+        {
+            using (var program = new InstrumentProgram())
+            {
+                // The first filling of the burette, as Program starts it.
+                var burette = program.Kernel.Get<IBurette>();
+                burette.Fill();
+                Until(() => burette.State == BuretteState.Idle);
+                program.Tap("tileMaintenance");
+                program.Tap("tileSyringeActivation");
+                Assert.IsType<SyringeManualActivationPresenter>(program.Current);
+
+                program.Press(Keys.Down);
+                Assert.NotEqual(BuretteState.Idle, burette.State);
+
+                program.Press(Keys.Up);
+                Until(() => burette.State == BuretteState.Idle);
+            }
+        }
+
+        [Fact]
+        public void PumpCassetteReplacementGoesThroughItsSteps()
+        {
+            using (var program = new InstrumentProgram())
+            {
+                program.Tap("tileMaintenance");
+                program.Tap("tilePumpCassetteReplace");
+                var first = program.Current;
+                Assert.IsType<PumpCassetteReplacementPresenter>(first);
+
+                program.Press(Keys.F3);
+                Assert.IsType<PumpCassetteReplacementPresenter>(program.Current);
+                Assert.NotSame(first, program.Current);
+                Assert.True(program.View.IsBlockingMessageBoxDisplayed);
+
+                program.Press(Keys.F3);
+                Assert.IsType<PumpCassetteReplacementPresenter>(program.Current);
+                Assert.True(program.View.IsBlockingMessageBoxDisplayed);
+            }
+        }
+
+        [Fact]
+        public void MaintenanceTaskPeriodEditedComesBackToTheSchedule()
+        {
+            using (var program = new InstrumentProgram())
+            {
+                program.Kernel.Get<IMaintenanceScheduleProvider>().Load();
+                var context = program.Kernel.Get<MaintenanceTaskEditorContext>();
+                program.Tap("tileMaintenance");
+                program.Tap("tileMaintenanceSchedule");
+                Assert.IsType<MaintenanceSchedulePresenter>(program.Current);
+
+                program.Press(Keys.F3);
+                Assert.IsType<MaintenanceTaskEditorInputPresenter>(program.Current);
+                int period = context.SelectedTask.Periodicity.Value + 1;
+                ((INumericalInputView)program.View).Value = period;
+                program.Press(Keys.F3);
+
+                Assert.IsType<MaintenanceSchedulePresenter>(program.Current);
+                Assert.Equal(period, context.SelectedTask.Periodicity.Value);
+            }
+        }
+
+        private static void NewDatabase()
+        {
+            string database = Path.Combine(PathParameters.ToutatisDatabaseFolder, PathParameters.ToutatisDatabaseFileName);
+            if (File.Exists(database))
+            {
+                File.Delete(database);
+            }
+
+            Assert.True(new DatabaseVersionManager(new NullLogger()).UpdateDatabaseToLastVersion());
+        }
+
+        /// <summary>The applications and results of the database, as Program binds them on the device.</summary>
+        private static void DatabaseRepositories(IKernel kernel)
+        {
+            kernel.Rebind<IApplicationsRepository>().To<ApplicationsCacheAccess>().InSingletonScope()
+                .WithConstructorArgument("repository", kernel.Get<ApplicationsSqlDataAccess>());
+            kernel.Rebind<IResultsRepository>().To<ResultsCacheAccess>().InSingletonScope()
+                .WithConstructorArgument("repository", kernel.Get<ResultsSqlDataAccess>());
+        }
+
+        /// <summary>Runs the user interface until the condition holds (work that the presenters hand to threads).</summary>
+        private static void Until(Func<bool> condition)
+        {
+            var watch = Stopwatch.StartNew();
+            while (!condition() && watch.ElapsedMilliseconds < 15000)
+            {
+                InstrumentProgram.Pump();
+            }
+
+            Assert.True(condition());
+        }
+    }
+}
