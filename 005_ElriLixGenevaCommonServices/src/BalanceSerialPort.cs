@@ -38,6 +38,12 @@ namespace ElriLix.Geneva.Common.Services
 
         public string Read()
         {
+            // A port that did not open (no balance peer off the device) answers nothing, as a silent balance.
+            if (!CanWrite)
+            {
+                return string.Empty;
+            }
+
             this.SerialPort.ReadExisting();
 
             int timOutCounter = 0;

@@ -137,23 +137,11 @@ namespace ElriLix.Geneva.Common.Services
 
             lock (SyncRoot)
             {
-                if (SystemHelper.IsWinCEDevice)
+                // Off the device the port name opens on a peer: a pseudo-terminal linked under that name.
+                SerialPort = new SerialPort(_portName, BaudRate, System.IO.Ports.Parity.None, 8, System.IO.Ports.StopBits.One)
                 {
-                    SerialPort = new SerialPort(_portName, BaudRate, System.IO.Ports.Parity.None, 8, System.IO.Ports.StopBits.One)
-                    {
-                        WriteTimeout = ComWriteTimeOut
-                    };
-                }
-                else
-                {
-                    SerialPort = null;
-                }
-
-                if (SerialPort == null)
-                {
-                    Logger.Log(LoggerSeverity.Debug, "HARDWARE", "{0}.OpenPort: Failed. Run on device emulator; no serial port available.", this);
-                    return false;
-                }
+                    WriteTimeout = ComWriteTimeOut
+                };
                 try
                 {
                     Logger.Log(LoggerSeverity.Debug, "HARDWARE", "{0}.OpenPort: Port name={1}", this, _portName);

@@ -2,9 +2,11 @@ using System;
 using System.Diagnostics;
 using System.Linq;
 using System.Reflection;
+using System.Resources;
 using System.Threading;
 using System.Windows.Forms;
 using ElriLix.Geneva.Common.Services;
+using ElriLix.Geneva.Toutatis.WinCE.Data;
 using ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary;
 using ElriLix.Geneva.Toutatis.WinCE.Presenters;
 using ElriLix.Geneva.Toutatis.WinCE.Views;
@@ -36,6 +38,25 @@ namespace Presenters.Tests
                 var channel = (ResultBox)program.Field("resultBoxChannel1");
                 Assert.True(PumpUntil(() => channel.Items[0].MainResultText.Trim().Length > 0));
                 probes.StopElectrodeDetection();
+            }
+        }
+
+        [Fact]
+        public void BalanceTestWithoutABalanceSaysItIsDisconnected()
+        {
+            using (var program = new InstrumentProgram())
+            {
+                program.Kernel.Get<ISystemSettingsProvider>().CurrentSettings.Balance = true;
+                program.Tap("tileMaintenance");
+                program.Tap("tileBalanceManagement");
+                Assert.IsType<BalancePresenter>(program.Current);
+
+                var status = (Control)program.Field("labelStatus");
+                string disconnected = new ResourceManager("ElriLix.Geneva.Toutatis.WinCE.Presenters.Properties.Resources",
+                    typeof(BalancePresenter).Assembly).GetString("BalanceIsDisconnected");
+                Assert.True(PumpUntil(() => status.Text == disconnected));
+                program.Press(Keys.F1);
+                Assert.IsType<MaintenancePresenter>(program.Current);
             }
         }
 
