@@ -70,6 +70,8 @@ namespace ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary
             uiElementPanelControl.BackColor = Color.Transparent;
             uiElementPanelControl.Children.Add(uiGridPanel);
             resources.ApplyResources(uiElementPanelControl, "uiElementPanelControl");
+            uiElementPanelControl.Dock = DockStyle.Fill;
+            uiElementPanelControl.Size = new Size(400, 25);
             uiElementPanelControl.Name = "uiElementPanelControl";
             // 
             // uiGridPanel

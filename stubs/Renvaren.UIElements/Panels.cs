@@ -175,7 +175,7 @@ namespace Renvaren.UIElements
         {
             Size content = ContentSize;
             bool vertical = m_orientation == Orientation.Vertical;
-            int pos = 0, cross = 0;
+            int pos = 0, cross = 0, widest = 0;
             foreach (UIElement c in Children)
             {
                 if (!c.Visible) continue;
@@ -191,6 +191,7 @@ namespace Renvaren.UIElements
                     r = new Rectangle(x, pos, w, l.Height);
                     pos += l.Height + m.Bottom + m_spacing.Height;
                     cross = Math.Max(cross, r.Right);
+                    widest = Math.Max(widest, w + m.Horizontal);
                 }
                 else
                 {
@@ -204,6 +205,13 @@ namespace Renvaren.UIElements
                 }
                 c.SetBounds(r);
             }
+            if (widest > content.Width && m_layout.HorizontalAlignment != HAlignment.Stretch)
+            {
+                // A vertical stack is as wide as its widest child (014 ResultBox sizes its labels to the box, not its stack).
+                Width += widest - content.Width;
+                return;
+            }
+
             int spacing = vertical ? m_spacing.Height : m_spacing.Width;
             if (pos > 0) pos -= spacing;
             SetExtent(vertical ? new Size(cross, pos) : new Size(pos, cross));

@@ -51,6 +51,8 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
             this.scrollablePanel.IsPageScroll = true;
             this.scrollablePanel.IsScrollable = true;
             resources.ApplyResources(this.scrollablePanel, "scrollablePanel");
+            this.scrollablePanel.Location = new System.Drawing.Point(10, 45);
+            this.scrollablePanel.Size = new System.Drawing.Size(620, 390);
             this.scrollablePanel.Name = "scrollablePanel";
             this.scrollablePanel.PanelText = "";
             this.scrollablePanel.ScrollBars = System.Windows.Forms.ScrollBars.Vertical;

@@ -100,6 +100,8 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
             resultItem1.Status = ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.ResultStatus.Part3Alert;
             resultItem2.MainResultText = " ";
             resultItem2.Status = ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.ResultStatus.Part3Alert;
+            this.resultBoxAddition.Location = new System.Drawing.Point(10, 265);
+            this.resultBoxAddition.Size = new System.Drawing.Size(620, 170);
             this.resultBoxAddition.Items.Add(resultItem1);
             this.resultBoxAddition.Items.Add(resultItem2);
             resources.ApplyResources(this.resultBoxAddition, "resultBoxAddition");

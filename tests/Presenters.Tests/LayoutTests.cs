@@ -1,0 +1,91 @@
+using System.Drawing;
+using System.IO;
+using System.Windows.Forms;
+using ElriLix.Geneva.Common.Data;
+using ElriLix.Geneva.Toutatis.WinCE.Data;
+using ElriLix.Geneva.Toutatis.WinCE.Presenters;
+using ElriLix.Geneva.WinCE.Tools;
+using Ninject;
+using Xunit;
+
+namespace Presenters.Tests
+{
+    /// <summary>
+    /// The screens' layout on the program's own views: every line and chart inside the screen, between header and footer.
+    /// </summary>
+    public class LayoutTests
+    {
+        private static readonly Rectangle Screen = new Rectangle(0, 39, 640, 402);
+
+        [Fact]
+        public void InformationAndBatchPreparationScreensShowAllTheirLines()
+        {
+            using (var program = StartWith(Application("Batch", new SampleBatchPreparationMethod { Name = "Prep", ActiveOnSampleAnalysis = true, PreparationDuration = 60 })))
+            {
+                program.Tap("tileSettings");
+                program.Tap("tileInfo");
+                Control information = (Control)program.Field("scrollablePanel");
+                Assert.True(Screen.Contains(information.Bounds) && information.Height > 300, "information lines: " + information.Bounds);
+
+                // The batch preparation tells the PC link what it does, as the program started it.
+                var link = program.Kernel.Get<ElriLix.Geneva.Toutatis.WinCE.Business.Processes.IExternalCommunicationManager>();
+                Assert.True(link.StartListening());
+                program.Press(Keys.Home);
+                program.Tap("tileApplication0");
+                Assert.IsType<RunSampleBatchPreparationPresenter>(program.Current);
+                program.Press(Keys.F3);
+                Control sampleNumber = (Control)program.Field("pairsSampleNo"), message = (Control)program.Field("resultBoxAddition");
+                Assert.True(Ink(sampleNumber, sampleNumber.ClientRectangle) > 0, "sample number not drawn");
+                Assert.True(Ink(message, new Rectangle(0, 0, message.Width / 4, message.Height)) > 0, "message clipped");
+                link.Stop();
+            }
+        }
+
+        internal static InstrumentProgram StartWith(params ToutatisApplication[] applications)
+        {
+            string database = Path.Combine(PathParameters.ToutatisDatabaseFolder, PathParameters.ToutatisDatabaseFileName);
+            File.Delete(database);
+            Assert.True(new DatabaseVersionManager(new NullLogger()).UpdateDatabaseToLastVersion());
+            var stored = new ApplicationsSqlDataAccess(new NullLogger());
+            foreach (var application in applications)
+            {
+                stored.Save(application);
+            }
+
+            return new InstrumentProgram(kernel => kernel.Rebind<IApplicationsRepository>().To<ApplicationsCacheAccess>()
+                .InSingletonScope().WithConstructorArgument("repository", kernel.Get<ApplicationsSqlDataAccess>()));
+        }
+
+        internal static ToutatisApplication Application(string name, params Method[] methods)
+        {
+            var application = new ToutatisApplication { Name = name, DataModelVersion = ToutatisApplication.CurrentDataModelVersion };
+            application.Methods.AddRange(methods);
+            return application;
+        }
+
+        /// <summary>The dark pixels that a control shows on the screen in a part of it.</summary>
+        private static int Ink(Control control, Rectangle part)
+        {
+            control.Refresh();
+            InstrumentProgram.Pump();
+            using (var bitmap = new Bitmap(control.Width, control.Height))
+            {
+                using (Graphics graphics = Graphics.FromImage(bitmap))
+                {
+                    graphics.CopyFromScreen(control.PointToScreen(Point.Empty), Point.Empty, control.Size);
+                }
+
+                int ink = 0;
+                for (int x = part.Left; x < part.Right; x++)
+                {
+                    for (int y = part.Top; y < part.Bottom; y++)
+                    {
+                        ink += bitmap.GetPixel(x, y).GetBrightness() < 0.5 ? 1 : 0;
+                    }
+                }
+
+                return ink;
+            }
+        }
+    }
+}
