@@ -132,6 +132,14 @@ namespace ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary
             base.OnLeave(e);
         }
 
+        /// <summary>
+        /// A tap on the button that fills the tile is a tap on the tile.
+        /// </summary>
+        private void UiButtonClickHandler(object sender, UIMouseEventArgs e)
+        {
+            OnClick(EventArgs.Empty);
+        }
+
         #endregion Private Methods
 
         #region Component Designer generated code
@@ -159,6 +167,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary
             uiButton.TextAlignment = Alignment.MiddleCenter;
             uiButton.TextImageRelation = Renvaren.UIElements.TextImageRelation.ImageAboveText;
             uiButton.WordWrap = true;
+            uiButton.Click += UiButtonClickHandler;
             // 
             // uiElementPanelControl
             // 

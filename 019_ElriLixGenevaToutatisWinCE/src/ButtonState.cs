@@ -28,6 +28,10 @@ namespace ElriLix.Geneva.Toutatis.WinCE
         No,
         [EnumLocalization(ElriLix.Geneva.WinCE.Tools.EnumLocalizationType.ResourceName, "ButtonState_Yes")]
         Yes,
+        [EnumLocalization(ElriLix.Geneva.WinCE.Tools.EnumLocalizationType.ResourceName, "ButtonState_Yes")]
+        DialogBoxYes = Yes,
+        [EnumLocalization(ElriLix.Geneva.WinCE.Tools.EnumLocalizationType.ResourceName, "ButtonState_Yes")]
+        EnterKey = Yes,
 
         [EnumLocalization(ElriLix.Geneva.WinCE.Tools.EnumLocalizationType.ResourceName, "ButtonState_Reject")]
         Reject,
@@ -149,12 +153,10 @@ namespace ElriLix.Geneva.Toutatis.WinCE
         DefaultActivated,
         DeleteOk,
         Details,
-        DialogBoxYes,
         DisabledState,
         Down,
         Empty,
         Enter,
-        EnterKey,
         EnterText,
         EscOrYes,
         Escape,

@@ -3,6 +3,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
     using System;
     using System.Collections.Generic;
     using System.Drawing;
+    using System.Threading;
     using System.Windows.Forms;
     using ElriLix.Geneva.Common.Services;
     using ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary;
@@ -17,7 +18,9 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
     /// the footer (the left and right soft keys, the arrow hint between them), the message boxes, and
     /// the keyboard navigation between the selectable controls that the view defines.
     /// Keys: F1, F2 and F3 are the left, middle and right soft keys, Home the home key, Enter activates
-    /// the selected control, the arrows move between the controls through the <see cref="ArrowKeyManager"/>.
+    /// the selected control, the arrows move between the controls through the <see cref="ArrowKeyManager"/>;
+    /// Escape, 0 and the arrows that move to no other control reach the presenter as ButtonState Escape, Zero,
+    /// Up, Down, Left and Right.
     /// </summary>
     public class View : Form, IView
     {
@@ -28,6 +31,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
         private readonly Footer _footer;
         private readonly InformationBox _messageBox;
         private readonly WindowsFormsSynchronizationContext _synchronizationContext;
+        private readonly Thread _guiThread = Thread.CurrentThread;
         private WaitingMessageView _waitingMessageView;
 
         private readonly ButtonState[] _buttons = { ButtonState.None, ButtonState.None, ButtonState.None };
@@ -360,41 +364,50 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
         /// <summary>Shows a message until it is hidden and plays a sound.</summary>
         public void ShowPersistentInformationBox(string text, SoundId soundId)
         {
-            ShowMessage(text, InformationStatus.Normal);
-            PlaySound(soundId);
+            RunInGuiThread(() =>
+            {
+                ShowMessage(text, InformationStatus.Normal);
+                PlaySound(soundId);
+            });
         }
 
         /// <summary>Shows a message of the given type until it is hidden.</summary>
         public void ShowPersistentInformationBox(string text, PersistentInformationBoxType infoType)
         {
-            switch (infoType)
+            RunInGuiThread(() =>
             {
-                case PersistentInformationBoxType.Warning:
-                    ShowMessage(text, InformationStatus.Warning);
-                    PlaySound(SoundId.Information);
-                    break;
-                case PersistentInformationBoxType.Error:
-                    ShowMessage(text, InformationStatus.Error);
-                    PlaySound(SoundId.ErrorAlarm);
-                    break;
-                case PersistentInformationBoxType.InformationWithoutSound:
-                case PersistentInformationBoxType.None:
-                    ShowMessage(text, InformationStatus.Normal);
-                    break;
-                default:
-                    ShowMessage(text, InformationStatus.Normal);
-                    PlaySound(SoundId.Information);
-                    break;
-            }
+                switch (infoType)
+                {
+                    case PersistentInformationBoxType.Warning:
+                        ShowMessage(text, InformationStatus.Warning);
+                        PlaySound(SoundId.Information);
+                        break;
+                    case PersistentInformationBoxType.Error:
+                        ShowMessage(text, InformationStatus.Error);
+                        PlaySound(SoundId.ErrorAlarm);
+                        break;
+                    case PersistentInformationBoxType.InformationWithoutSound:
+                    case PersistentInformationBoxType.None:
+                        ShowMessage(text, InformationStatus.Normal);
+                        break;
+                    default:
+                        ShowMessage(text, InformationStatus.Normal);
+                        PlaySound(SoundId.Information);
+                        break;
+                }
+            });
         }
 
         /// <summary>Hides the persistent message.</summary>
         public void HidePersistentInformationBox()
         {
-            if (_messageBoxAction == null)
+            RunInGuiThread(() =>
             {
-                _messageBox.Visible = false;
-            }
+                if (_messageBoxAction == null)
+                {
+                    _messageBox.Visible = false;
+                }
+            });
         }
 
         /// <summary>Shows a message that waits for the user's answer, with a sound.</summary>
@@ -444,9 +457,15 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
                 case UserMessageBoxType.Yes:
                     right = ButtonState.Yes;
                     break;
+                case UserMessageBoxType.Info:
+                    right = ButtonState.Back;
+                    break;
+                case UserMessageBoxType.ConfirmApply:
+                    left = ButtonState.Cancel;
+                    right = ButtonState.Yes;
+                    break;
                 case UserMessageBoxType.OkCancel:
                 case UserMessageBoxType.OkCancelInformation:
-                case UserMessageBoxType.ConfirmApply:
                     left = ButtonState.Cancel;
                     break;
                 case UserMessageBoxType.ExclamationRetryCancel:
@@ -488,58 +507,104 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
             _messageBoxButtons[1] = middle;
             _messageBoxButtons[2] = right;
             _messageBoxAction = action ?? (state => { });
-            ShowButtons(_messageBoxButtons);
-            ShowMessage(text, status);
-            if (playSound)
+            RunInGuiThread(() =>
             {
-                PlaySound(status == InformationStatus.Error ? SoundId.ErrorAlarm : SoundId.Information);
-            }
+                ShowButtons(_messageBoxButtons);
+                ShowMessage(text, status);
+                if (playSound)
+                {
+                    PlaySound(status == InformationStatus.Error ? SoundId.ErrorAlarm : SoundId.Information);
+                }
+            });
         }
 
         /// <summary>Hides the message that waits for an answer, without answering.</summary>
         public void HideUserMessageBox()
         {
             _messageBoxAction = null;
-            _messageBox.Visible = false;
-            ShowButtons(_buttons);
+            RunInGuiThread(() =>
+            {
+                _messageBox.Visible = false;
+                ShowButtons(_buttons);
+            });
         }
 
         /// <summary>Shows a waiting message that hides itself after the default delay.</summary>
         public void ShowAutoHideWaitingMessageBox(string waitingMessage)
         {
-            WaitingMessage.Show(waitingMessage);
+            RunInGuiThread(() => WaitingMessage.Show(waitingMessage));
         }
 
         /// <summary>Shows a waiting message with the default timeout.</summary>
         public void ShowWaitingMessageBox(string waitingMessage)
         {
-            WaitingMessage.Show(waitingMessage);
+            RunInGuiThread(() => WaitingMessage.Show(waitingMessage));
         }
 
         /// <summary>Shows a waiting message with a timeout in seconds.</summary>
         public void ShowWaitingMessageBox(string waitingMessage, int maxDuration)
         {
-            WaitingMessage.Show(waitingMessage, maxDuration);
+            RunInGuiThread(() => WaitingMessage.Show(waitingMessage, maxDuration));
         }
 
         /// <summary>Shows a waiting message until it is hidden.</summary>
         public void ShowWaitingMessageBoxWithoutTimeout(string waitingMessage)
         {
-            WaitingMessage.ShowWithoutTimeout(waitingMessage);
+            RunInGuiThread(() => WaitingMessage.ShowWithoutTimeout(waitingMessage));
         }
 
-        /// <summary>Hides the waiting message.</summary>
+        /// <summary>Hides the waiting message (it may stay a little longer, see <see cref="WaitingMessageView.Hide"/>).</summary>
         public void HideWaitingMessageBox()
         {
-            if (_waitingMessageView != null)
+            RunInGuiThread(() =>
             {
-                _waitingMessageView.Hide();
+                if (_waitingMessageView != null)
+                {
+                    _waitingMessageView.Hide();
+                }
+            });
+        }
+
+        /// <summary>
+        /// The waiting message, made in the GUI thread; the screen gets the keyboard back once it is gone.
+        /// </summary>
+        private WaitingMessageView WaitingMessage
+        {
+            get
+            {
+                if (_waitingMessageView == null)
+                {
+                    _waitingMessageView = new WaitingMessageView();
+                    _waitingMessageView.VisibleChanged += WaitingMessageVisibleChangedHandler;
+                }
+
+                return _waitingMessageView;
             }
         }
 
-        private WaitingMessageView WaitingMessage
+        /// <summary>
+        /// Runs an action in the GUI thread, where the view and its waiting message are made: at once when
+        /// called there, else posted to it (presenters show their messages from their worker threads too).
+        /// </summary>
+        private void RunInGuiThread(Action action)
         {
-            get { return _waitingMessageView ?? (_waitingMessageView = new WaitingMessageView()); }
+            if (Thread.CurrentThread == _guiThread)
+            {
+                action();
+            }
+            else
+            {
+                _synchronizationContext.Post(action);
+            }
+        }
+
+        private void WaitingMessageVisibleChangedHandler(object sender, EventArgs args)
+        {
+            if (!_waitingMessageView.Visible && Visible)
+            {
+                Activate();
+                (_currentSelectableControl ?? this).Focus();
+            }
         }
 
         private void ShowMessage(string text, InformationStatus status)
@@ -668,6 +733,18 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
                     }
 
                     break;
+                case Keys.Escape:
+                    OnButtonSelected(ButtonState.Escape);
+                    return;
+                case Keys.D0:
+                case Keys.NumPad0:
+                    if (!SendKeyDownToCurrentSelectableControl)
+                    {
+                        OnButtonSelected(ButtonState.Zero);
+                        return;
+                    }
+
+                    break;
                 case Keys.Up:
                 case Keys.Down:
                 case Keys.Left:
@@ -679,6 +756,9 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
                         return;
                     }
 
+                    // An arrow that moves to no other control is the presenter's too, once the selected control had it.
+                    ButtonState arrow = key == Keys.Up ? ButtonState.Up : key == Keys.Down ? ButtonState.Down : key == Keys.Left ? ButtonState.Left : ButtonState.Right;
+                    BeginInvoke(new Action(() => OnButtonSelected(arrow)));
                     break;
             }
 

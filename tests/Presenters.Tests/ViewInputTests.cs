@@ -1,0 +1,144 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.Drawing;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using ElriLix.Geneva.Toutatis.WinCE.Business.Processes;
+using ElriLix.Geneva.Toutatis.WinCE.Data;
+using ElriLix.Geneva.Toutatis.WinCE.Presenters;
+using ElriLix.Geneva.Toutatis.WinCE.Views;
+using ElriLix.Geneva.WinCE.Tools;
+using Ninject;
+using Xunit;
+using ButtonState = ElriLix.Geneva.Toutatis.WinCE.ButtonState;
+using View = ElriLix.Geneva.Toutatis.WinCE.Views.View;
+
+namespace Presenters.Tests
+{
+    /// <summary>
+    /// What the user's taps and keys reach through the views' base (022 View, 014 tiles): taps on tiles, the waiting
+    /// message that presenters show from their worker threads, the answers of the message boxes, the arrow keys.
+    /// </summary>
+    public class ViewInputTests
+    {
+        private const BindingFlags Private = BindingFlags.NonPublic | BindingFlags.Instance;
+
+        [Fact]
+        public void ATapOnATileOpensItsScreen()
+        {
+            using (var program = new InstrumentProgram())
+            {
+                TapAsAMouse(program, "tileSettings");
+                Assert.IsType<SettingsPresenter>(program.Current);
+            }
+        }
+
+        [Fact]
+        public void AWaitingMessageFromAWorkerThreadIsShownHiddenAndGivesTheKeyboardBack()
+        {
+            using (var program = new InstrumentProgram())
+            {
+                var view = (View)program.View;
+                OnWorkerThread(() => view.ShowWaitingMessageBoxWithoutTimeout("Reading the stick"));
+                var box = (Form)typeof(View).GetField("_waitingMessageView", Private).GetValue(view);
+                Assert.False(box.InvokeRequired);
+                Assert.True(box.Visible);
+
+                OnWorkerThread(view.HideWaitingMessageBox);
+                PumpUntil(() => !box.Visible);
+                Assert.False(box.Visible);
+                Assert.True(view.ContainsFocus);
+            }
+        }
+
+        [Fact]
+        public void RestoreDefaultsRestoresOnTheBoxAnswer()
+        {
+            using (var program = new InstrumentProgram())
+            {
+                var settings = program.Kernel.Get<ISystemSettingsProvider>();
+                settings.CurrentSettings.AutoShutoffTimeTicks = new TimeSpan(6, 30, 0).Ticks;
+                settings.Save();
+                program.Tap("tileSettings");
+                program.Tap("tileRestoreDefaults");
+
+                program.Press(Keys.F3);
+                PumpUntil(() => program.View.IsBlockingMessageBoxDisplayed);
+
+                settings.Load();
+                Assert.Equal(new TimeSpan(23, 59, 0).Ticks, settings.CurrentSettings.AutoShutoffTimeTicks);
+            }
+        }
+
+        [Fact]
+        public void EachMessageBoxAnswersWhatItsPresentersRead()
+        {
+            using (var program = new InstrumentProgram())
+            {
+                var view = program.View;
+                var answers = new List<ButtonState>();
+                // Restore defaults, purge end, maintenance task reset, data log deletion.
+                foreach (UserMessageBoxType type in new[] { UserMessageBoxType.ConfirmApply, UserMessageBoxType.Info, UserMessageBoxType.YesNo })
+                {
+                    view.ShowUserMessageBox("?", type, answers.Add, false);
+                    program.Press(Keys.F3);
+                }
+
+                Assert.Equal(new List<ButtonState> { ButtonState.Yes, ButtonState.Back, ButtonState.DialogBoxYes }, answers);
+                Assert.Equal(ButtonState.EnterKey, answers[2]);
+            }
+        }
+
+        [Fact]
+        public void TheDataLogFilterChosenWithTheArrowsIsApplied()
+        {
+            Assert.True(new DatabaseVersionManager(new NullLogger()).UpdateDatabaseToLastVersion());
+
+            // The results repository of the instrument, as Program binds it on the device.
+            using (var program = new InstrumentProgram(kernel => kernel.Rebind<IResultsRepository>().To<ResultsCacheAccess>()
+                .InSingletonScope().WithConstructorArgument("repository", kernel.Get<ResultsSqlDataAccess>())))
+            {
+                program.Tap("tileDataLog");
+                program.Press(Keys.F3);
+                var filterView = (IDataLogFilterView)program.View;
+                ResultType shown = filterView.ResultType;
+
+                program.Press(Keys.Right);
+
+                Assert.NotEqual(shown, filterView.ResultType);
+                Assert.Equal(filterView.ResultType, program.Kernel.Get<IResultsRepository>().Filter.ResultType);
+            }
+        }
+
+        /// <summary>Taps the middle of a tile as the mouse does: pressed and released on the element host inside it.</summary>
+        private static void TapAsAMouse(InstrumentProgram program, string tileField)
+        {
+            var tile = (Control)program.View.GetType().GetField(tileField, Private).GetValue(program.View);
+            Control host = tile.Controls[0];
+            var args = new MouseEventArgs(MouseButtons.Left, 1, host.Width / 2, host.Height / 2, 0);
+            typeof(Control).GetMethod("OnMouseDown", Private).Invoke(host, new object[] { args });
+            typeof(Control).GetMethod("OnMouseUp", Private).Invoke(host, new object[] { args });
+            InstrumentProgram.Pump();
+        }
+
+        private static void OnWorkerThread(Action action)
+        {
+            var thread = new Thread(() => action());
+            thread.Start();
+            thread.Join();
+            InstrumentProgram.Pump();
+        }
+
+        private static void PumpUntil(Func<bool> condition)
+        {
+            var watch = Stopwatch.StartNew();
+            while (!condition() && watch.ElapsedMilliseconds < 5000)
+            {
+                Thread.Sleep(50);
+                InstrumentProgram.Pump();
+            }
+        }
+    }
+}
