@@ -13,6 +13,12 @@ namespace ElriLix.Geneva.Common.Data
         [EnumLocalization(EnumLocalizationType.Description, "N")]
         N,
         [EnumLocalization(EnumLocalizationType.Description, "mg/mL")]
-        mgPermL
+        mgPermL,
+        [EnumLocalization(EnumLocalizationType.Description, "mol/mL")]
+        molmL,
+        [EnumLocalization(EnumLocalizationType.Description, "ppm")]
+        ppm,
+        [EnumLocalization(EnumLocalizationType.Description, "%")]
+        percent
     }
 }

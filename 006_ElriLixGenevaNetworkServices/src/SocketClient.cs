@@ -118,10 +118,10 @@ namespace ElriLix.Geneva.Network.Services
                     Array.Copy(state.Data, data, messageLength);
                     if (DataReceived != null)
                         DataReceived(data, EventArgs.Empty);
-                    WaitForData();
+                    socket.BeginReceive(state.Data, 0, state.Data.Length, SocketFlags.None, _receiveCallback, state);
                 }
             }
-            catch (SocketException)
+            catch (Exception exception) when (exception is SocketException || exception is ObjectDisposedException)
             {
             }
         }

@@ -285,7 +285,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
             if (((measurementType == MeasureId.mV) && (parameterId != ParameterId.ORP))
                 || ((measurementType == MeasureId.Current) && (parameterId != ParameterId.PtPt))
                 || ((measurementType == MeasureId.Conductivity) && (parameterId != ParameterId.Conductivity))
-                || ((measurementType == MeasureId.pH) && (parameterId == ParameterId.PtPt)))
+                || ((measurementType == MeasureId.pH) && (parameterId != ParameterId.pH)))
             {
                 return CompatibilityResult.Incompatible;
             }

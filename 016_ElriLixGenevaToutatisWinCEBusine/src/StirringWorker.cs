@@ -131,7 +131,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
                 _initialTickCount = ticks;
 
             if (_measure.ElapsedTime == null)
-                _measure.ElapsedTime = new Duration {Unit = DurationUnit.s};
+                _measure.ElapsedTime = new Duration {Unit = DurationUnit.ms};
 
             ((Magnitude)_measure.ElapsedTime).Value = ticks - _initialTickCount;
         }

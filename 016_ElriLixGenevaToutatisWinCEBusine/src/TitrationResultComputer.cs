@@ -161,7 +161,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
                         var eqp = equivalencePoints.FirstOrDefault(e => e.EQPIndex == eqpIndex);
                         if (eqp == null)
                         {
-                            eqp = equivalencePoints.First(eqp2 => eqp2.Status == EquivalencePoint.States.Accepted);
+                            eqp = equivalencePoints.First(eqp2 => eqp2.Status == EquivalencePoint.States.NotDetected);
                         }
 
                         var status = eqp.Status;

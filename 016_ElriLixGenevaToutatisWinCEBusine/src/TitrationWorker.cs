@@ -255,12 +255,12 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
                 && RunContext.Solution.Amount.IsWeight
                 && (RunContext.SampleAnalysisType != SampleAnalysisType.Calibration);
 
-            _measure.ElapsedTime = new Duration { Unit = DurationUnit.s };
+            _measure.ElapsedTime = new Duration { Unit = DurationUnit.ms };
 
             var stop = OperationEnd.StillRunning;
             var measureStartTickCount = 0;
 
-            _measure.TitrationStartElapsedTimeOffset = new Duration(0, DurationUnit.s);
+            _measure.TitrationStartElapsedTimeOffset = new Duration(0, DurationUnit.ms);
             _isTitrationStartElapsedTimeOffsetSaved = false;
 
             do
@@ -496,7 +496,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
                         resultsAlarms |= ResultAlarms.TitrantCalibrationExpired;
                     }
 
-                    var titrationDuration = new Duration(lastResultTime, DurationUnit.min);
+                    var titrationDuration = new Duration(lastResultTime, DurationUnit.s);
 
                     if (PreviousOperationsDuration != null)
                     {

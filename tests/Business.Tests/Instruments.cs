@@ -39,19 +39,20 @@ namespace Business.Tests
         public static ExternalCommunicationManager Link => LinkInstance.Value;
 
         /// <summary>
-        /// The simulated pH probe on COM3, detected once. Each worker that measures plays the next of two files, in turn:
-        /// a titration curve from pH 3 through 7 to 11 ending on a buffer plateau, pH 10.01 in one file and 4.01 in the other
-        /// (so that a titration finds its end point and two buffer measurements recognize two buffers, in whatever order).
+        /// The simulated probes as the program detects them, once: a pH probe on COM3 and a conductivity probe on COM4.
+        /// Each worker that measures on the pH probe plays the next of two files, in turn: a titration curve from pH 3 through
+        /// 7 to 11 ending on a buffer plateau, pH 10.01 in one file and 4.01 in the other (so that a titration finds its end
+        /// point and two buffer measurements recognize two buffers, in whatever order).
         /// </summary>
         private static readonly Lazy<ISmartProbeConnector> ProbesInstance = new Lazy<ISmartProbeConnector>(() =>
         {
             const string Curve = "3.0 3.1 3.2 3.3 3.5 3.7 4.0 4.4 5.0 6.0 7.5 9.0 10.0 10.5 10.8 11.0 11.1 11.2 11.3";
             WriteSimulation(Curve + Plateau("10.01"), Curve + Plateau("4.01"));
             var probes = new CommonServicesProvider(Logger).GetSmartProbeConnector();
-            probes.StartElectrodeDetection(new[] { "COM3" });
-            for (int i = 0; i < 200 && !probes.Any(); i++)
+            probes.StartElectrodeDetection(new[] { "COM3", "COM4" });
+            for (int i = 0; i < 200 && probes.Count() < 2; i++)
                 Thread.Sleep(100);
-            Assert.True(probes.Any(), "the simulated probe is not detected");
+            Assert.True(probes.Count() == 2, "the simulated probes are not detected");
             return probes;
         });
 
@@ -115,7 +116,8 @@ namespace Business.Tests
 
         /// <summary>
         /// Writes the simulation files that the simulated master of a new channel reads (CH{n}_*.csv): a pH probe
-        /// (slope -59.16 mV/pH, offset 0 mV, pH iso 7) whose potential, at 25 °C, follows each file's pH values.
+        /// (slope -59.16 mV/pH, offset 0 mV, pH iso 7) whose potential, at 25 °C, follows each file's pH values; on the
+        /// second channel a conductivity probe (cell constant 0.4 /cm).
         /// </summary>
         private static void WriteSimulation(params string[] files)
         {
@@ -133,7 +135,8 @@ namespace Business.Tests
                         double value = double.Parse(pH, CultureInfo.InvariantCulture);
                         text.AppendFormat(CultureInfo.InvariantCulture, "{0:0.00};25\n", (value - 7) * -59.16);
                     }
-                    File.WriteAllText(Path.Combine(folder, string.Format(CultureInfo.InvariantCulture, "CH{0}_{1}.csv", channel, file + 1)), text.ToString());
+                    File.WriteAllText(Path.Combine(folder, string.Format(CultureInfo.InvariantCulture, "CH{0}_{1}.csv", channel, file + 1)),
+                        channel == 2 ? "Conductivity;Simulated conductivity;0.4\n0.001413;25\n" : text.ToString());
                 }
             }
         }
