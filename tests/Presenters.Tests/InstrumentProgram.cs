@@ -1,5 +1,7 @@
 using System;
+using System.Diagnostics;
 using System.Reflection;
+using System.Threading;
 using System.Windows.Forms;
 using ElriLix.Geneva.Toutatis.WinCE.Data;
 using ElriLix.Geneva.Toutatis.WinCE.Presenters;
@@ -104,6 +106,19 @@ namespace Presenters.Tests
             {
                 Application.DoEvents();
             }
+        }
+
+        /// <summary>Runs the user interface's messages until the condition holds (work the presenters hand to threads), for at most 20 s.</summary>
+        public static bool PumpUntil(Func<bool> condition)
+        {
+            var watch = Stopwatch.StartNew();
+            while (!condition() && watch.Elapsed.TotalSeconds < 20)
+            {
+                Pump();
+                Thread.Sleep(50);
+            }
+
+            return condition();
         }
 
         public void Dispose()

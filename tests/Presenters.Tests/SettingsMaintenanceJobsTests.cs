@@ -1,5 +1,4 @@
 using System;
-using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
@@ -40,11 +39,11 @@ namespace Presenters.Tests
                 Assert.IsType<DataLogResultsViewPresenter>(program.Current);
 
                 // Details, once the results are read.
-                Until(() =>
+                Assert.True(InstrumentProgram.PumpUntil(() =>
                 {
                     program.Press(Keys.F3);
                     return program.Current is DataLogDetailPresenter;
-                });
+                }));
             }
         }
 
@@ -92,7 +91,7 @@ namespace Presenters.Tests
 
                 program.Press(Keys.Right);
                 program.Press(Keys.F3);
-                Until(() => program.View.IsBlockingMessageBoxDisplayed);
+                Assert.True(InstrumentProgram.PumpUntil(() => program.View.IsBlockingMessageBoxDisplayed));
                 program.Press(Keys.F3);
 
                 Assert.IsType<ApplicationSettingsActionPresenter>(program.Current);
@@ -109,7 +108,7 @@ namespace Presenters.Tests
                 // The first filling of the burette, as Program starts it.
                 var burette = program.Kernel.Get<IBurette>();
                 burette.Fill();
-                Until(() => burette.State == BuretteState.Idle);
+                Assert.True(InstrumentProgram.PumpUntil(() => burette.State == BuretteState.Idle));
                 program.Tap("tileMaintenance");
                 program.Tap("tileSyringeActivation");
                 Assert.IsType<SyringeManualActivationPresenter>(program.Current);
@@ -118,7 +117,7 @@ namespace Presenters.Tests
                 Assert.NotEqual(BuretteState.Idle, burette.State);
 
                 program.Press(Keys.Up);
-                Until(() => burette.State == BuretteState.Idle);
+                Assert.True(InstrumentProgram.PumpUntil(() => burette.State == BuretteState.Idle));
             }
         }
 
@@ -183,18 +182,6 @@ namespace Presenters.Tests
                 .WithConstructorArgument("repository", kernel.Get<ApplicationsSqlDataAccess>());
             kernel.Rebind<IResultsRepository>().To<ResultsCacheAccess>().InSingletonScope()
                 .WithConstructorArgument("repository", kernel.Get<ResultsSqlDataAccess>());
-        }
-
-        /// <summary>Runs the user interface until the condition holds (work that the presenters hand to threads).</summary>
-        private static void Until(Func<bool> condition)
-        {
-            var watch = Stopwatch.StartNew();
-            while (!condition() && watch.ElapsedMilliseconds < 15000)
-            {
-                InstrumentProgram.Pump();
-            }
-
-            Assert.True(condition());
         }
     }
 }
