@@ -17,6 +17,8 @@ namespace ElriLix.Geneva.Toutatis.WinCE
 
         [EnumLocalization(ElriLix.Geneva.WinCE.Tools.EnumLocalizationType.ResourceName, "ButtonState_Back")]
         Back,
+        [EnumLocalization(ElriLix.Geneva.WinCE.Tools.EnumLocalizationType.ResourceName, "ButtonState_Back")]
+        LeftArrow = Back,
 
         [EnumLocalization(ElriLix.Geneva.WinCE.Tools.EnumLocalizationType.ResourceName, "ButtonState_Exit")]
         Exit,
@@ -120,6 +122,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE
         #region Button for Syringe test
 
         Home,
+        ButtonHome = Home,
         Print,
 
         #endregion
@@ -139,7 +142,6 @@ namespace ElriLix.Geneva.Toutatis.WinCE
         BackVisible,
         Blank,
         Button1Right,
-        ButtonHome,
         ButtonReturnHome,
         ButtonRight,
         CancelOrBack,
@@ -180,10 +182,10 @@ namespace ElriLix.Geneva.Toutatis.WinCE
         Invalid,
         Keyboard,
         Left,
-        LeftArrow,
         LeftPrint,
         LeftRightArrows,
         LeftRightPrint,
+        PrintReport = LeftRightPrint,
         ManageButton,
         Menu,
         MenuPageUp,
@@ -208,7 +210,6 @@ namespace ElriLix.Geneva.Toutatis.WinCE
         PreviousTab,
         PrintAll,
         PrintApplication,
-        PrintReport,
         Process,
         Quit,
         Read,

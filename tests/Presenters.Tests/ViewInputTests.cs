@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Diagnostics;
 using System.Drawing;
 using System.Reflection;
 using System.Threading;
@@ -47,7 +46,7 @@ namespace Presenters.Tests
                 Assert.True(box.Visible);
 
                 OnWorkerThread(view.HideWaitingMessageBox);
-                PumpUntil(() => !box.Visible);
+                InstrumentProgram.PumpUntil(() => !box.Visible);
                 Assert.False(box.Visible);
                 Assert.True(view.ContainsFocus);
             }
@@ -65,10 +64,31 @@ namespace Presenters.Tests
                 program.Tap("tileRestoreDefaults");
 
                 program.Press(Keys.F3);
-                PumpUntil(() => program.View.IsBlockingMessageBoxDisplayed);
+                InstrumentProgram.PumpUntil(() => program.View.IsBlockingMessageBoxDisplayed);
 
                 settings.Load();
                 Assert.Equal(new TimeSpan(23, 59, 0).Ticks, settings.CurrentSettings.AutoShutoffTimeTicks);
+            }
+        }
+
+        [Fact]
+        public void AMaintenanceTaskResetOnTheBoxAnswerIsSavedWhenTheLeftKeyGoesBack()
+        {
+            using (var program = new InstrumentProgram())
+            {
+                DateTime start = DateTime.Now.AddSeconds(-1);
+                var schedule = program.Kernel.Get<IMaintenanceScheduleProvider>();
+                schedule.Load();
+                program.Tap("tileMaintenance");
+                program.Tap("tileMaintenanceSummary");
+
+                program.Press(Keys.F3);
+                program.Press(Keys.F3);
+                program.Press(Keys.F1);
+
+                Assert.IsType<MaintenancePresenter>(program.Current);
+                schedule.Load();
+                Assert.Contains(schedule.CurrentMaintenanceSchedule.MaintenanceBuretteGroups[0].MaintenanceTasks, task => task.Periodicity.Date >= start);
             }
         }
 
@@ -129,16 +149,6 @@ namespace Presenters.Tests
             thread.Start();
             thread.Join();
             InstrumentProgram.Pump();
-        }
-
-        private static void PumpUntil(Func<bool> condition)
-        {
-            var watch = Stopwatch.StartNew();
-            while (!condition() && watch.ElapsedMilliseconds < 5000)
-            {
-                Thread.Sleep(50);
-                InstrumentProgram.Pump();
-            }
         }
     }
 }

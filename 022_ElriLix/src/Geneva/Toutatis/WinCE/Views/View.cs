@@ -331,8 +331,8 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
                     return FooterArrow.VerticalArrow;
                 case ButtonState.Left:
                 case ButtonState.Right:
-                case ButtonState.LeftArrow:
                 case ButtonState.LeftRightArrows:
+                case ButtonState.LeftRightPrint:
                 case ButtonState.PreviousNext:
                     return FooterArrow.HorizontalArrow;
                 case ButtonState.Arrows:
