@@ -47,7 +47,9 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
             this.WaitingMessage.CornerRadius = 10;
             this.WaitingMessage.ImageTextRelation = ImageTextRelation.ImageNearText;
             resources.ApplyResources(this.WaitingMessage, "WaitingMessage");
+            this.WaitingMessage.Location = new System.Drawing.Point(0, 0);
             this.WaitingMessage.Name = "WaitingMessage";
+            this.WaitingMessage.Size = new System.Drawing.Size(640, 120);
             this.WaitingMessage.TabStop = false;
             this.WaitingMessage.TextFont = ToutatisFont.Medium;
             // 
