@@ -77,7 +77,7 @@ namespace BuretteTest
 
             try
             {
-                BufferedTraceListener fileListener = new BufferedTraceListener(new ElriLix.Geneva.WinCE.Tools.FlashWriter(@"\Traces\Trace"), 10);
+                BufferedTraceListener fileListener = new BufferedTraceListener(new ElriLix.Geneva.WinCE.Tools.FlashWriter(ElriLix.Geneva.WinCE.Tools.PathHelper.DevicePath(@"\Traces\Trace")), 10);
                 _logger.Listeners.Add(fileListener);
             }
             catch (Exception ex)

@@ -378,12 +378,16 @@ namespace Embedded_FinalTest
                 // subscribing and unsubscribing, so End removes the same set of handlers.
                 _burette.OperationCompleted += BuretteOperationCompletedHandler;
 
+                // As the instrument's measurements start, each probe is asked for its next data (off the device the
+                // simulated probes then play their files; on the device it changes nothing).
                 if (_firstProbeReady)
                 {
+                    _firstMeasure.UseNextSimulationData();
                     _firstMeasure.MeasureReceived += FirstMeasureReceivedHandler;
                 }
                 if (_secondProbeReady)
                 {
+                    _secondMeasure.UseNextSimulationData();
                     _secondMeasure.MeasureReceived += SecondMeasureReceivedHandler;
                 }
                 if (_balanceReady)

@@ -16,6 +16,8 @@ namespace Embedded_FinalTest
             btnOk.Click += delegate { Close(); };
 
             SuspendLayout();
+            StartPosition = FormStartPosition.Manual;
+            Location = Point.Empty;
             ClientSize = new Size(640, 480);
             FormBorderStyle = FormBorderStyle.None;
             BackColor = Color.LightSkyBlue;

@@ -386,33 +386,37 @@ namespace Embedded_FinalTest
         /// </summary>
         public bool IdentificationSampler()
         {
-            Query(SampleCommand.Identification);
-
-            if (_lastError == SampleError.NoError)
+            // The monitor's polls share the buffers: the reply is read before the next poll replaces it.
+            lock (_sync)
             {
-                // "2Ss\r" (2 is manufacturer ID, s is button type to work with)
+                Query(SampleCommand.Identification);
 
-                string samplerID = ReceiveBuffer.Substring(0, 1);
-                // The length check in Query guarantees two characters here, since N plus carriage
-                // return is two long.
-                string samplerButtonType = ReceiveBuffer.Substring(1, 1);
-
-                if (samplerButtonType == "s")
+                if (_lastError == SampleError.NoError)
                 {
-                    _samplerID = samplerID;
+                    // "2Ss\r" (2 is manufacturer ID, s is button type to work with)
+
+                    string samplerID = ReceiveBuffer.Substring(0, 1);
+                    // The length check in Query guarantees two characters here, since N plus carriage
+                    // return is two long.
+                    string samplerButtonType = ReceiveBuffer.Substring(1, 1);
+
+                    if (samplerButtonType == "s")
+                    {
+                        _samplerID = samplerID;
+                    }
+
+                    else
+                    {
+                        _lastError = SampleError.ExceptionIllegalFunction;
+                    }
+
+                    return true;
                 }
 
                 else
                 {
-                    _lastError = SampleError.ExceptionIllegalFunction;
+                    return false;
                 }
-
-                return true;
-            }
-
-            else
-            {
-                return false;
             }
         }
 
@@ -475,32 +479,40 @@ namespace Embedded_FinalTest
 
         public void MoveToTop()
         {
-            Query(SampleCommand.MoveToTop);
-
-            if (_lastError == SampleError.NoError)
+            // The monitor's polls share the buffers: the echo is checked before the next poll replaces them.
+            lock (_sync)
             {
+                Query(SampleCommand.MoveToTop);
 
-                // The reply must start with the sent command minus its carriage return: for 2P the
-                // first two reply characters must be 2P, else ExceptionIllegalFunction.
-                char[] receivedChar = ReceiveBuffer.Substring(0, SendBuffer.Length - 1).ToCharArray();
-                char[] sendChar = SendBuffer.Substring(0, SendBuffer.Length - 1).ToCharArray();
+                if (_lastError == SampleError.NoError)
+                {
+
+                    // The reply must start with the sent command minus its carriage return: for 2P the
+                    // first two reply characters must be 2P, else ExceptionIllegalFunction.
+                    char[] receivedChar = ReceiveBuffer.Substring(0, SendBuffer.Length - 1).ToCharArray();
+                    char[] sendChar = SendBuffer.Substring(0, SendBuffer.Length - 1).ToCharArray();
       
-                if (!receivedChar.SequenceEqual(sendChar))
-                    _lastError = SampleError.ExceptionIllegalFunction;
+                    if (!receivedChar.SequenceEqual(sendChar))
+                        _lastError = SampleError.ExceptionIllegalFunction;
+                }
             }
         }
 
         public void MoveToBottom()
         {
-            Query(SampleCommand.MoveToBottom);
-
-            if (_lastError == SampleError.NoError)
+            // The monitor's polls share the buffers: the echo is checked before the next poll replaces them.
+            lock (_sync)
             {
-                 char[] receivedChar = ReceiveBuffer.Substring(0, SendBuffer.Length - 1).ToCharArray();
-                 char[] sendChar = SendBuffer.Substring(0, SendBuffer.Length - 1).ToCharArray();
+                Query(SampleCommand.MoveToBottom);
+
+                if (_lastError == SampleError.NoError)
+                {
+                     char[] receivedChar = ReceiveBuffer.Substring(0, SendBuffer.Length - 1).ToCharArray();
+                     char[] sendChar = SendBuffer.Substring(0, SendBuffer.Length - 1).ToCharArray();
       
-                 if (!receivedChar.SequenceEqual(sendChar))
-                     _lastError = SampleError.ExceptionIllegalFunction;
+                     if (!receivedChar.SequenceEqual(sendChar))
+                         _lastError = SampleError.ExceptionIllegalFunction;
+                }
             }
         }
 
@@ -520,16 +532,20 @@ namespace Embedded_FinalTest
                 _travel = String.Format("0{0}", _travel);
             }
 
-            Query(SampleCommand.SetTravel);
-
-            if (_lastError == SampleError.NoError)
+            // The monitor's polls share the buffers: the echo is checked before the next poll replaces them.
+            lock (_sync)
             {
-                 // Same echo check as MoveToTop, e.g. the reply must start with 2L0200.
-                 char[] receivedChar = ReceiveBuffer.Substring(0, SendBuffer.Length - 1).ToCharArray();
-                 char[] sendChar = SendBuffer.Substring(0, SendBuffer.Length - 1).ToCharArray();
+                Query(SampleCommand.SetTravel);
+
+                if (_lastError == SampleError.NoError)
+                {
+                     // Same echo check as MoveToTop, e.g. the reply must start with 2L0200.
+                     char[] receivedChar = ReceiveBuffer.Substring(0, SendBuffer.Length - 1).ToCharArray();
+                     char[] sendChar = SendBuffer.Substring(0, SendBuffer.Length - 1).ToCharArray();
       
-                 if (!receivedChar.SequenceEqual(sendChar))
-                     _lastError = SampleError.ExceptionIllegalFunction;
+                     if (!receivedChar.SequenceEqual(sendChar))
+                         _lastError = SampleError.ExceptionIllegalFunction;
+                }
             }
         }
 

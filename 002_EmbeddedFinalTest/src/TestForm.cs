@@ -1,6 +1,7 @@
 /*
- * Base of the test forms: a full-screen 640x480 form with a title, a text and the Yes and No
- * answers. The forms that derive from it style these controls and wire the answers.
+ * Base of the test forms: a full-screen 640x480 form at the screen's top left (as the instrument's views),
+ * with a title, a text and the Yes and No answers. The forms that derive from it style these controls and
+ * wire the answers.
  */
 using System.Drawing;
 using System.Windows.Forms;
@@ -22,6 +23,8 @@ namespace Embedded_FinalTest
             btnNo = new Button { Name = "btnNo", Text = "No", Location = new Point(360, 377), Size = new Size(200, 52), BackColor = Color.DeepSkyBlue };
 
             SuspendLayout();
+            StartPosition = FormStartPosition.Manual;
+            Location = Point.Empty;
             ClientSize = new Size(640, 480);
             FormBorderStyle = FormBorderStyle.None;
             BackColor = Color.LightSkyBlue;

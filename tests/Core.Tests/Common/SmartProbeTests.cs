@@ -43,8 +43,9 @@ namespace Core.Tests.Common
                 };
                 probe.UseNextSimulationData();
                 Assert.True(received.WaitOne(20000), "no measurement received");
-                Assert.Equal(25.0, measure.Temperature.Value, 2);
-                Assert.Equal(7 + ((Magnitude)measure.SecondaryMagnitude).Value / -59.16, ((Magnitude)measure.MainMagnitude).Value, 2);
+                // The files' probes measure 22.4 °C at first; the slope follows the temperature in kelvin.
+                Assert.Equal(22.4, measure.Temperature.Value, 2);
+                Assert.Equal(7 + ((Magnitude)measure.SecondaryMagnitude).Value / (-59.16 * 295.55 / 298.15), ((Magnitude)measure.MainMagnitude).Value, 2);
 
                 // Conductance times the probe's cell constant (0.40 /cm): 1413 µS -> 565.2 µS/cm.
                 var conductivityProbe = connector.Single(p => p.ParameterId == ParameterId.Conductivity);
