@@ -309,6 +309,8 @@ namespace Embedded_FinalTest
             this.Controls.Add(this.lblHeader);
             this.Controls.Add(this.btnClose);
             this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.None;
+            this.Location = new System.Drawing.Point(0, 0);
+            this.StartPosition = System.Windows.Forms.FormStartPosition.Manual;
             this.Name = "AutomaticTestResultsForm";
             this.Text = "AutomaticTestResultsForm";
             this.Load += new System.EventHandler(this.AutomaticTestResultsForm_Load);

@@ -173,6 +173,8 @@ namespace Embedded_FinalTest
             this.Controls.Add(this.syringeChart);
             this.ForeColor = System.Drawing.SystemColors.Desktop;
             this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.None;
+            this.Location = new System.Drawing.Point(0, 0);
+            this.StartPosition = System.Windows.Forms.FormStartPosition.Manual;
             this.Name = "BuretteTestResultsForm";
             this.Text = "TestResultsForm";
             this.Load += new System.EventHandler(this.BuretteTestResultsForm_Load);

@@ -582,6 +582,8 @@ namespace Embedded_FinalTest
             this.Controls.Add(this.lblMainText);
             this.ForeColor = System.Drawing.SystemColors.Desktop;
             this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.None;
+            this.Location = new System.Drawing.Point(0, 0);
+            this.StartPosition = System.Windows.Forms.FormStartPosition.Manual;
             this.MaximizeBox = false;
             this.Name = "Emb_FinalForm";
             this.Text = "AT1000 - Final Test";

@@ -146,6 +146,8 @@ namespace Embedded_FinalTest
             this.Controls.Add(this.btnClose);
             this.ForeColor = System.Drawing.SystemColors.Desktop;
             this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.None;
+            this.Location = new System.Drawing.Point(0, 0);
+            this.StartPosition = System.Windows.Forms.FormStartPosition.Manual;
             this.Name = "TestResultsForm";
             this.Text = "TestResultsForm";
             this.Load += new System.EventHandler(this.TestResultsForm_Load);
