@@ -1,5 +1,4 @@
 using System;
-using System.Diagnostics;
 using System.IO;
 using System.Reflection;
 using System.Resources;
@@ -73,13 +72,7 @@ namespace Presenters.Tests
                     // The shut-down shows its screens through the user interface's thread, then powers off.
                     File.WriteAllText(powerKey, string.Empty);
                     var thread = (Thread)supervisor.GetField("_supervisingThread", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
-                    var watch = Stopwatch.StartNew();
-                    while (thread.IsAlive && watch.ElapsedMilliseconds < 30000)
-                    {
-                        InstrumentProgram.Pump();
-                    }
-
-                    Assert.False(thread.IsAlive, "no power off");
+                    Assert.True(InstrumentProgram.PumpUntil(() => !thread.IsAlive), "no power off");
 
                     Assert.Equal(PresentableId.SystemTurnOff, program.Current.Id);
                     Assert.False(File.Exists(powerKey));
