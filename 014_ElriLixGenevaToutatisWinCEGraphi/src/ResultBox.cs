@@ -62,7 +62,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary
         }
 
         /// <summary>
-        /// The stack starts 160 wide and 5 high. Each label added later increases its Height by the
+        /// The stack takes the box's width and starts 5 high. Each label added later increases its Height by the
         /// label's own height, and the Clear path sets it back to 5.
         /// </summary>
         private void InitializeComponent()
@@ -83,7 +83,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary
             // uiControlStack
             // 
             this.uiControlStack.EnableScroll = false;
-            this.uiControlStack.Layout = new ElementLayout(HAlignment.Center, VAlignment.Top, 0, 0, 0, 0, 160, 5);
+            this.uiControlStack.Layout = new ElementLayout(HAlignment.Stretch, VAlignment.Top, 0, 0, 0, 0, 160, 5);
             this.uiControlStack.Name = "uiControlStack";
             this.uiControlStack.RoundedCornerRadius = 10;
             this.uiControlStack.Padding = new Thickness(3);
