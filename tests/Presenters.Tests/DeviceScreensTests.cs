@@ -1,9 +1,7 @@
 using System;
-using System.Diagnostics;
 using System.Linq;
 using System.Reflection;
 using System.Resources;
-using System.Threading;
 using System.Windows.Forms;
 using ElriLix.Geneva.Common.Services;
 using ElriLix.Geneva.Toutatis.WinCE.Data;
@@ -30,13 +28,13 @@ namespace Presenters.Tests
                 // The probe detection that Main starts on COM3 and COM4 at a normal start.
                 var probes = program.Kernel.Get<ISmartProbeConnector>();
                 probes.StartElectrodeDetection(new[] { "COM3" });
-                Assert.True(PumpUntil(() => probes.Any()));
+                Assert.True(InstrumentProgram.PumpUntil(() => probes.Any()));
                 program.Tap("tileMaintenance");
                 program.Tap("tileLiveMeasurement");
                 Assert.IsType<LiveMeasurePresenter>(program.Current);
 
                 var channel = (ResultBox)program.Field("resultBoxChannel1");
-                Assert.True(PumpUntil(() => channel.Items[0].MainResultText.Trim().Length > 0));
+                Assert.True(InstrumentProgram.PumpUntil(() => channel.Items[0].MainResultText.Trim().Length > 0));
                 probes.StopElectrodeDetection();
             }
         }
@@ -54,7 +52,7 @@ namespace Presenters.Tests
                 var status = (Control)program.Field("labelStatus");
                 string disconnected = new ResourceManager("ElriLix.Geneva.Toutatis.WinCE.Presenters.Properties.Resources",
                     typeof(BalancePresenter).Assembly).GetString("BalanceIsDisconnected");
-                Assert.True(PumpUntil(() => status.Text == disconnected));
+                Assert.True(InstrumentProgram.PumpUntil(() => status.Text == disconnected));
                 program.Press(Keys.F1);
                 Assert.IsType<MaintenancePresenter>(program.Current);
             }
@@ -85,19 +83,6 @@ namespace Presenters.Tests
                 program.Tap("tileDataIO");
                 Assert.Equal(name, ((IAlphaInputView)program.View).Value);
             }
-        }
-
-        /// <summary>Runs the user interface's messages until the condition holds, for at most 20 s.</summary>
-        private static bool PumpUntil(Func<bool> condition)
-        {
-            var watch = Stopwatch.StartNew();
-            while (!condition() && watch.Elapsed.TotalSeconds < 20)
-            {
-                InstrumentProgram.Pump();
-                Thread.Sleep(50);
-            }
-
-            return condition();
         }
     }
 }
