@@ -1,9 +1,11 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
+using System.IO;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
+using ElriLix.Geneva.Common.Data;
 using ElriLix.Geneva.Toutatis.WinCE.Business.Processes;
 using ElriLix.Geneva.Toutatis.WinCE.Data;
 using ElriLix.Geneva.Toutatis.WinCE.Presenters;
@@ -114,11 +116,7 @@ namespace Presenters.Tests
         [Fact]
         public void TheDataLogFilterChosenWithTheArrowsIsApplied()
         {
-            Assert.True(new DatabaseVersionManager(new NullLogger()).UpdateDatabaseToLastVersion());
-
-            // The results repository of the instrument, as Program binds it on the device.
-            using (var program = new InstrumentProgram(kernel => kernel.Rebind<IResultsRepository>().To<ResultsCacheAccess>()
-                .InSingletonScope().WithConstructorArgument("repository", kernel.Get<ResultsSqlDataAccess>())))
+            using (var program = WithTheDatabase())
             {
                 program.Tap("tileDataLog");
                 program.Press(Keys.F3);
@@ -130,6 +128,44 @@ namespace Presenters.Tests
                 Assert.NotEqual(shown, filterView.ResultType);
                 Assert.Equal(filterView.ResultType, program.Kernel.Get<IResultsRepository>().Filter.ResultType);
             }
+        }
+
+        [Fact]
+        public void TheDataLogIsPrintedOnTheZeroKey()
+        {
+            string printer = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "PrinterOutput.txt");
+            File.Delete(printer);
+            using (var program = WithTheDatabase())
+            {
+                var operations = new SampleOperationResults { Date = DateTime.Now, ElectrodeName = "PHC" };
+                operations.Add(new MeasurementResult("pH", new pH(4.2, Resolution.TwoDecimals), new Celsius(25), new Duration(10, DurationUnit.s)));
+                var sample = new SampleAnalysisResults { Solution = new Sample("Vinegar", new Amount(1.5, AmountUnit.mL, Resolution.TwoDecimals)) };
+                sample.Add(operations);
+                var result = new ToutatisResult { Type = ResultType.SampleAnalysis, Date = DateTime.Now, User = new User("Alice"), ApplicationName = "Acidity", ApplicationId = 1 };
+                result.AnalysisResults.Add(sample);
+                result.AnalysisResults.Final = sample;
+                program.Kernel.Get<IResultsRepository>().Save(result);
+                program.Tap("tileDataLog");
+                program.Press(Keys.F3);
+                program.Press(Keys.F3);
+
+                // The table of results, once they are read.
+                Assert.True(InstrumentProgram.PumpUntil(() =>
+                {
+                    program.Press(Keys.D0);
+                    return File.Exists(printer) && File.ReadAllText(printer).Contains("Vinegar");
+                }));
+            }
+        }
+
+        /// <summary>The program with the database repositories of the instrument, as Program binds them on the device.</summary>
+        private static InstrumentProgram WithTheDatabase()
+        {
+            string database = Path.Combine(PathParameters.ToutatisDatabaseFolder, PathParameters.ToutatisDatabaseFileName);
+            File.Delete(database);
+            Assert.True(new DatabaseVersionManager(new NullLogger()).UpdateDatabaseToLastVersion());
+            return new InstrumentProgram(kernel => kernel.Rebind<IResultsRepository>().To<ResultsCacheAccess>()
+                .InSingletonScope().WithConstructorArgument("repository", kernel.Get<ResultsSqlDataAccess>()));
         }
 
         /// <summary>Taps the middle of a tile as the mouse does: pressed and released on the element host inside it.</summary>
