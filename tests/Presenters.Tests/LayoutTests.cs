@@ -1,9 +1,14 @@
+using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
+using System.Linq;
 using System.Windows.Forms;
 using ElriLix.Geneva.Common.Data;
+using ElriLix.Geneva.Toutatis.WinCE;
 using ElriLix.Geneva.Toutatis.WinCE.Data;
+using ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary;
 using ElriLix.Geneva.Toutatis.WinCE.Presenters;
+using ElriLix.Geneva.Toutatis.WinCE.Views;
 using ElriLix.Geneva.WinCE.Tools;
 using Ninject;
 using Xunit;
@@ -41,6 +46,53 @@ namespace Presenters.Tests
             }
         }
 
+        [Fact]
+        public void MainMenuTileOfAnApplicationAddedLaterSitsInItsLineBelowTheHeader()
+        {
+            using (var program = StartWith(Application("Acidity")))
+            {
+                program.Kernel.Get<IApplicationsRepository>().Save(Application("Hardness"));
+                program.Tap("tileDataLog");
+                program.Press(Keys.Home);
+
+                Control first = (Control)program.Field("tileApplication0"), added = (Control)program.Field("tileApplication1");
+                Assert.True(added.Visible && added.Top == first.Top && added.Left > first.Right, "added tile: " + added.Bounds);
+            }
+        }
+
+        [Fact]
+        public void ChartsGridsAndEditedPropertiesOfTheResultDataLogAndEditorScreensLieWithinTheScreen()
+        {
+            using (var program = StartWith())
+            {
+                var result = program.Kernel.Get<IRunApplicationResultView>();
+                result.SetReplicateInformation(new[] { "Volume = 1.05 mL", string.Empty }, new[] { StatusIndicator.None });
+                foreach (var view in new IView[] { result, program.Kernel.Get<ICalibrationResultView>(), program.Kernel.Get<IDataLogElectrodeCalibrationsView>(), program.Kernel.Get<ISyringeTestResultsView>(), program.Kernel.Get<IApplicationEditorView>() })
+                {
+                    var form = (Form)view;
+                    form.Show();
+                    InstrumentProgram.Pump();
+                    foreach (Control control in Descendants(form).Where(control => control is XYChart || control is Grid || control is EditProperty))
+                    {
+                        Rectangle bounds = control.Bounds;
+                        for (Control parent = control.Parent; parent != form; parent = parent.Parent)
+                        {
+                            bounds.Offset(parent.Location);
+                        }
+
+                        Assert.True(Screen.Contains(bounds) && bounds.Width > 300 && bounds.Height > 150, form.Name + "." + control.Name + ": " + bounds);
+                    }
+
+                    form.Close();
+                }
+            }
+        }
+
+        private static IEnumerable<Control> Descendants(Control parent)
+        {
+            return parent.Controls.Cast<Control>().SelectMany(child => new[] { child }.Concat(Descendants(child)));
+        }
+
         internal static InstrumentProgram StartWith(params ToutatisApplication[] applications)
         {
             string database = Path.Combine(PathParameters.ToutatisDatabaseFolder, PathParameters.ToutatisDatabaseFileName);
@@ -62,6 +114,7 @@ namespace Presenters.Tests
             application.Methods.AddRange(methods);
             return application;
         }
+
 
         /// <summary>The dark pixels that a control shows on the screen in a part of it.</summary>
         private static int Ink(Control control, Rectangle part)

@@ -577,6 +577,8 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
             this.smartGridResult.BackColor = System.Drawing.Color.Transparent;
             this.smartGridResult.GridBorderColor = System.Drawing.Color.Black;
             resources.ApplyResources(this.smartGridResult, "smartGridResult");
+            this.smartGridResult.Location = new System.Drawing.Point(0, 35);
+            this.smartGridResult.Size = new System.Drawing.Size(620, 325);
             this.smartGridResult.Name = "smartGridResult";
             this.smartGridResult.SelectionBackColor = System.Drawing.Color.FromArgb(0, 102, 204);
             this.smartGridResult.SelectionForeColor = System.Drawing.Color.White;
@@ -590,6 +592,8 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
             this.pairsFilter.BoldSplitPercent = 15d;
             this.pairsFilter.BoldText = "Filter:";
             resources.ApplyResources(this.pairsFilter, "pairsFilter");
+            this.pairsFilter.Location = new System.Drawing.Point(310, 0);
+            this.pairsFilter.Size = new System.Drawing.Size(310, 30);
             this.pairsFilter.Name = "pairsFilter";
             this.pairsFilter.NormalLabelColor = System.Drawing.Color.Black;
             this.pairsFilter.NormalText = "!Filter!";
@@ -600,6 +604,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
             this.choiceListElectrode.BackColor = System.Drawing.Color.Transparent;
             this.choiceListElectrode.IsSpinChanged = false;
             resources.ApplyResources(this.choiceListElectrode, "choiceListElectrode");
+            this.choiceListElectrode.Size = new System.Drawing.Size(300, 30);
             this.choiceListElectrode.Name = "choiceListElectrode";
             this.choiceListElectrode.SelectedBackColor = System.Drawing.Color.FromArgb(0, 102, 204);
             this.choiceListElectrode.SelectedTextFont = ToutatisFont.MediumBold;
@@ -613,6 +618,8 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
             // 
             this.virtualScreenIndicators.BackColor = System.Drawing.Color.Transparent;
             resources.ApplyResources(this.virtualScreenIndicators, "virtualScreenIndicators");
+            this.virtualScreenIndicators.Location = new System.Drawing.Point(270, 410);
+            this.virtualScreenIndicators.Size = new System.Drawing.Size(100, 20);
             this.virtualScreenIndicators.Name = "virtualScreenIndicators";
             this.virtualScreenIndicators.NumberOfBullets = 2;
             this.virtualScreenIndicators.SelectedBullet = 0;
@@ -621,6 +628,8 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
             // panelGraph1
             // 
             resources.ApplyResources(this.panelGraph1, "panelGraph1");
+            this.panelGraph1.Location = new System.Drawing.Point(10, 45);
+            this.panelGraph1.Size = new System.Drawing.Size(620, 360);
             this.panelGraph1.BackColor = System.Drawing.Color.Transparent;
             this.panelGraph1.Controls.Add(this.lblElectrodeName1);
             this.panelGraph1.Controls.Add(this.pairResult1);
@@ -630,6 +639,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
             // lblElectrodeName1
             // 
             resources.ApplyResources(this.lblElectrodeName1, "lblElectrodeName1");
+            this.lblElectrodeName1.Size = new System.Drawing.Size(620, 25);
             this.lblElectrodeName1.AutoSize = false;
             this.lblElectrodeName1.BackColor = System.Drawing.Color.Transparent;
             this.lblElectrodeName1.BorderColor = System.Drawing.Color.FromArgb(0, 0, 0);
@@ -644,6 +654,8 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
             // pairResult1
             // 
             resources.ApplyResources(this.pairResult1, "pairResult1");
+            this.pairResult1.Location = new System.Drawing.Point(0, 28);
+            this.pairResult1.Size = new System.Drawing.Size(620, 28);
             this.pairResult1.BackColor = System.Drawing.Color.Transparent;
             this.pairResult1.BoldLabelColor = System.Drawing.Color.Black;
             this.pairResult1.BoldSplitPercent = 30d;
@@ -654,6 +666,8 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
             // chart1
             // 
             resources.ApplyResources(this.chart1, "chart1");
+            this.chart1.Location = new System.Drawing.Point(0, 60);
+            this.chart1.Size = new System.Drawing.Size(620, 300);
             this.chart1.Name = "chart1";
             // 
             // panelGraph2
@@ -663,11 +677,14 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
             this.panelGraph2.Controls.Add(this.pairResult2);
             this.panelGraph2.Controls.Add(this.chart2);
             resources.ApplyResources(this.panelGraph2, "panelGraph2");
+            this.panelGraph2.Location = new System.Drawing.Point(10, 45);
+            this.panelGraph2.Size = new System.Drawing.Size(620, 360);
             this.panelGraph2.Name = "panelGraph2";
             // 
             // lblElectrodeName2
             // 
             resources.ApplyResources(this.lblElectrodeName2, "lblElectrodeName2");
+            this.lblElectrodeName2.Size = new System.Drawing.Size(620, 25);
             this.lblElectrodeName2.AutoSize = false;
             this.lblElectrodeName2.BackColor = System.Drawing.Color.Transparent;
             this.lblElectrodeName2.BorderColor = System.Drawing.Color.Brown;
@@ -682,6 +699,8 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
             // pairResult2
             // 
             resources.ApplyResources(this.pairResult2, "pairResult2");
+            this.pairResult2.Location = new System.Drawing.Point(0, 28);
+            this.pairResult2.Size = new System.Drawing.Size(620, 28);
             this.pairResult2.BackColor = System.Drawing.Color.Transparent;
             this.pairResult2.BoldLabelColor = System.Drawing.Color.Black;
             this.pairResult2.BoldSplitPercent = 30d;
@@ -692,6 +711,8 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
             // chart2
             // 
             resources.ApplyResources(this.chart2, "chart2");
+            this.chart2.Location = new System.Drawing.Point(0, 60);
+            this.chart2.Size = new System.Drawing.Size(620, 300);
             this.chart2.Name = "chart2";
             // 
             // panelGrid
@@ -701,6 +722,8 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
             this.panelGrid.Controls.Add(this.pairsFilter);
             this.panelGrid.Controls.Add(this.smartGridResult);
             resources.ApplyResources(this.panelGrid, "panelGrid");
+            this.panelGrid.Location = new System.Drawing.Point(10, 45);
+            this.panelGrid.Size = new System.Drawing.Size(620, 360);
             this.panelGrid.Name = "panelGrid";
             // 
             // DataLogElectrodeCalibrationsView

@@ -540,12 +540,15 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
       panelResult.BackColor = Color.Transparent;
       panelResult.Controls.Add(resultBox);
       resources.ApplyResources(panelResult, "panelResult");
+      panelResult.Location = new System.Drawing.Point(10, 152);
+      panelResult.Size = new System.Drawing.Size(620, 252);
       panelResult.Name = "panelResult";
       // 
       // resultBox
       // 
       resultBox.BackColor = Color.Transparent;
       resources.ApplyResources(resultBox, "resultBox");
+      resultBox.Size = new System.Drawing.Size(620, 252);
       resultBox.Name = "resultBox";
       // 
       // panelReplicate
@@ -553,12 +556,15 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
       panelReplicate.BackColor = Color.Transparent;
       panelReplicate.Controls.Add(replicateResultBox);
       resources.ApplyResources(panelReplicate, "panelReplicate");
+      panelReplicate.Location = new System.Drawing.Point(10, 152);
+      panelReplicate.Size = new System.Drawing.Size(620, 252);
       panelReplicate.Name = "panelReplicate";
       // 
       // replicateResultBox
       // 
       replicateResultBox.BackColor = Color.Transparent;
       resources.ApplyResources(replicateResultBox, "replicateResultBox");
+      replicateResultBox.Size = new System.Drawing.Size(620, 252);
       replicateResultBox.Name = "replicateResultBox";
       // 
       // panelGraph
@@ -566,11 +572,14 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
       panelGraph.BackColor = Color.Transparent;
       panelGraph.Controls.Add(chart);
       resources.ApplyResources(panelGraph, "panelGraph");
+      panelGraph.Location = new System.Drawing.Point(10, 152);
+      panelGraph.Size = new System.Drawing.Size(620, 252);
       panelGraph.Name = "panelGraph";
       // 
       // chart
       // 
       resources.ApplyResources(chart, "chart");
+      chart.Size = new System.Drawing.Size(620, 252);
       chart.Name = "chart";
       // 
       // pairTemperature
@@ -580,6 +589,8 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
       pairTemperature.BoldSplitPercent = 55d;
       pairTemperature.BoldText = "Temperature:";
       resources.ApplyResources(pairTemperature, "pairTemperature");
+      pairTemperature.Location = new System.Drawing.Point(10, 123);
+      pairTemperature.Size = new System.Drawing.Size(300, 26);
       pairTemperature.Name = "pairTemperature";
       pairTemperature.NormalLabelColor = Color.Black;
       pairTemperature.NormalText = "!Temp!";
@@ -591,6 +602,8 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
       pairDuration.BoldSplitPercent = 55d;
       pairDuration.BoldText = "Duration:";
       resources.ApplyResources(pairDuration, "pairDuration");
+      pairDuration.Location = new System.Drawing.Point(330, 123);
+      pairDuration.Size = new System.Drawing.Size(300, 26);
       pairDuration.Name = "pairDuration";
       pairDuration.NormalLabelColor = Color.Black;
       pairDuration.NormalText = "!3 min 15 s!";
@@ -603,6 +616,8 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
       pairsSolution.BoldText = "!Solution Desc!:";
       pairsSolution.BoldTextFont = ToutatisFont.Bold;
       resources.ApplyResources(pairsSolution, "pairsSolution");
+      pairsSolution.Location = new System.Drawing.Point(10, 71);
+      pairsSolution.Size = new System.Drawing.Size(620, 26);
       pairsSolution.Name = "pairsSolution";
       pairsSolution.NormalLabelColor = Color.Black;
       pairsSolution.NormalText = "!Solution!";
@@ -615,6 +630,8 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
       pairsOperator.BoldSplitPercent = 40d;
       pairsOperator.BoldTextFont = ToutatisFont.Bold;
       resources.ApplyResources(pairsOperator, "pairsOperator");
+      pairsOperator.Location = new System.Drawing.Point(10, 45);
+      pairsOperator.Size = new System.Drawing.Size(620, 26);
       pairsOperator.Name = "pairsOperator";
       pairsOperator.NormalLabelColor = Color.Black;
       pairsOperator.NormalText = "!Operator!";
@@ -624,6 +641,8 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
       // 
       virtualScreenIndicators.BackColor = Color.Transparent;
       resources.ApplyResources(virtualScreenIndicators, "virtualScreenIndicators");
+      virtualScreenIndicators.Location = new System.Drawing.Point(270, 410);
+      virtualScreenIndicators.Size = new System.Drawing.Size(100, 20);
       virtualScreenIndicators.Name = "virtualScreenIndicators";
       virtualScreenIndicators.NumberOfBullets = 2;
       virtualScreenIndicators.SelectedBullet = 0;
@@ -637,6 +656,8 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
       pairsBlank.BoldText = "Blank:";
       pairsBlank.BoldTextFont = ToutatisFont.Bold;
       resources.ApplyResources(pairsBlank, "pairsBlank");
+      pairsBlank.Location = new System.Drawing.Point(10, 97);
+      pairsBlank.Size = new System.Drawing.Size(620, 26);
       pairsBlank.Name = "pairsBlank";
       pairsBlank.NormalLabelColor = Color.Black;
       pairsBlank.NormalText = "!Blank!";
@@ -651,6 +672,8 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
       lblTitrationMethodName.CornerRadius = 0;
       lblTitrationMethodName.ForeColor = Color.Black;
       resources.ApplyResources(lblTitrationMethodName, "lblTitrationMethodName");
+      lblTitrationMethodName.Location = new System.Drawing.Point(10, 408);
+      lblTitrationMethodName.Size = new System.Drawing.Size(250, 25);
       lblTitrationMethodName.Name = "lblTitrationMethodName";
       lblTitrationMethodName.TextFont = ToutatisFont.Regular;
       lblTitrationMethodName.WordWrap = true;

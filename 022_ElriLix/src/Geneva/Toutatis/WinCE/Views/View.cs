@@ -38,6 +38,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
         private readonly ButtonState[] _messageBoxButtons = { ButtonState.None, ButtonState.None, ButtonState.None };
         private Action<ButtonState> _messageBoxAction;
         private readonly Dictionary<Control, Point> _navigationCells = new Dictionary<Control, Point>();
+        private Rectangle _firstCell;
         private Control _currentSelectableControl;
         private bool _forwardKey;
 
@@ -650,6 +651,10 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
             }
 
             _navigationCells[defaultControl] = new Point(defaultIndex, defaultSubIndex);
+            if (!_firstCell.IsEmpty && defaultControl.Location == Point.Empty)
+            {
+                PlaceInCell(defaultControl);
+            }
 
             if (_currentSelectableControl == null)
             {
@@ -874,13 +879,19 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
                 rows = Math.Max(rows, _navigationCells[control].Y + 1);
             }
 
-            int cellWidth = width / columns;
-            int cellHeight = (bottom - top) / rows;
+            _firstCell = new Rectangle(Margin, top, width / columns, (bottom - top) / rows);
             foreach (Control control in cells)
             {
-                Point cell = _navigationCells[control];
-                control.Bounds = new Rectangle(Margin + (cell.X * cellWidth), top + (cell.Y * cellHeight), cellWidth - Margin, cellHeight - Margin);
+                PlaceInCell(control);
             }
+        }
+
+        /// <summary>Places a selectable control in its navigation cell (also one defined after the first layout).</summary>
+        private void PlaceInCell(Control control)
+        {
+            const int Margin = 6;
+            Point cell = _navigationCells[control];
+            control.Bounds = new Rectangle(_firstCell.X + (cell.X * _firstCell.Width), _firstCell.Y + (cell.Y * _firstCell.Height), _firstCell.Width - Margin, _firstCell.Height - Margin);
         }
 
         #endregion

@@ -55,6 +55,8 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
             sectionItem1.Title = "Application";
             this.propertyControl.Items.Add(sectionItem1);
             resources.ApplyResources(this.propertyControl, "propertyControl");
+            this.propertyControl.Location = new System.Drawing.Point(5, 45);
+            this.propertyControl.Size = new System.Drawing.Size(630, 325);
             this.propertyControl.Name = "propertyControl";
             this.propertyControl.SelectedSectionIndex = -1;
             // 
@@ -65,6 +67,8 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
             this.descriptionBox.CornerRadius = 8;
             this.descriptionBox.ImageTextRelation = ImageTextRelation.ImageNearText;
             resources.ApplyResources(this.descriptionBox, "descriptionBox");
+            this.descriptionBox.Location = new System.Drawing.Point(5, 375);
+            this.descriptionBox.Size = new System.Drawing.Size(630, 60);
             this.descriptionBox.MarginThickness = 0;
             this.descriptionBox.Name = "descriptionBox";
             this.descriptionBox.TextFont = ToutatisFont.Medium;

@@ -202,6 +202,8 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
             this.panResults.Controls.Add(this.resultBox);
             this.panResults.Controls.Add(this.lblAlarm);
             resources.ApplyResources(this.panResults, "panResults");
+            this.panResults.Location = new System.Drawing.Point(10, 132);
+            this.panResults.Size = new System.Drawing.Size(620, 272);
             this.panResults.Name = "panResults";
             // 
             // pairsNumberOfPoints
@@ -211,6 +213,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
             this.pairsNumberOfPoints.BoldText = "Number of points:";
             this.pairsNumberOfPoints.BoldTextAlignment = ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.ToutatisTextAlignment.Center;
             resources.ApplyResources(this.pairsNumberOfPoints, "pairsNumberOfPoints");
+            this.pairsNumberOfPoints.Size = new System.Drawing.Size(620, 28);
             this.pairsNumberOfPoints.Name = "pairsNumberOfPoints";
             this.pairsNumberOfPoints.NormalLabelColor = System.Drawing.Color.Black;
             // 
@@ -218,6 +221,8 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
             // 
             this.resultBox.BackColor = System.Drawing.Color.Transparent;
             resources.ApplyResources(this.resultBox, "resultBox");
+            this.resultBox.Location = new System.Drawing.Point(0, 32);
+            this.resultBox.Size = new System.Drawing.Size(620, 200);
             this.resultBox.Name = "resultBox";
             // 
             // lblAlarm
@@ -225,6 +230,8 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
             this.lblAlarm.BackColor = System.Drawing.Color.Transparent;
             this.lblAlarm.ForeColor = System.Drawing.Color.Coral;
             resources.ApplyResources(this.lblAlarm, "lblAlarm");
+            this.lblAlarm.Location = new System.Drawing.Point(0, 236);
+            this.lblAlarm.Size = new System.Drawing.Size(620, 30);
             this.lblAlarm.Name = "lblAlarm";
             this.lblAlarm.TextAlignment = ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.ToutatisTextAlignment.Left;
             // 
@@ -235,6 +242,8 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
             this.panGraph.Controls.Add(this.chart);
             this.panGraph.Controls.Add(this.pairLinearRegressionCoefficient);
             resources.ApplyResources(this.panGraph, "panGraph");
+            this.panGraph.Location = new System.Drawing.Point(10, 132);
+            this.panGraph.Size = new System.Drawing.Size(620, 272);
             this.panGraph.Name = "panGraph";
             // 
             // labelResults
@@ -245,6 +254,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
             this.labelResults.BorderThickness = -1;
             this.labelResults.CornerRadius = 0;
             resources.ApplyResources(this.labelResults, "labelResults");
+            this.labelResults.Size = new System.Drawing.Size(620, 25);
             this.labelResults.Name = "labelResults";
             this.labelResults.TextAlignment = ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.ToutatisTextAlignment.Left;
             this.labelResults.TextFont = ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.ToutatisFont.MediumNormalBlack;
@@ -253,6 +263,8 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
             // chart
             // 
             resources.ApplyResources(this.chart, "chart");
+            this.chart.Location = new System.Drawing.Point(0, 27);
+            this.chart.Size = new System.Drawing.Size(620, 215);
             this.chart.Name = "chart";
             // 
             // pairLinearRegressionCoefficient
@@ -263,6 +275,8 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
             this.pairLinearRegressionCoefficient.BoldText = "Linear regression coefficient:";
             this.pairLinearRegressionCoefficient.BoldTextAlignment = ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.ToutatisTextAlignment.Center;
             resources.ApplyResources(this.pairLinearRegressionCoefficient, "pairLinearRegressionCoefficient");
+            this.pairLinearRegressionCoefficient.Location = new System.Drawing.Point(0, 244);
+            this.pairLinearRegressionCoefficient.Size = new System.Drawing.Size(620, 28);
             this.pairLinearRegressionCoefficient.Name = "pairLinearRegressionCoefficient";
             this.pairLinearRegressionCoefficient.NormalLabelColor = System.Drawing.Color.Black;
             this.pairLinearRegressionCoefficient.NormalText = "!12.12!";
@@ -272,6 +286,8 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
             this.panBuffersGrid.BackColor = System.Drawing.Color.Transparent;
             this.panBuffersGrid.Controls.Add(this.gridCalibrationResults);
             resources.ApplyResources(this.panBuffersGrid, "panBuffersGrid");
+            this.panBuffersGrid.Location = new System.Drawing.Point(10, 132);
+            this.panBuffersGrid.Size = new System.Drawing.Size(620, 272);
             this.panBuffersGrid.Name = "panBuffersGrid";
             // 
             // gridCalibrationResults
@@ -281,6 +297,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
             this.gridCalibrationResults.GridBorderColor = System.Drawing.Color.Black;
             this.gridCalibrationResults.HeaderFont = ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.ToutatisFont.MediumBoldBlack;
             resources.ApplyResources(this.gridCalibrationResults, "gridCalibrationResults");
+            this.gridCalibrationResults.Size = new System.Drawing.Size(620, 272);
             this.gridCalibrationResults.Name = "gridCalibrationResults";
             this.gridCalibrationResults.SelectionBackColor = System.Drawing.Color.FromArgb(((int)(((byte)(0)))), ((int)(((byte)(102)))), ((int)(((byte)(204)))));
             this.gridCalibrationResults.SelectionForeColor = System.Drawing.Color.White;
@@ -291,6 +308,8 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
             // 
             this.virtualScreenIndicators.BackColor = System.Drawing.Color.Transparent;
             resources.ApplyResources(this.virtualScreenIndicators, "virtualScreenIndicators");
+            this.virtualScreenIndicators.Location = new System.Drawing.Point(270, 410);
+            this.virtualScreenIndicators.Size = new System.Drawing.Size(100, 20);
             this.virtualScreenIndicators.Name = "virtualScreenIndicators";
             this.virtualScreenIndicators.NumberOfBullets = 2;
             this.virtualScreenIndicators.SelectedBullet = 0;
@@ -304,6 +323,8 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
             this.labelProbe.BorderThickness = -1;
             this.labelProbe.CornerRadius = 0;
             resources.ApplyResources(this.labelProbe, "labelProbe");
+            this.labelProbe.Location = new System.Drawing.Point(10, 45);
+            this.labelProbe.Size = new System.Drawing.Size(620, 28);
             this.labelProbe.Name = "labelProbe";
             this.labelProbe.TextAlignment = ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.ToutatisTextAlignment.Left;
             this.labelProbe.TextFont = ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.ToutatisFont.MediumNormalBlack;
@@ -317,6 +338,8 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
             this.labelBuffersID.BorderThickness = -1;
             this.labelBuffersID.CornerRadius = 0;
             resources.ApplyResources(this.labelBuffersID, "labelBuffersID");
+            this.labelBuffersID.Location = new System.Drawing.Point(10, 101);
+            this.labelBuffersID.Size = new System.Drawing.Size(620, 28);
             this.labelBuffersID.Name = "labelBuffersID";
             this.labelBuffersID.TextAlignment = ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.ToutatisTextAlignment.Left;
             this.labelBuffersID.TextFont = ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.ToutatisFont.MediumNormalBlack;
@@ -330,6 +353,8 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
             this.labelValidation.BorderThickness = -1;
             this.labelValidation.CornerRadius = 0;
             resources.ApplyResources(this.labelValidation, "labelValidation");
+            this.labelValidation.Location = new System.Drawing.Point(10, 73);
+            this.labelValidation.Size = new System.Drawing.Size(620, 28);
             this.labelValidation.Name = "labelValidation";
             this.labelValidation.TextAlignment = ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.ToutatisTextAlignment.Left;
             this.labelValidation.TextFont = ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.ToutatisFont.SmallBoldBlack;

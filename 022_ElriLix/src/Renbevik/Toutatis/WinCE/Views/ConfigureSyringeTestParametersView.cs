@@ -175,6 +175,8 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
             sectionItem1.Title = "Application";
             this.propertyControl.Items.Add(sectionItem1);
             resources.ApplyResources(this.propertyControl, "propertyControl");
+            this.propertyControl.Location = new System.Drawing.Point(5, 45);
+            this.propertyControl.Size = new System.Drawing.Size(630, 325);
             this.propertyControl.Name = "propertyControl";
             this.propertyControl.SelectedSectionIndex = -1;
             this.descriptionBox.BackColor = System.Drawing.Color.Transparent;
@@ -182,6 +184,8 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
             this.descriptionBox.CornerRadius = 8;
             this.descriptionBox.ImageTextRelation = ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.ImageTextRelation.ImageOnLineFirstChar;
             resources.ApplyResources(this.descriptionBox, "descriptionBox");
+            this.descriptionBox.Location = new System.Drawing.Point(5, 375);
+            this.descriptionBox.Size = new System.Drawing.Size(630, 60);
             this.descriptionBox.MarginThickness = 0;
             this.descriptionBox.Name = "descriptionBox";
             this.descriptionBox.TextFont = ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.ToutatisFont.Normal;

@@ -41,6 +41,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
             this.gridResults.BackColor = Color.Transparent;
             this.gridResults.GridBorderColor = Color.Black;
             resources.ApplyResources(this.gridResults, "gridResults");
+            this.gridResults.Size = new System.Drawing.Size(620, 325);
             this.gridResults.Name = "gridResults";
             this.gridResults.SelectionBackColor = Color.FromArgb(0, 102, 204);
             this.gridResults.SelectionForeColor = Color.White;
@@ -55,6 +56,8 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
             this.pairFilter.BoldSplitPercent = 15d;
             this.pairFilter.BoldText = "Filter:";
             resources.ApplyResources(this.pairFilter, "pairFilter");
+            this.pairFilter.Location = new System.Drawing.Point(10, 45);
+            this.pairFilter.Size = new System.Drawing.Size(620, 30);
             this.pairFilter.Name = "pairFilter";
             this.pairFilter.NormalLabelColor = Color.Black;
             this.pairFilter.NormalText = "!Filter!";
@@ -63,6 +66,8 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
             // 
             this.virtualScreenIndicators.BackColor = Color.Transparent;
             resources.ApplyResources(this.virtualScreenIndicators, "virtualScreenIndicators");
+            this.virtualScreenIndicators.Location = new System.Drawing.Point(270, 410);
+            this.virtualScreenIndicators.Size = new System.Drawing.Size(100, 20);
             this.virtualScreenIndicators.Name = "virtualScreenIndicators";
             this.virtualScreenIndicators.NumberOfBullets = 2;
             this.virtualScreenIndicators.SelectedBullet = 0;
@@ -72,6 +77,8 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
             this.panelResults.BackColor = Color.Transparent;
             this.panelResults.Controls.Add(this.gridResults);
             resources.ApplyResources(this.panelResults, "panelResults");
+            this.panelResults.Location = new System.Drawing.Point(10, 80);
+            this.panelResults.Size = new System.Drawing.Size(620, 325);
             this.panelResults.Name = "panelResults";
             // 
             // _panelGraph
@@ -80,6 +87,8 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
             this._panelGraph.Controls.Add(this.pairResult);
             this._panelGraph.Controls.Add(this.chart);
             resources.ApplyResources(this._panelGraph, "_panelGraph");
+            this._panelGraph.Location = new System.Drawing.Point(10, 80);
+            this._panelGraph.Size = new System.Drawing.Size(620, 325);
             this._panelGraph.Name = "_panelGraph";
             // 
             // pairResult
@@ -89,12 +98,15 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
             this.pairResult.BoldSplitPercent = 30d;
             this.pairResult.BoldText = "Result:";
             resources.ApplyResources(this.pairResult, "pairResult");
+            this.pairResult.Size = new System.Drawing.Size(620, 28);
             this.pairResult.Name = "pairResult";
             this.pairResult.NormalLabelColor = Color.Black;
             // 
             // chart
             // 
             resources.ApplyResources(this.chart, "chart");
+            this.chart.Location = new System.Drawing.Point(0, 30);
+            this.chart.Size = new System.Drawing.Size(620, 295);
             this.chart.Name = "chart";
             // 
             // SyringeTestResultsGridViewResultsView
