@@ -11,6 +11,8 @@ using ElriLix.Geneva.Toutatis.WinCE.Presenters;
 using ElriLix.Geneva.Toutatis.WinCE.Views;
 using ElriLix.Geneva.WinCE.Tools;
 using Ninject;
+using Renvaren.UIElements;
+using Renvaren.UIElements.Controls;
 using Xunit;
 
 namespace Presenters.Tests
@@ -40,8 +42,10 @@ namespace Presenters.Tests
                 Assert.IsType<RunSampleBatchPreparationPresenter>(program.Current);
                 program.Press(Keys.F3);
                 Control sampleNumber = (Control)program.Field("pairsSampleNo"), message = (Control)program.Field("resultBoxAddition");
-                Assert.True(Ink(sampleNumber, sampleNumber.ClientRectangle) > 0, "sample number not drawn");
-                Assert.True(Ink(message, new Rectangle(0, 0, message.Width / 4, message.Height)) > 0, "message clipped");
+                foreach (Control lines in new[] { sampleNumber, message })
+                {
+                    Assert.Empty(ClippedTexts(((UIElementPanelControl)lines.Controls[0]).Children, lines.Width));
+                }
                 link.Stop();
             }
         }
@@ -116,28 +120,22 @@ namespace Presenters.Tests
         }
 
 
-        /// <summary>The dark pixels that a control shows on the screen in a part of it.</summary>
-        private static int Ink(Control control, Rectangle part)
+        /// <summary>The texts of the elements that their label or panel cuts.</summary>
+        private static IEnumerable<string> ClippedTexts(IEnumerable<UIElement> elements, int width)
         {
-            control.Refresh();
-            InstrumentProgram.Pump();
-            using (var bitmap = new Bitmap(control.Width, control.Height))
+            foreach (UIElement element in elements)
             {
-                using (Graphics graphics = Graphics.FromImage(bitmap))
+                var label = element as UILabel;
+                if (label != null && (label.Left < 0 || label.Bounds.Right > width || label.DesiredSize.Width > label.Width))
                 {
-                    graphics.CopyFromScreen(control.PointToScreen(Point.Empty), Point.Empty, control.Size);
+                    yield return label.Text + " " + label.Bounds;
                 }
 
-                int ink = 0;
-                for (int x = part.Left; x < part.Right; x++)
+                var panel = element as UIPanel;
+                foreach (string text in panel == null ? Enumerable.Empty<string>() : ClippedTexts(panel.Children, panel.Width))
                 {
-                    for (int y = part.Top; y < part.Bottom; y++)
-                    {
-                        ink += bitmap.GetPixel(x, y).GetBrightness() < 0.5 ? 1 : 0;
-                    }
+                    yield return text;
                 }
-
-                return ink;
             }
         }
     }
