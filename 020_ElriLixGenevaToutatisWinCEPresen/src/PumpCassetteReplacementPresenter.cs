@@ -154,6 +154,8 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
             {
                 case ButtonState.Next:
                 case ButtonState.Ok:
+                case ButtonState.Yes:
+                case ButtonState.No:
                     this.NextStep();
                     break;
                 case ButtonState.Back:

@@ -147,6 +147,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
             switch (buttonState)
             {
                 case ButtonState.Ok:
+                case ButtonState.Yes:
                 case ButtonState.No:
                 case ButtonState.Next:
                 case ButtonState.Quit:

@@ -139,6 +139,14 @@ namespace Presenters.Tests
                 program.Press(Keys.F3);
                 Assert.IsType<PumpCassetteReplacementPresenter>(program.Current);
                 Assert.True(program.View.IsBlockingMessageBoxDisplayed);
+
+                // Cancelled, the replacement starts anew the next time.
+                program.Press(Keys.F1);
+                Assert.True(program.View.IsBlockingMessageBoxDisplayed);
+                program.Press(Keys.F3);
+                Assert.IsType<MaintenancePresenter>(program.Current);
+                program.Tap("tilePumpCassetteReplace");
+                Assert.False(program.View.IsBlockingMessageBoxDisplayed);
             }
         }
 
