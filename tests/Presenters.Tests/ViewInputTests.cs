@@ -101,14 +101,14 @@ namespace Presenters.Tests
             {
                 var view = program.View;
                 var answers = new List<ButtonState>();
-                // Restore defaults, purge end, maintenance task reset, data log deletion.
-                foreach (UserMessageBoxType type in new[] { UserMessageBoxType.ConfirmApply, UserMessageBoxType.Info, UserMessageBoxType.YesNo })
+                // Restore defaults, purge end, maintenance task reset, data log deletion, licence key warning.
+                foreach (UserMessageBoxType type in new[] { UserMessageBoxType.ConfirmApply, UserMessageBoxType.Info, UserMessageBoxType.YesNo, UserMessageBoxType.Warning })
                 {
                     view.ShowUserMessageBox("?", type, answers.Add, false);
                     program.Press(Keys.F3);
                 }
 
-                Assert.Equal(new List<ButtonState> { ButtonState.Yes, ButtonState.Back, ButtonState.DialogBoxYes }, answers);
+                Assert.Equal(new List<ButtonState> { ButtonState.Yes, ButtonState.Back, ButtonState.DialogBoxYes, ButtonState.Ok }, answers);
                 Assert.Equal(ButtonState.EnterKey, answers[2]);
             }
         }

@@ -473,7 +473,6 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
                     left = ButtonState.Cancel;
                     status = InformationStatus.Warning;
                     break;
-                case UserMessageBoxType.Warning:
                 case UserMessageBoxType.ExclamationErrorNo:
                     left = ButtonState.No;
                     right = ButtonState.Yes;
@@ -499,6 +498,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
                 case UserMessageBoxType.ValueOutOfRange:
                     status = InformationStatus.Error;
                     break;
+                case UserMessageBoxType.Warning:
                 case UserMessageBoxType.WarningMessageBoxWithPause:
                     status = InformationStatus.Warning;
                     break;
