@@ -129,14 +129,17 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
         }
 
         /// <summary>
-        /// Sign code of an application: the first 32 bits of the SHA-1 of its XML.
+        /// Sign code of an application: the first 32 bits of the SHA-1 of its XML, as its file gives it back (a list
+        /// left null is read back empty), so that the export and the import sign the same content.
         /// </summary>
         private static int ComputeSignCode(ToutatisApplication application)
         {
             using (var writer = new StringWriter(CultureInfo.InvariantCulture))
+            using (var readBack = new StringWriter(CultureInfo.InvariantCulture))
             {
                 ApplicationSerializer.Serialize(writer, application);
-                return unchecked((int)uint.Parse(writer.ToString().ComputeHash().Substring(0, 8), NumberStyles.HexNumber, CultureInfo.InvariantCulture));
+                ApplicationSerializer.Serialize(readBack, ApplicationSerializer.Deserialize(new StringReader(writer.ToString())));
+                return unchecked((int)uint.Parse(readBack.ToString().ComputeHash().Substring(0, 8), NumberStyles.HexNumber, CultureInfo.InvariantCulture));
             }
         }
 
