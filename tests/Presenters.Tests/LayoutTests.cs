@@ -65,6 +65,22 @@ namespace Presenters.Tests
         }
 
         [Fact]
+        public void DataLogFilterNamesEachChoiceBesideIt()
+        {
+            using (var program = StartWith())
+            {
+                program.Tap("tileDataLog");
+                program.Press(Keys.F3);
+                Assert.IsType<DataLogFilterViewPresenter>(program.Current);
+                foreach (string[] line in new[] { new[] { "Type", "ResultType" }, new[] { "Application", "Application" }, new[] { "Date", "Date" }, new[] { "Operator", "Operator" } })
+                {
+                    Control label = (Control)program.Field("label" + line[0]), choice = (Control)program.Field("choiceList" + line[1]);
+                    Assert.True(label.Text.Length > 0 && label.Top == choice.Top && label.Right <= choice.Left && Screen.Contains(choice.Bounds), label.Text + label.Bounds + choice.Bounds);
+                }
+            }
+        }
+
+        [Fact]
         public void ChartsGridsAndEditedPropertiesOfTheResultDataLogAndEditorScreensLieWithinTheScreen()
         {
             using (var program = StartWith())

@@ -46,6 +46,8 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
             this.choiceListResultType.BackColor = System.Drawing.Color.Transparent;
             this.choiceListResultType.IsSpinChanged = false;
             resources.ApplyResources(this.choiceListResultType, "choiceListResultType");
+            this.choiceListResultType.Location = new System.Drawing.Point(220, 70);
+            this.choiceListResultType.Size = new System.Drawing.Size(410, 40);
             this.choiceListResultType.Name = "choiceListResultType";
             this.choiceListResultType.SelectedBackColor = System.Drawing.Color.FromArgb(((int)(((byte)(0)))), ((int)(((byte)(102)))), ((int)(((byte)(204)))));
             this.choiceListResultType.ShowArrows = true;
@@ -58,6 +60,8 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
             this.choiceListApplication.BackColor = System.Drawing.Color.Transparent;
             this.choiceListApplication.IsSpinChanged = false;
             resources.ApplyResources(this.choiceListApplication, "choiceListApplication");
+            this.choiceListApplication.Location = new System.Drawing.Point(220, 150);
+            this.choiceListApplication.Size = new System.Drawing.Size(410, 40);
             this.choiceListApplication.Name = "choiceListApplication";
             this.choiceListApplication.SelectedBackColor = System.Drawing.Color.FromArgb(((int)(((byte)(0)))), ((int)(((byte)(102)))), ((int)(((byte)(204)))));
             this.choiceListApplication.ShowArrows = true;
@@ -70,6 +74,8 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
             this.choiceListDate.BackColor = System.Drawing.Color.Transparent;
             this.choiceListDate.IsSpinChanged = false;
             resources.ApplyResources(this.choiceListDate, "choiceListDate");
+            this.choiceListDate.Location = new System.Drawing.Point(220, 230);
+            this.choiceListDate.Size = new System.Drawing.Size(410, 40);
             this.choiceListDate.Name = "choiceListDate";
             this.choiceListDate.SelectedBackColor = System.Drawing.Color.FromArgb(((int)(((byte)(0)))), ((int)(((byte)(102)))), ((int)(((byte)(204)))));
             this.choiceListDate.ShowArrows = true;
@@ -82,6 +88,8 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
             this.choiceListOperator.BackColor = System.Drawing.Color.Transparent;
             this.choiceListOperator.IsSpinChanged = false;
             resources.ApplyResources(this.choiceListOperator, "choiceListOperator");
+            this.choiceListOperator.Location = new System.Drawing.Point(220, 310);
+            this.choiceListOperator.Size = new System.Drawing.Size(410, 40);
             this.choiceListOperator.Name = "choiceListOperator";
             this.choiceListOperator.SelectedBackColor = System.Drawing.Color.FromArgb(((int)(((byte)(0)))), ((int)(((byte)(102)))), ((int)(((byte)(204)))));
             this.choiceListOperator.ShowArrows = true;
@@ -97,6 +105,8 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
             this.labelType.BorderThickness = 0;
             this.labelType.CornerRadius = 0;
             resources.ApplyResources(this.labelType, "labelType");
+            this.labelType.Location = new System.Drawing.Point(10, 70);
+            this.labelType.Size = new System.Drawing.Size(200, 40);
             this.labelType.Name = "labelType";
             this.labelType.TextAlignment = ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.ToutatisTextAlignment.Far;
             this.labelType.TextFont = ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.ToutatisFont.Small;
@@ -110,6 +120,8 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
             this.labelApplication.BorderThickness = 0;
             this.labelApplication.CornerRadius = 0;
             resources.ApplyResources(this.labelApplication, "labelApplication");
+            this.labelApplication.Location = new System.Drawing.Point(10, 150);
+            this.labelApplication.Size = new System.Drawing.Size(200, 40);
             this.labelApplication.Name = "labelApplication";
             this.labelApplication.TextAlignment = ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.ToutatisTextAlignment.Far;
             this.labelApplication.TextFont = ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.ToutatisFont.Small;
@@ -123,6 +135,8 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
             this.labelDate.BorderThickness = 0;
             this.labelDate.CornerRadius = 0;
             resources.ApplyResources(this.labelDate, "labelDate");
+            this.labelDate.Location = new System.Drawing.Point(10, 230);
+            this.labelDate.Size = new System.Drawing.Size(200, 40);
             this.labelDate.Name = "labelDate";
             this.labelDate.TextAlignment = ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.ToutatisTextAlignment.Far;
             this.labelDate.TextFont = ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.ToutatisFont.Small;
@@ -136,6 +150,8 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
             this.labelOperator.BorderThickness = 0;
             this.labelOperator.CornerRadius = 0;
             resources.ApplyResources(this.labelOperator, "labelOperator");
+            this.labelOperator.Location = new System.Drawing.Point(10, 310);
+            this.labelOperator.Size = new System.Drawing.Size(200, 40);
             this.labelOperator.Name = "labelOperator";
             this.labelOperator.TextAlignment = ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.ToutatisTextAlignment.Far;
             this.labelOperator.TextFont = ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.ToutatisFont.Small;
