@@ -78,11 +78,11 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                     switch (View.ChoiceSelected)
                     {
                         case (int)Selection.Electrode:
-                            _context.VolumeCalibrationType = VolumeCalibrationType.EndPoint;
+                            _context.VolumeCalibrationType = VolumeCalibrationType.None;
                             OnNavigationRequested(NavigationMode.Continue, NavigationProfile.CalibrateElectrode);
                             break;
                         case (int)Selection.Titrant:
-                            _context.VolumeCalibrationType = VolumeCalibrationType.EndPoint;
+                            _context.VolumeCalibrationType = VolumeCalibrationType.None;
                             OnNavigationRequested(NavigationMode.Continue, NavigationProfile.CalibrateTitrant);
                             break;
                         case (int)Selection.Volume:
@@ -103,20 +103,20 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                                             _context.VolumeCalibrationType =
                                                 VolumeCalibrationType.Sample;
                                             OnNavigationRequested(NavigationMode.Continue,
-                                                NavigationProfile.CalibrateVolume);
-                                            break;
+                                                NavigationProfile.SampleBatchLaunch);
+                                            return;
                                         case SolutionType.Standard1:
                                             _context.VolumeCalibrationType =
                                                 VolumeCalibrationType.Titrant1;
                                             OnNavigationRequested(NavigationMode.Continue,
                                                 NavigationProfile.CalibrateVolume);
-                                            break;
+                                            return;
                                         case SolutionType.Standard2:
                                             _context.VolumeCalibrationType =
                                                 VolumeCalibrationType.Titrant2;
                                             OnNavigationRequested(NavigationMode.Continue,
                                                 NavigationProfile.CalibrateVolume);
-                                            break;
+                                            return;
                                     }
                                 }
                                 OnNavigationRequested(NavigationMode.Back, NavigationProfile.None);

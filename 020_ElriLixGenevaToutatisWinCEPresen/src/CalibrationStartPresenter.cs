@@ -90,7 +90,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                 {
                     if (Profile == NavigationProfile.ElectrodeCalibrationStart)
                     {
-                        SetUserChoice(UserChoice.Next);
+                        SetUserChoice(UserChoice.Start);
                     }
                     else
                     {

@@ -102,10 +102,10 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
             {
                 case ButtonState.Abort:
                 case ButtonState.Home:
-                    SetUserChoice(UserChoice.Exit);
+                    SetUserChoice(UserChoice.CancelRejection);
                     break;
                 case ButtonState.Accept:
-                    SetUserChoice(UserChoice.Next);
+                    SetUserChoice(UserChoice.ConfirmRejection);
                     break;
                 default:
                     base.ProcessButtonSelected(buttonState);

@@ -322,7 +322,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                     SetUserChoice(UserChoice.RejectCalibration);
                     break;
                 case ButtonState.HomeAndActionStart:
-                    SetUserChoice(UserChoice.Replicate);
+                    SetUserChoice(UserChoice.Next);
                     break;
                 case ButtonState.Home:
                 case ButtonState.HomeAndActionNo:

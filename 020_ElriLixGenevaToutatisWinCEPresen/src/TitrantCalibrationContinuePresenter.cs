@@ -88,7 +88,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                                 break;
 
                             case (int)Selection.Exit:
-                                this.SetUserChoice( UserChoice.Exit );
+                                this.SetUserChoice( UserChoice.RejectFullCalibration );
                                 break;
                         }
 

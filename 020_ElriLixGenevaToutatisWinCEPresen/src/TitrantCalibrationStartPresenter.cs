@@ -154,9 +154,9 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                 case ButtonState.StartOnEnd:
                     _context.SampleAnalysisType = View.SampleAnalysisType;
 
-                    if (Profile == NavigationProfile.TitrantCalibration_AfterCalibration)
+                    if (Profile == NavigationProfile.TitrantCalibration_AfterCalibration || Profile == NavigationProfile.RunStart)
                     {
-                        SetUserChoice(UserChoice.Replicate);
+                        SetUserChoice(UserChoice.Select);
                         break;
                     }
                     OnNavigationRequested(NavigationMode.Go, Profile);

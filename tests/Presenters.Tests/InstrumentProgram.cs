@@ -3,6 +3,7 @@ using System.Diagnostics;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
+using ElriLix.Geneva.Toutatis.WinCE.Business.Processes;
 using ElriLix.Geneva.Toutatis.WinCE.Data;
 using ElriLix.Geneva.Toutatis.WinCE.Presenters;
 using ElriLix.Geneva.Toutatis.WinCE.Views;
@@ -15,6 +16,7 @@ namespace Presenters.Tests
     /// The instrument program as its Main builds it off the device: the Ninject kernel of Program (simulation
     /// bindings: fake drivers and repositories), the settings loaded, then the home navigation on the main view.
     /// Drives the views as a user does: a tap on a tile, the soft keys (F1, F3) and the Home key.
+    /// service: the bindings of the service start (fake repositories); false: those of the normal start (the database, the PC link listening).
     /// </summary>
     internal sealed class InstrumentProgram : IDisposable
     {
@@ -22,12 +24,12 @@ namespace Presenters.Tests
 
         private readonly NavigationManager _navigation;
 
-        public InstrumentProgram(Action<IKernel> rebind = null)
+        public InstrumentProgram(Action<IKernel> rebind = null, bool service = true)
         {
             Type program = Assembly.Load("Toutatis").GetType("ElriLix.Geneva.Toutatis.WinCE.Program", true);
             Messenger.Reset();
             Kernel = (IKernel)program.GetMethod("ConfigureDependencyInjectionContainer", BindingFlags.NonPublic | BindingFlags.Static)
-                .Invoke(null, new object[] { true });
+                .Invoke(null, new object[] { service });
             program.GetField("_logger", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, Kernel.Get<ILogger>());
             if (rebind != null)
             {
@@ -35,6 +37,11 @@ namespace Presenters.Tests
             }
 
             Kernel.Get<ISystemSettingsProvider>().Load();
+            if (!service)
+            {
+                Kernel.Get<IExternalCommunicationManager>().StartListening();
+            }
+
             _navigation = Kernel.Get<NavigationManager>();
             _navigation.Initialize(false);
             Pump();
@@ -125,6 +132,7 @@ namespace Presenters.Tests
         {
             _navigation.Terminate();
             Pump();
+            Kernel.Get<IExternalCommunicationManager>().Stop();
             Kernel.Dispose();
         }
 
