@@ -95,9 +95,11 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
             switch (buttonState)
             {
                 case ButtonState.More:
+                case ButtonState.Next:
                     this.OnNavigationRequested(NavigationMode.Forward, NavigationProfile.None);
                     break;
                 case ButtonState.Cancel:
+                case ButtonState.Home:
                     this.SetUserChoice(UserChoice.Exit);
                     break;
 

@@ -58,7 +58,12 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                     break;
 
                 case ButtonState.Select:
-                    SetUserChoice(UserChoice.Next);
+                case ButtonState.Start:
+                    SetUserChoice(UserChoice.Start);
+                    break;
+
+                case ButtonState.Home:
+                    SetUserChoice(UserChoice.Exit);
                     break;
 
                 default:

@@ -99,6 +99,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                             return Context.Factory.GetPresenter(PresentableId.ElectrodeSelection);
                         case NavigationProfile.ElectrodeCalibrationApplicationSelection:
                             return Context.Factory.GetPresenter(PresentableId.ElectrodeCalibrationApplicationSelection);
+                        case NavigationProfile.None:
                         case NavigationProfile.ElectrodeCalibrationStart:
                             return Context.Factory.GetPresenter(PresentableId.ElectrodeCalibrationStart);
                         case NavigationProfile.ElectrodeCalibrationSolutionResult:

@@ -62,6 +62,7 @@ namespace Presenters.Tests
         [InlineData(false)]
         public void TitrantCalibrationIsKeptOrRejected(bool keep)
         {
+            DateTime started = DateTime.Now;
             using (var program = StartWith(TitrantApplication()))
             {
                 Choose(program, 1);
@@ -88,7 +89,7 @@ namespace Presenters.Tests
                 WaitFor<MainPresenter>(program);
                 var titrant = program.Kernel.Get<IApplicationsRepository>().AllItems.Single().Titrants[0];
                 var stored = program.Kernel.Get<IResultsRepository>().GetLastTitrantCalibration(titrant);
-                Assert.Equal(keep, stored.CalibrationDate.HasValue);
+                Assert.Equal(keep, stored.CalibrationDate > started);
             }
         }
 
@@ -262,12 +263,7 @@ namespace Presenters.Tests
         /// <summary>Runs the screens until the sequencer shows the presenter (3 minutes at most).</summary>
         private static void WaitFor<T>(InstrumentProgram program)
         {
-            for (DateTime end = DateTime.Now.AddMinutes(3); !(program.Current is T) && DateTime.Now < end;)
-            {
-                InstrumentProgram.Pump();
-                Thread.Sleep(20);
-            }
-
+            InstrumentProgram.PumpUntil(() => program.Current is T, 180);
             Assert.IsType<T>(program.Current);
         }
 

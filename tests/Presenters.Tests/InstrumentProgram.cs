@@ -115,11 +115,11 @@ namespace Presenters.Tests
             }
         }
 
-        /// <summary>Runs the user interface's messages until the condition holds (work the presenters hand to threads), for at most 20 s.</summary>
-        public static bool PumpUntil(Func<bool> condition)
+        /// <summary>Runs the user interface's messages until the condition holds (work the presenters hand to threads), for at most 20 s (or the seconds given).</summary>
+        public static bool PumpUntil(Func<bool> condition, int seconds = 20)
         {
             var watch = Stopwatch.StartNew();
-            while (!condition() && watch.Elapsed.TotalSeconds < 20)
+            while (!condition() && watch.Elapsed.TotalSeconds < seconds)
             {
                 Pump();
                 Thread.Sleep(50);
