@@ -130,7 +130,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                 return null;
             }
 
-            if (args.Profile == NavigationProfile.None && (args.Mode == NavigationMode.PopProfile || args.Mode == NavigationMode.Back))
+            if (args.Profile == NavigationProfile.None && (args.Mode == NavigationMode.PopProfile || args.Mode == NavigationMode.Back || args.Mode == NavigationMode.Forward))
             {
                 if (Context.CurrentPresenter.Id == PresentableId.CalibrationTitrantLaunch ||
                     Context.CurrentPresenter.Id == PresentableId.SystemSettings_Security_PasswordChecker)
@@ -145,8 +145,10 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
             switch (args.Profile)
             {
                 case NavigationProfile.RunInformation:
+                case NavigationProfile.GoToMachineInformationViewOnSort:
                     return Context.Factory.GetPresenter(PresentableId.Run_Information);
                 case NavigationProfile.OperatorId:
+                case NavigationProfile.GoToOperatorChoiceListViewOnSort:
                     return Context.Factory.GetPresenter(PresentableId.Run_OperatorId);
                 case NavigationProfile.TitrantCalibrationStart:
                     return Context.Factory.GetPresenter(PresentableId.TitrantCalibrationStart);

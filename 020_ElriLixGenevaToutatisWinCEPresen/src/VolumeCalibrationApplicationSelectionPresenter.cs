@@ -80,24 +80,24 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                         case SolutionType.Standard1:
                             _context.Application = _applicationsAsArray[_matchIndex[View.ChoiceSelected]];
                             _context.VolumeCalibrationType = VolumeCalibrationType.Titrant1;
-                            OnNavigationRequested(NavigationMode.Go, NavigationProfile.BlankBeforeRun_Start);
+                            OnNavigationRequested(NavigationMode.Go, NavigationProfile.VerifyPasswordAndCalibrateSyringe);
                             break;
                         case SolutionType.Standard2:
                             _context.Application = _applicationsAsArray[_matchIndex[View.ChoiceSelected]];
                             _context.VolumeCalibrationType = VolumeCalibrationType.Titrant2;
-                            OnNavigationRequested(NavigationMode.Go, NavigationProfile.TitrantCalibration_Start);
+                            OnNavigationRequested(NavigationMode.Go, NavigationProfile.VerifyPasswordAndCalibrateSyringe);
                             break;
                         case SolutionType.Sample:
                             _context.Application = _applicationsAsArray[_matchIndex[View.ChoiceSelected]];
-                            _context.VolumeCalibrationType = VolumeCalibrationType.EndPoint;
-                            OnNavigationRequested(NavigationMode.Go, NavigationProfile.TitrantCalibration_Start);
+                            _context.VolumeCalibrationType = VolumeCalibrationType.Sample;
+                            OnNavigationRequested(NavigationMode.Go, NavigationProfile.PerformTestOfClosedSystem);
                             break;
                     }
                     break;
                 case ButtonState.Previous:
                 case ButtonState.BackHome:
                 case ButtonState.Left:
-                    OnNavigationRequested(NavigationMode.HomeProfile);
+                    OnNavigationRequested(NavigationMode.HomeProfile, NavigationProfile.HomePageMain);
                     break;
                 default:
                     base.ProcessButtonSelected(buttonState);

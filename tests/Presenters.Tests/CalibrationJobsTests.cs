@@ -51,7 +51,7 @@ namespace Presenters.Tests
                     program.Press(Keys.F3);
                 }
 
-                WaitFor<MainPresenter>(program);
+                Finish(program);
                 var probe = (ICalibrableSmartProbe)program.Kernel.Get<ISmartProbeConnector>().Single();
                 Assert.Equal(keep, probe.CalibrationDateTime > started);
             }
@@ -86,7 +86,7 @@ namespace Presenters.Tests
                     program.Press(Keys.F3);
                 }
 
-                WaitFor<MainPresenter>(program);
+                Finish(program);
                 var titrant = program.Kernel.Get<IApplicationsRepository>().AllItems.Single().Titrants[0];
                 var stored = program.Kernel.Get<IResultsRepository>().GetLastTitrantCalibration(titrant);
                 Assert.Equal(keep, stored.CalibrationDate > started);
@@ -115,7 +115,7 @@ namespace Presenters.Tests
                 WaitFor<TitrantCalibrationContinuePresenter>(program);
                 ((IListBoxSelectionView)program.View).ChoiceSelected = 1;
                 program.Press(Keys.F3);
-                WaitFor<MainPresenter>(program);
+                Finish(program);
                 var results = program.Kernel.Get<IResultsRepository>();
                 results.Filter = new FilterInformation { ResultType = ResultType.VolumeCalibration, ApplicationName = "Acidity", DateFilterType = DateFilterType.Today };
                 Assert.Single(results.GetToutatisResultsAccordingFilter(true));
@@ -258,6 +258,13 @@ namespace Presenters.Tests
         {
             ((IListBoxSelectionView)program.View).ChoiceSelected = line;
             program.Press(Keys.F3);
+        }
+
+        /// <summary>Waits for the main menu and the end of the calibration's thread (the next run may start).</summary>
+        private static void Finish(InstrumentProgram program)
+        {
+            WaitFor<MainPresenter>(program);
+            Assert.True(InstrumentProgram.PumpUntil(() => !program.Kernel.Get<RunContext>().AnalysisSequencer.IsRunning));
         }
 
         /// <summary>Runs the screens until the sequencer shows the presenter (3 minutes at most).</summary>

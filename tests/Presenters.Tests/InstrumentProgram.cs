@@ -24,6 +24,8 @@ namespace Presenters.Tests
 
         private readonly NavigationManager _navigation;
 
+        private readonly bool _service;
+
         public InstrumentProgram(Action<IKernel> rebind = null, bool service = true)
         {
             Type program = Assembly.Load("Toutatis").GetType("ElriLix.Geneva.Toutatis.WinCE.Program", true);
@@ -37,6 +39,7 @@ namespace Presenters.Tests
             }
 
             Kernel.Get<ISystemSettingsProvider>().Load();
+            _service = service;
             if (!service)
             {
                 Kernel.Get<IExternalCommunicationManager>().StartListening();
@@ -132,7 +135,11 @@ namespace Presenters.Tests
         {
             _navigation.Terminate();
             Pump();
-            Kernel.Get<IExternalCommunicationManager>().Stop();
+            if (!_service)
+            {
+                Kernel.Get<IExternalCommunicationManager>().Stop();
+            }
+
             Kernel.Dispose();
         }
 
