@@ -23,7 +23,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
 		protected override void InitializePresentation()
 		{
 			Logger.Log(LoggerSeverity.Information, "NAV", "{0}.InitializePresentation", this);
-			View.Text = _context.VolumeCalibrationType == VolumeCalibrationType.Titrant1 ? Resources.TitrantCalibration : Resources.VolumeCalibration;
+			View.Text = _context.VolumeCalibrationType == VolumeCalibrationType.None ? Resources.TitrantCalibration : Resources.VolumeCalibration;
 			View.SetTitleIcon(TitleIcon.Run);
 			_started = _titrantCalibrationSequencer.StartTitrantCalibration();
 			View.Message = _started ? Resources.PleaseWait : Resources.PreviousAnalysisRunning;

@@ -59,7 +59,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
         protected override void InitializePresentation()
         {
             Logger.Log(LoggerSeverity.Information, "NAV", "{0}.InitializePresentation", this);
-            View.Text = _context.VolumeCalibrationType == VolumeCalibrationType.Titrant1 ? Resources.TitrantCalibration : Resources.VolumeCalibration;
+            View.Text = _context.VolumeCalibrationType == VolumeCalibrationType.None ? Resources.TitrantCalibration : Resources.VolumeCalibration;
             View.SetTitleIcon(TitleIcon.Burette);
             View.WarningMessage = Resources.SeveralTitrantCanBeCalibrated;
             string selectMessage = Resources.SelectTitrantToCalibrate;

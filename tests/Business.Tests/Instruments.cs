@@ -46,8 +46,7 @@ namespace Business.Tests
         /// </summary>
         private static readonly Lazy<ISmartProbeConnector> ProbesInstance = new Lazy<ISmartProbeConnector>(() =>
         {
-            const string Curve = "3.0 3.1 3.2 3.3 3.5 3.7 4.0 4.4 5.0 6.0 7.5 9.0 10.0 10.5 10.8 11.0 11.1 11.2 11.3";
-            WriteSimulation(Curve + Plateau("10.01"), Curve + Plateau("4.01"));
+            Tests.Shared.SimulatedTitration.WriteCurves(2);
             var probes = new CommonServicesProvider(Logger).GetSmartProbeConnector();
             probes.StartElectrodeDetection(new[] { "COM3", "COM4" });
             for (int i = 0; i < 200 && probes.Count() < 2; i++)
@@ -55,11 +54,6 @@ namespace Business.Tests
             Assert.True(probes.Count() == 2, "the simulated probes are not detected");
             return probes;
         });
-
-        private static string Plateau(string pH)
-        {
-            return string.Concat(Enumerable.Repeat(" " + pH, 40));
-        }
 
         public static Stirrer CreateStirrer()
         {
@@ -112,33 +106,6 @@ namespace Business.Tests
         {
             var syringes = model.SyringesParameters.Select(p => new Syringe(p, new Electrovalve(new FakeElectrovalveDriver(), Logger))).ToList();
             return new Burette(Logger, model.BuretteParameters, new ReadOnlyCollection<Syringe>(syringes), new FakeStepperMotoSt6470());
-        }
-
-        /// <summary>
-        /// Writes the simulation files that the simulated master of a new channel reads (CH{n}_*.csv): a pH probe
-        /// (slope -59.16 mV/pH, offset 0 mV, pH iso 7) whose potential, at 25 °C, follows each file's pH values; on the
-        /// second channel a conductivity probe (cell constant 0.4 /cm).
-        /// </summary>
-        private static void WriteSimulation(params string[] files)
-        {
-            var folder = Path.Combine(PathHelper.GetApplicationPath(), "Simulated data");
-            if (Directory.Exists(folder))
-                Directory.Delete(folder, true);
-            Directory.CreateDirectory(folder);
-            for (int channel = 1; channel <= 20; channel++)
-            {
-                for (int file = 0; file < files.Length; file++)
-                {
-                    var text = new StringBuilder("pH;Simulated pH;-59.16;0;7\n");
-                    foreach (var pH in files[file].Split(' '))
-                    {
-                        double value = double.Parse(pH, CultureInfo.InvariantCulture);
-                        text.AppendFormat(CultureInfo.InvariantCulture, "{0:0.00};25\n", (value - 7) * -59.16);
-                    }
-                    File.WriteAllText(Path.Combine(folder, string.Format(CultureInfo.InvariantCulture, "CH{0}_{1}.csv", channel, file + 1)),
-                        channel == 2 ? "Conductivity;Simulated conductivity;0.4\n0.001413;25\n" : text.ToString());
-                }
-            }
         }
 
         /// <summary>

@@ -17,47 +17,7 @@ namespace Business.Tests
     {
         internal static ToutatisApplication CreateTitrationApplication()
         {
-            var application = new ToutatisApplication
-            {
-                Name = "Acidity",
-                Sample = new Sample { Name = "Sample", Amount = new Amount(10, AmountUnit.mL) }
-            };
-            application.Titrants.Add(new Titrant
-            {
-                UsageId = "T1",
-                SolutionName = "NaOH",
-                SyringeId = SyringeId.One,
-                NominalConcentration = new TitrantConcentration(0.1, TitrantUnit.molPerL)
-            });
-            application.Electrodes.Add(new ElectrodeRequirement
-            {
-                UsageId = "E1",
-                Selection = new ElectrodeSelectionParameters { MeasurementType = MeasureId.pH }
-            });
-            var titration = new AnalysisTitrationMethod
-            {
-                Name = "Titration",
-                ActiveOnSampleAnalysis = true,
-                TitrantUsageId = "T1",
-                ElectrodeUsageId = "E1",
-                StirrerSpeed = 20,
-                MeasurementType = TitrationMeasurementType.pH,
-                Addition = new IncrementalAdditionParameters
-                {
-                    AdditionMode = IncrementalAdditionMode.Monotonic,
-                    IncrementSize = 0.1,
-                    StabilizationDelay = new Range { Minimum = 0.4, Maximum = 1 },
-                    StabilityCriteria = 100000,
-                    TitrationDirection = TitrationDirection.Increasing,
-                    OrdinateScale = new Range { Minimum = 0, Maximum = 14 },
-                    StopMode = new StopModeParameters { MaximumVolume = 5, StopPoint = 14, StopAfterLastEQP = true }
-                },
-                Detection = new EPDetectionParameters { DerivativeFilter = 4, EPOrdinates = new List<double> { 7.0 } },
-                Calculation = new TitrationCalculationParameters()
-            };
-            titration.Calculation.Results.Add(new TitrationResultParameters { Name = "Volume", EQPIndex = 0, Unit = ResultConcentrationUnit.mL });
-            application.Methods.Add(titration);
-            return application;
+            return Tests.Shared.SimulatedTitration.CreateTitrationApplication();
         }
 
         [Fact]
@@ -105,17 +65,7 @@ namespace Business.Tests
         {
             // Two buffers (4.01 and 10.01), the electrode on the theoretical slope.
             var kernel = Instruments.Compose();
-            var application = CreateTitrationApplication();
-            application.Electrodes[0].Calibration = new pHCalibrationParameters
-            {
-                BufferSet = pHBufferSet.Colored,
-                CalibrationType = pHCalibrationType.Auto,
-                StabilityCriteriaVariation = 1,
-                StabilityCriteriaMaxTime = 60,
-                MaximumTemperatureVariationInDegreeC = 5,
-                SlopeLimit = new Range { Minimum = 90, Maximum = 105 },
-                OffsetLimit = new Range { Minimum = -30, Maximum = 30 }
-            };
+            var application = Tests.Shared.SimulatedTitration.CreateElectrodeCalibrationApplication();
             kernel.Get<IApplicationsRepository>().Save(application);
             var sequencer = kernel.Get<ElectrodeCalibrationSequencer>();
             sequencer.SelectedUser = new User { Name = "Alice" };
@@ -150,27 +100,7 @@ namespace Business.Tests
         public void TitrantCalibrationAgainstAStandardGivesTheTitrantConcentration()
         {
             var kernel = Instruments.Compose();
-            var application = CreateTitrationApplication();
-            var standard = new StandardSolution("Standard", new Amount(10, AmountUnit.mg), new StandardConcentration(1000, StandardConcentrationUnit.ppm))
-            {
-                DirectExchangedElectrons = new StandardStoichiometry { Standard = 1, Titrant = 1 },
-                MolarWeight = 204.2
-            };
-            var titration = (AnalysisTitrationMethod)application.Methods[0];
-            var calibration = new TitrantCalibrationMethod(titration.Addition, standard)
-            {
-                Name = "Calibration",
-                ActiveOnSampleAnalysis = true,
-                TitrantUsageId = "T1",
-                ElectrodeUsageId = "E1",
-                StirrerSpeed = 20,
-                MeasurementType = TitrationMeasurementType.pH,
-                Detection = titration.Detection,
-                Calculation = new TitrationCalculationParameters()
-            };
-            calibration.Calculation.Results.Add(new TitrationResultParameters { Name = "Titer", EQPIndex = 0 });
-            application.Titrants[0].NominalConcentration = new TitrantConcentration(1000, TitrantUnit.ppm);
-            application.Titrants[0].CalibrationMethod = calibration;
+            var application = Tests.Shared.SimulatedTitration.CreateTitrantCalibrationApplication();
             kernel.Get<IApplicationsRepository>().Save(application);
             var sequencer = kernel.Get<TitrantCalibrationSequencer>();
             TitrationResult titer = null;

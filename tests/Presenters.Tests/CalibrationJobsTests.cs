@@ -15,6 +15,7 @@ using ElriLix.Geneva.Toutatis.WinCE.Presenters;
 using ElriLix.Geneva.Toutatis.WinCE.Views;
 using ElriLix.Geneva.WinCE.Tools;
 using Ninject;
+using Tests.Shared;
 using Xunit;
 
 namespace Presenters.Tests
@@ -31,7 +32,7 @@ namespace Presenters.Tests
         public void ElectrodeCalibrationIsKeptOrRejected(bool keep)
         {
             DateTime started = DateTime.Now;
-            using (var program = StartWith(ElectrodeApplication()))
+            using (var program = StartWith(SimulatedTitration.CreateElectrodeCalibrationApplication()))
             {
                 Choose(program, 0);
                 for (int buffer = 0; buffer < 2; buffer++)
@@ -63,7 +64,7 @@ namespace Presenters.Tests
         public void TitrantCalibrationIsKeptOrRejected(bool keep)
         {
             DateTime started = DateTime.Now;
-            using (var program = StartWith(TitrantApplication()))
+            using (var program = StartWith(SimulatedTitration.CreateTitrantCalibrationApplication()))
             {
                 Choose(program, 1);
                 WaitFor<TitrantCalibrationStartPresenter>(program);
@@ -96,7 +97,7 @@ namespace Presenters.Tests
         [Fact]
         public void SampleVolumeCalibrationIsSaved()
         {
-            var application = TitrationApplication();
+            var application = SimulatedTitration.CreateTitrationApplication();
             application.Methods.Insert(0, new LevelingMethod { Name = "Leveling", ActiveOnSampleAnalysis = true, Time = new Duration(1, DurationUnit.s) });
             application.VolumeCalibration = new VolumeCalibrationParameters
             {
@@ -120,93 +121,6 @@ namespace Presenters.Tests
                 results.Filter = new FilterInformation { ResultType = ResultType.VolumeCalibration, ApplicationName = "Acidity", DateFilterType = DateFilterType.Today };
                 Assert.Single(results.GetToutatisResultsAccordingFilter(true));
             }
-        }
-
-        private static ToutatisApplication TitrantApplication()
-        {
-            var application = TitrationApplication();
-            var standard = new StandardSolution("Standard", new Amount(10, AmountUnit.mg), new StandardConcentration(1000, StandardConcentrationUnit.ppm))
-            {
-                DirectExchangedElectrons = new StandardStoichiometry { Standard = 1, Titrant = 1 },
-                MolarWeight = 204.2
-            };
-            var titration = (AnalysisTitrationMethod)application.Methods[0];
-            var calibration = new TitrantCalibrationMethod(titration.Addition, standard)
-            {
-                Name = "Calibration",
-                ActiveOnSampleAnalysis = true,
-                TitrantUsageId = "T1",
-                ElectrodeUsageId = "E1",
-                StirrerSpeed = 20,
-                MeasurementType = TitrationMeasurementType.pH,
-                Detection = titration.Detection,
-                Calculation = new TitrationCalculationParameters()
-            };
-            calibration.Calculation.Results.Add(new TitrationResultParameters { Name = "Titer", EQPIndex = 0 });
-            application.Titrants[0].NominalConcentration = new TitrantConcentration(1000, TitrantUnit.ppm);
-            application.Titrants[0].CalibrationMethod = calibration;
-            return application;
-        }
-
-        private static ToutatisApplication ElectrodeApplication()
-        {
-            var application = TitrationApplication();
-            application.Electrodes[0].Calibration = new pHCalibrationParameters
-            {
-                BufferSet = pHBufferSet.Colored,
-                CalibrationType = pHCalibrationType.Auto,
-                StabilityCriteriaVariation = 1,
-                StabilityCriteriaMaxTime = 60,
-                MaximumTemperatureVariationInDegreeC = 5,
-                SlopeLimit = new Range { Minimum = 90, Maximum = 105 },
-                OffsetLimit = new Range { Minimum = -30, Maximum = 30 }
-            };
-            return application;
-        }
-
-        private static ToutatisApplication TitrationApplication()
-        {
-            var application = new ToutatisApplication
-            {
-                Name = "Acidity",
-                Sample = new Sample { Name = "Sample", Amount = new Amount(10, AmountUnit.mL) }
-            };
-            application.Titrants.Add(new Titrant
-            {
-                UsageId = "T1",
-                SolutionName = "NaOH",
-                SyringeId = SyringeId.One,
-                NominalConcentration = new TitrantConcentration(0.1, TitrantUnit.molPerL)
-            });
-            application.Electrodes.Add(new ElectrodeRequirement
-            {
-                UsageId = "E1",
-                Selection = new ElectrodeSelectionParameters { MeasurementType = MeasureId.pH }
-            });
-            var titration = new AnalysisTitrationMethod
-            {
-                Name = "Titration",
-                ActiveOnSampleAnalysis = true,
-                TitrantUsageId = "T1",
-                ElectrodeUsageId = "E1",
-                StirrerSpeed = 20,
-                MeasurementType = TitrationMeasurementType.pH,
-                Addition = new IncrementalAdditionParameters
-                {
-                    AdditionMode = IncrementalAdditionMode.Monotonic,
-                    IncrementSize = 0.1,
-                    StabilizationDelay = new Range { Minimum = 0.4, Maximum = 1 },
-                    StabilityCriteria = 100000,
-                    TitrationDirection = TitrationDirection.Increasing,
-                    OrdinateScale = new Range { Minimum = 0, Maximum = 14 },
-                    StopMode = new StopModeParameters { MaximumVolume = 5, StopPoint = 14, StopAfterLastEQP = true }
-                },
-                Detection = new EPDetectionParameters { DerivativeFilter = 4, EPOrdinates = new List<double> { 7.0 } },
-                Calculation = new TitrationCalculationParameters()
-            };
-            titration.Calculation.Results.Add(new TitrationResultParameters { Name = "Volume", EQPIndex = 0, Unit = ResultConcentrationUnit.mL });
-            application.Methods.Add(titration);
-            return application;
         }
 
         /// <summary>
@@ -235,13 +149,11 @@ namespace Presenters.Tests
         }
 
         /// <summary>
-        /// The simulated pH probe on COM3, detected once: each worker that measures plays the next of two files, a titration
-        /// curve from pH 3 to 11 ending on a buffer plateau, pH 10.01 in one file and 4.01 in the other.
+        /// The simulated pH probe on COM3, detected once, playing the titration curves.
         /// </summary>
         private static readonly Lazy<ISmartProbeConnector> Probes = new Lazy<ISmartProbeConnector>(() =>
         {
-            const string Curve = "3.0 3.1 3.2 3.3 3.5 3.7 4.0 4.4 5.0 6.0 7.5 9.0 10.0 10.5 10.8 11.0 11.1 11.2 11.3";
-            WriteSimulation(Curve + Plateau("10.01"), Curve + Plateau("4.01"));
+            SimulatedTitration.WriteCurves(0);
             var probes = new CommonServicesProvider(new NullLogger()).GetSmartProbeConnector();
             probes.StartElectrodeDetection(new[] { "COM3" });
             for (int i = 0; i < 300 && !probes.Any(); i++)
@@ -263,8 +175,9 @@ namespace Presenters.Tests
         /// <summary>Waits for the main menu and the end of the calibration's thread (the next run may start).</summary>
         private static void Finish(InstrumentProgram program)
         {
+            var sequencer = program.Kernel.Get<RunContext>().AnalysisSequencer;
             WaitFor<MainPresenter>(program);
-            Assert.True(InstrumentProgram.PumpUntil(() => !program.Kernel.Get<RunContext>().AnalysisSequencer.IsRunning));
+            Assert.True(InstrumentProgram.PumpUntil(() => sequencer == null || !sequencer.IsRunning));
         }
 
         /// <summary>Runs the screens until the sequencer shows the presenter (3 minutes at most).</summary>
@@ -272,40 +185,6 @@ namespace Presenters.Tests
         {
             InstrumentProgram.PumpUntil(() => program.Current is T, 180);
             Assert.IsType<T>(program.Current);
-        }
-
-        private static string Plateau(string pH)
-        {
-            return string.Concat(Enumerable.Repeat(" " + pH, 40));
-        }
-
-        /// <summary>
-        /// The files the simulated masters read (CH{n}_*.csv): a pH probe (slope -59.16 mV/pH, offset 0 mV, pH iso 7)
-        /// whose potential at 25 °C follows each file's pH values, the files played in turn.
-        /// </summary>
-        private static void WriteSimulation(params string[] files)
-        {
-            var folder = Path.Combine(PathHelper.GetApplicationPath(), "Simulated data");
-            if (Directory.Exists(folder))
-            {
-                Directory.Delete(folder, true);
-            }
-
-            Directory.CreateDirectory(folder);
-            for (int channel = 1; channel <= 20; channel++)
-            {
-                for (int file = 0; file < files.Length; file++)
-                {
-                    var text = new StringBuilder("pH;Simulated pH;-59.16;0;7\n");
-                    foreach (var pH in files[file].Split(' '))
-                    {
-                        double value = double.Parse(pH, CultureInfo.InvariantCulture);
-                        text.AppendFormat(CultureInfo.InvariantCulture, "{0:0.00};25\n", (value - 7) * -59.16);
-                    }
-
-                    File.WriteAllText(Path.Combine(folder, string.Format(CultureInfo.InvariantCulture, "CH{0}_{1}.csv", channel, file + 1)), text.ToString());
-                }
-            }
         }
     }
 }

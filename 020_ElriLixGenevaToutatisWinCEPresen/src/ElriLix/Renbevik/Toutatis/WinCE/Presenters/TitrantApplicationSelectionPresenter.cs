@@ -60,7 +60,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
         {
             Logger.Log(ElriLix.Geneva.WinCE.Tools.LoggerSeverity.Debug, "NAV", "{0}.InitializePresentation", this);
 
-            View.Text = _context.VolumeCalibrationType == VolumeCalibrationType.Titrant1 ? Toutatis.WinCE.Presenters.Properties.Resources.TitrantCalibration : Toutatis.WinCE.Presenters.Properties.Resources.VolumeCalibration;
+            View.Text = _context.VolumeCalibrationType == VolumeCalibrationType.None ? Toutatis.WinCE.Presenters.Properties.Resources.TitrantCalibration : Toutatis.WinCE.Presenters.Properties.Resources.VolumeCalibration;
             View.SetTitleIcon(TitleIcon.Calibration);
 
             // Fill the warning based on the first titrant in the list

@@ -1,0 +1,152 @@
+namespace Tests.Shared
+{
+    using System.Collections.Generic;
+    using System.Globalization;
+    using System.IO;
+    using System.Linq;
+    using System.Text;
+    using ElriLix.Geneva.Common.Data;
+    using ElriLix.Geneva.Toutatis.WinCE.Data;
+    using ElriLix.Geneva.WinCE.Tools;
+
+    /// <summary>
+    /// The titration application and the simulated pH probe that the sequencer tests (Business.Tests) and the screen
+    /// tests (Presenters.Tests) run: a pH titration with NaOH, its electrode and titrant calibrations, and the curves
+    /// the simulated probe plays.
+    /// </summary>
+    internal static class SimulatedTitration
+    {
+        public static ToutatisApplication CreateTitrationApplication()
+        {
+            var application = new ToutatisApplication
+            {
+                Name = "Acidity",
+                Sample = new Sample { Name = "Sample", Amount = new Amount(10, AmountUnit.mL) }
+            };
+            application.Titrants.Add(new Titrant
+            {
+                UsageId = "T1",
+                SolutionName = "NaOH",
+                SyringeId = SyringeId.One,
+                NominalConcentration = new TitrantConcentration(0.1, TitrantUnit.molPerL)
+            });
+            application.Electrodes.Add(new ElectrodeRequirement
+            {
+                UsageId = "E1",
+                Selection = new ElectrodeSelectionParameters { MeasurementType = MeasureId.pH }
+            });
+            var titration = new AnalysisTitrationMethod
+            {
+                Name = "Titration",
+                ActiveOnSampleAnalysis = true,
+                TitrantUsageId = "T1",
+                ElectrodeUsageId = "E1",
+                StirrerSpeed = 20,
+                MeasurementType = TitrationMeasurementType.pH,
+                Addition = new IncrementalAdditionParameters
+                {
+                    AdditionMode = IncrementalAdditionMode.Monotonic,
+                    IncrementSize = 0.1,
+                    StabilizationDelay = new Range { Minimum = 0.4, Maximum = 1 },
+                    StabilityCriteria = 100000,
+                    TitrationDirection = TitrationDirection.Increasing,
+                    OrdinateScale = new Range { Minimum = 0, Maximum = 14 },
+                    StopMode = new StopModeParameters { MaximumVolume = 5, StopPoint = 14, StopAfterLastEQP = true }
+                },
+                Detection = new EPDetectionParameters { DerivativeFilter = 4, EPOrdinates = new List<double> { 7.0 } },
+                Calculation = new TitrationCalculationParameters()
+            };
+            titration.Calculation.Results.Add(new TitrationResultParameters { Name = "Volume", EQPIndex = 0, Unit = ResultConcentrationUnit.mL });
+            application.Methods.Add(titration);
+            return application;
+        }
+
+        /// <summary>The application whose pH electrode is calibrated from two color-coded buffers.</summary>
+        public static ToutatisApplication CreateElectrodeCalibrationApplication()
+        {
+            var application = CreateTitrationApplication();
+            application.Electrodes[0].Calibration = new pHCalibrationParameters
+            {
+                BufferSet = pHBufferSet.Colored,
+                CalibrationType = pHCalibrationType.Auto,
+                StabilityCriteriaVariation = 1,
+                StabilityCriteriaMaxTime = 60,
+                MaximumTemperatureVariationInDegreeC = 5,
+                SlopeLimit = new Range { Minimum = 90, Maximum = 105 },
+                OffsetLimit = new Range { Minimum = -30, Maximum = 30 }
+            };
+            return application;
+        }
+
+        /// <summary>The application whose titrant (1000 ppm) is calibrated against 10 mg of a 1000 ppm standard.</summary>
+        public static ToutatisApplication CreateTitrantCalibrationApplication()
+        {
+            var application = CreateTitrationApplication();
+            var standard = new StandardSolution("Standard", new Amount(10, AmountUnit.mg), new StandardConcentration(1000, StandardConcentrationUnit.ppm))
+            {
+                DirectExchangedElectrons = new StandardStoichiometry { Standard = 1, Titrant = 1 },
+                MolarWeight = 204.2
+            };
+            var titration = (AnalysisTitrationMethod)application.Methods[0];
+            var calibration = new TitrantCalibrationMethod(titration.Addition, standard)
+            {
+                Name = "Calibration",
+                ActiveOnSampleAnalysis = true,
+                TitrantUsageId = "T1",
+                ElectrodeUsageId = "E1",
+                StirrerSpeed = 20,
+                MeasurementType = TitrationMeasurementType.pH,
+                Detection = titration.Detection,
+                Calculation = new TitrationCalculationParameters()
+            };
+            calibration.Calculation.Results.Add(new TitrationResultParameters { Name = "Titer", EQPIndex = 0 });
+            application.Titrants[0].NominalConcentration = new TitrantConcentration(1000, TitrantUnit.ppm);
+            application.Titrants[0].CalibrationMethod = calibration;
+            return application;
+        }
+
+        /// <summary>
+        /// The curves of the simulated pH probe: each worker that measures plays the next of two files, a titration curve
+        /// from pH 3 through 7 to 11 ending on a buffer plateau, pH 10.01 in one file and 4.01 in the other (so that a
+        /// titration finds its end point and two buffer measurements recognize two buffers, in whatever order); the channel
+        /// given (0: none) is a conductivity probe.
+        /// </summary>
+        public static void WriteCurves(int conductivityChannel)
+        {
+            const string Curve = "3.0 3.1 3.2 3.3 3.5 3.7 4.0 4.4 5.0 6.0 7.5 9.0 10.0 10.5 10.8 11.0 11.1 11.2 11.3";
+            WriteSimulation(conductivityChannel, Curve + Plateau("10.01"), Curve + Plateau("4.01"));
+        }
+
+        private static string Plateau(string pH)
+        {
+            return string.Concat(Enumerable.Repeat(" " + pH, 40));
+        }
+
+        /// <summary>
+        /// Writes the simulation files that the simulated master of a new channel reads (CH{n}_*.csv): a pH probe
+        /// (slope -59.16 mV/pH, offset 0 mV, pH iso 7) whose potential, at 25 °C, follows each file's pH values; on the
+        /// conductivity channel a conductivity probe (cell constant 0.4 /cm).
+        /// </summary>
+        private static void WriteSimulation(int conductivityChannel, params string[] files)
+        {
+            var folder = Path.Combine(PathHelper.GetApplicationPath(), "Simulated data");
+            if (Directory.Exists(folder))
+                Directory.Delete(folder, true);
+            Directory.CreateDirectory(folder);
+            for (int channel = 1; channel <= 20; channel++)
+            {
+                for (int file = 0; file < files.Length; file++)
+                {
+                    var text = new StringBuilder("pH;Simulated pH;-59.16;0;7\n");
+                    foreach (var pH in files[file].Split(' '))
+                    {
+                        double value = double.Parse(pH, CultureInfo.InvariantCulture);
+                        text.AppendFormat(CultureInfo.InvariantCulture, "{0:0.00};25\n", (value - 7) * -59.16);
+                    }
+                    File.WriteAllText(Path.Combine(folder, string.Format(CultureInfo.InvariantCulture, "CH{0}_{1}.csv", channel, file + 1)),
+                        channel == conductivityChannel ? "Conductivity;Simulated conductivity;0.4\n0.001413;25\n" : text.ToString());
+                }
+            }
+        }
+    }
+}
