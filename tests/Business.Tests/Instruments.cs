@@ -46,7 +46,7 @@ namespace Business.Tests
         /// </summary>
         private static readonly Lazy<ISmartProbeConnector> ProbesInstance = new Lazy<ISmartProbeConnector>(() =>
         {
-            Tests.Shared.SimulatedTitration.WriteCurves(2);
+            SharedTests.SimulatedTitration.WriteCurves(2);
             var probes = new CommonServicesProvider(Logger).GetSmartProbeConnector();
             probes.StartElectrodeDetection(new[] { "COM3", "COM4" });
             for (int i = 0; i < 200 && probes.Count() < 2; i++)

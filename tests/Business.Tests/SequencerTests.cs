@@ -17,7 +17,7 @@ namespace Business.Tests
     {
         internal static ToutatisApplication CreateTitrationApplication()
         {
-            return Tests.Shared.SimulatedTitration.CreateTitrationApplication();
+            return SharedTests.SimulatedTitration.CreateTitrationApplication();
         }
 
         [Fact]
@@ -65,7 +65,7 @@ namespace Business.Tests
         {
             // Two buffers (4.01 and 10.01), the electrode on the theoretical slope.
             var kernel = Instruments.Compose();
-            var application = Tests.Shared.SimulatedTitration.CreateElectrodeCalibrationApplication();
+            var application = SharedTests.SimulatedTitration.CreateElectrodeCalibrationApplication();
             kernel.Get<IApplicationsRepository>().Save(application);
             var sequencer = kernel.Get<ElectrodeCalibrationSequencer>();
             sequencer.SelectedUser = new User { Name = "Alice" };
@@ -100,7 +100,7 @@ namespace Business.Tests
         public void TitrantCalibrationAgainstAStandardGivesTheTitrantConcentration()
         {
             var kernel = Instruments.Compose();
-            var application = Tests.Shared.SimulatedTitration.CreateTitrantCalibrationApplication();
+            var application = SharedTests.SimulatedTitration.CreateTitrantCalibrationApplication();
             kernel.Get<IApplicationsRepository>().Save(application);
             var sequencer = kernel.Get<TitrantCalibrationSequencer>();
             TitrationResult titer = null;

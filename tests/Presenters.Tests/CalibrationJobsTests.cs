@@ -15,7 +15,7 @@ using ElriLix.Geneva.Toutatis.WinCE.Presenters;
 using ElriLix.Geneva.Toutatis.WinCE.Views;
 using ElriLix.Geneva.WinCE.Tools;
 using Ninject;
-using Tests.Shared;
+using SharedTests;
 using Xunit;
 
 namespace Presenters.Tests

@@ -1,4 +1,4 @@
-namespace Tests.Shared
+namespace SharedTests
 {
     using System.Collections.Generic;
     using System.Globalization;
