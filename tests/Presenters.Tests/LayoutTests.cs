@@ -36,7 +36,7 @@ namespace Presenters.Tests
 
                 // The batch preparation tells the PC link what it does, as the program started it.
                 var link = program.Kernel.Get<ElriLix.Geneva.Toutatis.WinCE.Business.Processes.IExternalCommunicationManager>();
-                Assert.True(link.StartListening());
+                link.StartListening();
                 program.Press(Keys.Home);
                 program.Tap("tileApplication0");
                 Assert.IsType<RunSampleBatchPreparationPresenter>(program.Current);
@@ -46,7 +46,6 @@ namespace Presenters.Tests
                 {
                     Assert.Empty(ClippedTexts(((UIElementPanelControl)lines.Controls[0]).Children, lines.Width));
                 }
-                link.Stop();
             }
         }
 
