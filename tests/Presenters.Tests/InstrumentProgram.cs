@@ -3,6 +3,7 @@ using System.Diagnostics;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
+using ElriLix.Geneva.Common.Data;
 using ElriLix.Geneva.Toutatis.WinCE.Business.Processes;
 using ElriLix.Geneva.Toutatis.WinCE.Data;
 using ElriLix.Geneva.Toutatis.WinCE.Presenters;
@@ -129,6 +130,19 @@ namespace Presenters.Tests
             }
 
             return condition();
+        }
+
+        /// <summary>Saves, through the program's results repository, a sample analysis of the application Acidity that measured the given pH.</summary>
+        public void SaveSampleResult(string sampleName, double pHValue)
+        {
+            var operations = new SampleOperationResults { Date = DateTime.Now, ElectrodeName = "PHC" };
+            operations.Add(new MeasurementResult("pH", new pH(pHValue, Resolution.TwoDecimals), new Celsius(25), new Duration(10, DurationUnit.s)));
+            var sample = new SampleAnalysisResults { Solution = new Sample(sampleName, new Amount(1.5, AmountUnit.mL, Resolution.TwoDecimals)) };
+            sample.Add(operations);
+            var result = new ToutatisResult { Type = ResultType.SampleAnalysis, Date = DateTime.Now, User = new User("Alice"), ApplicationName = "Acidity", ApplicationId = 1 };
+            result.AnalysisResults.Add(sample);
+            result.AnalysisResults.Final = sample;
+            Kernel.Get<IResultsRepository>().Save(result);
         }
 
         public void Dispose()

@@ -137,14 +137,7 @@ namespace Presenters.Tests
             File.Delete(printer);
             using (var program = WithTheDatabase())
             {
-                var operations = new SampleOperationResults { Date = DateTime.Now, ElectrodeName = "PHC" };
-                operations.Add(new MeasurementResult("pH", new pH(4.2, Resolution.TwoDecimals), new Celsius(25), new Duration(10, DurationUnit.s)));
-                var sample = new SampleAnalysisResults { Solution = new Sample("Vinegar", new Amount(1.5, AmountUnit.mL, Resolution.TwoDecimals)) };
-                sample.Add(operations);
-                var result = new ToutatisResult { Type = ResultType.SampleAnalysis, Date = DateTime.Now, User = new User("Alice"), ApplicationName = "Acidity", ApplicationId = 1 };
-                result.AnalysisResults.Add(sample);
-                result.AnalysisResults.Final = sample;
-                program.Kernel.Get<IResultsRepository>().Save(result);
+                program.SaveSampleResult("Vinegar", 4.2);
                 program.Tap("tileDataLog");
                 program.Press(Keys.F3);
                 program.Press(Keys.F3);
