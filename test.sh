@@ -5,6 +5,7 @@ set -eu
 cd "$(dirname "$0")"
 dotnet build Toutatis.sln -nologo -v quiet -clp:NoSummary
 export MONO_IOMAP=all
+export ALSA_CONFIG_PATH=/usr/share/alsa/alsa.conf:$PWD/stubs/alsa/asound.conf  # the sound device stand-in
 if [ -z "${DISPLAY:-}" ]; then
   export DISPLAY=:99
   if ! xdpyinfo -display :99 >/dev/null 2>&1; then

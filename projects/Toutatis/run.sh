@@ -10,4 +10,5 @@ cd "$(dirname "$0")/bin/Debug/net48"
 socat pty,link=COM5,raw,echo=0 EXEC:"bash $peer balance" &
 trap 'kill $(jobs -p) 2>/dev/null' EXIT
 sleep 1
-LD_PRELOAD=$PWD/libptyserial.so MONO_IOMAP=all mono Toutatis.exe
+ALSA_CONFIG_PATH=/usr/share/alsa/alsa.conf:$(cd ../../../../../stubs/alsa && pwd)/asound.conf \
+  LD_PRELOAD=$PWD/libptyserial.so MONO_IOMAP=all mono Toutatis.exe
