@@ -53,7 +53,7 @@ namespace Presenters.Tests
                 }
 
                 Finish(program);
-                var probe = (ICalibrableSmartProbe)program.Kernel.Get<ISmartProbeConnector>().Single();
+                var probe = (ICalibrableSmartProbe)program.Kernel.Get<ISmartProbeConnector>().Single(p => p.ParameterId == ParameterId.pH);
                 Assert.Equal(keep, probe.CalibrationDateTime > started);
             }
         }
@@ -136,7 +136,7 @@ namespace Presenters.Tests
 
             Assert.True(new DatabaseVersionManager(new NullLogger()).UpdateDatabaseToLastVersion());
             new ApplicationsSqlDataAccess(new NullLogger()).Save(application);
-            var program = new InstrumentProgram(kernel => kernel.Rebind<ISmartProbeConnector>().ToConstant(Probes.Value), false);
+            var program = new InstrumentProgram(kernel => kernel.Rebind<ISmartProbeConnector>().ToConstant(SimulatedTitration.Probes.Value), false);
             program.Kernel.Get<IBurette>().Fill();
             if (program.View.IsBlockingMessageBoxDisplayed)
             {
@@ -147,23 +147,6 @@ namespace Presenters.Tests
             Assert.IsType<CalibratePresenter>(program.Current);
             return program;
         }
-
-        /// <summary>
-        /// The simulated pH probe on COM3, detected once, playing the titration curves.
-        /// </summary>
-        private static readonly Lazy<ISmartProbeConnector> Probes = new Lazy<ISmartProbeConnector>(() =>
-        {
-            SimulatedTitration.WriteCurves(0);
-            var probes = new CommonServicesProvider(new NullLogger()).GetSmartProbeConnector();
-            probes.StartElectrodeDetection(new[] { "COM3" });
-            for (int i = 0; i < 300 && !probes.Any(); i++)
-            {
-                Thread.Sleep(100);
-            }
-
-            Assert.True(probes.Any(), "the simulated probe is not detected");
-            return probes;
-        });
 
         /// <summary>Chooses a line of the Calibrate menu (0: electrode, 1: titrant, 2: volume) with the right soft key.</summary>
         private static void Choose(InstrumentProgram program, int line)

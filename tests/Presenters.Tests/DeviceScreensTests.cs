@@ -11,6 +11,7 @@ using ElriLix.Geneva.Toutatis.WinCE.Views;
 using ElriLix.Geneva.WinCE.Tools;
 using Microsoft.Win32;
 using Ninject;
+using SharedTests;
 using Xunit;
 
 namespace Presenters.Tests
@@ -25,17 +26,14 @@ namespace Presenters.Tests
         {
             using (var program = new InstrumentProgram())
             {
-                // The probe detection that Main starts on COM3 and COM4 at a normal start.
-                var probes = program.Kernel.Get<ISmartProbeConnector>();
-                probes.StartElectrodeDetection(new[] { "COM3" });
-                Assert.True(InstrumentProgram.PumpUntil(() => probes.Any()));
+                // The probe that Main's detection finds at a normal start.
+                Assert.NotEmpty(SimulatedTitration.Probes.Value);
                 program.Tap("tileMaintenance");
                 program.Tap("tileLiveMeasurement");
                 Assert.IsType<LiveMeasurePresenter>(program.Current);
 
                 var channel = (ResultBox)program.Field("resultBoxChannel1");
                 Assert.True(InstrumentProgram.PumpUntil(() => channel.Items[0].MainResultText.Trim().Length > 0));
-                probes.StopElectrodeDetection();
             }
         }
 

@@ -147,6 +147,13 @@ namespace Presenters.Tests
 
         public void Dispose()
         {
+            // A run that a failed test left waiting holds the process's one run lock: the next tests' runs would not start.
+            AnalysisSequencer sequencer = Kernel.Get<RunContext>().AnalysisSequencer;
+            if (sequencer != null && sequencer.IsRunning)
+            {
+                sequencer.Abort();
+            }
+
             _navigation.Terminate();
             Pump();
             if (!_service)

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
@@ -106,8 +107,13 @@ namespace Presenters.Tests
                 program.Tap("tileSyringeActivation");
                 Assert.IsType<SyringeManualActivationPresenter>(program.Current);
 
+                // The fill by hand starts (the simulated motor tells at its next status poll, 200 ms on, that it has stopped).
+                var operations = new List<BuretteMessageOperation>();
+                Action<BuretteMessage> record = message => operations.Add(message.Operation);
+                Messenger.Default.Register(operations, record);
                 program.Press(Keys.Down);
-                Assert.NotEqual(BuretteState.Idle, burette.State);
+                Assert.Contains(BuretteMessageOperation.ManualFillStarted, operations);
+                GC.KeepAlive(record);
 
                 program.Press(Keys.Up);
                 Assert.True(InstrumentProgram.PumpUntil(() => burette.State == BuretteState.Idle));

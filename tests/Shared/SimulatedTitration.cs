@@ -1,13 +1,17 @@
 namespace SharedTests
 {
+    using System;
     using System.Collections.Generic;
     using System.Globalization;
     using System.IO;
     using System.Linq;
     using System.Text;
+    using System.Threading;
     using ElriLix.Geneva.Common.Data;
+    using ElriLix.Geneva.Common.Services;
     using ElriLix.Geneva.Toutatis.WinCE.Data;
     using ElriLix.Geneva.WinCE.Tools;
+    using Xunit;
 
     /// <summary>
     /// The titration application and the simulated pH probe that the sequencer tests (Business.Tests) and the screen
@@ -16,6 +20,21 @@ namespace SharedTests
     /// </summary>
     internal static class SimulatedTitration
     {
+        /// <summary>
+        /// The simulated probes as the program detects them, once a process (the connector is one for all, and each detection
+        /// adds its channels): a pH probe on COM3 and a conductivity probe on COM4, playing <see cref="WriteCurves"/>.
+        /// </summary>
+        public static readonly Lazy<ISmartProbeConnector> Probes = new Lazy<ISmartProbeConnector>(() =>
+        {
+            WriteCurves(2);
+            var probes = new CommonServicesProvider(new NullLogger()).GetSmartProbeConnector();
+            probes.StartElectrodeDetection(new[] { "COM3", "COM4" });
+            for (int i = 0; i < 300 && probes.Count() < 2; i++)
+                Thread.Sleep(100);
+            Assert.True(probes.Count() == 2, "the simulated probes are not detected");
+            return probes;
+        });
+
         public static ToutatisApplication CreateTitrationApplication()
         {
             var application = new ToutatisApplication
