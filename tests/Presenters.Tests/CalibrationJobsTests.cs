@@ -126,7 +126,7 @@ namespace Presenters.Tests
         /// <summary>
         /// The program on a new database holding the application, with the simulated pH probe, the burette filled.
         /// </summary>
-        private static InstrumentProgram StartWith(ToutatisApplication application)
+        internal static InstrumentProgram StartWith(ToutatisApplication application)
         {
             string database = Path.Combine(PathParameters.ToutatisDatabaseFolder, PathParameters.ToutatisDatabaseFileName);
             if (File.Exists(database))
@@ -149,14 +149,14 @@ namespace Presenters.Tests
         }
 
         /// <summary>Chooses a line of the Calibrate menu (0: electrode, 1: titrant, 2: volume) with the right soft key.</summary>
-        private static void Choose(InstrumentProgram program, int line)
+        internal static void Choose(InstrumentProgram program, int line)
         {
             ((IListBoxSelectionView)program.View).ChoiceSelected = line;
             program.Press(Keys.F3);
         }
 
         /// <summary>Waits for the main menu and the end of the calibration's thread (the next run may start).</summary>
-        private static void Finish(InstrumentProgram program)
+        internal static void Finish(InstrumentProgram program)
         {
             var sequencer = program.Kernel.Get<RunContext>().AnalysisSequencer;
             WaitFor<MainPresenter>(program);
@@ -164,7 +164,7 @@ namespace Presenters.Tests
         }
 
         /// <summary>Runs the screens until the sequencer shows the presenter (3 minutes at most).</summary>
-        private static void WaitFor<T>(InstrumentProgram program)
+        internal static void WaitFor<T>(InstrumentProgram program)
         {
             InstrumentProgram.PumpUntil(() => program.Current is T, 180);
             Assert.IsType<T>(program.Current);
