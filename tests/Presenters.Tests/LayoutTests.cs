@@ -80,13 +80,13 @@ namespace Presenters.Tests
         }
 
         [Fact]
-        public void ChartsGridsAndEditedPropertiesOfTheResultDataLogAndEditorScreensLieWithinTheScreen()
+        public void ChartsGridsAndEditedPropertiesOfTheResultDataLogTitrationAndEditorScreensLieWithinTheScreenUncovered()
         {
             using (var program = StartWith())
             {
                 var result = program.Kernel.Get<IRunApplicationResultView>();
                 result.SetReplicateInformation(new[] { "Volume = 1.05 mL", string.Empty }, new[] { StatusIndicator.None });
-                foreach (var view in new IView[] { result, program.Kernel.Get<ICalibrationResultView>(), program.Kernel.Get<IDataLogElectrodeCalibrationsView>(), program.Kernel.Get<ISyringeTestResultsView>(), program.Kernel.Get<IApplicationEditorView>() })
+                foreach (var view in new IView[] { result, program.Kernel.Get<ICalibrationResultView>(), program.Kernel.Get<IDataLogElectrodeCalibrationsView>(), program.Kernel.Get<ISyringeTestResultsView>(), program.Kernel.Get<IApplicationEditorView>(), program.Kernel.Get<IRunTitrationView>() })
                 {
                     var form = (Form)view;
                     form.Show();
@@ -100,6 +100,13 @@ namespace Presenters.Tests
                         }
 
                         Assert.True(Screen.Contains(bounds) && bounds.Width > 300 && bounds.Height > 150, form.Name + "." + control.Name + ": " + bounds);
+                        Assert.Empty(control.Parent.Controls.Cast<Control>().Where(other => other != control && other.Visible && other.Bounds.IntersectsWith(control.Bounds)).Select(other => other.Name));
+                    }
+
+                    // The first page of the result and syringe test screens shows the results, not an empty chart over them.
+                    foreach (string otherPage in new[] { "panelReplicate", "panelGraph", "_panelGraph" }.Where(form.Controls.ContainsKey))
+                    {
+                        Assert.False(form.Controls[otherPage].Visible, form.Name + "." + otherPage + " over the first page");
                     }
 
                     form.Close();

@@ -559,6 +559,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
       panelReplicate.Location = new System.Drawing.Point(10, 152);
       panelReplicate.Size = new System.Drawing.Size(620, 252);
       panelReplicate.Name = "panelReplicate";
+      panelReplicate.Visible = false;
       // 
       // replicateResultBox
       // 
@@ -575,6 +576,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
       panelGraph.Location = new System.Drawing.Point(10, 152);
       panelGraph.Size = new System.Drawing.Size(620, 252);
       panelGraph.Name = "panelGraph";
+      panelGraph.Visible = false;
       // 
       // chart
       // 
@@ -659,6 +661,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
       pairsBlank.Location = new System.Drawing.Point(10, 97);
       pairsBlank.Size = new System.Drawing.Size(620, 26);
       pairsBlank.Name = "pairsBlank";
+      pairsBlank.Visible = false;
       pairsBlank.NormalLabelColor = Color.Black;
       pairsBlank.NormalText = "!Blank!";
       pairsBlank.RegularTextFont = ToutatisFont.Regular;

@@ -90,6 +90,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
             this._panelGraph.Location = new System.Drawing.Point(10, 80);
             this._panelGraph.Size = new System.Drawing.Size(620, 325);
             this._panelGraph.Name = "_panelGraph";
+            this._panelGraph.Visible = false;
             // 
             // pairResult
             // 
