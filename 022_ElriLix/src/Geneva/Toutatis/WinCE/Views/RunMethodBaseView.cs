@@ -332,6 +332,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
             this.pairsBlank.BoldTextFont = global::ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.ToutatisFont.BoldLarge;
             resources.ApplyResources(this.pairsBlank, "pairsBlank");
             this.pairsBlank.Name = "pairsBlank";
+            this.pairsBlank.Visible = false;
             this.pairsBlank.NormalLabelColor = System.Drawing.Color.Black;
             this.pairsBlank.NormalText = "!Blank!";
             this.pairsBlank.RegularTextFont = global::ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.ToutatisFont.Regular;

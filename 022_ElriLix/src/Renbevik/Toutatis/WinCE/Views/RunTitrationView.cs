@@ -216,20 +216,20 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
             // 
             // clStirring
             // 
-            clStirring.Location = new System.Drawing.Point(389, 94);
+            clStirring.Location = new System.Drawing.Point(389, 96);
             clStirring.Size = new System.Drawing.Size(241, 30);
             clStirring.TextFont = ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.ToutatisFont.MonospaceStandard;
             // 
             // labelAction, pairsOperator, pairsSolution, pairsBlank: above the chart
             // 
             labelAction.Location = new System.Drawing.Point(10, 45);
-            labelAction.Size = new System.Drawing.Size(620, 25);
-            pairsOperator.Location = new System.Drawing.Point(10, 70);
-            pairsOperator.Size = new System.Drawing.Size(300, 24);
-            pairsSolution.Location = new System.Drawing.Point(330, 70);
-            pairsSolution.Size = new System.Drawing.Size(300, 24);
+            labelAction.Size = new System.Drawing.Size(620, 21);
+            pairsOperator.Location = new System.Drawing.Point(10, 66);
+            pairsOperator.Size = new System.Drawing.Size(300, 30);
+            pairsSolution.Location = new System.Drawing.Point(330, 66);
+            pairsSolution.Size = new System.Drawing.Size(300, 30);
             pairsBlank.Location = new System.Drawing.Point(10, 96);
-            pairsBlank.Size = new System.Drawing.Size(300, 24);
+            pairsBlank.Size = new System.Drawing.Size(300, 30);
             // 
             // chart
             // 
