@@ -158,7 +158,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary
         }
 
         /// <summary>
-        /// Moves the caret a page down (to the first line under the visible text) or up, and
+        /// Moves the caret a page down (the last visible line becomes the first) or up, and
         /// scrolls it into view.
         /// </summary>
         private void ScrollPage(bool down)
@@ -168,6 +168,10 @@ namespace ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary
             if (down)
             {
                 target = richTextBox.GetCharIndexFromPosition(new Point(1, richTextBox.ClientSize.Height - 1));
+
+                // From the end, scrolling back to the caret brings the target line to the top.
+                richTextBox.Select(richTextBox.TextLength, 0);
+                richTextBox.ScrollToCaret();
             }
             else
             {

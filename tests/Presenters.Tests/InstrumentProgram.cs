@@ -132,15 +132,19 @@ namespace Presenters.Tests
             return condition();
         }
 
-        /// <summary>Saves, through the program's results repository, a sample analysis of the application Acidity that measured the given pH.</summary>
-        public void SaveSampleResult(string sampleName, double pHValue)
+        /// <summary>Saves, through the program's results repository, a sample analysis of the application Acidity that measured the given pH (in each of the replicates given).</summary>
+        public void SaveSampleResult(string sampleName, double pHValue, int replicates = 1)
         {
             var operations = new SampleOperationResults { Date = DateTime.Now, ElectrodeName = "PHC" };
             operations.Add(new MeasurementResult("pH", new pH(pHValue, Resolution.TwoDecimals), new Celsius(25), new Duration(10, DurationUnit.s)));
             var sample = new SampleAnalysisResults { Solution = new Sample(sampleName, new Amount(1.5, AmountUnit.mL, Resolution.TwoDecimals)) };
             sample.Add(operations);
             var result = new ToutatisResult { Type = ResultType.SampleAnalysis, Date = DateTime.Now, User = new User("Alice"), ApplicationName = "Acidity", ApplicationId = 1 };
-            result.AnalysisResults.Add(sample);
+            for (int i = 0; i < replicates; i++)
+            {
+                result.AnalysisResults.Add(sample);
+            }
+
             result.AnalysisResults.Final = sample;
             Kernel.Get<IResultsRepository>().Save(result);
         }

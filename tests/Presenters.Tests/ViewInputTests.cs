@@ -151,6 +151,50 @@ namespace Presenters.Tests
             }
         }
 
+        [Fact]
+        public void TheDownKeyPagesTheInformationScreen()
+        {
+            using (var program = WithTheDatabase())
+            {
+                program.SaveSampleResult("Vinegar", 4.2, 5);
+                program.Tap("tileDataLog");
+                program.Press(Keys.F3);
+                program.Press(Keys.F3);
+                Assert.True(InstrumentProgram.PumpUntil(() =>
+                {
+                    program.Press(Keys.F3);
+                    return program.View is IInformationView;
+                }));
+                var text = (RichTextBox)((Control)program.Field("scrollablePanel")).Controls[0];
+                Assert.True(((IInformationView)program.View).IsScrollable);
+                Func<int> lastVisibleLine = () => text.GetLineFromCharIndex(text.GetCharIndexFromPosition(new Point(1, text.ClientSize.Height - 1)));
+                int lastLine = text.GetLineFromCharIndex(text.TextLength);
+                Assert.True(lastVisibleLine() < lastLine - 2);
+
+                // Less than two pages: the next page ends the text.
+                program.Press(Keys.Down);
+
+                Assert.Equal(lastLine, lastVisibleLine());
+            }
+        }
+
+        [Fact]
+        public void TheDownKeyMovesTheApplicationEditorsSelection()
+        {
+            using (var program = LayoutTests.StartWith(LayoutTests.Application("Acidity")))
+            {
+                program.Tap("tileSettings");
+                program.Tap("tileApplications");
+                program.Press(Keys.F3);
+                var editor = (IApplicationEditorView)program.View;
+                string description = editor.Description;
+
+                program.Press(Keys.Down);
+
+                Assert.NotEqual(description, editor.Description);
+            }
+        }
+
         /// <summary>The program with the database repositories of the instrument, as Program binds them on the device.</summary>
         private static InstrumentProgram WithTheDatabase()
         {

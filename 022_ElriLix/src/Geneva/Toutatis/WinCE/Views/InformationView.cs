@@ -35,6 +35,8 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
             : base(logger, player)
         {
             this.InitializeComponent();
+            this.SendKeyDownToCurrentSelectableControl = true;
+            this.CurrentSelectableControl = this.scrollablePanel;
         }
         #endregion
 

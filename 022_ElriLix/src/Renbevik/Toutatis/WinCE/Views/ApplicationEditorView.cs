@@ -14,6 +14,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
             InitializeComponent();
 
             SendKeyDownToCurrentSelectableControl = true;
+            CurrentSelectableControl = propertyControl;
             
             // Handle selected parameter changed
             propertyControl.SelectedIndexChanged += SelectedParameterChangedHandler;
