@@ -191,8 +191,8 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
                 return requirement.UsageId;
             }
 
-            // Part of name then...
-            foreach (var requirement in application.Electrodes.Where(requirement => name.Contains(requirement.Selection.PartOfName)))
+            // Part of name then (no partial name = no restrictions, as in CheckCompatibility)...
+            foreach (var requirement in application.Electrodes.Where(requirement => name.Contains(requirement.Selection.PartOfName ?? string.Empty)))
             {
                 return requirement.UsageId;
             }
