@@ -1,6 +1,5 @@
 using System.IO;
 using System.Linq;
-using ElriLix.Geneva.Common.Data;
 using ElriLix.Geneva.Toutatis.WinCE.Business.Processes;
 using ElriLix.Geneva.Toutatis.WinCE.Data;
 using ElriLix.Geneva.WinCE.Tools;
@@ -26,19 +25,9 @@ namespace Business.Tests
             USBDetector.UpdateConnectionState();
             try
             {
-                var application = SequencerTests.CreateTitrationApplication();
+                var application = SharedTests.SimulatedTitration.CreateElectrodeCalibrationApplication();
                 application.Name = "PhCal";
                 application.DataModelVersion = ToutatisApplication.CurrentDataModelVersion;
-                application.Electrodes[0].Calibration = new pHCalibrationParameters
-                {
-                    BufferSet = pHBufferSet.Colored,
-                    CalibrationType = pHCalibrationType.Auto,
-                    StabilityCriteriaVariation = 1,
-                    StabilityCriteriaMaxTime = 60,
-                    MaximumTemperatureVariationInDegreeC = 5,
-                    SlopeLimit = new Range { Minimum = 90, Maximum = 105 },
-                    OffsetLimit = new Range { Minimum = -30, Maximum = 30 }
-                };
                 var messages = new ApplicationExportManager(Instruments.Logger).Export(new[] { application });
                 Assert.True(string.IsNullOrEmpty(messages.Error), messages.Error);
 
