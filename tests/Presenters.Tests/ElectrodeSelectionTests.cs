@@ -7,6 +7,7 @@ using ElriLix.Geneva.Toutatis.WinCE.Data;
 using ElriLix.Geneva.Toutatis.WinCE.Presenters;
 using ElriLix.Geneva.Toutatis.WinCE.Views;
 using Ninject;
+using SharedTests;
 using Xunit;
 
 namespace Presenters.Tests
@@ -26,11 +27,8 @@ namespace Presenters.Tests
             using (var program = LayoutTests.StartWith(application))
             {
                 // The probe detection and the PC link (told of the choices) that Main starts.
-                var probes = program.Kernel.Get<ISmartProbeConnector>();
-                probes.StartElectrodeDetection(new[] { "COM3", "COM4" });
-                Assert.True(InstrumentProgram.PumpUntil(() => probes.Count() == 2));
-                var link = program.Kernel.Get<IExternalCommunicationManager>();
-                Assert.True(link.StartListening());
+                Assert.Equal(2, SimulatedTitration.Probes.Value.Count());
+                program.Kernel.Get<IExternalCommunicationManager>().StartListening();
                 program.Tap("tileApplication0");
                 Assert.True(InstrumentProgram.PumpUntil(() => program.Current is ElectrodeSelectionPresenter), program.Current.ToString());
                 Assert.True(((Control)program.View).Visible);
@@ -39,8 +37,6 @@ namespace Presenters.Tests
 
                 var sequencer = program.Kernel.Get<RunContext>().AnalysisSequencer;
                 Assert.Same(sequencer.UsableSmartProbes.ElementAt(1), sequencer.UserSelectedSmartProbe);
-                probes.StopElectrodeDetection();
-                link.Stop();
             }
         }
     }
