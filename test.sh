@@ -6,6 +6,7 @@ cd "$(dirname "$0")"
 dotnet build Toutatis.sln -nologo -v quiet -clp:NoSummary
 export MONO_IOMAP=all
 export ALSA_CONFIG_PATH=/usr/share/alsa/alsa.conf:$PWD/stubs/alsa/asound.conf  # the sound device stand-in
+export MONO_REGISTRY_PATH=$(mktemp -d)  # the instrument's registry (device name) for this run alone, not the machine's shared by every run
 if [ -z "${DISPLAY:-}" ]; then
   export DISPLAY=:99
   if ! xdpyinfo -display :99 >/dev/null 2>&1; then
