@@ -92,7 +92,9 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Hardware
         {
             try
             {
-                _player.Play();
+                // A player of its own for each sound: Mono's SoundPlayer loads on a pool thread, and a sound played
+                // while the previous one loads emptied that player's stream under it (NullReferenceException: the program ended).
+                new SoundPlayer(_player.SoundLocation).Play();
             }
             catch (InvalidOperationException e)
             {
