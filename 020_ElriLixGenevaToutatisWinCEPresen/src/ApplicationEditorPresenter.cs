@@ -157,7 +157,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                         OnNavigationRequested(NavigationMode.Forward, NavigationProfile.ApplicationSettingsPropertyBooleanEditor);
                     }
                     break;
-                case ButtonState.PrintApplication:
+                case ButtonState.Print:
                     if (_applicationsRepository == null)
                     {
                         break;

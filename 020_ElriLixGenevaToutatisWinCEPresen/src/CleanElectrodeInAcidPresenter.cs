@@ -115,7 +115,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
 
         protected virtual void FinalAction()
         {
-            View.SynchronizationContext.Send(() => OnNavigationRequested(NavigationMode.Next, NavigationProfile.SelectWorkingModeForAcid));
+            View.SynchronizationContext.Send(() => OnNavigationRequested(NavigationMode.Continue, NavigationProfile.CleanPtPtStep4));
         }
 
         private void ActionToDo()

@@ -70,7 +70,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
 
         private void DelayForContinue()
         {
-            View.SynchronizationContext.Send(() => OnNavigationRequested(NavigationMode.Push, NavigationProfile.AddSmartProbeDialogue));
+            View.SynchronizationContext.Send(() => OnNavigationRequested(NavigationMode.Continue, NavigationProfile.CleanPtPtStep2));
         }
         protected override void UpdateButtonsState()
         {
@@ -94,7 +94,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
 
                 case ButtonState.Select:
                     _cleaningElectrodeData.SelectedSmartProbe = _probesPtPt[View.ChoiceSelected];
-                    OnNavigationRequested(NavigationMode.Push, NavigationProfile.AddSmartProbeDialogue);
+                    OnNavigationRequested(NavigationMode.Continue, NavigationProfile.CleanPtPtStep2);
                     break;
 
                 default:

@@ -115,7 +115,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
         /// </summary>
         protected virtual void ContinueButtonPress()
         {
-            OnNavigationRequested(NavigationMode.Forward, NavigationProfile.CleanElectrodeInProgress);
+            OnNavigationRequested(NavigationMode.Continue, NavigationProfile.CleanPtPtStep3);
         }
     }
 }

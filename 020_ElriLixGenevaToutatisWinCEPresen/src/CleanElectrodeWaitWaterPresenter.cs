@@ -41,7 +41,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
             string AdditionalInformationMessage = string.Format(CultureInfo.CurrentCulture, "\r\n{0}", Resources.CleanPtPtPutInTap);
             // Passing ProcessButtonSelected as the callback means pressing Cancel on this box
             // reaches the confirmation branch below.
-            this.View.ShowUserMessageBox(AdditionalInformationMessage, UserMessageBoxType.Information, this.ProcessButtonSelected);
+            this.View.ShowUserMessageBox(AdditionalInformationMessage, UserMessageBoxType.Yes, this.ProcessButtonSelected);
             this.View.HideInformationAndStirringBlock();
         }
 
@@ -50,7 +50,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
         /// </summary>
         protected override void ContinueButtonPress()
         {
-            this.OnNavigationRequested(NavigationMode.Forward, NavigationProfile.ConditioningElectrode);
+            this.OnNavigationRequested(NavigationMode.Continue, NavigationProfile.CleanPtPtStep5);
         }
 
         /// <summary>

@@ -206,7 +206,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
 
                     break;
 
-                case ButtonState.HomeSpecial1:
+                case ButtonState.Home:
                     _isHomePressed = true;
                     if (_burette.State != BuretteState.Idle)
                     {

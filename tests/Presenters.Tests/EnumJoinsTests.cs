@@ -1,0 +1,44 @@
+using System;
+using System.IO;
+using System.Windows.Forms;
+using ElriLix.Geneva.Common.Data;
+using ElriLix.Geneva.Toutatis.WinCE.Data;
+using ElriLix.Geneva.Toutatis.WinCE.Presenters;
+using ElriLix.Geneva.Toutatis.WinCE.Views;
+using ElriLix.Geneva.WinCE.Tools;
+using Ninject;
+using Xunit;
+
+namespace Presenters.Tests
+{
+    /// <summary>Keys whose sender and reader named one step differently (issue 15).</summary>
+    public class EnumJoinsTests
+    {
+        [Fact]
+        public void TheApplicationEditorPrintsTheApplicationOnItsMiddleKey()
+        {
+            string printer = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "PrinterOutput.txt");
+            File.Delete(printer);
+            string database = Path.Combine(PathParameters.ToutatisDatabaseFolder, PathParameters.ToutatisDatabaseFileName);
+            File.Delete(database);
+            Assert.True(new DatabaseVersionManager(new NullLogger()).UpdateDatabaseToLastVersion());
+            var application = new ToutatisApplication { Name = "Acidity" };
+            application.Methods.Add(new AgitationMethod { Name = "Stir", ActiveOnSampleAnalysis = true, Time = new Duration(5, DurationUnit.s) });
+            new ApplicationsSqlDataAccess(new NullLogger()).Save(application);
+
+            using (var program = new InstrumentProgram(kernel => kernel.Rebind<IApplicationsRepository>().To<ApplicationsCacheAccess>()
+                .InSingletonScope().WithConstructorArgument("repository", kernel.Get<ApplicationsSqlDataAccess>())))
+            {
+                program.Press(Keys.F3);
+                program.Tap("tileSettings");
+                program.Tap("tileApplications");
+                ((IListBoxSelectionView)program.View).ChoiceSelected = 0;
+                program.Press(Keys.F3);
+                Assert.IsType<ApplicationEditorPresenter>(program.Current);
+
+                program.Press(Keys.F2);
+                Assert.True(InstrumentProgram.PumpUntil(() => File.Exists(printer) && File.ReadAllText(printer).Contains("Stir")));
+            }
+        }
+    }
+}
