@@ -5,8 +5,6 @@ using ElriLix.Geneva.Common.Data;
 using ElriLix.Geneva.Toutatis.WinCE.Data;
 using ElriLix.Geneva.Toutatis.WinCE.Presenters;
 using ElriLix.Geneva.Toutatis.WinCE.Views;
-using ElriLix.Geneva.WinCE.Tools;
-using Ninject;
 using Xunit;
 
 namespace Presenters.Tests
@@ -19,15 +17,9 @@ namespace Presenters.Tests
         {
             string printer = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "PrinterOutput.txt");
             File.Delete(printer);
-            string database = Path.Combine(PathParameters.ToutatisDatabaseFolder, PathParameters.ToutatisDatabaseFileName);
-            File.Delete(database);
-            Assert.True(new DatabaseVersionManager(new NullLogger()).UpdateDatabaseToLastVersion());
             var application = new ToutatisApplication { Name = "Acidity" };
             application.Methods.Add(new AgitationMethod { Name = "Stir", ActiveOnSampleAnalysis = true, Time = new Duration(5, DurationUnit.s) });
-            new ApplicationsSqlDataAccess(new NullLogger()).Save(application);
-
-            using (var program = new InstrumentProgram(kernel => kernel.Rebind<IApplicationsRepository>().To<ApplicationsCacheAccess>()
-                .InSingletonScope().WithConstructorArgument("repository", kernel.Get<ApplicationsSqlDataAccess>())))
+            using (var program = InstrumentProgram.WithApplication(application))
             {
                 program.Press(Keys.F3);
                 program.Tap("tileSettings");

@@ -1,5 +1,6 @@
 using System;
 using System.Diagnostics;
+using System.IO;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
@@ -130,6 +131,21 @@ namespace Presenters.Tests
             }
 
             return condition();
+        }
+
+        /// <summary>The program with the applications repository of the instrument (as Program binds it on the device), on a new database holding only the given application.</summary>
+        public static InstrumentProgram WithApplication(ToutatisApplication application)
+        {
+            string database = Path.Combine(PathParameters.ToutatisDatabaseFolder, PathParameters.ToutatisDatabaseFileName);
+            if (File.Exists(database))
+            {
+                File.Delete(database);
+            }
+
+            Xunit.Assert.True(new DatabaseVersionManager(new NullLogger()).UpdateDatabaseToLastVersion());
+            new ApplicationsSqlDataAccess(new NullLogger()).Save(application);
+            return new InstrumentProgram(kernel => kernel.Rebind<IApplicationsRepository>().To<ApplicationsCacheAccess>()
+                .InSingletonScope().WithConstructorArgument("repository", kernel.Get<ApplicationsSqlDataAccess>()));
         }
 
         /// <summary>Saves, through the program's results repository, a sample analysis of the application Acidity that measured the given pH (in each of the replicates given).</summary>

@@ -81,20 +81,11 @@ namespace Presenters.Tests
         [Fact]
         public void ApplicationEditedIsSavedInTheDatabase()
         {
-            string database = Path.Combine(PathParameters.ToutatisDatabaseFolder, PathParameters.ToutatisDatabaseFileName);
-            if (File.Exists(database))
-            {
-                File.Delete(database);
-            }
-
-            Assert.True(new DatabaseVersionManager(new NullLogger()).UpdateDatabaseToLastVersion());
             var application = new ToutatisApplication { Name = "Acidity" };
             application.Methods.Add(new AgitationMethod { Name = "Stir", ActiveOnSampleAnalysis = true, Time = new Duration(5, DurationUnit.s) });
-            new ApplicationsSqlDataAccess(new NullLogger()).Save(application);
 
             // The applications repository of the instrument, as Program binds it on the device.
-            using (var program = new InstrumentProgram(kernel => kernel.Rebind<IApplicationsRepository>().To<ApplicationsCacheAccess>()
-                .InSingletonScope().WithConstructorArgument("repository", kernel.Get<ApplicationsSqlDataAccess>())))
+            using (var program = InstrumentProgram.WithApplication(application))
             {
                 // The main menu tells that the application was brought to the current data model.
                 Assert.True(program.View.IsBlockingMessageBoxDisplayed);
