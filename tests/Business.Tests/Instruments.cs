@@ -38,23 +38,6 @@ namespace Business.Tests
 
         public static ExternalCommunicationManager Link => LinkInstance.Value;
 
-        /// <summary>
-        /// The simulated probes as the program detects them, once: a pH probe on COM3 and a conductivity probe on COM4.
-        /// Each worker that measures on the pH probe plays the next of two files, in turn: a titration curve from pH 3 through
-        /// 7 to 11 ending on a buffer plateau, pH 10.01 in one file and 4.01 in the other (so that a titration finds its end
-        /// point and two buffer measurements recognize two buffers, in whatever order).
-        /// </summary>
-        private static readonly Lazy<ISmartProbeConnector> ProbesInstance = new Lazy<ISmartProbeConnector>(() =>
-        {
-            SharedTests.SimulatedTitration.WriteCurves(2);
-            var probes = new CommonServicesProvider(Logger).GetSmartProbeConnector();
-            probes.StartElectrodeDetection(new[] { "COM3", "COM4" });
-            for (int i = 0; i < 200 && probes.Count() < 2; i++)
-                Thread.Sleep(100);
-            Assert.True(probes.Count() == 2, "the simulated probes are not detected");
-            return probes;
-        });
-
         public static Stirrer CreateStirrer()
         {
             return new Stirrer(new FakeStirrerDriver(), Logger);
@@ -96,7 +79,7 @@ namespace Business.Tests
             kernel.Bind<ToutatisPrinter>().ToSelf().InSingletonScope();
             kernel.Bind<ToutatisInstrument>().ToSelf().InSingletonScope().WithConstructorArgument("softwareVersion", "test");
 
-            kernel.Bind<ISmartProbeConnector>().ToConstant(ProbesInstance.Value);
+            kernel.Bind<ISmartProbeConnector>().ToConstant(SharedTests.SimulatedTitration.Probes.Value);
 
             kernel.Get<IBurette>().Fill();
             return kernel;

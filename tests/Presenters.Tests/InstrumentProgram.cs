@@ -5,6 +5,7 @@ using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using ElriLix.Geneva.Common.Data;
+using ElriLix.Geneva.Network.Services;
 using ElriLix.Geneva.Toutatis.WinCE.Business.Processes;
 using ElriLix.Geneva.Toutatis.WinCE.Data;
 using ElriLix.Geneva.Toutatis.WinCE.Presenters;
@@ -26,8 +27,6 @@ namespace Presenters.Tests
 
         private readonly NavigationManager _navigation;
 
-        private readonly bool _service;
-
         public InstrumentProgram(Action<IKernel> rebind = null, bool service = true)
         {
             Type program = Assembly.Load("Toutatis").GetType("ElriLix.Geneva.Toutatis.WinCE.Program", true);
@@ -41,7 +40,6 @@ namespace Presenters.Tests
             }
 
             Kernel.Get<ISystemSettingsProvider>().Load();
-            _service = service;
             if (!service)
             {
                 Kernel.Get<IExternalCommunicationManager>().StartListening();
@@ -136,6 +134,14 @@ namespace Presenters.Tests
         /// <summary>The program with the applications repository of the instrument (as Program binds it on the device), on a new database holding only the given application.</summary>
         public static InstrumentProgram WithApplication(ToutatisApplication application)
         {
+            NewDatabase(application);
+            return new InstrumentProgram(kernel => kernel.Rebind<IApplicationsRepository>().To<ApplicationsCacheAccess>()
+                .InSingletonScope().WithConstructorArgument("repository", kernel.Get<ApplicationsSqlDataAccess>()));
+        }
+
+        /// <summary>A new database (as the program's start makes it) holding only the given applications.</summary>
+        public static void NewDatabase(params ToutatisApplication[] applications)
+        {
             string database = Path.Combine(PathParameters.ToutatisDatabaseFolder, PathParameters.ToutatisDatabaseFileName);
             if (File.Exists(database))
             {
@@ -143,9 +149,10 @@ namespace Presenters.Tests
             }
 
             Xunit.Assert.True(new DatabaseVersionManager(new NullLogger()).UpdateDatabaseToLastVersion());
-            new ApplicationsSqlDataAccess(new NullLogger()).Save(application);
-            return new InstrumentProgram(kernel => kernel.Rebind<IApplicationsRepository>().To<ApplicationsCacheAccess>()
-                .InSingletonScope().WithConstructorArgument("repository", kernel.Get<ApplicationsSqlDataAccess>()));
+            foreach (var application in applications)
+            {
+                new ApplicationsSqlDataAccess(new NullLogger()).Save(application);
+            }
         }
 
         /// <summary>Saves, through the program's results repository, a sample analysis of the application Acidity that measured the given pH (in each of the replicates given).</summary>
@@ -176,9 +183,11 @@ namespace Presenters.Tests
 
             _navigation.Terminate();
             Pump();
-            if (!_service)
+            // ECM.Stop leaves its server listening (dropped, not closed): close it, so that the next program's link gets the port.
+            var server = (MessageServer)typeof(ExternalCommunicationManager).GetField("_server", Private).GetValue(Kernel.Get<IExternalCommunicationManager>());
+            if (server != null)
             {
-                Kernel.Get<IExternalCommunicationManager>().Stop();
+                server.Stop();
             }
 
             Kernel.Dispose();

@@ -1,0 +1,129 @@
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using ElriLix.Geneva.Common.Services;
+using ElriLix.Geneva.Network.Services;
+using ElriLix.Geneva.Toutatis.WinCE.Business.Processes;
+using ElriLix.Geneva.Toutatis.WinCE.Data;
+using ElriLix.Geneva.Toutatis.WinCE.Data.PCCommunication;
+using ElriLix.Geneva.Toutatis.WinCE.Presenters;
+using ElriLix.Geneva.WinCE.Tools;
+using Ninject;
+using SharedTests;
+using Xunit;
+
+namespace Presenters.Tests
+{
+    /// <summary>
+    /// The run jobs of the main menu on the normal start (database, PC link, the simulated probes on COM3 and COM4):
+    /// applications imported from the USB stick, a sample titration from its tile to its result, the PC's RunMethod.
+    /// </summary>
+    public class RunJobsTests
+    {
+        [Fact]
+        public void ApplicationsExportedToTheStickAreImportedFromTheMainMenu()
+        {
+            var stick = PathHelper.DevicePath(@"\Hard Disk");
+            Directory.CreateDirectory(stick);
+            USBDetector.UpdateConnectionState();
+            Assert.True(string.IsNullOrEmpty(new ApplicationExportManager(new NullLogger()).Export(new[] { Application() }).Error));
+            Directory.Move(stick, stick + " (out)");
+            USBDetector.UpdateConnectionState();
+            try
+            {
+                using (var program = StartWith())
+                {
+                    Directory.Move(stick + " (out)", stick);
+                    USBDetector.UpdateConnectionState();
+                    WaitFor<ApplicationImportPresenter>(program);
+                    program.Press(Keys.Right);
+                    program.Press(Keys.F3);
+                    Assert.True(InstrumentProgram.PumpUntil(() => program.View.IsBlockingMessageBoxDisplayed), "the import's report");
+                    program.Press(Keys.F3);
+
+                    WaitFor<MainPresenter>(program);
+                    Assert.Equal(new[] { "Acidity" }, program.Kernel.Get<IApplicationsRepository>().AllItems.Select(a => a.Name));
+                }
+            }
+            finally
+            {
+                Directory.Delete(Directory.Exists(stick) ? stick : stick + " (out)", true);
+                USBDetector.UpdateConnectionState();
+            }
+        }
+
+        [Fact]
+        public void SampleTitrationStartedFromItsTileReachesItsResult()
+        {
+            using (var program = StartWith(Application()))
+            {
+                var results = program.Kernel.Get<IResultsRepository>();
+                results.Filter = new FilterInformation { ResultType = ResultType.SampleAnalysis, ApplicationName = "Acidity", DateFilterType = DateFilterType.Today };
+                int saved = results.GetToutatisResultsAccordingFilter(true).Count();
+
+                program.Tap("tileApplication0");
+                RunToItsResult(program);
+                Assert.Equal(saved + 1, results.GetToutatisResultsAccordingFilter(true).Count());
+            }
+        }
+
+        [Fact]
+        public void RunMethodFromAPcClientStartsTheAnalysis()
+        {
+            using (var program = StartWith(Application()))
+            {
+                var client = new MessageClient();
+                var answers = new System.Collections.Generic.List<string>();
+                client.MessageReceived += (s, e) => answers.Add(e.MessageString);
+                Assert.True(client.Connect(MessageServer.ListeningAddress, MessageServer.ListeningPort));
+                try
+                {
+                    Assert.True(client.Send(ExternalCommandParser.BuildMessage<string>(ExternalCommandType.RunMethod, "Acidity")));
+                    RunToItsResult(program);
+                    string reply = answers.First(a => ExternalCommandParser.GetCommandType(a) == ExternalCommandType.CommandExecuteSucceed);
+                    Assert.True(ExternalCommandParser.GetObject<bool>(reply));
+                }
+                finally
+                {
+                    client.DisConnect();
+                }
+            }
+        }
+
+        /// <summary>The titration application "Acidity" as a PC makes it.</summary>
+        private static ToutatisApplication Application()
+        {
+            var application = SimulatedTitration.CreateTitrationApplication();
+            application.DataModelVersion = ToutatisApplication.CurrentDataModelVersion;
+            return application;
+        }
+
+        /// <summary>The program on the main menu of its normal start (burette filled, probes detected), on a new database holding the given applications.</summary>
+        private static InstrumentProgram StartWith(params ToutatisApplication[] applications)
+        {
+            InstrumentProgram.NewDatabase(applications);
+            var program = new InstrumentProgram(kernel => kernel.Rebind<ISmartProbeConnector>().ToConstant(SimulatedTitration.Probes.Value), false);
+            program.Kernel.Get<IBurette>().Fill();
+            return program;
+        }
+
+        /// <summary>Starts the analysis from the run start screen (right soft key), then leaves its result (Home) and waits for its thread's end (one run at a time).</summary>
+        private static void RunToItsResult(InstrumentProgram program)
+        {
+            WaitFor<RunStartPresenter>(program);
+            program.Press(Keys.F3);
+            WaitFor<RunApplicationResultPresenter>(program);
+            var sequencer = program.Kernel.Get<RunContext>().AnalysisSequencer;
+            program.Press(Keys.F1);
+            WaitFor<MainPresenter>(program);
+            Assert.True(InstrumentProgram.PumpUntil(() => !sequencer.IsRunning));
+        }
+
+        /// <summary>Runs the screens until the presenter shows (3 minutes at most: the analyses run on their own threads).</summary>
+        private static void WaitFor<T>(InstrumentProgram program)
+        {
+            InstrumentProgram.PumpUntil(() => program.Current is T, 180);
+            Assert.IsType<T>(program.Current);
+        }
+    }
+}
