@@ -178,7 +178,9 @@ namespace Presenters.Tests
             AnalysisSequencer sequencer = Kernel.Get<RunContext>().AnalysisSequencer;
             if (sequencer != null && sequencer.IsRunning)
             {
-                sequencer.Abort();
+                // Aborted beside the screens (the run may be sending to them; Mono may not end its wait), 10 s at most.
+                new Thread(sequencer.Abort) { IsBackground = true }.Start();
+                PumpUntil(() => !sequencer.IsRunning, 10);
             }
 
             _navigation.Terminate();
