@@ -316,7 +316,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
             switch (buttonState)
             {
                 case ButtonState.HomeAndActionSkip:
-                    SetUserChoice(UserChoice.Replicate);
+                    SetUserChoice(UserChoice.Next);
                     break;
                 case ButtonState.HomeAndActionOk:
                     SetUserChoice(UserChoice.RejectCalibration);

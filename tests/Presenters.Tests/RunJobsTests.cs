@@ -114,7 +114,9 @@ namespace Presenters.Tests
             program.Press(Keys.F3);
             WaitFor<RunApplicationResultPresenter>(program);
             var sequencer = program.Kernel.Get<RunContext>().AnalysisSequencer;
-            program.Press(Keys.F1);
+            program.Press(Keys.F3);
+            WaitFor<RunContinuePresenter>(program);
+            program.Press(Keys.Home);
             WaitFor<MainPresenter>(program);
             Assert.True(InstrumentProgram.PumpUntil(() => !sequencer.IsRunning));
         }
