@@ -128,16 +128,7 @@ namespace Presenters.Tests
         /// </summary>
         internal static InstrumentProgram StartWith(ToutatisApplication application)
         {
-            string database = Path.Combine(PathParameters.ToutatisDatabaseFolder, PathParameters.ToutatisDatabaseFileName);
-            if (File.Exists(database))
-            {
-                File.Delete(database);
-            }
-
-            Assert.True(new DatabaseVersionManager(new NullLogger()).UpdateDatabaseToLastVersion());
-            new ApplicationsSqlDataAccess(new NullLogger()).Save(application);
-            var program = new InstrumentProgram(kernel => kernel.Rebind<ISmartProbeConnector>().ToConstant(SimulatedTitration.Probes.Value), false);
-            program.Kernel.Get<IBurette>().Fill();
+            var program = RunJobsTests.StartWith(application);
             if (program.View.IsBlockingMessageBoxDisplayed)
             {
                 program.Press(Keys.F3);

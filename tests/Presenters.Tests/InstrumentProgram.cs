@@ -131,10 +131,10 @@ namespace Presenters.Tests
             return condition();
         }
 
-        /// <summary>The program with the applications repository of the instrument (as Program binds it on the device), on a new database holding only the given application.</summary>
-        public static InstrumentProgram WithApplication(ToutatisApplication application)
+        /// <summary>The program with the applications repository of the instrument (as Program binds it on the device), on a new database holding only the given applications.</summary>
+        public static InstrumentProgram WithApplication(params ToutatisApplication[] applications)
         {
-            NewDatabase(application);
+            NewDatabase(applications);
             return new InstrumentProgram(kernel => kernel.Rebind<IApplicationsRepository>().To<ApplicationsCacheAccess>()
                 .InSingletonScope().WithConstructorArgument("repository", kernel.Get<ApplicationsSqlDataAccess>()));
         }

@@ -121,17 +121,7 @@ namespace Presenters.Tests
 
         internal static InstrumentProgram StartWith(params ToutatisApplication[] applications)
         {
-            string database = Path.Combine(PathParameters.ToutatisDatabaseFolder, PathParameters.ToutatisDatabaseFileName);
-            File.Delete(database);
-            Assert.True(new DatabaseVersionManager(new NullLogger()).UpdateDatabaseToLastVersion());
-            var stored = new ApplicationsSqlDataAccess(new NullLogger());
-            foreach (var application in applications)
-            {
-                stored.Save(application);
-            }
-
-            return new InstrumentProgram(kernel => kernel.Rebind<IApplicationsRepository>().To<ApplicationsCacheAccess>()
-                .InSingletonScope().WithConstructorArgument("repository", kernel.Get<ApplicationsSqlDataAccess>()));
+            return InstrumentProgram.WithApplication(applications);
         }
 
         internal static ToutatisApplication Application(string name, params Method[] methods)

@@ -35,13 +35,13 @@ namespace Presenters.Tests
                 {
                     Directory.Move(stick + " (out)", stick);
                     USBDetector.UpdateConnectionState();
-                    WaitFor<ApplicationImportPresenter>(program);
+                    CalibrationJobsTests.WaitFor<ApplicationImportPresenter>(program);
                     program.Press(Keys.Right);
                     program.Press(Keys.F3);
                     Assert.True(InstrumentProgram.PumpUntil(() => program.View.IsBlockingMessageBoxDisplayed), "the import's report");
                     program.Press(Keys.F3);
 
-                    WaitFor<MainPresenter>(program);
+                    CalibrationJobsTests.WaitFor<MainPresenter>(program);
                     Assert.Equal(new[] { "Acidity" }, program.Kernel.Get<IApplicationsRepository>().AllItems.Select(a => a.Name));
                 }
             }
@@ -99,7 +99,7 @@ namespace Presenters.Tests
         }
 
         /// <summary>The program on the main menu of its normal start (burette filled, probes detected), on a new database holding the given applications.</summary>
-        private static InstrumentProgram StartWith(params ToutatisApplication[] applications)
+        internal static InstrumentProgram StartWith(params ToutatisApplication[] applications)
         {
             InstrumentProgram.NewDatabase(applications);
             var program = new InstrumentProgram(kernel => kernel.Rebind<ISmartProbeConnector>().ToConstant(SimulatedTitration.Probes.Value), false);
@@ -110,22 +110,15 @@ namespace Presenters.Tests
         /// <summary>Starts the analysis from the run start screen (right soft key), then leaves its result (Home) and waits for its thread's end (one run at a time).</summary>
         private static void RunToItsResult(InstrumentProgram program)
         {
-            WaitFor<RunStartPresenter>(program);
+            CalibrationJobsTests.WaitFor<RunStartPresenter>(program);
             program.Press(Keys.F3);
-            WaitFor<RunApplicationResultPresenter>(program);
+            CalibrationJobsTests.WaitFor<RunApplicationResultPresenter>(program);
             var sequencer = program.Kernel.Get<RunContext>().AnalysisSequencer;
             program.Press(Keys.F3);
-            WaitFor<RunContinuePresenter>(program);
+            CalibrationJobsTests.WaitFor<RunContinuePresenter>(program);
             program.Press(Keys.Home);
-            WaitFor<MainPresenter>(program);
+            CalibrationJobsTests.WaitFor<MainPresenter>(program);
             Assert.True(InstrumentProgram.PumpUntil(() => !sequencer.IsRunning));
-        }
-
-        /// <summary>Runs the screens until the presenter shows (3 minutes at most: the analyses run on their own threads).</summary>
-        private static void WaitFor<T>(InstrumentProgram program)
-        {
-            InstrumentProgram.PumpUntil(() => program.Current is T, 180);
-            Assert.IsType<T>(program.Current);
         }
     }
 }

@@ -198,9 +198,7 @@ namespace Presenters.Tests
         /// <summary>The program with the database repositories of the instrument, as Program binds them on the device.</summary>
         private static InstrumentProgram WithTheDatabase()
         {
-            string database = Path.Combine(PathParameters.ToutatisDatabaseFolder, PathParameters.ToutatisDatabaseFileName);
-            File.Delete(database);
-            Assert.True(new DatabaseVersionManager(new NullLogger()).UpdateDatabaseToLastVersion());
+            InstrumentProgram.NewDatabase();
             return new InstrumentProgram(kernel => kernel.Rebind<IResultsRepository>().To<ResultsCacheAccess>()
                 .InSingletonScope().WithConstructorArgument("repository", kernel.Get<ResultsSqlDataAccess>()));
         }
