@@ -5,7 +5,8 @@
  * X values come from AddXValue(s); a series added while there are none is plotted against its
  * point numbers 1..n. AddMarker inserts the marker's X among the X values (in order), gives every
  * ordinate series an interpolated value there, and shows the marker as its own series selected at
- * that point. Each value axis spans at least its MinimumRange and its visible acceptance limit.
+ * that point. Each value axis spans at least its MinimumRange (one unit for a single value) and its
+ * visible acceptance limit.
  */
 namespace ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary
 {
@@ -336,11 +337,13 @@ namespace ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary
 
             double minimum = values.Min();
             double maximum = values.Max();
-            if (maximum - minimum < axis.MinimumRange)
+            // A single value (or equal values) has no range that the axis could scale: one unit around it.
+            double minimumRange = maximum > minimum ? axis.MinimumRange : Math.Max(axis.MinimumRange, 1);
+            if (maximum - minimum < minimumRange)
             {
                 double centre = (minimum + maximum) / 2;
-                minimum = centre - axis.MinimumRange / 2;
-                maximum = centre + axis.MinimumRange / 2;
+                minimum = centre - minimumRange / 2;
+                maximum = centre + minimumRange / 2;
                 uiAxis.RangeMode = RangeMode.FixedRange;
                 uiAxis.TotalRange = new ValueRange(minimum, maximum);
             }

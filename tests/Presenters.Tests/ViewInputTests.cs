@@ -196,7 +196,7 @@ namespace Presenters.Tests
         }
 
         /// <summary>The program with the database repositories of the instrument, as Program binds them on the device.</summary>
-        private static InstrumentProgram WithTheDatabase()
+        internal static InstrumentProgram WithTheDatabase()
         {
             InstrumentProgram.NewDatabase();
             return new InstrumentProgram(kernel => kernel.Rebind<IResultsRepository>().To<ResultsCacheAccess>()

@@ -93,6 +93,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
             this.chart.Name = "chart";
             this.chart.Size = new Size(620, 300);
             this.chart.Visible = false;
+            this.chart.ChartType = ChartType.Point;
             // 
             // virtualScreenIndicators
             // 

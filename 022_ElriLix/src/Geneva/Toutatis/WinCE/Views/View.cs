@@ -25,7 +25,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
     public class View : Form, IView
     {
         /// <summary>Screen size of the instrument.</summary>
-        private static readonly Size ScreenSize = new Size(640, 480);
+        internal static readonly Size ScreenSize = new Size(640, 480);
 
         private readonly Header _header;
         private readonly Footer _footer;

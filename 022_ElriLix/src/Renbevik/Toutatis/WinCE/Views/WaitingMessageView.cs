@@ -118,7 +118,8 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
 
         private void Center()
         {
-            Location = new System.Drawing.Point(Screen.PrimaryScreen.WorkingArea.Width/2 - Width/2, Screen.PrimaryScreen.WorkingArea.Height/2 - Height/2);
+            // On the instrument's screen (the views' place), not on a larger display's middle.
+            Location = new System.Drawing.Point(View.ScreenSize.Width/2 - Width/2, View.ScreenSize.Height/2 - Height/2);
         }
 
         private void WaitingMessageView_Load(object sender, EventArgs e)

@@ -1,0 +1,65 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Linq;
+using System.Windows.Forms;
+using Xunit;
+
+namespace Presenters.Tests
+{
+    /// <summary>
+    /// The data log's filter and results screens as the user sees them on the instrument's 640x480 screen.
+    /// </summary>
+    public class DataLogScreensTests
+    {
+        [Fact]
+        public void TheChartPageOfASingleResultDrawsItsPoint()
+        {
+            using (var program = ViewInputTests.WithTheDatabase())
+            {
+                program.SaveSampleResult("Vinegar", 4.2);
+                program.Tap("tileDataLog");
+                program.Press(Keys.F3);
+                program.Press(Keys.F3);
+                var chart = (Control)program.Field("chart");
+
+                // The chart page, once the results are read.
+                Assert.True(InstrumentProgram.PumpUntil(() =>
+                {
+                    if (!chart.Visible)
+                    {
+                        program.Press(Keys.Right);
+                    }
+
+                    return chart.Visible;
+                }));
+
+                // The point, amid the value axis' range (not on the axis line of an empty range).
+                Control host = chart.Controls[0];
+                using (var bitmap = new Bitmap(host.Width, host.Height))
+                {
+                    host.DrawToBitmap(bitmap, new Rectangle(Point.Empty, host.Size));
+                    var rows = new List<int>();
+                    for (int x = 0; x < bitmap.Width; x++)
+                        for (int y = 0; y < bitmap.Height; y++)
+                            if (bitmap.GetPixel(x, y).ToArgb() == Color.DarkBlue.ToArgb()) rows.Add(y);
+                    Assert.True(rows.Count > 10 && Math.Abs(rows.Average() - host.Height / 2) < host.Height / 4, rows.Count + " pixels of the point");
+                }
+            }
+        }
+
+        [Fact]
+        public void TheWaitingBoxOfTheFilterLiesOnTheScreen()
+        {
+            using (var program = ViewInputTests.WithTheDatabase())
+            {
+                program.Tap("tileDataLog");
+                program.Press(Keys.F3);
+                program.Press(Keys.Right);
+
+                var box = (Form)program.Field("_waitingMessageView");
+                Assert.True(box.Visible && new Rectangle(0, 0, 640, 480).Contains(box.Bounds), box.Bounds.ToString());
+            }
+        }
+    }
+}
