@@ -315,7 +315,7 @@ namespace Renvaren.UIElements
         }
     }
 
-    /// <summary>A row of dots, the selected one showing the current page.</summary>
+    /// <summary>A row of dots from Minimum to Maximum (not included), the selected one showing the current page.</summary>
     public class UIPageIndicator : UIControl
     {
         int m_min, m_max = 1, m_value;
@@ -337,7 +337,7 @@ namespace Renvaren.UIElements
 
         protected override void OnPaint(UIPaintEventArgs e, Rectangle rect)
         {
-            int count = m_max - m_min + 1;
+            int count = m_max - m_min;
             if (count <= 0) return;
             int d = Math.Max(4, Math.Min(rect.Height, 10)), gap = d;
             int x = rect.X + (rect.Width - (count * d + (count - 1) * gap)) / 2, y = rect.Y + (rect.Height - d) / 2;
