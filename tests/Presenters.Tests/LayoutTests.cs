@@ -109,6 +109,12 @@ namespace Presenters.Tests
                         Assert.False(form.Controls[otherPage].Visible, form.Name + "." + otherPage + " over the first page");
                     }
 
+                    // The titration's stirring choice shows its speed whole: the font's em in the label's text height (digits and % have no descent), the arrows right of the label.
+                    foreach (UILabel[] stirring in form.Controls.Find("clStirring", false).Select(choice => ((UIPanel)((UIElementPanelControl)choice.Controls[0]).Children[0]).Children.Cast<UILabel>().ToArray()))
+                    {
+                        Assert.True(stirring[0].Height - stirring[0].Padding.Vertical >= stirring[0].Font.SizeInPoints * 96 / 72 && stirring.Skip(1).All(arrow => arrow.Bounds.Right > stirring[0].Bounds.Right), string.Join(" ", stirring.Select(label => label.Bounds)));
+                    }
+
                     form.Close();
                 }
             }

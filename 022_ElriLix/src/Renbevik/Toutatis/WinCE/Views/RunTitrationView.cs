@@ -217,7 +217,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
             // clStirring
             // 
             clStirring.Location = new System.Drawing.Point(389, 96);
-            clStirring.Size = new System.Drawing.Size(241, 30);
+            clStirring.Size = new System.Drawing.Size(241, 48);
             clStirring.TextFont = ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.ToutatisFont.MonospaceStandard;
             // 
             // labelAction, pairsOperator, pairsSolution, pairsBlank: above the chart
@@ -234,9 +234,9 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
             // chart
             // 
             this.chart.Dynamic = true;
-            this.chart.Location = new System.Drawing.Point(10, 126);
+            this.chart.Location = new System.Drawing.Point(10, 144);
             this.chart.Name = "chart";
-            this.chart.Size = new System.Drawing.Size(610, 260);
+            this.chart.Size = new System.Drawing.Size(610, 242);
             this.chart.TabIndex = 46;
             // 
             // lblWarning
