@@ -109,14 +109,51 @@ namespace Presenters.Tests
                         Assert.False(form.Controls[otherPage].Visible, form.Name + "." + otherPage + " over the first page");
                     }
 
-                    // The titration's stirring choice shows its speed whole: the font's em in the label's text height (digits and % have no descent), the arrows right of the label.
-                    foreach (UILabel[] stirring in form.Controls.Find("clStirring", false).Select(choice => ((UIPanel)((UIElementPanelControl)choice.Controls[0]).Children[0]).Children.Cast<UILabel>().ToArray()))
-                    {
-                        Assert.True(stirring[0].Height - stirring[0].Padding.Vertical >= stirring[0].Font.SizeInPoints * 96 / 72 && stirring.Skip(1).All(arrow => arrow.Bounds.Right > stirring[0].Bounds.Right), string.Join(" ", stirring.Select(label => label.Bounds)));
-                    }
-
+                    AssertStirringShownWhole(form);
                     form.Close();
                 }
+            }
+        }
+
+        [Fact]
+        public void RunStepScreensShowTheirResultItemsStirringAndValueEntryWhole()
+        {
+            using (var program = StartWith())
+            {
+                // As the auxiliary addition, measurement and input value presenters fill them, before the view is first shown.
+                var action = program.Kernel.Get<IRunActionView>();
+                action.CreateBoxItem(0, "Auxiliary addition", string.Empty);
+                action.CreateBoxItem(1, "Water", string.Empty);
+                action.CreateBoxItem(2, System.TimeSpan.FromSeconds(4));
+                action.StirringVisible = true;
+                var measurement = program.Kernel.Get<IRunMeasurementView>();
+                measurement.CreateResult("4.4 pH", "149.9 mV", "22.4 °C", System.TimeSpan.Zero, System.TimeSpan.FromSeconds(10), StatusIndicator.Clear);
+                var input = program.Kernel.Get<IRunInputValueView>();
+                input.StirringVisible = true;
+                foreach (Form form in new IView[] { action, measurement, input })
+                {
+                    form.Show();
+                    InstrumentProgram.Pump();
+                    foreach (ResultBox box in form.Controls.OfType<ResultBox>().Where(box => box.Visible))
+                    {
+                        var items = (UIElementPanelControl)box.Controls[0];
+                        Assert.True(Screen.Contains(box.Bounds) && items.Children[0].Bounds.Bottom <= box.Height, form.Name + " result box " + box.Bounds + ", items " + items.Children[0].Bounds);
+                        Assert.Empty(ClippedTexts(items.Children, box.Width));
+                    }
+
+                    AssertStirringShownWhole(form);
+                    Assert.True(form != input || form.ActiveControl is SpinButton && form.ActiveControl.ContainsFocus, "the value entry has the keys: " + form.ActiveControl);
+                    form.Close();
+                }
+            }
+        }
+
+        /// <summary>The stirring choice shows its speed whole: the font's em in the label's text height (digits and % have no descent), the arrows right of the label.</summary>
+        private static void AssertStirringShownWhole(Form form)
+        {
+            foreach (UILabel[] stirring in form.Controls.Find("clStirring", false).Select(choice => ((UIPanel)((UIElementPanelControl)choice.Controls[0]).Children[0]).Children.Cast<UILabel>().ToArray()))
+            {
+                Assert.True(stirring[0].Height - stirring[0].Padding.Vertical >= stirring[0].Font.SizeInPoints * 96 / 72 && stirring.Skip(1).All(arrow => arrow.Bounds.Right > stirring[0].Bounds.Right), form.Name + ": " + string.Join(" ", stirring.Select(label => label.Bounds)));
             }
         }
 

@@ -276,6 +276,12 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
             this.Controls.Add(this.labelAdditionalInformation2);
             this.Controls.Add(this.labelAdditionalInformation1);
             this.Name = "RunActionView";
+            // the run's lines, the result box (three items of 45 px, made before the view is first shown) and the additional lines
+            PlaceRunLines();
+            this.resultBoxInformation.Bounds = new System.Drawing.Rectangle(10, 180, 620, 145);
+            this.labelAdditionalInformation1.Bounds = new System.Drawing.Rectangle(10, 328, 620, 30);
+            this.labelAdditionalInformation2.Bounds = new System.Drawing.Rectangle(10, 358, 620, 30);
+            this.labelAdditionalInformation3.Bounds = new System.Drawing.Rectangle(10, 388, 620, 30);
             this.Controls.SetChildIndex(this.labelAction, 0);
             this.Controls.SetChildIndex(this.pairsOperator, 0);
             this.Controls.SetChildIndex(this.pairsSolution, 0);

@@ -84,6 +84,12 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
          Controls.Add(lblMessage);
          Controls.Add(spinValue);
          Name = "RunInputValueView";
+         // the run's lines, then the value, its message and limits
+         PlaceRunLines();
+         spinValue.Bounds = new System.Drawing.Rectangle(10, 180, 620, 44);
+         lblMessage.Bounds = new System.Drawing.Rectangle(10, 230, 620, 44);
+         pairsMinValue.Bounds = new System.Drawing.Rectangle(10, 280, 620, 38);
+         pairsMaxValue.Bounds = new System.Drawing.Rectangle(10, 322, 620, 38);
          Controls.SetChildIndex(labelAction, 0);
          Controls.SetChildIndex(resultBoxInformation, 0);
          Controls.SetChildIndex(pairsOperator, 0);
@@ -104,7 +110,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
          InitializeComponent();
          StirrerEnable = false;
          resultBoxInformation.Visible = false;
-         spinValue.Focus();
+         CurrentSelectableControl = spinValue; // focused when the view is first shown (a control not yet shown takes no focus)
       }
 
       public double Value

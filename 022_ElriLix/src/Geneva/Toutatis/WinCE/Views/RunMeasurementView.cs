@@ -112,6 +112,12 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
             Controls.Add(pairsStability);
             Controls.Add(pgbStability);
             Name = "RunMeasurementView";
+            // the run's lines, the result box (measure pair of 60 px and time line of 45, made before the view is first shown), stability and warning
+            PlaceRunLines();
+            resultBoxInformation.Bounds = new Rectangle(10, 180, 620, 115);
+            pgbStability.Bounds = new Rectangle(10, 300, 620, 36);
+            pairsStability.Bounds = new Rectangle(10, 340, 620, 30);
+            labelWarning.Bounds = new Rectangle(10, 375, 620, 25);
             Controls.SetChildIndex(labelAction, 0);
             Controls.SetChildIndex(pairsOperator, 0);
             Controls.SetChildIndex(pairsSolution, 0);

@@ -220,6 +220,19 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
         }
 
         /// <summary>
+        /// Places the run's lines above a step's own ones (the form resources place none): the action, operator,
+        /// sample, blank and the stirring choice at the ChoiceList's own 48-px height; a step's lines start at 180.
+        /// </summary>
+        protected void PlaceRunLines()
+        {
+            labelAction.Bounds = new Rectangle(10, 45, 620, 21);
+            pairsOperator.Bounds = new Rectangle(10, 66, 620, 30);
+            pairsSolution.Bounds = new Rectangle(10, 96, 620, 30);
+            pairsBlank.Bounds = new Rectangle(10, 126, 300, 30);
+            clStirring.Bounds = new Rectangle(389, 126, 241, 48);
+        }
+
+        /// <summary>
         /// Update solution name.
         /// </summary>
         private void UpdateSolutionName()
