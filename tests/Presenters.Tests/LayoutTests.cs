@@ -116,6 +116,17 @@ namespace Presenters.Tests
         }
 
         [Fact]
+        public void TitrationScreenShowsTheDeliveredVolumeInTheBurettesMillilitres()
+        {
+            using (var program = StartWith())
+            {
+                var titration = program.Kernel.Get<IRunTitrationView>();
+                titration.VolumeValue = 0.5;
+                Assert.EndsWith(" mL", Descendants((Form)titration).OfType<RabbitBox>().Single()[1]);
+            }
+        }
+
+        [Fact]
         public void RunStepScreensShowTheirResultItemsStirringAndValueEntryWhole()
         {
             using (var program = StartWith())

@@ -21,7 +21,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
             : base(logger, player)
         {
             InitializeComponent();
-            _volume = new Volume(0.0, VolumeUnit.uL);
+            _volume = new Volume(0.0, VolumeUnit.mL);
             resultBoxInformation.Visible = false;
             lblWarning.Text = string.Empty;
             lblWarning.ForeColor = GraphicLibrary.Constants.ColorWarning;
