@@ -116,11 +116,15 @@ namespace Presenters.Tests
         }
 
         [Fact]
-        public void TitrationScreenShowsTheDeliveredVolumeInTheBurettesMillilitres()
+        public void TitrationScreenShowsItsOperatorWholeAndTheDeliveredVolumeInTheBurettesMillilitres()
         {
             using (var program = StartWith())
             {
                 var titration = program.Kernel.Get<IRunTitrationView>();
+                ((Form)titration).Show();
+                InstrumentProgram.Pump();
+                Control operatorLine = Descendants((Form)titration).Single(control => control.Name == "pairsOperator");
+                Assert.Empty(ClippedTexts(((UIElementPanelControl)operatorLine.Controls[0]).Children, operatorLine.Width));
                 titration.VolumeValue = 0.5;
                 Assert.EndsWith(" mL", Descendants((Form)titration).OfType<RabbitBox>().Single()[1]);
             }

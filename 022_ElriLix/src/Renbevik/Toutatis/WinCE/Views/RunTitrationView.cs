@@ -216,27 +216,18 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
             // 
             // clStirring
             // 
-            clStirring.Location = new System.Drawing.Point(389, 96);
-            clStirring.Size = new System.Drawing.Size(241, 48);
             clStirring.TextFont = ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.ToutatisFont.MonospaceStandard;
             // 
-            // labelAction, pairsOperator, pairsSolution, pairsBlank: above the chart
+            // labelAction, pairsOperator, pairsSolution, pairsBlank, clStirring: above the chart, as on the other run steps
             // 
-            labelAction.Location = new System.Drawing.Point(10, 45);
-            labelAction.Size = new System.Drawing.Size(620, 21);
-            pairsOperator.Location = new System.Drawing.Point(10, 66);
-            pairsOperator.Size = new System.Drawing.Size(300, 30);
-            pairsSolution.Location = new System.Drawing.Point(330, 66);
-            pairsSolution.Size = new System.Drawing.Size(300, 30);
-            pairsBlank.Location = new System.Drawing.Point(10, 96);
-            pairsBlank.Size = new System.Drawing.Size(300, 30);
+            PlaceRunLines();
             // 
             // chart
             // 
             this.chart.Dynamic = true;
-            this.chart.Location = new System.Drawing.Point(10, 144);
+            this.chart.Location = new System.Drawing.Point(10, 176);
             this.chart.Name = "chart";
-            this.chart.Size = new System.Drawing.Size(610, 242);
+            this.chart.Size = new System.Drawing.Size(610, 210);
             this.chart.TabIndex = 46;
             // 
             // lblWarning
