@@ -49,7 +49,7 @@ namespace Presenters.Tests
         }
 
         [Fact]
-        public void TheWaitingBoxOfTheFilterLiesOnTheScreen()
+        public void TheWaitingBoxOfTheFilterLiesOnTheScreenAndItsHiddenKeyShowsNoText()
         {
             using (var program = ViewInputTests.WithTheDatabase())
             {
@@ -59,6 +59,9 @@ namespace Presenters.Tests
 
                 var box = (Form)program.Field("_waitingMessageView");
                 Assert.True(box.Visible && new Rectangle(0, 0, 640, 480).Contains(box.Bounds), box.Bounds.ToString());
+
+                // The filter hides its left soft key (ButtonState.Hidden): no text on it.
+                Assert.Equal("", ((ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.Footer)program.Field("_footer")).LeftText);
             }
         }
     }

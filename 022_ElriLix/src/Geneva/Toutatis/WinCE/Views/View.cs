@@ -34,6 +34,9 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
         private readonly Thread _guiThread = Thread.CurrentThread;
         private WaitingMessageView _waitingMessageView;
 
+        /// <summary>The states that the presenters send for a soft key they hide.</summary>
+        private static readonly ButtonState[] NoKey = { ButtonState.None, ButtonState.Hidden, ButtonState.NoButton, ButtonState.Empty, ButtonState.NextHidden };
+
         private readonly ButtonState[] _buttons = { ButtonState.None, ButtonState.None, ButtonState.None };
         private readonly ButtonState[] _messageBoxButtons = { ButtonState.None, ButtonState.None, ButtonState.None };
         private Action<ButtonState> _messageBoxAction;
@@ -314,8 +317,8 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
 
         private void ShowButtons(ButtonState[] buttons)
         {
-            _footer.LeftText = buttons[0] == ButtonState.None ? string.Empty : buttons[0].GetDescription();
-            _footer.RightText = buttons[2] == ButtonState.None ? string.Empty : buttons[2].GetDescription();
+            _footer.LeftText = Array.IndexOf(NoKey, buttons[0]) >= 0 ? string.Empty : buttons[0].GetDescription();
+            _footer.RightText = Array.IndexOf(NoKey, buttons[2]) >= 0 ? string.Empty : buttons[2].GetDescription();
             _footer.Arrow = GetArrow(buttons[1]);
         }
 
@@ -808,7 +811,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
                 return;
             }
 
-            if (_buttons[position] != ButtonState.None)
+            if (Array.IndexOf(NoKey, _buttons[position]) < 0)
             {
                 OnButtonSelected(_buttons[position]);
             }
