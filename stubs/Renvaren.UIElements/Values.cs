@@ -66,7 +66,7 @@ namespace Renvaren.UIElements
             switch (HorizontalAlignment)
             {
                 case HAlignment.Right: x = parent.Right - Right - w; break;
-                case HAlignment.Center: x = parent.X + Left + (Math.Max(0, parent.Width - Left - Right) - w) / 2; break; // margins past the width leave no room, not less
+                case HAlignment.Center: x = parent.X + Left + Math.Max(0, (parent.Width - Left - Right - w) / 2); break; // an element wider than its room (margins past the width) starts at its left
                 case HAlignment.Stretch: x = parent.X + Left; w = Math.Max(0, parent.Width - Left - Right); break;
                 default: x = parent.X + Left; break;
             }

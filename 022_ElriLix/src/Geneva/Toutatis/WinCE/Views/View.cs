@@ -842,6 +842,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
             const int LineHeight = 44;
             var stacked = new List<Control>();
             var cells = new List<Control>();
+            var hidden = new List<Control>(); // hidden by the presenter before the first show: a line below the visible ones
             foreach (Control control in Controls)
             {
                 if (control == _header || control == _footer || control == _messageBox || control.Dock != DockStyle.None || control.Location != Point.Empty)
@@ -853,17 +854,20 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
                 {
                     cells.Add(control);
                 }
-                else if (control.Visible)
+                else
                 {
-                    stacked.Add(control);
+                    (control.Visible ? stacked : hidden).Add(control);
                 }
             }
 
             stacked.Reverse();
+            hidden.Reverse();
             int top = _header.Height + Margin;
             int bottom = ClientSize.Height - _footer.Height - Margin;
             int width = ClientSize.Width - (2 * Margin);
-            int lineHeight = stacked.Count == 0 ? 0 : Math.Min(LineHeight, (bottom - top) / (stacked.Count + (cells.Count > 0 ? 2 : 0)));
+            int lineHeight = Math.Min(LineHeight, (bottom - top) / Math.Max(1, stacked.Count + (cells.Count > 0 ? 2 : 0)));
+            int cellsTop = top + (stacked.Count * lineHeight);
+            stacked.AddRange(hidden);
             foreach (Control control in stacked)
             {
                 control.Bounds = new Rectangle(Margin, top, width, lineHeight - Margin);
@@ -882,7 +886,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
                 rows = Math.Max(rows, _navigationCells[control].Y + 1);
             }
 
-            _firstCell = new Rectangle(Margin, top, width / columns, (bottom - top) / rows);
+            _firstCell = new Rectangle(Margin, cellsTop, width / columns, (bottom - cellsTop) / rows);
             foreach (Control control in cells)
             {
                 PlaceInCell(control);
