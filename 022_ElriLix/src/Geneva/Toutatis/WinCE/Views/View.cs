@@ -42,6 +42,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
         private Action<ButtonState> _messageBoxAction;
         private readonly Dictionary<Control, Point> _navigationCells = new Dictionary<Control, Point>();
         private Rectangle _firstCell;
+        private readonly List<Control> _hiddenAtLoad = new List<Control>(); // hidden before the first show: a line below the visible ones, or a cell defined later
         private Control _currentSelectableControl;
         private bool _forwardKey;
 
@@ -654,7 +655,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
             }
 
             _navigationCells[defaultControl] = new Point(defaultIndex, defaultSubIndex);
-            if (!_firstCell.IsEmpty && defaultControl.Location == Point.Empty)
+            if (!_firstCell.IsEmpty && (defaultControl.Location == Point.Empty || _hiddenAtLoad.Remove(defaultControl)))
             {
                 PlaceInCell(defaultControl);
             }
@@ -842,7 +843,6 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
             const int LineHeight = 44;
             var stacked = new List<Control>();
             var cells = new List<Control>();
-            var hidden = new List<Control>(); // hidden by the presenter before the first show: a line below the visible ones
             foreach (Control control in Controls)
             {
                 if (control == _header || control == _footer || control == _messageBox || control.Dock != DockStyle.None || control.Location != Point.Empty)
@@ -856,18 +856,18 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
                 }
                 else
                 {
-                    (control.Visible ? stacked : hidden).Add(control);
+                    (control.Visible ? stacked : _hiddenAtLoad).Add(control);
                 }
             }
 
             stacked.Reverse();
-            hidden.Reverse();
+            _hiddenAtLoad.Reverse();
             int top = _header.Height + Margin;
             int bottom = ClientSize.Height - _footer.Height - Margin;
             int width = ClientSize.Width - (2 * Margin);
             int lineHeight = Math.Min(LineHeight, (bottom - top) / Math.Max(1, stacked.Count + (cells.Count > 0 ? 2 : 0)));
             int cellsTop = top + (stacked.Count * lineHeight);
-            stacked.AddRange(hidden);
+            stacked.AddRange(_hiddenAtLoad);
             foreach (Control control in stacked)
             {
                 control.Bounds = new Rectangle(Margin, top, width, lineHeight - Margin);
