@@ -124,6 +124,9 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
         public BrightnessView(ILogger logger, ISoundsPlayer player) : base(logger, player)
         {
             this.InitializeComponent();  
+            // The form resource places no line: the message, the indicator below it at its own size (its knob runs down it).
+            this.labelTitle.Bounds = new System.Drawing.Rectangle(10, 50, 620, 44);
+            this.brightnessIndicator.Location = new System.Drawing.Point(229, 110);
             //Initialization of the graphical sliders used to adjust the system brightness
             this.brightnessIndicator.MaxValue = MaximumBrightness;
             //System brightness must be set to a minimum value of 5 for iPAQ (as it was on previous Geneva)

@@ -50,6 +50,14 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
       {
          _initializing = true;
          InitializeComponent();
+         // The form resource places no line: each list at the ChoiceList's own 48-px height, its label before it.
+         ChoiceList[] lists = { clDays, clMonths, clYears, clHours, clMinutes };
+         Label[] labels = { labelDay, labelMonth, labelYear, label4, label5 };
+         for (int line = 0; line < lists.Length; line++)
+         {
+            labels[line].Bounds = new Rectangle(10, 50 + (line * 76), 200, 48);
+            lists[line].Bounds = new Rectangle(220, 50 + (line * 76), 410, 48);
+         }
          this.ArrowKeyManager = new VerticalListArrowKeysManager(logger);
          clMonths.Items.Clear();
          // MonthNames can end with an empty entry for 12-month calendars; dropping blanks keeps

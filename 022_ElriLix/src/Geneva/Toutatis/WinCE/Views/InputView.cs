@@ -44,6 +44,9 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
 
             ValueName = string.Empty;
 
+            // The limits show once a numerical entry sets them (NumericalInputView); a text entry has none.
+            pairsMinValue.Visible = pairsMaxValue.Visible = false;
+
             // Prepare the keyboard input for this window.
             SendKeyDownToCurrentSelectableControl = true;
         }

@@ -89,7 +89,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
 
         #endregion
 
-        private ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.ListBox listBoxDisplayed;
+        protected ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.ListBox listBoxDisplayed;
         private ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.Label labelWarning;
         private ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.Label labelSelection;
     }

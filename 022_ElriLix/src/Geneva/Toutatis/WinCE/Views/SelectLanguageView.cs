@@ -130,6 +130,14 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
             : base(logger, player)
         {
             this.InitializeComponent();
+            // The form resource places no preview line: beside the languages' list, which leaves them its right part.
+            this.listBoxDisplayed.Width = 280;
+            int top = 78;
+            foreach (var line in new[] { this.labelPreview, this.labelLongDateTime, this.labelShortDateTime, this.labelNumberSample })
+            {
+                line.Bounds = new Rectangle(340, top, 290, 44);
+                top += 44;
+            }
         }
 
         public string LongDateTimeString
