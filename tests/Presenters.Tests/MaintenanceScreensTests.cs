@@ -38,5 +38,19 @@ namespace Presenters.Tests
                 Assert.True(parts.Skip(1).All(arrow => arrow.Bounds.Left >= parts[0].Bounds.Right), string.Join(" ", parts.Select(part => part.Bounds)));
             }
         }
+
+        [Fact]
+        public void LiveMeasurementShowsTheStirringSpeedWholeAboveTheKeys()
+        {
+            using (var program = InstrumentProgram.WithApplication())
+            {
+                program.Tap("tileMaintenance");
+                program.Tap("tileLiveMeasurement");
+                var choice = (Control)program.Field("clStirring");
+                var speed = (UILabel)((UIPanel)((UIElementPanelControl)choice.Controls[0]).Children[0]).Children[0];
+                Assert.True(speed.Height - speed.Padding.Vertical >= speed.Font.SizeInPoints * 96 / 72 && choice.Bottom <= 441, choice.Bounds + " " + speed.Bounds);
+                Assert.Empty(choice.Parent.Controls.Cast<Control>().Where(other => other != choice && other.Bounds.IntersectsWith(choice.Bounds)).Select(other => other.Name));
+            }
+        }
     }
 }

@@ -255,7 +255,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
             resultBoxChannel2.BackColor = Color.Transparent;
             resources.ApplyResources(resultBoxChannel2, "resultBoxChannel2");
             resultBoxChannel2.Location = new System.Drawing.Point(10, 225);
-            resultBoxChannel2.Size = new System.Drawing.Size(620, 150);
+            resultBoxChannel2.Size = new System.Drawing.Size(620, 132);
             resultBoxChannel2.Name = "resultBoxChannel2";
             // 
             // labelTime
@@ -282,7 +282,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
             labelWarningChannel2.CornerRadius = 0;
             labelWarningChannel2.ForeColor = Color.Coral;
             resources.ApplyResources(labelWarningChannel2, "labelWarningChannel2");
-            labelWarningChannel2.Location = new System.Drawing.Point(10, 377);
+            labelWarningChannel2.Location = new System.Drawing.Point(10, 357);
             labelWarningChannel2.Size = new System.Drawing.Size(620, 25);
             labelWarningChannel2.Name = "labelWarningChannel2";
             labelWarningChannel2.TextAlignment = ToutatisTextAlignment.Left;
@@ -311,8 +311,8 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
             clStirring.BackColor = Color.Transparent;
             clStirring.IsSpinChanged = true;
             resources.ApplyResources(clStirring, "clStirring");
-            clStirring.Location = new System.Drawing.Point(380, 405);
-            clStirring.Size = new System.Drawing.Size(250, 30);
+            clStirring.Location = new System.Drawing.Point(380, 382); // its ExtraLarge speed whole in the 6-px padding (at 30 px high it was cut in half)
+            clStirring.Size = new System.Drawing.Size(250, 59);
             clStirring.Name = "clStirring";
             clStirring.SelectedBackColor = Color.Transparent;
             clStirring.SelectedTextFont = ToutatisFont.ExtraLarge;
