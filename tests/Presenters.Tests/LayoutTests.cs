@@ -40,8 +40,10 @@ namespace Presenters.Tests
                 program.Press(Keys.Home);
                 program.Tap("tileApplication0");
                 Assert.IsType<RunSampleBatchPreparationPresenter>(program.Current);
-                program.Press(Keys.F3);
                 Control sampleNumber = (Control)program.Field("pairsSampleNo"), message = (Control)program.Field("resultBoxAddition");
+                Assert.False(sampleNumber.Visible || message.Visible, "lines shown under the first sample's box");
+                program.Press(Keys.F3);
+                Assert.True(sampleNumber.Visible && message.Visible, "lines hidden after the first sample's box");
                 foreach (Control lines in new[] { sampleNumber, message })
                 {
                     Assert.Empty(ClippedTexts(((UIElementPanelControl)lines.Controls[0]).Children, lines.Width));

@@ -22,6 +22,8 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
             : base(logger, player)
         {
             InitializeComponent();
+            // hidden until the first sample's box is answered (ShowComponents)
+            pairsSampleNo.Visible = pairsStirringSpeed.Visible = pairsStirringTime.Visible = pairsDelay.Visible = pairsPreparationTimeRemaining.Visible = resultBoxAddition.Visible = false;
         }
 
         #region Implementation of IRunSampleBatchPreparationView
