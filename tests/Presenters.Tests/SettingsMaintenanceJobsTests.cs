@@ -159,6 +159,10 @@ namespace Presenters.Tests
                 program.Tap("tileMaintenance");
                 program.Tap("tileMaintenanceSchedule");
                 Assert.IsType<MaintenanceSchedulePresenter>(program.Current);
+                var tasks = (ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.EditProperty)program.Field("taskControl");
+                int first = tasks.SelectedIndex;
+                program.Press(Keys.Down);
+                Assert.NotEqual(first, tasks.SelectedIndex);
 
                 program.Press(Keys.F3);
                 Assert.IsType<MaintenanceTaskEditorInputPresenter>(program.Current);

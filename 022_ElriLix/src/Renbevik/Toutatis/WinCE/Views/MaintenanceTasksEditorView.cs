@@ -97,6 +97,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
             InitializeComponent();
 
             SendKeyDownToCurrentSelectableControl = true;
+            CurrentSelectableControl = taskControl;
             taskControl.SelectedIndexChanged += SelectedTaskChangedHandler;
             //Default value
             descriptionBox.Text = String.Empty;
