@@ -166,7 +166,7 @@ namespace Presenters.Tests
         }
 
         /// <summary>The stirring choice shows its speed whole: the font's em in the label's text height (digits and % have no descent), the arrows right of the label.</summary>
-        private static void AssertStirringShownWhole(Form form)
+        internal static void AssertStirringShownWhole(Form form)
         {
             foreach (UILabel[] stirring in form.Controls.Find("clStirring", false).Select(choice => ((UIPanel)((UIElementPanelControl)choice.Controls[0]).Children[0]).Children.Cast<UILabel>().ToArray()))
             {

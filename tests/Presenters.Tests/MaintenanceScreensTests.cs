@@ -47,8 +47,8 @@ namespace Presenters.Tests
                 program.Tap("tileMaintenance");
                 program.Tap("tileLiveMeasurement");
                 var choice = (Control)program.Field("clStirring");
-                var speed = (UILabel)((UIPanel)((UIElementPanelControl)choice.Controls[0]).Children[0]).Children[0];
-                Assert.True(speed.Height - speed.Padding.Vertical >= speed.Font.SizeInPoints * 96 / 72 && choice.Bottom <= 441, choice.Bounds + " " + speed.Bounds);
+                LayoutTests.AssertStirringShownWhole((Form)program.View);
+                Assert.True(choice.Bottom <= 441, choice.Bounds.ToString());
                 Assert.Empty(choice.Parent.Controls.Cast<Control>().Where(other => other != choice && other.Bounds.IntersectsWith(choice.Bounds)).Select(other => other.Name));
             }
         }
