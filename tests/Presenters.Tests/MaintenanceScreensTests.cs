@@ -1,8 +1,11 @@
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
+using ElriLix.Geneva.Common.Services;
+using Ninject;
 using Renvaren.UIElements;
 using Renvaren.UIElements.Controls;
+using SharedTests;
 using Xunit;
 
 namespace Presenters.Tests
@@ -12,6 +15,25 @@ namespace Presenters.Tests
     /// </summary>
     public class MaintenanceScreensTests
     {
+        [Fact]
+        public void APtPtProbeShowsThePtPtCleaningTile()
+        {
+            ISmartProbeConnector probes = SimulatedTitration.DetectAlone("PtPt;Simulated Pt-Pt\n250;25\n");
+            try
+            {
+                using (var program = InstrumentProgram.WithApplication())
+                {
+                    program.Kernel.Rebind<ISmartProbeConnector>().ToConstant(probes);
+                    program.Tap("tileMaintenance");
+                    Assert.True(((Control)program.Field("tilePtPtElectrode")).Visible);
+                }
+            }
+            finally
+            {
+                probes.StopElectrodeDetection();
+            }
+        }
+
         [Fact]
         public void PumpArrowShownByTheDownKeyStaysBelowTheTitle()
         {

@@ -5,6 +5,7 @@ namespace SharedTests
     using System.Globalization;
     using System.IO;
     using System.Linq;
+    using System.Reflection;
     using System.Text;
     using System.Threading;
     using ElriLix.Geneva.Common.Data;
@@ -34,6 +35,25 @@ namespace SharedTests
             Assert.True(probes.Count() == 2, "the simulated probes are not detected");
             return probes;
         });
+
+        /// <summary>
+        /// A probe connector of its own (the program's, <see cref="Probes"/>, is one a process) holding the one simulated probe that
+        /// the given simulation file presents (header line, then value;temperature lines), detected on COM5; the curves are written back after.
+        /// </summary>
+        public static ISmartProbeConnector DetectAlone(string file)
+        {
+            var folder = NewFolder();
+            for (int channel = 1; channel <= 20; channel++)
+                File.WriteAllText(Path.Combine(folder, "CH" + channel + "_1.csv"), file);
+            var connector = (ISmartProbeConnector)Activator.CreateInstance(typeof(CommonServicesProvider).Assembly.GetType("ElriLix.Geneva.Common.Services.ElectrodeConnectionManager", true),
+                BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, new object[] { new NullLogger() }, null);
+            connector.StartElectrodeDetection(new[] { "COM5" });
+            for (int i = 0; i < 300 && !connector.Any(); i++)
+                Thread.Sleep(100);
+            WriteCurves(2);
+            Assert.True(connector.Any(), "the simulated probe is not detected");
+            return connector;
+        }
 
         public static ToutatisApplication CreateTitrationApplication()
         {
@@ -148,10 +168,7 @@ namespace SharedTests
         /// </summary>
         private static void WriteSimulation(int conductivityChannel, params string[] files)
         {
-            var folder = Path.Combine(PathHelper.GetApplicationPath(), "Simulated data");
-            if (Directory.Exists(folder))
-                Directory.Delete(folder, true);
-            Directory.CreateDirectory(folder);
+            var folder = NewFolder();
             for (int channel = 1; channel <= 20; channel++)
             {
                 for (int file = 0; file < files.Length; file++)
@@ -166,6 +183,16 @@ namespace SharedTests
                         channel == conductivityChannel ? "Conductivity;Simulated conductivity;0.4\n0.001413;25\n" : text.ToString());
                 }
             }
+        }
+
+        /// <summary>The simulated probes' folder beside the program, emptied.</summary>
+        private static string NewFolder()
+        {
+            var folder = Path.Combine(PathHelper.GetApplicationPath(), "Simulated data");
+            if (Directory.Exists(folder))
+                Directory.Delete(folder, true);
+            Directory.CreateDirectory(folder);
+            return folder;
         }
     }
 }

@@ -206,6 +206,11 @@ namespace ElriLix.Geneva.Modbus
 				simulatedDataHeader.ParameterId = ParameterId.Temp;
 				simulatedDataHeader.ProbeName = values[++valuesIndex];
 			}
+			else if (parameterId == ParameterId.PtPt.ToString().ToLower())
+			{
+				simulatedDataHeader.ParameterId = ParameterId.PtPt;
+				simulatedDataHeader.ProbeName = values[++valuesIndex];
+			}
 			else if ((parameterId == ParameterId.CurrentInput1to20mA.ToString().ToLower())
 				|| (parameterId == ParameterId.CurrentInput4to20mA.ToString().ToLower()))
 			{
