@@ -7,8 +7,9 @@
 set -u
 peer=$(cd "$(dirname "$0")/../EmbeddedFinalTest" && pwd)/run.sh
 cd "$(dirname "$0")/bin/Debug/net48"
+rm -f COM5  # a link an earlier run left would name another terminal
 socat pty,link=COM5,raw,echo=0 EXEC:"bash $peer balance" &
-trap 'kill $(jobs -p) 2>/dev/null' EXIT
+trap 'kill $(jobs -p) 2>/dev/null; rm -f COM5' EXIT
 sleep 1
 ALSA_CONFIG_PATH=/usr/share/alsa/alsa.conf:$(cd ../../../../../stubs/alsa && pwd)/asound.conf \
   LD_PRELOAD=$PWD/libptyserial.so MONO_IOMAP=all mono Toutatis.exe

@@ -2,11 +2,12 @@
  * Stand-in for the board's driver DLL ToutatisWrapper.dll, built into libToutatisWrapper.so beside
  * each program, for the places where a desktop run still reaches the native drivers (the service
  * start of the instrument program, PumpsContainer, EmbeddedFinalTest). This machine has no board:
- * valves, pumps, stirrer, backlight, power and motor calls are accepted and change nothing; reads
- * give neutral values (a motor stopped at position 0 with no alarm, no stirrer CEF, RTC battery
- * 3 V, backlight at the level last set).
+ * valves, pumps, stirrer, backlight and motor calls are accepted and change nothing; ShutDown, where
+ * the device powers off, ends the process; reads give neutral values (a motor stopped at position 0
+ * with no alarm, no stirrer CEF, RTC battery 3 V, backlight at the level last set).
  */
 #include <stdint.h>
+#include <unistd.h>
 
 /* St6470 status read by GetStatus (0xD0) or GetParam of STATUS (0x39): alarm flags (active low)
  * inactive, motor stopped, not busy, switch not reached. */
@@ -32,7 +33,7 @@ int32_t GetStirrerType(void) { return 0; }
 int32_t GetStirrerCEF(void) { return 0; }
 
 uint8_t RestartDevice(void) { return 0; }
-void ShutDown(void) { }
+void ShutDown(void) { _exit(0); }
 
 int32_t SetBacklight(int32_t backlightLevelPercent) { backlightLevel = backlightLevelPercent; return 1; }
 int32_t GetBacklight(void) { return backlightLevel; }

@@ -1,15 +1,14 @@
 using System;
+using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Resources;
-using System.Threading;
+using System.Text.RegularExpressions;
 using System.Windows.Forms;
-using ElriLix.Geneva.Toutatis.WinCE.Business.Processes;
-using ElriLix.Geneva.Toutatis.WinCE.Data;
 using ElriLix.Geneva.Toutatis.WinCE.Presenters;
 using ElriLix.Geneva.Toutatis.WinCE.Views;
 using ElriLix.Geneva.WinCE.Tools;
-using Ninject;
 using Xunit;
 
 namespace Presenters.Tests
@@ -53,36 +52,48 @@ namespace Presenters.Tests
         }
 
         [Fact]
-        public void PowerKeyShowsTheByeScreen()
+        public void PowerKeyShowsTheByeScreenAndEndsTheProgram()
         {
-            string powerKey = Path.GetTempFileName();
-            File.Delete(powerKey);
-            Environment.SetEnvironmentVariable("COREDLL_POWER_KEY", powerKey);
-            try
+            // The program as README starts it, in a folder of its own: the power off ends its process.
+            string folder = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+            string programFolder = PathHelper.GetApplicationPath();
+            Directory.CreateDirectory(folder);
+            foreach (string file in Directory.GetFiles(programFolder).Where(f => Regex.IsMatch(f, @"\.(exe|dll|config|so)$|Model\.txt$")))
             {
-                using (var program = new InstrumentProgram())
+                File.Copy(file, Path.Combine(folder, Path.GetFileName(file)));
+            }
+
+            foreach (string data in new[] { "Simulated data", "Sounds" })
+            {
+                Directory.CreateDirectory(Path.Combine(folder, data));
+                foreach (string file in Directory.GetFiles(Path.Combine(programFolder, data)))
                 {
-                    Type supervisor = Assembly.Load("Toutatis").GetType("ElriLix.Geneva.Toutatis.WinCE.Supervisor", true);
-                    supervisor.GetMethod("Launch").Invoke(null, new object[]
-                    {
-                        program.Kernel.Get<ILogger>(), program.Kernel.Get<RunContext>(), program.Kernel.Get<ToutatisInstrument>(),
-                        program.Kernel.Get<ISystemSettingsProvider>().CurrentSettings, program.Navigation
-                    });
-
-                    // The shut-down shows its screens through the user interface's thread, then powers off.
-                    File.WriteAllText(powerKey, string.Empty);
-                    var thread = (Thread)supervisor.GetField("_supervisingThread", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
-                    Assert.True(InstrumentProgram.PumpUntil(() => !thread.IsAlive), "no power off");
-
-                    Assert.Equal(PresentableId.SystemTurnOff, program.Current.Id);
-                    Assert.False(File.Exists(powerKey));
+                    File.Copy(file, Path.Combine(folder, data, Path.GetFileName(file)));
                 }
             }
-            finally
+
+            // The key is pressed before the start: its watcher takes the press, the supervisor acts on it once the main menu shows.
+            string powerKey = Path.Combine(folder, "power");
+            File.WriteAllText(powerKey, string.Empty);
+            var start = new ProcessStartInfo("mono", "Toutatis.exe") { WorkingDirectory = folder, UseShellExecute = false };
+            start.EnvironmentVariables["COREDLL_POWER_KEY"] = powerKey;
+            start.EnvironmentVariables["TOUTATIS_PCLINK_PORT"] = "0";
+            using (Process program = Process.Start(start))
             {
-                Environment.SetEnvironmentVariable("COREDLL_POWER_KEY", null);
-                File.Delete(powerKey);
+                bool ended = program.WaitForExit(120000);
+                if (!ended)
+                {
+                    program.Kill();
+                }
+
+                Assert.True(ended, "no power off");
+                Assert.Equal(0, program.ExitCode);
             }
+
+            Assert.False(File.Exists(powerKey));
+            string traces = string.Join("\n", Directory.GetFiles(Path.Combine(folder, "Traces")).Select(File.ReadAllText));
+            Assert.Contains("Presenter<TurnOffPresenter>.InitializePresentation", traces);
+            Directory.Delete(folder, true);
         }
     }
 }
