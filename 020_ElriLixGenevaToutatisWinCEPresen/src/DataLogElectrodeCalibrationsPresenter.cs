@@ -49,7 +49,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
         {
             switch (buttonState)
             {
-                case ButtonState.PrintReport:
+                case ButtonState.Print:
 
                     // These are the filter strings used to generate data/time (will call anything All if user didn't specify it)
                     string filterOne = _resultRepository.Filter.DateFilterType.GetDescription();

@@ -5,6 +5,7 @@ using ElriLix.Geneva.Common.Data;
 using ElriLix.Geneva.Toutatis.WinCE.Data;
 using ElriLix.Geneva.Toutatis.WinCE.Presenters;
 using ElriLix.Geneva.Toutatis.WinCE.Views;
+using Ninject;
 using Xunit;
 
 namespace Presenters.Tests
@@ -30,6 +31,31 @@ namespace Presenters.Tests
 
                 program.Press(Keys.F2);
                 Assert.True(InstrumentProgram.PumpUntil(() => File.Exists(printer) && File.ReadAllText(printer).Contains("Stir")));
+            }
+        }
+
+        [Fact]
+        public void TheInformationAndOperatorsScreensPrintOnTheMiddleKey()
+        {
+            string printer = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "PrinterOutput.txt");
+            File.Delete(printer);
+            InstrumentProgram.NewDatabase();
+            using (var program = new InstrumentProgram(kernel => kernel.Rebind<IUsersRepository>().To<UsersCacheAccess>()
+                .InSingletonScope().WithConstructorArgument("repository", kernel.Get<UsersSqlDataAccess>())))
+            {
+                program.Kernel.Get<IUsersRepository>().Save(new User("Alice"));
+                program.Tap("tileSettings");
+                program.Tap("tileInfo");
+                Assert.IsType<SystemInformationPresenter>(program.Current);
+                program.Press(Keys.F2);
+                Assert.True(InstrumentProgram.PumpUntil(() => File.Exists(printer)));
+
+                program.Press(Keys.F1);
+                program.Tap("tileSettings");
+                program.Tap("tileOperatorList");
+                Assert.IsType<SystemOperatorsPresenter>(program.Current);
+                program.Press(Keys.F2);
+                Assert.True(InstrumentProgram.PumpUntil(() => File.ReadAllText(printer).Contains("Alice")));
             }
         }
     }

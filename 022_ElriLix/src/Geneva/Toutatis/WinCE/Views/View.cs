@@ -17,7 +17,8 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
     /// Base of every MVP view: a full screen form with the header (title, date and time, status icons),
     /// the footer (the left and right soft keys, the arrow hint between them), the message boxes, and
     /// the keyboard navigation between the selectable controls that the view defines.
-    /// Keys: F1, F2 and F3 are the left, middle and right soft keys, Home the home key, Enter activates
+    /// Keys: F1, F2 and F3 are the left, middle and right soft keys (F2 the print key where the middle one names
+    /// no key of its own), Home the home key, Enter activates
     /// the selected control, the arrows move between the controls through the <see cref="ArrowKeyManager"/>;
     /// Escape, 0 and the arrows that move to no other control reach the presenter as ButtonState Escape, Zero,
     /// Up, Down, Left and Right.
@@ -812,9 +813,11 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
                 return;
             }
 
-            if (Array.IndexOf(NoKey, _buttons[position]) < 0)
+            // The middle key prints where its soft key names no key of its own (none, or the arrows that the arrow keys give).
+            ButtonState state = position == 1 && (Array.IndexOf(NoKey, _buttons[1]) >= 0 || GetArrow(_buttons[1]) != FooterArrow.NoArrow) ? ButtonState.Print : _buttons[position];
+            if (Array.IndexOf(NoKey, state) < 0)
             {
-                OnButtonSelected(_buttons[position]);
+                OnButtonSelected(state);
             }
         }
 
