@@ -1,8 +1,15 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
+using System.IO;
 using System.Linq;
 using System.Windows.Forms;
+using ElriLix.Geneva.Common.Services;
+using ElriLix.Geneva.Toutatis.WinCE.Data;
+using ElriLix.Geneva.Toutatis.WinCE.Presenters;
+using ElriLix.Geneva.Toutatis.WinCE.Views;
+using Ninject;
+using SharedTests;
 using Xunit;
 
 namespace Presenters.Tests
@@ -45,6 +52,38 @@ namespace Presenters.Tests
                             if (bitmap.GetPixel(x, y).ToArgb() == Color.DarkBlue.ToArgb()) rows.Add(y);
                     Assert.True(rows.Count > 10 && Math.Abs(rows.Average() - host.Height / 2) < host.Height / 4, rows.Count + " pixels of the point");
                 }
+            }
+        }
+
+        [Fact]
+        public void TheElectrodeCalibrationHistoryPagesItsChartPrintsAndLeavesWithKeys()
+        {
+            string printer = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "PrinterOutput.txt");
+            File.Delete(printer);
+            using (var program = new InstrumentProgram(kernel => kernel.Rebind<ISmartProbeConnector>().ToConstant(SimulatedTitration.Probes.Value)))
+            {
+                program.Tap("tileDataLog");
+                program.Press(Keys.F3);
+                var filter = (IDataLogFilterView)program.View;
+                for (int i = 0; i < 10 && filter.ResultType != ResultType.ElectrodeCalibration; i++)
+                {
+                    program.Press(Keys.Right);
+                }
+
+                program.Press(Keys.F3);
+                Assert.IsType<DataLogElectrodeCalibrationsPresenter>(program.Current);
+
+                // Down to the calibrations, Right to the chart of the first electrode's history, printed, Right to the next page.
+                var chart = (Control)program.Field("panelGraph1");
+                program.Press(Keys.Down);
+                program.Press(Keys.Right);
+                Assert.True(chart.Visible);
+                program.Press(Keys.F2);
+                Assert.True(InstrumentProgram.PumpUntil(() => File.Exists(printer)));
+                program.Press(Keys.Right);
+                Assert.False(chart.Visible);
+                program.Press(Keys.F1);
+                Assert.IsType<MainPresenter>(program.Current);
             }
         }
 

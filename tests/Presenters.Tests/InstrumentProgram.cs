@@ -89,20 +89,20 @@ namespace Presenters.Tests
 
         /// <summary>
         /// Presses a key of the instrument (F1/F3: left/right soft key, Home, arrows); a key that the view lets
-        /// through goes on to its focused control, as Windows Forms hands it on.
+        /// through goes on to the control focused when it was pressed, as Windows Forms hands it on.
         /// </summary>
         public void Press(Keys key)
         {
             MethodInfo processCmdKey = View.GetType().GetMethod("ProcessCmdKey", Private, null,
                 new[] { typeof(Message).MakeByRefType(), typeof(Keys) }, null);
+            Control focused = (Control)View;
+            while (focused is ContainerControl && ((ContainerControl)focused).ActiveControl != null)
+            {
+                focused = ((ContainerControl)focused).ActiveControl;
+            }
+
             if (!(bool)processCmdKey.Invoke(View, new object[] { new Message(), key }))
             {
-                Control focused = (Control)View;
-                while (focused is ContainerControl && ((ContainerControl)focused).ActiveControl != null)
-                {
-                    focused = ((ContainerControl)focused).ActiveControl;
-                }
-
                 typeof(Control).GetMethod("OnKeyDown", Private).Invoke(focused, new object[] { new KeyEventArgs(key) });
             }
 

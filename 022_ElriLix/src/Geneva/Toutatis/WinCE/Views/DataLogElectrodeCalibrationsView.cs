@@ -194,7 +194,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
 
             switch (GridType)
             {
-                case DataLogResultsGridType.LogView:
+                case DataLogResultsGridType.Calibration:
                     smartGridResult.FullRowSelect = true;
                     if (smartGridResult.Rows.Count > 0)
                     {
@@ -202,7 +202,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
                     }
                     break;
 
-                case DataLogResultsGridType.SummaryView:
+                case DataLogResultsGridType.Export:
                     smartGridResult.SelectionBackColor = smartGridResult.BackColor;
                     smartGridResult.SelectionForeColor = smartGridResult.ForeColor;
                     smartGridResult.FullRowSelect = false;
@@ -240,7 +240,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
         {
             switch (GridType)
             {
-                case DataLogResultsGridType.LogView:      // data log
+                case DataLogResultsGridType.Calibration:      // data log
 
                     switch (key)
                     {
@@ -335,7 +335,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
                             break;
                     }
                     break;
-                case DataLogResultsGridType.SummaryView:    // graph summury 
+                case DataLogResultsGridType.Export:    // graph summury 
 
                     if (smartGridResult.Columns.Count > 0)
                     {
@@ -377,7 +377,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
 
             if (CurrentSelectableControl == virtualScreenIndicators)
             {
-                SetButtonsState(ButtonState.SetValueState, panelGrid.Visible ? ButtonState.PreviousState : ButtonState.ViewDataState, ButtonState.DisabledState);
+                SetButtonsState(ButtonState.ButtonHome, ButtonState.LeftRightPrint, ButtonState.None);
             }
         }
 

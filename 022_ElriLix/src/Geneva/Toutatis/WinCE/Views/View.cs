@@ -45,7 +45,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
         private Rectangle _firstCell;
         private readonly List<Control> _hiddenAtLoad = new List<Control>(); // hidden before the first show: a line below the visible ones, or a cell defined later
         private Control _currentSelectableControl;
-        private bool _forwardKey;
+        private bool? _forwardKey; // set by the base's key handling; null: a view's own handling took the key
 
         /// <summary>
         /// Initializes a new instance of the <see cref="View"/> class.
@@ -721,6 +721,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
         /// </summary>
         protected virtual void ProcessKeyDown(Keys key)
         {
+            _forwardKey = false;
             switch (key)
             {
                 case Keys.F1:
@@ -776,8 +777,8 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
         }
 
         /// <summary>
-        /// Every key goes through <see cref="ProcessKeyDown"/> first; while a message box waits for an answer,
-        /// the soft keys answer it.
+        /// Every key goes through <see cref="ProcessKeyDown"/> first (a key that a view's own handling took goes on to the
+        /// selected control when the view sends it the keys); while a message box waits for an answer, the soft keys answer it.
         /// </summary>
         protected override bool ProcessCmdKey(ref Message msg, Keys keyData)
         {
@@ -792,9 +793,9 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
                 return true;
             }
 
-            _forwardKey = false;
+            _forwardKey = null;
             ProcessKeyDown(key);
-            return !_forwardKey;
+            return !(_forwardKey ?? SendKeyDownToCurrentSelectableControl);
         }
 
         private void PressSoftKey(int position)
