@@ -2,6 +2,8 @@ using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 using ElriLix.Geneva.Common.Services;
+using ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary;
+using ElriLix.Geneva.Toutatis.WinCE.Presenters;
 using Ninject;
 using Renvaren.UIElements;
 using Renvaren.UIElements.Controls;
@@ -26,6 +28,36 @@ namespace Presenters.Tests
                     program.Kernel.Rebind<ISmartProbeConnector>().ToConstant(probes);
                     program.Tap("tileMaintenance");
                     Assert.True(((Control)program.Field("tilePtPtElectrode")).Visible);
+                }
+            }
+            finally
+            {
+                probes.StopElectrodeDetection();
+            }
+        }
+
+        [Fact]
+        public void PtPtCleaningStepsTakeTheKeysAndShowTheRemainingTime()
+        {
+            ISmartProbeConnector probes = SimulatedTitration.DetectAlone("PtPt;Simulated Pt-Pt\n250;25\n");
+            try
+            {
+                using (var program = InstrumentProgram.WithApplication())
+                {
+                    program.Kernel.Rebind<ISmartProbeConnector>().ToConstant(probes);
+                    program.Tap("tileMaintenance");
+                    program.Tap("tilePtPtElectrode");
+                    // "Put in acid", opened from the selection's thread with its stirring choice hidden, has the keys.
+                    Assert.True(InstrumentProgram.PumpUntil(() => program.Current is CleanElectrodeWaitAcidPresenter));
+                    Assert.True(((Form)program.View).ContainsFocus, "the keys stay with " + Form.ActiveForm);
+                    program.Press(Keys.F3);
+                    var box = (ResultBox)program.Field("resultBoxInformation");
+                    Assert.True(InstrumentProgram.PumpUntil(() => box.Items[1].MainResultText.Contains(":")));
+                    var items = (UIElementPanelControl)box.Controls[0];
+                    Assert.True(items.Children[0].Bounds.Bottom <= box.Height, "remaining time " + items.Children[0].Bounds + " in " + box.Bounds);
+                    Assert.Equal("", ((Footer)program.Field("_footer")).RightText);
+                    program.Press(Keys.F1);
+                    program.Press(Keys.F3);
                 }
             }
             finally

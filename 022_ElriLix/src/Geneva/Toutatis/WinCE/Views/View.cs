@@ -606,10 +606,22 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
 
         private void WaitingMessageVisibleChangedHandler(object sender, EventArgs args)
         {
-            if (!_waitingMessageView.Visible && Visible)
+            TakeKeyboard();
+        }
+
+        protected override void OnVisibleChanged(EventArgs e)
+        {
+            base.OnVisibleChanged(e);
+            TakeKeyboard();
+        }
+
+        /// <summary>The screen takes the keyboard once it is shown without a waiting message over it (presenters show screens from their worker threads too).</summary>
+        private void TakeKeyboard()
+        {
+            if (Visible && (_waitingMessageView == null || !_waitingMessageView.Visible))
             {
                 Activate();
-                (_currentSelectableControl ?? this).Focus();
+                (_currentSelectableControl != null && _currentSelectableControl.CanFocus ? _currentSelectableControl : this).Focus();
             }
         }
 

@@ -92,6 +92,10 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
             this.Controls.Add(this.labelAdditionalInformation);
             this.Controls.Add(this.resultBoxInformation);
             this.Name = "CleanElectrodeView";
+            // the result box (the remaining time's caption and value, two items of 45 px, made before the view is first shown), the step's line and the stirring choice at its own 48 px
+            this.resultBoxInformation.Bounds = new System.Drawing.Rectangle(10, 50, 620, 95);
+            this.labelAdditionalInformation.Bounds = new System.Drawing.Rectangle(10, 150, 620, 30);
+            this.clStirring.Bounds = new System.Drawing.Rectangle(195, 190, 250, 48);
             this.Controls.SetChildIndex(this.resultBoxInformation, 0);
             this.Controls.SetChildIndex(this.labelAdditionalInformation, 0);
             this.Controls.SetChildIndex(this.clStirring, 0);
