@@ -19,6 +19,7 @@ namespace Presenters.Tests
                 program.Tap("tileDateTime");
                 Control[] lines = AssertApart(program);
                 Assert.All(lines.OfType<ChoiceList>(), list => Assert.True(list.Height >= 48, list.Name + ": " + list.Bounds));
+                Assert.All(new[] { "labelDay", "labelMonth", "labelYear", "label4", "label5" }, label => Assert.NotEmpty(((Control)program.Field(label)).Text));
                 program.Press(Keys.F1);
 
                 // The brightness indicator keeps the height that its knob runs down.

@@ -58,6 +58,9 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
             labels[line].Bounds = new Rectangle(10, 50 + (line * 76), 200, 48);
             lists[line].Bounds = new Rectangle(220, 50 + (line * 76), 410, 48);
          }
+         // The hour and minute captions are the part's resources, as the auto shut-off screen's (the form resource names the day, month and year).
+         label4.Text = Properties.Resources.SystemHour;
+         label5.Text = Properties.Resources.SystemMinute;
          this.ArrowKeyManager = new VerticalListArrowKeysManager(logger);
          clMonths.Items.Clear();
          // MonthNames can end with an empty entry for 12-month calendars; dropping blanks keeps
