@@ -109,6 +109,7 @@ namespace Presenters.Tests
             {
                 Choose(program, 2);
                 WaitFor<TitrantCalibrationStartPresenter>(program);
+                Assert.DoesNotContain("!", ((ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.Pairs)program.Field("pairsSampleStandardOrLastCalibration")).BoldText);
                 program.Tap("tileStart");
                 program.Press(Keys.F3);
                 WaitFor<RunApplicationResultPresenter>(program);

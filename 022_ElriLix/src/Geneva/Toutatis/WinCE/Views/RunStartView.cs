@@ -210,7 +210,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
         {
             set
             {
-                if (value == AnalysisType.Calibration)
+                if (value == AnalysisType.TitrantCalibration)
                 {
                     pairsSampleStandardOrLastCalibration.BoldText = Properties.Resources.LastTitrantCalibration;
                     labelSolutionName.Text = Properties.Resources.Standard;
