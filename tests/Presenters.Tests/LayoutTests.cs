@@ -165,6 +165,23 @@ namespace Presenters.Tests
             }
         }
 
+        [Fact]
+        public void ServiceScreenShowsItsDetailsLineWholeAboveItsTiles()
+        {
+            using (var program = StartWith())
+            {
+                var service = program.Kernel.Get<IServiceMainView>();
+                service.ActionDetails = "Export database to USB flash drive";
+                ((Form)service).Show();
+                InstrumentProgram.Pump();
+                Control box = ((Form)service).Controls["informationBoxDetails"];
+                var text = (UILabel)((UIElementPanelControl)box.Controls[0]).Children[0];
+                Assert.True(text.Height >= text.DesiredSize.Height, text.Bounds + " for " + text.DesiredSize);
+                Assert.All(((Form)service).Controls.OfType<UserButton>(), tile => Assert.True(tile.Top >= box.Bottom, tile.Name + " at " + tile.Bounds));
+                ((Form)service).Close();
+            }
+        }
+
         /// <summary>The stirring choice shows its speed whole: the font's em in the label's text height (digits and % have no descent), the arrows right of the label.</summary>
         internal static void AssertStirringShownWhole(Form form)
         {

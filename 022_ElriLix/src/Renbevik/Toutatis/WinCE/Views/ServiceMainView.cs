@@ -1,3 +1,4 @@
+using System.Drawing;
 using System.IO;
 using System.Windows.Forms;
 using ElriLix.Geneva.Common.Services;
@@ -153,6 +154,14 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
             : base(logger, player) 
         {
             InitializeComponent();
+
+            // The form resource places no control: the details box whole above the tiles, five a row.
+            informationBoxDetails.Bounds = new Rectangle(6, 45, 628, 60);
+            Control[] tiles = { userButtonExportDatabase, userButtonImportDatabase, userButtonTraceLevel, userButtonTraces, userButtonInspectionTest, userButtonClearAnalysisCounter, userButtonExit };
+            for (int tile = 0; tile < tiles.Length; tile++)
+            {
+                tiles[tile].Bounds = new Rectangle(6 + ((tile % 5) * 126), 111 + ((tile / 5) * 162), 120, 156);
+            }
 
             ArrowKeyManager = new TilesOnlyArrowKeysManager(logger);
         }
