@@ -8,6 +8,10 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Hardware
     {
         public bool FaultyMoveDownUntilSwitchResult { get; set; }
 
+        private readonly object _runLock = new object();
+
+        private int _run;
+
         #region Constructors
 
         public FakeStepperMotoSt6470()
@@ -221,7 +225,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Hardware
 
         public bool IsRunUpNeedRefill
         {
-            get { return false; }
+            get { return CurrentPosition >= UpperPosition; }
         }
 
         /// <summary>
@@ -233,6 +237,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Hardware
         {
             State = MotorState.RunUpInProgress;
             SwitchStatus = false;
+            Run(speed);
             return true;
         }
 
@@ -244,6 +249,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Hardware
         public bool RunDown(double speed)
         {
             State = MotorState.RunDownInProgress;
+            Run(-speed);
             return true;
         }
 
@@ -254,6 +260,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Hardware
         /// <returns>bool : True for success, False otherwise</returns>
         public bool StopSoft()
         {
+            EndRun();
             ThreadPool.QueueUserWorkItem(o =>
             {
                 Thread.Sleep(1);
@@ -269,6 +276,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Hardware
         /// <returns>bool : True for success, False otherwise</returns>
         public bool StopHard()
         {
+            EndRun();
             ThreadPool.QueueUserWorkItem(o =>
             {
                 Thread.Sleep(1);
@@ -310,5 +318,49 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Hardware
         #endregion
 
         #endregion
+
+        /// <summary>
+        /// The position follows the speed (steps/second, negative down) while the motor runs, as the driver's counter
+        /// does: until a stop or another run, or until the syringe's bottom or top, where the motor stops.
+        /// </summary>
+        private void Run(double speed)
+        {
+            int run, start, tick = Environment.TickCount;
+            lock (_runLock)
+            {
+                run = ++_run;
+                start = CurrentPosition;
+            }
+
+            ThreadPool.QueueUserWorkItem(o =>
+            {
+                bool atEnd = false;
+                while (!atEnd)
+                {
+                    Thread.Sleep(10);
+                    lock (_runLock)
+                    {
+                        if (run != _run)
+                        {
+                            return;
+                        }
+
+                        double position = start + (speed * (Environment.TickCount - tick) / 1000);
+                        CurrentPosition = (int)Math.Max(0, Math.Min(UpperPosition, position));
+                        atEnd = position <= 0 || position >= UpperPosition;
+                    }
+                }
+
+                State = MotorState.Stopped;
+            });
+        }
+
+        private void EndRun()
+        {
+            lock (_runLock)
+            {
+                _run++;
+            }
+        }
     }
 }

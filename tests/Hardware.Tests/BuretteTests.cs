@@ -6,6 +6,7 @@ namespace Hardware.Tests
     using System;
     using System.Collections.Generic;
     using System.Collections.ObjectModel;
+    using System.Diagnostics;
     using System.Linq;
     using System.Threading;
     using ElriLix.Geneva.Common.Data;
@@ -83,6 +84,21 @@ namespace Hardware.Tests
             {
                 Assert.Equal(expected.OrderBy(m => m), _messages.OrderBy(m => m));
             }
+        }
+
+        [Fact]
+        public void DoseDeliversAtItsFlowRateUntilStopped()
+        {
+            var burette = CreateBurette(1);
+            Complete(burette, burette.Fill());
+            var watch = Stopwatch.StartNew();
+            Assert.True(burette.Dose(SyringeId.One, 6));
+            Thread.Sleep(1000);
+            Complete(burette, burette.StopOperation());
+            double delivered = Delivered(burette, SyringeId.One);
+            Assert.InRange(delivered, 0.09, 6 * watch.Elapsed.TotalMinutes);
+            Thread.Sleep(100);
+            Assert.Equal(delivered, Delivered(burette, SyringeId.One));
         }
 
         [Fact]
