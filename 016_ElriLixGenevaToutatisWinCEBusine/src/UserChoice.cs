@@ -10,6 +10,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
         Select,
         Start = Select,
         Exit,
+        Retry = Exit,
         Replicate,
         NewSample,
         CellManagement,

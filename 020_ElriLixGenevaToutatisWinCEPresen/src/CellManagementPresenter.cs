@@ -170,7 +170,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                         _stirrer.StopStirring();
                         if (_context.AnalysisSequencer != null)
                         {
-                            SetUserChoice(UserChoice.Start);
+                            SetUserChoice(UserChoice.Retry);
                         }
                         else
                         {
