@@ -175,6 +175,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
                 _remoteDebugger.Writer.SendCommand("H;Clear");
                 _remoteDebugger.Writer.LogNewParagraph("Start cell standby");
                 _specializedWorker.Initialize(_measureProvider);
+                _measureProvider.UseNextSimulationData();
                 _measureProvider.MeasureReceived += MeasureReceivedHandler;
                 _status = State.PendingStart;
             }
