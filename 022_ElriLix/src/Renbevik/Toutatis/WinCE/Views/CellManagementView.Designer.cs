@@ -44,6 +44,8 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
 			this.labelFillKFCell.BorderThickness = -1;
 			this.labelFillKFCell.CornerRadius = 0;
 			resources.ApplyResources(this.labelFillKFCell, "labelFillKFCell");
+			this.labelFillKFCell.Location = new System.Drawing.Point(96, 156);
+			this.labelFillKFCell.Size = new System.Drawing.Size(200, 36);
 			this.labelFillKFCell.Name = "labelFillKFCell";
 			this.labelFillKFCell.TextAlignment = ToutatisTextAlignment.Left;
 			this.labelFillKFCell.TextFont = ToutatisFont.Small;
@@ -57,6 +59,8 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
 			this.labelEmptyKFCell.BorderThickness = -1;
 			this.labelEmptyKFCell.CornerRadius = 0;
 			resources.ApplyResources(this.labelEmptyKFCell, "labelEmptyKFCell");
+			this.labelEmptyKFCell.Location = new System.Drawing.Point(426, 156);
+			this.labelEmptyKFCell.Size = new System.Drawing.Size(120, 36);
 			this.labelEmptyKFCell.Name = "labelEmptyKFCell";
 			this.labelEmptyKFCell.TextAlignment = ToutatisTextAlignment.Left;
 			this.labelEmptyKFCell.TextFont = ToutatisFont.Small;
@@ -70,6 +74,8 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
 			this.labelStop.BorderThickness = -1;
 			this.labelStop.CornerRadius = 0;
 			resources.ApplyResources(this.labelStop, "labelStop");
+			this.labelStop.Location = new System.Drawing.Point(352, 56);
+			this.labelStop.Size = new System.Drawing.Size(200, 36);
 			this.labelStop.Name = "labelStop";
 			this.labelStop.TextAlignment = ToutatisTextAlignment.Left;
 			this.labelStop.TextFont = ToutatisFont.Small;
@@ -78,33 +84,45 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
 			// pctbRightArrowSelected
 			// 
 			resources.ApplyResources(this.pctbRightArrowSelected, "pctbRightArrowSelected");
+			this.pctbRightArrowSelected.Location = new System.Drawing.Point(552, 150);
+			this.pctbRightArrowSelected.Size = new System.Drawing.Size(48, 48);
 			this.pctbRightArrowSelected.Name = "pctbRightArrowSelected";
 			// 
 			// pctbLeftArrowSelected
 			// 
 			resources.ApplyResources(this.pctbLeftArrowSelected, "pctbLeftArrowSelected");
+			this.pctbLeftArrowSelected.Location = new System.Drawing.Point(40, 150);
+			this.pctbLeftArrowSelected.Size = new System.Drawing.Size(48, 48);
 			this.pctbLeftArrowSelected.Name = "pctbLeftArrowSelected";
 			// 
 			// pctbUpArrowSelected
 			// 
 			resources.ApplyResources(this.pctbUpArrowSelected, "pctbUpArrowSelected");
+			this.pctbUpArrowSelected.Location = new System.Drawing.Point(296, 50);
+			this.pctbUpArrowSelected.Size = new System.Drawing.Size(48, 48);
 			this.pctbUpArrowSelected.Name = "pctbUpArrowSelected";
 			// 
 			// pctbRightArrow
 			// 
 			resources.ApplyResources(this.pctbRightArrow, "pctbRightArrow");
+			this.pctbRightArrow.Location = new System.Drawing.Point(552, 150);
+			this.pctbRightArrow.Size = new System.Drawing.Size(48, 48);
 			this.pctbRightArrow.Name = "pctbRightArrow";
 			this.pctbRightArrow.Click += new System.EventHandler(this.pctbRightArrow_Click);
 			// 
 			// pctbLeftArrow
 			// 
 			resources.ApplyResources(this.pctbLeftArrow, "pctbLeftArrow");
+			this.pctbLeftArrow.Location = new System.Drawing.Point(40, 150);
+			this.pctbLeftArrow.Size = new System.Drawing.Size(48, 48);
 			this.pctbLeftArrow.Name = "pctbLeftArrow";
 			this.pctbLeftArrow.Click += new System.EventHandler(this.pctbLeftArrow_Click);
 			// 
 			// pctbUpArrow
 			// 
 			resources.ApplyResources(this.pctbUpArrow, "pctbUpArrow");
+			this.pctbUpArrow.Location = new System.Drawing.Point(296, 50);
+			this.pctbUpArrow.Size = new System.Drawing.Size(48, 48);
 			this.pctbUpArrow.Name = "pctbUpArrow";
 			this.pctbUpArrow.Click += new System.EventHandler(this.pctbUpArrow_Click);
 			// 
@@ -116,6 +134,8 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
 			this.lbSecutiryTimeValue.BorderThickness = -1;
 			this.lbSecutiryTimeValue.CornerRadius = 0;
 			resources.ApplyResources(this.lbSecutiryTimeValue, "lbSecutiryTimeValue");
+			this.lbSecutiryTimeValue.Location = new System.Drawing.Point(360, 216);
+			this.lbSecutiryTimeValue.Size = new System.Drawing.Size(120, 36);
 			this.lbSecutiryTimeValue.Name = "lbSecutiryTimeValue";
 			this.lbSecutiryTimeValue.TextFont = ToutatisFont.Normal;
 			this.lbSecutiryTimeValue.WordWrap = true;
@@ -128,6 +148,8 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
 			this.lbSecurityTime.BorderThickness = -1;
 			this.lbSecurityTime.CornerRadius = 0;
 			resources.ApplyResources(this.lbSecurityTime, "lbSecurityTime");
+			this.lbSecurityTime.Location = new System.Drawing.Point(60, 216);
+			this.lbSecurityTime.Size = new System.Drawing.Size(290, 36);
 			this.lbSecurityTime.Name = "lbSecurityTime";
 			this.lbSecurityTime.TextAlignment = ToutatisTextAlignment.Right;
 			this.lbSecurityTime.TextFont = ToutatisFont.Normal;
@@ -141,6 +163,8 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
 			this.lblStir.BorderThickness = -1;
 			this.lblStir.CornerRadius = 0;
 			resources.ApplyResources(this.lblStir, "lblStir");
+			this.lblStir.Location = new System.Drawing.Point(352, 286);
+			this.lblStir.Size = new System.Drawing.Size(200, 36);
 			this.lblStir.Name = "lblStir";
 			this.lblStir.TextAlignment = ToutatisTextAlignment.Left;
 			this.lblStir.TextFont = ToutatisFont.Small;
@@ -149,12 +173,16 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
 			// pctbDownArrowSelected
 			// 
 			resources.ApplyResources(this.pctbDownArrowSelected, "pctbDownArrowSelected");
+			this.pctbDownArrowSelected.Location = new System.Drawing.Point(296, 280);
+			this.pctbDownArrowSelected.Size = new System.Drawing.Size(48, 48);
 			this.pctbDownArrowSelected.Name = "pctbDownArrowSelected";
 			this.pctbDownArrowSelected.Click += new System.EventHandler(this.pctbDownArrow_Click);
 			// 
 			// pctbDownArrow
 			// 
 			resources.ApplyResources(this.pctbDownArrow, "pctbDownArrow");
+			this.pctbDownArrow.Location = new System.Drawing.Point(296, 280);
+			this.pctbDownArrow.Size = new System.Drawing.Size(48, 48);
 			this.pctbDownArrow.Name = "pctbDownArrow";
 			this.pctbDownArrow.Click += new System.EventHandler(this.pctbDownArrow_Click);
 			// 
@@ -166,6 +194,8 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
 			this.lblStirringValue.BorderThickness = -1;
 			this.lblStirringValue.CornerRadius = 0;
 			resources.ApplyResources(this.lblStirringValue, "lblStirringValue");
+			this.lblStirringValue.Location = new System.Drawing.Point(360, 360);
+			this.lblStirringValue.Size = new System.Drawing.Size(120, 36);
 			this.lblStirringValue.Name = "lblStirringValue";
 			this.lblStirringValue.TextFont = ToutatisFont.Normal;
 			this.lblStirringValue.WordWrap = true;
@@ -178,6 +208,8 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
 			this.lblStirringHeader.BorderThickness = -1;
 			this.lblStirringHeader.CornerRadius = 0;
 			resources.ApplyResources(this.lblStirringHeader, "lblStirringHeader");
+			this.lblStirringHeader.Location = new System.Drawing.Point(60, 360);
+			this.lblStirringHeader.Size = new System.Drawing.Size(290, 36);
 			this.lblStirringHeader.Name = "lblStirringHeader";
 			this.lblStirringHeader.TextAlignment = ToutatisTextAlignment.Right;
 			this.lblStirringHeader.TextFont = ToutatisFont.Normal;

@@ -47,45 +47,61 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
             // pctbUpArrow
             // 
             resources.ApplyResources(this.pctbUpArrow, "pctbUpArrow");
+            this.pctbUpArrow.Location = new System.Drawing.Point(296, 100);
+            this.pctbUpArrow.Size = new System.Drawing.Size(48, 48);
             this.pctbUpArrow.Name = "pctbUpArrow";
             this.pctbUpArrow.Click += new System.EventHandler(this.pctbUpArrow_Click);
             // 
             // pctbLeftArrow
             // 
             resources.ApplyResources(this.pctbLeftArrow, "pctbLeftArrow");
+            this.pctbLeftArrow.Location = new System.Drawing.Point(40, 210);
+            this.pctbLeftArrow.Size = new System.Drawing.Size(48, 48);
             this.pctbLeftArrow.Name = "pctbLeftArrow";
             this.pctbLeftArrow.Click += new System.EventHandler(this.pctbLeftArrow_Click);
             // 
             // pctbDownArrow
             // 
             resources.ApplyResources(this.pctbDownArrow, "pctbDownArrow");
+            this.pctbDownArrow.Location = new System.Drawing.Point(296, 320);
+            this.pctbDownArrow.Size = new System.Drawing.Size(48, 48);
             this.pctbDownArrow.Name = "pctbDownArrow";
             this.pctbDownArrow.Click += new System.EventHandler(this.pctbDownArrow_Click);
             // 
             // pctbRightArrow
             // 
             resources.ApplyResources(this.pctbRightArrow, "pctbRightArrow");
+            this.pctbRightArrow.Location = new System.Drawing.Point(552, 210);
+            this.pctbRightArrow.Size = new System.Drawing.Size(48, 48);
             this.pctbRightArrow.Name = "pctbRightArrow";
             this.pctbRightArrow.Click += new System.EventHandler(this.pctbRightArrow_Click);
             // 
             // pctbUpArrowSelected
             // 
             resources.ApplyResources(this.pctbUpArrowSelected, "pctbUpArrowSelected");
+            this.pctbUpArrowSelected.Location = new System.Drawing.Point(296, 100);
+            this.pctbUpArrowSelected.Size = new System.Drawing.Size(48, 48);
             this.pctbUpArrowSelected.Name = "pctbUpArrowSelected";
             // 
             // pctbLeftArrowSelected
             // 
             resources.ApplyResources(this.pctbLeftArrowSelected, "pctbLeftArrowSelected");
+            this.pctbLeftArrowSelected.Location = new System.Drawing.Point(40, 210);
+            this.pctbLeftArrowSelected.Size = new System.Drawing.Size(48, 48);
             this.pctbLeftArrowSelected.Name = "pctbLeftArrowSelected";
             // 
             // pctbDownArrowSelected
             // 
             resources.ApplyResources(this.pctbDownArrowSelected, "pctbDownArrowSelected");
+            this.pctbDownArrowSelected.Location = new System.Drawing.Point(296, 320);
+            this.pctbDownArrowSelected.Size = new System.Drawing.Size(48, 48);
             this.pctbDownArrowSelected.Name = "pctbDownArrowSelected";
             // 
             // pctbRightArrowSelected
             // 
             resources.ApplyResources(this.pctbRightArrowSelected, "pctbRightArrowSelected");
+            this.pctbRightArrowSelected.Location = new System.Drawing.Point(552, 210);
+            this.pctbRightArrowSelected.Size = new System.Drawing.Size(48, 48);
             this.pctbRightArrowSelected.Name = "pctbRightArrowSelected";
             // 
             // labelStop
@@ -96,6 +112,8 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
             this.labelStop.BorderThickness = -1;
             this.labelStop.CornerRadius = 0;
             resources.ApplyResources(this.labelStop, "labelStop");
+            this.labelStop.Location = new System.Drawing.Point(352, 106);
+            this.labelStop.Size = new System.Drawing.Size(200, 36);
             this.labelStop.Name = "labelStop";
             this.labelStop.TextAlignment = ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.ToutatisTextAlignment.Left;
             this.labelStop.TextFont = ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.ToutatisFont.Midsize;
@@ -109,6 +127,8 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
             this.labelEmptyToBeaker.BorderThickness = -1;
             this.labelEmptyToBeaker.CornerRadius = 0;
             resources.ApplyResources(this.labelEmptyToBeaker, "labelEmptyToBeaker");
+            this.labelEmptyToBeaker.Location = new System.Drawing.Point(380, 216);
+            this.labelEmptyToBeaker.Size = new System.Drawing.Size(166, 36);
             this.labelEmptyToBeaker.Name = "labelEmptyToBeaker";
             this.labelEmptyToBeaker.TextAlignment = ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.ToutatisTextAlignment.Left;
             this.labelEmptyToBeaker.TextFont = ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.ToutatisFont.Midsize;
@@ -122,6 +142,8 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
             this.labelEmptyToBottle.BorderThickness = -1;
             this.labelEmptyToBottle.CornerRadius = 0;
             resources.ApplyResources(this.labelEmptyToBottle, "labelEmptyToBottle");
+            this.labelEmptyToBottle.Location = new System.Drawing.Point(96, 216);
+            this.labelEmptyToBottle.Size = new System.Drawing.Size(200, 36);
             this.labelEmptyToBottle.Name = "labelEmptyToBottle";
             this.labelEmptyToBottle.TextAlignment = ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.ToutatisTextAlignment.Left;
             this.labelEmptyToBottle.TextFont = ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.ToutatisFont.Midsize;
@@ -135,6 +157,8 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
             this.labelFill.BorderThickness = -1;
             this.labelFill.CornerRadius = 0;
             resources.ApplyResources(this.labelFill, "labelFill");
+            this.labelFill.Location = new System.Drawing.Point(352, 326);
+            this.labelFill.Size = new System.Drawing.Size(200, 36);
             this.labelFill.Name = "labelFill";
             this.labelFill.TextAlignment = ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.ToutatisTextAlignment.Left;
             this.labelFill.TextFont = ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.ToutatisFont.Midsize;
@@ -148,6 +172,8 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
             this.labelActiveSyringe.BorderThickness = -1;
             this.labelActiveSyringe.CornerRadius = 0;
             resources.ApplyResources(this.labelActiveSyringe, "labelActiveSyringe");
+            this.labelActiveSyringe.Location = new System.Drawing.Point(10, 45);
+            this.labelActiveSyringe.Size = new System.Drawing.Size(620, 40);
             this.labelActiveSyringe.Name = "labelActiveSyringe";
             this.labelActiveSyringe.TextAlignment = ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.ToutatisTextAlignment.Left;
             this.labelActiveSyringe.TextFont = ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.ToutatisFont.Title;
