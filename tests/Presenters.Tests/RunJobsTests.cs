@@ -101,8 +101,21 @@ namespace Presenters.Tests
         /// <summary>The program on the main menu of its normal start (burette filled, probes detected), on a new database holding the given applications.</summary>
         internal static InstrumentProgram StartWith(params ToutatisApplication[] applications)
         {
+            return StartWith(SimulatedTitration.Probes.Value, null, applications);
+        }
+
+        /// <summary>The same with the probes given, as the model given (null: the program's own).</summary>
+        internal static InstrumentProgram StartWith(ISmartProbeConnector probes, string model, params ToutatisApplication[] applications)
+        {
             InstrumentProgram.NewDatabase(applications);
-            var program = new InstrumentProgram(kernel => kernel.Rebind<ISmartProbeConnector>().ToConstant(SimulatedTitration.Probes.Value), false);
+            var program = new InstrumentProgram(kernel =>
+            {
+                kernel.Rebind<ISmartProbeConnector>().ToConstant(probes);
+                if (model != null)
+                {
+                    kernel.Rebind<IModelParameters>().ToConstant(ModelParameters.CreateFromModel(model));
+                }
+            }, false);
             program.Kernel.Get<IBurette>().Fill();
             return program;
         }

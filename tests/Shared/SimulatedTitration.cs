@@ -117,6 +117,59 @@ namespace SharedTests
             return application;
         }
 
+        /// <summary>
+        /// The Pt-Pt probe's file for <see cref="CreateKFApplication"/> (mV under the imposed current, one value each 0.5 s, looped): the
+        /// dry cell at 80 mV, under the 100-mV end point, through the cell conditioning (23 s at least), then 4 s of water at 150 mV
+        /// from 34 s, while the titration runs, then dry again.
+        /// </summary>
+        public static readonly string KFCurve = "PtPt;Simulated Pt-Pt\n" + string.Concat(Enumerable.Range(0, 120).Select(i => i >= 68 && i < 76 ? "150;22.4\n" : "80;22.4\n"));
+
+        /// <summary>
+        /// The KF application "Water" of the KF model (KF1121's 5-mL syringe): the water of a 1-g sample, in ppm, titrated with a
+        /// 5-mg/mL reagent regulated at 100 mV on a Pt-Pt electrode under an imposed current.
+        /// </summary>
+        public static ToutatisApplication CreateKFApplication()
+        {
+            var application = new ToutatisApplication
+            {
+                Name = "Water",
+                SyringeName = "5mL (Hamilton)",
+                DataModelVersion = ToutatisApplication.CurrentDataModelVersion,
+                Sample = new Sample { Name = "Oil", Amount = new Amount(1, AmountUnit.g) }
+            };
+            application.Titrants.Add(new Titrant { UsageId = "T1", SolutionName = "KF", SyringeId = SyringeId.One, NominalConcentration = new TitrantConcentration(5, TitrantUnit.mgPermL) });
+            application.Electrodes.Add(new ElectrodeRequirement
+            {
+                UsageId = "E1",
+                Selection = new ElectrodeSelectionParameters { MeasurementType = MeasureId.Current },
+                Measurement = new PtPtMeasurementParameters { WorkingMode = PtPtWorkingMode.AlternatingImposedCurrent, ImposedCurrentValue = 1 }
+            });
+            var titration = new AnalysisTitrationMethod
+            {
+                Name = "KF titration",
+                ActiveOnSampleAnalysis = true,
+                TitrantUsageId = "T1",
+                ElectrodeUsageId = "E1",
+                StirrerSpeed = 20,
+                MeasurementType = TitrationMeasurementType.mV,
+                Addition = new KFAdditionParameters
+                {
+                    EndPoint = 100,
+                    ProportionalBand = 100,
+                    ProportionnalAction = 1,
+                    IntegralAction = 1,
+                    DriftThreshold = 20,
+                    MaximumSpeedAddition = 5,
+                    TitrationDuration = new Range { Minimum = 10, Maximum = 300 }
+                },
+                Detection = new KFDetectionParameters(),
+                Calculation = new TitrationCalculationParameters()
+            };
+            titration.Calculation.Results.Add(new TitrationResultParameters { Name = "Water", EQPIndex = 0, Unit = ResultConcentrationUnit.ppm });
+            application.Methods.Add(titration);
+            return application;
+        }
+
         /// <summary>The application whose titrant (1000 ppm) is calibrated against 10 mg of a 1000 ppm standard.</summary>
         public static ToutatisApplication CreateTitrantCalibrationApplication()
         {
