@@ -100,10 +100,10 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                     LegacyArguments.DataModified = true;
                     if (SmartProbe.IsLegacyAdapter)
                     {
-                        if (LegacyArguments.ParameterId == ParameterId.BuretteAdjust)
-                            OnNavigationRequested(NavigationMode.Forward, NavigationProfile.BuretteAdjustAfterManual);
+                        if (LegacyArguments.ParameterId == ParameterId.pH)
+                            OnNavigationRequested(NavigationMode.Continue, NavigationProfile.BuretteAdjustAfterManual);
                         else
-                            OnNavigationRequested(NavigationMode.Forward, NavigationProfile.CarouselAdjustAfterManual);
+                            OnNavigationRequested(NavigationMode.Continue, NavigationProfile.CarouselAdjustAfterManual);
                     }
                     else
                     {

@@ -50,7 +50,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
 
                         if (SmartProbe.IsLegacyAdapter)
                         {
-                            OnNavigationRequested(NavigationMode.Forward, NavigationProfile.LegacyAdapterToProbeSetting);
+                            OnNavigationRequested(NavigationMode.Continue, NavigationProfile.LegacyAdapterToProbeSetting);
                         }
                         else
                         {

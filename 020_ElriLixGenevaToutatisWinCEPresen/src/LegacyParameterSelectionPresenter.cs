@@ -78,7 +78,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                         {
                             this.LegacyArguments.SetDefaultValues( LegacyArguments.ParameterId );
 
-                            this.OnNavigationRequested( NavigationMode.Replace,
+                            this.OnNavigationRequested( NavigationMode.Continue,
                                 NavigationProfile.RefreshApplicationModeSelection );
                         }
                         else

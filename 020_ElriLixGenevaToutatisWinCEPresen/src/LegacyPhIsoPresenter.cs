@@ -98,7 +98,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                     LegacyArguments.PhIso = View.Value;
                     LegacyArguments.DataModified = true;
 
-                    OnNavigationRequested(NavigationMode.Forward, NavigationProfile.TestRunning);
+                    OnNavigationRequested(SmartProbe.IsLegacyAdapter ? NavigationMode.Continue : NavigationMode.Forward, NavigationProfile.TestRunning);
 					break;
 
 				default:

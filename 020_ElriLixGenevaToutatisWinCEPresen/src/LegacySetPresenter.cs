@@ -79,7 +79,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                 {
                     _smartProbe.SaveLegacyParameters(_legacyArguments.Name, _legacyArguments.ManualTemperature, _legacyArguments.PhIso);
                 }
-                else if (_legacyArguments.ParameterId == ParameterId.T50Plus || _legacyArguments.ParameterId == ParameterId.LDO)
+                else if (_legacyArguments.ParameterId == ParameterId.ORP || _legacyArguments.ParameterId == ParameterId.ISE)
                 {
                     _smartProbe.SaveLegacyParameters(_legacyArguments.Name, _legacyArguments.ManualTemperature);
                 }

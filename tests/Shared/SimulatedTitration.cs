@@ -36,17 +36,23 @@ namespace SharedTests
             return probes;
         });
 
+        /// <summary>A probe connector of its own (the program's, <see cref="Probes"/>, is one a process), detecting nothing yet.</summary>
+        public static ISmartProbeConnector NewConnector()
+        {
+            return (ISmartProbeConnector)Activator.CreateInstance(typeof(CommonServicesProvider).Assembly.GetType("ElriLix.Geneva.Common.Services.ElectrodeConnectionManager", true),
+                BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, new object[] { new NullLogger() }, null);
+        }
+
         /// <summary>
-        /// A probe connector of its own (the program's, <see cref="Probes"/>, is one a process) holding the one simulated probe that
-        /// the given simulation file presents (header line, then value;temperature lines), detected on COM5; the curves are written back after.
+        /// The given connector (or a new one) with the one simulated probe that the given simulation file presents (header line, then
+        /// value;temperature lines), detected on COM5; the curves are written back after.
         /// </summary>
-        public static ISmartProbeConnector DetectAlone(string file)
+        public static ISmartProbeConnector DetectAlone(string file, ISmartProbeConnector connector = null)
         {
             var folder = NewFolder();
             for (int channel = 1; channel <= 20; channel++)
                 File.WriteAllText(Path.Combine(folder, "CH" + channel + "_1.csv"), file);
-            var connector = (ISmartProbeConnector)Activator.CreateInstance(typeof(CommonServicesProvider).Assembly.GetType("ElriLix.Geneva.Common.Services.ElectrodeConnectionManager", true),
-                BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, new object[] { new NullLogger() }, null);
+            connector = connector ?? NewConnector();
             connector.StartElectrodeDetection(new[] { "COM5" });
             for (int i = 0; i < 300 && !connector.Any(); i++)
                 Thread.Sleep(100);

@@ -113,10 +113,20 @@ namespace ElriLix.Geneva.Modbus
 		}
 
 		/// <summary>
+		/// Device id of the probe's serial number (262: the legacy probe adapter); the field after the four limits, 111
+		/// when absent or unreadable.
+		/// </summary>
+		public ushort DeviceId
+		{
+			get;
+			set;
+		}
+
+		/// <summary>
 		/// Field order is parameter id, probe name, the values specific to that parameter, then up
 		/// to four optional limits: measurement under, measurement over, temperature under,
-		/// temperature over. Example: "Conductivity;P1;0.475" gives cell constant
-		/// 0.475 and all four limits infinite.
+		/// temperature over, then the optional device id. Example: "Conductivity;P1;0.475" gives cell constant
+		/// 0.475, all four limits infinite and device id 111.
 		/// </summary>
 		public static SimulatedDataHeader Parse(string line)
 		{
@@ -206,6 +216,11 @@ namespace ElriLix.Geneva.Modbus
 				simulatedDataHeader.ParameterId = ParameterId.Temp;
 				simulatedDataHeader.ProbeName = values[++valuesIndex];
 			}
+			else if (parameterId == ParameterId.Generic.ToString().ToLower())
+			{
+				simulatedDataHeader.ParameterId = ParameterId.Generic;
+				simulatedDataHeader.ProbeName = values[++valuesIndex];
+			}
 			else if (parameterId == ParameterId.PtPt.ToString().ToLower())
 			{
 				simulatedDataHeader.ParameterId = ParameterId.PtPt;
@@ -272,6 +287,9 @@ namespace ElriLix.Geneva.Modbus
 			{
 				simulatedDataHeader.TemperatureOverRange = Double.PositiveInfinity;
 			}
+
+			ushort deviceId;
+			simulatedDataHeader.DeviceId = (values.Length > ++valuesIndex) && ushort.TryParse(values[valuesIndex], NumberStyles.Integer, CultureInfo.InvariantCulture, out deviceId) ? deviceId : (ushort)111;
 
 			return simulatedDataHeader;
 		}

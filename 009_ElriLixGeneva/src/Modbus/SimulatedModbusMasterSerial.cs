@@ -46,6 +46,8 @@ namespace ElriLix.Geneva.Modbus
 
 		private static int _channelIndex;
 
+		private string _writtenFilesPath; // the channel's first simulation file: the files the instrument writes to the probe are kept beside it, <file>.<file number>
+
 		#endregion
 
 		#region Constructors and Destructors
@@ -68,14 +70,14 @@ namespace ElriLix.Geneva.Modbus
 
 			var returnValue = new SimulatedModbusMasterSerial { _packOfSimulationData = new List<SimulatedData>() };
 
-			foreach (var simulatedData in
-				from file in simulationFiles
-				select SimulationFile.GetSimulatedData(file)
-				into simulatedData
-				where simulatedData != null
-				select simulatedData)
+			foreach (var file in simulationFiles)
 			{
-				returnValue._packOfSimulationData.Add(simulatedData);
+				var simulatedData = SimulationFile.GetSimulatedData(file);
+				if (simulatedData != null)
+				{
+					returnValue._writtenFilesPath = returnValue._writtenFilesPath ?? file.FullName;
+					returnValue._packOfSimulationData.Add(simulatedData);
+				}
 			}
 
 			return returnValue._packOfSimulationData.Count == 0 ? null : returnValue;
@@ -181,7 +183,7 @@ namespace ElriLix.Geneva.Modbus
 				this._registers.Add(9956, (0 << 8) + 3);
 				this._registers.Add(9957, (0 << 8) + 123);
 				this._registers.Add(9992, (0 << 8) + 0x8d);
-				this._registers.Add(9993, (0 << 8) + 111);
+				this._registers.Add(9993, this._packOfSimulationData[0].Header.DeviceId);
 				this._registers.Add(9994, (0 << 8) + 1);
 				this._registers.Add(9996, (0 << 8) + 0);
 				// PtPt
@@ -259,6 +261,7 @@ namespace ElriLix.Geneva.Modbus
 				case ParameterId.PtPt:
 					return 13;
 				case ParameterId.ORP:
+				case ParameterId.Generic:
 					return 10;
 				case ParameterId.ISE:
 					return 10;
@@ -305,6 +308,7 @@ namespace ElriLix.Geneva.Modbus
 					forms.Add(new ProbeDefinitionForm { MaxResolution = 1, OverRange = 1500, UnderRange = -1500 }); // degrees
 					break;
 				case ParameterId.ORP:
+				case ParameterId.Generic:
 					newProbeDefinition.BoardTypes = new List<ushort> { 1, 0, 0, 0 }; // only index 0 is relevant here
 					forms.Add(new ProbeDefinitionForm { MaxResolution = 1, OverRange = 1200, UnderRange = -1200 }); // mV
 					forms.Add(new ProbeDefinitionForm { MaxResolution = 1, OverRange = 1500, UnderRange = -1500 }); // degrees
@@ -379,6 +383,7 @@ namespace ElriLix.Geneva.Modbus
 				case ParameterId.PtPt:
 					throw new NotSupportedException("no calibration possible in PtPt");
 				case ParameterId.ORP:
+				case ParameterId.Generic:
 					return null;
 				case ParameterId.ISE:
 					return null;
@@ -400,6 +405,7 @@ namespace ElriLix.Geneva.Modbus
 					pHHistory.Add(pHIntellicalCalibrationResult.CreateWithHardCodedValues());
 					return pHHistory.ToUshortArray();
 				case ParameterId.ORP:
+				case ParameterId.Generic:
 					return null;
 				case ParameterId.ISE:
 					return null;
@@ -508,6 +514,15 @@ namespace ElriLix.Geneva.Modbus
 				return null;
 			}
 
+			var written = this._writtenFilesPath + "." + fileNumber;
+			if (File.Exists(written))
+			{
+				var bytes = File.ReadAllBytes(written);
+				var records = new ushort[bytes.Length / 2];
+				Buffer.BlockCopy(bytes, 0, records, 0, bytes.Length);
+				return records;
+			}
+
 			switch (fileNumber)
 			{
 				case 21:
@@ -534,6 +549,10 @@ namespace ElriLix.Geneva.Modbus
 
 		public void WriteEntireFile(byte slaveAddress, ushort fileNumber, ushort[] records, ushort numberOfRecordsInOneRequest)
 		{
+			// the probe keeps the file (a legacy adapter its settings, a probe its calibration), also after a restart
+			var bytes = new byte[records.Length * 2];
+			Buffer.BlockCopy(records, 0, bytes, 0, bytes.Length);
+			File.WriteAllBytes(this._writtenFilesPath + "." + fileNumber, bytes);
 		}
 
 		public void WriteMultipleCoils(byte slaveAddress, ushort startAddress, bool[] values)
