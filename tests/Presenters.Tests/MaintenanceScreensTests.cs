@@ -18,7 +18,7 @@ namespace Presenters.Tests
     public class MaintenanceScreensTests
     {
         [Fact]
-        public void APtPtProbeShowsThePtPtCleaningTile()
+        public void APtPtProbeShowsTheCleaningTileWhoseStepsTakeTheKeysAndShowTheRemainingTime()
         {
             ISmartProbeConnector probes = SimulatedTitration.DetectAlone("PtPt;Simulated Pt-Pt\n250;25\n");
             try
@@ -28,24 +28,6 @@ namespace Presenters.Tests
                     program.Kernel.Rebind<ISmartProbeConnector>().ToConstant(probes);
                     program.Tap("tileMaintenance");
                     Assert.True(((Control)program.Field("tilePtPtElectrode")).Visible);
-                }
-            }
-            finally
-            {
-                probes.StopElectrodeDetection();
-            }
-        }
-
-        [Fact]
-        public void PtPtCleaningStepsTakeTheKeysAndShowTheRemainingTime()
-        {
-            ISmartProbeConnector probes = SimulatedTitration.DetectAlone("PtPt;Simulated Pt-Pt\n250;25\n");
-            try
-            {
-                using (var program = InstrumentProgram.WithApplication())
-                {
-                    program.Kernel.Rebind<ISmartProbeConnector>().ToConstant(probes);
-                    program.Tap("tileMaintenance");
                     program.Tap("tilePtPtElectrode");
                     // "Put in acid", opened from the selection's thread with its stirring choice hidden, has the keys.
                     Assert.True(InstrumentProgram.PumpUntil(() => program.Current is CleanElectrodeWaitAcidPresenter));
