@@ -100,8 +100,9 @@ namespace ElriLix.Geneva.Toutatis.Printer
             {
                 graphics.Clear(Color.White);
                 DrawAxes(graphics, yUnit, xUnit);
-                List<double> ys = active ? y.Concat(new[] { upperBound, lowerBound }).ToList() : y;
-                var scale = new Scale(x, ys, PlotArea);
+                // A bound left at double.MaxValue (MinValue) is no limit, as the application editor reads it.
+                List<double> limits = new[] { upperBound, lowerBound }.Where(bound => active && Math.Abs(Math.Abs(bound) - double.MaxValue) > 0.1).ToList();
+                var scale = new Scale(x, y.Concat(limits).ToList(), PlotArea);
                 using (var pen = new Pen(Color.Black, _curveWidth))
                 {
                     PointF previous = PointF.Empty;
@@ -121,7 +122,7 @@ namespace ElriLix.Geneva.Toutatis.Printer
                 {
                     using (var pen = new Pen(Color.Black, _axisWidth) { DashStyle = DashStyle.Dash })
                     {
-                        foreach (double bound in new[] { upperBound, lowerBound })
+                        foreach (double bound in limits)
                         {
                             float boundY = scale.ToPoint(0, bound).Y;
                             graphics.DrawLine(pen, PlotArea.Left, boundY, PlotArea.Right, boundY);

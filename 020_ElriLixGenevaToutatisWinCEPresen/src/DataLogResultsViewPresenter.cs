@@ -279,7 +279,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
 								active = _acceptanceLimits[pos].Active;
 							}
 								
-							_printer.PrintGraph(x, y, resultName, xUnit, yUnit, appFilter, dateFilter, operatorFilter, max, min, active);
+							_printer.PrintGraph(x, y, yUnit, xUnit, resultName, appFilter, dateFilter, operatorFilter, max, min, active);
 						}
 					}
 					break;

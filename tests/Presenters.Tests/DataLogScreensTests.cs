@@ -25,21 +25,7 @@ namespace Presenters.Tests
             using (var program = ViewInputTests.WithTheDatabase())
             {
                 program.SaveSampleResult("Vinegar", 4.2);
-                program.Tap("tileDataLog");
-                program.Press(Keys.F3);
-                program.Press(Keys.F3);
-                var chart = (Control)program.Field("chart");
-
-                // The chart page, once the results are read.
-                Assert.True(InstrumentProgram.PumpUntil(() =>
-                {
-                    if (!chart.Visible)
-                    {
-                        program.Press(Keys.Right);
-                    }
-
-                    return chart.Visible;
-                }));
+                var chart = ShowTheChartPage(program);
 
                 // The point, amid the value axis' range (not on the axis line of an empty range).
                 Control host = chart.Controls[0];
@@ -53,6 +39,55 @@ namespace Presenters.Tests
                     Assert.True(rows.Count > 10 && Math.Abs(rows.Average() - host.Height / 2) < host.Height / 4, rows.Count + " pixels of the point");
                 }
             }
+        }
+
+        [Fact]
+        public void TheChartPagePrintsOnTheZeroKeyUnderTheResultsNameScaledToItsValues()
+        {
+            string printer = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "PrinterOutput.txt");
+            File.Delete(printer);
+            // A measurement without acceptance limit: its result's limit as the application holds it (active, double.MinValue to MaxValue).
+            var application = new ToutatisApplication { Name = "Acidity", DataModelVersion = ToutatisApplication.CurrentDataModelVersion };
+            application.Methods.Add(new MeasurementMethod { Name = "Measure", ActiveOnSampleAnalysis = true, Result = new MeasurementResultParameters() });
+            InstrumentProgram.NewDatabase(application);
+            using (var program = new InstrumentProgram(SettingsMaintenanceJobsTests.DatabaseRepositories))
+            {
+                foreach (double pH in new[] { 4.0, 4.5, 5.0 })
+                {
+                    program.SaveSampleResult("Vinegar", pH, resultName: "Acid");
+                }
+
+                program.Kernel.Get<IResultsRepository>().Filter.ApplicationName = "Acidity";
+                ShowTheChartPage(program);
+                program.Press(Keys.D0);
+                Assert.True(InstrumentProgram.PumpUntil(() => File.Exists(printer) && File.ReadAllText(printer).Contains("BM")));
+                Assert.Contains("\u001BEAcid\u001BF", File.ReadAllText(printer));
+
+                // The middle result's cross amid the plot area (830x400, its axes 40 dots in), not on the x axis with the others.
+                using (var graph = new Bitmap("DataLogCurve.bmp"))
+                {
+                    Assert.True(Enumerable.Range(100, 200).Any(y => graph.GetPixel(425, y).ToArgb() == Color.Black.ToArgb()));
+                }
+            }
+        }
+
+        /// <summary>Opens the data log's results from the main menu and pages on to the chart page, once the results are read.</summary>
+        private static Control ShowTheChartPage(InstrumentProgram program)
+        {
+            program.Tap("tileDataLog");
+            program.Press(Keys.F3);
+            program.Press(Keys.F3);
+            var chart = (Control)program.Field("chart");
+            Assert.True(InstrumentProgram.PumpUntil(() =>
+            {
+                if (!chart.Visible)
+                {
+                    program.Press(Keys.Right);
+                }
+
+                return chart.Visible;
+            }));
+            return chart;
         }
 
         [Fact]

@@ -155,11 +155,11 @@ namespace Presenters.Tests
             }
         }
 
-        /// <summary>Saves, through the program's results repository, a sample analysis of the application Acidity that measured the given pH (in each of the replicates given).</summary>
-        public void SaveSampleResult(string sampleName, double pHValue, int replicates = 1)
+        /// <summary>Saves, through the program's results repository, a sample analysis of the application Acidity that measured the given pH (in each of the replicates given), as a result of the given name.</summary>
+        public void SaveSampleResult(string sampleName, double pHValue, int replicates = 1, string resultName = "pH")
         {
             var operations = new SampleOperationResults { Date = DateTime.Now, ElectrodeName = "PHC" };
-            operations.Add(new MeasurementResult("pH", new pH(pHValue, Resolution.TwoDecimals), new Celsius(25), new Duration(10, DurationUnit.s)));
+            operations.Add(new MeasurementResult(resultName, new pH(pHValue, Resolution.TwoDecimals), new Celsius(25), new Duration(10, DurationUnit.s)));
             var sample = new SampleAnalysisResults { Solution = new Sample(sampleName, new Amount(1.5, AmountUnit.mL, Resolution.TwoDecimals)) };
             sample.Add(operations);
             var result = new ToutatisResult { Type = ResultType.SampleAnalysis, Date = DateTime.Now, User = new User("Alice"), ApplicationName = "Acidity", ApplicationId = 1 };

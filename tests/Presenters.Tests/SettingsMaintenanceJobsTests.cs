@@ -187,7 +187,7 @@ namespace Presenters.Tests
         }
 
         /// <summary>The applications and results of the database, as Program binds them on the device.</summary>
-        private static void DatabaseRepositories(IKernel kernel)
+        internal static void DatabaseRepositories(IKernel kernel)
         {
             kernel.Rebind<IApplicationsRepository>().To<ApplicationsCacheAccess>().InSingletonScope()
                 .WithConstructorArgument("repository", kernel.Get<ApplicationsSqlDataAccess>());
