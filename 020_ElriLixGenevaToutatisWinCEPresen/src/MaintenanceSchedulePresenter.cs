@@ -1,7 +1,9 @@
 using System;
 using System.Globalization;
+using System.Linq;
 using ElriLix.Geneva.Common.Data;
 using ElriLix.Geneva.Common.Services;
+using ElriLix.Geneva.Toutatis.Printer;
 using ElriLix.Geneva.Toutatis.WinCE.Business.Processes;
 using ElriLix.Geneva.Toutatis.WinCE.Data;
 using ElriLix.Geneva.Toutatis.WinCE.Views;
@@ -234,13 +236,28 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                     base.ProcessButtonSelected(buttonState);
                     break;
 
-                case ButtonState.PrintReport:
+                case ButtonState.Print:
+                    PrintMaintenanceSchedule();
                     break;
 
                 default:
                     base.ProcessButtonSelected(buttonState);
                     break;
             }
+        }
+
+        /// <summary>Prints the days left before the next maintenance and the first syringe and pump replacements shown (the summary hands its print key here too).</summary>
+        private void PrintMaintenanceSchedule()
+        {
+            MaintenanceTask syringe = MaintenanceTaskEditorContext.MaintenanceTasks.FirstOrDefault(task => task.Type == MaintenanceTaskType.ReplaceSyringe);
+            MaintenanceTask pump = MaintenanceTaskEditorContext.MaintenanceTasks.FirstOrDefault(task => task.Type == MaintenanceTaskType.ReplaceCassette);
+            var periodicity = new MaintenancePeriodicity
+            {
+                NextMaintenance = MaintenanceSchedule.CurrentMaintenanceSchedule.MaintenanceService.Periodicity.DaysRemaining(),
+                ReplaceSyringe = syringe == null ? 0 : syringe.Periodicity.DaysRemaining(),
+                ReplacePump = pump == null ? 0 : pump.Periodicity.DaysRemaining()
+            };
+            Instrument.Printer.PrintMaintenanceSchedule(periodicity);
         }
 
         #endregion

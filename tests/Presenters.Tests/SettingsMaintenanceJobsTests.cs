@@ -175,6 +175,25 @@ namespace Presenters.Tests
             }
         }
 
+        [Fact]
+        public void MaintenanceScheduleAndSummaryPrintOnThePrintKey()
+        {
+            string printer = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "PrinterOutput.txt");
+            using (var program = new InstrumentProgram())
+            {
+                program.Kernel.Get<IMaintenanceScheduleProvider>().Load();
+                program.Tap("tileMaintenance");
+                foreach (string tile in new[] { "tileMaintenanceSchedule", "tileMaintenanceSummary" })
+                {
+                    File.Delete(printer);
+                    program.Tap(tile);
+                    program.Press(Keys.F2);
+                    Assert.True(InstrumentProgram.PumpUntil(() => File.Exists(printer) && File.ReadAllText(printer).Contains("NextMaintenance")), tile);
+                    program.Press(Keys.F1);
+                }
+            }
+        }
+
         private static void NewDatabase()
         {
             string database = Path.Combine(PathParameters.ToutatisDatabaseFolder, PathParameters.ToutatisDatabaseFileName);
