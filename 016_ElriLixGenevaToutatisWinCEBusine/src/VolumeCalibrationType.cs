@@ -11,6 +11,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
         Sample,
         Titrant1,
         Titrant2,
-        EndPoint
+        /// <summary>Same as None: the titration worker weighs a weighed sample or standard after the titration of a sample analysis or titrant calibration.</summary>
+        EndPoint = None
     }
 }

@@ -66,7 +66,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                 case AnalysisState.TitrantCalibrationStart:
                     return NavigationProfile.TitrantCalibrationStart;
 
-                case AnalysisState.SampleFilling:
+                case AnalysisState.CalibrationFilling:
                     return NavigationProfile.CalibrationWeight;
 
                 case AnalysisState.TitrantCalibrationReject:

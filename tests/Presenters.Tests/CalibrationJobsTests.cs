@@ -70,6 +70,8 @@ namespace Presenters.Tests
                 WaitFor<TitrantCalibrationStartPresenter>(program);
                 program.Tap("tileStart");
                 program.Press(Keys.F3);
+                WaitFor<TitrantCalibrationWeightInputPresenter>(program);
+                program.Press(Keys.F3);
                 WaitFor<RunApplicationResultPresenter>(program);
                 program.Press(keep ? Keys.F3 : Keys.F1);
                 if (!keep)

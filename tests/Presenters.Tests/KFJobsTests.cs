@@ -53,6 +53,8 @@ namespace Presenters.Tests
                     program.Press(Keys.F3);
                     CalibrationJobsTests.WaitFor<RunSampleInjectionPresenter>(program);
                     program.Press(Keys.F3);
+                    CalibrationJobsTests.WaitFor<RunSampleWeightInputPresenter>(program);
+                    program.Press(Keys.F3);
                     CalibrationJobsTests.WaitFor<RunApplicationResultPresenter>(program);
                     program.Press(Keys.F3);
                     CalibrationJobsTests.WaitFor<RunContinuePresenter>(program);

@@ -1,12 +1,14 @@
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
+using ElriLix.Geneva.Common.Data;
 using ElriLix.Geneva.Common.Services;
 using ElriLix.Geneva.Network.Services;
 using ElriLix.Geneva.Toutatis.WinCE.Business.Processes;
 using ElriLix.Geneva.Toutatis.WinCE.Data;
 using ElriLix.Geneva.Toutatis.WinCE.Data.PCCommunication;
 using ElriLix.Geneva.Toutatis.WinCE.Presenters;
+using ElriLix.Geneva.Toutatis.WinCE.Views;
 using ElriLix.Geneva.WinCE.Tools;
 using Ninject;
 using SharedTests;
@@ -68,6 +70,26 @@ namespace Presenters.Tests
         }
 
         [Fact]
+        public void WeighedSampleIsWeighedAfterItsTitration()
+        {
+            var application = Application();
+            application.Sample.Amount = new Amount(1, AmountUnit.g, Resolution.TwoDecimals);
+            using (var program = StartWith(application))
+            {
+                program.Tap("tileApplication0");
+                RunToItsResult(program, () =>
+                {
+                    CalibrationJobsTests.WaitFor<RunSampleWeightInputPresenter>(program);
+                    ((INumericalInputView)program.View).Value = 1.5;
+                    program.Press(Keys.F3);
+                });
+                var results = program.Kernel.Get<IResultsRepository>();
+                results.Filter = new FilterInformation { ResultType = ResultType.SampleAnalysis, ApplicationName = "Acidity", DateFilterType = DateFilterType.Today };
+                Assert.Equal(1.5, results.GetToutatisResultsAccordingFilter(true).Single().AnalysisResults.Final.Solution.Amount.Value);
+            }
+        }
+
+        [Fact]
         public void RunMethodFromAPcClientStartsTheAnalysis()
         {
             using (var program = StartWith(Application()))
@@ -120,11 +142,16 @@ namespace Presenters.Tests
             return program;
         }
 
-        /// <summary>Starts the analysis from the run start screen (right soft key), then leaves its result (Home) and waits for its thread's end (one run at a time).</summary>
-        private static void RunToItsResult(InstrumentProgram program)
+        /// <summary>Starts the analysis from the run start screen (right soft key), answers the screens before its result (if given), then leaves its result (Home) and waits for its thread's end (one run at a time).</summary>
+        private static void RunToItsResult(InstrumentProgram program, System.Action beforeResult = null)
         {
             CalibrationJobsTests.WaitFor<RunStartPresenter>(program);
             program.Press(Keys.F3);
+            if (beforeResult != null)
+            {
+                beforeResult();
+            }
+
             CalibrationJobsTests.WaitFor<RunApplicationResultPresenter>(program);
             var sequencer = program.Kernel.Get<RunContext>().AnalysisSequencer;
             program.Press(Keys.F3);
