@@ -53,7 +53,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
 					Name = ApplicationEdit_PreferredName,
                     Description = ApplicationEdit_PreferredNameHelp,
                     Modifier = expertMode
-						? new StringPropertyModifier(() => selection.PreferredName.ToString(DisplayCulture),
+						? new StringPropertyModifier(() => selection.PreferredName,
 							preferredName => { selection.PreferredName = preferredName; })
 						: new StringPropertyModifier(() => selection.PreferredName)
 				});

@@ -118,6 +118,21 @@ namespace Presenters.Tests
             Assert.Equal(12, saved.Methods.OfType<AgitationMethod>().Single().Time.Value);
         }
 
+        [Fact]
+        public void ExpertEditorOpensAnApplicationWhoseElectrodeHasNoPreferredName()
+        {
+            using (var program = RunJobsTests.StartWith(SharedTests.SimulatedTitration.CreateTitrationApplication()))
+            {
+                program.Kernel.Get<ISystemSettingsProvider>().CurrentSettings.OptionsExpertMode = true;
+                program.Press(Keys.F3);
+                program.Tap("tileSettings");
+                program.Tap("tileApplications");
+                ((IListBoxSelectionView)program.View).ChoiceSelected = 0;
+                program.Press(Keys.F3);
+                Assert.IsType<ApplicationEditorPresenter>(program.Current);
+            }
+        }
+
         private static bool IsStirringDuration(EditableProperty property)
         {
             return property.Modifier is DoublePropertyModifier && !property.Modifier.IsReadOnly && property.Modifier.TextValue == "5";
