@@ -294,7 +294,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
                                                                                                             _stirrer, CalibrationData.StirrerSpeed, RemoteDebugger, ViewNavigator);
                         if ((RunContext.MeasureProvider != null) && (RunContext.MeasureProvider.ElectrodeHasBeenDisconnected))
                         {
-                            errorMessage = Properties.Resources.RequiredElectrodeIsNotConnected;
+                            errorMessage = ElectrodeResolver.NotConnectedMessage(Properties.Resources.RequiredElectrodeIsNotConnected, _probeConnector, RunContext.MeasureProvider.Name);
                             processState = ProcessState.ShowErrorThenExit;
                         }
                         else
@@ -319,7 +319,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
                                         break;
                                     case OperationEnd.Failure:
                                         errorMessage = RunContext.MeasureProvider != null && RunContext.MeasureProvider.ElectrodeHasBeenDisconnected
-                                                           ? Properties.Resources.RequiredElectrodeIsNotConnected
+                                                           ? ElectrodeResolver.NotConnectedMessage(Properties.Resources.RequiredElectrodeIsNotConnected, _probeConnector, RunContext.MeasureProvider.Name)
                                                            : Properties.Resources.SystemFailure;
                                         processState = ProcessState.ShowErrorThenExit;
                                         break;
@@ -344,7 +344,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
 
                         if ((RunContext.MeasureProvider != null) && (RunContext.MeasureProvider.ElectrodeHasBeenDisconnected))
                         {
-                            errorMessage = Properties.Resources.RequiredElectrodeIsNotConnected;
+                            errorMessage = ElectrodeResolver.NotConnectedMessage(Properties.Resources.RequiredElectrodeIsNotConnected, _probeConnector, RunContext.MeasureProvider.Name);
                             processState = ProcessState.ShowErrorThenExit;
                         }
                         else
@@ -360,7 +360,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
                                     break;
                                 case OperationEnd.Failure:
                                     errorMessage = RunContext.MeasureProvider != null && RunContext.MeasureProvider.ElectrodeHasBeenDisconnected
-                                                       ? Properties.Resources.RequiredElectrodeIsNotConnected
+                                                       ? ElectrodeResolver.NotConnectedMessage(Properties.Resources.RequiredElectrodeIsNotConnected, _probeConnector, RunContext.MeasureProvider.Name)
                                                        : Properties.Resources.SystemFailure;
                                     processState = ProcessState.ShowErrorThenExit;
                                     break;

@@ -7,6 +7,7 @@ using System.Linq;
 using ElriLix.Geneva.Common.Data;
 using ElriLix.Geneva.Common.Services;
 using ElriLix.Geneva.Toutatis.WinCE.Data;
+using ElriLix.Geneva.WinCE.Tools;
 
 namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
 {
@@ -167,6 +168,16 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
         }
 
         internal static IEnumerable<ElectrodeSelectionParameters> MissingElectrodes { get { return _missingElectrodes; } }
+
+        /// <summary>
+        /// The message that electrodes needed are not connected (RequiredElectrodeIsNotConnected, RequiredElectrodesAreNotConnected),
+        /// with the electrodes needed ({0}, the missing ones when none are given) and the probes connected ({1}).
+        /// </summary>
+        internal static string NotConnectedMessage(string message, IEnumerable<ISmartProbe> connectedProbes, params string[] electrodes)
+        {
+            var needed = electrodes.Length > 0 ? electrodes : _missingElectrodes.Select(electrode => electrode.MeasurementType.ToString());
+            return string.Format(CultureInfo.CurrentCulture, message, needed.ToCsvText(), connectedProbes.Select(probe => probe.Name).ToCsvText());
+        }
 
         internal static bool CheckPtPtTitrantCalibrationMeasureRequirements(ToutatisApplication applicationFirst, ToutatisApplication applicationSecond)
         {

@@ -606,8 +606,8 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
         {
             var areMissing = ElectrodeResolver.MissingElectrodes.Count() > 1;
             var builder = new StringBuilder();
-            builder.AppendLine(
-                areMissing ? Resources.RequiredElectrodesAreNotConnected : Resources.RequiredElectrodeIsNotConnected);
+            builder.AppendLine(ElectrodeResolver.NotConnectedMessage(
+                areMissing ? Resources.RequiredElectrodesAreNotConnected : Resources.RequiredElectrodeIsNotConnected, _probeConnector));
             builder.AppendLine(string.Format(CultureInfo.CurrentCulture, Resources.ApplicationHeader, RunContext.Application.Name));
             foreach (var probeSpec in ElectrodeResolver.MissingElectrodes)
             {

@@ -399,7 +399,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
                         var specializedOperationWorker = OperationWorkerFactory.CreateSpecializedOperationWorker(UserSelectedCalibrableTitrant.Key.CalibrationMethod, UserSelectedCalibrableTitrant.Value.Electrodes);
                         if (this.RunContext.MeasureProvider != null && this.RunContext.MeasureProvider.ElectrodeHasBeenDisconnected)
                         {
-                            errorMessage = Resources.RequiredElectrodeIsNotConnected;
+                            errorMessage = ElectrodeResolver.NotConnectedMessage(Resources.RequiredElectrodeIsNotConnected, _probeConnector, RunContext.MeasureProvider.Name);
                             currentState = ProcessState.ShowErrorThenExit;
                         }
                         else
@@ -526,10 +526,10 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
             this.RunContext.Solution = null;
         }
 
-        private static string GetMissingElectrodeMessage(string titrantName)
+        private string GetMissingElectrodeMessage(string titrantName)
         {
             var messageBuilder = new StringBuilder();
-            messageBuilder.AppendLine(Resources.RequiredElectrodeIsNotConnected);
+            messageBuilder.AppendLine(ElectrodeResolver.NotConnectedMessage(Resources.RequiredElectrodeIsNotConnected, _probeConnector));
             messageBuilder.AppendLine(String.Format(CultureInfo.CurrentCulture, Resources.TitrantHeader, titrantName));
 
             foreach (ElectrodeSelectionParameters missingElectrodeName in ElectrodeResolver.MissingElectrodes)

@@ -90,6 +90,21 @@ namespace Presenters.Tests
         }
 
         [Fact]
+        public void AnalysisWhoseElectrodeIsNotConnectedNamesIt()
+        {
+            var application = Application();
+            application.Electrodes[0].Selection.MeasurementType = MeasureId.Current;
+            using (var program = StartWith(application))
+            {
+                program.Tap("tileApplication0");
+                CalibrationJobsTests.WaitFor<ErrorPresenter>(program);
+                string message = program.Kernel.Get<RunContext>().ErrorMessage;
+                Assert.StartsWith("Electrode Current needed", message);
+                Assert.DoesNotContain("{", message);
+            }
+        }
+
+        [Fact]
         public void RunMethodFromAPcClientStartsTheAnalysis()
         {
             using (var program = StartWith(Application()))
