@@ -97,6 +97,23 @@ namespace Presenters.Tests
         }
 
         [Fact]
+        public void TitrantCalibratedByTwoApplicationsIsCalibratedByTheOneChosen()
+        {
+            var other = SimulatedTitration.CreateTitrantCalibrationApplication();
+            other.Name = "Acidity 2";
+            other.Titrants[0].CalibrationMethod.StandardSolution.Amount.Value = 20;
+            using (var program = StartWith(SimulatedTitration.CreateTitrantCalibrationApplication(), other))
+            {
+                Choose(program, 1);
+                WaitFor<TitrantApplicationSelectionPresenter>(program);
+                ((IListBoxSelectionView)program.View).ChoiceSelected = 1;
+                program.Press(Keys.F3);
+                WaitFor<TitrantCalibrationStartPresenter>(program);
+                Assert.Equal("Acidity 2", program.Kernel.Get<RunContext>().Application.Name);
+            }
+        }
+
+        [Fact]
         public void SampleVolumeCalibrationIsSaved()
         {
             var application = SimulatedTitration.CreateTitrationApplication();
@@ -127,11 +144,11 @@ namespace Presenters.Tests
         }
 
         /// <summary>
-        /// The program on a new database holding the application, with the simulated pH probe, the burette filled.
+        /// The program on a new database holding the applications, with the simulated pH probe, the burette filled.
         /// </summary>
-        internal static InstrumentProgram StartWith(ToutatisApplication application)
+        internal static InstrumentProgram StartWith(params ToutatisApplication[] applications)
         {
-            var program = RunJobsTests.StartWith(application);
+            var program = RunJobsTests.StartWith(applications);
             if (program.View.IsBlockingMessageBoxDisplayed)
             {
                 program.Press(Keys.F3);

@@ -104,7 +104,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                 case ButtonState.Select:
                     _sequencer.UserSelectedCalibrableTitrant = _sequencer.CalibrableTitrants[View.ChoiceSelected];
 
-                    this.SetUserChoice(UserChoice.Next);
+                    this.SetUserChoice(UserChoice.Select);
                     break;
 
                 case ButtonState.Previous:
