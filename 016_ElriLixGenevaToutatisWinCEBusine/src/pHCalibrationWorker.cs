@@ -163,7 +163,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
             // Advices
             CalibrationData.StartAdvices = new List<string>
             {
-                Resources.BufferRinse,
+                string.Format(CultureInfo.CurrentCulture, Resources.BufferRinse, CalibrationData.CalibrationSolutionName),
                 string.Format(
                     CultureInfo.CurrentCulture,
                     Resources.BufferDip,
@@ -180,11 +180,11 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
             CalibrationData.BufferOrStandardInProgress = Resources.BufferInProgress;
             CalibrationData.BufferOrStandardStable = Resources.BufferStable;
             CalibrationData.BufferOrStandardUnstable = Resources.BufferUnstable;
-            CalibrationData.BufferOrStandardNotRecognized = Resources.BufferNotRecognized;
+            CalibrationData.BufferOrStandardNotRecognized = string.Format(CultureInfo.CurrentCulture, Resources.BufferNotRecognized, Resources.Buffer);
             CalibrationData.RecognizedBuffersOrStandards = Resources.RecognizedBuffers + ":";
-            CalibrationData.BufferTypeOrStandardTypeHeader = Resources.BufferType;
-            CalibrationData.BufferValueOrStandardValueHeader = Resources.BufferValue;
-            CalibrationData.ContinueWithNextBufferOrStandard = Resources.ContinueWithNextBuffer;
+            CalibrationData.BufferTypeOrStandardTypeHeader = string.Format(CultureInfo.CurrentCulture, Resources.BufferType, Resources.Buffer);
+            CalibrationData.BufferValueOrStandardValueHeader = string.Format(CultureInfo.CurrentCulture, Resources.BufferValue, Resources.Buffer);
+            CalibrationData.ContinueWithNextBufferOrStandard = string.Format(CultureInfo.CurrentCulture, Resources.ContinueWithNextBuffer, Resources.Buffer);
         }
 
         /// <summary>

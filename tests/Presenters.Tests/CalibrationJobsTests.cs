@@ -38,6 +38,8 @@ namespace Presenters.Tests
                 for (int buffer = 0; buffer < 2; buffer++)
                 {
                     WaitFor<CalibrationStartPresenter>(program);
+                    var texts = ((ElectrodeCalibrationSequencer)program.Kernel.Get<RunContext>().AnalysisSequencer).CalibrationData;
+                    Assert.DoesNotContain(texts.StartAdvices.Concat(new[] { texts.BufferOrStandardNotRecognized, texts.BufferTypeOrStandardTypeHeader, texts.BufferValueOrStandardValueHeader, texts.ContinueWithNextBufferOrStandard }), text => text.Contains("{0}"));
                     program.Tap("tileStart");
                     program.Press(Keys.F3);
                     WaitFor<CalibrationSolutionResultPresenter>(program);

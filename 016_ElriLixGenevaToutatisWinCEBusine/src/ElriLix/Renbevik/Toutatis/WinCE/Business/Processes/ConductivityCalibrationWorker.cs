@@ -81,7 +81,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes {
                 CalibrationData.CalibrationSolutionName = _calibrationParameters.FixedStandardType.GetDescription();
             }
             CalibrationData.StartAdvices = new List<string> {
-                Resources.StandardRinse,
+                string.Format(CultureInfo.CurrentCulture, Resources.StandardRinse, CalibrationData.CalibrationSolutionName),
                 string.Format(CultureInfo.CurrentCulture, Resources.StandardDip, CalibrationData.CalibrationSolutionName)
             };
             CalibrationData.BuffersType = string.Format(CultureInfo.CurrentCulture, Resources.StandardSet, CalibrationData.CalibrationSolutionSetName);
@@ -90,11 +90,11 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes {
             CalibrationData.BufferOrStandardInProgress = Resources.StandardInProgress;
             CalibrationData.BufferOrStandardStable = Resources.StandardStable;
             CalibrationData.BufferOrStandardUnstable = Resources.StandardUnstable;
-            CalibrationData.BufferOrStandardNotRecognized = Resources.StandardNotRecognized;
+            CalibrationData.BufferOrStandardNotRecognized = string.Format(CultureInfo.CurrentCulture, Resources.StandardNotRecognized, Resources.Standard);
             CalibrationData.RecognizedBuffersOrStandards = Resources.RecognizedStandards + ":";
-            CalibrationData.BufferTypeOrStandardTypeHeader = Resources.StandardType;
-            CalibrationData.BufferValueOrStandardValueHeader = Resources.StandardValue;
-            CalibrationData.ContinueWithNextBufferOrStandard = Resources.ContinueWithNextStandard;
+            CalibrationData.BufferTypeOrStandardTypeHeader = string.Format(CultureInfo.CurrentCulture, Resources.StandardType, Resources.Standard);
+            CalibrationData.BufferValueOrStandardValueHeader = string.Format(CultureInfo.CurrentCulture, Resources.StandardValue, Resources.Standard);
+            CalibrationData.ContinueWithNextBufferOrStandard = string.Format(CultureInfo.CurrentCulture, Resources.ContinueWithNextStandard, Resources.Standard);
         }
 
         internal override void SetElectrodeCalibrationDescription() {
