@@ -22,12 +22,7 @@ namespace Presenters.Tests
             application.Methods.Add(new AgitationMethod { Name = "Stir", ActiveOnSampleAnalysis = true, Time = new Duration(5, DurationUnit.s) });
             using (var program = InstrumentProgram.WithApplication(application))
             {
-                program.Press(Keys.F3);
-                program.Tap("tileSettings");
-                program.Tap("tileApplications");
-                ((IListBoxSelectionView)program.View).ChoiceSelected = 0;
-                program.Press(Keys.F3);
-                Assert.IsType<ApplicationEditorPresenter>(program.Current);
+                ScreensTests.OpenTheEditor(program);
 
                 program.Press(Keys.F2);
                 Assert.True(InstrumentProgram.PumpUntil(() => File.Exists(printer) && File.ReadAllText(printer).Contains("Stir")));

@@ -124,13 +124,19 @@ namespace Presenters.Tests
             using (var program = RunJobsTests.StartWith(SharedTests.SimulatedTitration.CreateTitrationApplication()))
             {
                 program.Kernel.Get<ISystemSettingsProvider>().CurrentSettings.OptionsExpertMode = true;
-                program.Press(Keys.F3);
-                program.Tap("tileSettings");
-                program.Tap("tileApplications");
-                ((IListBoxSelectionView)program.View).ChoiceSelected = 0;
-                program.Press(Keys.F3);
-                Assert.IsType<ApplicationEditorPresenter>(program.Current);
+                OpenTheEditor(program);
             }
+        }
+
+        /// <summary>Answers the main menu's data model message, then opens the application editor on the first application.</summary>
+        internal static void OpenTheEditor(InstrumentProgram program)
+        {
+            program.Press(Keys.F3);
+            program.Tap("tileSettings");
+            program.Tap("tileApplications");
+            ((IListBoxSelectionView)program.View).ChoiceSelected = 0;
+            program.Press(Keys.F3);
+            Assert.IsType<ApplicationEditorPresenter>(program.Current);
         }
 
         private static bool IsStirringDuration(EditableProperty property)
