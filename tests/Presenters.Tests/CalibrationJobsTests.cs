@@ -118,31 +118,57 @@ namespace Presenters.Tests
         [Fact]
         public void SampleVolumeCalibrationIsSaved()
         {
-            var application = SimulatedTitration.CreateTitrationApplication();
+            using (var program = StartWith(WithVolumeCalibration(SimulatedTitration.CreateTitrationApplication(), SolutionType.Sample)))
+            {
+                Choose(program, 2);
+                RunVolumeCalibrationToItsSavedResult(program, "Acidity");
+            }
+        }
+
+        [Fact]
+        public void TitrantVolumeCalibrationChosenFromAListOfTwoApplicationsIsSaved()
+        {
+            var sample = WithVolumeCalibration(SimulatedTitration.CreateTitrationApplication(), SolutionType.Sample);
+            sample.Name = "Sample";
+            using (var program = StartWith(sample, WithVolumeCalibration(SimulatedTitration.CreateTitrantCalibrationApplication(), SolutionType.Standard1)))
+            {
+                Choose(program, 2);
+                WaitFor<VolumeCalibrationApplicationSelectionPresenter>(program);
+                ((IListBoxSelectionView)program.View).ChoiceSelected = 1;
+                program.Press(Keys.F3);
+                RunVolumeCalibrationToItsSavedResult(program, "Acidity");
+            }
+        }
+
+        /// <summary>The application with a leveling and a volume calibration of the given solution.</summary>
+        private static ToutatisApplication WithVolumeCalibration(ToutatisApplication application, SolutionType solution)
+        {
             application.Methods.Insert(0, new LevelingMethod { Name = "Leveling", ActiveOnSampleAnalysis = true, Time = new Duration(1, DurationUnit.s) });
             application.VolumeCalibration = new VolumeCalibrationParameters
             {
-                SolutionType = SolutionType.Sample,
+                SolutionType = solution,
                 SolutionName = "Standard",
                 SolutionConcentration = new StandardConcentration(1000, StandardConcentrationUnit.ppm)
             };
-            using (var program = StartWith(application))
-            {
-                Choose(program, 2);
-                WaitFor<TitrantCalibrationStartPresenter>(program);
-                Assert.DoesNotContain("!", ((ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.Pairs)program.Field("pairsSampleStandardOrLastCalibration")).BoldText);
-                program.Tap("tileStart");
-                program.Press(Keys.F3);
-                WaitFor<RunApplicationResultPresenter>(program);
-                program.Press(Keys.F3);
-                WaitFor<TitrantCalibrationContinuePresenter>(program);
-                ((IListBoxSelectionView)program.View).ChoiceSelected = 1;
-                program.Press(Keys.F3);
-                Finish(program);
-                var results = program.Kernel.Get<IResultsRepository>();
-                results.Filter = new FilterInformation { ResultType = ResultType.VolumeCalibration, ApplicationName = "Acidity", DateFilterType = DateFilterType.Today };
-                Assert.Single(results.GetToutatisResultsAccordingFilter(true));
-            }
+            return application;
+        }
+
+        /// <summary>Runs the volume calibration from its start screen to its result, saves it and finds it in the database.</summary>
+        private static void RunVolumeCalibrationToItsSavedResult(InstrumentProgram program, string application)
+        {
+            WaitFor<TitrantCalibrationStartPresenter>(program);
+            Assert.DoesNotContain("!", ((ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary.Pairs)program.Field("pairsSampleStandardOrLastCalibration")).BoldText);
+            program.Tap("tileStart");
+            program.Press(Keys.F3);
+            WaitFor<RunApplicationResultPresenter>(program);
+            program.Press(Keys.F3);
+            WaitFor<TitrantCalibrationContinuePresenter>(program);
+            ((IListBoxSelectionView)program.View).ChoiceSelected = 1;
+            program.Press(Keys.F3);
+            Finish(program);
+            var results = program.Kernel.Get<IResultsRepository>();
+            results.Filter = new FilterInformation { ResultType = ResultType.VolumeCalibration, ApplicationName = application, DateFilterType = DateFilterType.Today };
+            Assert.Single(results.GetToutatisResultsAccordingFilter(true));
         }
 
         /// <summary>
