@@ -150,7 +150,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes.Properties {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to {0}: {1}.
+        ///   Looks up a localized string similar to Buffer.
         /// </summary>
         internal static string BufferText {
             get {
@@ -683,7 +683,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes.Properties {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to {0}: {1}.
+        ///   Looks up a localized string similar to Standard.
         /// </summary>
         internal static string StandardText {
             get {
