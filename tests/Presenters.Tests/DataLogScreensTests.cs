@@ -95,17 +95,8 @@ namespace Presenters.Tests
         {
             string printer = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "PrinterOutput.txt");
             File.Delete(printer);
-            using (var program = new InstrumentProgram(kernel => kernel.Rebind<ISmartProbeConnector>().ToConstant(SimulatedTitration.Probes.Value)))
+            using (var program = OpenTheElectrodeCalibrations())
             {
-                program.Tap("tileDataLog");
-                program.Press(Keys.F3);
-                var filter = (IDataLogFilterView)program.View;
-                for (int i = 0; i < 10 && filter.ResultType != ResultType.ElectrodeCalibration; i++)
-                {
-                    program.Press(Keys.Right);
-                }
-
-                program.Press(Keys.F3);
                 Assert.IsType<DataLogElectrodeCalibrationsPresenter>(program.Current);
 
                 // Down to the calibrations, Right to the chart of the first electrode's history, printed, Right to the next page.
@@ -120,6 +111,44 @@ namespace Presenters.Tests
                 program.Press(Keys.F1);
                 Assert.IsType<MainPresenter>(program.Current);
             }
+        }
+
+        [Fact]
+        public void TheElectrodeCalibrationExportChoosesTheElectrodeWithLeftAndRight()
+        {
+            using (var program = OpenTheElectrodeCalibrations(Keys.Down))
+            {
+                Assert.IsType<DataLogElectrodeCalibrationResultsExportPresenter>(program.Current);
+                var export = (IDataLogElectrodeCalibrationsView)program.View;
+                program.Press(Keys.Right);
+                Assert.Equal(1, export.ElectrodeSelectedIndex);
+                program.Press(Keys.Left);
+                Assert.Equal(0, export.ElectrodeSelectedIndex);
+            }
+        }
+
+        /// <summary>
+        /// Starts the program with the simulated probes and opens the electrode calibrations of the data log's choice that the
+        /// given keys select (none: View, Down: Export) from the main menu.
+        /// </summary>
+        private static InstrumentProgram OpenTheElectrodeCalibrations(params Keys[] choice)
+        {
+            var program = new InstrumentProgram(kernel => kernel.Rebind<ISmartProbeConnector>().ToConstant(SimulatedTitration.Probes.Value));
+            program.Tap("tileDataLog");
+            foreach (Keys key in choice)
+            {
+                program.Press(key);
+            }
+
+            program.Press(Keys.F3);
+            var filter = (IDataLogFilterView)program.View;
+            for (int i = 0; i < 10 && filter.ResultType != ResultType.ElectrodeCalibration; i++)
+            {
+                program.Press(Keys.Right);
+            }
+
+            program.Press(Keys.F3);
+            return program;
         }
 
         [Fact]

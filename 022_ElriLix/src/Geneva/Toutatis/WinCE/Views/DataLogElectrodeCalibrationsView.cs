@@ -355,6 +355,10 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
                             }
                             break;
 
+                        case Keys.Left:
+                        case Keys.Right:    // the electrode choice takes them
+                            break;
+
                         default:
                             base.ProcessKeyDown(key);
                             break;
