@@ -491,6 +491,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary
             uiLabel.RoundedCornerRadius = 16;
             uiLabel.TextAlignment = Renvaren.Drawing.Alignment.TopLeft;
             uiLabel.TextImageRelation = Renvaren.UIElements.TextImageRelation.ImageAboveText;
+            uiLabel.WordWrap = true;
             // 
             // uiElementPanelControl1
             // 

@@ -155,12 +155,14 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
         {
             InitializeComponent();
 
-            // The form resource places no control: the details box whole above the tiles, five a row.
-            informationBoxDetails.Bounds = new Rectangle(6, 45, 628, 60);
+            // The form resource places no control: the details box whole above the tiles, five a row; the box without margin, as
+            // MaintenanceTasksEditorView's 630x60 description box, so that a longer text (the import folder, an export result) shows its two lines.
+            informationBoxDetails.Bounds = new Rectangle(6, 45, 628, 70);
+            informationBoxDetails.MarginThickness = 0;
             Control[] tiles = { userButtonExportDatabase, userButtonImportDatabase, userButtonTraceLevel, userButtonTraces, userButtonInspectionTest, userButtonClearAnalysisCounter, userButtonExit };
             for (int tile = 0; tile < tiles.Length; tile++)
             {
-                tiles[tile].Bounds = new Rectangle(6 + ((tile % 5) * 126), 111 + ((tile / 5) * 162), 120, 156);
+                tiles[tile].Bounds = new Rectangle(6 + ((tile % 5) * 126), 121 + ((tile / 5) * 162), 120, 156);
             }
 
             ArrowKeyManager = new TilesOnlyArrowKeysManager(logger);
