@@ -847,15 +847,6 @@ namespace ElriLix.Geneva.Common.Data
                     case TitrantUnit.mgPermL:
                         return TitrantShortUnit.mgPermL;
 
-                    case TitrantUnit.molmL:
-                        return TitrantShortUnit.molmL;
-
-                    case TitrantUnit.ppm:
-                        return TitrantShortUnit.ppm;
-
-                    case TitrantUnit.percent:
-                        return TitrantShortUnit.percent;
-
                     default:
                         throw new InvalidOperationException("Unit is not those expected");
                 }

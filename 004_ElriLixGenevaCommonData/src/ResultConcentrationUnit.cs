@@ -57,24 +57,6 @@ namespace ElriLix.Geneva.Common.Data
         [EnumLocalization(EnumLocalizationType.Description, "g/kg")]
         gPerKg,
         [EnumLocalization(EnumLocalizationType.Description, "%")]
-        percent,
-        [EnumLocalization(EnumLocalizationType.Description, "mol")]
-        mole,
-        [EnumLocalization(EnumLocalizationType.Description, "mmol")]
-        mmole,
-        [EnumLocalization(EnumLocalizationType.Description, "mol/g")]
-        mol_g,
-        [EnumLocalization(EnumLocalizationType.Description, "mmol/g")]
-        mmol_g,
-        [EnumLocalization(EnumLocalizationType.Description, "µg/kg")]
-        ug_kg,
-        [EnumLocalization(EnumLocalizationType.Description, "ng/L")]
-        ng_l,
-        [EnumLocalization(EnumLocalizationType.Description, "ng/kg")]
-        ng_kg,
-        [EnumLocalization(EnumLocalizationType.Description, "ppb")]
-        ppb_m,
-        [EnumLocalization(EnumLocalizationType.Description, "ppm")]
-        TInPPM
+        percent
     }
 }

@@ -31,24 +31,6 @@ namespace ElriLix.Geneva.Common.Data
         [EnumLocalization(EnumLocalizationType.Description, "mg/L")]
         mgPerL,
         [EnumLocalization(EnumLocalizationType.Description, "mg/mL")]
-        mgPermL,
-        [EnumLocalization(EnumLocalizationType.Description, "ppm")]
-        ppm,
-        [EnumLocalization(EnumLocalizationType.Description, "%")]
-        Procm,
-        [EnumLocalization(EnumLocalizationType.Description, "%")]
-        percentStd_cm3,
-        [EnumLocalization(EnumLocalizationType.Description, "mmol/mL")]
-        mmolmL,
-        [EnumLocalization(EnumLocalizationType.Description, "%")]
-        ProcStd_cm3,
-        [EnumLocalization(EnumLocalizationType.Description, "mol/cm3")]
-        molT_cm3,
-        [EnumLocalization(EnumLocalizationType.Description, "mol/cm3")]
-        mol_cm3,
-        [EnumLocalization(EnumLocalizationType.Description, "mol/dm3")]
-        molT_dm3,
-        [EnumLocalization(EnumLocalizationType.Description, "%")]
-        ProcV
+        mgPermL
     }
 }

@@ -13,12 +13,6 @@ namespace ElriLix.Geneva.Common.Data
         [EnumLocalization(EnumLocalizationType.Description, "N")]
         N,
         [EnumLocalization(EnumLocalizationType.Description, "mg/mL")]
-        mgPermL,
-        [EnumLocalization(EnumLocalizationType.Description, "mol/mL")]
-        molmL,
-        [EnumLocalization(EnumLocalizationType.Description, "ppm")]
-        ppm,
-        [EnumLocalization(EnumLocalizationType.Description, "%")]
-        percent
+        mgPermL
     }
 }

@@ -115,10 +115,10 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
                 var sampleAmount = sample.Amount.Value;
                 switch (sample.Amount.Unit)
                 {
-                    case AmountUnit.g:
+                    case AmountUnit.uL:
                         sampleAmount *= 0.001;
                         break;
-                    case AmountUnit.mL:
+                    case AmountUnit.mg:
                         sampleAmount *= 0.001;
                         break;
                 }
@@ -197,19 +197,19 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
                                     var sampleMolarWeight = (method.Detection is KFDetectionParameters) ? WaterMolarWeight : result.MolarWeight;
                                     switch (titrantConcentration.Unit)
                                     {
-                                        case TitrantUnit.mgPermL:
+                                        case TitrantUnit.mmolPerL:
                                             titrantMolarWeight = result.DirectExchangedElectrons.Titrant * 0.001;
                                             break;
                                         case TitrantUnit.molPerL:
                                             titrantMolarWeight = result.DirectExchangedElectrons.Titrant;
                                             break;
-                                        case TitrantUnit.molmL:
+                                        case TitrantUnit.meqPerL:
                                             titrantMolarWeight = 0.001;
                                             break;
-                                        case TitrantUnit.ppm:
+                                        case TitrantUnit.eqPerL:
                                             titrantMolarWeight = 1.0;
                                             break;
-                                        case TitrantUnit.percent:
+                                        case TitrantUnit.mgPermL:
                                             titrantMolarWeight = 1.0 / sampleMolarWeight;
                                             break;
                                         default:
@@ -220,14 +220,14 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
 
                                     switch (outputUnit)
                                     {
-                                        case ResultConcentrationUnit.mmol:
+                                        case ResultConcentrationUnit.meqPerL:
                                             titrantMolarWeight *= 1000.0;
                                             goto case ResultConcentrationUnit.mL;
-                                        case ResultConcentrationUnit.mole:
+                                        case ResultConcentrationUnit.mol:
                                             mulByVolume = false;
                                             titrantMolarWeight *= 0.001 / result.DirectExchangedElectrons.Sample;
                                             goto case ResultConcentrationUnit.mL;
-                                        case ResultConcentrationUnit.mmole:
+                                        case ResultConcentrationUnit.mmol:
                                             mulByVolume = false;
                                             titrantMolarWeight /= result.DirectExchangedElectrons.Sample;
                                             goto case ResultConcentrationUnit.mL;
@@ -249,36 +249,36 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
                                         case ResultConcentrationUnit.mmolPerL:
                                             titrantMolarWeight *= 1000.0 / result.DirectExchangedElectrons.Sample;
                                             goto case ResultConcentrationUnit.mL;
-                                        case ResultConcentrationUnit.mgPerL:
-                                        case ResultConcentrationUnit.TInPPM:
+                                        case ResultConcentrationUnit.gPerL:
+                                        case ResultConcentrationUnit.mgPermL:
                                             titrantMolarWeight *= sampleMolarWeight / result.DirectExchangedElectrons.Sample;
                                             goto case ResultConcentrationUnit.mL;
-                                        case ResultConcentrationUnit.ng_l:
+                                        case ResultConcentrationUnit.ugPerL:
                                             titrantMolarWeight *= 1000000.0 * sampleMolarWeight / result.DirectExchangedElectrons.Sample;
                                             goto case ResultConcentrationUnit.mL;
-                                        case ResultConcentrationUnit.ugPerL:
-                                        case ResultConcentrationUnit.ppb:
+                                        case ResultConcentrationUnit.mgPerL:
+                                        case ResultConcentrationUnit.ugPermL:
                                             titrantMolarWeight *= sampleMolarWeight * 1000.0 / result.DirectExchangedElectrons.Sample;
                                             goto case ResultConcentrationUnit.mL;
-                                        case ResultConcentrationUnit.mmolPerKg:
+                                        case ResultConcentrationUnit.meqPerKg:
                                             titrantMolarWeight *= 1000.0;
                                             goto case ResultConcentrationUnit.mL;
-                                        case ResultConcentrationUnit.mol_g:
+                                        case ResultConcentrationUnit.molPerKg:
                                             titrantMolarWeight /= result.DirectExchangedElectrons.Sample;
                                             goto case ResultConcentrationUnit.mL;
-                                        case ResultConcentrationUnit.mmol_g:
+                                        case ResultConcentrationUnit.mmolPerKg:
                                             titrantMolarWeight *= 1000.0 / result.DirectExchangedElectrons.Sample;
-                                            goto case ResultConcentrationUnit.mL;
-                                        case ResultConcentrationUnit.ug_kg:
-                                        case ResultConcentrationUnit.ugPerG:
-                                        case ResultConcentrationUnit.ppb_m:
-                                            titrantMolarWeight *= sampleMolarWeight * 1000.0 / result.DirectExchangedElectrons.Sample;
-                                            goto case ResultConcentrationUnit.mL;
-                                        case ResultConcentrationUnit.ng_kg:
-                                            titrantMolarWeight *= 1000000.0 * sampleMolarWeight / result.DirectExchangedElectrons.Sample;
                                             goto case ResultConcentrationUnit.mL;
                                         case ResultConcentrationUnit.mgPerKg:
                                         case ResultConcentrationUnit.ppm:
+                                        case ResultConcentrationUnit.ugPerG:
+                                            titrantMolarWeight *= sampleMolarWeight * 1000.0 / result.DirectExchangedElectrons.Sample;
+                                            goto case ResultConcentrationUnit.mL;
+                                        case ResultConcentrationUnit.ppb:
+                                            titrantMolarWeight *= 1000000.0 * sampleMolarWeight / result.DirectExchangedElectrons.Sample;
+                                            goto case ResultConcentrationUnit.mL;
+                                        case ResultConcentrationUnit.mgPerG:
+                                        case ResultConcentrationUnit.gPerKg:
                                             titrantMolarWeight *= sampleMolarWeight / result.DirectExchangedElectrons.Sample;
                                             goto case ResultConcentrationUnit.mL;
                                         case ResultConcentrationUnit.percent:
@@ -289,8 +289,8 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
 
                                         case ResultConcentrationUnit.mL:
                                         case ResultConcentrationUnit.uL:
-                                        case ResultConcentrationUnit.mol:
-                                        case ResultConcentrationUnit.molPerKg:
+                                        case ResultConcentrationUnit.eqPerL:
+                                        case ResultConcentrationUnit.eqPerKg:
                                             value = volume.TomL() * titrantConcentration.Value;
                                             if (mulByVolume)
                                             {
@@ -330,19 +330,19 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
 
                                     switch (excessConcentration.Unit)
                                     {
-                                        case TitrantUnit.mgPermL:
+                                        case TitrantUnit.mmolPerL:
                                             titrantMolarWeight = excessMolarWeight * 0.001;
                                             break;
                                         case TitrantUnit.molPerL:
                                             titrantMolarWeight = excessMolarWeight;
                                             break;
-                                        case TitrantUnit.molmL:
+                                        case TitrantUnit.meqPerL:
                                             titrantMolarWeight = 0.001;
                                             break;
-                                        case TitrantUnit.ppm:
+                                        case TitrantUnit.eqPerL:
                                             titrantMolarWeight = 1.0;
                                             break;
-                                        case TitrantUnit.percent:
+                                        case TitrantUnit.mgPermL:
                                             throw new InvalidOperationException("Excess titrant unit 'mg/mL' is forbidden in back titrations");
                                         default:
                                             throw new ArgumentOutOfRangeException();
@@ -351,19 +351,19 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
 
                                     switch (titrantConcentration.Unit)
                                     {
-                                        case TitrantUnit.mgPermL:
+                                        case TitrantUnit.mmolPerL:
                                             titrantMolarWeight = excessTitrantMolarWeight * 0.001;
                                             break;
                                         case TitrantUnit.molPerL:
                                             titrantMolarWeight = excessTitrantMolarWeight;
                                             break;
-                                        case TitrantUnit.molmL:
+                                        case TitrantUnit.meqPerL:
                                             titrantMolarWeight = 0.001;
                                             break;
-                                        case TitrantUnit.ppm:
+                                        case TitrantUnit.eqPerL:
                                             titrantMolarWeight = 1.0;
                                             break;
-                                        case TitrantUnit.percent:
+                                        case TitrantUnit.mgPermL:
                                             throw new InvalidOperationException("Excess titrant unit 'mg/mL' is forbidden in back titrations");
                                         default:
                                             throw new ArgumentOutOfRangeException();
@@ -378,11 +378,11 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
                                     var sampleAmountUseless = true;
                                     switch (outputUnit)
                                     {
-                                        case ResultConcentrationUnit.mole:
+                                        case ResultConcentrationUnit.mol:
                                             sampleAmountUseless = false;
                                             titrantMolarWeight = 0.001 / excessSampleMolarWeight;
                                             break;
-                                        case ResultConcentrationUnit.mmole:
+                                        case ResultConcentrationUnit.mmol:
                                             sampleAmountUseless = false;
                                             titrantMolarWeight = 1.0 / excessSampleMolarWeight;
                                             break;
@@ -398,39 +398,39 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
                                             sampleAmountUseless = false;
                                             titrantMolarWeight = sampleMolarWeight * 1000.0 / excessSampleMolarWeight;
                                             break;
-                                        case ResultConcentrationUnit.mol:
-                                        case ResultConcentrationUnit.molPerKg:
+                                        case ResultConcentrationUnit.eqPerL:
+                                        case ResultConcentrationUnit.eqPerKg:
                                             titrantMolarWeight = 1.0;
                                             break;
-                                        case ResultConcentrationUnit.mmol:
-                                        case ResultConcentrationUnit.mmolPerKg:
+                                        case ResultConcentrationUnit.meqPerL:
+                                        case ResultConcentrationUnit.meqPerKg:
                                             titrantMolarWeight = 1000.0;
                                             break;
                                         case ResultConcentrationUnit.molPerL:
-                                        case ResultConcentrationUnit.mol_g:
+                                        case ResultConcentrationUnit.molPerKg:
                                             titrantMolarWeight = 1.0 / excessSampleMolarWeight;
                                             break;
                                         case ResultConcentrationUnit.mmolPerL:
-                                        case ResultConcentrationUnit.mmol_g:
+                                        case ResultConcentrationUnit.mmolPerKg:
                                             titrantMolarWeight = 1000.0 / excessSampleMolarWeight;
                                             break;
-                                        case ResultConcentrationUnit.mgPerL:
-                                        case ResultConcentrationUnit.TInPPM:
-                                        case ResultConcentrationUnit.mgPerKg:
-                                        case ResultConcentrationUnit.ppm:
+                                        case ResultConcentrationUnit.gPerL:
+                                        case ResultConcentrationUnit.mgPermL:
+                                        case ResultConcentrationUnit.mgPerG:
+                                        case ResultConcentrationUnit.gPerKg:
                                             titrantMolarWeight = sampleMolarWeight / excessSampleMolarWeight;
                                             break;
-                                        case ResultConcentrationUnit.ugPerL:
-                                        case ResultConcentrationUnit.ppb:
-                                        case ResultConcentrationUnit.ug_kg:
+                                        case ResultConcentrationUnit.mgPerL:
+                                        case ResultConcentrationUnit.ugPermL:
+                                        case ResultConcentrationUnit.mgPerKg:
+                                        case ResultConcentrationUnit.ppm:
                                         case ResultConcentrationUnit.ugPerG:
-                                        case ResultConcentrationUnit.ppb_m:
                                             titrantMolarWeight = sampleMolarWeight * 1000.0 / excessSampleMolarWeight;
                                             break;
-                                        case ResultConcentrationUnit.ng_l:
+                                        case ResultConcentrationUnit.ugPerL:
                                             titrantMolarWeight = 1000000.0 * sampleMolarWeight / excessSampleMolarWeight;
                                             break;
-                                        case ResultConcentrationUnit.ng_kg:
+                                        case ResultConcentrationUnit.ppb:
                                             titrantMolarWeight = sampleMolarWeight * 1000000.0 / excessSampleMolarWeight;
                                             break;
                                         case ResultConcentrationUnit.percent:
@@ -561,13 +561,13 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
                                                                         ToutatisResult blank)
         {
             var standardSolution = method.StandardSolution;
-            var sampleAmountIsMass = standardSolution.Amount.Unit == AmountUnit.mg || standardSolution.Amount.Unit == AmountUnit.mL;
+            var sampleAmountIsMass = standardSolution.Amount.Unit == AmountUnit.g || standardSolution.Amount.Unit == AmountUnit.mg;
 
             var outputUnit = standardSolution.Concentration.Unit;
             var titrantUsageType = concentrationManager.GetConcentrationUnit(method.TitrantUsageId);
-            if (titrantUsageType == TitrantUnit.percent)
+            if (titrantUsageType == TitrantUnit.mgPermL)
             {
-                outputUnit = sampleAmountIsMass ? StandardConcentrationUnit.percent : StandardConcentrationUnit.ProcV;
+                outputUnit = sampleAmountIsMass ? StandardConcentrationUnit.percent : StandardConcentrationUnit.mgPermL;
             }
 
             var result = method.Calculation.Results[0];
@@ -616,29 +616,29 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
             double titrantExchangeFactor;
             switch (outputUnit)
             {
-                case StandardConcentrationUnit.mgPerL:
-                case StandardConcentrationUnit.ppm:
+                case StandardConcentrationUnit.eqPerKg:
+                case StandardConcentrationUnit.eqPerL:
                     titrantExchangeFactor = 1.0;
                     break;
-                case StandardConcentrationUnit.mmolPerL:
-                case StandardConcentrationUnit.Procm:
+                case StandardConcentrationUnit.meqPerKg:
+                case StandardConcentrationUnit.meqPerL:
                     titrantExchangeFactor = 0.001;
                     break;
-                case StandardConcentrationUnit.mgPermL:
-                case StandardConcentrationUnit.percentStd_cm3:
+                case StandardConcentrationUnit.molPerKg:
+                case StandardConcentrationUnit.molPerL:
                     titrantExchangeFactor = standardSolution.DirectExchangedElectrons.Standard;
                     break;
-                case StandardConcentrationUnit.mmolmL:
-                case StandardConcentrationUnit.ProcStd_cm3:
+                case StandardConcentrationUnit.mmolPerKg:
+                case StandardConcentrationUnit.mmolPerL:
                     titrantExchangeFactor = standardSolution.DirectExchangedElectrons.Standard * 0.001;
                     break;
-                case StandardConcentrationUnit.molPerL:
-                case StandardConcentrationUnit.molT_cm3:
+                case StandardConcentrationUnit.mgPerKg:
+                case StandardConcentrationUnit.mgPerL:
                     titrantExchangeFactor = standardSolution.DirectExchangedElectrons.Standard * 0.001 / sampleMolarWeight;
                     break;
-                case StandardConcentrationUnit.mol_cm3:
-                case StandardConcentrationUnit.molT_dm3:
-                case StandardConcentrationUnit.ProcV:
+                case StandardConcentrationUnit.mgPerg:
+                case StandardConcentrationUnit.gPerL:
+                case StandardConcentrationUnit.mgPermL:
                     titrantExchangeFactor = standardSolution.DirectExchangedElectrons.Standard / sampleMolarWeight;
                     break;
                 case StandardConcentrationUnit.percent:
@@ -648,7 +648,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
                     throw new ArgumentOutOfRangeException();
             }
 
-            if (standardSolution.Amount.Unit == AmountUnit.g || standardSolution.Amount.Unit == AmountUnit.mL)
+            if (standardSolution.Amount.Unit == AmountUnit.uL || standardSolution.Amount.Unit == AmountUnit.mg)
             {
                 titrantExchangeFactor /= 1000.0;
             }
@@ -660,20 +660,20 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
                     titrantExchangeFactor /= standardSolution.DirectExchangedElectrons.Titrant;
                     resultUnit = ResultConcentrationUnit.molPerL;
                     break;
-                case TitrantUnit.mgPermL:
+                case TitrantUnit.mmolPerL:
                     titrantExchangeFactor *= 1000.0 / standardSolution.DirectExchangedElectrons.Titrant;
                     resultUnit = ResultConcentrationUnit.mmolPerL;
                     break;
-                case TitrantUnit.ppm:
-                    resultUnit = ResultConcentrationUnit.mol;
+                case TitrantUnit.eqPerL:
+                    resultUnit = ResultConcentrationUnit.eqPerL;
                     break;
-                case TitrantUnit.molmL:
+                case TitrantUnit.meqPerL:
                     titrantExchangeFactor *= 1000.0;
-                    resultUnit = ResultConcentrationUnit.mmol;
+                    resultUnit = ResultConcentrationUnit.meqPerL;
                     break;
-                case TitrantUnit.percent:
+                case TitrantUnit.mgPermL:
                     titrantExchangeFactor *= sampleMolarWeight / standardSolution.DirectExchangedElectrons.Standard;
-                    resultUnit = ResultConcentrationUnit.TInPPM;
+                    resultUnit = ResultConcentrationUnit.mgPermL;
                     break;
                 default:
                     throw new ArgumentOutOfRangeException();
@@ -741,23 +741,23 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
             double titrantExchangeFactor;
             switch (outputUnit)
             {
-                case StandardConcentrationUnit.ppm:
+                case StandardConcentrationUnit.eqPerL:
                     titrantExchangeFactor = 1.0;
                     break;
-                case StandardConcentrationUnit.Procm:
+                case StandardConcentrationUnit.meqPerL:
                     titrantExchangeFactor = 0.001;
                     break;
-                case StandardConcentrationUnit.percentStd_cm3:
+                case StandardConcentrationUnit.molPerL:
                     titrantExchangeFactor = standardSolution.DirectExchangedElectrons.Standard;
                     break;
-                case StandardConcentrationUnit.ProcStd_cm3:
+                case StandardConcentrationUnit.mmolPerL:
                     titrantExchangeFactor = standardSolution.DirectExchangedElectrons.Standard * 0.001;
                     break;
-                case StandardConcentrationUnit.molT_cm3:
+                case StandardConcentrationUnit.mgPerL:
                     titrantExchangeFactor = standardSolution.DirectExchangedElectrons.Standard * 0.001 / sampleMolarWeight;
                     break;
-                case StandardConcentrationUnit.molT_dm3:
-                case StandardConcentrationUnit.ProcV:
+                case StandardConcentrationUnit.gPerL:
+                case StandardConcentrationUnit.mgPermL:
                     titrantExchangeFactor = standardSolution.DirectExchangedElectrons.Standard / sampleMolarWeight;
                     break;
                 default:
@@ -770,16 +770,16 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
                 case TitrantUnit.molPerL:
                     titrantExchangeFactor /= standardSolution.DirectExchangedElectrons.Titrant;
                     break;
-                case TitrantUnit.mgPermL:
+                case TitrantUnit.mmolPerL:
                     titrantExchangeFactor *= 1000.0 / standardSolution.DirectExchangedElectrons.Titrant;
                     break;
-                case TitrantUnit.molmL:
+                case TitrantUnit.meqPerL:
                     titrantExchangeFactor *= 1000.0;
                     break;
-                case TitrantUnit.percent:
+                case TitrantUnit.mgPermL:
                     titrantExchangeFactor *= sampleMolarWeight / standardSolution.DirectExchangedElectrons.Standard;
                     break;
-                case TitrantUnit.ppm:
+                case TitrantUnit.eqPerL:
                     break;
                 default:
                     titrantExchangeFactor = Double.NaN;

@@ -54,7 +54,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Data
                     yield return StandardConcentrationUnit.eqPerKg;
                     yield return StandardConcentrationUnit.meqPerKg;
                     yield return StandardConcentrationUnit.mgPerKg;
-                    yield return StandardConcentrationUnit.ppm;
+                    yield return StandardConcentrationUnit.mgPerg;
                     yield return StandardConcentrationUnit.percent;
                 }
             }
@@ -81,7 +81,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Data
             }
             else
             {
-                foreach (TitrantUnit item in EnumHelper.Enumerate(TitrantUnit.percent))
+                foreach (TitrantUnit item in EnumHelper.Enumerate(TitrantUnit.mgPermL))
                 {
                     yield return item;
                 }
@@ -154,8 +154,6 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Data
                 yield return ResultConcentrationUnit.mgPerKg;
                 yield return ResultConcentrationUnit.mgPerG;
                 yield return ResultConcentrationUnit.ugPerG;
-                yield return ResultConcentrationUnit.mol_g;
-                yield return ResultConcentrationUnit.mmol_g;
             }
         }
 

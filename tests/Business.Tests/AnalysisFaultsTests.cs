@@ -10,7 +10,8 @@ using Xunit;
 namespace Business.Tests
 {
     /// <summary>
-    /// Analyses whose data the program got wrong: a curve without an end point, the probe offered for a requirement.
+    /// Analyses whose data the program got wrong: a curve without an end point, the probe offered for a requirement, the
+    /// result's unit.
     /// </summary>
     public class AnalysisFaultsTests
     {
@@ -55,6 +56,38 @@ namespace Business.Tests
             var offered = ElectrodeResolver.SelectElectrodesToCalibrate(new[] { application }, kernel.Get<ISmartProbeConnector>());
 
             Assert.Equal(ParameterId.pH, offered.Single().CalibrableSmartProbe.ParameterId);
+        }
+
+        /// <summary>
+        /// The results of a titration as the titration worker computes them (TitrationResultComputer), end point at V mL: 0.1 mol/L
+        /// titrant into a 10 mL or 1 g sample (molar weight 60.05), and KF, 5 mg/mL of water into 1 g.
+        /// </summary>
+        [Theory]
+        [InlineData(ResultConcentrationUnit.molPerL, 10, AmountUnit.mL, 0.01)]
+        [InlineData(ResultConcentrationUnit.mmolPerL, 10, AmountUnit.mL, 10)]
+        [InlineData(ResultConcentrationUnit.eqPerL, 10, AmountUnit.mL, 0.01)]
+        [InlineData(ResultConcentrationUnit.gPerL, 10, AmountUnit.mL, 0.6005)]
+        [InlineData(ResultConcentrationUnit.mmol, 10, AmountUnit.mL, 0.1)]
+        [InlineData(ResultConcentrationUnit.mg, 10, AmountUnit.mL, 6.005)]
+        [InlineData(ResultConcentrationUnit.mgPerKg, 1, AmountUnit.g, 6005)]
+        [InlineData(ResultConcentrationUnit.percent, 1, AmountUnit.g, 0.6005)]
+        [InlineData(ResultConcentrationUnit.ppm, 1, AmountUnit.g, 240 / 0.048, true)]
+        public void ResultIsComputedInItsUnit(ResultConcentrationUnit unit, double amount, AmountUnit amountUnit, double perEndPointVolume, bool kf = false)
+        {
+            double volume = kf ? 0.048 : 0.5;
+            var titrant = new Titrant { UsageId = "T1", NominalConcentration = kf ? new TitrantConcentration(5, TitrantUnit.mgPermL) : new TitrantConcentration(0.1, TitrantUnit.molPerL) };
+            var titration = new AnalysisTitrationMethod { TitrantUsageId = "T1", Calculation = new TitrationCalculationParameters() };
+            titration.Detection = kf ? (DetectionParameters)new KFDetectionParameters() : new EPDetectionParameters();
+            titration.Calculation.Results.Add(new TitrationResultParameters { Name = "Result", EQPIndex = 0, Unit = unit, MolarWeight = 60.05 });
+            var endPoint = new EquivalencePoint(new Volume(volume, VolumeUnit.mL), new Voltage(0), new Celsius(25), new Duration(1, DurationUnit.s)) { EQPIndex = 0, Status = EquivalencePoint.States.Accepted };
+
+            var results = (IEnumerable<OperationResult>)typeof(SampleAnalysisSequencer).Assembly.GetType("ElriLix.Geneva.Toutatis.WinCE.Business.Processes.TitrationResultComputer", true)
+                .GetMethod("ComputeResults").Invoke(null, new object[] { new Sample { Name = "Sample", Amount = new Amount(amount, amountUnit) }, titration, new List<EquivalencePoint> { endPoint },
+                    ResultAlarms.None, new Duration(1, DurationUnit.s), new Celsius(25), new Volume(volume), new TitrantConcentrationManager(null, new[] { titrant }), SampleAnalysisType.Sample, null, new ElriLix.Geneva.WinCE.Tools.NullLogger() });
+
+            var result = ((TitrationResult)results.Single()).Result;
+            Assert.Equal(unit, result.Unit);
+            Assert.Equal(perEndPointVolume * volume, result.Value, 6);
         }
     }
 }

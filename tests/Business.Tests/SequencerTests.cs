@@ -123,7 +123,7 @@ namespace Business.Tests
 
             double volume = titer.EquivalencePoint.Volume.TomL();
             Assert.Equal(7.0, titer.EquivalencePoint.Ordinate.Value, 3);
-            Assert.Equal(1000 * 10 / volume, titer.Result.Value, 3);
+            Assert.Equal(10 / 204.2 / volume, titer.Result.Value, 3); // 10 mg of the standard: 10 / 204.2 mmol
             var stored = kernel.Get<IResultsRepository>().GetLastTitrantCalibration(kernel.Get<IApplicationsRepository>().AllItems.Single().Titrants[0]);
             Assert.Equal(titer.Result.Value, stored.Concentration.Value, 3);
         }

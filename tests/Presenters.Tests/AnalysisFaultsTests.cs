@@ -18,13 +18,13 @@ namespace Presenters.Tests
     public class AnalysisFaultsTests
     {
         [Fact]
-        public void ApplicationWithATitrantInPpmIsShownInTheEditor()
+        public void ApplicationWithATitrantInMgPerMLIsShownInTheEditor()
         {
             string database = Path.Combine(PathParameters.ToutatisDatabaseFolder, PathParameters.ToutatisDatabaseFileName);
             File.Delete(database);
             Assert.True(new DatabaseVersionManager(new NullLogger()).UpdateDatabaseToLastVersion());
             var application = new ToutatisApplication { Name = "Chloride", DataModelVersion = ToutatisApplication.CurrentDataModelVersion };
-            application.Titrants.Add(new Titrant { UsageId = "T1", SolutionName = "AgNO3", NominalConcentration = new TitrantConcentration(1000, TitrantUnit.ppm) });
+            application.Titrants.Add(new Titrant { UsageId = "T1", SolutionName = "AgNO3", NominalConcentration = new TitrantConcentration(1, TitrantUnit.mgPermL) });
             application.Methods.Add(new AgitationMethod { Name = "Stir", ActiveOnSampleAnalysis = true, Time = new Duration(5, DurationUnit.s) });
             new ApplicationsSqlDataAccess(new NullLogger()).Save(application);
 
@@ -43,7 +43,7 @@ namespace Presenters.Tests
                 Assert.IsType<ApplicationEditorPresenter>(program.Current);
                 var properties = (List<PropertiesGroup>)typeof(ApplicationEditorPresenter)
                     .GetField("_applicationProperties", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(program.Current);
-                Assert.Contains(properties, group => group.Name.EndsWith("AgNO3 1000 ppm"));
+                Assert.Contains(properties, group => group.Name.EndsWith("AgNO3 1 mg/mL"));
             }
         }
     }

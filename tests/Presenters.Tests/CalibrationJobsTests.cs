@@ -148,7 +148,7 @@ namespace Presenters.Tests
             {
                 SolutionType = solution,
                 SolutionName = "Standard",
-                SolutionConcentration = new StandardConcentration(1000, StandardConcentrationUnit.ppm)
+                SolutionConcentration = new StandardConcentration(1000, StandardConcentrationUnit.eqPerL)
             };
             return application;
         }

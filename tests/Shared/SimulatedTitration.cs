@@ -176,11 +176,11 @@ namespace SharedTests
             return application;
         }
 
-        /// <summary>The application whose titrant (1000 ppm) is calibrated against 10 mg of a 1000 ppm standard.</summary>
+        /// <summary>The application whose titrant (0.1 mol/L) is calibrated against 10 mg of a 100 % standard (molar weight 204.2).</summary>
         public static ToutatisApplication CreateTitrantCalibrationApplication()
         {
             var application = CreateTitrationApplication();
-            var standard = new StandardSolution("Standard", new Amount(10, AmountUnit.mg), new StandardConcentration(1000, StandardConcentrationUnit.ppm))
+            var standard = new StandardSolution("Standard", new Amount(10, AmountUnit.mg), new StandardConcentration(100, StandardConcentrationUnit.percent))
             {
                 DirectExchangedElectrons = new StandardStoichiometry { Standard = 1, Titrant = 1 },
                 MolarWeight = 204.2
@@ -198,7 +198,6 @@ namespace SharedTests
                 Calculation = new TitrationCalculationParameters()
             };
             calibration.Calculation.Results.Add(new TitrationResultParameters { Name = "Titer", EQPIndex = 0 });
-            application.Titrants[0].NominalConcentration = new TitrantConcentration(1000, TitrantUnit.ppm);
             application.Titrants[0].CalibrationMethod = calibration;
             return application;
         }
