@@ -63,10 +63,10 @@ namespace ElriLix.Geneva.Toutatis.Printer
             using (Graphics graphics = Graphics.FromImage(bitmap))
             {
                 graphics.Clear(Color.White);
-                DrawAxes(graphics, curve.OrdinateType.ToString(), curve.AbsisseType.ToString());
+                Scale scale = null;
                 if (printMeasurementCurve)
                 {
-                    DrawLine(graphics, x.Take(count).ToList(), curve.Ordinates.Take(count).ToList(), DashStyle.Solid);
+                    scale = DrawLine(graphics, x.Take(count).ToList(), curve.Ordinates.Take(count).ToList(), DashStyle.Solid);
                 }
                 if (printDerivativeCurve)
                 {
@@ -81,8 +81,10 @@ namespace ElriLix.Geneva.Toutatis.Printer
                             derivative.Add((curve.Ordinates[i] - curve.Ordinates[i - 1]) / dx);
                         }
                     }
-                    DrawLine(graphics, derivativeX, derivative, DashStyle.Dash);
+                    Scale derivativeScale = DrawLine(graphics, derivativeX, derivative, DashStyle.Dash);
+                    scale = scale ?? derivativeScale; // the axes' values are the measurement curve's when it is printed
                 }
+                DrawAxes(graphics, curve.OrdinateType.ToString(), curve.AbsisseType.ToString(), scale);
                 bitmap.Save(path, ImageFormat.Bmp);
             }
             return path;
@@ -99,10 +101,10 @@ namespace ElriLix.Geneva.Toutatis.Printer
             using (Graphics graphics = Graphics.FromImage(bitmap))
             {
                 graphics.Clear(Color.White);
-                DrawAxes(graphics, yUnit, xUnit);
                 // A bound left at double.MaxValue (MinValue) is no limit, as the application editor reads it.
                 List<double> limits = new[] { upperBound, lowerBound }.Where(bound => active && Math.Abs(Math.Abs(bound) - double.MaxValue) > 0.1).ToList();
                 var scale = new Scale(x, y.Concat(limits).ToList(), PlotArea);
+                DrawAxes(graphics, yUnit, xUnit, scale);
                 using (var pen = new Pen(Color.Black, _curveWidth))
                 {
                     PointF previous = PointF.Empty;
@@ -139,7 +141,7 @@ namespace ElriLix.Geneva.Toutatis.Printer
             get { return new Rectangle(_bounds.Left + Margin, _bounds.Top + Margin / 2, _bounds.Width - Margin * 3 / 2, _bounds.Height - Margin * 3 / 2); }
         }
 
-        private void DrawAxes(Graphics graphics, string yLabel, string xLabel)
+        private void DrawAxes(Graphics graphics, string yLabel, string xLabel, Scale scale)
         {
             Rectangle area = PlotArea;
             using (var pen = new Pen(Color.Black, _axisWidth))
@@ -148,20 +150,37 @@ namespace ElriLix.Geneva.Toutatis.Printer
                 graphics.DrawLine(pen, area.Left, area.Bottom, area.Right, area.Bottom);
             }
             graphics.DrawString(yLabel, SystemFonts.DefaultFont, Brushes.Black, _bounds.Left, _bounds.Top);
-            graphics.DrawString(xLabel, SystemFonts.DefaultFont, Brushes.Black, area.Right - 60, area.Bottom + 4);
+            // The x label amid the x axis; each axis' lowest and highest value at its ends, the y values left of the y axis.
+            string[] ends = scale.Ends.Select(value => value.ToString("G4", CultureInfo.CurrentCulture)).ToArray();
+            DrawText(graphics, xLabel, area.Left + area.Width / 2, area.Bottom + 4, 0.5f);
+            DrawText(graphics, ends[0], area.Left, area.Bottom + 4, 0);
+            DrawText(graphics, ends[1], area.Right, area.Bottom + 4, 1);
+            DrawText(graphics, ends[2], area.Left - 6, area.Bottom - SystemFonts.DefaultFont.GetHeight(graphics), 1);
+            DrawText(graphics, ends[3], area.Left - 6, area.Top, 1);
         }
 
-        private void DrawLine(Graphics graphics, List<double> x, List<double> y, DashStyle style)
+        /// <summary>
+        /// Writes the text at the height y, from x on (alignment 0), amid x (0.5) or up to x (1), by its measured width, within the image.
+        /// </summary>
+        private void DrawText(Graphics graphics, string text, float x, float y, float alignment)
         {
+            float left = x - graphics.MeasureString(text, SystemFonts.DefaultFont).Width * alignment;
+            graphics.DrawString(text, SystemFonts.DefaultFont, Brushes.Black, Math.Max(_bounds.Left, left), y);
+        }
+
+        /// <returns>the scale of the line (drawn when it has two points or more)</returns>
+        private Scale DrawLine(Graphics graphics, List<double> x, List<double> y, DashStyle style)
+        {
+            var scale = new Scale(x, y, PlotArea);
             if (x.Count < 2)
             {
-                return;
+                return scale;
             }
-            var scale = new Scale(x, y, PlotArea);
             using (var pen = new Pen(Color.Black, _curveWidth) { DashStyle = style })
             {
                 graphics.DrawLines(pen, x.Select((value, i) => scale.ToPoint(value, y[i])).ToArray());
             }
+            return scale;
         }
 
         /// <summary>
@@ -179,6 +198,12 @@ namespace ElriLix.Geneva.Toutatis.Printer
                 _minY = y.Count > 0 ? y.Min() : 0;
                 _rangeX = x.Count > 0 && x.Max() > _minX ? x.Max() - _minX : 1;
                 _rangeY = y.Count > 0 && y.Max() > _minY ? y.Max() - _minY : 1;
+            }
+
+            /// <summary>The values at the ends of the axes: the lowest and highest x, then the lowest and highest y.</summary>
+            public double[] Ends
+            {
+                get { return new[] { _minX, _minX + _rangeX, _minY, _minY + _rangeY }; }
             }
 
             public PointF ToPoint(double x, double y)
