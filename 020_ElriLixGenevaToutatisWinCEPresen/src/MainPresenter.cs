@@ -318,6 +318,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
 			}
 
 			_smartProbeConnector.ElectrodeConnected += ElectrodeConnectedHandler;
+			ElectrodeConnectedHandler(this, EventArgs.Empty); // a new adapter that connected while another screen was shown (after its reset)
 			Instrument.Burette.OperationCompleted += BuretteOperationCompletedHandler;
 			View.SetBuretteActivationControlItem(Instrument.Burette.State == BuretteState.Idle);
 			Instrument.CurrentProcess = ToutatisProcess.None;

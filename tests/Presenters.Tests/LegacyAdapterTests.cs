@@ -17,7 +17,7 @@ namespace Presenters.Tests
     public class LegacyAdapterTests
     {
         [Fact]
-        public void ANewAdapterIsSetUpFromTheScreensTheMainMenuOpensAndComesBackAsTheProbeEntered()
+        public void ANewAdapterIsSetUpFromTheScreensTheMainMenuOpensComesBackAsTheProbeEnteredAndOnceResetAsANewAdapter()
         {
             var probes = SimulatedTitration.NewConnector();
             try
@@ -36,6 +36,20 @@ namespace Presenters.Tests
                     Assert.True(InstrumentProgram.PumpUntil(() => program.Current is MainPresenter && probes.Any(probe => probe.IsLegacyAdapterAsIntelliCAL)), "the adapter is not back as a probe");
                     ISmartProbe adapter = probes.Single();
                     Assert.Equal(new object[] { "LEG1", ParameterId.pH, 23.0 }, new object[] { adapter.Name, adapter.ParameterId, adapter.ManualTemperature });
+
+                    // Settings > Legacy settings > Reset settings: the adapter forgets its set-up, and the main menu opens its screens again.
+                    program.Tap("tileSettings");
+                    program.Tap("tileLegacySettings");
+                    Assert.True(InstrumentProgram.PumpUntil(() => program.Current is LegacySettingsPresenter));
+                    foreach (var key in new[] { Keys.Down, Keys.Down, Keys.Down, Keys.F3 })
+                    {
+                        program.Press(key);
+                    }
+
+                    Assert.True(InstrumentProgram.PumpUntil(() => program.View.IsBlockingMessageBoxDisplayed), "the reset's message");
+                    Assert.True(InstrumentProgram.PumpUntil(() => probes.Any(probe => probe.IsLegacyAdapter)), "the reset adapter is not back as a new adapter");
+                    program.Press(Keys.F3);
+                    Assert.True(InstrumentProgram.PumpUntil(() => program.Current is LegacyParameterSelectionPresenter), "the reset adapter's screens are not back");
                 }
             }
             finally

@@ -48,6 +48,8 @@ namespace ElriLix.Geneva.Modbus
 
 		private string _writtenFilesPath; // the channel's first simulation file: the files the instrument writes to the probe are kept beside it, <file>.<file number>
 
+		private bool _legacyAdapterReset; // a VpH probe definition was written (Intellical.ResetLegacyAdapter), and no other probe definition since
+
 		#endregion
 
 		#region Constructors and Destructors
@@ -549,7 +551,24 @@ namespace ElriLix.Geneva.Modbus
 
 		public void WriteEntireFile(byte slaveAddress, ushort fileNumber, ushort[] records, ushort numberOfRecordsInOneRequest)
 		{
-			// the probe keeps the file (a legacy adapter its settings, a probe its calibration), also after a restart
+			// the probe keeps the file (a legacy adapter its settings, a probe its calibration), also after a restart;
+			// a legacy adapter reset (a VpH probe definition, then its calibration files) drops what it kept and keeps none of them:
+			// it answers again as the adapter before its set-up
+			if (fileNumber == 21)
+			{
+				this._legacyAdapterReset = records.ToProbeDefinition().Parameters[0].ParameterId == (ushort)ParameterId.VpH;
+			}
+
+			if (this._legacyAdapterReset)
+			{
+				for (var file = 21; file <= 25; file++)
+				{
+					File.Delete(this._writtenFilesPath + "." + file);
+				}
+
+				return;
+			}
+
 			var bytes = new byte[records.Length * 2];
 			Buffer.BlockCopy(records, 0, bytes, 0, bytes.Length);
 			File.WriteAllBytes(this._writtenFilesPath + "." + fileNumber, bytes);
