@@ -1,4 +1,5 @@
 #region Using Statements
+using System.Drawing;
 using System.Windows.Forms;
 using ElriLix.Geneva.WinCE.Tools;
 using ElriLix.Geneva.Common.Services;
@@ -26,6 +27,19 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
             : base(logger, player)
         {
             InitializeComponent();
+
+            // The form resource places no control: the tiles in a column at the left and the lines beside them, as the run start screen places its own.
+            Control[] tiles = { tileElectrode, tileOperator, tileBuffer, tileStart };
+            for (int tile = 0; tile < tiles.Length; tile++)
+            {
+                tiles[tile].Bounds = new Rectangle(10, 45 + (tile * 95), 150, 90);
+            }
+
+            pairsProbe.Bounds = new Rectangle(170, 45, 460, 28);
+            pairsOperator.Bounds = new Rectangle(170, 75, 460, 28);
+            pairsBufferSet.Bounds = new Rectangle(170, 105, 460, 28);
+            lblProbeStatus.Bounds = new Rectangle(170, 165, 460, 50);
+            labelAdvices.Bounds = new Rectangle(170, 330, 460, 100);
             ArrowKeyManager = new TilesOnlyArrowKeysManager(logger);
             pairsOperator.BoldText = Resources.Operator;
             pairsProbe.BoldText = Resources.Probe;
