@@ -537,7 +537,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes.Properties {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Buffer {0} is not used.
+        ///   Looks up a localized string similar to Recognized buffers.
         /// </summary>
         internal static string RecognizedBuffers {
             get {
@@ -546,7 +546,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes.Properties {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Standard {0} is not used.
+        ///   Looks up a localized string similar to Recognized standards.
         /// </summary>
         internal static string RecognizedStandards {
             get {

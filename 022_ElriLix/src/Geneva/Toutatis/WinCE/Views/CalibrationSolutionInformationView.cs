@@ -28,6 +28,12 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
 			: base(logger, player)
 		{
 			InitializeComponent();
+
+			// The form resource places no control: the electrode and buffer set lines, then the recognized solutions under their caption.
+			pairsElectrodeConnected.Bounds = new Rectangle(10, 45, 620, 28);
+			pairsBufferSet.Bounds = new Rectangle(10, 75, 620, 28);
+			labelRecognizedBuffers.Bounds = new Rectangle(10, 115, 620, 28);
+			labelInformation.Bounds = new Rectangle(10, 145, 620, 110);
 		}
 
 		#region ICalibrationSolutionInformationView Members

@@ -38,6 +38,11 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
             pairsProbe.Bounds = new Rectangle(170, 45, 460, 28);
             pairsOperator.Bounds = new Rectangle(170, 75, 460, 28);
             pairsBufferSet.Bounds = new Rectangle(170, 105, 460, 28);
+            foreach (Pairs pairs in new[] { pairsProbe, pairsOperator, pairsBufferSet })
+            {
+                pairs.BoldSplitPercent = 25; // the lines are narrower beside the tiles: a wider value column for the standard set's sentence
+            }
+
             lblProbeStatus.Bounds = new Rectangle(170, 165, 460, 50);
             labelAdvices.Bounds = new Rectangle(170, 330, 460, 100);
             ArrowKeyManager = new TilesOnlyArrowKeysManager(logger);
