@@ -49,11 +49,11 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Data
         public ResultCurve SecondaryCurve { get; set; }
 
         /// <summary>
-        /// Gets how long the operations lasted.
+        /// Gets how long the operation lasted: each of its results holds the whole operation's duration.
         /// </summary>
         public Duration Duration
         {
-            get { return new Duration(this.Where(result => result.Duration != null).Sum(result => result.Duration.ToSeconds()), DurationUnit.s); }
+            get { return new Duration(this.Where(result => result.Duration != null).Select(result => result.Duration.ToSeconds()).DefaultIfEmpty().Max(), DurationUnit.s); }
         }
 
         /// <summary>

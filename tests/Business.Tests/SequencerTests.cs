@@ -25,11 +25,15 @@ namespace Business.Tests
         {
             var kernel = Instruments.Compose();
             var applications = kernel.Get<IApplicationsRepository>();
-            var application = applications.GetItemById(applications.Save(CreateTitrationApplication()));
+            var application = CreateTitrationApplication();
+            // A second result of the same titration: the titration lasts as long with it (each result holds the titration's duration).
+            ((AnalysisTitrationMethod)application.Methods[0]).Calculation.Results.Add(new TitrationResultParameters { Name = "Acidity", EQPIndex = 0, Unit = ResultConcentrationUnit.mmolPerL });
+            application = applications.GetItemById(applications.Save(application));
             var context = kernel.Get<RunContext>();
             context.Application = application;
             var sequencer = kernel.Get<SampleAnalysisSequencer>();
             TitrationResult titration = null;
+            SampleAnalysisResults final = null;
             var watch = Stopwatch.StartNew();
 
             var states = Instruments.Run(kernel, sequencer, () => sequencer.StartAnalysis(application), state =>
@@ -39,7 +43,8 @@ namespace Business.Tests
                     case AnalysisState.Start:
                         return UserChoice.Select;
                     case AnalysisState.SampleAnalysisResult:
-                        titration = (TitrationResult)sequencer.Result.AnalysisResults.Final.Single().Single();
+                        final = sequencer.Result.AnalysisResults.Final;
+                        titration = (TitrationResult)final.Single().First();
                         return UserChoice.Exit;
                     default:
                         return null;
@@ -55,9 +60,12 @@ namespace Business.Tests
             Assert.Equal(volume, titration.Result.Value, 3);
             var results = kernel.Get<IResultsRepository>();
             results.Filter = new FilterInformation { ResultType = ResultType.SampleAnalysis, ApplicationName = "Acidity", DateFilterType = DateFilterType.Today };
-            var stored = results.GetToutatisResultsAccordingFilter(true).Single().AnalysisResults.Final.Single().Single();
+            var stored = results.GetToutatisResultsAccordingFilter(true).Single().AnalysisResults.Final.Single().First();
             Assert.Equal(titration.Result.Value, stored.Result.Value, 3);
             Assert.InRange(stored.Duration.ToSeconds(), 1, watch.Elapsed.TotalSeconds);
+            // The result screen's and the report's durations: the titration's, whatever the number of its results.
+            Assert.Equal(stored.Duration.ToSeconds(), final.Duration.ToSeconds(), 3);
+            Assert.Equal(stored.Duration.ToSeconds(), final.Single().Duration.ToSeconds(), 3);
         }
 
         [Fact]
