@@ -129,8 +129,8 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Data
             yield return ResultConcentrationUnit.g;
             yield return ResultConcentrationUnit.mg;
             yield return ResultConcentrationUnit.ug;
-            yield return ResultConcentrationUnit.percent;
-            yield return ResultConcentrationUnit.ppm;
+            yield return ResultConcentrationUnit.mL;
+            yield return ResultConcentrationUnit.uL;
 
             if (sampleUnit.IsVolume())
             {
@@ -150,31 +150,41 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Data
                 yield return ResultConcentrationUnit.meqPerKg;
                 yield return ResultConcentrationUnit.molPerKg;
                 yield return ResultConcentrationUnit.mmolPerKg;
-                yield return ResultConcentrationUnit.gPerKg;
+                yield return ResultConcentrationUnit.ppm;
+                yield return ResultConcentrationUnit.ppb;
                 yield return ResultConcentrationUnit.mgPerKg;
-                yield return ResultConcentrationUnit.mgPerG;
                 yield return ResultConcentrationUnit.ugPerG;
+                yield return ResultConcentrationUnit.mgPerG;
+                yield return ResultConcentrationUnit.gPerKg;
+                yield return ResultConcentrationUnit.percent;
             }
         }
 
         private static IEnumerable<ResultConcentrationUnit> GetKFResultConcentrationUnits(AmountUnit sampleUnit)
         {
-            yield return ResultConcentrationUnit.percent;
-            yield return ResultConcentrationUnit.ppm;
+            yield return ResultConcentrationUnit.g;
             yield return ResultConcentrationUnit.mg;
             yield return ResultConcentrationUnit.ug;
+            yield return ResultConcentrationUnit.mL;
+            yield return ResultConcentrationUnit.uL;
 
             if (sampleUnit.IsVolume())
             {
+                yield return ResultConcentrationUnit.gPerL;
                 yield return ResultConcentrationUnit.mgPerL;
+                yield return ResultConcentrationUnit.ugPerL;
                 yield return ResultConcentrationUnit.mgPermL;
                 yield return ResultConcentrationUnit.ugPermL;
             }
             else
             {
+                yield return ResultConcentrationUnit.ppm;
                 yield return ResultConcentrationUnit.mgPerKg;
-                yield return ResultConcentrationUnit.mgPerG;
+                yield return ResultConcentrationUnit.ppb;
                 yield return ResultConcentrationUnit.ugPerG;
+                yield return ResultConcentrationUnit.mgPerG;
+                yield return ResultConcentrationUnit.gPerKg;
+                yield return ResultConcentrationUnit.percent;
             }
         }
         #endregion
