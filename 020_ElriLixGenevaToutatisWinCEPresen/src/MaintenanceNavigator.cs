@@ -74,6 +74,11 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                         // The replacement presenters keep their step in static fields: a new one shows the next step
                         ret = Context.Factory.GetPresenter(Context.CurrentPresenter.Id);
                     }
+                    else if (args.Mode == NavigationMode.Forward && Context.CurrentPresenter.Id == PresentableId.SystemSettings_Security_PasswordChecker)
+                    {
+                        // The right password: the password checker hands on the profile of the screen it guards
+                        goto case NavigationMode.Continue;
+                    }
                     else if (Context.CurrentPresenter.Id == PresentableId.Maintenance)
                     {
                         changeNavigator(new HomeNavigator(Context));

@@ -194,6 +194,25 @@ namespace Presenters.Tests
             }
         }
 
+        [Fact]
+        public void MaintenanceScheduleGuardedByThePasswordOpensOnTheRightOne()
+        {
+            using (var program = new InstrumentProgram())
+            {
+                var settings = program.Kernel.Get<ISystemSettingsProvider>().CurrentSettings;
+                settings.SecurityMaintenanceScheduleAndSummary = true;
+                settings.SecurityPassword = 1234;
+                program.Kernel.Get<IMaintenanceScheduleProvider>().Load();
+                program.Tap("tileMaintenance");
+                program.Tap("tileMaintenanceSchedule");
+                Assert.IsType<SystemSecurityPasswordCheckerPresenter>(program.Current);
+
+                ((IPasswordInputView)program.View).Value = 1234;
+                program.Press(Keys.F3);
+                Assert.IsType<MaintenanceSchedulePresenter>(program.Current);
+            }
+        }
+
         private static void NewDatabase()
         {
             string database = Path.Combine(PathParameters.ToutatisDatabaseFolder, PathParameters.ToutatisDatabaseFileName);
