@@ -65,8 +65,8 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
         /// <returns></returns>
         public override IPresentable GetNavigationTarget(NavigationEventArgs args, Action<Navigator> changeNavigator)
         {
-            // Shortcut to run (from online mode in preparation)
-            if (args.Profile == NavigationProfile.RunBegin)
+            // Shortcut to run (from online mode in preparation), and the Home key
+            if (args.Profile == NavigationProfile.RunBegin || args.Mode == NavigationMode.Home)
             {
                 changeNavigator(new HomeNavigator(Context));
                 return null;

@@ -254,6 +254,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                 case ButtonState.Available:
                 case ButtonState.Activated:
                 case ButtonState.DefaultActivated:
+                case ButtonState.Home:
                     SetUserChoice(UserChoice.Exit);
                     break;
                 case ButtonState.Selected:

@@ -124,7 +124,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
         /// <returns>The Next presenter</returns>
         public override IPresentable GetNavigationTarget(NavigationEventArgs args, Action<Navigator> changeNavigator)
         {
-            if (args.Profile == NavigationProfile.Home)
+            if (args.Profile == NavigationProfile.Home || args.Mode == NavigationMode.Home)
             {
                 changeNavigator(new HomeNavigator(Context));
                 return null;

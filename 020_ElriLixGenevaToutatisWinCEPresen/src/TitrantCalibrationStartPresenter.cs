@@ -165,6 +165,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                 case ButtonState.Previous:
                 case ButtonState.BackHome:
                 case ButtonState.HomeDiscard:
+                case ButtonState.Home:
                     if (_sequencer.IsRunning)
                         SetUserChoice(UserChoice.Exit);
                     else

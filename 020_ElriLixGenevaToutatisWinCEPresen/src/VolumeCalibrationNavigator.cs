@@ -57,7 +57,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters {
 		/// <returns></returns>
 		public override IPresentable GetNavigationTarget(NavigationEventArgs args, Action<Navigator> changeNavigator) {
 			// main menu
-			if (args.Profile == NavigationProfile.HomePageMain) {
+			if (args.Profile == NavigationProfile.HomePageMain || args.Mode == NavigationMode.Home) {
 				changeNavigator(new HomeNavigator(this.Context));
 				return null;
 			} else if (args.Profile == NavigationProfile.VerifyPasswordAndCalibrateSyringe) {

@@ -70,6 +70,20 @@ namespace Presenters.Tests
         }
 
         [Fact]
+        public void HomeOnTheRunStartScreenEndsTheRunOnTheMainMenu()
+        {
+            using (var program = StartWith(Application()))
+            {
+                program.Tap("tileApplication0");
+                CalibrationJobsTests.WaitFor<RunStartPresenter>(program);
+                var sequencer = program.Kernel.Get<RunContext>().AnalysisSequencer;
+                program.Press(Keys.Home);
+                CalibrationJobsTests.WaitFor<MainPresenter>(program);
+                Assert.True(InstrumentProgram.PumpUntil(() => !sequencer.IsRunning));
+            }
+        }
+
+        [Fact]
         public void WeighedSampleIsWeighedAfterItsTitration()
         {
             var application = Application();
