@@ -45,7 +45,8 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
         }
 
         /// <summary>
-        /// Stores a concentration set by the user as a direct calibration of the titrant.
+        /// Stores a concentration set by the user as a titrant calibration of no sample (a direct calibration),
+        /// whose titer GetLastTitrantCalibration reads back.
         /// </summary>
         public void SetConcentration(TitrantConcentration concentration, string titrantUsageId, User user, string applicationName)
         {
@@ -53,13 +54,14 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
             titrant.Titer = new Titer(concentration.Value) { Resolution = concentration.Resolution };
             var result = new ToutatisResult
             {
-                Type = ResultType.CalibrationDirect,
+                Type = ResultType.TitrantCalibration,
                 Date = DateTime.Now,
                 User = user,
                 ApplicationName = applicationName
             };
             var operationResults = new SampleOperationResults { Date = result.Date, Titrant = titrant };
-            result.AnalysisResults.Final = new SampleAnalysisResults { operationResults };
+            result.AnalysisResults.Final = new SampleAnalysisResults { Solution = new Sample() };
+            result.AnalysisResults.Final.Add(operationResults);
             _repository.Save(result);
         }
 

@@ -72,13 +72,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Data
         /// Syringe verification result.
         /// </summary>
         [EnumLocalization(EnumLocalizationType.ResourceName, "ResultType_SyringeVerification")]
-        SyringeVerification,
-
-        /// <summary>
-        /// Titrant concentration set by hand (direct calibration).
-        /// </summary>
-        [EnumLocalization(EnumLocalizationType.Description, "Titrant concentration")]
-        CalibrationDirect
+        SyringeVerification
     }
 
     public enum SampleAnalysisType

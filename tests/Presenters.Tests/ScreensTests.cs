@@ -3,8 +3,10 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Resources;
 using System.Windows.Forms;
 using ElriLix.Geneva.Common.Data;
+using ElriLix.Geneva.Toutatis.WinCE.Business.Processes;
 using ElriLix.Geneva.Toutatis.WinCE.Data;
 using ElriLix.Geneva.Toutatis.WinCE.Presenters;
 using ElriLix.Geneva.Toutatis.WinCE.Views;
@@ -98,12 +100,7 @@ namespace Presenters.Tests
                 program.Press(Keys.F3);
                 Assert.IsType<ApplicationEditorPresenter>(program.Current);
 
-                var properties = (List<PropertiesGroup>)typeof(ApplicationEditorPresenter)
-                    .GetField("_applicationProperties", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(program.Current);
-                int section = properties.FindIndex(group => group.Any(IsStirringDuration));
-                ((IApplicationEditorView)program.View).SelectItem(section, properties[section].FindIndex(IsStirringDuration));
-                InstrumentProgram.Pump();
-
+                SelectProperty(program, IsStirringDuration);
                 program.Press(Keys.F3);
                 Assert.IsType<ApplicationEditorNumericInputPresenter>(program.Current);
                 ((INumericalInputView)program.View).Value = 12;
@@ -128,6 +125,27 @@ namespace Presenters.Tests
             }
         }
 
+        [Fact]
+        public void TiterTypedOnTheTitrantsRowIsTheConcentrationOfTheNextAnalysis()
+        {
+            using (var program = RunJobsTests.StartWith(SharedTests.SimulatedTitration.CreateTitrationApplication()))
+            {
+                OpenTheEditor(program);
+                string titer = new ResourceManager("ElriLix.Geneva.Toutatis.WinCE.Presenters.Properties.Resources",
+                    typeof(ApplicationEditorPresenter).Assembly).GetString("ApplicationEdit_TitrantTiter");
+                SelectProperty(program, property => property.Name == titer);
+                program.Press(Keys.F3);
+                ((INumericalInputView)program.View).Value = 6;
+                program.Press(Keys.F3);
+                program.Press(Keys.F1);
+                Assert.IsType<ApplicationSettingsActionPresenter>(program.Current);
+
+                // Read as the next analysis's titration reads its titrant's concentration (the titrant as first imported).
+                var titrants = SharedTests.SimulatedTitration.CreateTitrationApplication().Titrants;
+                Assert.Equal(6, new TitrantConcentrationManager(program.Kernel.Get<IResultsRepository>(), titrants).GetConcentration("T1").Value);
+            }
+        }
+
         /// <summary>Answers the main menu's data model message, then opens the application editor on the first application.</summary>
         internal static void OpenTheEditor(InstrumentProgram program)
         {
@@ -137,6 +155,16 @@ namespace Presenters.Tests
             ((IListBoxSelectionView)program.View).ChoiceSelected = 0;
             program.Press(Keys.F3);
             Assert.IsType<ApplicationEditorPresenter>(program.Current);
+        }
+
+        /// <summary>Selects, in the application editor on screen, the first property that matches.</summary>
+        private static void SelectProperty(InstrumentProgram program, Predicate<EditableProperty> match)
+        {
+            var properties = (List<PropertiesGroup>)typeof(ApplicationEditorPresenter)
+                .GetField("_applicationProperties", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(program.Current);
+            int section = properties.FindIndex(group => group.Exists(match));
+            ((IApplicationEditorView)program.View).SelectItem(section, properties[section].FindIndex(match));
+            InstrumentProgram.Pump();
         }
 
         private static bool IsStirringDuration(EditableProperty property)
