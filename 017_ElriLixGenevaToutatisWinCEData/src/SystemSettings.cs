@@ -90,6 +90,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Data
             SecurityTitrantCalibration = false;
             SecuritySampleVolumeCalibration = false;
             SecurityEmbeddedSoftwareUpdate = false;
+            SecuritySyringeVerification = false;
         }
 
         private void SecurityRestoreDefaultsAll()

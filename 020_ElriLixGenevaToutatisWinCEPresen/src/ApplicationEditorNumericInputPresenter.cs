@@ -53,12 +53,6 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                 View.Unit = property.Unit;
             }
 
-            double value;
-            if (ParseHelper.TryParse(property.Modifier.TextValue, out value))
-            {
-                View.Value = Double.IsNaN(value) ? 0 : value;
-            }
-            
             IntegerPropertyModifier iModifier = property.Modifier as IntegerPropertyModifier;
             if (iModifier != null && iModifier.Minimum != Int32.MinValue && iModifier.Maximum != Int32.MaxValue)
             {
@@ -77,6 +71,12 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                 }
 
                 View.Resolution = (dModifier.Resolution.HasValue) ? dModifier.Resolution.Value : Resolution.OneDecimal;
+            }
+
+            double value;
+            if (ParseHelper.TryParse(property.Modifier.TextValue, out value))
+            {
+                View.Value = Double.IsNaN(value) ? 0 : value;
             }
         }
 

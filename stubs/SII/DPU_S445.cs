@@ -84,7 +84,7 @@ namespace SII.SII_Print
         /// <summary>Prints text.</summary>
         public int SendText(string text)
         {
-            return Write(Encoding.ASCII.GetBytes(text));
+            return Write(Encoding.UTF8.GetBytes(text));
         }
 
         /// <summary>Prints raw bytes (text and printer commands).</summary>

@@ -135,14 +135,19 @@ namespace Presenters.Tests
                     typeof(ApplicationEditorPresenter).Assembly).GetString("ApplicationEdit_TitrantTiter");
                 SelectProperty(program, property => property.Name == titer);
                 program.Press(Keys.F3);
-                ((INumericalInputView)program.View).Value = 6;
+                ((INumericalInputView)program.View).Value = 6.125;
+                program.Press(Keys.F3);
+
+                // Reopened, the number screen shows the titer with its three decimals, and OK keeps it.
+                program.Press(Keys.F3);
+                Assert.Equal(6.125, ((INumericalInputView)program.View).Value);
                 program.Press(Keys.F3);
                 program.Press(Keys.F1);
                 Assert.IsType<ApplicationSettingsActionPresenter>(program.Current);
 
                 // Read as the next analysis's titration reads its titrant's concentration (the titrant as first imported).
                 var titrants = SharedTests.SimulatedTitration.CreateTitrationApplication().Titrants;
-                Assert.Equal(6, new TitrantConcentrationManager(program.Kernel.Get<IResultsRepository>(), titrants).GetConcentration("T1").Value);
+                Assert.Equal(6.125, new TitrantConcentrationManager(program.Kernel.Get<IResultsRepository>(), titrants).GetConcentration("T1").Value);
             }
         }
 

@@ -213,6 +213,39 @@ namespace Presenters.Tests
             }
         }
 
+        [Fact]
+        public void SyringeVerificationUntickedOnTheSecurityItemsAsksNoPassword()
+        {
+            using (var program = new InstrumentProgram())
+            {
+                var settings = program.Kernel.Get<ISystemSettingsProvider>();
+                settings.CurrentSettings.SecuritySyringeVerification = true;
+                program.Tap("tileSettings");
+                program.Tap("tileSecurity");
+                ((IPasswordInputView)program.View).Value = settings.CurrentSettings.SecurityPassword;
+                program.Press(Keys.F3);
+                program.Press(Keys.Down);
+                program.Press(Keys.F3);
+                Assert.IsType<SystemSecurityItemsListPresenter>(program.Current);
+
+                // The eighth line, the syringe verification, unticked and saved.
+                for (int line = 1; line < 8; line++)
+                {
+                    program.Press(Keys.Down);
+                }
+
+                program.Press(Keys.Right);
+                program.Press(Keys.F3);
+                settings.Load();
+                Assert.False(settings.CurrentSettings.SecuritySyringeVerification);
+
+                program.Press(Keys.Home);
+                program.Tap("tileMaintenance");
+                program.Tap("tileSyringeVerification");
+                Assert.IsType<SyringeTestLicensePresenter>(program.Current);
+            }
+        }
+
         private static void NewDatabase()
         {
             string database = Path.Combine(PathParameters.ToutatisDatabaseFolder, PathParameters.ToutatisDatabaseFileName);
