@@ -23,11 +23,14 @@ namespace SharedTests
     {
         /// <summary>
         /// The simulated probes as the program detects them, once a process (the connector is one for all, and each detection
-        /// adds its channels): a pH probe on COM3 and a conductivity probe on COM4, playing <see cref="WriteCurves"/>.
+        /// adds its channels): a pH probe on COM3 and a conductivity probe on COM4, playing <see cref="WriteCurves"/>. The
+        /// simulated masters number their channels once a process, so the two detected here take the two after those that
+        /// tests detected before (<see cref="DetectAlone"/>), the second of them the conductivity one.
         /// </summary>
         public static readonly Lazy<ISmartProbeConnector> Probes = new Lazy<ISmartProbeConnector>(() =>
         {
-            WriteCurves(2);
+            WriteCurves((int)typeof(CommonServicesProvider).Assembly.GetType("ElriLix.Geneva.Modbus.SimulatedModbusMasterSerial", true)
+                .GetField("_channelIndex", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null) + 2);
             var probes = new CommonServicesProvider(new NullLogger()).GetSmartProbeConnector();
             probes.StartElectrodeDetection(new[] { "COM3", "COM4" });
             for (int i = 0; i < 300 && probes.Count() < 2; i++)
