@@ -36,10 +36,10 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
 
         public bool Deliver(double volume)
         {
+            OperationCompleted = false;
             if (!_burette.Deliver(_syringe, volume))
                 return false;
 
-            OperationCompleted = false;
             return true;
         }
 
@@ -73,12 +73,15 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
 
             _burette.GetTimeStampedDeliveredVolume(_syringe, _aTimeStampedVolume);
 
-            if (!_burette.Fill())
-                return false;
-
-            _offsetForTotalVolume += _aTimeStampedVolume.Volume;
             OperationCompleted = false;
             _fillInProgress = true;
+            if (!_burette.Fill())
+            {
+                _fillInProgress = false;
+                return false;
+            }
+
+            _offsetForTotalVolume += _aTimeStampedVolume.Volume;
             return true;
         }
 

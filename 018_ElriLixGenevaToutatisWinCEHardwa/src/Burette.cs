@@ -211,28 +211,30 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Hardware
             _fillWellPerformed = false;
             _travelPlayEliminated = false;
 
+            State = BuretteState.FillInProgress;
+
             if (!_stepperMotor.SwitchStatus)
             {
+                _fillState = FillState.Step1InProgress;
                 if (!Fill_Step1())
                 {
                     _logger.Log(LoggerSeverity.Error, "BURETTE", "{0}.Fill: Fails. Step 1.", ClassName);
+                    _state = BuretteState.Idle;
                     return false;
                 }
-                _fillState = FillState.Step1InProgress;
             }
             else
             {
+                _fillState = FillState.Step2InProgress;
                 if (!Fill_Step2())
                 {
                     _logger.Log(LoggerSeverity.Error, "BURETTE", "{0}.Fill: Fails. Step 2.", ClassName);
+                    _state = BuretteState.Idle;
                     return false;
                 }
-                _fillState = FillState.Step2InProgress;
             }
 
-            State = BuretteState.FillInProgress;
-
-            SendStartOfOperationMessage(State);
+            SendStartOfOperationMessage(BuretteState.FillInProgress);
             return true;
         }
 
@@ -331,15 +333,16 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Hardware
             }
 
             // Action
+            State = BuretteState.DeliverInProgress;
+
             if (!_stepperMotor.MoveUp((int) speed, DeliveringSpeed))
             {
                 _logger.Log(LoggerSeverity.Error, "BURETTE", "{0}.Deliver: Fails. MoveUp stepper motor command fails.", ClassName);
+                _state = BuretteState.Idle;
                 return false;
             }
 
-            State = BuretteState.DeliverInProgress;
-
-            SendStartOfOperationMessage(State);
+            SendStartOfOperationMessage(BuretteState.DeliverInProgress);
             return true;
         }
 

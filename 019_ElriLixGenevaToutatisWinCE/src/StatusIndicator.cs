@@ -11,19 +11,19 @@ namespace ElriLix.Geneva.Toutatis.WinCE
         Clear,
         Completed,
         Connected,
-        Error,
-        Failure,
         Information,
         Init,
-        Invalid,
         Max,
         Neutral,
         NoStatus,
         None,
-        Ok,
-        Reject,
         Stable,
-        Success,
-        Weak
+        Error = Bad,
+        Failure = Bad,
+        Invalid = Bad,
+        Reject = Bad,
+        Ok = Good,
+        Success = Good,
+        Weak = Warning
     }
 }

@@ -58,7 +58,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
             {
                 View.Minimum = iModifier.Minimum;
                 View.Maximum = iModifier.Maximum;
-                View.Resolution = Resolution.OneDecimal;
+                View.Resolution = Resolution.Integer;
             }
 
             DoublePropertyModifier dModifier = property.Modifier as DoublePropertyModifier;

@@ -40,7 +40,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
             {
                 View.Minimum = integerModifier.Minimum;
                 View.Maximum = integerModifier.Maximum;
-                View.Resolution = Resolution.OneDecimal;
+                View.Resolution = Resolution.Integer;
             }
 
             var doubleModifier = property.Modifier as DoublePropertyModifier;

@@ -11,6 +11,7 @@ using ElriLix.Geneva.Common.Services;
 using ElriLix.Geneva.Toutatis.WinCE.Business.Processes;
 using ElriLix.Geneva.Toutatis.WinCE.Data;
 using ElriLix.Geneva.Toutatis.WinCE.Hardware;
+using ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary;
 using ElriLix.Geneva.Toutatis.WinCE.Presenters;
 using ElriLix.Geneva.Toutatis.WinCE.Views;
 using ElriLix.Geneva.WinCE.Tools;
@@ -35,7 +36,7 @@ namespace Presenters.Tests
             using (var program = StartWith(SimulatedTitration.CreateElectrodeCalibrationApplication()))
             {
                 Choose(program, 0);
-                for (int buffer = 0; buffer < 2; buffer++)
+                for (int buffer = 0; buffer < 3; buffer++)
                 {
                     WaitFor<CalibrationStartPresenter>(program);
                     var texts = ((ElectrodeCalibrationSequencer)program.Kernel.Get<RunContext>().AnalysisSequencer).CalibrationData;
@@ -43,7 +44,9 @@ namespace Presenters.Tests
                     program.Tap("tileStart");
                     program.Press(Keys.F3);
                     WaitFor<CalibrationSolutionResultPresenter>(program);
-                    program.Press(buffer == 0 ? Keys.F3 : Keys.F1);
+                    // the third measurement plays the first buffer again: refused, in the error colour
+                    Assert.Equal(buffer < 2 ? ResultStatus.Ok : ResultStatus.Error, ((ResultBox)program.Field("resultBox")).Items.Last().Status);
+                    program.Press(buffer < 2 ? Keys.F3 : Keys.F1);
                 }
 
                 WaitFor<CalibrationResultPresenter>(program);
