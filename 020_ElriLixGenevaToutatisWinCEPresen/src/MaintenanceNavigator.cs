@@ -69,6 +69,10 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                     break;
                 case NavigationMode.Forward:
                 case NavigationMode.Back:
+                case NavigationMode.Backward:
+                case NavigationMode.BackwardToStart:
+                case NavigationMode.Exit:
+                case NavigationMode.Normal:
                     if (args.Mode == NavigationMode.Forward && args.Profile == NavigationProfile.Refresh)
                     {
                         // The replacement presenters keep their step in static fields: a new one shows the next step
@@ -78,6 +82,28 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                     {
                         // The right password: the password checker hands on the profile of the screen it guards
                         goto case NavigationMode.Continue;
+                    }
+                    else if (args.Profile == NavigationProfile.Temperature)
+                    {
+                        // The syringe test start asks the water temperature
+                        ret = Context.Factory.GetPresenter(PresentableId.SyringeTestEditorWaterTemperature);
+                    }
+                    else if (args.Profile == NavigationProfile.BalanceRequestUser || args.Profile == NavigationProfile.ApplicationPresenters)
+                    {
+                        // The beaker on the balance: the syringe test configuration; its text and list editors return to it
+                        ret = Context.Factory.GetPresenter(PresentableId.MaintenanceBuretteTestConfiguration);
+                    }
+                    else if (args.Profile == NavigationProfile.HomeTestPage)
+                    {
+                        ret = Context.Factory.GetPresenter(PresentableId.MaintenanceSyringeTestCompletion);
+                    }
+                    else if (args.Profile == NavigationProfile.TemperatureSelection)
+                    {
+                        ret = Context.Factory.GetPresenter(PresentableId.MaintenanceSyringeTestGridResults);
+                    }
+                    else if (args.Profile == NavigationProfile.CalibrationToVerificationChoice)
+                    {
+                        ret = Context.Factory.GetPresenter(PresentableId.MaintenanceSyringeTestDetailResult);
                     }
                     else if (Context.CurrentPresenter.Id == PresentableId.Maintenance)
                     {
@@ -314,6 +340,59 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                         case NavigationProfile.RunOperatorTypeId:
                             {
                                 ret = Context.Factory.GetPresenter(PresentableId.Run_OperatorId);
+                                break;
+                            }
+                    }
+                    break;
+                case NavigationMode.Profile:
+                case NavigationMode.Next:
+                case NavigationMode.GoTo:
+                case NavigationMode.Replace:
+                case NavigationMode.Open:
+                    // The syringe test's own steps
+                    switch (args.Profile)
+                    {
+                        case NavigationProfile.EditValueString:
+                            {
+                                ret = Context.Factory.GetPresenter(PresentableId.SyringeConfigurationEditorPropertyString);
+                                break;
+                            }
+                        case NavigationProfile.EditValueNumeric:
+                            {
+                                ret = Context.Factory.GetPresenter(PresentableId.SyringeConfigurationEditorPropertyNumeric);
+                                break;
+                            }
+                        case NavigationProfile.EditValueEnum:
+                            {
+                                ret = Context.Factory.GetPresenter(PresentableId.SyringeConfigurationEditorPropertyEnum);
+                                break;
+                            }
+                        case NavigationProfile.EditValueBool:
+                            {
+                                ret = Context.Factory.GetPresenter(PresentableId.SyringeConfigurationEditorPropertyBoolean);
+                                break;
+                            }
+                        case NavigationProfile.SyringeCleanStirBar:
+                        case NavigationProfile.AppEditApplicationEditing:
+                        case NavigationProfile.RefreshPreviousPresenter:
+                            {
+                                ret = Context.Factory.GetPresenter(PresentableId.MaintenanceBuretteTestConfiguration);
+                                break;
+                            }
+                        case NavigationProfile.SyringeWaterTemp:
+                            {
+                                ret = Context.Factory.GetPresenter(PresentableId.MaintenanceSyringeTestStart);
+                                break;
+                            }
+                        case NavigationProfile.SyringeTestLicenseKeyUpdateSuccessful:
+                            {
+                                // From the configuration the test runs; a valid key saved leads where a valid licence does
+                                ret = Context.Factory.GetPresenter(Context.CurrentPresenter.Id == PresentableId.MaintenanceBuretteTestConfiguration ? PresentableId.MaintenanceSyringeTestRun : PresentableId.SyringeSelectionForSyringeVerification);
+                                break;
+                            }
+                        case NavigationProfile.MenuSyringeResult:
+                            {
+                                ret = Context.Factory.GetPresenter(PresentableId.MaintenanceSyringeTestGridResults);
                                 break;
                             }
                     }

@@ -31,10 +31,6 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
             if (property.Unit != null)
                 View.Unit = property.Unit;
 
-            double val;
-            if (ParseHelper.TryParse(property.Modifier.TextValue, out val))
-                View.Value = double.IsNaN(val) ? 0 : val;
-
             var integerModifier = property.Modifier as IntegerPropertyModifier;
             if (integerModifier != null && integerModifier.Minimum != int.MinValue && integerModifier.Maximum != int.MaxValue)
             {
@@ -54,6 +50,10 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
 
                 View.Resolution = (doubleModifier.Resolution.HasValue ? doubleModifier.Resolution.Value : Resolution.SixDecimals);
             }
+
+            double val;
+            if (ParseHelper.TryParse(property.Modifier.TextValue, out val))
+                View.Value = double.IsNaN(val) ? 0 : val;
         }
 
         protected override void UpdateButtonsState()

@@ -101,7 +101,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
 
                     _syringeTestConfigurationProvider.Save();
                     _syringeTestConfigurationProvider.ResetVolumesAsPerSyringeSelected();
-                    OnNavigationRequested(NavigationMode.Forward, NavigationProfile.SyringeHomingStart);
+                    OnNavigationRequested(NavigationMode.Continue, NavigationProfile.SyringeVerificationConfirmation);
                     break;
                 }
 

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using ElriLix.Geneva.Common.Data;
 using ElriLix.Geneva.Common.Services;
@@ -244,6 +245,65 @@ namespace Presenters.Tests
                 program.Tap("tileSyringeVerification");
                 Assert.IsType<SyringeTestLicensePresenter>(program.Current);
             }
+        }
+
+        [Fact]
+        public void SyringeTestBegunBehindTheLicenceLeadsFromTheSelectionToItsConfigurationRows()
+        {
+            using (var program = new InstrumentProgram(kernel => kernel.Rebind<ISmartProbeConnector>().ToConstant(SharedTests.SimulatedTitration.Probes.Value)))
+            {
+                // The syringe test configuration, loaded as Program.Main loads it.
+                var configuration = program.Kernel.Get<ISyringeTestConfigurationProvider>();
+                configuration.Load();
+                program.Tap("tileMaintenance");
+                // Behind the licence: the route that a valid licence takes to the syringe selection.
+                typeof(NavigationManager).GetMethod("Navigate", BindingFlags.NonPublic | BindingFlags.Instance)
+                    .Invoke(program.Navigation, new object[] { new NavigationEventArgs(NavigationMode.Continue, NavigationProfile.SyringeVerificationSelection) });
+                InstrumentProgram.Pump();
+                Assert.IsType<SyringeSelectionPresenter>(program.Current);
+                ((IListBoxSelectionView)program.View).ChoiceSelected = 0;
+                program.Press(Keys.F3);
+                Assert.IsType<SyringeTestStartPresenter>(program.Current);
+                Assert.Equal(SyringeId.One, configuration.CurrentSettings.SyringeSelected);
+
+                // The probe measures (the simulated one plays its values once a measuring step began): the start's checks
+                // pass, the beaker's volume is shown, then the configuration.
+                int measures = 0;
+                ISmartProbe probe = SharedTests.SimulatedTitration.Probes.Value.First();
+                probe.MeasureReceived += (sender, args) => measures++;
+                probe.UseNextSimulationData();
+                Assert.True(InstrumentProgram.PumpUntil(() => measures > 1));
+                program.Press(Keys.F3);
+                Assert.True(InstrumentProgram.PumpUntil(() => program.View.IsBlockingMessageBoxDisplayed));
+                program.Press(Keys.F3);
+                Assert.True(InstrumentProgram.PumpUntil(() => program.Current is BuretteTestConfigurationPresenter), program.Current.ToString());
+                // Each kind of row opens its editor and returns with its value: a list, a whole number, a number of two decimals.
+                SelectRow(program, row => row.Modifier is EnumPropertyModifier);
+                program.Press(Keys.F3);
+                Assert.IsType<SyringeConfigurationEditorEnumInputPresenter>(program.Current);
+                program.Press(Keys.F3);
+                Assert.IsType<BuretteTestConfigurationPresenter>(program.Current);
+                Assert.Equal(SyringeTestMode.PartiallyAutomated, configuration.CurrentSettings.TestMode);
+                SelectRow(program, row => row.Modifier is IntegerPropertyModifier);
+                program.Press(Keys.F3);
+                ((INumericalInputView)program.View).Value = 2;
+                program.Press(Keys.F3);
+                Assert.IsType<BuretteTestConfigurationPresenter>(program.Current);
+                Assert.Equal(2, configuration.CurrentSettings.NoOfVolumes);
+                SelectRow(program, row => row.Modifier.TextValue == "0.07");
+                program.Press(Keys.F3);
+                Assert.Equal(0.07, ((INumericalInputView)program.View).Value);
+                program.Press(Keys.F3);
+                Assert.Equal(0.07, configuration.CurrentSettings.RandonErrorLimitInPercent);
+            }
+        }
+
+        private static void SelectRow(InstrumentProgram program, Predicate<EditableProperty> match)
+        {
+            var rows = (List<PropertiesGroup>)typeof(BuretteTestConfigurationPresenter)
+                .GetField("_syringeTestProperties", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(program.Current);
+            ((IConfigureSyringeTestParametersView)program.View).SelectItem(0, rows[0].FindIndex(match));
+            InstrumentProgram.Pump();
         }
 
         private static void NewDatabase()

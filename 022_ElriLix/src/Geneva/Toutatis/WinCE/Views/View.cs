@@ -504,8 +504,15 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
                     status = InformationStatus.Error;
                     break;
                 case UserMessageBoxType.Warning:
-                case UserMessageBoxType.WarningMessageBoxWithPause:
                     status = InformationStatus.Warning;
+                    break;
+                case UserMessageBoxType.WarningMessageBoxWithPause:
+                    right = ButtonState.Resume;
+                    status = InformationStatus.Warning;
+                    break;
+                case UserMessageBoxType.MessageBoxWithoutPause:
+                    left = ButtonState.Cancel;
+                    right = ButtonState.Resume;
                     break;
             }
 
