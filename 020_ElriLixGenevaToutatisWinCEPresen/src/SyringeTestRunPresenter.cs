@@ -576,7 +576,8 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                             Thread.Sleep(100);
                         } while (!_nextDispense);
                     }
-                    if (_syringeTestConfigurationProvider.CurrentSettings.TestMode != SyringeTestMode.DispenseOnly)
+                    // The last volume's result is added where the run ends (the right key or the end of the automated run)
+                    if (_syringeTestConfigurationProvider.CurrentSettings.TestMode != SyringeTestMode.DispenseOnly && j < _syringeTestConfigurationProvider.CurrentSettings.NoOfVolumes - 1)
                     {
                         _syringeTestVolumeResult = SyringeTestVolumeResult.DeepCopy();
                         _syringeTestResults.AddSyringeTestVolumeResult(_syringeTestVolumeResult);

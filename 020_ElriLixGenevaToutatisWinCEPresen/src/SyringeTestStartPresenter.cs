@@ -215,7 +215,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
 
                     if (_syringeTestConfigurationProvider.CurrentSettings.TestMode != SyringeTestMode.DispenseOnly)
                     {
-                        if (!_isProbeConnected && _syringeTestConfigurationProvider.CurrentSettings.TempMode != SyringeTemperatureMode.Automatic)
+                        if (!_isProbeConnected && _syringeTestConfigurationProvider.CurrentSettings.TempMode != SyringeTemperatureMode.Manual)
                         {
                             View.ShowUserMessageBox(Properties.Resources.ProbeDisconnected, UserMessageBoxType.WarningMessageBoxWithPause,
                                                 state =>
@@ -325,7 +325,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
 
         private void TempModeCheck()
         {
-            if (_syringeTestConfigurationProvider.CurrentSettings.TempMode.Equals(SyringeTemperatureMode.Automatic))
+            if (_syringeTestConfigurationProvider.CurrentSettings.TempMode.Equals(SyringeTemperatureMode.Manual))
             {
                 OnNavigationRequested(NavigationMode.Forward, NavigationProfile.Temperature);
             }

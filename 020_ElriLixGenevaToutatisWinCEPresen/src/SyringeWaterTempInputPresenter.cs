@@ -75,6 +75,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
             switch (buttonState)
             {
                 case WinCE.ButtonState.Enter:
+                case WinCE.ButtonState.Ok:
                     OnNavigationRequested(NavigationMode.Next, NavigationProfile.SyringeCleanStirBar);
                     break;
                 case WinCE.ButtonState.Back:

@@ -5981,7 +5981,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters.Properties
         }
 
         /// <summary>
-        /// Looks up a localized string similar to ZeroValue.
+        /// Looks up a localized string similar to 0.
         /// </summary>
         internal static string ZeroValue
         {
