@@ -788,7 +788,9 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
 
                     // An arrow that moves to no other control is the presenter's too, once the selected control had it.
                     ButtonState arrow = key == Keys.Up ? ButtonState.Up : key == Keys.Down ? ButtonState.Down : key == Keys.Left ? ButtonState.Left : ButtonState.Right;
-                    BeginInvoke(new Action(() => OnButtonSelected(arrow)));
+                    // A view whose own handling of the key led to another screen is closed already: the arrow was its
+                    if (IsHandleCreated)
+                        BeginInvoke(new Action(() => OnButtonSelected(arrow)));
                     break;
             }
 

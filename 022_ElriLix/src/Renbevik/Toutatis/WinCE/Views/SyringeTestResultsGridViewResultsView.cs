@@ -18,6 +18,8 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
         {
             InitializeComponent();
             _referenceIdList = new List<int>();
+            // No presenter sets the grid type: the syringe results are a grid of rows to choose from (the detail of the row)
+            GridType = SyringeTestResultsGridType.RangesOnlyForStatistics;
         }
         #endregion
 
