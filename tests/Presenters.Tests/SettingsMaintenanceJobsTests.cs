@@ -248,13 +248,17 @@ namespace Presenters.Tests
         }
 
         [Fact]
-        public void SyringeTestBegunBehindTheLicenceLeadsFromTheSelectionToItsConfigurationRows()
+        public void SyringeTestBegunBehindTheLicenceRunsFromTheSelectionAndSavesTheResultOfTheTypedWeights()
         {
-            using (var program = new InstrumentProgram(kernel => kernel.Rebind<ISmartProbeConnector>().ToConstant(SharedTests.SimulatedTitration.Probes.Value)))
+            InstrumentProgram.NewDatabase();
+            using (var program = new InstrumentProgram(kernel => kernel.Rebind<ISmartProbeConnector>().ToConstant(SharedTests.SimulatedTitration.Probes.Value), false))
             {
-                // The syringe test configuration, loaded as Program.Main loads it.
+                // The syringe test configuration loaded and the burette filled, as Program.Main does: two replicates, the water temperature typed.
                 var configuration = program.Kernel.Get<ISyringeTestConfigurationProvider>();
                 configuration.Load();
+                configuration.CurrentSettings.NoOfReplicates = 2;
+                configuration.CurrentSettings.TempMode = SyringeTemperatureMode.Manual;
+                program.Kernel.Get<IBurette>().Fill();
                 program.Tap("tileMaintenance");
                 // Behind the licence: the route that a valid licence takes to the syringe selection.
                 typeof(NavigationManager).GetMethod("Navigate", BindingFlags.NonPublic | BindingFlags.Instance)
@@ -266,15 +270,12 @@ namespace Presenters.Tests
                 Assert.IsType<SyringeTestStartPresenter>(program.Current);
                 Assert.Equal(SyringeId.One, configuration.CurrentSettings.SyringeSelected);
 
-                // The probe measures (the simulated one plays its values once a measuring step began): the start's checks
-                // pass, the beaker's volume is shown, then the configuration.
-                int measures = 0;
-                ISmartProbe probe = SharedTests.SimulatedTitration.Probes.Value.First();
-                probe.MeasureReceived += (sender, args) => measures++;
-                probe.UseNextSimulationData();
-                Assert.True(InstrumentProgram.PumpUntil(() => measures > 1));
+                // The start asks the water temperature, shows the beaker's volume, then the configuration.
                 program.Press(Keys.F3);
-                Assert.True(InstrumentProgram.PumpUntil(() => program.View.IsBlockingMessageBoxDisplayed));
+                Assert.IsType<SyringeWaterTempInputPresenter>(program.Current);
+                ((IMaintenanceInputValueView)program.View).Value = 20;
+                program.Press(Keys.F3);
+                Assert.True(program.View.IsBlockingMessageBoxDisplayed);
                 program.Press(Keys.F3);
                 Assert.True(InstrumentProgram.PumpUntil(() => program.Current is BuretteTestConfigurationPresenter), program.Current.ToString());
                 // Each kind of row opens its editor and returns with its value: a list, a whole number, a number of two decimals.
@@ -295,6 +296,26 @@ namespace Presenters.Tests
                 Assert.Equal(0.07, ((INumericalInputView)program.View).Value);
                 program.Press(Keys.F3);
                 Assert.Equal(0.07, configuration.CurrentSettings.RandonErrorLimitInPercent);
+
+                // Start, the beaker's volume, the run: the tare, then the balance's weight after each of the 1 mL and 5 mL replicates.
+                program.Press(Keys.F1);
+                program.Press(Keys.F3);
+                Assert.IsType<SyringeTestRunPresenter>(program.Current);
+                foreach (double weight in new[] { 50, 50.995, 51.993, 56.98, 61.97 })
+                {
+                    Assert.True(InstrumentProgram.PumpUntil(() => ((ElriLix.Geneva.Toutatis.WinCE.ButtonState[])program.Field("_buttons"))[2] == ElriLix.Geneva.Toutatis.WinCE.ButtonState.Ok, 60));
+                    ((IRunSyringeTestView)program.View).SpinButtonValue = weight;
+                    program.Press(Keys.F3);
+                }
+
+                // Saved: each volume's mean of its masses times the water's Z at 20 °C (1.00286 mL/g), its random error their deviation.
+                Assert.IsType<SyringeTestResultPresenters>(program.Current);
+                var saved = program.Kernel.Get<ISyringeVerificationResultsRepository>().LoadResult(SyringeVerificationResultsDao.ResultIds)
+                    .SelectMany(result => result._syringeTestVolumeResults).ToList();
+                Assert.Equal(new[] { 1.0, 5.0 }, saved.Select(volume => volume.CurrentVolume));
+                Assert.Equal(0.99935, saved[0].AverageVolume, 5);
+                Assert.Equal(5.00276, saved[1].AverageVolume, 5);
+                Assert.Equal(2.127, saved[1].RandomErrorInuL, 3);
             }
         }
 
