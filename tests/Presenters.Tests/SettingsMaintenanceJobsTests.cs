@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using ElriLix.Geneva.Common.Data;
 using ElriLix.Geneva.Common.Services;
@@ -244,6 +245,86 @@ namespace Presenters.Tests
                 program.Tap("tileSyringeVerification");
                 Assert.IsType<SyringeTestLicensePresenter>(program.Current);
             }
+        }
+
+        [Fact]
+        public void SyringeTestBegunBehindTheLicenceRunsFromTheSelectionAndSavesTheResultOfTheTypedWeights()
+        {
+            InstrumentProgram.NewDatabase();
+            using (var program = new InstrumentProgram(kernel => kernel.Rebind<ISmartProbeConnector>().ToConstant(SharedTests.SimulatedTitration.Probes.Value), false))
+            {
+                // The syringe test configuration loaded and the burette filled, as Program.Main does: two replicates, the water temperature typed.
+                var configuration = program.Kernel.Get<ISyringeTestConfigurationProvider>();
+                configuration.Load();
+                configuration.CurrentSettings.NoOfReplicates = 2;
+                configuration.CurrentSettings.TempMode = SyringeTemperatureMode.Manual;
+                program.Kernel.Get<IBurette>().Fill();
+                program.Tap("tileMaintenance");
+                // Behind the licence: the route that a valid licence takes to the syringe selection.
+                typeof(NavigationManager).GetMethod("Navigate", BindingFlags.NonPublic | BindingFlags.Instance)
+                    .Invoke(program.Navigation, new object[] { new NavigationEventArgs(NavigationMode.Continue, NavigationProfile.SyringeVerificationSelection) });
+                InstrumentProgram.Pump();
+                Assert.IsType<SyringeSelectionPresenter>(program.Current);
+                ((IListBoxSelectionView)program.View).ChoiceSelected = 0;
+                program.Press(Keys.F3);
+                Assert.IsType<SyringeTestStartPresenter>(program.Current);
+                Assert.Equal(SyringeId.One, configuration.CurrentSettings.SyringeSelected);
+
+                // The start asks the water temperature, shows the beaker's volume, then the configuration.
+                program.Press(Keys.F3);
+                Assert.IsType<SyringeWaterTempInputPresenter>(program.Current);
+                ((IMaintenanceInputValueView)program.View).Value = 20;
+                program.Press(Keys.F3);
+                Assert.True(program.View.IsBlockingMessageBoxDisplayed);
+                program.Press(Keys.F3);
+                Assert.True(InstrumentProgram.PumpUntil(() => program.Current is BuretteTestConfigurationPresenter), program.Current.ToString());
+                // Each kind of row opens its editor and returns with its value: a list, a whole number, a number of two decimals.
+                SelectRow(program, row => row.Modifier is EnumPropertyModifier);
+                program.Press(Keys.F3);
+                Assert.IsType<SyringeConfigurationEditorEnumInputPresenter>(program.Current);
+                program.Press(Keys.F3);
+                Assert.IsType<BuretteTestConfigurationPresenter>(program.Current);
+                Assert.Equal(SyringeTestMode.PartiallyAutomated, configuration.CurrentSettings.TestMode);
+                SelectRow(program, row => row.Modifier is IntegerPropertyModifier);
+                program.Press(Keys.F3);
+                ((INumericalInputView)program.View).Value = 2;
+                program.Press(Keys.F3);
+                Assert.IsType<BuretteTestConfigurationPresenter>(program.Current);
+                Assert.Equal(2, configuration.CurrentSettings.NoOfVolumes);
+                SelectRow(program, row => row.Modifier.TextValue == "0.07");
+                program.Press(Keys.F3);
+                Assert.Equal(0.07, ((INumericalInputView)program.View).Value);
+                program.Press(Keys.F3);
+                Assert.Equal(0.07, configuration.CurrentSettings.RandonErrorLimitInPercent);
+
+                // Start, the beaker's volume, the run: the tare, then the balance's weight after each of the 1 mL and 5 mL replicates.
+                program.Press(Keys.F1);
+                program.Press(Keys.F3);
+                Assert.IsType<SyringeTestRunPresenter>(program.Current);
+                foreach (double weight in new[] { 50, 50.995, 51.993, 56.98, 61.97 })
+                {
+                    Assert.True(InstrumentProgram.PumpUntil(() => ((ElriLix.Geneva.Toutatis.WinCE.ButtonState[])program.Field("_buttons"))[2] == ElriLix.Geneva.Toutatis.WinCE.ButtonState.Ok, 60));
+                    ((IRunSyringeTestView)program.View).SpinButtonValue = weight;
+                    program.Press(Keys.F3);
+                }
+
+                // Saved: each volume's mean of its masses times the water's Z at 20 °C (1.00286 mL/g), its random error their deviation.
+                Assert.IsType<SyringeTestResultPresenters>(program.Current);
+                var saved = program.Kernel.Get<ISyringeVerificationResultsRepository>().LoadResult(SyringeVerificationResultsDao.ResultIds)
+                    .SelectMany(result => result._syringeTestVolumeResults).ToList();
+                Assert.Equal(new[] { 1.0, 5.0 }, saved.Select(volume => volume.CurrentVolume));
+                Assert.Equal(0.99935, saved[0].AverageVolume, 5);
+                Assert.Equal(5.00276, saved[1].AverageVolume, 5);
+                Assert.Equal(2.127, saved[1].RandomErrorInuL, 3);
+            }
+        }
+
+        private static void SelectRow(InstrumentProgram program, Predicate<EditableProperty> match)
+        {
+            var rows = (List<PropertiesGroup>)typeof(BuretteTestConfigurationPresenter)
+                .GetField("_syringeTestProperties", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(program.Current);
+            ((IConfigureSyringeTestParametersView)program.View).SelectItem(0, rows[0].FindIndex(match));
+            InstrumentProgram.Pump();
         }
 
         private static void NewDatabase()

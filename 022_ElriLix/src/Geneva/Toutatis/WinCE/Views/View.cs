@@ -504,8 +504,15 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
                     status = InformationStatus.Error;
                     break;
                 case UserMessageBoxType.Warning:
-                case UserMessageBoxType.WarningMessageBoxWithPause:
                     status = InformationStatus.Warning;
+                    break;
+                case UserMessageBoxType.WarningMessageBoxWithPause:
+                    right = ButtonState.Resume;
+                    status = InformationStatus.Warning;
+                    break;
+                case UserMessageBoxType.MessageBoxWithoutPause:
+                    left = ButtonState.Cancel;
+                    right = ButtonState.Resume;
                     break;
             }
 
@@ -781,7 +788,9 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
 
                     // An arrow that moves to no other control is the presenter's too, once the selected control had it.
                     ButtonState arrow = key == Keys.Up ? ButtonState.Up : key == Keys.Down ? ButtonState.Down : key == Keys.Left ? ButtonState.Left : ButtonState.Right;
-                    BeginInvoke(new Action(() => OnButtonSelected(arrow)));
+                    // A view whose own handling of the key led to another screen is closed already: the arrow was its
+                    if (IsHandleCreated)
+                        BeginInvoke(new Action(() => OnButtonSelected(arrow)));
                     break;
             }
 
