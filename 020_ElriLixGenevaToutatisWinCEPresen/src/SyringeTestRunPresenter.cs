@@ -605,7 +605,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                                     View.ShowUserMessageBox(Resources.StopExecutionConfirmation,
                                                             UserMessageBoxType.ExclamationErrorNo, state1 =>
                                                                  {
-                                                                     if (state1.Equals(ButtonState.SkipOrNo))
+                                                                     if (state1.Equals(ButtonState.Yes))
                                                                      {
                                                                          _worker.StopExecution();
                                                                          _volumeDispenseThread = null;
@@ -614,7 +614,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                                                                          View.StabilityMessage = string.Empty;
                                                                          OnNavigationRequested(NavigationMode.Exit, NavigationProfile.HomeAndStop);
                                                                      }
-                                                                     if (state1.Equals(ButtonState.EscOrYes))
+                                                                     if (state1.Equals(ButtonState.No))
                                                                      {
                                                                          ExecuteNextStep();
                                                                      }
@@ -855,7 +855,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                     View.ShowUserMessageBox(Resources.StopExecutionConfirmation,
                                             UserMessageBoxType.ExclamationErrorNo, state =>
                                                              {
-                                                                 if (state.Equals(ButtonState.SkipOrNo))
+                                                                 if (state.Equals(ButtonState.Yes))
                                                                  {
                                                                      _hitBalance = true;
                                                                      do
@@ -877,7 +877,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                                             UserMessageBoxType.ExclamationErrorNo,
                                              state =>
                                              {
-                                                 if (state.Equals(ButtonState.SkipOrNo))
+                                                 if (state.Equals(ButtonState.Yes))
                                                  {
                                                      _hitBalance = true;
                                                      do
