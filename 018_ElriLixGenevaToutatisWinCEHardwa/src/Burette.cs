@@ -1177,19 +1177,19 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Hardware
 
             _someTitrantOfSyringeInUseWentBackToBottle = true;
 
+            // Internal information needed for following step
+            _pugeInfo.State = PurgeState.Step1InProgress;
+            State = BuretteState.PurgeInProgress;
+
             // First step launching
             if (!Purge_Step1())
             {
+                _state = BuretteState.Idle;
                 return false;
             }
 
-            // Internal information needed for following step
-            _pugeInfo.State = PurgeState.Step1InProgress;
-
             // Last information part
-            State = BuretteState.PurgeInProgress;
-
-            SendStartOfOperationMessage(State);
+            SendStartOfOperationMessage(BuretteState.PurgeInProgress);
             return true;
         }
 
