@@ -848,7 +848,6 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
 
         protected override void ProcessButtonSelected(ButtonState buttonState)
         {
-            _buttonState = buttonState;
             switch (buttonState)
             {
                 case ButtonState.Stop:
@@ -857,6 +856,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                                                              {
                                                                  if (state.Equals(ButtonState.Yes))
                                                                  {
+                                                                     _buttonState = ButtonState.Stop;
                                                                      _hitBalance = true;
                                                                      do
                                                                      {

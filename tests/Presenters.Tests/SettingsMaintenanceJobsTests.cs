@@ -303,7 +303,7 @@ namespace Presenters.Tests
                 Assert.IsType<SyringeTestRunPresenter>(program.Current);
                 foreach (double weight in new[] { 50, 50.995, 51.993, 56.98, 61.97 })
                 {
-                    Assert.True(InstrumentProgram.PumpUntil(() => ((ElriLix.Geneva.Toutatis.WinCE.ButtonState[])program.Field("_buttons"))[2] == ElriLix.Geneva.Toutatis.WinCE.ButtonState.Ok, 60));
+                    Assert.True(InstrumentProgram.PumpUntil(() => ((ElriLix.Geneva.Toutatis.WinCE.ButtonState[])program.Field("_buttons"))[2] == ElriLix.Geneva.Toutatis.WinCE.ButtonState.Ok, 60), "the weight asked; burette " + program.Kernel.Get<IBurette>().State);
                     ((IRunSyringeTestView)program.View).SpinButtonValue = weight;
                     program.Press(Keys.F3);
                 }

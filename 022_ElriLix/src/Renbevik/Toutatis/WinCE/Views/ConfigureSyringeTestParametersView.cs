@@ -21,6 +21,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
             InitializeComponent();
 
             SendKeyDownToCurrentSelectableControl = true;
+            CurrentSelectableControl = propertyControl;
 
             propertyControl.SelectedIndexChanged += SelectedParameterChangedHandler;
             descriptionBox.Text = string.Empty;
