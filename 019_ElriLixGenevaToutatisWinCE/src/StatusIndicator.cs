@@ -7,11 +7,9 @@ namespace ElriLix.Geneva.Toutatis.WinCE
     {
         Normal, Good, Warning, Bad,
         Blank,
-        CheckMark,
         Clear,
         Completed,
         Connected,
-        Information,
         Init,
         Max,
         Neutral,
@@ -22,8 +20,10 @@ namespace ElriLix.Geneva.Toutatis.WinCE
         Failure = Bad,
         Invalid = Bad,
         Reject = Bad,
+        CheckMark = Good,
         Ok = Good,
         Success = Good,
+        Information = Warning,
         Weak = Warning
     }
 }

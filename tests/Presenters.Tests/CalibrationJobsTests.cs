@@ -33,7 +33,14 @@ namespace Presenters.Tests
         public void ElectrodeCalibrationIsKeptOrRejected(bool keep)
         {
             DateTime started = DateTime.Now;
-            using (var program = StartWith(SimulatedTitration.CreateElectrodeCalibrationApplication()))
+            var application = SimulatedTitration.CreateElectrodeCalibrationApplication();
+            if (!keep)
+            {
+                // the 99.9 % slope below these limits: a result with alarms, in the warning colour
+                ((pHCalibrationParameters)application.Electrodes[0].Calibration).SlopeLimit = new Range { Minimum = 100, Maximum = 105 };
+            }
+
+            using (var program = StartWith(application))
             {
                 Choose(program, 0);
                 for (int buffer = 0; buffer < 3; buffer++)
@@ -50,6 +57,7 @@ namespace Presenters.Tests
                 }
 
                 WaitFor<CalibrationResultPresenter>(program);
+                Assert.All(((ResultBox)program.Field("resultBox")).Items, item => Assert.Equal(keep ? ResultStatus.Ok : ResultStatus.Warning, item.Status));
                 program.Press(keep ? Keys.F1 : Keys.F3);
                 if (!keep)
                 {
