@@ -6,6 +6,8 @@ using System.Reflection;
 using System.Resources;
 using System.Text.RegularExpressions;
 using System.Windows.Forms;
+using System.Xml.Serialization;
+using ElriLix.Geneva.Toutatis.WinCE.Data;
 using ElriLix.Geneva.Toutatis.WinCE.Presenters;
 using ElriLix.Geneva.Toutatis.WinCE.Views;
 using ElriLix.Geneva.WinCE.Tools;
@@ -15,7 +17,7 @@ namespace Presenters.Tests
 {
     /// <summary>
     /// The jobs that reach the device: the syringe test licence checked against the adapter's MAC address, and the
-    /// power key that shuts the instrument down.
+    /// power key and the auto shut-off time that shut the instrument down.
     /// </summary>
     public class DevicesTests
     {
@@ -54,7 +56,35 @@ namespace Presenters.Tests
         [Fact]
         public void PowerKeyShowsTheByeScreenAndEndsTheProgram()
         {
-            // The program as README starts it, in a folder of its own: the power off ends its process.
+            // The key is pressed before the start: its watcher takes the press, the supervisor acts on it once the main menu shows.
+            string folder = ProgramFolder();
+            string powerKey = Path.Combine(folder, "power");
+            File.WriteAllText(powerKey, string.Empty);
+            RunUntilPowerOff(folder, powerKey, 120);
+            Assert.False(File.Exists(powerKey));
+            Directory.Delete(folder, true);
+        }
+
+        [Fact]
+        public void AutoShutoffTimeShowsTheByeScreenAndEndsTheProgram()
+        {
+            // Settings > Auto Shutoff saved a time of day that the clock reaches once the main menu shows (the key is never pressed).
+            string folder = ProgramFolder();
+            var settings = new SystemSettings();
+            settings.RestoreDefaults(true);
+            settings.AutoShutoffTimeTicks = DateTime.Now.AddSeconds(45).TimeOfDay.Ticks;
+            using (var file = File.Create(Path.Combine(folder, "System Settings.xml")))
+            {
+                new XmlSerializer(typeof(SystemSettings)).Serialize(file, settings);
+            }
+
+            RunUntilPowerOff(folder, Path.Combine(folder, "power"), 150);
+            Directory.Delete(folder, true);
+        }
+
+        /// <summary>The program as README starts it, in a folder of its own: the power off ends its process.</summary>
+        private static string ProgramFolder()
+        {
             string folder = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
             string programFolder = PathHelper.GetApplicationPath();
             Directory.CreateDirectory(folder);
@@ -72,15 +102,18 @@ namespace Presenters.Tests
                 }
             }
 
-            // The key is pressed before the start: its watcher takes the press, the supervisor acts on it once the main menu shows.
-            string powerKey = Path.Combine(folder, "power");
-            File.WriteAllText(powerKey, string.Empty);
+            return folder;
+        }
+
+        /// <summary>Starts the program in the folder with its power key, waits for it to power off (the given seconds at most) and sees the bye screen in its traces.</summary>
+        private static void RunUntilPowerOff(string folder, string powerKey, int seconds)
+        {
             var start = new ProcessStartInfo("mono", "Toutatis.exe") { WorkingDirectory = folder, UseShellExecute = false };
             start.EnvironmentVariables["COREDLL_POWER_KEY"] = powerKey;
             start.EnvironmentVariables["TOUTATIS_PCLINK_PORT"] = "0";
             using (Process program = Process.Start(start))
             {
-                bool ended = program.WaitForExit(120000);
+                bool ended = program.WaitForExit(seconds * 1000);
                 if (!ended)
                 {
                     program.Kill();
@@ -90,10 +123,8 @@ namespace Presenters.Tests
                 Assert.Equal(0, program.ExitCode);
             }
 
-            Assert.False(File.Exists(powerKey));
             string traces = string.Join("\n", Directory.GetFiles(Path.Combine(folder, "Traces")).Select(File.ReadAllText));
             Assert.Contains("Presenter<TurnOffPresenter>.InitializePresentation", traces);
-            Directory.Delete(folder, true);
         }
     }
 }

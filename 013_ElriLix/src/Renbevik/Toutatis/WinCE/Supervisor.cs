@@ -101,11 +101,15 @@ namespace ElriLix.Geneva.Toutatis.WinCE
             IsMonitoringThreadAlive.Set();
 
             var count = 0;
+            var lastCheck = DateTime.Now;
             while (true)
             {
                 count++;
 
-                if (_powerOff.IsShutdownAsked)
+                // The power key, or the clock passing the auto shut-off time of day
+                var now = DateTime.Now;
+                var shutoffTime = now.Date.AddTicks(_settingsProvider.AutoShutoffTimeTicks);
+                if (_powerOff.IsShutdownAsked || (lastCheck < shutoffTime && shutoffTime <= now))
                 {
                     _logger.Log(LoggerSeverity.Information, "Supervisor.SupervisingThread: Power off asked", "SUPERVISION");
                     CloseApplication();
@@ -126,6 +130,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE
                         count = 0;
                         break;
                 }
+                lastCheck = now;
                 Thread.Sleep(200);
             }
 
