@@ -225,17 +225,22 @@ namespace Renvaren.Controls.SmartGrid
             return y;
         }
 
-        /// <summary>Column widths: fixed widths, the rest shared by fill weights.</summary>
+        /// <summary>Column widths: fixed widths, the rest shared by fill weights (all the width when they exceed the grid, which doesn't scroll sideways).</summary>
         int[] Widths()
         {
             int[] w = new int[m_columns.Count];
-            int used = 0; float weights = 0;
+            int used = 0, least = 0; float weights = 0;
             for (int i = 0; i < w.Length; i++)
             {
                 w[i] = Math.Max(m_columns[i].Width, m_columns[i].MinimumWidth);
-                used += w[i]; weights += m_columns[i].FillWeight;
+                used += w[i]; least += m_columns[i].MinimumWidth; weights += m_columns[i].FillWeight;
             }
             int rest = ClientSize.Width - used;
+            if (rest < 0 && weights > 0)
+            {
+                rest = ClientSize.Width - least;
+                for (int i = 0; i < w.Length; i++) w[i] = m_columns[i].MinimumWidth;
+            }
             if (rest > 0 && weights > 0)
                 for (int i = 0; i < w.Length; i++) w[i] += (int)(rest * m_columns[i].FillWeight / weights);
             return w;

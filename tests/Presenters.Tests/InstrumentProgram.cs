@@ -88,8 +88,8 @@ namespace Presenters.Tests
         }
 
         /// <summary>
-        /// Presses a key of the instrument (F1/F3: left/right soft key, Home, arrows); a key that the view lets
-        /// through goes on to the control focused when it was pressed, as Windows Forms hands it on.
+        /// Presses a key of the instrument (F1/F3: left/right soft key, Home, arrows, digits); a key that the view lets
+        /// through goes on to the control focused when it was pressed, as Windows Forms hands it on (a digit then as its character).
         /// </summary>
         public void Press(Keys key)
         {
@@ -104,6 +104,10 @@ namespace Presenters.Tests
             if (!(bool)processCmdKey.Invoke(View, new object[] { new Message(), key }))
             {
                 typeof(Control).GetMethod("OnKeyDown", Private).Invoke(focused, new object[] { new KeyEventArgs(key) });
+                if (key >= Keys.D0 && key <= Keys.D9)
+                {
+                    typeof(Control).GetMethod("OnKeyPress", Private).Invoke(focused, new object[] { new KeyPressEventArgs((char)key) });
+                }
             }
 
             Pump();

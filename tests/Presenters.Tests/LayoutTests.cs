@@ -210,7 +210,7 @@ namespace Presenters.Tests
 
 
         /// <summary>The texts of the elements that their label or panel cuts.</summary>
-        private static IEnumerable<string> ClippedTexts(IEnumerable<UIElement> elements, int width)
+        internal static IEnumerable<string> ClippedTexts(IEnumerable<UIElement> elements, int width)
         {
             foreach (UIElement element in elements)
             {

@@ -7,10 +7,12 @@ using System.Windows.Forms;
 using ElriLix.Geneva.Common.Data;
 using ElriLix.Geneva.Common.Services;
 using ElriLix.Geneva.Toutatis.WinCE.Data;
+using ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary;
 using ElriLix.Geneva.Toutatis.WinCE.Presenters;
 using ElriLix.Geneva.Toutatis.WinCE.Views;
 using ElriLix.Geneva.WinCE.Tools;
 using Ninject;
+using Renvaren.UIElements.Controls;
 using Xunit;
 
 namespace Presenters.Tests
@@ -273,7 +275,11 @@ namespace Presenters.Tests
                 // The start asks the water temperature, shows the beaker's volume, then the configuration.
                 program.Press(Keys.F3);
                 Assert.IsType<SyringeWaterTempInputPresenter>(program.Current);
-                ((IMaintenanceInputValueView)program.View).Value = 20;
+                // Typed on the keypad into the one entry shown (not the base input screen's).
+                Assert.Single(((Control)program.View).Controls.OfType<SpinButton>().Where(entry => entry.Visible));
+                program.Press(Keys.D2);
+                program.Press(Keys.D0);
+                Assert.Equal(20, ((IMaintenanceInputValueView)program.View).Value);
                 program.Press(Keys.F3);
                 Assert.True(program.View.IsBlockingMessageBoxDisplayed);
                 program.Press(Keys.F3);
@@ -316,6 +322,15 @@ namespace Presenters.Tests
                 Assert.Equal(0.99935, saved[0].AverageVolume, 5);
                 Assert.Equal(5.00276, saved[1].AverageVolume, 5);
                 Assert.Equal(2.127, saved[1].RandomErrorInuL, 3);
+
+                // The completion shows its verdict and tested volumes whole; its arrow opens the grid, whose seven columns share its width.
+                var verdict = (UIElementPanelControl)((Control)program.Field("resultBox")).Controls[0];
+                Assert.Empty(LayoutTests.ClippedTexts(verdict.Children, verdict.Width));
+                program.Press(Keys.Right);
+                Assert.True(InstrumentProgram.PumpUntil(() => program.Current is SyringeTestGridResultsPresenter), program.Current.ToString());
+                var grid = (Control)typeof(Grid).GetField("sgGrid", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(program.Field("gridResults"));
+                var widths = (int[])grid.GetType().GetMethod("Widths", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(grid, null);
+                Assert.True(widths.Length == 7 && widths.Sum() <= grid.ClientSize.Width, string.Join(" ", widths) + " in " + grid.ClientSize.Width);
             }
         }
 

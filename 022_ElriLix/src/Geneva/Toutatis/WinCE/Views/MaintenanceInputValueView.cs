@@ -4,7 +4,7 @@
  * range. Decimals, bounds and the minimum and maximum texts all come from the same resolution, so
  * the shown limits match the entry format. Value reads and writes the spin button's number
  * directly. The base constructor runs first, then this class's controls are created and the spin
- * button takes focus.
+ * button is the selected control (the base's unused one hidden).
  */
 using System;
 using ElriLix.Geneva.Common.Data;
@@ -25,12 +25,12 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
         /// <param name="player">The System sound player object.</param>
         public MaintenanceInputValueView(ILogger logger, ISoundsPlayer player) : base(logger, player)
         {
-            // Runs after the base constructor, and must come before the Focus call, which needs
-            // spinValue to exist.
+            // Runs after the base constructor, and must come before spinValue is selected.
             InitializeComponent();
 
-            // Set the focus.
-            spinValue.Focus();
+            // This view's own entry takes the keys, the base's is not shown.
+            spinButton.Visible = false;
+            CurrentSelectableControl = spinValue; // focused when the view is first shown (a control not yet shown takes no focus)
         }
 
         /// <summary>

@@ -131,6 +131,8 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
             : base(logger, player)
         {
             this.InitializeComponent();
+            // The form resource places no result box: the verdict and the tested volumes below the lines, the screen's width (before the presenter adds them).
+            this.resultBox.Bounds = new Rectangle(10, 230, 620, 80);
         }
 
 
