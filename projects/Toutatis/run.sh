@@ -1,8 +1,9 @@
 #!/usr/bin/env bash
 # Starts the instrument program off the device with its balance: in its program folder (as README's start), with
 # the balance port (COM5) answered by the final test's balance peer (projects/EmbeddedFinalTest/run.sh balance: a
-# stable weight line "G +  100.000 g" twice a second) on a socat pseudo-terminal linked under that port name, and the
-# serial-line stand-in preloaded into Mono. Needs DISPLAY (e.g. Xvfb :99); the other settings come from the
+# stable weight line "G +  100.000 g" twice a second; it takes in what the remote debugger's graph port, bound to COM5
+# too, writes during analyses) on a socat pseudo-terminal linked under that port name, and the serial-line stand-in
+# preloaded into Mono. Needs DISPLAY (e.g. Xvfb :99); the other settings come from the
 # environment as in README (TOUTATIS_PCLINK_PORT, COREDLL_KEYS_DOWN, ...).
 set -u
 peer=$(cd "$(dirname "$0")/../EmbeddedFinalTest" && pwd)/run.sh
