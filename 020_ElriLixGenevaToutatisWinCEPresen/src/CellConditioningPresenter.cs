@@ -31,7 +31,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                 throw new InvalidOperationException("Context's Current Operation Worker is a null reference");
             }
             _currentUser = settings.SelectedUser.ToString();
-            _duration = new Duration(0.0, DurationUnit.min);
+            _duration = new Duration(0.0, DurationUnit.s);
             _temperatureUnit = settings.TemperatureUnit;
             _temperature = new Celsius(0.0);
             _canSkip = false;

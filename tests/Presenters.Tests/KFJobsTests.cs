@@ -1,10 +1,13 @@
 using System.Linq;
 using System.Windows.Forms;
+using ElriLix.Geneva.Common.Data;
 using ElriLix.Geneva.Common.Services;
 using ElriLix.Geneva.Toutatis.WinCE;
 using ElriLix.Geneva.Toutatis.WinCE.Business.Processes;
 using ElriLix.Geneva.Toutatis.WinCE.Data;
+using ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary;
 using ElriLix.Geneva.Toutatis.WinCE.Presenters;
+using ElriLix.Geneva.WinCE.Tools;
 using Ninject;
 using SharedTests;
 using Xunit;
@@ -51,6 +54,10 @@ namespace Presenters.Tests
                     program.Tap("tileApplication0");
                     CalibrationJobsTests.WaitFor<RunStartPresenter>(program);
                     program.Press(Keys.F3);
+                    CalibrationJobsTests.WaitFor<CellConditioningPresenter>(program);
+                    InstrumentProgram.PumpUntil(() => false, 3);
+                    // the regulation's time in seconds: a conditioning begun seconds ago, not minutes
+                    Assert.DoesNotContain(DurationUnit.min.GetDescription(), ((Pairs)program.Field("pairsDuration")).NormalText);
                     CalibrationJobsTests.WaitFor<RunSampleInjectionPresenter>(program);
                     program.Press(Keys.F3);
                     CalibrationJobsTests.WaitFor<RunSampleWeightInputPresenter>(program);
