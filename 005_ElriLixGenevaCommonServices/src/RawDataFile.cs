@@ -256,7 +256,7 @@ namespace ElriLix.Geneva.Common.Services
                         filesCounter++;
                         // remove the newLine
                         var log = item.ToString();
-                        var subString = log.Substring(0, log.IndexOf(Environment.NewLine, StringComparison.Ordinal));
+                        var subString = log.Substring(0, log.IndexOf("\r\n", StringComparison.Ordinal));
                         var fileTitle = string.Format(CultureInfo.InvariantCulture,"log{0} {1}.txt", filesCounter, subString);
                         var filename = StringHelper.LegalizeFileName(fileTitle);
                         var path = Path.Combine(directory, filename);

@@ -12,8 +12,8 @@ namespace Renvaren.Controls.SmartGrid
 {
     public delegate void CellClickHandler(object sender, CellEventArgs e);
 
-    /// <summary>How AutoResizeColumns sizes the columns.</summary>
-    public enum AutoSizeColumnsMode { None = 1, ColumnHeader = 2, AllCellsExceptHeader = 4, AllCells = 6 }
+    /// <summary>How AutoResizeColumns sizes the columns (the displayed cells' modes: again as rows come, all rows measured).</summary>
+    public enum AutoSizeColumnsMode { None = 1, ColumnHeader = 2, AllCellsExceptHeader = 4, AllCells = 6, DisplayedCellsExceptHeader = 8, DisplayedCells = 10 }
 
     /// <summary>How AutoResizeRows sizes the rows.</summary>
     public enum AutoSizeRowsMode { None = 1, HeaderRow = 2, AllCellsExceptHeaderRow = 4, AllCells = 6 }
@@ -32,6 +32,8 @@ namespace Renvaren.Controls.SmartGrid
         public string HeaderText { get; set; }
         public int Width { get; set; }
         public int MinimumWidth { get; set; }
+        /// <summary>Width of its cells and its header's longest word (AutoResizeColumns): its least once headers wrap.</summary>
+        internal int m_least;
         /// <summary>Share of the width left over by the other columns (0: none).</summary>
         public float FillWeight { get; set; }
         /// <summary>Name of the Style that draws the header.</summary>
@@ -106,8 +108,9 @@ namespace Renvaren.Controls.SmartGrid
         readonly GridCollection<Column> m_columns;
         readonly GridCollection<Row> m_rows;
         readonly Collection<Style> m_styles = new Collection<Style>();
-        int m_activeRow = -1, m_activeColumn = -1, m_top, m_rowHeight = 20, m_headerHeight = 24;
+        int m_activeRow = -1, m_activeColumn = -1, m_top, m_rowHeight = 20, m_headerHeight = 24, m_wrappedLinesHeight;
         object m_dataSource;
+        AutoSizeColumnsMode m_displayedSizing;
         bool m_headersVisible = true;
         BorderStyle m_borderStyle = BorderStyle.FixedSingle;
 
@@ -196,6 +199,7 @@ namespace Renvaren.Controls.SmartGrid
         {
             var row = item as Row;
             if (row != null) row.m_grid = added ? this : null;
+            if (row != null && added && m_displayedSizing != 0) AutoResizeColumns(m_displayedSizing);
             if (m_activeRow >= m_rows.Count) m_activeRow = m_rows.Count - 1;
             if (m_top >= m_rows.Count) m_top = Math.Max(0, m_rows.Count - 1);
             Invalidate();
@@ -216,7 +220,8 @@ namespace Renvaren.Controls.SmartGrid
         }
 
         int HeightOf(Row r) { return r.Height > 0 ? r.Height : m_rowHeight; }
-        int HeaderHeight { get { return m_headersVisible ? m_headerHeight : 0; } }
+        /// <summary>The header row's height: ColumnHeaderHeight, taller by the lines that a header wraps onto in its column (at the last paint).</summary>
+        int HeaderHeight { get { return m_headersVisible ? m_headerHeight + m_wrappedLinesHeight : 0; } }
 
         int RowTop(int index)
         {
@@ -225,7 +230,7 @@ namespace Renvaren.Controls.SmartGrid
             return y;
         }
 
-        /// <summary>Column widths: fixed widths, the rest shared by fill weights (all the width when they exceed the grid, which doesn't scroll sideways).</summary>
+        /// <summary>Column widths: fixed widths, the rest shared by fill weights (all the width when they exceed the grid, which doesn't scroll sideways: then from their least widths, headers wrapped).</summary>
         int[] Widths()
         {
             int[] w = new int[m_columns.Count];
@@ -233,13 +238,13 @@ namespace Renvaren.Controls.SmartGrid
             for (int i = 0; i < w.Length; i++)
             {
                 w[i] = Math.Max(m_columns[i].Width, m_columns[i].MinimumWidth);
-                used += w[i]; least += m_columns[i].MinimumWidth; weights += m_columns[i].FillWeight;
+                used += w[i]; least += Math.Max(m_columns[i].MinimumWidth, m_columns[i].m_least); weights += m_columns[i].FillWeight;
             }
             int rest = ClientSize.Width - used;
             if (rest < 0 && weights > 0)
             {
                 rest = ClientSize.Width - least;
-                for (int i = 0; i < w.Length; i++) w[i] = m_columns[i].MinimumWidth;
+                for (int i = 0; i < w.Length; i++) w[i] = Math.Max(m_columns[i].MinimumWidth, m_columns[i].m_least);
             }
             if (rest > 0 && weights > 0)
                 for (int i = 0; i < w.Length; i++) w[i] += (int)(rest * m_columns[i].FillWeight / weights);
@@ -255,16 +260,21 @@ namespace Renvaren.Controls.SmartGrid
         public void AutoResizeColumns(AutoSizeColumnsMode mode)
         {
             if (mode == AutoSizeColumnsMode.None) return;
+            if ((mode & AutoSizeColumnsMode.DisplayedCellsExceptHeader) != 0) m_displayedSizing = mode;
             using (Graphics g = CreateGraphics())
                 for (int c = 0; c < m_columns.Count; c++)
                 {
-                    int w = m_columns[c].MinimumWidth;
+                    int w = m_columns[c].MinimumWidth, least = w;
                     if ((mode & AutoSizeColumnsMode.ColumnHeader) != 0)
-                        w = Math.Max(w, (int)g.MeasureString(m_columns[c].HeaderText ?? "", HeaderFontOf(m_columns[c])).Width + 6);
-                    if ((mode & AutoSizeColumnsMode.AllCellsExceptHeader) != 0)
+                    {
+                        w = Math.Max(w, TextWidth(g, m_columns[c].HeaderText, HeaderFontOf(m_columns[c])));
+                        foreach (string word in (m_columns[c].HeaderText ?? "").Split(' ')) least = Math.Max(least, TextWidth(g, word, HeaderFontOf(m_columns[c])));
+                    }
+                    if ((mode & (AutoSizeColumnsMode.AllCellsExceptHeader | AutoSizeColumnsMode.DisplayedCellsExceptHeader)) != 0)
                         foreach (Row r in m_rows)
-                            if (c < r.StringData.Length) w = Math.Max(w, (int)g.MeasureString(r.StringData[c] ?? "", Font).Width + 6);
-                    m_columns[c].Width = w;
+                            if (c < r.StringData.Length) least = Math.Max(least, TextWidth(g, r.StringData[c], Font));
+                    m_columns[c].Width = Math.Max(w, least);
+                    m_columns[c].m_least = least;
                 }
             Invalidate();
         }
@@ -286,16 +296,22 @@ namespace Renvaren.Controls.SmartGrid
             Graphics g = e.Graphics;
             using (Brush back = new SolidBrush(BackgroundColor)) g.FillRectangle(back, ClientRectangle);
             int[] widths = Widths();
+            m_wrappedLinesHeight = 0;
+            for (int c = 0; c < widths.Length; c++)
+            {
+                string text = m_columns[c].HeaderText ?? ""; Font font = HeaderFontOf(m_columns[c]);
+                m_wrappedLinesHeight = Math.Max(m_wrappedLinesHeight, (int)Math.Ceiling(g.MeasureString(text, font, Math.Max(1, widths[c] - 6)).Height - g.MeasureString(text, font).Height));
+            }
             using (Pen line = new Pen(BorderColor))
             {
                 int x = 0;
                 if (m_headersVisible)
                     for (int c = 0; c < widths.Length; c++)
                     {
-                        Rectangle r = new Rectangle(x, 0, widths[c], m_headerHeight);
+                        Rectangle r = new Rectangle(x, 0, widths[c], HeaderHeight);
                         using (Brush b = new SolidBrush(HeaderBackColor)) g.FillRectangle(b, r);
                         using (Brush f = new SolidBrush(HeaderForeColor))
-                            GraphicsEx.DrawAlignedString(g, m_columns[c].HeaderText, HeaderFontOf(m_columns[c]), f, null, Inset(r), Alignment.MiddleCenter, DrawStringOptions.FormatNoWrap);
+                            GraphicsEx.DrawAlignedString(g, m_columns[c].HeaderText, HeaderFontOf(m_columns[c]), f, null, Inset(r), Alignment.MiddleCenter, DrawStringOptions.Default);
                         if (m_gridLines) g.DrawRectangle(line, r.X, r.Y, r.Width - 1, r.Height - 1);
                         x += widths[c];
                     }
@@ -323,6 +339,7 @@ namespace Renvaren.Controls.SmartGrid
         }
 
         static Rectangle Inset(Rectangle r) { return new Rectangle(r.X + 3, r.Y, Math.Max(0, r.Width - 6), r.Height); }
+        static int TextWidth(Graphics g, string text, Font font) { return (int)Math.Ceiling(g.MeasureString(text ?? "", font).Width) + 6; }
 
         protected override void OnMouseDown(MouseEventArgs e)
         {

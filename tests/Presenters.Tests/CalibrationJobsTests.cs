@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Text;
 using System.Threading;
 using System.Windows.Forms;
@@ -58,6 +59,18 @@ namespace Presenters.Tests
 
                 WaitFor<CalibrationResultPresenter>(program);
                 Assert.All(((ResultBox)program.Field("resultBox")).Items, item => Assert.Equal(keep ? ResultStatus.Ok : ResultStatus.Warning, item.Status));
+                // The pages of the curve, then of the calibration points: each buffer's name (Color-coded 4.01, ...) whole in its column.
+                program.Press(Keys.Right);
+                program.Press(Keys.Right);
+                var points = (Grid)program.Field("gridCalibrationResults");
+                var grid = (Control)typeof(Grid).GetField("sgGrid", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(points);
+                var widths = (int[])grid.GetType().GetMethod("Widths", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(grid, null);
+                Assert.True(grid.Visible);
+                using (var graphics = grid.CreateGraphics())
+                {
+                    Assert.All(points.Rows, row => Assert.True(graphics.MeasureString(row.Data[1], grid.Font).Width + 6 <= widths[1], row.Data[1] + " in " + widths[1]));
+                }
+
                 program.Press(keep ? Keys.F1 : Keys.F3);
                 if (!keep)
                 {

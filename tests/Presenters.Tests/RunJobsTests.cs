@@ -57,15 +57,34 @@ namespace Presenters.Tests
         [Fact]
         public void SampleTitrationStartedFromItsTileReachesItsResult()
         {
-            using (var program = StartWith(Application()))
+            // A stick in, the raw data of earlier runs dropped: the run's raw data files go to the stick, named by their first lines.
+            var stick = PathHelper.DevicePath(@"\Hard Disk");
+            Directory.CreateDirectory(stick);
+            USBDetector.UpdateConnectionState();
+            if (Directory.Exists("TempRawData"))
             {
-                var results = program.Kernel.Get<IResultsRepository>();
-                results.Filter = new FilterInformation { ResultType = ResultType.SampleAnalysis, ApplicationName = "Acidity", DateFilterType = DateFilterType.Today };
-                int saved = results.GetToutatisResultsAccordingFilter(true).Count();
+                Directory.Delete("TempRawData", true);
+            }
 
-                program.Tap("tileApplication0");
-                RunToItsResult(program);
-                Assert.Equal(saved + 1, results.GetToutatisResultsAccordingFilter(true).Count());
+            try
+            {
+                using (var program = StartWith(Application()))
+                {
+                    var results = program.Kernel.Get<IResultsRepository>();
+                    results.Filter = new FilterInformation { ResultType = ResultType.SampleAnalysis, ApplicationName = "Acidity", DateFilterType = DateFilterType.Today };
+                    int saved = results.GetToutatisResultsAccordingFilter(true).Count();
+
+                    program.Tap("tileApplication0");
+                    RunToItsResult(program);
+                    Assert.Equal(saved + 1, results.GetToutatisResultsAccordingFilter(true).Count());
+                    Assert.True(InstrumentProgram.PumpUntil(() => Directory.Exists(PathParameters.HardDiskRawDataFolder) && Directory.GetFiles(PathParameters.HardDiskRawDataFolder, "log2 *", SearchOption.AllDirectories).Any()));
+                    Assert.All(Directory.GetFiles(PathParameters.HardDiskRawDataFolder, "*", SearchOption.AllDirectories), file => Assert.DoesNotContain("\r", Path.GetFileName(file)));
+                }
+            }
+            finally
+            {
+                Directory.Delete(stick, true);
+                USBDetector.UpdateConnectionState();
             }
         }
 

@@ -331,6 +331,15 @@ namespace Presenters.Tests
                 var grid = (Control)typeof(Grid).GetField("sgGrid", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(program.Field("gridResults"));
                 var widths = (int[])grid.GetType().GetMethod("Widths", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(grid, null);
                 Assert.True(widths.Length == 7 && widths.Sum() <= grid.ClientSize.Width, string.Join(" ", widths) + " in " + grid.ClientSize.Width);
+                // Each header whole: its words within its column, wrapped within the header row.
+                var results = (Grid)program.Field("gridResults");
+                var headerHeight = (int)grid.GetType().GetProperty("HeaderHeight", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(grid, null);
+                using (var graphics = grid.CreateGraphics())
+                {
+                    var font = ((Renvaren.Controls.SmartGrid.SmartGrid)grid).Styles.Single().Font;
+                    Assert.All(Enumerable.Range(0, 7), c => Assert.True(results.Columns[c].HeaderText.Split(' ').All(word => graphics.MeasureString(word, font).Width <= widths[c] - 6)
+                        && graphics.MeasureString(results.Columns[c].HeaderText, font, widths[c] - 6).Height <= headerHeight, results.Columns[c].HeaderText + " in " + widths[c] + " x " + headerHeight));
+                }
             }
         }
 
