@@ -71,7 +71,8 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
             if (_burette.State != BuretteState.Idle)
                 return false;
 
-            _burette.GetTimeStampedDeliveredVolume(_syringe, _aTimeStampedVolume);
+            if (!_burette.GetTimeStampedDeliveredVolume(_syringe, _aTimeStampedVolume))
+                _aTimeStampedVolume.Volume = 0.0; // refused (no fill well performed since): nothing delivered counts, not the last reading
 
             OperationCompleted = false;
             _fillInProgress = true;

@@ -799,6 +799,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Hardware
                 _state = value;
                 if (_state != BuretteState.Idle)
                 {
+                    _stopRequested = false; // a new operation: a stop asked as the last one ended by itself is not for it
                     return;
                 }
 

@@ -1,9 +1,11 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using ElriLix.Geneva.Common.Data;
 using ElriLix.Geneva.Common.Services;
 using ElriLix.Geneva.Toutatis.WinCE.Business.Processes;
 using ElriLix.Geneva.Toutatis.WinCE.Data;
+using ElriLix.Geneva.WinCE.Tools;
 using Ninject;
 using Xunit;
 
@@ -44,6 +46,41 @@ namespace Business.Tests
 
             Assert.Equal(EquivalencePoint.States.NotDetected, result.EquivalencePoint.Status);
             Assert.True(result.Alarms.HasFlag(ResultAlarms.EquivalencePointNotFound));
+        }
+
+        [Fact]
+        public void NextSampleAfterAFillCutByAStopCountsItsVolumeFromZero()
+        {
+            var kernel = Instruments.Compose();
+            var burette = kernel.Get<IBurette>();
+            var application = SequencerTests.CreateTitrationApplication();
+            kernel.Get<IApplicationsRepository>().Save(application);
+            kernel.Get<RunContext>().Application = application;
+            var sequencer = kernel.Get<SampleAnalysisSequencer>();
+            var curves = new List<ResultCurve>();
+            // The fill at the first titration's end is stopped: the next sample's preparation finds the syringe idle but not filled.
+            Action<BuretteMessage> stop = m => { if (m.Operation == BuretteMessageOperation.FillStarted) burette.StopOperation(); };
+            Messenger.Default.Register(burette, stop);
+
+            Instruments.Run(kernel, sequencer, () => sequencer.StartAnalysis(application), state =>
+            {
+                switch (state)
+                {
+                    case AnalysisState.Start:
+                        return UserChoice.Select;
+                    case AnalysisState.SampleAnalysisResult:
+                        Messenger.Default.Unregister(burette, stop);
+                        curves.Add(sequencer.Result.AnalysisResults.Final.Single().Curve);
+                        return UserChoice.Next;
+                    case AnalysisState.Continue:
+                        return curves.Count < 2 ? UserChoice.NewSample : UserChoice.Exit;
+                    default:
+                        return null;
+                }
+            }, AnalysisState.Terminate);
+
+            Assert.Equal(2, curves.Count);
+            Assert.Equal(0, curves[1].Volumes.First(), 6);
         }
 
         [Fact]

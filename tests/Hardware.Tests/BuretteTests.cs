@@ -87,6 +87,26 @@ namespace Hardware.Tests
         }
 
         [Fact]
+        public void AStopAskedAsTheDeliveryEndsByItselfDoesNotEndTheNextFill()
+        {
+            var burette = CreateBurette(1);
+            Complete(burette, burette.Fill());
+            // A stop asked (as a titration's end asks it) just as the delivery's motion completes by itself, the motor already stopped.
+            Action<BuretteMessage> stop = m => { if (m.Operation == BuretteMessageOperation.DeliverFinished) burette.StopOperation(); };
+            Messenger.Default.Register(burette, stop);
+            Complete(burette, burette.Deliver(SyringeId.One, 1));
+            Messenger.Default.Unregister(burette, stop);
+            Thread.Sleep(100); // the stop's own end on the stopped motor
+
+            Complete(burette, burette.Fill());
+            Assert.Equal(0, Delivered(burette, SyringeId.One), 6);
+            lock (_messages)
+            {
+                Assert.Equal(BuretteMessageOperation.FillFinished, _messages.Last());
+            }
+        }
+
+        [Fact]
         public void DoseDeliversAtItsFlowRateUntilStopped()
         {
             var burette = CreateBurette(1);
