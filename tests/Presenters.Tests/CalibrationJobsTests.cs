@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Text;
 using System.Threading;
 using System.Windows.Forms;
@@ -63,8 +62,8 @@ namespace Presenters.Tests
                 program.Press(Keys.Right);
                 program.Press(Keys.Right);
                 var points = (Grid)program.Field("gridCalibrationResults");
-                var grid = (Control)typeof(Grid).GetField("sgGrid", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(points);
-                var widths = (int[])grid.GetType().GetMethod("Widths", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(grid, null);
+                int[] widths;
+                var grid = LayoutTests.ShownGrid(points, out widths);
                 Assert.True(grid.Visible);
                 using (var graphics = grid.CreateGraphics())
                 {

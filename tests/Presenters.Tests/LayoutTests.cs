@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using ElriLix.Geneva.Common.Data;
 using ElriLix.Geneva.Toutatis.WinCE;
@@ -208,6 +209,14 @@ namespace Presenters.Tests
             return application;
         }
 
+
+        /// <summary>The grid control inside a screen's Grid and the widths it draws its columns at.</summary>
+        internal static Control ShownGrid(Grid grid, out int[] widths)
+        {
+            var shown = (Control)typeof(Grid).GetField("sgGrid", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(grid);
+            widths = (int[])shown.GetType().GetMethod("Widths", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(shown, null);
+            return shown;
+        }
 
         /// <summary>The texts of the elements that their label or panel cuts.</summary>
         internal static IEnumerable<string> ClippedTexts(IEnumerable<UIElement> elements, int width)

@@ -328,11 +328,11 @@ namespace Presenters.Tests
                 Assert.Empty(LayoutTests.ClippedTexts(verdict.Children, verdict.Width));
                 program.Press(Keys.Right);
                 Assert.True(InstrumentProgram.PumpUntil(() => program.Current is SyringeTestGridResultsPresenter), program.Current.ToString());
-                var grid = (Control)typeof(Grid).GetField("sgGrid", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(program.Field("gridResults"));
-                var widths = (int[])grid.GetType().GetMethod("Widths", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(grid, null);
+                var results = (Grid)program.Field("gridResults");
+                int[] widths;
+                var grid = LayoutTests.ShownGrid(results, out widths);
                 Assert.True(widths.Length == 7 && widths.Sum() <= grid.ClientSize.Width, string.Join(" ", widths) + " in " + grid.ClientSize.Width);
                 // Each header whole: its words within its column, wrapped within the header row.
-                var results = (Grid)program.Field("gridResults");
                 var headerHeight = (int)grid.GetType().GetProperty("HeaderHeight", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(grid, null);
                 using (var graphics = grid.CreateGraphics())
                 {
