@@ -349,7 +349,7 @@ namespace BuretteTest
             {
                 delay = 0.0;
             }
-            timer2.Interval = (int)(delay*1000);
+            timer2.Interval = Math.Max(1, (int)(delay*1000));
             timer2.Enabled = true;
             _step3Start = DateTime.Now;
             _cycleState = CycleState.Step3InProgress;
@@ -367,8 +367,12 @@ namespace BuretteTest
                 volumeToDeliver = 0.0;
             }
 
-            this.ErrorStatus = _burette.Deliver(SelectedSyringe, volumeToDeliver);
-            _volumeTestState = VolumeTestState.Step1InProgress;
+            bool delivered = _burette.Deliver(SelectedSyringe, volumeToDeliver);
+            this.ErrorStatus = delivered;
+            if (delivered)
+            {
+                _volumeTestState = VolumeTestState.Step1InProgress;
+            }
         }
         #endregion
     }

@@ -39,6 +39,21 @@ namespace Hardware.Tests
             form.Close();
         }
 
+        [Fact]
+        public void EnduranceCyclesWithoutDelayGoOn()
+        {
+            var syringe = new SyringeParameters { Volume = 10, FillingFlowRate = 30, EmptyingFlowRate = 30, DeliveringFlowRate = 30, OffsetStroke = 2.5, Stroke = 60 };
+            var form = new BuretteForm(new BuretteParameters { StepsPerMm = 42666.666666666664d }, new ReadOnlyCollection<SyringeParameters>(new[] { syringe }));
+            Func<string, Control> control = name => form.Controls.Find(name, true)[0];
+            form.Show();
+
+            control("cycleDelay").Text = "0";
+            ((Button)control("btnStartStopCycles")).PerformClick();
+            WaitFor(() => control("btnStartStopCycles").Text == "Stop cycles (2 cycles)");
+            ((Button)control("btnStartStopCycles")).PerformClick();
+            form.Close();
+        }
+
         private static void WaitFor(Func<bool> condition)
         {
             var watch = Stopwatch.StartNew();
