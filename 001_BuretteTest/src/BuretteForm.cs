@@ -176,7 +176,7 @@ namespace BuretteTest
             double volumeToDeliver;
             try
             {
-                volumeToDeliver = Double.Parse(this.volumeToDeliver.Text);
+                volumeToDeliver = Double.Parse(this.volumeToDeliver.Text, CultureInfo.InvariantCulture);
             }
             catch (Exception)
             {
@@ -190,7 +190,7 @@ namespace BuretteTest
             double flowRateToDose;
             try
             {
-                flowRateToDose = Double.Parse(this.flowRateToDose.Text);
+                flowRateToDose = Double.Parse(this.flowRateToDose.Text, CultureInfo.InvariantCulture);
             }
             catch (Exception)
             {
@@ -343,7 +343,7 @@ namespace BuretteTest
             double delay;
             try
             {
-                delay = Double.Parse(this.cycleDelay.Text);
+                delay = Double.Parse(this.cycleDelay.Text, CultureInfo.InvariantCulture);
             }
             catch (Exception)
             {
@@ -360,7 +360,7 @@ namespace BuretteTest
             double volumeToDeliver;
             try
             {
-                volumeToDeliver = Double.Parse(this.volumeTestToDeliver.Text);
+                volumeToDeliver = Double.Parse(this.volumeTestToDeliver.Text, CultureInfo.InvariantCulture);
             }
             catch (Exception)
             {

@@ -50,45 +50,45 @@ namespace BuretteTest
         private void btnStart_Click(object sender, EventArgs e)
         {
             double volumeOne;
-            try { volumeOne = Double.Parse(txtVolumeOne.Text); }
+            try { volumeOne = Double.Parse(txtVolumeOne.Text, CultureInfo.InvariantCulture); }
             catch (Exception) { volumeOne = 10.0d; txtVolumeOne.Text = volumeOne.ToString(CultureInfo.InvariantCulture); }
             double fillingFlowRateOne;
-            try { fillingFlowRateOne = Double.Parse(txtFillingFlowRateOne.Text); }
+            try { fillingFlowRateOne = Double.Parse(txtFillingFlowRateOne.Text, CultureInfo.InvariantCulture); }
             catch (Exception) { fillingFlowRateOne = 30.0d; txtFillingFlowRateOne.Text = fillingFlowRateOne.ToString(CultureInfo.InvariantCulture); }
             double emptyingFlowRateOne;
-            try { emptyingFlowRateOne = Double.Parse(txtEmptyingFlowRateOne.Text); }
+            try { emptyingFlowRateOne = Double.Parse(txtEmptyingFlowRateOne.Text, CultureInfo.InvariantCulture); }
             catch (Exception) { emptyingFlowRateOne = 30.0d; txtEmptyingFlowRateOne.Text = emptyingFlowRateOne.ToString(CultureInfo.InvariantCulture); }
             double deliveringFlowRateOne;
-            try { deliveringFlowRateOne = Double.Parse(txtDeliveringFlowRateOne.Text); }
+            try { deliveringFlowRateOne = Double.Parse(txtDeliveringFlowRateOne.Text, CultureInfo.InvariantCulture); }
             catch (Exception) { deliveringFlowRateOne = 30.0d; txtDeliveringFlowRateOne.Text = deliveringFlowRateOne.ToString(CultureInfo.InvariantCulture); }
             
             double offsetStrokeOne;
-            try { offsetStrokeOne = Double.Parse(txtOffsetStrokeOne.Text); }
+            try { offsetStrokeOne = Double.Parse(txtOffsetStrokeOne.Text, CultureInfo.InvariantCulture); }
             catch (Exception) { offsetStrokeOne = 2.5; txtOffsetStrokeOne.Text = offsetStrokeOne.ToString(CultureInfo.InvariantCulture); }
             
             double strokeOne;
-            try { strokeOne = Double.Parse(txtStrokeOne.Text); }
+            try { strokeOne = Double.Parse(txtStrokeOne.Text, CultureInfo.InvariantCulture); }
             catch (Exception) { strokeOne = 60.0d; txtStrokeOne.Text = strokeOne.ToString(CultureInfo.InvariantCulture); }
 
             double volumeTwo;
-            try { volumeTwo = Double.Parse(txtVolumeTwo.Text); }
+            try { volumeTwo = Double.Parse(txtVolumeTwo.Text, CultureInfo.InvariantCulture); }
             catch (Exception) { volumeTwo = 10.0d; txtVolumeTwo.Text = volumeTwo.ToString(CultureInfo.InvariantCulture); }
             double fillingFlowRateTwo;
-            try { fillingFlowRateTwo = Double.Parse(txtFillingFlowRateTwo.Text); }
+            try { fillingFlowRateTwo = Double.Parse(txtFillingFlowRateTwo.Text, CultureInfo.InvariantCulture); }
             catch (Exception) { fillingFlowRateTwo = 30.0d; txtFillingFlowRateTwo.Text = fillingFlowRateTwo.ToString(CultureInfo.InvariantCulture); }
             double emptyingFlowRateTwo;
-            try { emptyingFlowRateTwo = Double.Parse(txtEmptyingFlowRateTwo.Text); }
+            try { emptyingFlowRateTwo = Double.Parse(txtEmptyingFlowRateTwo.Text, CultureInfo.InvariantCulture); }
             catch (Exception) { emptyingFlowRateTwo = 30.0d; txtEmptyingFlowRateTwo.Text = emptyingFlowRateTwo.ToString(CultureInfo.InvariantCulture); }
             double deliveringFlowRateTwo;
-            try { deliveringFlowRateTwo = Double.Parse(txtDeliveringFlowRateTwo.Text); }
+            try { deliveringFlowRateTwo = Double.Parse(txtDeliveringFlowRateTwo.Text, CultureInfo.InvariantCulture); }
             catch (Exception) { deliveringFlowRateTwo = 30.0d; txtDeliveringFlowRateTwo.Text = deliveringFlowRateTwo.ToString(CultureInfo.InvariantCulture); }
 
             double offsetStrokeTwo;
-            try { offsetStrokeTwo = Double.Parse(txtOffsetStrokeTwo.Text); }
+            try { offsetStrokeTwo = Double.Parse(txtOffsetStrokeTwo.Text, CultureInfo.InvariantCulture); }
             catch (Exception) { offsetStrokeTwo = 2.5; txtOffsetStrokeTwo.Text = offsetStrokeTwo.ToString(CultureInfo.InvariantCulture); }
 
             double strokeTwo;
-            try { strokeTwo = Double.Parse(txtStrokeTwo.Text); }
+            try { strokeTwo = Double.Parse(txtStrokeTwo.Text, CultureInfo.InvariantCulture); }
             catch (Exception) { strokeTwo = 60.0d; txtStrokeTwo.Text = strokeTwo.ToString(CultureInfo.InvariantCulture); }
       
             ReadOnlyCollection<SyringeParameters> syringeList;
@@ -124,7 +124,10 @@ namespace BuretteTest
                 };
 
             this.Hide();
-            new BuretteForm(param, syringeList).ShowDialog();
+            using (BuretteForm buretteForm = new BuretteForm(param, syringeList))
+            {
+                buretteForm.ShowDialog();
+            }
             this.Show();
         }
 
