@@ -8,6 +8,7 @@
 using System;
 using System.IO.Ports;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Threading;
 
 namespace Embedded_FinalTest
@@ -101,6 +102,7 @@ namespace Embedded_FinalTest
             }
             catch (System.Exception)
             {
+                _receivedString = "";
             }
             BalanceData balanceData = new BalanceData();
             List<BalanceInfo> balanceInfo = new List<BalanceInfo>();
@@ -181,9 +183,9 @@ namespace Embedded_FinalTest
                     if (tempToTrim.IndexOf('+') != -1)
                     {
                         tempToTrim = tempToTrim.Trim('+');
-                        // Parsing uses the current culture's number format. The value passes
+                        // Parsing uses the invariant number format. The value passes
                         // through float, so it keeps only float precision in the double field.
-                        float value = (float)Convert.ToDouble(tempToTrim);
+                        float value = (float)Convert.ToDouble(tempToTrim, CultureInfo.InvariantCulture);
                         balanceInfo.Add(new BalanceInfo { Weigth = value, StabilityIsOK = stability });
                     }
                     else if (tempToTrim.IndexOf('-') != -1)
@@ -191,12 +193,12 @@ namespace Embedded_FinalTest
                         // For example, 'N -  0.512 g' trims to '-  0.512'. Removing the minus
                         // leaves '  0.512', which is parsed as 0.512 and negated to -0.512.
                         tempToTrim = tempToTrim.Trim('-');
-                        float value = (float)(Convert.ToDouble(tempToTrim) * -1);
+                        float value = (float)(Convert.ToDouble(tempToTrim, CultureInfo.InvariantCulture) * -1);
                         balanceInfo.Add(new BalanceInfo { Weigth = value, StabilityIsOK = stability });
                     }
                     else
                     {
-                        float value = (float)Convert.ToDouble(tempToTrim);
+                        float value = (float)Convert.ToDouble(tempToTrim, CultureInfo.InvariantCulture);
                         balanceInfo.Add(new BalanceInfo { Weigth = value, StabilityIsOK = stability });
                     }
                 }
