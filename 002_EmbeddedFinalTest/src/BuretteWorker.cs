@@ -66,6 +66,7 @@ namespace Embedded_FinalTest
             // Until ExecuteTest finishes, testResults returns the empty results created in the
             // constructor.
             this._buretteTestResults = form.buretteTestResults;
+            form.Dispose();
         }
     }
 }
