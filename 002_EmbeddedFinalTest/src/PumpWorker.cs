@@ -33,12 +33,14 @@ namespace Embedded_FinalTest
 
         public override void ExecuteTest()
         {
-            var form = new PumpForm(_parameters, this._pumpsContainer);
-            form.ShowDialog();
+            using (var form = new PumpForm(_parameters, this._pumpsContainer))
+            {
+                form.ShowDialog();
 
-            // Before ExecuteTest runs, testResults returns the empty TestResults created in the
-            // constructor.
-            this._testResults = form.testResults;
+                // Before ExecuteTest runs, testResults returns the empty TestResults created in the
+                // constructor.
+                this._testResults = form.testResults;
+            }
         }
     }
 }
