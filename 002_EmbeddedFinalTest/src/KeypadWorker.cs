@@ -43,9 +43,11 @@ namespace Embedded_FinalTest
 
         public override void ExecuteTest()
         {
-            var dlg = new KeypadForm(_parameters, _powerOff, _serviceMode);
-            dlg.ShowDialog();
-            _testResults = dlg.testResults;
+            using (var dlg = new KeypadForm(_parameters, _powerOff, _serviceMode))
+            {
+                dlg.ShowDialog();
+                _testResults = dlg.testResults;
+            }
         }
     }
 }

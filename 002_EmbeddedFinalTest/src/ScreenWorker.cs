@@ -32,9 +32,11 @@ namespace Embedded_FinalTest
 
         public override void ExecuteTest()
         {
-            var dlg = new ScreenForm(_parameters);
-            dlg.ShowDialog();
-            _testResults = dlg.testResults;
+            using (var dlg = new ScreenForm(_parameters))
+            {
+                dlg.ShowDialog();
+                _testResults = dlg.testResults;
+            }
         }
     }
 }
