@@ -284,6 +284,7 @@ namespace Embedded_FinalTest
             // when they are read on the next line.
             buretteTestResultsForm.ShowDialog();
             _buretteManualTestParameters = buretteTestResultsForm.buretteManualTestParameters;
+            buretteTestResultsForm.Dispose();
         }
 
         /// <summary>
@@ -305,6 +306,7 @@ namespace Embedded_FinalTest
 
             AutomaticTestResultsForm autoTestResultsForm = new AutomaticTestResultsForm(_automaticTestParameters, _automaticTestResults);
             autoTestResultsForm.ShowDialog();
+            autoTestResultsForm.Dispose();
         }
 
         /// <summary>
