@@ -56,6 +56,7 @@ namespace Embedded_FinalTest
             form.ShowDialog();
 
             _testResults = form.TestResults;
+            form.Dispose();
         }
     }
 
