@@ -559,6 +559,11 @@ namespace ElriLix.Geneva.Common.MathExtension
         return false;
       }
 
+      if (Tools.OutOf(fromX, Array[0, XCol], Array[LineBound, XCol]))
+      {
+        return false;
+      }
+
       //looking for index in column XCol
       double Idx = 0;
       double toV = 0;
@@ -682,6 +687,11 @@ namespace ElriLix.Geneva.Common.MathExtension
         return false;
       }
 
+      if (Tools.OutOf(fromX, Array[0, XCol], Array[LineBound, XCol]))
+      {
+        return false;
+      }
+
       double Idx = 0;
       double toV = 0;
       Point_VtoI(XCol, fromX, ref Idx, ref toV);
@@ -783,6 +793,11 @@ namespace ElriLix.Geneva.Common.MathExtension
         return false;
       }
       if (Tools.IOutOf(YCol, 0, ColBound))
+      {
+        return false;
+      }
+
+      if (Tools.OutOf(fromX, Array[0, XCol], Array[LineBound, XCol]))
       {
         return false;
       }
