@@ -251,17 +251,20 @@ namespace ElriLix.Geneva.Common.MathExtension
                 Crv.Resize(Crv.LineBound, CrvRCol);
             }
 
+            double SavedOffset = X_Offset;
             for (int i = 0; (i <= Crv.LineBound); i++)
             {
                 X_Offset = Crv.Array[i, CrvXCol];
                 Rst = Point_Correlate(Crv, CrvXCol, CrvYCol, ref V);
                 if ((Rst == false))
                 {
+                    X_Offset = SavedOffset;
                     return false;
                 }
                 Crv.Array[i, CrvRCol] = V;
             }
 
+            X_Offset = SavedOffset;
             return true;
         }
 
@@ -284,7 +287,7 @@ namespace ElriLix.Geneva.Common.MathExtension
             dYMesure = v2 - v1;
 
             dYcecart = dYMesure - dYcecart;
-            dResult = dYcecart;
+            dResult = System.Math.Abs(dYcecart);
 
             dResult = 1/(1 + dResult );
 
