@@ -1298,6 +1298,10 @@ namespace ElriLix.Geneva.Common.MathExtension
             }
             D = (get_Col_MinVal(VCol));
             B = (get_Col_MaxVal(VCol));
+            if (B == D)
+            {
+                return false;
+            }
             A = (MaxVal - MinVal) / (B - D);
             B = MinVal - A * D;
             for (int ILine = 0; ILine <= _LineBound; ILine++)
