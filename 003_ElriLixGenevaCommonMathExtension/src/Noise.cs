@@ -6,13 +6,17 @@ namespace ElriLix.Geneva.Common.MathExtension {
 		private int _BuilderCount;
 		private float _Mean;
 		private float _StdDev;
+		private static bool _Seeded;
 
 		#region > Local Functions
 		private float Div {
 			get { return (float)(0.3 * Math.Sqrt(_BuilderCount)); }
 		}
 		private float GetNorm() {
-			VBMath.Randomize();
+			if(!_Seeded) {
+				VBMath.Randomize();
+				_Seeded = true;
+			}
 
 			float X = 0;
 
