@@ -135,6 +135,8 @@ namespace ElriLix.Geneva.Common.MathExtension
         {
             try
             {
+                if (X1 == X0)
+                    throw new DivideByZeroException();
                 toY = Y0 + (Y1 - Y0) * (fromX - X0) / (X1 - X0);
                 return true;
             }
