@@ -859,6 +859,11 @@ namespace ElriLix.Geneva.Common.Data
 
         public override string ToString()
         {
+            if (double.IsNaN(Value) || double.IsInfinity(Value))
+            {
+                return base.ToString();
+            }
+
             return string.Format(
                 CultureInfo.CurrentCulture,
                 "{0} {1}",
