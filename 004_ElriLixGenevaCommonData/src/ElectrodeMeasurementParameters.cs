@@ -23,7 +23,7 @@ namespace ElriLix.Geneva.Common.Data
         /// <returns>
         /// 	<c>true</c> if the specified <see cref="Object"/> is equal to this instance; otherwise, <c>false</c>.
         /// </returns>
-        public abstract bool Equals(object other);
+        public abstract override bool Equals(object other);
 
         #endregion
     }
@@ -40,7 +40,7 @@ namespace ElriLix.Geneva.Common.Data
         /// <returns>True if equal otherwise false.</returns>
         public override bool Equals(object other)
         {
-            return true;
+            return other != null && other.GetType() == this.GetType();
         }
 
         /// <summary>
