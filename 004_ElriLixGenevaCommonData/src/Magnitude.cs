@@ -178,6 +178,26 @@ namespace ElriLix.Geneva.Common.Data
         public DurationUnit Unit { get; set; }
 
         /// <summary>
+        /// Determine if another structure is equal to the current structure
+        /// </summary>
+        /// <param name="obj"> the object to compare</param>
+        /// <returns><c>true</c> if the 2 structures are equal <c>false</c> otherwise</returns>
+        public override bool Equals(object obj)
+        {
+            var other = obj as Duration;
+            return other != null && base.Equals(obj) && EqualityHelper.AreEquals(Unit, other.Unit);
+        }
+
+        /// <summary>
+        /// Returns a hash code for this instance.
+        /// </summary>
+        /// <returns>A hash code for this instance.</returns>
+        public override int GetHashCode()
+        {
+            return EqualityHelper.AddToHashCode(base.GetHashCode(), Unit);
+        }
+
+        /// <summary>
         /// Returns a <see cref="System.String"/> that represents this instance.
         /// </summary>
         /// <returns>
@@ -388,7 +408,7 @@ namespace ElriLix.Geneva.Common.Data
         /// <param name="value">The value.</param>
         /// <param name="temperatureUnit">The temperature unit.</param>
         public Celsius(double value, TemperatureUnit temperatureUnit)
-            : base(Convert(value, temperatureUnit, TemperatureUnit.Celsius))
+            : base(Convert(value, temperatureUnit, TemperatureUnit.Celsius), Resolution.OneDecimal)
         {
         }
 
@@ -731,6 +751,26 @@ namespace ElriLix.Geneva.Common.Data
         public AmountUnit Unit { get; set; }
 
         /// <summary>
+        /// Determine if another structure is equal to the current structure
+        /// </summary>
+        /// <param name="obj"> the object to compare</param>
+        /// <returns><c>true</c> if the 2 structures are equal <c>false</c> otherwise</returns>
+        public override bool Equals(object obj)
+        {
+            var other = obj as Amount;
+            return other != null && base.Equals(obj) && EqualityHelper.AreEquals(Unit, other.Unit);
+        }
+
+        /// <summary>
+        /// Returns a hash code for this instance.
+        /// </summary>
+        /// <returns>A hash code for this instance.</returns>
+        public override int GetHashCode()
+        {
+            return EqualityHelper.AddToHashCode(base.GetHashCode(), Unit);
+        }
+
+        /// <summary>
         /// Gets a value indicating whether this amount have a weight unit (mg or g)
         /// </summary>
         public bool IsWeight
@@ -922,6 +962,26 @@ namespace ElriLix.Geneva.Common.Data
         public VolumeUnit Unit { get; set; }
 
         /// <summary>
+        /// Determine if another structure is equal to the current structure
+        /// </summary>
+        /// <param name="obj"> the object to compare</param>
+        /// <returns><c>true</c> if the 2 structures are equal <c>false</c> otherwise</returns>
+        public override bool Equals(object obj)
+        {
+            var other = obj as Volume;
+            return other != null && base.Equals(obj) && EqualityHelper.AreEquals(Unit, other.Unit);
+        }
+
+        /// <summary>
+        /// Returns a hash code for this instance.
+        /// </summary>
+        /// <returns>A hash code for this instance.</returns>
+        public override int GetHashCode()
+        {
+            return EqualityHelper.AddToHashCode(base.GetHashCode(), Unit);
+        }
+
+        /// <summary>
         /// Gets to ml.
         /// </summary>
         /// <returns></returns>
@@ -1014,6 +1074,26 @@ namespace ElriLix.Geneva.Common.Data
         /// </summary>
         /// <value>The unit.</value>
         public WeightUnit Unit { get; set; }
+
+        /// <summary>
+        /// Determine if another structure is equal to the current structure
+        /// </summary>
+        /// <param name="obj"> the object to compare</param>
+        /// <returns><c>true</c> if the 2 structures are equal <c>false</c> otherwise</returns>
+        public override bool Equals(object obj)
+        {
+            var other = obj as Weight;
+            return other != null && base.Equals(obj) && EqualityHelper.AreEquals(Unit, other.Unit);
+        }
+
+        /// <summary>
+        /// Returns a hash code for this instance.
+        /// </summary>
+        /// <returns>A hash code for this instance.</returns>
+        public override int GetHashCode()
+        {
+            return EqualityHelper.AddToHashCode(base.GetHashCode(), Unit);
+        }
 
         /// <summary>
         /// Gets to grams.
