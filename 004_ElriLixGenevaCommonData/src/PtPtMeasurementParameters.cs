@@ -72,6 +72,7 @@ namespace ElriLix.Geneva.Common.Data
 
             result &= EqualityHelper.AreEquals(ImposedCurrentValue, opp.ImposedCurrentValue);
             result &= EqualityHelper.AreEquals(ImposedVoltageValue, opp.ImposedVoltageValue);
+            result &= EqualityHelper.AreEquals(HighSampleRate, opp.HighSampleRate);
 
             return result;
         }
