@@ -78,7 +78,7 @@ namespace ElriLix.Geneva.Common.Data
 
         #region IoC
 
-        public object Clone()
+        public virtual object Clone()
         {
             var clone = (Solution)MemberwiseClone();
             clone.Amount = Amount == null ? null : (Amount)Amount.Clone();

@@ -70,7 +70,7 @@ namespace ElriLix.Geneva.Common.Data
         /// Creates a deep copy of the instance.
         /// </summary>
         /// <returns>Deep copy of the instance.</returns>
-        public object Clone()
+        public override object Clone()
         {
             var copy = (StandardSolution)base.Clone();
             copy.Concentration = Concentration == null ? null : (StandardConcentration)Concentration.Clone();
