@@ -184,7 +184,7 @@ namespace ElriLix.Geneva.Common.Services
 			if (MathHelper.AlmostEqual(_initialTimestamp[graphNumber - 1], -1.0))
 				_initialTimestamp[graphNumber - 1] = time;
 
-			string commandToSend = string.Format("C{0};Add;{1};{2};{3}", graphNumber, time - _initialTimestamp[graphNumber - 1], value, temperature);
+			string commandToSend = string.Format(CultureInfo.InvariantCulture, "C{0};Add;{1};{2};{3}", graphNumber, time - _initialTimestamp[graphNumber - 1], value, temperature);
 			Writer.SendCommand(commandToSend);
 
 			// update axis every RefreshScaleFrequencySeconds seconds
@@ -194,7 +194,7 @@ namespace ElriLix.Geneva.Common.Services
 			{
 				_lastTimeElapsed = time;
 
-				Writer.SendCommand("C;XScale;0;" + (time - _initialTimestamp[0] + RefreshScaleFrequencySeconds));
+				Writer.SendCommand("C;XScale;0;" + (time - _initialTimestamp[0] + RefreshScaleFrequencySeconds).ToString(CultureInfo.InvariantCulture));
 				Writer.SendCommand("C;Repaint"); //Serial command api spec: output pen 0 and redraw
 			}
 		}
