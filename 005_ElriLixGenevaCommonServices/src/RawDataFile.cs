@@ -94,13 +94,16 @@ namespace ElriLix.Geneva.Common.Services
                 string text;
                 if (_messages.TryDequeue(out text))
                 {
-                    if (RawDataFileCommand.IsThisCommandIsARawFileCommand(text))
+                    lock (_writeToUsbLock)
                     {
-                        ExecuteCommand(text);
-                    }
-                    else if (_enabled && _operationLogs != null)
-                    {
-                        _operationLogs.Append(text);
+                        if (RawDataFileCommand.IsThisCommandIsARawFileCommand(text))
+                        {
+                            ExecuteCommand(text);
+                        }
+                        else if (_enabled && _operationLogs != null)
+                        {
+                            _operationLogs.Append(text);
+                        }
                     }
                 }
                 System.Threading.Thread.Sleep(10);
@@ -165,7 +168,7 @@ namespace ElriLix.Geneva.Common.Services
                             info.GetDirectories().OrderByDescending(date => date.LastWriteTime).Last().Delete(true);
                         }
 
-                        var directoryName = $"{DateTime.Now:yyyy_MM_dd_hh_mm_ss}";
+                        var directoryName = $"{DateTime.Now:yyyy_MM_dd_HH_mm_ss}";
                         var resultDirectory = Path.Combine(_temporaryFolder, directoryName);
                         Directory.CreateDirectory(resultDirectory);
                         _variablePartOfFileName = string.Empty;
@@ -261,10 +264,16 @@ namespace ElriLix.Geneva.Common.Services
                         var filename = StringHelper.LegalizeFileName(fileTitle);
                         var path = Path.Combine(directory, filename);
                         _fileStream = new FileStream(path, FileMode.CreateNew, FileAccess.Write);
-                        _streamWriter = new StreamWriter(_fileStream);
-                        _streamWriter.Write(log);
-                        _streamWriter.Close();
-                        _fileStream.Close();
+                        try
+                        {
+                            _streamWriter = new StreamWriter(_fileStream);
+                            _streamWriter.Write(log);
+                            _streamWriter.Close();
+                        }
+                        finally
+                        {
+                            _fileStream.Close();
+                        }
                     }
                 
                     Clean();
@@ -313,11 +322,10 @@ namespace ElriLix.Geneva.Common.Services
                         try
                         {
                             var currentNumberInDest = rootDestFolder.GetDirectories().Count();
-                            var numberOfRawDataFilesToCopy = Math.Abs(MaxNumberOfRawDataFiles - numberOfNewRawDataFGilders);
 
-                            if (currentNumberInDest >= MaxNumberOfRawDataFiles && currentNumberInDest > numberOfRawDataFilesToCopy)
+                            if (currentNumberInDest + numberOfNewRawDataFGilders > MaxNumberOfRawDataFiles)
                             {
-                                var numberOfFilesToDelete = currentNumberInDest - numberOfRawDataFilesToCopy;
+                                var numberOfFilesToDelete = currentNumberInDest + numberOfNewRawDataFGilders - MaxNumberOfRawDataFiles;
                                 var foldersToDelete = rootDestFolder.GetDirectories()
                                                                     .OrderBy(date => date.CreationTime)
                                                                     .Take(numberOfFilesToDelete);
@@ -381,9 +389,12 @@ namespace ElriLix.Geneva.Common.Services
         {
             try
             {
-                if (_waitingForUsb)
+                lock (_writeToUsbLock)
                 {
-                    FlushToUsb();
+                    if (_waitingForUsb)
+                    {
+                        FlushToUsb();
+                    }
                 }
             }
             catch (Exception ex)
