@@ -108,6 +108,11 @@ namespace ElriLix.Geneva.Common.Services
 
             lock (SyncRoot)
             {
+                if (SerialPort == null)
+                {
+                    return;
+                }
+
                 if (SerialPort.IsOpen)
                 {
                     Logger.Log(LoggerSeverity.Debug, "HARDWARE", "{0}.ClosePort: Closing port {1}", this, _portName);
