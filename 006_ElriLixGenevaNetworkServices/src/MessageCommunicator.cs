@@ -45,8 +45,7 @@ namespace ElriLix.Geneva.Network.Services
                 return false;
             }
             
-            Send(MessageType.Stream, data, 0, bytesRead);
-            return true;
+            return Send(MessageType.Stream, data, 0, bytesRead);
         }
 
         /// <summary>
