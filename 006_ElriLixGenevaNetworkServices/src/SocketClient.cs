@@ -53,9 +53,10 @@ namespace ElriLix.Geneva.Network.Services
 
         public void Close()
         {
-            if (_socket != null && _socket.Connected)
+            if (_socket != null)
             {
-                _socket.Shutdown(SocketShutdown.Both);
+                if (_socket.Connected)
+                    _socket.Shutdown(SocketShutdown.Both);
                 _socket.Close();
                 _socket = null;
             }
@@ -88,6 +89,11 @@ namespace ElriLix.Geneva.Network.Services
             }
             catch (SocketException)
             {
+                if (_socket != null)
+                {
+                    _socket.Close();
+                    _socket = null;
+                }
                 return false;
             }
         }
