@@ -131,6 +131,14 @@ namespace ElriLix.Geneva.WinCE.Tools
         /// </summary>
         public override void Close()
         {
+            lock (_lockMessageNoLine)
+            {
+                if (!string.IsNullOrEmpty(_messageNoLine))
+                {
+                    _queue.Enqueue(_messageNoLine);
+                    _messageNoLine = string.Empty;
+                }
+            }
             this.Write();
             base.Close();
         }
