@@ -85,6 +85,7 @@ namespace ElriLix.Geneva.WinCE.Tools
         /// <returns> The optimal resolution. </returns>
         public static Resolution GetOptimalResolution(this double value, Resolution maxResolution)
         {
+            value = Math.Abs(value);
             var newResolution = value >= 10000.0
                                     ? Resolution.Integer
                                     : (value >= 1000.0 ? Resolution.OneDecimal : (value >= 100.0 ? Resolution.TwoDecimals : (value >= 10 ? Resolution.ThreeDecimals : (value >= 1 ? Resolution.FourDecimals : (value >= 0.1 ? Resolution.FiveDecimals : (value >= 0.01 ? Resolution.SixDecimals : Resolution.TooManyDecimals))))));
