@@ -76,14 +76,14 @@ namespace ElriLix.Geneva.WinCE.Tools
             {
                 message = (args == null || args.Length == 0) ? format : string.Format(CultureInfo.InvariantCulture, format, args);
             }
-            string.Format(
+            Debug.WriteLine(string.Format(
                 CultureInfo.InvariantCulture,
                 "    {4}, {2}, {0}.{1}: {3}",
                 className,
                 functionName,
                 CurrentThreadName,
                 message,
-                DateTime.Now.ToString("hh:mm:ss.ff"));
+                DateTime.Now.ToString("hh:mm:ss.ff")));
         }
     }
 }
