@@ -33,7 +33,7 @@ namespace ElriLix.Geneva.WinCE.Tools
             if (severity >= this.MinimumLoggerSeverity)
             {
                 // Increment count
-                _count ++;
+                int count = Interlocked.Increment(ref _count);
                 
                 // Get the string of thread.
                 string thread = Thread.CurrentThread.Name ?? Thread.CurrentThread.ManagedThreadId.ToString(CultureInfo.InvariantCulture);
@@ -50,7 +50,7 @@ namespace ElriLix.Geneva.WinCE.Tools
                     string.Format(
                         CultureInfo.InvariantCulture,
                         "{0}\t{1:s}\t{2}\t{3}\t{4}\t{5}",
-                        _count,
+                        count,
                         DateTime.Now,
                         thread,
                         strSeverity,
