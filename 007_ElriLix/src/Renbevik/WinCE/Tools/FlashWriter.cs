@@ -166,6 +166,8 @@ namespace ElriLix.Geneva.WinCE.Tools
             long length = 0;
 
             // Write all lines.
+            try
+            {
             foreach (string line in lines)
             {
                 if (string.IsNullOrEmpty(line))
@@ -178,9 +180,9 @@ namespace ElriLix.Geneva.WinCE.Tools
                 {
                     string currentFile = this._path + this._count + Extension;
                     stream = new StreamWriter(currentFile, true);
+                    opened = true;
                     FileInfo file = new FileInfo(currentFile);
                     length = file.Length;
-                    opened = true;
                 }
 
                 // Write the new message.
@@ -232,10 +234,14 @@ namespace ElriLix.Geneva.WinCE.Tools
                 }
             }
 
+            }
+            finally
+            {
             // Close file
             if (opened)
             {
                 stream.Close();
+            }
             }
         }
 
