@@ -63,6 +63,31 @@ namespace Views.Tests
             }
         }
 
+        [Fact]
+        public void ArrowsStayUsableOnceTheSelectedApplicationTileIsGone()
+        {
+            using (var view = new MainView(new BasicLogger(), null))
+            {
+                var profiles = new List<NavigationProfile>();
+                view.ControlItemSelected += (sender, args) => profiles.Add(args.Profile);
+                view.DefineControlNavigation();
+                view.SetApplicationControlItem(true, NavigationProfile.SampleBatchLaunch, 0, "A");
+                view.SetApplicationControlItem(true, NavigationProfile.SampleBatchLaunch, 1, "B");
+                view.Show();
+                Application.DoEvents();
+                Press(view, Keys.Up);
+                Press(view, Keys.Right);
+
+                // The applications are loaded again, one fewer: the selected tile of "B" leaves the grid.
+                view.RemoveAllApplicationControlNavigations();
+                view.SetApplicationControlItem(true, NavigationProfile.SampleBatchLaunch, 0, "A");
+                Press(view, Keys.Left);
+
+                Assert.Equal("DataLogMenu,SampleBatchLaunch,SampleBatchLaunch", string.Join(",", profiles));
+                view.Close();
+            }
+        }
+
         private static void Press(Form view, Keys key)
         {
             MethodInfo processCmdKey = typeof(Form).GetMethod("ProcessCmdKey", BindingFlags.NonPublic | BindingFlags.Instance);

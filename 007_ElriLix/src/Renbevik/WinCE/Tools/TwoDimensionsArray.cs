@@ -95,6 +95,12 @@ namespace ElriLix.Geneva.WinCE.Tools
             int column;
             int row;
             GetItemCoordinatesFromTable(current, out column, out row);
+            if (column < 0 || row < 0)
+            {
+                // Item absent de la table.
+                return current;
+            }
+
             do
             {
                 switch (direction)
