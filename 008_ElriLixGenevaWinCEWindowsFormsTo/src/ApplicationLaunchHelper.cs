@@ -50,6 +50,10 @@ namespace ElriLix.Geneva.WinCE.Windows.Forms.Tools
             {
                 logger.Log(LoggerSeverity.Error, string.Format("Win32 exception catched on application {0} process start", applicationName), "SYSTEM");
             }
+            finally
+            {
+                p.Dispose();
+            }
         }
 
         public static void LaunchExplorer(ILogger logger)
