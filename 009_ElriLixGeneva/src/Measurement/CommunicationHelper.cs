@@ -133,8 +133,14 @@ namespace ElriLix.Geneva.Measurement
             if (null != iqsStatus && iqsStatus.Value == 3)
             {
                 ret &= transactionManager.SendSynchronousWriteTransaction(new WriteEntireFileTransaction((ushort)fileNumber, fileToWrite, 24));
-                ret &= WriteOneRegister(transactionManager, 9956, 0);
             }
+            else
+            {
+                ret = false;
+            }
+
+            // Send Command to return to Status to Idle.
+            ret &= WriteOneRegister(transactionManager, 9956, 0);
 
             return ret;
         }
