@@ -242,6 +242,7 @@ namespace ElriLix.Geneva.Measurement
                     }
 
                     double conductance = DataConverter.ToFloatRegister(answer, 0);
+                    _measArgs.Temperature = new Celsius(DataConverter.ToFloatRegister(answer, 4));
                     _measArgs.SecondaryMagnitude = GetConductance(conductance);
                     var conductivity = _magnitudeConverter.CalculateCompensatedMeasurement(conductance, _measArgs.Temperature);
                     _measArgs.MainMagnitude = GetConductivity(conductivity, _magnitudeConverter.CompensationType,_magnitudeConverter.TemperatureCoefficient,_magnitudeConverter.ReferenceTemperature);
@@ -251,7 +252,6 @@ namespace ElriLix.Geneva.Measurement
                         _measArgs.MeasureOutOfRange = MeasureWatcher.IsOutOfRange(conductance);
                     }
 
-                    _measArgs.Temperature = new Celsius(DataConverter.ToFloatRegister(answer, 4));
                     if (TemperatureWatcher != null)
                     {
                         _measArgs.TemperatureOutOfRange = TemperatureWatcher.IsOutOfRange(_measArgs.Temperature.Value);
