@@ -18,9 +18,9 @@ namespace ElriLix.Geneva.Measurement
                 _bytes[1] = (byte) (value[offset] >> 8);
                 _bytes[2] = (byte)(value[offset + 1]);
                 _bytes[3] = (byte)(value[offset + 1] >> 8); 
+                offset += 4;
+                return BitConverter.ToSingle(_bytes, 0);
             }
-            offset += 4;
-            return BitConverter.ToSingle(_bytes, 0);
         }
 
         public static float ToFloatRegister(this ushort[] value, int offset)
@@ -38,9 +38,9 @@ namespace ElriLix.Geneva.Measurement
                 _bytes[1] = (byte)(value[offset]);
                 _bytes[2] = (byte)(value[offset + 1] >> 8);
                 _bytes[3] = (byte)(value[offset + 1]); 
+                offset += 2;
+                return BitConverter.ToSingle(_bytes, 0);
             }
-            offset += 2;
-            return BitConverter.ToSingle(_bytes, 0);
         }
 
         public static float ToFloatFile(this ushort[] value, int offset)
@@ -67,9 +67,9 @@ namespace ElriLix.Geneva.Measurement
             {
                 _bytes[1] = (byte)(value[offset]);
                 _bytes[0] = (byte)(value[offset] >> 8); 
+                offset+=1;
+                return BitConverter.ToUInt16(_bytes, 0);
             }
-            offset+=1;
-            return BitConverter.ToUInt16(_bytes, 0);
         }
 
         public static ushort ToWord(this ushort[] value, int offset)
@@ -85,9 +85,9 @@ namespace ElriLix.Geneva.Measurement
             {
                 _bytes[1] = (byte)(value[offset]);
                 _bytes[0] = (byte)(value[offset] >> 8); 
+                offset += 1;
+                return BitConverter.ToInt16(_bytes, 0);
             }
-            offset += 1;
-            return BitConverter.ToInt16(_bytes, 0);
         }
 
         public static short ToShort(this ushort[] value, int offset)
@@ -105,9 +105,9 @@ namespace ElriLix.Geneva.Measurement
                 _bytes[1] = (byte)(value[offset]);
                 _bytes[2] = (byte)(value[offset + 1] >> 8);
                 _bytes[3] = (byte)(value[offset + 1]); 
+                offset += 2;
+                return BitConverter.ToUInt32(_bytes, 0);
             }
-            offset += 2;
-            return BitConverter.ToUInt32(_bytes, 0);
         }
 
         public static long ToLong(this ushort[] value, int offset)
