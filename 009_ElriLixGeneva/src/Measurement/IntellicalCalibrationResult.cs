@@ -26,7 +26,10 @@ namespace ElriLix.Geneva.Measurement
 
     public Object Clone()
     {
-      return MemberwiseClone();
+      var copy = (pHIntellicalCalibrationResult)MemberwiseClone();
+      copy.Buffers = new List<pHStandardBuffer>(Buffers);
+      copy.SlopeOffsets = new List<SlopeOffset>(SlopeOffsets);
+      return copy;
     }
 
     public Int32 Version { get; internal set; }
