@@ -79,7 +79,7 @@ namespace ElriLix.Geneva.Measurement
                         parameter.Forms.Add(form);
                     }
 
-                    offset = fileIndex + 32; // form list is 32 Bytes, skip the rest if not 5 forms
+                    offset = fileIndex + (i * 56) + 32; // form list is 32 Bytes, skip the rest if not 5 forms
                     for (int j = 0; j < measurementsLength; j++)
                     {
                         var measurement = new ProbeDefinitionMeasurement
@@ -93,7 +93,7 @@ namespace ElriLix.Geneva.Measurement
                         parameter.Measurements.Add(measurement);
                     }
 
-                    offset = fileIndex + 56; // measurements list is 24 bytes, skip the rest if not 4 measurements
+                    offset = fileIndex + ((i + 1) * 56); // measurements list is 24 bytes, skip the rest if not 4 measurements
                     probeDef.Parameters.Add(parameter);
                 }
 
