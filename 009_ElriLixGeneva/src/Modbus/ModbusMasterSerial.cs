@@ -239,6 +239,9 @@ namespace ElriLix.Geneva.Modbus
                     case 4:
                         _lastError = ModbusError.ExceptionSlaveDeviceFailure;
                         break;
+                    default:
+                        _lastError = ModbusError.ExceptionSlaveDeviceFailure;
+                        break;
                 }
             }
         }
