@@ -92,11 +92,12 @@ namespace ElriLix.Geneva.Modbus
 				return;
 			}
 
+			this._simulationThreadStarted = true;
+			this._endSimulationThreadRequest = false;
+			this._endSimulationThreadEvent.Reset();
+
 			new Thread(() =>
 				{
-					this._simulationThreadStarted = true;
-					this._endSimulationThreadRequest = false;
-					this._endSimulationThreadEvent.Reset();
 
 					var simulatedData = this._packOfSimulationData[this._currentSimulationDataIndex];
 
@@ -446,6 +447,7 @@ namespace ElriLix.Geneva.Modbus
 			}
 
 			this.StopSimulationThread();
+			this.Connected = false;
 		}
 
 		public void UseNextSimulationData()
