@@ -182,9 +182,10 @@ namespace ElriLix.Geneva.Toutatis.Printer.Tools
               // below 8000.
               int nLenSend = (segmentIndex+1)* MaxTextByteSize > textByteSizeAll ? (textByteSizeAll - (segmentIndex * MaxTextByteSize)) : MaxTextByteSize;   
               string cutString = text.Substring(segmentIndex * MaxTextByteSize, nLenSend);
-              // Each chunk overwrites sendStatus, so only the last chunk's result is returned, and
-              // sending continues after a failed chunk.
-              sendStatus = (PrinterSendDataStatus)_printerDriver.SendText(cutString);
+              // The first failed chunk's result is kept and returned, and sending continues
+              // after a failed chunk.
+              PrinterSendDataStatus chunkStatus = (PrinterSendDataStatus)_printerDriver.SendText(cutString);
+              if (sendStatus == PrinterSendDataStatus.Success) sendStatus = chunkStatus;
               segmentIndex += 1;
 
             } while ((MaxTextByteSize*segmentIndex) < textByteSizeAll);
