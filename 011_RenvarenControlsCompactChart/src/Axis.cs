@@ -360,10 +360,10 @@ namespace Renvaren.Controls.CompactChart
 			}
 			set
 			{
+				if (CrossBetween)
+					value -= 0.5;
 				if (_Crossing != value)
 				{
-					if (CrossBetween)
-						value -= 0.5;
 					if (value < _Minimum)
 						value = _Minimum;
 					else if (value > _Maximum)
@@ -419,7 +419,10 @@ namespace Renvaren.Controls.CompactChart
 				_Low = leftTop;
 				_High = rightBottom;
 			}
-			_Quotient = (_High - _Low) / (_Maximum - _Minimum);
+			double range = _Maximum - _Minimum;
+			if (range == 0)
+				range = _Unit;
+			_Quotient = (_High - _Low) / range;
 
 			// Resize unit to eliminate labels overlaping
 			if (!IsCategoryAxis && 
@@ -588,7 +591,7 @@ namespace Renvaren.Controls.CompactChart
 				}
 			}
 			if (start == center) start -= 2;
-			if (end == center) start += 2;
+			if (end == center) end += 2;
 
 			for (int pointer = 0; pointer < unitCount; pointer++)
 			{
