@@ -153,6 +153,8 @@ namespace Renvaren.Controls.CompactChart
 			// prepare independetn series
 			if (_independentName.Length > 0)
 				this.IndependentSeries = seriesCollection[_independentName];
+			else
+				this.IndependentSeries = null;
 			if (this.IndependentSeries != null)
 			{
 				this.DataCount = this.IndependentSeries.Count;
@@ -303,7 +305,7 @@ namespace Renvaren.Controls.CompactChart
 				}
 				currentTop += rowHeight;
 
-				if (currentTop > areaHeight)
+				if (currentTop - top > areaHeight)
 				{
 					break;
 				}
