@@ -60,6 +60,8 @@ namespace Renvaren.Controls.CompactChart
 			{
 				components.Dispose();
 			}
+			if( disposing )
+				ClearBackBuffer();
 			Utility.Dispose();
 			base.Dispose( disposing );
 		}
@@ -201,7 +203,7 @@ namespace Renvaren.Controls.CompactChart
 			get { return _BackBufferValid; }
 			set
 			{
-				if (_BackBufferValid && !value)
+				if (!value)
 				{
 					_BackBufferValid = false;
 					Invalidate();
