@@ -44,7 +44,7 @@ namespace Renvaren.Controls.CompactChart
 			foreach (string line in lines)
 			{
 				SizeF size = g.MeasureString(line, Font);
-				width = (int)Math.Min(maxwidth, Math.Max(size.Width, width)) + 8;
+				width = (int)Math.Max(width, Math.Min(maxwidth, size.Width) + 8);
 				height += (int)size.Height;
 
 				int lineend = line.Length;
