@@ -422,7 +422,7 @@ namespace Renvaren.Controls.CompactChart
 			yPosition = primaryAxis.CrossingPosition;
 			AddRectangle(mainAxis.Draw(graphics, chartArea, yPosition, IndependentSeries), mainAxis);
             //draw primary axis              
-            AddRectangle(primaryAxis.Draw(graphics, chartArea, xPosition, Y1Series), primaryAxis);
+            AddRectangle(primaryAxis.Draw(graphics, chartArea, xPosition, primaryAxis == _SecondaryAxis ? Y2Series : Y1Series), primaryAxis);
             //draw secondary axis
             if (secondaryAxis != null)
             {
