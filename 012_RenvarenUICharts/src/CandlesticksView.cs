@@ -339,25 +339,30 @@ namespace Renvaren.UICharts
                   }
                   else
                   {
-                     FinancialBarItem fbi = (FinancialBarItem)list[si];
+                     FinancialBarItem fbi;
+                     double mOpen = 0, mHigh = 0, mLow = 0, mClose = 0;
                      for (int i = 0; i < count; i++)
                      {
+                        fbi = (FinancialBarItem)list[si];
                         int x = isTimeBased ? ArgumentToPixelX(fbi.Time) : ArgumentToPixelX(si);
                         if (x == prevX)
                         {
-                           FinancialBarItem fbi2 = (FinancialBarItem)list[si];
-                           if (fbi.High < fbi2.High)
-                              fbi.High = fbi2.High;
-                           if (fbi.Low > fbi2.Low)
-                              fbi.Low = fbi2.Low;
-                           fbi.Close = fbi2.Close;
-                           fbi.Time = fbi2.Time;
+                           if (mHigh < fbi.High)
+                              mHigh = fbi.High;
+                           if (mLow > fbi.Low)
+                              mLow = fbi.Low;
+                           mClose = fbi.Close;
+                           points[destpos - 1] = new Point(x, ValueToPixelY(mClose));
+                           m_OHL[destpos - 1] = new OHL(ValueToPixelY(mOpen), ValueToPixelY(mHigh), ValueToPixelY(mLow));
                         }
                         else
                         {
-                           points[destpos] = new Point(x, ValueToPixelY(fbi.Close));
-                           m_OHL[destpos++] = new OHL(ValueToPixelY(fbi.Open), ValueToPixelY(fbi.High), ValueToPixelY(fbi.Low));
-                           fbi = (FinancialBarItem)list[si];
+                           mOpen = fbi.Open;
+                           mHigh = fbi.High;
+                           mLow = fbi.Low;
+                           mClose = fbi.Close;
+                           points[destpos] = new Point(x, ValueToPixelY(mClose));
+                           m_OHL[destpos++] = new OHL(ValueToPixelY(mOpen), ValueToPixelY(mHigh), ValueToPixelY(mLow));
                            prevX = x;
                         }
                         si++;
