@@ -671,7 +671,7 @@ namespace Renvaren.UICharts
             int chartHeight = chartArea.Height;
             int idx = YFirstSeriesIndex;
             int count;
-            int selIdx = -1;
+            int selIdx = GetViewSelection();
             
             if (points == null || (count = points.Length) == 0) return;
             m_barWidth = BarWidth;
