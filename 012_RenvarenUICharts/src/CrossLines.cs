@@ -98,10 +98,10 @@ public class CrossLines : IDisposable
             }
             else {
                 Rectangle rect = m_owner.ChartArea;
-                if (!m_isVisible && rect.Contains (m_position)) {
+                if (!m_isVisible && rect.Contains (p)) {
                     m_isVisible = true;
                 }
-                else if (m_isVisible && !rect.Contains (m_position)) {
+                else if (m_isVisible && !rect.Contains (p)) {
                     m_isVisible = false;
                 }
             }
