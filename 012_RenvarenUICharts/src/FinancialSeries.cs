@@ -140,7 +140,7 @@ public class FinancialSeries : Series
 
         if (count > start + 2)
         {
-            int last, tf = (int)(((FinancialBarItem)bars[start + 1]).Time - ((FinancialBarItem)bars[start]).Time);
+            int last, tf = (int)(((FinancialBarItem)bars[++start]).Time - ((FinancialBarItem)bars[start - 1]).Time);
             while (++start < count)
             {
                 uint tmp = ((FinancialBarItem)bars[start]).Time - ((FinancialBarItem)bars[start - 1]).Time;
@@ -197,9 +197,9 @@ public class FinancialSeries : Series
     {
         if (m_valueType >= FinancialValueType.Open && m_valueType <= FinancialValueType.Close) {
             if (m_bars != null && endIdx > 0) {       // if m_count > 0 and endIdx > 0, then m_bars != null !!!
-                while (startIdx <= endIdx && ((FinancialBarItem)m_bars[startIdx]).Time == 0) ++startIdx;
+                while (startIdx < endIdx && ((FinancialBarItem)m_bars[startIdx]).Time == 0) ++startIdx;
                 while (endIdx > startIdx && ((FinancialBarItem)m_bars[endIdx - 1]).Time == 0) --endIdx;
-                if (startIdx <= endIdx)
+                if (startIdx < endIdx)
                 {
                     FinancialBarItem first = (FinancialBarItem)m_bars[startIdx];
                     ValueRange range = new ValueRange(first.Low, first.High);
