@@ -82,7 +82,7 @@ namespace Renvaren.UICharts
 		}
 		private bool ShouldSerializeStyle()
 		{
-			return this.Style != DashStyle.Dash;
+			return this.Style != DashStyle.Solid;
 		}
 
 		public MarksDisplay DisplayType// display type
