@@ -231,7 +231,7 @@ namespace Renvaren.UICharts
 
 					double dValue = level.Value;
 
-					if (range.m_min < dValue && range.m_max > dValue)
+					if (range.m_min <= dValue && range.m_max >= dValue)
 					{
 						int iLevel = m_axis.ValueToPixelPosition(dValue);
 						g.DrawLine(level.m_pen == null ? axisPen : level.m_pen, x1, iLevel, x2, iLevel);
