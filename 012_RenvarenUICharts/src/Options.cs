@@ -563,7 +563,7 @@ namespace Renvaren.UICharts
 						int width = m_boxBrush.BorderThickness > 0 ? m_boxBrush.BorderThickness : 1;
 						if (m_linePen == null)
 							m_linePen = new Pen(m_boxBrush.BorderColor, width);
-						else if (m_linePen.Color != m_boxBrush.BorderColor)
+						else if (m_linePen.Color != m_boxBrush.BorderColor || m_linePen.Width != width)
 						{
 							m_linePen.Color = m_boxBrush.BorderColor;
 							m_linePen.Width = width;
@@ -600,7 +600,6 @@ namespace Renvaren.UICharts
 			if (!m_boxBrushChanged)
 			{
 				m_boxBrush.BorderColor = m_lineColorShift > 0 ? Helper.GradientColor(col, m_lineColorShift) : col;
-				m_boxBrush.BorderColor = col;
 				m_boxBrushChanged = false;
 			}
 
