@@ -813,7 +813,7 @@ namespace Renvaren.UICharts
 				return (int)value;
 
 			if (LastVisibleIndex>0 && value >= m_visibleRange.m_min && value <= m_visibleRange.m_max)
-				return FindIndex(value, m_firstVisibleIndex, m_lastVisibleIndex);
+				return FindIndex(value, m_firstVisibleIndex, m_lastVisibleIndex + 1);
 			else
 				return FindIndex(value, 0, m_count);
 		}
@@ -1270,7 +1270,9 @@ namespace Renvaren.UICharts
 
 		internal string ListObjectAsText(double value, string format)
 		{
-		    string s = ((object)value) as string;
+		    System.Collections.IList list = m_dataSource as System.Collections.IList;
+		    int index = (int)value;
+		    string s = list != null && index >= 0 && index < list.Count ? list[index] as string : null;
 		    return string.Format(format, s);
 		}
 
