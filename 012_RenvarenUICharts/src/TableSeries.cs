@@ -388,7 +388,7 @@ namespace Renvaren.UICharts
 					index = m_view.HitTest(p);
 					if (m_selectedIndex == index) index = -1;
 					SelectedIndex = index;
-					return index > 0;
+					return index >= 0;
 				}
 				else
 				{
