@@ -197,7 +197,7 @@ public class Tickmarks : IDisposable
                 if (actMinCount > 1 && m_axis.m_gridStep == m_axis.ActualGridSpacing) {
                     step = m_axis.m_gridStep * m_axis.Scale / actMinCount;
                     double fromHelper = grid [grdPos++].Position;
-                    double toHelper = grid [grdPos + 1].Position;
+                    double toHelper = grid [grdPos].Position;
 
                     // the minor ticks are draw even for partial postion
                     for (x = fromHelper; x < toHelper && x + step < x1; x += step)
