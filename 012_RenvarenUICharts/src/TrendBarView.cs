@@ -73,7 +73,7 @@ namespace Renvaren.UICharts
 
 		private bool ShouldSerializeFallingBar()	// must be private!!!
 		{
-			return m_fallingBar == null || !m_fallingBar.Equals(m_defaultFallingBar);
+			return m_fallingBar != null && !m_fallingBar.Equals(m_defaultFallingBar);
 		}
 
 		/// <summary>
@@ -157,7 +157,7 @@ namespace Renvaren.UICharts
 				if (h > 0)
 					m_stdDraw(g, x, y, h, bSelected);
 				else if (h < 0)
-					m_stdDraw(g, x, y, -h, bSelected);
+					m_stdDraw(g, x, m_y0, -h, bSelected);
 			}
 			m_prevValue = y;
 		}
