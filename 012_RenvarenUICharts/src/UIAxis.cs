@@ -909,7 +909,7 @@ namespace Renvaren.UICharts
 					{
 						m_visibleRange.m_min = m_totalRange.m_min;
 					}
-					m_visibleRange.m_min = m_visibleRange.m_max;
+					m_visibleRange.m_max = m_visibleRange.m_min;
 
 					this.OnTotalRangeChanged(m_totalRange);
 					InvalidateChart();
@@ -2291,7 +2291,7 @@ namespace Renvaren.UICharts
 				{
 					if (m_scrollerSize > 0 && m_tickmarks.m_type != MarksType.Invisible)
 					{
-						m_axisPosition = chartArea.X - (int)tw;
+						m_axisPosition = chartArea.Right - 1 + (int)((tw + 1) / 2);
 						m_tickmarks.DrawVMarks(g, m_axisPosition, markTop, markBottom, tw);
 						curPosition += pad;
 						m_axisPosition = curPosition;
@@ -2872,7 +2872,7 @@ namespace Renvaren.UICharts
 						m_gridHelper[j] = new GridHelper(this, m_gridStep * i);
 					}
 					m_firstGrid = nmin * m_gridStep;
-					m_firstGridIdx = (int)((this.m_firstGrid - this.m_totalRange.Min) / this.ActualGridSpacing);
+					m_firstGridIdx = (int)((this.m_firstGrid - this.m_totalRange.Min) / this.m_gridStep);
 					return;
 				}
 				else
@@ -2981,7 +2981,7 @@ namespace Renvaren.UICharts
 					int s = (m_tickmarks.m_displayType == MarksDisplay.MajorAndMinors) ? m_tickmarks.m_minorLength : 0;
 
 					s = Math.Max(m_tickmarks.m_length, s) + (int)(m_linePen.Width);
-					if (m_tickmarks.m_type == MarksType.Invisible)
+					if (m_tickmarks.m_type != MarksType.Cross && m_tickmarks.m_type != MarksType.Inside && m_tickmarks.m_type != MarksType.Invisible)
 					{
 						sizeLevelSize += s;
 					}
