@@ -93,7 +93,6 @@ namespace Renvaren.UICharts
 
         internal void SetChartPanelAxisX(UIAxis axisX, bool bPrimary)
         {
-            m_axisX = axisX;
             if (axisX.m_series.IsEmpty)
             {
                 if (!m_axisX.m_series.IsEmpty)
@@ -105,6 +104,7 @@ namespace Renvaren.UICharts
                         axisX.m_series = series;
                 }
             }
+            m_axisX = axisX;
             if (bPrimary || null == m_axisX.m_chart)
             {
                 m_axisX.m_chart = this;
@@ -936,7 +936,7 @@ namespace Renvaren.UICharts
 
                         e.ClickCanceled = true;
                         m_MouseAction = MouseAction.Scrolling;
-						m_mouseDownMinArgument = -1;
+						m_mouseDownMinArgument = VisibleArguments.m_min;
 
                         if (m_series != null && m_chartArea.Contains(mouseDown))
                         {
