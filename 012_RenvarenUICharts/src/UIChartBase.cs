@@ -331,6 +331,8 @@ namespace Renvaren.UICharts
 						Invalidate();
 					}
 				}
+				else
+					base.OnClick(e);
 			}
 			else
 				base.OnClick(e);
