@@ -191,7 +191,7 @@ namespace Renvaren.UICharts
 			}
 			set
 			{
-				if(!UIControl.EqualFonts(base.Parent.Font, value))
+				if(!UIControl.EqualFonts(m_font, value))
 				{
 					if(m_selFont != null)
 						m_selFont.Dispose();
