@@ -56,6 +56,8 @@ namespace Renvaren.UICharts
 					m_labels = null;
 				}
 				m_drawItems = null;
+				if (m_border != null)
+					m_border.Dispose();
 			}
 			base.Dispose (disposing);
 		}
@@ -363,7 +365,7 @@ namespace Renvaren.UICharts
 					Series s = item.Series;
 					double val = item.Value;
 
-					LegendItem legItem = new LegendItem(s, LegendText(s, m_seriesRow), s.Color);
+					LegendItem legItem = new LegendItem(s, LegendText(s, row), s.Color);
 					legendItems.Add(legItem);
 				}
 				if (legendItems.Count > 0)
