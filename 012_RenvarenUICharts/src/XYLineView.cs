@@ -150,6 +150,7 @@ namespace Renvaren.UICharts
 					res.Height = spanWidth;
 					return res;
 				}
+				idx += m_arguments.FirstVisibleIndex;
 			}
 			return base.Bounds(chart, idx, type);
 		}
