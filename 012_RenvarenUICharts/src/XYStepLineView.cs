@@ -138,7 +138,7 @@ namespace Renvaren.UICharts
 						if (y != prevY)
 						{
 							int x = ArgumentByIndexToPixelX(i);
-							graph.DrawLine(m_pen, prevX, prevY, x, prevY);
+							graph.DrawLine(p, prevX, prevY, x, prevY);
 							graph.DrawLine(m_dotPen, x, prevY, x, y);
 							prevX = x;
 							prevY = y;
@@ -153,14 +153,14 @@ namespace Renvaren.UICharts
 						if (y != prevY)
 						{
 							int x = ArgumentByIndexToPixelX(i);
-							graph.DrawLine(m_pen, prevX, prevY, x, prevY);
+							graph.DrawLine(p, prevX, prevY, x, prevY);
 							prevX = x;
 							prevY = y;
 						}
 					}
 				}
 				// The last level is extended one PointWidth to the right.
-				graph.DrawLine(m_pen, prevX, prevY, prevX + w, prevY);
+				graph.DrawLine(p, prevX, prevY, ArgumentByIndexToPixelX(lastIdx) + w, prevY);
 			}
 		}
 		private Point[] StepPoints(int firstIdx, int lastIdx)
@@ -185,7 +185,7 @@ namespace Renvaren.UICharts
 					prevXY = nextXY;
 				}
 			}
-			pts[eidx++] = new Point(prevXY.X + w, prevXY.Y);
+			pts[eidx++] = new Point(ValueToPoint(lastIdx).X + w, prevXY.Y);
 			// Unused slots would stay at (0,0), and DrawLines would draw to them, so the array is
 			// trimmed.
 			if (eidx < pts.Length)
