@@ -69,6 +69,26 @@ namespace Presenters.Tests
         }
 
         [Fact]
+        public void OperatorSelectedStaysSelectedAtTheNextStart()
+        {
+            InstrumentProgram.NewDatabase();
+            Action<IKernel> users = kernel => kernel.Rebind<IUsersRepository>().To<UsersCacheAccess>()
+                .InSingletonScope().WithConstructorArgument("repository", kernel.Get<UsersSqlDataAccess>());
+            using (var program = new InstrumentProgram(users))
+            {
+                program.Kernel.Get<IUsersRepository>().Save(new User("Anna"));
+                var settings = program.Kernel.Get<ISystemSettingsProvider>();
+                settings.CurrentSettings.SelectedUser = program.Kernel.Get<IUsersRepository>().AllItems.Single();
+                settings.Save();
+            }
+
+            using (var program = new InstrumentProgram(users))
+            {
+                Assert.Equal("Anna", program.Kernel.Get<ISystemSettingsProvider>().CurrentSettings.SelectedUser.Name);
+            }
+        }
+
+        [Fact]
         public void ApplicationTickedOnTheDeleteScreenIsDeleted()
         {
             NewDatabase();

@@ -36,7 +36,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE
         {
             var users = new System.Collections.Generic.List<User>(userRepository.AllItems);
 
-            if (users.Count == 0 || users.Any(t => CurrentSettings.SelectedUser == t ) == true)
+            if (users.Count == 0 || users.Any(t => CurrentSettings.SelectedUser == t ) == false)
             {
                 CurrentSettings.SetDefaultSelectedUser();
                 Save();
