@@ -200,7 +200,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary
                 if (_showArrows != value)
                 {
                     _showArrows = value;
-                    if (this.ShowArrows)
+                    if (this.ShowArrows && this.Enabled)
                     {
                         this.spbCheck.Visible = true;
                         this.spbUncheck.Visible = true;
@@ -227,9 +227,8 @@ namespace ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary
                 // Assigning the current value does nothing, and this setter then raises no event.
                 if (uiCheckBox.Checked != value)
                 {
+                    // The inner check box raises its own CheckedChanged, which is relayed.
                     uiCheckBox.Checked = value;
-                    if (CheckedChanged != null) 
-                        CheckedChanged(this, new EventArgs());
                 }
             }
         }
