@@ -193,8 +193,11 @@ namespace ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary
 				if (flag)
 				{
 					_unSelectedBackColor = value;
-					this.uiElementPanelControl1.BackColor = _unSelectedBackColor;
-                    this.uiElementPanelControl1.BorderColor = _unSelectedBackColor;
+					if (!_isFocused)
+					{
+						this.uiElementPanelControl1.BackColor = _unSelectedBackColor;
+						this.uiElementPanelControl1.BorderColor = _unSelectedBackColor;
+					}
 				}
 			}
 		}
@@ -289,13 +292,13 @@ namespace ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary
 				}
 				else
 				{
-					Value = string.Empty;
-					SelectedIndex = -1;
+					lblText.Text = string.Empty;
+					_selectedIndex = -1;
 				}
 				break;
 			case CollectionUpdateType.Clear:
-				Value = string.Empty;
-				SelectedIndex = -1;
+				lblText.Text = string.Empty;
+				_selectedIndex = -1;
 				break;
 			}
 		}
@@ -483,30 +486,30 @@ namespace ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary
 		}
 
         /// <summary>
-        /// Designer convention: the property is written out only when it differs from Large, the
+        /// Designer convention: the property is written out only when it differs from Medium, the
         /// value ResetTextFont restores.
         /// </summary>
         private bool ShouldSerializeTextFont()
         {
-            return !(TextFont == ToutatisFont.Large);
+            return !(TextFont == ToutatisFont.Medium);
         }
 
         private void ResetTextFont()
         {
-            TextFont = ToutatisFont.Large;
+            TextFont = ToutatisFont.Medium;
         }
 
         /// <summary>
-        /// Same convention for SelectedTextFont, with LargeBold as the reset value.
+        /// Same convention for SelectedTextFont, with MediumBold as the reset value.
         /// </summary>
         private bool ShouldSerializeSelectedTextFont()
         {
-            return !(SelectedTextFont == ToutatisFont.LargeBold);
+            return !(SelectedTextFont == ToutatisFont.MediumBold);
         }
 
         private void ResetSelectedTextFont()
         {
-            SelectedTextFont = ToutatisFont.LargeBold;
+            SelectedTextFont = ToutatisFont.MediumBold;
         }
 
         protected override void Dispose(bool disposing)
