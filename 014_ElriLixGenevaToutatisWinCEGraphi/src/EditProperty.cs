@@ -690,12 +690,12 @@ namespace ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary {
 
                 if (isBackward) {
                     // Walking backward, every section after the first one visited is entered at
-                    // its last field. A section with no fields gives -1 and is skipped.
+                    // its last field. A section with no fields is skipped.
                     for (int j = i; j > limitNumRow; j--) {
                         if (j != i) {
                             startNumRow = Items[j].FieldItems.Count - 1;
                         }
-                        if (startNumRow > -1) {
+                        if (startNumRow > -1 && startNumRow < Items[j].FieldItems.Count) {
                             AdjustScrollBar(j, startNumRow);
                             SelectedSectionIndex = j;
                             SelectedIndex = startNumRow;

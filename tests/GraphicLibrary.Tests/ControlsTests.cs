@@ -81,6 +81,37 @@ namespace GraphicLibrary.Tests
         }
 
         /// <summary>
+        /// Left on the first field of a section that follows a section with no fields (a
+        /// maintenance group without tasks) skips the empty section instead of selecting it.
+        /// </summary>
+        [Fact]
+        public void LeftSkipsSectionWithoutFields()
+        {
+            using (var form = new Form { ClientSize = new Size(640, 300) })
+            {
+                var editProperty = new EditProperty { Size = new Size(640, 300) };
+                var first = new SectionItem { Title = "Burette" };
+                editProperty.Items.Add(first);
+                first.FieldItems.Add(new FieldItem { Name = "Cleaning", Value = "30", Unit = "d", IsEditable = true });
+                first.FieldItems.Add(new FieldItem { Name = "Seal", Value = "180", Unit = "d", IsEditable = true });
+                editProperty.Items.Add(new SectionItem { Title = "Pumps" });
+                var last = new SectionItem { Title = "Probe" };
+                editProperty.Items.Add(last);
+                last.FieldItems.Add(new FieldItem { Name = "Calibration", Value = "7", Unit = "d", IsEditable = true });
+                form.Controls.Add(editProperty);
+                form.Show();
+                Application.DoEvents();
+                editProperty.SelectedSectionIndex = 2;
+                editProperty.SelectedIndex = 0;
+
+                typeof(EditProperty).GetMethod("SelectNextItem", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(editProperty, new object[] { Keys.Left });
+
+                Assert.Equal(0, editProperty.SelectedSectionIndex);
+                Assert.Equal("Seal", editProperty.SelectedItem.Name);
+            }
+        }
+
+        /// <summary>
         /// A choice list with centred text, as the settings views set it, draws its value: the
         /// grid's three 100% rows share the height, so the label is not three times too tall.
         /// </summary>
