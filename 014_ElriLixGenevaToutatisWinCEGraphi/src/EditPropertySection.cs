@@ -90,6 +90,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary
         {
             this.HorizontalAlignment = HAlignment.Left;
             lblTitle.Font = FontConfiguration.GetFont(ToutatisFont.Large);
+            this._titleTextFont = ToutatisFont.Large;
         }
 
         #endregion
