@@ -504,9 +504,8 @@ namespace ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary
         return;
       }
 
-      // The focused row is drawn in fixed white with SelectedTextFont. Handlers that run
-      // UpdateSelectedTextColor afterwards replace the white with SelectedTextColor.
-      _checkBoxItem.ForeColor = Color.White;
+      // The focused row is drawn in SelectedTextColor with SelectedTextFont.
+      _checkBoxItem.ForeColor = SelectedTextColor;
       _checkBoxItem.Font = FontConfiguration.GetFont(SelectedTextFont);
     }
     /// <summary>
@@ -523,9 +522,8 @@ namespace ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary
         return;
       }
 
-      // Losing focus restores fixed black text and TextFont; UpdateTextColor applies TextColor the
-      // next time a handler calls it.
-      _checkBoxItem.ForeColor = Color.Black;
+      // Losing focus restores TextColor and TextFont.
+      _checkBoxItem.ForeColor = TextColor;
       _checkBoxItem.Font = FontConfiguration.GetFont(TextFont);
     }
     /// <summary>
