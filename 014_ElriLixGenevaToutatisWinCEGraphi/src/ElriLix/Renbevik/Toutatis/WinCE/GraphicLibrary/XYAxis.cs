@@ -111,7 +111,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary
                     _uiAxis.DisplayType = _isPrimary ? AxisDisplay.OnNearSide : AxisDisplay.OnFartherSide;
                 else _uiAxis.DisplayType = AxisDisplay.Hidden;
 
-                SetNameVisibility(value);
+                SetNameVisibility(value && !String.IsNullOrEmpty(Name));
             }
         }
 
