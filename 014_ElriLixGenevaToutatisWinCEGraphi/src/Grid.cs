@@ -382,6 +382,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary
                 // Writes the shared header style that every column created by
                 // ColumnCollection_Updated refers to by name, so all headers change at once.
                 this.StyleColumnHeader.Font = FontConfiguration.GetFont(fontBold);
+                this._headerFont = fontBold;
             }
         }
         /// <summary>
