@@ -27,6 +27,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary
 		private ToutatisIconImage _icon5;
 		private ToutatisIconImage _icon6;
 		private ToutatisMenuImage _headerImage;
+		private String _headerText;
 
 		/// <summary>
 		/// Clean up any resources being used.
@@ -201,6 +202,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary
 		{
 			set
 			{
+				_headerText = value;
 				lblHeader.Text = value;
 				ResizeControl();
 
@@ -494,6 +496,11 @@ namespace ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary
 			}
 
 			ResizeControl();
+
+			if (_headerText != null)
+			{
+				HeaderText = _headerText;
+			}
 		}
 
 		void ResetHeaderImage()
