@@ -322,9 +322,9 @@ namespace ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary
             uiLabel.TextImageSpacing = 0;
             if (AutoSize)
             {
-                // In AutoSize mode the control takes the label's current size; the margin is not
-                // added.
-                Size = new Size(uiLabel.Width, uiLabel.Height);
+                // In AutoSize mode the control takes the label's current size plus the margin on
+                // every side.
+                Size = new Size(uiLabel.Width + MarginThickness*2, uiLabel.Height + MarginThickness*2);
             }
             else
             {
