@@ -710,22 +710,22 @@ namespace ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary
 
 		private bool ShouldSerializeTextFont()
 		{
-			return (TextFont != ToutatisFont.Large);
+			return (TextFont != ToutatisFont.Medium);
 		}
 
 		private void ResetTextFont()
 		{
-			TextFont = ToutatisFont.Large;
+			TextFont = ToutatisFont.Medium;
 		}
 
 		private bool ShouldSerializeSelectedTextFont()
 		{
-			return (SelectedTextFont != ToutatisFont.LargeBold);
+			return (SelectedTextFont != ToutatisFont.MediumBold);
 		}
 
 		private void ResetSelectedTextFont()
 		{
-			SelectedTextFont = ToutatisFont.LargeBold;
+			SelectedTextFont = ToutatisFont.MediumBold;
 		}
 		#endregion
 	}
