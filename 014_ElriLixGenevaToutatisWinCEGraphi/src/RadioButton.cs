@@ -155,7 +155,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary
 
 		private void DefaultValues()
 		{
-			TextFont = ToutatisFont.Medium;
+			TextFont = ToutatisFont.Large;
 			
 		}
 
