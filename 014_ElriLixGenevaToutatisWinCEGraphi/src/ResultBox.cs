@@ -618,6 +618,17 @@ namespace ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary
                 break;
             }
 
+            // An item that had no labels gets them now, placed as an insert at its own index.
+            if (firstControl == null &&
+                (!string.IsNullOrEmpty(resultItem.MainResultText) || !string.IsNullOrEmpty(resultItem.SecondaryResultText)))
+            {
+                int itemIndex = 0;
+                while (!resultItem.Equals(Items[itemIndex])) { ++itemIndex; }
+                InsertControl(itemIndex, resultItem);
+                ResumeLayout();
+                return;
+            }
+
             // remember first control position
             int firtsControlPosition = uiControlStack.Children.GetChildIndex(firstControl);
 
