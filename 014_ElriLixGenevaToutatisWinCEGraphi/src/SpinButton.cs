@@ -712,7 +712,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary
             calculatedNeededLength = NumberOfDecimals + (maxPositionOfDecimalSeparator >= minPositionOfDecimalSeparator ? maxPositionOfDecimalSeparator : minPositionOfDecimalSeparator) + 1;
             // When both bounds are below 1, no integer digit was counted, so one is added for the
             // leading zero. For example ±0.5 with two decimals gives 4 positions: "+0.50".
-            if (MaxValue < 1 && MinValue < 1)
+            if (Math.Abs(MaxValue) < 1 && Math.Abs(MinValue) < 1)
                 calculatedNeededLength++;
            
             // The field still holds the old length here, which UpdateControlsCount needs.
@@ -794,7 +794,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary
                 while (newCount != spControlHolder.Children.Count)
                 {
                     spControlHolder.Children.RemoveAt(spControlHolder.Children.Count - 1);
-                    _value.RemoveAt(spControlHolder.Children.Count - 1);
+                    _value.RemoveAt(spControlHolder.Children.Count);
                 }
             }
             if (SelectedCharIndex >= newCount)
