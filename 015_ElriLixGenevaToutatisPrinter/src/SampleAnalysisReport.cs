@@ -268,7 +268,7 @@ namespace ElriLix.Geneva.Toutatis.Printer
                                 .AppendKeyValue(Resources.StandardDeviation, standardDeviation).Append(" - ")
                                 .AppendLineKeyValue(Resources.RelativeStandardDeviation, standardDeviationRelative);
 
-                            if (operationResult.First().Alarms != ResultAlarms.None)
+                            if (result.Alarms != ResultAlarms.None)
                             {
                                 _ = stringBuilder.Append("    ").Append(result.Alarms.GetLocalizedValues()).Append(Environment.NewLine);
                             }

@@ -67,6 +67,28 @@ namespace Printer.Tests
             Assert.EndsWith(Environment.NewLine + Environment.NewLine + Environment.NewLine, printed);
         }
 
+        [Fact]
+        public void PrintsTheAverageAlarmOfTheResultThatHasIt()
+        {
+            var result = new ToutatisResult { Type = ResultType.SampleAnalysis, ApplicationName = "Chloride", User = new User("Anna"), Date = new DateTime(2024, 3, 5, 14, 30, 0) };
+            for (int replicate = 0; replicate < 3; replicate++)
+            {
+                var titration = new SampleOperationResults { Date = result.Date };
+                titration.Add(new TitrationResult("R1", new ResultConcentration(12.5, ResultConcentrationUnit.mmol), new EquivalencePoint(new Voltage(200)), new Celsius(22.5), new Duration(120, DurationUnit.s), new Volume(1.0)) { StandardDeviation = 0.1 });
+                titration.Add(new TitrationResult("R2", new ResultConcentration(3.5, ResultConcentrationUnit.mmol), new EquivalencePoint(new Voltage(300)), new Celsius(22.5), new Duration(120, DurationUnit.s), new Volume(2.0)) { StandardDeviation = 0.1, Alarms = ResultAlarms.ImpracticalCurve });
+                var analysis = new SampleAnalysisResults { Solution = new Sample("Tap water", new Amount(50, AmountUnit.mL)) };
+                analysis.Add(titration);
+                if (replicate < 2)
+                    result.AnalysisResults.Add(analysis);
+                else
+                    result.AnalysisResults.Final = analysis;
+            }
+
+            Assert.Equal(ToutatisPrinter.PrintState.PrintSuccess, _printer.PrintSampleAnalysis(result));
+
+            Assert.Contains("    " + ResultAlarms.ImpracticalCurve.GetLocalizedValues() + Environment.NewLine, Printed);
+        }
+
         [Theory]
         [InlineData(false, "Accepted")]
         [InlineData(true, "Rejected")]
