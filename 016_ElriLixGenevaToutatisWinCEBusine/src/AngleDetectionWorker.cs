@@ -157,7 +157,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
             for (int i = 1; i < 3; i++)
             {
                 //Check if we're not outside of matrix titration
-                if (i >= curveToUse.LineBound)
+                if (i > curveToUse.LineBound)
                 {
                     break;
                 }
@@ -401,6 +401,8 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
                     break;
                 }
             }
+
+            if (linearRightMin > lastTitrationCurveIndex) linearRightMin = lastTitrationCurveIndex;
 
             if (linearRightMin - linearRightMax < 1)
             {
