@@ -83,24 +83,26 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
                     if( WorkingEQPCollection[eqpIndex].Status == EquivalencePoint.States.NotDetected )
                     {
                         var testOrdinate = this.Parameters.EPOrdinates[eqpIndex];
+                        var targetMatched = false;
                         if( titrationData.Direction == TitrationDirection.Increasing )
                         {
                             // Bounds are inclusive, so with bottom 4.0 and last 5.0 a target of
                             // 4.5 or exactly 5.0 matches on a rising curve.
                             if( testOrdinate >= bottomOrdinate && testOrdinate <= lastOrdinate )
                             {
-                                ordinateValidated = true;
+                                targetMatched = true;
                             }
                         }
                         else
                         {
                             if( testOrdinate <= bottomOrdinate && testOrdinate >= lastOrdinate )
                             {
-                                ordinateValidated = true;
+                                targetMatched = true;
                             }
                         }
-                        if( ordinateValidated )
+                        if( targetMatched )
                         {
+                            ordinateValidated = true;
                             double interpolationIndex = 0.0;
                             double extrapolatedOrdinate = 0.0;
                             // Refines from the segment's lower index and returns the fractional
