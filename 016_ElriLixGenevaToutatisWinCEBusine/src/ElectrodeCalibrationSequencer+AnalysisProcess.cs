@@ -547,6 +547,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
                         // Terminate worker
                         if (currentSpecializedElectrodeCalibrationWorker != null)
                         {
+                            currentSpecializedElectrodeCalibrationWorker.SelectUserChoiceEvent -= SelectUserChoiceEventHandler;
                             currentSpecializedElectrodeCalibrationWorker.Terminate();
                             currentSpecializedElectrodeCalibrationWorker = null;
                         }
