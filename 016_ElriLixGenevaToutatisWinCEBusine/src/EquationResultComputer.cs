@@ -168,10 +168,10 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
                 _evaluateError = true;
                 return (double)0;
             }
-            // Strips one outer pair only when the opening bracket closes at the very end: for
+            // Strips outer pairs, one at a time, while the opening bracket closes at the very end: for
             // "(2+3)" GetBracket returns 4, equal to Length-1, so the text becomes "2+3"; for
             // "(2+3)*4" the match is also 4, not 6, so the text is kept for the operator split.
-            if (equation.StartsWith("(") && (GetBracket(equation, 0) == equation.Length - 1))
+            while (equation.StartsWith("(") && (GetBracket(equation, 0) == equation.Length - 1))
             {
                 equation = equation.Substring(1, equation.Length - 2);
             }

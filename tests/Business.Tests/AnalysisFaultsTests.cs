@@ -126,5 +126,16 @@ namespace Business.Tests
             Assert.Equal(unit, result.Unit);
             Assert.Equal(perEndPointVolume * volume, result.Value, 6);
         }
+
+        [Fact]
+        public void EquationWithDoubledBracketsIsComputed()
+        {
+            var computerType = typeof(SampleAnalysisSequencer).Assembly.GetType("ElriLix.Geneva.Toutatis.WinCE.Business.Processes.EquationResultComputer", true);
+            var computer = Activator.CreateInstance(computerType, new List<TitrationResult>(), new List<EquivalencePoint>(), 0.1, new Amount(10, AmountUnit.mL));
+            var arguments = new object[] { "((2+3))*2", 1.0, null, null };
+
+            Assert.True((bool)computerType.GetMethod("Compute").Invoke(computer, arguments));
+            Assert.Equal(10.0, (double)arguments[2], 6);
+        }
     }
 }
