@@ -35,7 +35,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
             _applicationsRepository = applicationsRepository;
             _modelParameters = modelParameters;
             _stirrer = stirrer;
-            _stirrer.SpeedModified += (s, e) => SendStirringSpeedModified(e.Speed);
+            _stirrer.SpeedModified += (s, e) => { if (_server != null) SendStirringSpeedModified(e.Speed); };
             _commandStack = new ThreadSafeQueue<ExternalCommand>();
         }
 
