@@ -23,7 +23,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
         {
             if (Values[(int)index - 1] == null)
             {
-                throw new ArgumentException("index", "value at this index is null");
+                throw new ArgumentException("value at this index is null", "index");
             }
             return Values[(int)index - 1];
         }
