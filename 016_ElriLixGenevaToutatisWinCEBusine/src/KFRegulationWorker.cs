@@ -368,7 +368,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
                                 _regulationJob == RegulationJob.CellConditioning
                                 )
                             {
-                                _unregulatedTimeOrigin = _rawMeasure.Time - _measurementTimeOrigin;
+                                _unregulatedTimeOrigin = _rawMeasure.Time;
                                 InitializeSampleInjectionDetection();
                                 _titrationData.KFRegulation.Time = 0.0; // for lays Time counter in cell conditioning
                             }
@@ -971,7 +971,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
                 var timeDelta = lastMeasure.Time - _lastRegulateBuretteTime;
                 derivative /= timeDelta;
 
-                if (propError < 0.0 || derivative < MinDerivativeAction / timeDelta)
+                if (propError < 0.0 || derivative < MinDerivativeAction)
                 {
                     _integralValue = 0.0;
                 }
