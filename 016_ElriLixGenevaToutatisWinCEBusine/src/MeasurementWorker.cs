@@ -170,43 +170,46 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
                 resultAlarms |= ResultAlarms.ElectrodeCalibrationExpired;
             }
 
-            var elapsedTime = (Common.Data.Duration)Measure.ElapsedTime.Clone();
-            elapsedTime.Unit = Common.Data.DurationUnit.s;
-            elapsedTime.Value = elapsedTime.Value / 1000;
-
-
-            MeasurementResult result = Measure.HasSecondaryMeasure()
-                                           ? new MeasurementResult(MeasurementResultParameters.Name,
-                                                                   (MeasurementMagnitude)Measure.MainMagnitude.Clone(),
-                                                                   (MeasurementMagnitude)
-                                                                   Measure.SecondaryMagnitude.Clone(),
-                                                                   (Celsius)Measure.Temperature.Clone(), elapsedTime)
-                                           : new MeasurementResult(MeasurementResultParameters.Name,
-                                                                   (MeasurementMagnitude)Measure.MainMagnitude.Clone(),
-                                                                   (Celsius)Measure.Temperature.Clone(), elapsedTime);
-
-
-            result.Hide = MeasurementResultParameters.Hide;
-
-            Range acceptanceLimit = RunContext.SampleAnalysisType == SampleAnalysisType.QC
-                                        ? MeasurementResultParameters.QcAcceptanceLimit
-                                        : MeasurementResultParameters.SampleAcceptanceLimit;
-            ResultValidation.CheckAcceptanceLimit(acceptanceLimit, result.Result.Value, ref resultAlarms,
-                                                  result.Result.Resolution);
-            result.AddAlarm(resultAlarms);
-
-            OperationResults.Date = DateTime.Now;
-            OperationResults.ElectrodeName = RunContext.MeasureProvider.Name;
-            OperationResults.Add(result);
-
-            if (MeasurementResultParameters.GlobalResult != GlobalResult.None)
+            if (Measure.MainMagnitude != null && Measure.ElapsedTime != null)
             {
-                GlobalVariable.SetValue(MeasurementResultParameters.GlobalResult,
-                                        new VariableInformation()
-                                        {
-                                            MeasurementValue = Measure.MainMagnitude,
-                                            Alarms = resultAlarms
-                                        });
+                var elapsedTime = (Common.Data.Duration)Measure.ElapsedTime.Clone();
+                elapsedTime.Unit = Common.Data.DurationUnit.s;
+                elapsedTime.Value = elapsedTime.Value / 1000;
+
+
+                MeasurementResult result = Measure.HasSecondaryMeasure()
+                                               ? new MeasurementResult(MeasurementResultParameters.Name,
+                                                                       (MeasurementMagnitude)Measure.MainMagnitude.Clone(),
+                                                                       (MeasurementMagnitude)
+                                                                       Measure.SecondaryMagnitude.Clone(),
+                                                                       (Celsius)Measure.Temperature.Clone(), elapsedTime)
+                                               : new MeasurementResult(MeasurementResultParameters.Name,
+                                                                       (MeasurementMagnitude)Measure.MainMagnitude.Clone(),
+                                                                       (Celsius)Measure.Temperature.Clone(), elapsedTime);
+
+
+                result.Hide = MeasurementResultParameters.Hide;
+
+                Range acceptanceLimit = RunContext.SampleAnalysisType == SampleAnalysisType.QC
+                                            ? MeasurementResultParameters.QcAcceptanceLimit
+                                            : MeasurementResultParameters.SampleAcceptanceLimit;
+                ResultValidation.CheckAcceptanceLimit(acceptanceLimit, result.Result.Value, ref resultAlarms,
+                                                      result.Result.Resolution);
+                result.AddAlarm(resultAlarms);
+
+                OperationResults.Date = DateTime.Now;
+                OperationResults.ElectrodeName = RunContext.MeasureProvider.Name;
+                OperationResults.Add(result);
+
+                if (MeasurementResultParameters.GlobalResult != GlobalResult.None)
+                {
+                    GlobalVariable.SetValue(MeasurementResultParameters.GlobalResult,
+                                            new VariableInformation()
+                                            {
+                                                MeasurementValue = Measure.MainMagnitude,
+                                                Alarms = resultAlarms
+                                            });
+                }
             }
 
             if (ElectrodeDescription.ParameterId == ParameterId.pH)
