@@ -680,7 +680,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
 								ordinateValue = currentMeasure.TouA();
 							}
 							double predoseOrdinate = _method.Addition.Predose.Ordinate.Value;
-							bool ordinateReached = ((_method.Addition.TitrationDirection == TitrationDirection.Increasing) ? (ordinateValue < predoseOrdinate) : (ordinateValue > predoseOrdinate));
+							bool ordinateReached = ((_method.Addition.TitrationDirection == TitrationDirection.Increasing) ? (ordinateValue > predoseOrdinate) : (ordinateValue < predoseOrdinate));
 
 							// Check the maximum titration volume
 							TimeStampedVolume syringeTimeStampedVolume = new TimeStampedVolume();
@@ -1016,6 +1016,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
 							titrationData.TerminateRequest = true;
 							titrationData.StopCause = TitrationStopCause.SystemError;
 							titrationData.StopCauseDescription = ProcessesResources.BuretteFillFails;
+							_burette.OperationCompleted -= BuretteActionCompletedHandler;
 							_preparationStep = (continueSamplePreparation)
 												? SamplePreparationStep.Terminate
 												: SamplePreparationStep.ExcessTitrantAdditionTerminate;
