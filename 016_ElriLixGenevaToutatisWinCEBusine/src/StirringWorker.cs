@@ -59,9 +59,10 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
             Logger.Log(LoggerSeverity.Debug, "RUN", "{0}.DoOperation: Start operation", this);
             
             _stirrer.StartStirring(StirrerSpeed);
+            AutoResetEvent stateWaitHandle = null;
             if (_measureProvider == null)
             {
-                var stateWaitHandle = new AutoResetEvent(false);
+                stateWaitHandle = new AutoResetEvent(false);
                 _timer = new Timer(StateHandler, stateWaitHandle, 500, 1000);
             }
             else
@@ -98,7 +99,14 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
             while (end == OperationEnd.StillRunning);
 
             if (_timer != null)
+            {
                 _timer.Change(Timeout.Infinite, Timeout.Infinite);
+                _timer.Dispose();
+                _timer = null;
+            }
+
+            if (stateWaitHandle != null)
+                stateWaitHandle.Close();
 
             if (_measureProvider != null)
                 _measureProvider.MeasureReceived -= MeasureHandler;
