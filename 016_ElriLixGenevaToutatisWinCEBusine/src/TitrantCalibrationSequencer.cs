@@ -172,6 +172,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
                     case ProcessState.BuildCalibrationMethodList:
                         var titrantToCalibrate = UserSelectedCalibrableTitrant.Key;
                         CalibrableTitrants.Clear();
+                        _calibrableTitrantsEquals.Clear();
 
                         // find another titrant with the same name, snTitrant and a calibrationMethod from another application
                         foreach (var application in RunContext.ApplicationsLoaded.AllItems)
