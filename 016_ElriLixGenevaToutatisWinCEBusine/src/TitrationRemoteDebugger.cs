@@ -70,7 +70,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
 		{
 			RemoteWriter.Log("Syringe size", TitrationTools.Format(syringeSize, "0") + "mL");
 			RemoteWriter.Log("Curve direction", parameters.TitrationDirection.ToString());
-			String unit = measurementType.ToString();
+			String unit = GetTitrationMeasurementUnit(measurementType);
 			RemoteWriter.Log("Min. ordinate", TitrationTools.Format(parameters.OrdinateScale.Minimum, "0.000") + unit);
 			RemoteWriter.Log("Max. ordinate", TitrationTools.Format(parameters.OrdinateScale.Maximum, "0.000") + unit);
 			
