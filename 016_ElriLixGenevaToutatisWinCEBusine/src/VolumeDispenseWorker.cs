@@ -132,9 +132,11 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
             _initVolumeToBeDelivered = (_burette.GetSyringeSize(_syringeId)*10)/100;
             
 
+            _burette.OperationCompleted -= BuretteOperationCompletedHandler;
             _burette.OperationCompleted += BuretteOperationCompletedHandler;
             if (_samplerReady)
             {
+                _sampler.OperationCompleted -= SamplerOperationCompletedHandler;
                 _sampler.OperationCompleted += SamplerOperationCompletedHandler;   
             }
             do
