@@ -26,7 +26,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Data
 
         public void AddCalibrationMark(CalibrationMarkPoint markPoint)
         {
-            _markPoints.Add(markPoint.X, markPoint);
+            _markPoints[markPoint.X] = markPoint;
             CalculateLinearRegressionCalibrationMarks();
         }
 
