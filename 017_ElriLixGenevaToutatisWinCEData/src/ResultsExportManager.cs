@@ -85,6 +85,8 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Data
                     catch (Exception ex)
                     {
                         _logger.Log(ex, "SER");
+                        writer.Close();
+                        File.Delete(exportFile);
                         return ExportError.Serialization;
                     }
                     writer.Write(data);
@@ -125,6 +127,8 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Data
                     catch (Exception ex)
                     {
                         _logger.Log(ex, "SER");
+                        writer.Close();
+                        File.Delete(exportFile);
                         return ExportError.Serialization;
                     }
                     writer.Write(data);
@@ -165,6 +169,8 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Data
                     catch (Exception ex)
                     {
                         _logger.Log(ex, "SER");
+                        writer.Close();
+                        File.Delete(exportFile);
                         return ExportError.Serialization;
                     }
                     writer.Write(data);
