@@ -142,6 +142,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Data
         {
             return other != null &&
                 SolutionName == other.SolutionName &&
+                NominalConcentration != null && other.NominalConcentration != null &&
                 NominalConcentration.Unit == other.NominalConcentration.Unit &&
                 NominalConcentration.Value.AlmostEqual(other.NominalConcentration.Value);
         }
@@ -185,7 +186,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Data
 
         public Titrant LightClone()
         {
-            return new Titrant { SolutionName = SolutionName, NominalConcentration = new TitrantConcentration { Value = NominalConcentration.Value, Unit = NominalConcentration.Unit } };
+            return new Titrant { SolutionName = SolutionName, NominalConcentration = NominalConcentration == null ? null : new TitrantConcentration { Value = NominalConcentration.Value, Unit = NominalConcentration.Unit } };
         }
     }
 }
