@@ -56,7 +56,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Data
                 case ResultType.VolumeCalibration:
                     return string.Format(CultureInfo.InvariantCulture, "Vol. Cal.: {0}", AnalysisResults.Final);
                 case ResultType.SyringeVerification:
-                    return string.Format(CultureInfo.InvariantCulture, "Vol. Cal.: {0}", SyringeResults.Final);
+                    return string.Format(CultureInfo.InvariantCulture, "Syr. Ver.: {0}", SyringeResults.Final);
                 // Any other Type value, including a number cast to ResultType that has no named
                 // member, lands here and is printed as is.
                 default:
