@@ -65,11 +65,13 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Hardware
                 var rootLocalMachine = Registry.LocalMachine;
                 try
                 {
-                    RegistryKey key = rootLocalMachine.OpenSubKey(@"Drivers\BuiltIn\BattStatus\Battery\");
-                    object value = key.GetValue("FlagUserSoft");
-                    // Equals compares against a boxed int 0, so the flag must be stored as a
-                    // number. A missing key or value throws, and the catch returns false.
-                    return value.Equals(0);
+                    using (RegistryKey key = rootLocalMachine.OpenSubKey(@"Drivers\BuiltIn\BattStatus\Battery\"))
+                    {
+                        object value = key.GetValue("FlagUserSoft");
+                        // Equals compares against a boxed int 0, so the flag must be stored as a
+                        // number. A missing key or value throws, and the catch returns false.
+                        return value.Equals(0);
+                    }
                 }
                 catch (Exception)
                 {
