@@ -20,6 +20,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Hardware
 
         private bool _resetCurrentPositionPerformed;
 
+        private readonly object _stateLock = new object();
         private MotorState _state;
         private Thread _monitoringThread;
 
@@ -83,25 +84,33 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Hardware
         {
             get
             {
-                return _state;
+                lock (_stateLock)
+                {
+                    return _state;
+                }
             }
 
             private set
             {
-                if (value == _state)
+                lock (_stateLock)
                 {
-                    return;
+                    if (value == _state)
+                    {
+                        return;
+                    }
+
+                    _state = value;
+                    if (_state != MotorState.Stopped)
+                    {
+                        return;
+                    }
+                    _driver.SendCommand(Command.SetParam | Command.MaxSpeed, MaxSpeedToRegisterValue(MaximumSpeedAcceptable));
                 }
 
-                _state = value;
-                if (_state == MotorState.Stopped)
+                var handler = MotionCompleted;
+                if (handler != null)
                 {
-                    _driver.SendCommand(Command.SetParam | Command.MaxSpeed, MaxSpeedToRegisterValue(MaximumSpeedAcceptable));
-                    var handler = MotionCompleted;
-                    if (handler != null)
-                    {
-                        handler(this, EventArgs.Empty);
-                    }
+                    handler(this, EventArgs.Empty);
                 }
             }
         }
