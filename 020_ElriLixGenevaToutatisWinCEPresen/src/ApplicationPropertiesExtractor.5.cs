@@ -372,7 +372,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters {
               Modifier = new DoublePropertyModifier(() => method.BackTitration.ManualTitrant.Titer.ToString(), titer => method.BackTitration.ManualTitrant.Titer.Value = titer) {
                                                               Minimum = 0,
                                                               Maximum = 999,
-                                                              Resolution = method.BackTitration.ManualTitrant.NominalConcentration.Resolution
+                                                              Resolution = method.BackTitration.ManualTitrant.Titer.Resolution
                                                             },
                       Unit = method.BackTitration.ManualTitrant.NominalConcentration.Unit.GetDescription()
                     });
