@@ -343,26 +343,25 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
         /// <param name="o">The timer state.</param>
         private void SecurityPumpingTimerProcess(object o)
         {
-            Action countdown = null;
-            if (!_pumping)
+            View.SynchronizationContext.Send(() =>
             {
-                return;
-            }
+                if (!_pumping)
+                {
+                    return;
+                }
 
-            _seconds--;
-            if (_seconds <= 0)
-            {
-                _seconds = 0;
-                _pumpingTimer.Change(Timeout.Infinite, Timeout.Infinite);
-                StopPumping();
-                View.SynchronizationContext.Send(countdown ?? (countdown = () =>
-                    {
-                        View.ArrowsLeftVisible = false;
-                        View.ArrowsRightVisible = false;
-                    }));
-            }
+                _seconds--;
+                if (_seconds <= 0)
+                {
+                    _seconds = 0;
+                    _pumpingTimer.Change(Timeout.Infinite, Timeout.Infinite);
+                    StopPumping();
+                    View.ArrowsLeftVisible = false;
+                    View.ArrowsRightVisible = false;
+                }
 
-            View.SynchronizationContext.Send(() => View.SecurityTime = new TimeSpan(0, 0, _seconds));
+                View.SecurityTime = new TimeSpan(0, 0, _seconds);
+            });
         }
 
         /// <summary>
