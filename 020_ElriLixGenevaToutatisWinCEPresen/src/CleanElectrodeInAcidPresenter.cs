@@ -18,6 +18,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
         private const int Period = 6;
         private int _period;
         private bool _userBreak;
+        private volatile bool _aborted;
         private DateTime _finalTime;
         private TimeSpan _remainingTime;
         private bool _toggleImposedValue;
@@ -142,6 +143,8 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                 }
                 else
                 {
+                    if (_aborted)
+                        return;
                     Thread.Sleep(100);
                 }
             }
@@ -168,6 +171,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                     {
                         if (state == ButtonState.Yes)
                         {
+                            _aborted = true;
                             OnNavigationRequested(NavigationMode.Previous);
                         }
                         else
