@@ -127,7 +127,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                             return;
                         }
 
-                        foreach (var calibration in cals.Where(calibration => calibration.CalibrationDate > this._resultRepository.Filter.DateFrom && calibration.CalibrationDate < this._resultRepository.Filter.DateTo))
+                        foreach (var calibration in cals.Where(calibration => calibration.CalibrationDate >= this._resultRepository.Filter.DateFrom && calibration.CalibrationDate < this._resultRepository.Filter.DateTo))
                         {
                             this.FilteredCalibration.Add(calibration);
                         }
