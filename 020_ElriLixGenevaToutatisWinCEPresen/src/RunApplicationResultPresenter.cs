@@ -358,7 +358,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                         return true;
                     case ExternalCommandType.Reject:
                         ProcessButtonSelected(ButtonState.HomeAndActionOk);
-                        return false;
+                        return true;
                     default:
                         break;
                 }

@@ -134,7 +134,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                     return true;
                 case ExternalCommandType.Reject:
                     ProcessButtonSelected(ButtonState.Back);
-                    return false;
+                    return true;
                 default: // Ignore unexpected external command
                     return base.ProcessExternalCommand(command);
             }
