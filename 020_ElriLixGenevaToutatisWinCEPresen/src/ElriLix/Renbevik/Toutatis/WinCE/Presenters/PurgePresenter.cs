@@ -71,6 +71,14 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
             // Unregister the event
             _instrument.ApplicationClosing -= OnCloseApplicationHandler;
 
+            // Stop the pump timer if still running
+            var runningTimer = _runningTimer;
+            _runningTimer = null;
+            if (runningTimer != null)
+            {
+                runningTimer.Dispose();
+            }
+
             base.TerminatePresentation();
         }
 
