@@ -97,7 +97,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
             // did the intellicalProbe really disconnect? make sure it's not in the connector's list
             foreach (var probe in SmartProbeConnector)
             {
-                if (probe.IsLegacyAdapter || probe.Name == SmartProbe.Name)
+                if (probe.Name == SmartProbe.Name)
                 {
                     return;
                 }
