@@ -97,7 +97,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                 }
                 else if (args.Mode == NavigationMode.Home)
                 {
-                    var newNavigator = new SystemNavigator(this.Context);
+                    var newNavigator = new HomeNavigator(this.Context);
                     changeNavigator(newNavigator);
                 }
             }
