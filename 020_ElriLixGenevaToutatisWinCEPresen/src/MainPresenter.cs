@@ -39,7 +39,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
 		///     First error (parse error, preparation of Smart prob application for instence)
 		///     is allowed to be displayed, but not the next parse error (also parse error)
 		/// </summary>
-		private bool _allowDisplayLoadApplicationError;
+		private bool _allowDisplayLoadApplicationError = true;
 		#endregion
 
 		#region Constructor
@@ -233,7 +233,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
 				View.ShowUserMessageBox(string.Format(Resources.ApplicationLoadSortError), UserMessageBoxType.Ok, null);
 				_allowDisplayLoadApplicationError = false;
 			}
-			else
+			else if (sortResult == SortResult.Success)
 				_allowDisplayLoadApplicationError = true;
 
 			_applicationsFirstSyringe = _applicationSorter.ApplicationsFirstLine;
