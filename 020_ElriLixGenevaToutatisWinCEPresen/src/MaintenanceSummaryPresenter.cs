@@ -109,7 +109,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                 case ButtonState.Delete:
                     View.ShowUserMessageBox(
                        MaintenanceSummaryPresenterResources.MaintenanceSummary_ResetConfirm, UserMessageBoxType.YesNo, ( state => {
-                            if (state == ButtonState.DialogBoxYes)
+                            if (state == ButtonState.DialogBoxYes && MaintenanceTaskEditorContext.SelectedTask != null)
                             {
                                 MaintenanceTaskEditorContext.SelectedTask.Periodicity.Date = DateTime.Now;
                                 MaintenanceTaskEditorContext.Dirty = true;
