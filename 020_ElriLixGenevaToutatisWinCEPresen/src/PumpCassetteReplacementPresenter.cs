@@ -397,8 +397,21 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
         /// <param name="state">dummy state</param>
         private void PumpTimerCallback(object state)
         {
+            this.View.SynchronizationContext.Send(this.OnPumpTimerElapsed);
+        }
+
+        /// <summary>
+        /// Handles the timer expiration on the view thread
+        /// </summary>
+        private void OnPumpTimerElapsed()
+        {
+            if (runningTimer == null)
+            {
+                return;
+            }
+
             this.StopPumpsAndTimer();
-            this.View.SynchronizationContext.Send(this.NextStep);
+            this.NextStep();
         }
 
         /// <summary>
