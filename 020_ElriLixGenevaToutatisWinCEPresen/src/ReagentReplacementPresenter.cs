@@ -440,8 +440,16 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
 
         private void PumpTimerCallback(object state)
         {
-            StopPumpsAndTimer();
-            View.SynchronizationContext.Send(() => NextStep(ButtonState.None));
+            View.SynchronizationContext.Send(() =>
+            {
+                if (_runningTimer == null)
+                {
+                    return;
+                }
+
+                StopPumpsAndTimer();
+                NextStep(ButtonState.None);
+            });
         }
 
         private void FillSelectionList()
