@@ -521,6 +521,11 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
 
             this._isLevelingRunning = false;
 
+            if (this._isViewTerminated)
+            {
+                return;
+            }
+
             this.View.SynchronizationContext.Post(this.ResetParameters);
  
             if (this._timer == null)
