@@ -147,7 +147,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                             ? ((Sample)context.Solution).ToStringAsBlank()
                             : context.Solution.ToString();
                 }
-                else if (context.Solution.Amount.IsWeight)
+                else if (context.Solution != null && context.Solution.Amount.IsWeight)
                 {
                     runView.Solution = context.Solution == null
                         ? string.Empty
@@ -184,7 +184,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                 {
                     runView.Solution = context.Solution == null ? string.Empty : context.Solution.ToString();
                 }
-                else if (context.Solution.Amount.IsWeight)
+                else if (context.Solution != null && context.Solution.Amount.IsWeight)
                 {
                     runView.Solution = context.Solution == null ? string.Empty : context.Solution.Name;
                 }
