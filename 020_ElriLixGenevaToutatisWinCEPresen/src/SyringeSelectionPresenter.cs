@@ -66,8 +66,8 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
             }
             else
             {
-                View.AddChoice(0, Resources.Syringe1, ChoiceAppearence.NotAvailable);
-                View.AddChoice(1, Resources.Syringe2, ChoiceAppearence.Available);
+                View.AddChoice(0, Resources.Syringe1, ChoiceAppearence.Available);
+                View.AddChoice(1, Resources.Syringe2, ChoiceAppearence.NotAvailable);
             }
 
             View.Text = Resources.SyringeVerification;
