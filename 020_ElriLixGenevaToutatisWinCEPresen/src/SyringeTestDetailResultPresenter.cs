@@ -64,12 +64,15 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
 
             View.AddTitle(Resources.DataLogDetailGeneral);
 
+            if (syringeResult._syringeTestVolumeResults != null && syringeResult._syringeTestVolumeResults.Any())
+            {
             View.AddPairs(1, Resources.DatalogSyringeDetail, syringeResult._syringeTestVolumeResults.FirstOrDefault().SyringeType.ToString());
             View.AddPairs(1, Resources.DataLogDetailOperator, syringeResult._syringeTestVolumeResults.FirstOrDefault().Operator);
             View.AddPairs(1, Resources.DatalogSyringeVolume, syringeResult._syringeTestVolumeResults.FirstOrDefault().SyringeVolume);
             View.AddPairs(1, Resources.DatalogBarometricPressure, syringeResult._syringeTestVolumeResults.FirstOrDefault().BarometricPressure);
             View.AddPairs(1, Resources.DatalogRoomTemperature, syringeResult._syringeTestVolumeResults.FirstOrDefault().RoomTemperature);
             View.AddPairs(1, Resources.DatalogRoomHumidity, syringeResult._syringeTestVolumeResults.FirstOrDefault().RoomHumidity);
+            }
 
             if (syringeResult._syringeTestVolumeResults != null)
             {
@@ -85,7 +88,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                             break;
                         case SyringeVolumeUnit.mL:         
                             View.AddTitle(Resources.DataLogSyringeDetailFinal +
-                                          syringeTestVolumeResult.CurrentVolume + _configurationProvider.CurrentSettings.VolumeUnit);
+                                          syringeTestVolumeResult.CurrentVolume + EnumHelper.GetDescription(_configurationProvider.CurrentSettings.VolumeUnit));
                             break;
                     }                     
 
