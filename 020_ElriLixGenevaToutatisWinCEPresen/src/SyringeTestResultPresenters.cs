@@ -217,7 +217,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
 				}
 				_dispensedvolume = _dispensedVolumeList.Aggregate((a, x) => a + "," + x);
 				//Checks the volume status
-				status = syringeTestResults._syringeTestVolumeResults.Any(item => item.TestStatus == TestStatus.Failed);
+				status = status || syringeTestResults._syringeTestVolumeResults.Any(item => item.TestStatus == TestStatus.Failed);
 			}
 			return status;
 		}
