@@ -243,6 +243,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                                                         });
                                 return;
                             }
+                            _hitWeightHandler = false;
                             ConnectToBalance();
                             View.ShowWaitingMessageBoxWithoutTimeout(Properties.Resources.BalanceConnectionCheck);
                             View.SetButtonsState(ButtonState.None, ButtonState.None, ButtonState.None);
