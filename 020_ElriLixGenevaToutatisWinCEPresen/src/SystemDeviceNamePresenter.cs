@@ -69,7 +69,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                 case ButtonState.Ok:
                     var systemDeviceName = this.View.Value.TrimStart(new char[]{}).TrimEnd(new char[]{});
 
-                    if (!Regex.IsMatch(systemDeviceName, @"[^A-Za-z0-9\-]"))
+                    if (systemDeviceName.Length > 0 && !Regex.IsMatch(systemDeviceName, @"[^A-Za-z0-9\-]"))
                     {
                         // That is a valid system device name.
                         RegistryHelper.SetDeviceName(systemDeviceName);
