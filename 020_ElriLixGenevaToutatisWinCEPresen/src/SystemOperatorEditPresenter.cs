@@ -56,9 +56,11 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                     else
                     {
                         var isTheModifiedOperatorSelected = _settingsProvider.CurrentSettings.SelectedUserForEdition == _settingsProvider.CurrentSettings.SelectedUser;
+                        var previousName = _settingsProvider.CurrentSettings.SelectedUserForEdition.Name;
                         _settingsProvider.CurrentSettings.SelectedUserForEdition.Name = View.Value;
                         if (!_userRepository.Update(_settingsProvider.CurrentSettings.SelectedUserForEdition))
                         {
+                            _settingsProvider.CurrentSettings.SelectedUserForEdition.Name = previousName;
                             string message = String.Format(CultureInfo.CurrentCulture, Resources.SystemOperatorUpdateFailed,
                                                             View.Value);
                             View.ShowUserMessageBox(message, UserMessageBoxType.ErrorYesNo, null);
