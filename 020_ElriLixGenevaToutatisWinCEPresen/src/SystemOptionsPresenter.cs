@@ -82,6 +82,11 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
             var settings = this._settingsProvider.CurrentSettings;
             foreach (Choice choice in EnumHelper.Enumerate(Choice.ExpertMode))
             {
+                if (!this.IsChoiceDisplayed(choice))
+                {
+                    continue;
+                }
+
                 var isChecked = this.View.ChoicesSelected.Contains((int)choice);
                 switch (choice)
                 {
@@ -119,6 +124,24 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
             }
 
             this._settingsProvider.Save();
+        }
+
+        private bool IsChoiceDisplayed(Choice choice)
+        {
+            var instrumentType = this.Instrument.ModelParameters.InstrumentType;
+            switch (choice)
+            {
+                case Choice.CellStandby:
+                    return instrumentType == InstrumentType.KF;
+                case Choice.CellLeveling:
+                    return false;
+                case Choice.PrintDerivativeCurve:
+                    return instrumentType != InstrumentType.KF;
+                case Choice.PropellerStirrer:
+                    return instrumentType == InstrumentType.AT;
+                default:
+                    return true;
+            }
         }
 
         protected override void ProcessButtonSelected(ButtonState buttonState)
