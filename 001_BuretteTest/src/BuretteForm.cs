@@ -176,7 +176,7 @@ namespace BuretteTest
             double volumeToDeliver;
             try
             {
-                volumeToDeliver = Double.Parse(this.volumeToDeliver.Text);
+                volumeToDeliver = Double.Parse(this.volumeToDeliver.Text, CultureInfo.InvariantCulture);
             }
             catch (Exception)
             {
@@ -190,7 +190,7 @@ namespace BuretteTest
             double flowRateToDose;
             try
             {
-                flowRateToDose = Double.Parse(this.flowRateToDose.Text);
+                flowRateToDose = Double.Parse(this.flowRateToDose.Text, CultureInfo.InvariantCulture);
             }
             catch (Exception)
             {
@@ -343,13 +343,13 @@ namespace BuretteTest
             double delay;
             try
             {
-                delay = Double.Parse(this.cycleDelay.Text);
+                delay = Double.Parse(this.cycleDelay.Text, CultureInfo.InvariantCulture);
             }
             catch (Exception)
             {
                 delay = 0.0;
             }
-            timer2.Interval = (int)(delay*1000);
+            timer2.Interval = Math.Max(1, (int)(delay*1000));
             timer2.Enabled = true;
             _step3Start = DateTime.Now;
             _cycleState = CycleState.Step3InProgress;
@@ -360,15 +360,19 @@ namespace BuretteTest
             double volumeToDeliver;
             try
             {
-                volumeToDeliver = Double.Parse(this.volumeTestToDeliver.Text);
+                volumeToDeliver = Double.Parse(this.volumeTestToDeliver.Text, CultureInfo.InvariantCulture);
             }
             catch (Exception)
             {
                 volumeToDeliver = 0.0;
             }
 
-            this.ErrorStatus = _burette.Deliver(SelectedSyringe, volumeToDeliver);
-            _volumeTestState = VolumeTestState.Step1InProgress;
+            bool delivered = _burette.Deliver(SelectedSyringe, volumeToDeliver);
+            this.ErrorStatus = delivered;
+            if (delivered)
+            {
+                _volumeTestState = VolumeTestState.Step1InProgress;
+            }
         }
         #endregion
     }
