@@ -53,19 +53,19 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
             this.View.AddChoice((int)Choice.Syringe, emptyTubing, ChoiceAppearence.Default, settings.SyringeEmptyOnTurnedOff);
             this.View.AddChoice((int)Choice.Farenheit, RessourceFiles.SystemOptionsDisplayTemperatureInFahrenheit, ChoiceAppearence.Default, settings.TemperatureUnit == TemperatureUnit.Fahrenheit);
 
-            if (this.Instrument.ModelParameters.InstrumentType == InstrumentType.KF)
+            if (this.IsChoiceDisplayed(Choice.CellStandby))
             {
                 this.View.AddChoice((int)Choice.CellStandby, RessourceFiles.CellStandbyOption, ChoiceAppearence.Default, settings.CellStandby);
             }
 
             this.View.AddChoice((int)Choice.PrintMeasurementCurve, RessourceFiles.SystemOptionsPrintMeasurementCurve, ChoiceAppearence.Default, settings.PrintMeasurmentCurve);
-            if (this.Instrument.ModelParameters.InstrumentType != InstrumentType.KF)
+            if (this.IsChoiceDisplayed(Choice.PrintDerivativeCurve))
             {
                 this.View.AddChoice((int)Choice.PrintDerivativeCurve, RessourceFiles.SystemOptionsPrintDerivativeCurve, ChoiceAppearence.Default, settings.PrintDerivativeCurve);
             }
 
             this.View.AddChoice((int)Choice.Balance, RessourceFiles.SystemOptionsBalance, ChoiceAppearence.Default, settings.Balance);
-            if (this.Instrument.ModelParameters.InstrumentType == InstrumentType.AT)
+            if (this.IsChoiceDisplayed(Choice.PropellerStirrer))
             {
                 this.View.AddChoice((int)Choice.PropellerStirrer, RessourceFiles.PropellerStirrer, ChoiceAppearence.Default, settings.UsePropellerStirrer);
             }
