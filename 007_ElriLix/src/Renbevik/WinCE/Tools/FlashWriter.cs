@@ -168,80 +168,79 @@ namespace ElriLix.Geneva.WinCE.Tools
             // Write all lines.
             try
             {
-            foreach (string line in lines)
-            {
-                if (string.IsNullOrEmpty(line))
+                foreach (string line in lines)
                 {
-                    continue;
-                }
-
-                // If file is not open, open it and retreive length if exit
-                if (!opened)
-                {
-                    string currentFile = this._path + this._count + Extension;
-                    stream = new StreamWriter(currentFile, true);
-                    opened = true;
-                    FileInfo file = new FileInfo(currentFile);
-                    length = file.Length;
-                }
-
-                // Write the new message.
-                stream.WriteLine(line);
-                length += line.Length;
-
-                // If file is to large, close it and prepare the next file
-                if (length > MaxFileSize)
-                {
-                    // Close target file and reopen new file path.
-                    stream.Close();
-                    opened = false;
-
-                    // Prepare the new file index for log.
-                    if (this._count == int.MaxValue)
+                    if (string.IsNullOrEmpty(line))
                     {
-                        this._count = 1;
-                    }
-                    else
-                    {
-                        this._count++;
+                        continue;
                     }
 
-                    // Delete the previous oldest file.
-                    if (this.GetOutputFiles().Length >= NumberMaxOfFiles)
+                    // If file is not open, open it and retreive length if exit
+                    if (!opened)
                     {
-                        OldestAndLatest oldest = this.GetOldestAndLatestFiles();
-                        try
+                        string currentFile = this._path + this._count + Extension;
+                        stream = new StreamWriter(currentFile, true);
+                        opened = true;
+                        FileInfo file = new FileInfo(currentFile);
+                        length = file.Length;
+                    }
+
+                    // Write the new message.
+                    stream.WriteLine(line);
+                    length += line.Length;
+
+                    // If file is to large, close it and prepare the next file
+                    if (length > MaxFileSize)
+                    {
+                        // Close target file and reopen new file path.
+                        stream.Close();
+                        opened = false;
+
+                        // Prepare the new file index for log.
+                        if (this._count == int.MaxValue)
                         {
-                            // Remove the file.
-                            File.Delete(oldest.Oldest);
+                            this._count = 1;
                         }
-                        catch (ArgumentException)
+                        else
                         {
+                            this._count++;
                         }
-                        catch (DirectoryNotFoundException)
+
+                        // Delete the previous oldest file.
+                        if (this.GetOutputFiles().Length >= NumberMaxOfFiles)
                         {
-                        }
-                        catch (IOException)
-                        {
-                        }
-                        catch (NotSupportedException)
-                        {
-                        }
-                        catch (UnauthorizedAccessException)
-                        {
+                            OldestAndLatest oldest = this.GetOldestAndLatestFiles();
+                            try
+                            {
+                                // Remove the file.
+                                File.Delete(oldest.Oldest);
+                            }
+                            catch (ArgumentException)
+                            {
+                            }
+                            catch (DirectoryNotFoundException)
+                            {
+                            }
+                            catch (IOException)
+                            {
+                            }
+                            catch (NotSupportedException)
+                            {
+                            }
+                            catch (UnauthorizedAccessException)
+                            {
+                            }
                         }
                     }
                 }
-            }
-
             }
             finally
             {
-            // Close file
-            if (opened)
-            {
-                stream.Close();
-            }
+                // Close file
+                if (opened)
+                {
+                    stream.Close();
+                }
             }
         }
 
