@@ -237,8 +237,6 @@ namespace ElriLix.Geneva.Modbus
                         _lastError = ModbusError.ExceptionIllegalDataValue;
                         break;
                     case 4:
-                        _lastError = ModbusError.ExceptionSlaveDeviceFailure;
-                        break;
                     default:
                         _lastError = ModbusError.ExceptionSlaveDeviceFailure;
                         break;
