@@ -124,13 +124,13 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
             View.StartAdvices = instructions;
             Instrument.CommunicationManager.SendInformation(instructions);
 
-            if (_burette.State != BuretteState.Idle)
+            View.StartTileEnabled = false;
+            _burette.OperationCompleted += ActionCompletedHandler;
+            if (_burette.State == BuretteState.Idle)
             {
-                View.StartTileEnabled = false;
-                _burette.OperationCompleted += ActionCompletedHandler;
-            }
-            else
+                _burette.OperationCompleted -= ActionCompletedHandler;
                 View.StartTileEnabled = true;
+            }
         }
 
         protected override void TerminatePresentation()
