@@ -171,7 +171,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
         protected override void ProcessButtonSelected(ButtonState buttonState)
         {
             Logger.Log(LoggerSeverity.Trace, "NAV", "{0}.ProcessButtonSelected: value='{1}'", this, View.Value);
-            if (_systemSettings.Balance)
+            if (_systemSettings.Balance && buttonState != ButtonState.Select)
             {
                 _context.WeightProvider.StopAquisition();
                 _context.WeightProvider.WeightReceived -= WeightHandler;
@@ -196,6 +196,11 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                     {
                         View.ShowUserMessageBox(Resources.ValueEnteredTooLow, UserMessageBoxType.Ok, null);
                         return;
+                    }
+                    if (_systemSettings.Balance)
+                    {
+                        _context.WeightProvider.StopAquisition();
+                        _context.WeightProvider.WeightReceived -= WeightHandler;
                     }
                     _sampleSolution.Amount.Value = View.Value;
                     _context.AnalysisSequencer.SetForegroundUserChoice(UserChoice.Next);

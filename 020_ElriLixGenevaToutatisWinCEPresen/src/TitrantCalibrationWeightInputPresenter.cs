@@ -153,7 +153,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
 
         protected override void ProcessButtonSelected(ButtonState buttonState)
         {
-            if (_systemSettings.Balance)
+            if (_systemSettings.Balance && buttonState != ButtonState.Select)
             {
                 _context.WeightProvider.StopAquisition();
                 _context.WeightProvider.WeightReceived -= WeightHandler;
@@ -185,6 +185,12 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                     {
                         View.ShowUserMessageBox(Resources.ValueEnteredTooLow, UserMessageBoxType.Ok, null);
                         return;
+                    }
+
+                    if (_systemSettings.Balance)
+                    {
+                        _context.WeightProvider.StopAquisition();
+                        _context.WeightProvider.WeightReceived -= WeightHandler;
                     }
 
                     // Store the entered sample amount in the sample
