@@ -63,6 +63,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Data
             using (var connection = new SqlCeConnection(ToutatisDatabaseHelper.ConnectionString))
             {
                 connection.Open();
+                _cacheApplicationXmlFileInvalidated = true;
                 return ApplicationDao.DeleteApplication(applicationId, connection);
             }
         }
