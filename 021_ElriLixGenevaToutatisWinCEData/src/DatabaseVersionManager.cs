@@ -114,9 +114,13 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Data
                                 SetVersion(connection, 6);
                                 break;
                             case 6:
-                                var command6A = new SqlCeCommand("SELECT COUNT(*) FROM INFORMATION_SCHEMA.TABLES WHERE TABLE_NAME = 'tbl_syringe_results'", connection);
+                                int count6A;
+                                using (var command6A = new SqlCeCommand("SELECT COUNT(*) FROM INFORMATION_SCHEMA.TABLES WHERE TABLE_NAME = 'tbl_syringe_results'", connection))
+                                {
+                                    count6A = (int)command6A.ExecuteScalar();
+                                }
 
-                                if ((int)command6A.ExecuteScalar() != 1)
+                                if (count6A != 1)
                                 {
                                     using (var command = new SqlCeCommand("CREATE TABLE [tbl_syringe_results] ( [Result_id] int NOT NULL IDENTITY(1,1), [date] datetime NOT NULL, [syringe_type] int NOT NULL, [No.of_volumes] int NOT NULL, [status] int NOT NULL);", connection) { CommandType = System.Data.CommandType.Text })
                                     {
@@ -128,9 +132,13 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Data
                                     }
                                 }
 
-                                var command6B = new SqlCeCommand("SELECT COUNT(*) FROM INFORMATION_SCHEMA.TABLES WHERE TABLE_NAME = 'tbl_syringe_verification_results'", connection);
+                                int count6B;
+                                using (var command6B = new SqlCeCommand("SELECT COUNT(*) FROM INFORMATION_SCHEMA.TABLES WHERE TABLE_NAME = 'tbl_syringe_verification_results'", connection))
+                                {
+                                    count6B = (int)command6B.ExecuteScalar();
+                                }
 
-                                if ((int)command6B.ExecuteScalar() != 1)
+                                if (count6B != 1)
                                 {
                                     using (var command = new SqlCeCommand("CREATE TABLE [tbl_syringe_verification_results] ([syringe_results_Id] int NOT NULL IDENTITY(1,1), [date] datetime NOT NULL, [target_volume] float NOT NULL, [average_measurement] float NOT NULL, [average_sys_error_per] float NOT NULL, [average_sys_error_uL] float NOT NULL, [random_error_uL] float NOT NULL, [random_error_per] float NOT NULL, [status] int NOT NULL, [fk_Result_id] int NOT NULL, [syringe_type] int NOT NULL, [operator] nvarchar(50) NOT NULL, [syringe_volume] nvarchar(50) NOT NULL, [room_temp] nvarchar(50) NOT NULL, [barometric_pressure] nvarchar(50) NOT NULL, [room_humidity] nvarchar(50) NOT NULL);", connection) { CommandType = System.Data.CommandType.Text })
                                     {
@@ -142,8 +150,12 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Data
                                     }
                                 }
 
-                                var command6C = new SqlCeCommand("SELECT COUNT(*) FROM INFORMATION_SCHEMA.TABLES WHERE TABLE_NAME = 'tbl_syringe_verification_replicatedata'", connection);
-                                if ((int)command6C.ExecuteScalar() != 1)
+                                int count6C;
+                                using (var command6C = new SqlCeCommand("SELECT COUNT(*) FROM INFORMATION_SCHEMA.TABLES WHERE TABLE_NAME = 'tbl_syringe_verification_replicatedata'", connection))
+                                {
+                                    count6C = (int)command6C.ExecuteScalar();
+                                }
+                                if (count6C != 1)
                                 {
                                     using (var command = new SqlCeCommand("CREATE TABLE [tbl_syringe_verification_replicatedata] ([replicate_result_id] int NOT NULL IDENTITY(1,1), [fk_syringe_results_Id] int NOT NULL, [volume] float NOT NULL, [temperature] nvarchar(50) NOT NULL);", connection) { CommandType = System.Data.CommandType.Text })
                                     {
