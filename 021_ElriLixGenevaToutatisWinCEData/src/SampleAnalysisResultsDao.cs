@@ -21,19 +21,21 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Data
                                        {
                                            CommandType = CommandType.TableDirect
                                        };
-            SqlCeResultSet resultSet = command.ExecuteResultSet(ResultSetOptions.Scrollable | ResultSetOptions.Updatable);
-            command.Dispose();
-
-            foreach (SampleAnalysisResults sampleAnalysisResult in sampleAnalysisResultsReplicates)
+            using (SqlCeResultSet resultSet = command.ExecuteResultSet(ResultSetOptions.Scrollable | ResultSetOptions.Updatable))
             {
-                if (!SaveSampleAnalysisResults(resultSet, idToutatisResults, sampleAnalysisResult, false,
-                                                resultType,
-                                                connection))
-                    return false;
-            }
+                command.Dispose();
 
-            return SaveSampleAnalysisResults(resultSet, idToutatisResults, sampleAnalysisResultsFinal, true,
-                                              resultType, connection);
+                foreach (SampleAnalysisResults sampleAnalysisResult in sampleAnalysisResultsReplicates)
+                {
+                    if (!SaveSampleAnalysisResults(resultSet, idToutatisResults, sampleAnalysisResult, false,
+                                                    resultType,
+                                                    connection))
+                        return false;
+                }
+
+                return SaveSampleAnalysisResults(resultSet, idToutatisResults, sampleAnalysisResultsFinal, true,
+                                                  resultType, connection);
+            }
         }
 
         private static bool SaveSampleAnalysisResults(SqlCeResultSet resultSet, int idToutatisResults,
