@@ -92,6 +92,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Data
                 //clear de it  results buffer for safty reason
                 result._syringeTestVolumeResults.Clear();
             }
+            reader.Close();
             return results;
         }
 
@@ -135,6 +136,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Data
                     item.SyringeTestOneReplicateResults.Add(new SyringeTestOneReplicateResult(new SyringeVolume(), new SyringeVolume(volume), temperature));
                 }
             }
+            reader.Close();
             return result;
         }
 
@@ -170,6 +172,8 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Data
                     var resultSet2 = cmd1.ExecuteResultSet(ResultSetOptions.Updatable | ResultSetOptions.Scrollable | ResultSetOptions.Sensitive);
                     var resultSet1 = cmd2.ExecuteResultSet(ResultSetOptions.Updatable | ResultSetOptions.Scrollable | ResultSetOptions.Sensitive);
                     cmd.Dispose();
+                    cmd1.Dispose();
+                    cmd2.Dispose();
                     var record = resultSet.CreateRecord();
                     var record2 = resultSet2.CreateRecord();
                     var record1 = resultSet1.CreateRecord();
@@ -216,6 +220,9 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Data
                             }
                         }
                     }
+                    resultSet.Dispose();
+                    resultSet2.Dispose();
+                    resultSet1.Dispose();
                     transaction.Commit();
                 }
                 catch (Exception ex)
@@ -361,6 +368,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Data
                     });
                     lReader = new[] { new SyringeTestResults() { _syringeTestVolumeResults = result._syringeTestVolumeResults } };
                 }
+                reader.Close();
             }
             return lReader;
         }
@@ -419,6 +427,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Data
                     lstresult.Add(results);
                     results = new List<string>();
                 }
+                reader.Close();
                 return lstresult.AsEnumerable();
             
         }
@@ -482,6 +491,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Data
                 result = new SyringeTestResults { _syringeTestVolumeResults = new List<SyringeTestVolumeResult>() };
                 results.Add(res);
             }
+            reader.Close();
             return results;
         }
 
