@@ -91,54 +91,57 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Data
                         resultSet = command.ExecuteResultSet(ResultSetOptions.Scrollable | ResultSetOptions.Updatable);
                     }
 
-                    SqlCeUpdatableRecord record = resultSet.CreateRecord();
-
-                    // Date
-                    record.SetDateTime(record.GetOrdinal("date"), result.Date);
-
-                    // Type
-                    record.SetInt32(record.GetOrdinal("toutatis_result_type"), (int)result.Type);
-
-                    // Application Id
-                    record.SetInt32(record.GetOrdinal("application_id"), (int)result.ApplicationId);
-
-                    // Blank Database Id
-                    if (result.BlankDatabaseId != 0)
+                    using (resultSet)
                     {
-                        record.SetInt32(
-                            record.GetOrdinal("fk_blank_toutatis_result_id"), result.BlankDatabaseId);
+                        SqlCeUpdatableRecord record = resultSet.CreateRecord();
+
+                        // Date
+                        record.SetDateTime(record.GetOrdinal("date"), result.Date);
+
+                        // Type
+                        record.SetInt32(record.GetOrdinal("toutatis_result_type"), (int)result.Type);
+
+                        // Application Id
+                        record.SetInt32(record.GetOrdinal("application_id"), (int)result.ApplicationId);
+
+                        // Blank Database Id
+                        if (result.BlankDatabaseId != 0)
+                        {
+                            record.SetInt32(
+                                record.GetOrdinal("fk_blank_toutatis_result_id"), result.BlankDatabaseId);
+                        }
+
+                        // Create the user_info record
+                        int userId = ToutatisResultsInformationDao.CreateRecordInTableInfo(TableInfoType.User, result.User.Name, connection);
+                        if (int.MinValue == userId)
+                        {
+                            return Int32.MinValue;
+                        }
+
+                        record.SetInt32(record.GetOrdinal("fk_user_info_id"), userId);
+
+                        // Create the application_info record
+                        int applicationId = ToutatisResultsInformationDao.CreateRecordInTableInfo(TableInfoType.Application, result.ApplicationName, connection);
+                        if (int.MinValue == applicationId)
+                        {
+                            return Int32.MinValue;
+                        }
+
+                        record.SetInt32(record.GetOrdinal("fk_application_info_id"), applicationId);
+
+                        // Validate the insert
+                        ToutatisDatabaseHelper.Insert(resultSet, record);
+
+                        //Get the identity back
+                        int resultId = resultSet.GetInt32(resultSet.GetOrdinal("toutatis_results_id"));
+
+                        // Create the various sample analysis results
+                        SampleAnalysisResultsDao.CreateSampleAnalysisResultsCollection(
+                            resultId, result.AnalysisResults.Replicates, result.AnalysisResults.Final, result.Type, connection);
+
+                        transaction.Commit();
+                        return resultId;
                     }
-
-                    // Create the user_info record
-                    int userId = ToutatisResultsInformationDao.CreateRecordInTableInfo(TableInfoType.User, result.User.Name, connection);
-                    if (int.MinValue == userId)
-                    {
-                        return Int32.MinValue;
-                    }
-
-                    record.SetInt32(record.GetOrdinal("fk_user_info_id"), userId);
-
-                    // Create the application_info record
-                    int applicationId = ToutatisResultsInformationDao.CreateRecordInTableInfo(TableInfoType.Application, result.ApplicationName, connection);
-                    if (int.MinValue == applicationId)
-                    {
-                        return Int32.MinValue;
-                    }
-
-                    record.SetInt32(record.GetOrdinal("fk_application_info_id"), applicationId);
-
-                    // Validate the insert
-                    ToutatisDatabaseHelper.Insert(resultSet, record);
-
-                    //Get the identity back
-                    int resultId = resultSet.GetInt32(resultSet.GetOrdinal("toutatis_results_id"));
-
-                    // Create the various sample analysis results
-                    SampleAnalysisResultsDao.CreateSampleAnalysisResultsCollection(
-                        resultId, result.AnalysisResults.Replicates, result.AnalysisResults.Final, result.Type, connection);
-
-                    transaction.Commit();
-                    return resultId;
                 }
                 catch (Exception ex)
                 {
@@ -251,7 +254,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Data
 
             using (SqlCeCommand cmd = new SqlCeCommand("SELECT tbl_application_info.application_name FROM tbl_application_info", connection))
             {
-                SqlCeDataReader reader = cmd.ExecuteReader(CommandBehavior.SequentialAccess);
+                using (SqlCeDataReader reader = cmd.ExecuteReader(CommandBehavior.SequentialAccess))
                 while (reader.Read())
                 {
                     listOfNames.Add(reader.GetString(0));
@@ -282,7 +285,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Data
             using (SqlCeCommand cmd = new SqlCeCommand(query, connection))
             {
                 cmd.Parameters.AddWithValue("@titrantUniqueName", (object)ToutatisResultsInformationDao.GetTitrantUniqueName(titrant) ?? string.Empty);
-                SqlCeDataReader reader = cmd.ExecuteReader(CommandBehavior.SequentialAccess);
+                using (SqlCeDataReader reader = cmd.ExecuteReader(CommandBehavior.SequentialAccess))
                 if (reader.Read())
                 {
                     titrantMagnitude = ToutatisDatabaseHelper.GetTiterMagnitude(reader, "titrant");
@@ -476,6 +479,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Data
 
                 listOfResults.Add(result);
             }
+            reader.Close();
             return listOfResults;
         }
 
@@ -724,6 +728,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Data
                 lastSampleOperationResult.Add(result);
             }
 
+            reader.Close();
             return listOfResults;
         }
 

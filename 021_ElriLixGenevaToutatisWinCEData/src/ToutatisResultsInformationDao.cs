@@ -74,8 +74,8 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Data
             {
                 CommandType = CommandType.TableDirect
             })
+            using (var resultSetView = command.ExecuteResultSet(ResultSetOptions.Updatable | ResultSetOptions.Scrollable))
             {
-                var resultSetView = command.ExecuteResultSet(ResultSetOptions.Updatable | ResultSetOptions.Scrollable);
                 var applicationInfoId = GetIdByName(tableInfoType, name, connection);
 
                 // If application exists
@@ -111,8 +111,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Data
             using (var command = new SqlCeCommand(sqlRequest, connection))
             {
                 command.Parameters.AddWithValue("@name", name ?? string.Empty);
-                var resultSet = command.ExecuteReader(CommandBehavior.SingleResult);
-
+                using (var resultSet = command.ExecuteReader(CommandBehavior.SingleResult))
                 // If application exists
                 if (resultSet.Read())
                 {
@@ -193,8 +192,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Data
                 using (var command = new SqlCeCommand(sqlRequest, connection))
                 {
                     command.Parameters.AddWithValue("@titrantUniqueName", titrantUniqueName ?? string.Empty);
-                    var reader = command.ExecuteReader();
-
+                    using (var reader = command.ExecuteReader())
                     while (reader.Read())
                     {
                         var titrantValue = reader.GetDouble(reader.GetOrdinal("titrant_value"));
@@ -207,8 +205,8 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Data
             }
 
             using (var command = new SqlCeCommand(tableProperty.TableName, connection) { CommandType = CommandType.TableDirect })
+            using (var resultSet = command.ExecuteResultSet(ResultSetOptions.Updatable | ResultSetOptions.Scrollable))
             {
-                var resultSet = command.ExecuteResultSet(ResultSetOptions.Updatable | ResultSetOptions.Scrollable);
 
                 var resultSetRecord = resultSet.CreateRecord();
                 resultSetRecord.SetString(resultSetRecord.GetOrdinal(tableProperty.NameColumnName), titrantUniqueName);
