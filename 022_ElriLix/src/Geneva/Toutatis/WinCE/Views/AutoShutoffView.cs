@@ -191,7 +191,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
 
         private void TimeOfDayToShow()
         {
-            bool hour24 = CultureInfo.CurrentCulture.DateTimeFormat.ShortTimePattern.IndexOf("tt", StringComparison.Ordinal) <= 0;
+            bool hour24 = CultureInfo.CurrentCulture.DateTimeFormat.ShortTimePattern.IndexOf("tt", StringComparison.Ordinal) < 0;
 
             // Hours choice - add a space to add a gap between the field value and arrows
             this.hourUpDown.Items.Clear();

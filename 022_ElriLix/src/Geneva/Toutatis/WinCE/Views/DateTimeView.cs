@@ -97,7 +97,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
       private void DisplayCurrentTime()
       {
          var currentDateTime = DateTime.Now;
-         _ampmVisible = CultureInfo.CurrentCulture.DateTimeFormat.ShortTimePattern.IndexOf("tt", StringComparison.OrdinalIgnoreCase) > 0;
+         _ampmVisible = CultureInfo.CurrentCulture.DateTimeFormat.ShortTimePattern.IndexOf("tt", StringComparison.OrdinalIgnoreCase) >= 0;
          clYears.Items.Clear();
          for (int year = InitialYear; year <= FinalYear; year++)
          {
