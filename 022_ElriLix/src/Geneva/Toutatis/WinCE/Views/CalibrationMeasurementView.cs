@@ -451,8 +451,8 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
         private void DisplayTimesInformation()
         {
             labelTimes.Text = string.Format(CultureInfo.InvariantCulture, "{0:00}:{1:00} / {2:00}:{3:00}",
-                                                   _elapsed.Minutes, _elapsed.Seconds,
-                                                   _maxDuration.Minutes, _maxDuration.Seconds);
+                                                   (int)_elapsed.TotalMinutes, _elapsed.Seconds,
+                                                   (int)_maxDuration.TotalMinutes, _maxDuration.Seconds);
         }
 
         /// <summary>
@@ -461,7 +461,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
         private void DisplayDelayInformation()
         {
             labelTimes.Text = string.Format(CultureInfo.InvariantCulture, "{0:00}:{1:00}",
-                                                   _elapsed.Minutes, _elapsed.Seconds);
+                                                   (int)_elapsed.TotalMinutes, _elapsed.Seconds);
         }
 
         #endregion

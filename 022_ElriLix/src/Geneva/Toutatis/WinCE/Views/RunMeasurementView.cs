@@ -27,7 +27,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
                                  TimeSpan elapsedTime, TimeSpan maxDuration, StatusIndicator status)
         {
             resultBoxInformation.Items.Add(new ResultItem(Helpers.ToResultStatus(status), mainMeasure, secondaryMeasure));
-            var time = string.Format(CultureInfo.InvariantCulture,"{0:00}:{1:00} / {2:00}:{3:00}        {4}", elapsedTime.Minutes, elapsedTime.Seconds, maxDuration.Minutes, maxDuration.Seconds, temperature);
+            var time = string.Format(CultureInfo.InvariantCulture,"{0:00}:{1:00} / {2:00}:{3:00}        {4}", (int)elapsedTime.TotalMinutes, elapsedTime.Seconds, (int)maxDuration.TotalMinutes, maxDuration.Seconds, temperature);
             resultBoxInformation.Items.Add(new ResultItem(Helpers.ToResultStatus(status), time, null));
             resultBoxInformation.StartAnimation();
         }
@@ -42,7 +42,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
             resultBoxInformation.Items[0] = resultItem;
 
             var timeItem = resultBoxInformation.Items[1];
-            timeItem.MainResultText = string.Format(CultureInfo.InvariantCulture, "{0:00}:{1:00} / {2:00}:{3:00}        {4}", elapsedTime.Minutes, elapsedTime.Seconds, maxDuration.Minutes, maxDuration.Seconds, temperature);
+            timeItem.MainResultText = string.Format(CultureInfo.InvariantCulture, "{0:00}:{1:00} / {2:00}:{3:00}        {4}", (int)elapsedTime.TotalMinutes, elapsedTime.Seconds, (int)maxDuration.TotalMinutes, maxDuration.Seconds, temperature);
             timeItem.Status = Helpers.ToResultStatus(status);
             resultBoxInformation.Items[1] = timeItem;
         }

@@ -270,8 +270,8 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
             temperatureResult.MainResultText = string.Format(
                                                         CultureInfo.InvariantCulture,
                                                         "{0:00}:{1:00} / {2:00}:{3:00}        {4}",
-                                                        elapsedTime.Minutes, elapsedTime.Seconds,
-                                                        maxDuration.Minutes, maxDuration.Seconds,
+                                                        (int)elapsedTime.TotalMinutes, elapsedTime.Seconds,
+                                                        (int)maxDuration.TotalMinutes, maxDuration.Seconds,
                                                         temperature);
             temperatureResult.Status = status.ToResultStatus();
             this.resultBoxInformation.Items[1] = temperatureResult;
