@@ -257,7 +257,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
                                 CurrentSelectableControl = virtualScreenIndicators;
                                 if (key == Keys.Left)
                                 {
-                                    virtualScreenIndicators.SelectedBullet = (virtualScreenIndicators.SelectedBullet <= _numberOfPanels)
+                                    virtualScreenIndicators.SelectedBullet = (virtualScreenIndicators.SelectedBullet <= 0)
                                         ? _numberOfPanels - 1
                                         : virtualScreenIndicators.SelectedBullet - 1;
                                 }
@@ -291,7 +291,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
                             {
                                 if (CurrentSelectableControl != smartGridResult)
                                 {
-                                    if (smartGridResult.ActiveRowIndex < smartGridResult.Rows.Count)
+                                    if (smartGridResult.ActiveRowIndex < smartGridResult.Rows.Count - 1)
                                     {
                                         smartGridResult.ActiveRowIndex++;
                                     }
