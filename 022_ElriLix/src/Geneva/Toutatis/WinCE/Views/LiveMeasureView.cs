@@ -165,7 +165,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
             {
                 if (value != TimeSpan.MinValue)
                 {
-                    labelTime.Text = value.Hours > 0 ? string.Format(CultureInfo.CurrentCulture, "{0:00}:{1:00}:{2:00}", value.Hours, value.Minutes, value.Seconds) :
+                    labelTime.Text = (int)value.TotalHours > 0 ? string.Format(CultureInfo.CurrentCulture, "{0:00}:{1:00}:{2:00}", (int)value.TotalHours, value.Minutes, value.Seconds) :
                                                     string.Format(CultureInfo.CurrentCulture, "{0:00}:{1:00}", value.Minutes, value.Seconds);
                 }
             }
