@@ -105,7 +105,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
             string message = string.Format(CultureInfo.InvariantCulture, "{0}.SetApplicationControlItem: profileIndex={1}, text={2}", this, profileIndex, text);
             Logger.Log(LoggerSeverity.Information, message, "KEY");
 
-            if ((firstLine && _nextIndexFirstLine >= MaxTilesPerLine) || (!firstLine && _nextIndexSecondLine >= MaxTilesPerLine))
+            if (((firstLine || KfInstrument) && _nextIndexFirstLine >= MaxTilesPerLine) || (!firstLine && !KfInstrument && _nextIndexSecondLine >= MaxTilesPerLine))
             {
                 Logger.Log(LoggerSeverity.Error, "SetApplicationControlItem -> No available slot", "VIEW");
                 return;
