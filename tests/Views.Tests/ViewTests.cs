@@ -1,6 +1,10 @@
+using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Reflection;
+using System.Threading;
 using System.Windows.Forms;
+using ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary;
 using ElriLix.Geneva.Toutatis.WinCE.Presenters;
 using ElriLix.Geneva.Toutatis.WinCE.Views;
 using ElriLix.Geneva.WinCE.Tools;
@@ -86,6 +90,61 @@ namespace Views.Tests
                 Assert.Equal("DataLogMenu,SampleBatchLaunch,SampleBatchLaunch", string.Join(",", profiles));
                 view.Close();
             }
+        }
+
+        [Fact]
+        public void KFMainMenuRefusesASecondSyringeApplicationOnceItsLineIsFull()
+        {
+            using (var view = new MainView(new BasicLogger(), null) { KfInstrument = true })
+            {
+                view.DefineControlNavigation();
+                for (int i = 0; i < 5; i++)
+                {
+                    view.SetApplicationControlItem(true, NavigationProfile.SampleBatchLaunch, i, "A" + i);
+                }
+
+                // A KF instrument shows every application on the first line, which holds five tiles.
+                view.SetApplicationControlItem(false, NavigationProfile.SampleBatchLaunch, 10, "B");
+
+                Assert.Equal("A4", Field(view, "tileApplication4").Text);
+            }
+        }
+
+        [Fact]
+        public void ElapsedTimesOfAnHourOrMoreKeepTheirHours()
+        {
+            using (var pump = new ManualPumpActivationView(new BasicLogger(), null))
+            using (var live = new LiveMeasureView(new BasicLogger(), null))
+            {
+                pump.ElapsedTime = TimeSpan.FromMinutes(90);
+                live.ElapsedTime = new TimeSpan(1, 1, 1, 2);
+
+                Assert.Equal("90:00", Field(pump, "labelElapsedTimeValue").Text);
+                Assert.Equal("25:01:02", Field(live, "labelTime").Text);
+            }
+        }
+
+        [Fact]
+        public void AutoShutoffListsAmPmHoursWhenTheCultureWritesTheDesignatorFirst()
+        {
+            CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("ko-KR");
+            try
+            {
+                using (var view = new AutoShutoffView(new BasicLogger(), null) { TimeOfDay = new TimeSpan(13, 30, 0) })
+                {
+                    Assert.Equal("01 PM", ((ChoiceList)Field(view, "hourUpDown")).Value);
+                }
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = culture;
+            }
+        }
+
+        private static Control Field(Form view, string name)
+        {
+            return (Control)view.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(view);
         }
 
         private static void Press(Form view, Keys key)

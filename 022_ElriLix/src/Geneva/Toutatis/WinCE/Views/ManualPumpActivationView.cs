@@ -151,7 +151,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
             {
                 this._time = value;
                 this.labelElapsedTimeValue.Text =
-                    String.Format(CultureInfo.InvariantCulture, "{0:0}:{1:00}", this._time.Minutes, this._time.Seconds);
+                    String.Format(CultureInfo.InvariantCulture, "{0:0}:{1:00}", (int)this._time.TotalMinutes, this._time.Seconds);
             }
         }
 
