@@ -438,7 +438,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
       if (_isGraphPaneVisible && virtualScreenIndicators.SelectedBullet > 0 && panelReplicate.Visible == false)
       {
         int paneId = (virtualScreenIndicators.SelectedBullet - 1) / _graphsPerPanel;
-        var mod = (virtualScreenIndicators.SelectedBullet - 1) % 2;
+        var mod = (virtualScreenIndicators.SelectedBullet - 1) % _graphsPerPanel;
         DrawGraphResultCurve(paneId);
 
         if (_secondarySerie != null)
