@@ -622,9 +622,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary
             if (firstControl == null &&
                 (!string.IsNullOrEmpty(resultItem.MainResultText) || !string.IsNullOrEmpty(resultItem.SecondaryResultText)))
             {
-                int itemIndex = 0;
-                while (!resultItem.Equals(Items[itemIndex])) { ++itemIndex; }
-                InsertControl(itemIndex, resultItem);
+                InsertControl(Items.IndexOf(resultItem), resultItem);
                 ResumeLayout();
                 return;
             }
