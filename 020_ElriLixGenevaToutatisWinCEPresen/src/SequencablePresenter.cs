@@ -149,11 +149,9 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                 }
                 else if (context.Solution != null && context.Solution.Amount.IsWeight)
                 {
-                    runView.Solution = context.Solution == null
-                        ? string.Empty
-                        : (context.SampleAnalysisType == SampleAnalysisType.DefineBlank)
-                            ? ((Sample)context.Solution).ToStringAsBlank()
-                            : context.Solution.Name;
+                    runView.Solution = (context.SampleAnalysisType == SampleAnalysisType.DefineBlank)
+                        ? ((Sample)context.Solution).ToStringAsBlank()
+                        : context.Solution.Name;
                 }
                 else
                 {
@@ -186,7 +184,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                 }
                 else if (context.Solution != null && context.Solution.Amount.IsWeight)
                 {
-                    runView.Solution = context.Solution == null ? string.Empty : context.Solution.Name;
+                    runView.Solution = context.Solution.Name;
                 }
                 else
                 {
