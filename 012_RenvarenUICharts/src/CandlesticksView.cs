@@ -339,11 +339,10 @@ namespace Renvaren.UICharts
                   }
                   else
                   {
-                     FinancialBarItem fbi;
                      double mOpen = 0, mHigh = 0, mLow = 0, mClose = 0;
                      for (int i = 0; i < count; i++)
                      {
-                        fbi = (FinancialBarItem)list[si];
+                        FinancialBarItem fbi = (FinancialBarItem)list[si];
                         int x = isTimeBased ? ArgumentToPixelX(fbi.Time) : ArgumentToPixelX(si);
                         if (x == prevX)
                         {
