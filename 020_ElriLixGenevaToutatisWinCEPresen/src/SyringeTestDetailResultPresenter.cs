@@ -66,12 +66,12 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
 
             if (syringeResult._syringeTestVolumeResults != null && syringeResult._syringeTestVolumeResults.Any())
             {
-            View.AddPairs(1, Resources.DatalogSyringeDetail, syringeResult._syringeTestVolumeResults.FirstOrDefault().SyringeType.ToString());
-            View.AddPairs(1, Resources.DataLogDetailOperator, syringeResult._syringeTestVolumeResults.FirstOrDefault().Operator);
-            View.AddPairs(1, Resources.DatalogSyringeVolume, syringeResult._syringeTestVolumeResults.FirstOrDefault().SyringeVolume);
-            View.AddPairs(1, Resources.DatalogBarometricPressure, syringeResult._syringeTestVolumeResults.FirstOrDefault().BarometricPressure);
-            View.AddPairs(1, Resources.DatalogRoomTemperature, syringeResult._syringeTestVolumeResults.FirstOrDefault().RoomTemperature);
-            View.AddPairs(1, Resources.DatalogRoomHumidity, syringeResult._syringeTestVolumeResults.FirstOrDefault().RoomHumidity);
+                View.AddPairs(1, Resources.DatalogSyringeDetail, syringeResult._syringeTestVolumeResults.FirstOrDefault().SyringeType.ToString());
+                View.AddPairs(1, Resources.DataLogDetailOperator, syringeResult._syringeTestVolumeResults.FirstOrDefault().Operator);
+                View.AddPairs(1, Resources.DatalogSyringeVolume, syringeResult._syringeTestVolumeResults.FirstOrDefault().SyringeVolume);
+                View.AddPairs(1, Resources.DatalogBarometricPressure, syringeResult._syringeTestVolumeResults.FirstOrDefault().BarometricPressure);
+                View.AddPairs(1, Resources.DatalogRoomTemperature, syringeResult._syringeTestVolumeResults.FirstOrDefault().RoomTemperature);
+                View.AddPairs(1, Resources.DatalogRoomHumidity, syringeResult._syringeTestVolumeResults.FirstOrDefault().RoomHumidity);
             }
 
             if (syringeResult._syringeTestVolumeResults != null)

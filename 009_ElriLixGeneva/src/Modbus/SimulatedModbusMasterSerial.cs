@@ -98,7 +98,6 @@ namespace ElriLix.Geneva.Modbus
 
 			new Thread(() =>
 				{
-
 					var simulatedData = this._packOfSimulationData[this._currentSimulationDataIndex];
 
 					// Simulation implemented with CSV
