@@ -57,7 +57,7 @@ namespace Views.Tests
 
                 Press(view, Keys.Right);
                 Press(view, Keys.Down);
-                Control tile = (Control)typeof(MaintenanceView).GetField("tileReagentReplacement", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(view);
+                Control tile = Field(view, "tileReagentReplacement");
                 typeof(Control).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(tile, new object[] { System.EventArgs.Empty });
 
                 Assert.Equal("BuretteActivationMenu,PumpActivationMenu,PumpManagement,ReagentReplacement", string.Join(",", profiles));
