@@ -207,7 +207,7 @@ namespace Renvaren.UIElements
             }
             if (widest > content.Width && m_layout.HorizontalAlignment != HAlignment.Stretch)
             {
-                // A vertical stack is as wide as its widest child (014 ResultBox sizes its labels to the box, not its stack).
+                // A vertical stack is as wide as its widest child (the graphic library's ResultBox sizes its labels to the box, not its stack).
                 Width += widest - content.Width;
                 return;
             }

@@ -10,7 +10,7 @@ using Xunit;
 namespace Business.Tests
 {
     /// <summary>
-    /// The PC link: a client on this machine sends commands to ExternalCommunicationManager (over 006's socket server);
+    /// The PC link: a client on this machine sends commands to ExternalCommunicationManager (over the network services' socket server);
     /// the commands are queued for the user interface, which answers through the manager.
     /// </summary>
     public class PcLinkTests

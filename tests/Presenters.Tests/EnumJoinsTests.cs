@@ -10,7 +10,7 @@ using Xunit;
 
 namespace Presenters.Tests
 {
-    /// <summary>Keys whose sender and reader named one step differently (issue 15).</summary>
+    /// <summary>Keys whose sender and reader named one step differently.</summary>
     public class EnumJoinsTests
     {
         [Fact]

@@ -19,7 +19,7 @@ using View = ElriLix.Geneva.Toutatis.WinCE.Views.View;
 namespace Presenters.Tests
 {
     /// <summary>
-    /// What the user's taps and keys reach through the views' base (022 View, 014 tiles): taps on tiles, the waiting
+    /// What the user's taps and keys reach through the views' base (View, the graphic library's tiles): taps on tiles, the waiting
     /// message that presenters show from their worker threads, the answers of the message boxes, the arrow keys.
     /// </summary>
     public class ViewInputTests

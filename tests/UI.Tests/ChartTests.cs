@@ -8,7 +8,7 @@ using Xunit;
 namespace UI.Tests
 {
     /// <summary>
-    /// The XY chart of 012 as 014's XYChart uses it: a line of values over numeric arguments, in a host control.
+    /// The XY chart of UICharts as the graphic library's XYChart uses it: a line of values over numeric arguments, in a host control.
     /// </summary>
     public class ChartTests
     {

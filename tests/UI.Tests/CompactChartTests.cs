@@ -6,7 +6,7 @@ using Xunit;
 namespace UI.Tests
 {
     /// <summary>
-    /// 011's compact chart as the burette test results show it: error lines per target volume on a
+    /// The compact chart as the burette test results show it: error lines per target volume on a
     /// vertical line chart whose value axis is fixed at -0.3 to 0.3 %.
     /// </summary>
     public class CompactChartTests

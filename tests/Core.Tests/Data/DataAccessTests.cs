@@ -11,7 +11,7 @@ using Xunit;
 namespace Core.Tests.Data
 {
     /// <summary>
-    /// The data jobs through the real data access (021) on a real database file (SQLite behind the SQL Server Compact stand-in).
+    /// The data jobs through the real data access on a real database file (SQLite behind the SQL Server Compact stand-in).
     /// Each test starts from an empty file brought to the last version, as at the instrument's first start.
     /// </summary>
     public class DataAccessTests
