@@ -71,20 +71,20 @@ namespace Renvaren.Controls.CompactChart {
 
 				unitColor = series.Color;
 				brush = Utility.GetBrush ( unitColor );
-				for (int num = 0; num < lenght; num++) {
+				for (int pointIndex = 0; pointIndex < lenght; pointIndex++) {
 					if(Vertical)
 					{
-						y = XPos[num];
-						x = axis.GetPosition ( series.GetCachedValue ( num ));
+						y = XPos[pointIndex];
+						x = axis.GetPosition ( series.GetCachedValue ( pointIndex ));
 					}
 					else
 					{
-						x = XPos[num];
-						y = axis.GetPosition ( series.GetCachedValue ( num ));
+						x = XPos[pointIndex];
+						y = axis.GetPosition ( series.GetCachedValue ( pointIndex ));
 					}
-					AddRectangle(x-2, y-2, 5, 5, new DataPoint(series, num));
-					points[num].X = x;
-					points[num].Y = y;
+					AddRectangle(x-2, y-2, 5, 5, new DataPoint(series, pointIndex));
+					points[pointIndex].X = x;
+					points[pointIndex].Y = y;
 				}
 				graphics.FillPolygon ( brush, points );
 				graphics.DrawPolygon ( pen, points );

@@ -41,16 +41,16 @@ namespace Renvaren.Controls.CompactChart
 				int zero = axis.CrossingPosition;
 				Brush brush = Utility.GetBrush(series.Color);
 				int length = Math.Min(series.Count, DataCount);
-				for (int num = 0; num < length; num++)
+				for (int pointIndex = 0; pointIndex < length; pointIndex++)
 				{
-					int position = axis.GetPosition(series.GetCachedValue(num));
-					int start = XPos[num] - VisibleCount * barWidth / 2 + seriesNum * barWidth;
+					int position = axis.GetPosition(series.GetCachedValue(pointIndex));
+					int start = XPos[pointIndex] - VisibleCount * barWidth / 2 + seriesNum * barWidth;
 					Rectangle bar = Vertical
 						? new Rectangle(Math.Min(zero, position), start, Math.Abs(position - zero), barWidth)
 						: new Rectangle(start, Math.Min(zero, position), barWidth, Math.Abs(position - zero));
 					graphics.FillRectangle(brush, bar);
 					graphics.DrawRectangle(pen, bar);
-					AddRectangle(bar, new DataPoint(series, num));
+					AddRectangle(bar, new DataPoint(series, pointIndex));
 				}
 			}
 		}

@@ -131,33 +131,33 @@ namespace Renvaren.Controls.CompactChart {
 		/// <param name="y">y position</param>
 		/// <returns></returns>
 		public override string GetDisplayText(int x, int y) {
-			object obj = GetDataAt(x, y);
-			if (obj is Axis) {
-				Axis axis = (Axis)obj;
+			object data = GetDataAt(x, y);
+			if (data is Axis) {
+				Axis axis = (Axis)data;
 				double value = axis.IsVertical ? axis.GetValue(y) : axis.GetValue(x);
 				return String.Format(axis.FormatString, value);
 			}
-			if (obj is DataPoint) {
-				DataPoint point = (DataPoint)obj;
+			if (data is DataPoint) {
+				DataPoint point = (DataPoint)data;
 				return point.Series.GetText(point.Index);
 			}
 			return "";
 		}
 
 		public override Series GetClickSeries(int x, int y) {
-			object obj = GetDataAt(x, y);
-			if (obj is DataPoint) {
-				DataPoint units = (DataPoint)obj;
-				return units.Series;
+			object data = GetDataAt(x, y);
+			if (data is DataPoint) {
+				DataPoint point = (DataPoint)data;
+				return point.Series;
 			}
 			return null;
 		}
 
 		public override int GetClickIndex(int x, int y) {
-			object obj = GetDataAt(x, y);
-			if (obj is DataPoint) {
-				DataPoint units = (DataPoint)obj;
-				return units.Index;
+			object data = GetDataAt(x, y);
+			if (data is DataPoint) {
+				DataPoint point = (DataPoint)data;
+				return point.Index;
 			}
 			return -1;
 		}
@@ -191,13 +191,13 @@ namespace Renvaren.Controls.CompactChart {
 
 			if (autoScalePrimary) {
 				double min2, max2;
-				int num;
+				int seriesNum;
 
 				min2 = double.MaxValue;
 				max2 = double.MinValue;
 
-				for (num = 0; num < VisibleCount; num++) {
-					series = VisibleSeries[num];
+				for (seriesNum = 0; seriesNum < VisibleCount; seriesNum++) {
+					series = VisibleSeries[seriesNum];
 			
 					if (autoScalePrimary) {
 						if (series.Minimum < min2) min2 = series.Minimum;
@@ -260,17 +260,17 @@ namespace Renvaren.Controls.CompactChart {
 
 			Axis axis = primary;
 
-			for (int num = 0; num < lenght; num++) {
+			for (int pointIndex = 0; pointIndex < lenght; pointIndex++) {
 				bool selected = false;
-				if ((highSeries != null) && (highSeries.SelectedIndex == num)) selected = true;
-				if ((lowSeries != null) && (lowSeries.SelectedIndex == num)) selected = true;
-				if ((openSeries != null) && (openSeries.SelectedIndex == num)) selected = true;
-				if ((closeSeries != null) && (closeSeries.SelectedIndex == num)) selected = true;
+				if ((highSeries != null) && (highSeries.SelectedIndex == pointIndex)) selected = true;
+				if ((lowSeries != null) && (lowSeries.SelectedIndex == pointIndex)) selected = true;
+				if ((openSeries != null) && (openSeries.SelectedIndex == pointIndex)) selected = true;
+				if ((closeSeries != null) && (closeSeries.SelectedIndex == pointIndex)) selected = true;
 
-				double high = (((highSeries != null) && (num < highSeries.Count)) ? highSeries.GetCachedValue(num) : 0.0);
-				double low = ((lowSeries != null) && (num < lowSeries.Count) ? lowSeries.GetCachedValue(num) : 0.0);
-				double open = (((openSeries != null) && (num < openSeries.Count)) ? openSeries.GetCachedValue(num) : (high + low) / 2.0);
-				double close = (((closeSeries != null) && (num < closeSeries.Count)) ? closeSeries.GetCachedValue(num) : (high + low) / 2.0);
+				double high = (((highSeries != null) && (pointIndex < highSeries.Count)) ? highSeries.GetCachedValue(pointIndex) : 0.0);
+				double low = ((lowSeries != null) && (pointIndex < lowSeries.Count) ? lowSeries.GetCachedValue(pointIndex) : 0.0);
+				double open = (((openSeries != null) && (pointIndex < openSeries.Count)) ? openSeries.GetCachedValue(pointIndex) : (high + low) / 2.0);
+				double close = (((closeSeries != null) && (pointIndex < closeSeries.Count)) ? closeSeries.GetCachedValue(pointIndex) : (high + low) / 2.0);
 
 
 				if (primary.Inverted) {
@@ -289,7 +289,7 @@ namespace Renvaren.Controls.CompactChart {
 
 
 				
-				posX = XPos[num] + width1 + halfUnit;
+				posX = XPos[pointIndex] + width1 + halfUnit;
 				int xPos = posX;
 				int unitWidth = width;
 				int yPos;
@@ -364,20 +364,20 @@ namespace Renvaren.Controls.CompactChart {
 				}
 
 
-				CustomizeChartDrawEventArgs cc = new CustomizeChartDrawEventArgs(highSeries, num, highColor, selected, high, onUp);
+				CustomizeChartDrawEventArgs cc = new CustomizeChartDrawEventArgs(highSeries, pointIndex, highColor, selected, high, onUp);
 				OnCustomizeChartDraw(cc);
 				highColor = cc.Color;
 
-				cc = new CustomizeChartDrawEventArgs(lowSeries, num, lowColor, selected, low, onUp);
+				cc = new CustomizeChartDrawEventArgs(lowSeries, pointIndex, lowColor, selected, low, onUp);
 				OnCustomizeChartDraw(cc);
 				lowColor = cc.Color;
 
-				cc = new CustomizeChartDrawEventArgs(openSeries, num, borderColor, selected, open, onUp);
+				cc = new CustomizeChartDrawEventArgs(openSeries, pointIndex, borderColor, selected, open, onUp);
 				OnCustomizeChartDraw(cc);
 				borderColor = cc.Color;
 
 
-				cc = new CustomizeChartDrawEventArgs(closeSeries, num, upColor, selected, close, onUp);
+				cc = new CustomizeChartDrawEventArgs(closeSeries, pointIndex, upColor, selected, close, onUp);
 				OnCustomizeChartDraw(cc);
 				upColor = cc.Color;
 
@@ -387,14 +387,14 @@ namespace Renvaren.Controls.CompactChart {
 				yPos = highY;
 				wickSize = height - yPos;
 				graphics.FillRectangle(Utility.GetBrush(highColor), new Rectangle(x-_lineWidth/2, yPos, _lineWidth, wickSize));
-				AddRectangle(posX, yPos, unitWidth, wickSize, new DataPoint(highSeries, num));
+				AddRectangle(posX, yPos, unitWidth, wickSize, new DataPoint(highSeries, pointIndex));
 
 
 				height = (closeY > openY) ? closeY : openY;
 				yPos = lowY;
 				wickSize = yPos - height;
 				graphics.FillRectangle(Utility.GetBrush(lowColor), new Rectangle(x-_lineWidth/2, height, _lineWidth, wickSize));
-				AddRectangle(posX, height, unitWidth, wickSize, new DataPoint(lowSeries, num));
+				AddRectangle(posX, height, unitWidth, wickSize, new DataPoint(lowSeries, pointIndex));
 
 				if(localSize == 0)
 				{
@@ -409,8 +409,8 @@ namespace Renvaren.Controls.CompactChart {
 					graphics.DrawRectangle ( Utility.GetPen(borderColor), xPos, localY1, unitWidth, localSize);
 				}
 
-				AddRectangle(posX, localY1, unitWidth/2, localSize, new DataPoint(openSeries, num));
-				AddRectangle(posX+unitWidth/2, localY1, unitWidth/2, localSize, new DataPoint(closeSeries, num));
+				AddRectangle(posX, localY1, unitWidth/2, localSize, new DataPoint(openSeries, pointIndex));
+				AddRectangle(posX+unitWidth/2, localY1, unitWidth/2, localSize, new DataPoint(closeSeries, pointIndex));
 			}
 		}
 

@@ -137,7 +137,7 @@ namespace Renvaren.Controls.CompactChart {
 				unitColor = series.Color;
 				selectedUnitColor = series.SelectedColor;
 
-				int num = 0;
+				int pointIndex = 0;
 				int x1 = 0;
 				int y1 = 0;
 				int x2 = 0;
@@ -147,11 +147,11 @@ namespace Renvaren.Controls.CompactChart {
 				int yPos;
 
 				if ( Vertical ) {
-					yPos = XPos[num];
-					xPos = axis.GetPosition ( series.GetCachedValue ( num ) );
+					yPos = XPos[pointIndex];
+					xPos = axis.GetPosition ( series.GetCachedValue ( pointIndex ) );
 				} else {
-					xPos = XPos[num];
-					yPos = axis.GetPosition ( series.GetCachedValue ( num ) );
+					xPos = XPos[pointIndex];
+					yPos = axis.GetPosition ( series.GetCachedValue ( pointIndex ) );
 				}
 
 				int r = _markerSize;
@@ -161,17 +161,17 @@ namespace Renvaren.Controls.CompactChart {
 				bool end = false;
 				bool onlyNaNs = true;
 				do {
-					AddRectangle(xPos-r, yPos-r, d, d, new DataPoint(series, num));
-					double v = series.GetCachedValue(num);
+					AddRectangle(xPos-r, yPos-r, d, d, new DataPoint(series, pointIndex));
+					double v = series.GetCachedValue(pointIndex);
 					bool unitIsNaN = v.CompareTo(double.NaN) == 0;
 
 					onlyNaNs &= unitIsNaN;
 
-					if (((++num) >= lenght)) {
+					if (((++pointIndex) >= lenght)) {
 						stop = true;
 					}
 					else {
-						end = series.GetCachedValue(num).CompareTo(double.NaN) == 0;
+						end = series.GetCachedValue(pointIndex).CompareTo(double.NaN) == 0;
 
 						if (drawLines) {
 							x1 = xPos;
@@ -179,11 +179,11 @@ namespace Renvaren.Controls.CompactChart {
 						}
 						
 						if ( Vertical ) {
-							y2 = XPos[num];
-							x2 = axis.GetPosition ( series.GetCachedValue ( num ) );
+							y2 = XPos[pointIndex];
+							x2 = axis.GetPosition ( series.GetCachedValue ( pointIndex ) );
 						} else {
-							x2 = XPos[num];
-							y2 = axis.GetPosition ( series.GetCachedValue ( num ) );
+							x2 = XPos[pointIndex];
+							y2 = axis.GetPosition ( series.GetCachedValue ( pointIndex ) );
 						}
 
 						if (drawLines && !end && !onlyNaNs) {
@@ -197,10 +197,10 @@ namespace Renvaren.Controls.CompactChart {
 					}							
 
 					CustomizeChartDrawEventArgs cc = 
-						new CustomizeChartDrawEventArgs(series, num-1,
-						unitColor, series.SelectedIndex == num-1, series.GetCachedValue(num-1), null);
+						new CustomizeChartDrawEventArgs(series, pointIndex-1,
+						unitColor, series.SelectedIndex == pointIndex-1, series.GetCachedValue(pointIndex-1), null);
 
-					if (series.SelectedIndex == (num-1))
+					if (series.SelectedIndex == (pointIndex-1))
 						cc.Color = selectedUnitColor;
 
 					OnCustomizeChartDraw(cc);
