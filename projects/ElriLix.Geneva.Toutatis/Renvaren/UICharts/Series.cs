@@ -981,19 +981,19 @@ namespace Renvaren.UICharts
 
 		}
 
-		protected virtual ScaleType OnDetectAutoScale(object m_dataSource)
+		protected virtual ScaleType OnDetectAutoScale(object dataSource)
 		{
-			System.Collections.IList list = m_dataSource as System.Collections.IList;
+			System.Collections.IList list = dataSource as System.Collections.IList;
 			if (list != null && list.Count > 0)
 			{
-				object obj = list[0];
-				if (obj is string)
+				object firstItem = list[0];
+				if (firstItem is string)
 				{
 					ToDouble = new SeriesValueDelegate(ListIndexToDouble);
 					GetText = new SeriesTextDelegate(ListObjectAsText);
 					return ScaleType.String;
 				}
-				else if (obj is DateTime)
+				else if (firstItem is DateTime)
 				{
 					ToDouble = new SeriesValueDelegate(ListDateTimeToDouble);
 					GetText = new SeriesTextDelegate(DateTimeToStringDelegate);
