@@ -48,7 +48,7 @@ namespace ElriLix.Geneva.WinCE.Tools
         /// <returns>La description associée à la valeur énumérée.</returns>
         public static string GetDescription(this Enum enumerationValue)
         {
-            string str = enumerationValue.ToString();
+            string description = enumerationValue.ToString();
 
             // Parse the localization atttribute associated to the enumeration value.
             EnumLocalizationAttribute localizationAttribute = GetLocalizationAttribute(enumerationValue);
@@ -79,7 +79,7 @@ namespace ElriLix.Geneva.WinCE.Tools
                             // Return that value if the resource string if found.
                             if (!string.IsNullOrEmpty(returnValue))
                             {
-                                str = returnValue;
+                                description = returnValue;
                                 break;
                             }
                         }
@@ -90,7 +90,7 @@ namespace ElriLix.Geneva.WinCE.Tools
                 }
             }
 
-            return str;
+            return description;
         }
 
         /// <summary>
@@ -160,10 +160,10 @@ namespace ElriLix.Geneva.WinCE.Tools
             FieldInfo[] fields = type.GetFields(BindingFlags.Static | BindingFlags.Public);
             foreach (FieldInfo fi in fields)
             {
-                object temp = fi.GetValue(null);
-                if ((int)temp == value)
+                object fieldValue = fi.GetValue(null);
+                if ((int)fieldValue == value)
                 {
-                    return (Enum)temp;
+                    return (Enum)fieldValue;
                 }
             }
 
