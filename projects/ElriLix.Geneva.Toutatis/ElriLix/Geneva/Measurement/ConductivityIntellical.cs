@@ -409,11 +409,11 @@ namespace ElriLix.Geneva.Measurement
         private bool SaveCalibrationHistory()
         {
             Logger.Log(LoggerSeverity.Debug, "PROBE", "{0}.SaveCalibrationHistory", ClassName);
-            var array = CalibrationHistory.ToUshortArray();
-            if (array == null)
+            var fileContent = CalibrationHistory.ToUshortArray();
+            if (fileContent == null)
                 return false;
 
-            if (!CommunicationHelper.WriteIntellicalFile(TransactionManager, FileNumber.CalibrationHistory, array))
+            if (!CommunicationHelper.WriteIntellicalFile(TransactionManager, FileNumber.CalibrationHistory, fileContent))
             {
                 return false;
             }

@@ -117,19 +117,19 @@ namespace ElriLix.Geneva.Measurement
 
         public static string ToString(this ushort[] value, ref int offset, int numberOfRegisters)
         {
-            var str = new StringBuilder();
+            var text = new StringBuilder();
             for (var i = offset; i < offset + numberOfRegisters; i++)
             {
                 var bytes = ToBytes(value, i);
                 if (bytes[0] == 0)
                     break;
-                str.Append((char)bytes[0]);
+                text.Append((char)bytes[0]);
                 if (bytes[1] == 0)
                     break;
-                str.Append((char)bytes[1]);
+                text.Append((char)bytes[1]);
             }
             offset += numberOfRegisters;
-            return str.ToString();
+            return text.ToString();
         }
 
         public static string ToString(this ushort[] value, int offset, int numberOfRegisters)

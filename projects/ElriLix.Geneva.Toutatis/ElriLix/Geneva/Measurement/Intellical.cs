@@ -294,16 +294,16 @@ namespace ElriLix.Geneva.Measurement
 
         private bool ReadMeasurementFlag()
         {
-            var flag = CommunicationHelper.ReadOneRegister(TransactionManager, (ushort)ModbusRegister.MeasurementFlags);
-            if (flag == null)
+            var measurementFlags = CommunicationHelper.ReadOneRegister(TransactionManager, (ushort)ModbusRegister.MeasurementFlags);
+            if (measurementFlags == null)
             {
                 _measurementState.Standby = false;
                 _measurementState.MeasureReady = false;
                 return false;
             }
 
-            _measurementState.Standby = ((flag.Value & 0x0080) == 0x0080);
-            _measurementState.MeasureReady = ((flag.Value & 0x0040) == 0x0040);
+            _measurementState.Standby = ((measurementFlags.Value & 0x0080) == 0x0080);
+            _measurementState.MeasureReady = ((measurementFlags.Value & 0x0040) == 0x0040);
 
             return true;
         }

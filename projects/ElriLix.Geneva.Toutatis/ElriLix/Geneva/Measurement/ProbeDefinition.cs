@@ -74,16 +74,16 @@ namespace ElriLix.Geneva.Measurement
             data.AddUshort(FormatVersionMajor, ref offset);
             data.AddUshort(FormatVersionMinor, ref offset);
 
-            var str = new ushort[20];
-            str.AddString(ProbeName, 0);
-            data.AddUshort((ushort) (21 + ((str[0] >> 8) << 8)), ref offset);
-            data.AddUshort((ushort) ((str[0] & 0xFF) + ((str[1] >> 8) << 8)), ref offset);
-            data.AddUshort((ushort) ((str[1] & 0xFF) + ((str[2] >> 8) << 8)), ref offset);
-            data.AddUshort((ushort) ((str[2] & 0xFF) + ((str[3] >> 8) << 8)), ref offset);
-            data.AddUshort((ushort) ((str[3] & 0xFF) + ((str[4] >> 8) << 8)), ref offset);
-            data.AddUshort((ushort) ((str[4] & 0xFF) + ((str[5] >> 8) << 8)), ref offset);
-            data.AddUshort((ushort) ((str[5] & 0xFF) + ((str[6] >> 8) << 8)), ref offset);
-            data.AddUshort((ushort)((str[6] & 0xFF) + ((BoardTypes.Count) << 8)), ref offset);
+            var probeNameWords = new ushort[20];
+            probeNameWords.AddString(ProbeName, 0);
+            data.AddUshort((ushort) (21 + ((probeNameWords[0] >> 8) << 8)), ref offset);
+            data.AddUshort((ushort) ((probeNameWords[0] & 0xFF) + ((probeNameWords[1] >> 8) << 8)), ref offset);
+            data.AddUshort((ushort) ((probeNameWords[1] & 0xFF) + ((probeNameWords[2] >> 8) << 8)), ref offset);
+            data.AddUshort((ushort) ((probeNameWords[2] & 0xFF) + ((probeNameWords[3] >> 8) << 8)), ref offset);
+            data.AddUshort((ushort) ((probeNameWords[3] & 0xFF) + ((probeNameWords[4] >> 8) << 8)), ref offset);
+            data.AddUshort((ushort) ((probeNameWords[4] & 0xFF) + ((probeNameWords[5] >> 8) << 8)), ref offset);
+            data.AddUshort((ushort) ((probeNameWords[5] & 0xFF) + ((probeNameWords[6] >> 8) << 8)), ref offset);
+            data.AddUshort((ushort)((probeNameWords[6] & 0xFF) + ((BoardTypes.Count) << 8)), ref offset);
 
             var i = 0;
             for (; i < BoardTypes.Count; i++)
