@@ -539,10 +539,10 @@ namespace ElriLix.Geneva.Modbus
                 else
                     cnt = (ushort)(numberOfRecordsInFile - idxMax);
 
-                var temp = ReadFileRecords(slaveAddress, fileNumber, idxMax, cnt);
+                var records = ReadFileRecords(slaveAddress, fileNumber, idxMax, cnt);
                 if (LastError != 0)
                     return null;
-                file.AddRange(temp);
+                file.AddRange(records);
             }
 
             if (numberOfRecordsInFile != file.Count)

@@ -331,20 +331,20 @@ namespace ElriLix.Geneva.Modbus
 
 			SimulatedDataMeasurement simulatedDataMeasurement = new SimulatedDataMeasurement();
 
-			double temp;
-			if (!ParseHelper.TryParse(values[valuesIndex], out temp, CultureInfo.InvariantCulture))
+			double parsedValue;
+			if (!ParseHelper.TryParse(values[valuesIndex], out parsedValue, CultureInfo.InvariantCulture))
 			{
 				return null;
 			}
 
-			simulatedDataMeasurement.Measure = temp;
+			simulatedDataMeasurement.Measure = parsedValue;
 
-			if (!ParseHelper.TryParse(values[++valuesIndex], out temp, CultureInfo.InvariantCulture))
+			if (!ParseHelper.TryParse(values[++valuesIndex], out parsedValue, CultureInfo.InvariantCulture))
 			{
 				return null;
 			}
 
-			simulatedDataMeasurement.Temperature = new Celsius(temp);
+			simulatedDataMeasurement.Temperature = new Celsius(parsedValue);
 
 			return simulatedDataMeasurement;
 		}

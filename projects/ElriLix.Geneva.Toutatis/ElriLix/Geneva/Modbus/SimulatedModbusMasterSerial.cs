@@ -491,7 +491,7 @@ namespace ElriLix.Geneva.Modbus
 				return null;
 			}
 
-			var array = new ushort[numberOfRegisters];
+			var readValues = new ushort[numberOfRegisters];
 			lock (this._registersLock)
 			{
 				for (var index = 0; index < numberOfRegisters; index++)
@@ -502,11 +502,11 @@ namespace ElriLix.Geneva.Modbus
 						return null;
 					}
 
-					array[index] = value;
+					readValues[index] = value;
 				}
 			}
 
-			return array;
+			return readValues;
 		}
 
 		public ushort[] ReadEntireFile(byte slaveAddress, ushort fileNumber, ushort numberOfRecordsInFile, ushort numberOfRecordsInOneRequest)
