@@ -522,8 +522,8 @@ namespace ElriLix.Geneva.Common.MathExtension
       int Ia = 0;
       int Ib = 0;
       bool RB = xLocate_Value(fromV, VCol, ref Ia, ref Ib);
-      Bu = (int)Math.Round((double)Ia);
-      Br = (int)Math.Round((double)Ib);
+      Bu = Ia;
+      Br = Ib;
 
       if (!RB)
       {
@@ -531,7 +531,7 @@ namespace ElriLix.Geneva.Common.MathExtension
       }
 
       //refine method for finding corresponding x
-      return Point_VtoI_Refine(VCol, MaxError, (int)Math.Round((double)Br), fromV, ref toIdx, ref toV, ref toNbIter, ref toVError);
+      return Point_VtoI_Refine(VCol, MaxError, Br, fromV, ref toIdx, ref toV, ref toNbIter, ref toVError);
     }
 
     /// <summary>Point_XtoY gets the coordinates from interpolation forXCol</summary>
@@ -1246,7 +1246,7 @@ namespace ElriLix.Geneva.Common.MathExtension
       Xmax = GetCol_MaxVal(XCol);
 
       StepX = Math.Abs(StepX);
-      no = (int)Math.Round((double)(1 + (Xmax - Xmin) / StepX));
+      no = (int)Math.Round(1 + (Xmax - Xmin) / StepX);
 
       Result.Resize(no - 1, 1);
 
@@ -1416,9 +1416,9 @@ namespace ElriLix.Geneva.Common.MathExtension
         sol = Point_ItoV(XCol, i, ref xs);
         sol = Point_ItoV(YCol, i, ref Y);
 
-        Result.Resize((int)Math.Round((double)no), 1);
-        Result.Array[(int)Math.Round((double)no), 0] = xs;
-        Result.Array[(int)Math.Round((double)no), 1] = Y;
+        Result.Resize(no, 1);
+        Result.Array[no, 0] = xs;
+        Result.Array[no, 1] = Y;
         no = no + 1;
       }
       return true;
@@ -1519,9 +1519,9 @@ namespace ElriLix.Geneva.Common.MathExtension
           div = dIdy / dIdx;
         }
 
-        Result.Resize((int)Math.Round((double)no), 1);
-        Result.Array[(int)Math.Round((double)no), 0] = idx;
-        Result.Array[(int)Math.Round((double)no), 1] = div;
+        Result.Resize(no, 1);
+        Result.Array[no, 0] = idx;
+        Result.Array[no, 1] = div;
         no = no + 1;
       }
 
