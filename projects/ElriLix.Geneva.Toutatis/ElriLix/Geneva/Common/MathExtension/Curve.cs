@@ -1002,8 +1002,7 @@ namespace ElriLix.Geneva.Common.MathExtension
         return false;
       }
       Col_Copy(RCol, YCol);
-      bool Clean0 = Curve_Clean(XCol, RCol, ref NbPtsDeleted, ref NbPtsChanged);
-      return Clean0;
+      return Curve_Clean(XCol, RCol, ref NbPtsDeleted, ref NbPtsChanged);
     }
 
 
@@ -2288,8 +2287,7 @@ namespace ElriLix.Geneva.Common.MathExtension
       {
         reWork = Result.Array[i, rCol];
         imWork = Result.Array[i, iCol];
-        double interim = Math.Sqrt(Math.Pow(reWork, 2) + Math.Pow(imWork, 2));
-        Result.Array[i, MagCol] = interim;
+        Result.Array[i, MagCol] = Math.Sqrt(Math.Pow(reWork, 2) + Math.Pow(imWork, 2));
       }
 
       return sol;
@@ -2302,8 +2300,7 @@ namespace ElriLix.Geneva.Common.MathExtension
       int i;
       int MagCol = 3;
       i = 4;
-      bool sol = FFT(MagCol, i, false);
-      return sol;
+      return FFT(MagCol, i, false);
     }
 
   }
