@@ -33,8 +33,8 @@ public static class DirectoryHelper
         FileInfo[] files = dir.GetFiles();
         foreach (FileInfo file in files)
         {
-            string temppath = Path.Combine(destDirName, file.Name);
-            file.CopyTo(temppath, true);
+            string destFilePath = Path.Combine(destDirName, file.Name);
+            file.CopyTo(destFilePath, true);
         }
 
         // If copying subdirectories, copy them and their contents to new location.
@@ -42,8 +42,8 @@ public static class DirectoryHelper
         {
             foreach (DirectoryInfo subdir in dirs)
             {
-                string temppath = Path.Combine(destDirName, subdir.Name);
-                DirectoryCopy(subdir.FullName, temppath, true);
+                string destSubDirPath = Path.Combine(destDirName, subdir.Name);
+                DirectoryCopy(subdir.FullName, destSubDirPath, true);
             }
         }
     }
