@@ -141,8 +141,8 @@ namespace ElriLix.Geneva.Common.Services
 			Weight res;
 			try
 			{
-				string data2 = Regex.Replace(data, @"\s+", "");
-				Match mat = Regex.Match(data2, @"[-+]?[0-9]+[.|,]?[0-9]*(g|mg|kg){1}");
+				string compactData = Regex.Replace(data, @"\s+", "");
+				Match mat = Regex.Match(compactData, @"[-+]?[0-9]+[.|,]?[0-9]*(g|mg|kg){1}");
 				if (mat.ToString().Contains(","))
 					return null;
 				Match matmag = Regex.Match(mat.ToString(), @"[-+]?\d*\.?\d*");
