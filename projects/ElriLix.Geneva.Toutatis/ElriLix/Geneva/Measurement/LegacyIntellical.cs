@@ -199,8 +199,8 @@ namespace ElriLix.Geneva.Measurement
                 parameter.Forms.Clear();
                 parameter.Forms.Add(new ProbeDefinitionForm
                 {
-                    OverRange = 14f,
-                    UnderRange = 0f,
+                    OverRange = DefaultMaximumpH,
+                    UnderRange = DefaultMinimumpH,
                     MaxResolution = 3
                 });
                 parameter.Forms.Add(new ProbeDefinitionForm

@@ -213,7 +213,7 @@ namespace ElriLix.Geneva.Measurement
         internal static OrpCalibrationHistory ToORPCalibrationHistory(this ushort[] data)
         {
             int index=0;
-            if (data.Length < 252)
+            if (data.Length < OrpCalibrationHistory.CalibrationHistorySize)
                 return null;
             var orpCalibrationHistory = new OrpCalibrationHistory();
 
