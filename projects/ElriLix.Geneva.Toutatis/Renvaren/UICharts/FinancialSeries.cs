@@ -143,9 +143,9 @@ public class FinancialSeries : Series
             int last, tf = (int)(((FinancialBarItem)bars[++start]).Time - ((FinancialBarItem)bars[start - 1]).Time);
             while (++start < count)
             {
-                uint tmp = ((FinancialBarItem)bars[start]).Time - ((FinancialBarItem)bars[start - 1]).Time;
-                last = (int)tmp;
-                if ((int)tmp == tf)
+                uint timeStep = ((FinancialBarItem)bars[start]).Time - ((FinancialBarItem)bars[start - 1]).Time;
+                last = (int)timeStep;
+                if ((int)timeStep == tf)
                     break;
                 tf = last;
             }

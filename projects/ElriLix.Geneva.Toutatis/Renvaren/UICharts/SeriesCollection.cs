@@ -117,9 +117,9 @@ public class SeriesCollection : CollectionBase
         get {
             int count = 0;
             for (int n = Count - 1; n >= 0; n--) {
-                int tmp = ((Series) InnerList [n]).Count;
-                if (count < tmp) {
-                    count = tmp;
+                int pointCount = ((Series) InnerList [n]).Count;
+                if (count < pointCount) {
+                    count = pointCount;
                 }
             }
             return count;
