@@ -1289,8 +1289,7 @@ namespace Renvaren.UICharts
 
 		private double GetListValue(int index)
 		{
-			object val = ((System.Collections.IList)m_dataSource)[index];
-			return Convert.ToDouble(val);
+			return Convert.ToDouble(((System.Collections.IList)m_dataSource)[index]);
 		}
 
 		protected string DateTimeToStringDelegate(double seconds, string format)
