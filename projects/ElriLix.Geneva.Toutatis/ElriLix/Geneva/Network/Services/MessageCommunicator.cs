@@ -101,11 +101,11 @@ namespace ElriLix.Geneva.Network.Services
         /// <param name="type"></param>
         private void PacketReceivedCallback(byte[] packet, MessageType type)
         {
-            var decodePacket = Encoding.UTF8.GetString(packet, 0, packet.Length);
+            var decodedText = Encoding.UTF8.GetString(packet, 0, packet.Length);
             switch (type)
             {
                 case MessageType.String:
-                    OnMessageReceived(decodePacket);
+                    OnMessageReceived(decodedText);
                     break;
                 case MessageType.Stream:
                     OnMessageReceived(new MemoryStream(packet));
