@@ -137,7 +137,7 @@ namespace ElriLix.Geneva.Network.Services
                 var messageType = (MessageType)_headerBuffer[4];
 
                 // Package type is malformed if the length is not a valid/known message type byte
-                if ((int)messageType < (int)MessageType.String || (int)messageType >= (int)MessageType.Undefined)
+                if (messageType < MessageType.String || messageType >= MessageType.Undefined)
                 {
                     throw new ProtocolViolationException("Packet type is undefined");
                 }
