@@ -183,13 +183,13 @@ namespace Renvaren.UICharts
 			ValidateRowCount();
 		}
 		
-		void ColumnDataSourceChanged(object obj, ChartDataChangedEventArgs e)
+		void ColumnDataSourceChanged(object sender, ChartDataChangedEventArgs e)
 		{
 			ValidateRowCount();
 			base.OnDataSourceChanged(m_column, m_columns, e.DataSourceUpdated);
 		}
 
-		void ColumnPropertyChanged(object obj, ChartPropertyChangedEventArgs e)
+		void ColumnPropertyChanged(object sender, ChartPropertyChangedEventArgs e)
 		{
 			if ((e.Flags & PropertyChangedFlags.SeriesRoleChange) == PropertyChangedFlags.SeriesRoleChange || (e.Flags & PropertyChangedFlags.ScaleTypeChange) == PropertyChangedFlags.ScaleTypeChange)
 			{

@@ -707,9 +707,9 @@ namespace Renvaren.UICharts
 			}
 		}
 
-		protected override void OnDataSourceChanged(object obj, ChartDataChangedEventArgs e)
+		protected override void OnDataSourceChanged(object sender, ChartDataChangedEventArgs e)
 		{
-            Series series = obj as Series;
+            Series series = sender as Series;
             bool shouldReset = e.DataSourceUpdated;
 			if (series == m_axisX.m_series)
 			{
@@ -723,10 +723,10 @@ namespace Renvaren.UICharts
 			}
 		}
 
-		protected override void OnSeriesPropertyChanged(object obj, ChartPropertyChangedEventArgs e)
+		protected override void OnSeriesPropertyChanged(object sender, ChartPropertyChangedEventArgs e)
 		{
 			PropertyChangedFlags flags = e.Flags;
-			Series series = obj as Series;
+			Series series = sender as Series;
 			bool notify = (flags & PropertyChangedFlags.LegendChange) == PropertyChangedFlags.LegendChange;
             // we might have changed the data visualization
             m_dataTable.ResetCache();
@@ -1385,13 +1385,13 @@ namespace Renvaren.UICharts
 		}
 
 		#region virtual functions
-		protected override void OnChartAreaBrushPropertyChanged(object obj, UIBrushEventArgs e)
+		protected override void OnChartAreaBrushPropertyChanged(object sender, UIBrushEventArgs e)
 		{
 			if (e.Property == BrushProperty.BackStyle)
 			{
 				Invalidate();
 			}
-			base.OnChartAreaBrushPropertyChanged(obj, e);
+			base.OnChartAreaBrushPropertyChanged(sender, e);
 		}
 
 		internal bool CalculateChartHPadding()

@@ -222,7 +222,7 @@ namespace Renvaren.UICharts
 			}
 		}
 
-		protected virtual void OnChartAreaBrushPropertyChanged(object obj, UIBrushEventArgs e)
+		protected virtual void OnChartAreaBrushPropertyChanged(object sender, UIBrushEventArgs e)
 		{
 			Invalidate();
 		}
@@ -265,11 +265,11 @@ namespace Renvaren.UICharts
 		}
 
 		#region Events
-		protected virtual void OnDataSourceChanged(object obj, ChartDataChangedEventArgs e) 
+		protected virtual void OnDataSourceChanged(object sender, ChartDataChangedEventArgs e) 
 		{
 		}
 
-		protected virtual void OnSeriesPropertyChanged(object obj, ChartPropertyChangedEventArgs e) 
+		protected virtual void OnSeriesPropertyChanged(object sender, ChartPropertyChangedEventArgs e) 
 		{
 		}
 

@@ -65,7 +65,7 @@ namespace Renvaren.UICharts
 		/// <summary>
 		/// Handles the <see cref="NumericOptions.PropertyChanged"/> event
 		/// </summary>
-		private void OnNumericOptionsPropertyChanged(object obj, ChartPropertyChangedEventArgs e)
+		private void OnNumericOptionsPropertyChanged(object sender, ChartPropertyChangedEventArgs e)
 		{
 			OnPropertyChanged(e.Flags, e.PropertyName);
 		}
@@ -271,7 +271,7 @@ namespace Renvaren.UICharts
 		}
 
 		/// <override/>	
-		protected override void OnDataSourceChanged(object obj, ChartDataChangedEventArgs e)
+		protected override void OnDataSourceChanged(object sender, ChartDataChangedEventArgs e)
 		{
 			m_drawItems = null; // recreate
 			if (m_legend != null)
@@ -289,7 +289,7 @@ namespace Renvaren.UICharts
 		}
 
 		/// <override/>
-		protected override void OnSeriesPropertyChanged(object obj, ChartPropertyChangedEventArgs e)
+		protected override void OnSeriesPropertyChanged(object sender, ChartPropertyChangedEventArgs e)
 		{
 			PropertyChangedFlags change = e.Flags;
 			if ((change & PropertyChangedFlags.SelectionChange) != PropertyChangedFlags.SelectionChange)
