@@ -70,9 +70,9 @@ namespace ElriLix.Geneva.WinCE.Tools
             ThreadPool.QueueUserWorkItem(RunAction, new ActionJob<TArg1, TArg2, TArg3, TArg4>(function, a, b, c, d));
         }
 
-        private static void RunAction(object obj)
+        private static void RunAction(object state)
         {
-            ActionJob job = obj as ActionJob;
+            ActionJob job = state as ActionJob;
 
             if (job == null)
                 return;
