@@ -67,7 +67,7 @@ namespace ElriLix.Geneva.Measurement
             // Return...
             if (null == file) return null;
 
-            var iq250Version = ReadOneRegister(transactionManager, 4);
+            var iq250Version = ReadOneRegister(transactionManager, (ushort)ModbusRegister.BootVersion);
             if (!iq250Version.HasValue) return null;
 
             if (iq250Version.Value >= 100 && iq250Version.HasValue)
@@ -92,7 +92,7 @@ namespace ElriLix.Geneva.Measurement
             bool ret = true;
 
             // Is the file library recent enough (i.e. >= 1.0.0) ?
-            var iq250Version = ReadOneRegister(transactionManager, 4);
+            var iq250Version = ReadOneRegister(transactionManager, (ushort)ModbusRegister.BootVersion);
             if (!iq250Version.HasValue) return false;
 
             ushort[] fileToWrite = records;

@@ -131,7 +131,7 @@ namespace ElriLix.Geneva.Measurement
         /// <returns><c>true</c> if success, else <c>false</c>.</returns>
         private bool WriteStandbyFlag(bool standbyFlag)
         {
-            var ctrl = CommunicationHelper.ReadOneRegister(TransactionManager, 18);
+            var ctrl = CommunicationHelper.ReadOneRegister(TransactionManager, (ushort)ModbusRegister.MeasurementFlags);
             if (ctrl == null)
                 return false;
             var value = ctrl.Value;
@@ -143,7 +143,7 @@ namespace ElriLix.Geneva.Measurement
             {
                 value &= 0x7FFF; // Clear the msb bit if the flag is false
             }
-            return CommunicationHelper.WriteOneRegister(TransactionManager, 18, value);
+            return CommunicationHelper.WriteOneRegister(TransactionManager, (ushort)ModbusRegister.MeasurementFlags, value);
         }
 
         private static Conductance GetConductance(double conductanceInS)
