@@ -36,8 +36,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary
 			set
 			{
 				// The grid is redrawn only when the alignment actually changes.
-				bool flag = (ToutatisTextAlignment)lblText.TextAlignment != value;
-				if (flag)
+				if ((ToutatisTextAlignment)lblText.TextAlignment != value)
 				{
 					lblText.TextAlignment = (Renvaren.Drawing.Alignment)value;
 					this.uiGridPanel1.InvalidateContent();
@@ -61,20 +60,18 @@ namespace ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary
 			}
 			set
 			{
-				int num = default(int);
-				num = 0;
+				int index = 0;
 				// Linear search in which the first equal string wins, so with duplicates the
 				// earlier index is chosen. A value not in Items changes nothing and raises no
 				// event.
 				foreach (string current in Items)
 				{
-					bool flag = value == current;
-					if (flag)
+					if (value == current)
 					{
-						SelectedIndex = num;
+						SelectedIndex = index;
 						break;
 					}
-					num++;
+					index++;
 				}
 			}
 		}
@@ -88,8 +85,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary
 			{
 				// Values outside 0..Count-1, including -1, are silently ignored. Setting the
 				// current index again still raises SelectionChanged.
-				bool flag = (value > -1) && (value < Items.Count);
-				if (flag)
+				if ((value > -1) && (value < Items.Count))
 				{
 					// Read before the label changes so the event carries the old text.
 					string previousText = Value;
@@ -111,8 +107,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary
 			}
 			set
 			{
-				bool flag = _showArrows != value;
-				if (flag)
+				if (_showArrows != value)
 				{
 					_showArrows = value;
 					UpdateSpinVisible();
@@ -143,8 +138,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary
 			}
 			set
 			{
-				bool flag = _selectedBackColor != value;
-				if (flag)
+				if (_selectedBackColor != value)
 				{
 					_selectedBackColor = value;
 					// When unfocused the colour is only stored, and ChoiceList_GotFocus applies it
@@ -189,8 +183,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary
 			set
 			{
 				// Guarded because the panel must already exist from InitializeComponent.
-				bool flag = this.uiElementPanelControl1 != null && _unSelectedBackColor != value;
-				if (flag)
+				if (this.uiElementPanelControl1 != null && _unSelectedBackColor != value)
 				{
 					_unSelectedBackColor = value;
 					if (!_isFocused)
@@ -219,8 +212,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary
 			}
 			set
 			{
-				bool flag = _textFont == value;
-				if (!flag)
+				if (_textFont != value)
 				{
 					// The normal font shows only when unfocused; otherwise it is stored and
 					// applied on LostFocus.
@@ -278,11 +270,9 @@ namespace ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary
 			case CollectionUpdateType.Remove:
 				// After an add, insert or remove, an index that is unset or past the end is
 				// clamped to the last item. Example: adding "A" to an empty list moves -1 to 0.
-				bool flag = Items.Count > 0;
-				if (flag)
+				if (Items.Count > 0)
 				{
-					bool flag2 = SelectedIndex >= Items.Count || SelectedIndex == -1;
-					if (flag2)
+					if (SelectedIndex >= Items.Count || SelectedIndex == -1)
 					{
 						SelectedIndex = Items.Count - 1;
 					}
@@ -438,7 +428,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary
 		}
 		private void UpdateSpinVisible()
 		{
-			bool flag = ShowArrows && _isFocused;
+			bool arrowsVisible = ShowArrows && _isFocused;
             // Glyphs refresh only when this method runs, on a focus change or a ShowArrows change,
             // so a later change to IsSpinChanged shows up then.
             if (IsSpinChanged)
@@ -452,12 +442,11 @@ namespace ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary
                 this.spbDecrement.AdornmentType = AdornmentType.LeftArrow;
                 
             }
-			spbIncrement.Visible = spbDecrement.Visible = flag;
+			spbIncrement.Visible = spbDecrement.Visible = arrowsVisible;
 		}
 		private void RaiseChangedEvent(string previousText, string presentText)
 		{
-			bool flag = this.SelectionChanged != null;
-			if (flag)
+			if (this.SelectionChanged != null)
 			{
 				this.SelectionChanged(this, new ChoiceListEventArgs(previousText, presentText));
 			}
