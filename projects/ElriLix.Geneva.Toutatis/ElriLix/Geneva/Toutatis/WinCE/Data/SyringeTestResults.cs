@@ -18,9 +18,9 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Data
         
         public static List<int> SyringeIds;
 
-        public SyringeTestResults(ISyringeVerificationResultsRepository syringeTestConfigurationProvider)
+        public SyringeTestResults(ISyringeVerificationResultsRepository syringeRepository)
         {
-            _syringeRepository = syringeTestConfigurationProvider;
+            _syringeRepository = syringeRepository;
             Status = TestStatus.InProgress;
             _syringeTestVolumeResults = new List<SyringeTestVolumeResult>();
         }

@@ -103,7 +103,6 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Data
         }
         private static SyringeTestResults GetReplicateResults(SyringeTestResults results, string sqlQuery, SqlCeConnection connection, ILogger logger)
         {
-            var result = results;
             var start = Environment.TickCount;
             SqlCeDataReader reader;
             using (var cmd = new SqlCeCommand(sqlQuery, connection))
@@ -111,12 +110,10 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Data
                 reader = cmd.ExecuteReader();
             }
             logger.Log(LoggerSeverity.Information, LogCategories.DATABASE, "{0}.GetReplicateResults: Request duration= {1}ms", ClassName, Environment.TickCount - start);
-			//create the replicate table Buffer
-            var result1 = new SyringeTestResults { _syringeTestVolumeResults = new List<SyringeTestVolumeResult>() };
             var tickCount = Environment.TickCount;
             var first = true;
 			//loop on the header foundings
-            foreach (var item in result._syringeTestVolumeResults)
+            foreach (var item in results._syringeTestVolumeResults)
             {
                 //!!!this line is need to avoid one by one finding the replicate header was found. if not added here multiple will be added
                 item.SyringeTestOneReplicateResults = new List<SyringeTestOneReplicateResult>();
@@ -137,7 +134,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Data
                 }
             }
             reader.Close();
-            return result;
+            return results;
         }
 
         public static List<int> SaveSyringeResult(SyringeTestResults result, int numberMaxOfResults, SqlCeConnection connection, ILogger logger)
@@ -165,64 +162,64 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Data
             {
                 try
                 {
-                    SqlCeCommand cmd = new SqlCeCommand("tbl_syringe_verification_results", connection) { CommandType = CommandType.TableDirect };
-                    SqlCeCommand cmd1 = new SqlCeCommand("tbl_syringe_verification_replicatedata", connection) { CommandType = CommandType.TableDirect };
-                    SqlCeCommand cmd2 = new SqlCeCommand("tbl_syringe_results", connection) { CommandType = CommandType.TableDirect };
-                    var resultSet = cmd.ExecuteResultSet(ResultSetOptions.Updatable | ResultSetOptions.Scrollable | ResultSetOptions.Sensitive);
-                    var resultSet2 = cmd1.ExecuteResultSet(ResultSetOptions.Updatable | ResultSetOptions.Scrollable | ResultSetOptions.Sensitive);
-                    var resultSet1 = cmd2.ExecuteResultSet(ResultSetOptions.Updatable | ResultSetOptions.Scrollable | ResultSetOptions.Sensitive);
-                    cmd.Dispose();
-                    cmd1.Dispose();
-                    cmd2.Dispose();
-                    var record = resultSet.CreateRecord();
-                    var record2 = resultSet2.CreateRecord();
-                    var record1 = resultSet1.CreateRecord();
+                    SqlCeCommand volumeResultsCommand = new SqlCeCommand("tbl_syringe_verification_results", connection) { CommandType = CommandType.TableDirect };
+                    SqlCeCommand replicateDataCommand = new SqlCeCommand("tbl_syringe_verification_replicatedata", connection) { CommandType = CommandType.TableDirect };
+                    SqlCeCommand syringeResultsCommand = new SqlCeCommand("tbl_syringe_results", connection) { CommandType = CommandType.TableDirect };
+                    var volumeResultSet = volumeResultsCommand.ExecuteResultSet(ResultSetOptions.Updatable | ResultSetOptions.Scrollable | ResultSetOptions.Sensitive);
+                    var replicateDataResultSet = replicateDataCommand.ExecuteResultSet(ResultSetOptions.Updatable | ResultSetOptions.Scrollable | ResultSetOptions.Sensitive);
+                    var syringeResultSet = syringeResultsCommand.ExecuteResultSet(ResultSetOptions.Updatable | ResultSetOptions.Scrollable | ResultSetOptions.Sensitive);
+                    volumeResultsCommand.Dispose();
+                    replicateDataCommand.Dispose();
+                    syringeResultsCommand.Dispose();
+                    var volumeRecord = volumeResultSet.CreateRecord();
+                    var replicateDataRecord = replicateDataResultSet.CreateRecord();
+                    var syringeRecord = syringeResultSet.CreateRecord();
                     var volumes = result._syringeTestVolumeResults.Select(a => a.CurrentVolume).Count();
                     var status = result._syringeTestVolumeResults.Select(a => a).Count(b => b.TestStatus == TestStatus.Failed) > 0 ? TestStatus.Failed : TestStatus.Passed;
                     var testDate = result._syringeTestVolumeResults.Max(item => item.DateTime);
-                    record1.SetDateTime(record1.GetOrdinal("date"), testDate);
-                    record1.SetInt32(record1.GetOrdinal("syringe_type"), (int)result._syringeTestVolumeResults.FirstOrDefault().SyringeType);
-                    record1.SetInt32(record1.GetOrdinal("No.of_volumes"), volumes);
-                    record1.SetInt32(record1.GetOrdinal("status"), (int)status);
-                    ToutatisDatabaseHelper.Insert(resultSet1, record1);
+                    syringeRecord.SetDateTime(syringeRecord.GetOrdinal("date"), testDate);
+                    syringeRecord.SetInt32(syringeRecord.GetOrdinal("syringe_type"), (int)result._syringeTestVolumeResults.FirstOrDefault().SyringeType);
+                    syringeRecord.SetInt32(syringeRecord.GetOrdinal("No.of_volumes"), volumes);
+                    syringeRecord.SetInt32(syringeRecord.GetOrdinal("status"), (int)status);
+                    ToutatisDatabaseHelper.Insert(syringeResultSet, syringeRecord);
                     //after insert get the index (Result_id) that has been auto created to be added after in the results table
-                    var id = resultSet1.GetInt32(resultSet1.GetOrdinal("Result_id"));
+                    var id = syringeResultSet.GetInt32(syringeResultSet.GetOrdinal("Result_id"));
                     foreach (var resultItem in result._syringeTestVolumeResults)
                     {
                         
-                        record.SetDateTime(record.GetOrdinal("date"), resultItem.DateTime);
-                        record.SetDouble(record.GetOrdinal("target_volume"), resultItem.CurrentVolume);
-                        record.SetDouble(record.GetOrdinal("average_measurement"), resultItem.AverageVolume);
-                        record.SetDouble(record.GetOrdinal("average_sys_error_per"), resultItem.AverageSystematicErrorLimitInPer);
-                        record.SetDouble(record.GetOrdinal("average_sys_error_uL"), resultItem.AverageSystematicErrorLimitInuL);
-                        record.SetDouble(record.GetOrdinal("random_error_uL"), resultItem.RandomErrorInuL);
-                        record.SetDouble(record.GetOrdinal("random_error_per"), resultItem.RandomErrorInPer);
-                        record.SetInt32(record.GetOrdinal("status"), (int)resultItem.TestStatus);
-                        record.SetInt32(record.GetOrdinal("fk_Result_id"), id);
-                        record.SetInt32(record.GetOrdinal("syringe_type"), (int)resultItem.SyringeType);
-                        record.SetString(record.GetOrdinal("operator"), resultItem.Operator);
-                        record.SetString(record.GetOrdinal("syringe_volume"), resultItem.SyringeVolume);
-                        record.SetString(record.GetOrdinal("room_temp"), resultItem.RoomTemperature);
-                        record.SetString(record.GetOrdinal("barometric_pressure"), resultItem.BarometricPressure);
-                        record.SetString(record.GetOrdinal("room_humidity"), resultItem.RoomHumidity);
-                        ToutatisDatabaseHelper.Insert(resultSet, record);
-                        var resultId = resultSet.GetInt32(resultSet.GetOrdinal("syringe_results_Id"));
+                        volumeRecord.SetDateTime(volumeRecord.GetOrdinal("date"), resultItem.DateTime);
+                        volumeRecord.SetDouble(volumeRecord.GetOrdinal("target_volume"), resultItem.CurrentVolume);
+                        volumeRecord.SetDouble(volumeRecord.GetOrdinal("average_measurement"), resultItem.AverageVolume);
+                        volumeRecord.SetDouble(volumeRecord.GetOrdinal("average_sys_error_per"), resultItem.AverageSystematicErrorLimitInPer);
+                        volumeRecord.SetDouble(volumeRecord.GetOrdinal("average_sys_error_uL"), resultItem.AverageSystematicErrorLimitInuL);
+                        volumeRecord.SetDouble(volumeRecord.GetOrdinal("random_error_uL"), resultItem.RandomErrorInuL);
+                        volumeRecord.SetDouble(volumeRecord.GetOrdinal("random_error_per"), resultItem.RandomErrorInPer);
+                        volumeRecord.SetInt32(volumeRecord.GetOrdinal("status"), (int)resultItem.TestStatus);
+                        volumeRecord.SetInt32(volumeRecord.GetOrdinal("fk_Result_id"), id);
+                        volumeRecord.SetInt32(volumeRecord.GetOrdinal("syringe_type"), (int)resultItem.SyringeType);
+                        volumeRecord.SetString(volumeRecord.GetOrdinal("operator"), resultItem.Operator);
+                        volumeRecord.SetString(volumeRecord.GetOrdinal("syringe_volume"), resultItem.SyringeVolume);
+                        volumeRecord.SetString(volumeRecord.GetOrdinal("room_temp"), resultItem.RoomTemperature);
+                        volumeRecord.SetString(volumeRecord.GetOrdinal("barometric_pressure"), resultItem.BarometricPressure);
+                        volumeRecord.SetString(volumeRecord.GetOrdinal("room_humidity"), resultItem.RoomHumidity);
+                        ToutatisDatabaseHelper.Insert(volumeResultSet, volumeRecord);
+                        var resultId = volumeResultSet.GetInt32(volumeResultSet.GetOrdinal("syringe_results_Id"));
                         savedResults.Add(resultId);
                         if (resultItem.SyringeTestOneReplicateResults.Count > 0)
                         {
                             foreach(var rep in resultItem.SyringeTestOneReplicateResults)
                             {
                                 
-                                record2.SetInt32(record2.GetOrdinal("fk_syringe_results_Id"), resultId);
-                                record2.SetDouble(record2.GetOrdinal("volume"), rep.DispensedVolume.Value);
-                                record2.SetString(record2.GetOrdinal("temperature"), rep.ProbeTemperature);
-                                ToutatisDatabaseHelper.Insert(resultSet2, record2);
+                                replicateDataRecord.SetInt32(replicateDataRecord.GetOrdinal("fk_syringe_results_Id"), resultId);
+                                replicateDataRecord.SetDouble(replicateDataRecord.GetOrdinal("volume"), rep.DispensedVolume.Value);
+                                replicateDataRecord.SetString(replicateDataRecord.GetOrdinal("temperature"), rep.ProbeTemperature);
+                                ToutatisDatabaseHelper.Insert(replicateDataResultSet, replicateDataRecord);
                             }
                         }
                     }
-                    resultSet.Dispose();
-                    resultSet2.Dispose();
-                    resultSet1.Dispose();
+                    volumeResultSet.Dispose();
+                    replicateDataResultSet.Dispose();
+                    syringeResultSet.Dispose();
                     transaction.Commit();
                 }
                 catch (Exception ex)
