@@ -17,10 +17,10 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Data
             if (cal == null)
                 return false;
 
-            bool b = true;
-            b &= EqualityHelper.AreEquals(this.VolumeCalculation, cal.VolumeCalculation);
+            bool areEqual = true;
+            areEqual &= EqualityHelper.AreEquals(this.VolumeCalculation, cal.VolumeCalculation);
 
-            return b;
+            return areEqual;
         }
 
         public override int GetHashCode()

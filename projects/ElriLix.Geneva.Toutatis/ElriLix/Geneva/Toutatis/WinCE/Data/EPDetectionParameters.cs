@@ -15,10 +15,10 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Data
             if (dp == null)
                 return false;
 
-            bool b = base.Equals(obj);
-            b &= EqualityHelper.AreEquals(this.EPOrdinates, dp.EPOrdinates);
+            bool areEqual = base.Equals(obj);
+            areEqual &= EqualityHelper.AreEquals(this.EPOrdinates, dp.EPOrdinates);
 
-            return b;
+            return areEqual;
         }
 
         public override int GetHashCode()

@@ -24,13 +24,13 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Data
             if (cal == null)
                 return false;
 
-            bool b = true;
-            b &= EqualityHelper.AreEquals(this.BlankEQPIndex, cal.BlankEQPIndex);
-            b &= EqualityHelper.AreEquals(this.VolumeCalculation, cal.VolumeCalculation);
-            b &= EqualityHelper.AreEquals(this.Results, cal.Results);
-            b &= EqualityHelper.AreEquals(this.Equations, cal.Equations);
+            bool areEqual = true;
+            areEqual &= EqualityHelper.AreEquals(this.BlankEQPIndex, cal.BlankEQPIndex);
+            areEqual &= EqualityHelper.AreEquals(this.VolumeCalculation, cal.VolumeCalculation);
+            areEqual &= EqualityHelper.AreEquals(this.Results, cal.Results);
+            areEqual &= EqualityHelper.AreEquals(this.Equations, cal.Equations);
 
-            return b;
+            return areEqual;
         }
 
         public override int GetHashCode()

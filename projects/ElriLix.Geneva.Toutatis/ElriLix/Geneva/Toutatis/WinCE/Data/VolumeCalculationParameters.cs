@@ -18,11 +18,11 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Data
             if (vol == null)
                 return false;
 
-            bool b = true;
-            b &= EqualityHelper.AreEquals(this.VolumeCalculation, vol.VolumeCalculation);
-            b &= EqualityHelper.AreEquals(this.Result, vol.Result);
+            bool areEqual = true;
+            areEqual &= EqualityHelper.AreEquals(this.VolumeCalculation, vol.VolumeCalculation);
+            areEqual &= EqualityHelper.AreEquals(this.Result, vol.Result);
 
-            return b;
+            return areEqual;
         }
 
         public override int GetHashCode()
