@@ -106,11 +106,10 @@ namespace ElriLix.Geneva.Toutatis.Printer
 				var equivalencePointResult = (VolumeCalibrationResult)sampleOperationResultUnderAnalyse[0];
 				var volumeCalibrationResult = new StringBuilder();
 
-				var result = equivalencePointResult;
-				if (result != null)
+				if (equivalencePointResult != null)
 				{
 					var equivalencePointList = new List<int>();
-					AddEquivalencePointDescription( volumeCalibrationResult, result, equivalencePointList);
+					AddEquivalencePointDescription( volumeCalibrationResult, equivalencePointResult, equivalencePointList);
 				}
 
 				if (!isSolutionTypeAdded)

@@ -15,12 +15,12 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Data
         /// <returns>The application information.</returns>
         public static IEnumerable<string> GetApplicationInformation(this ToutatisApplication application)
         {
-            var list = new List<string>();
+            var information = new List<string>();
             if (application != null)
             {
-                list.Add(application.ElectrodesRequiredDescription());
+                information.Add(application.ElectrodesRequiredDescription());
             }
-            return list;
+            return information;
         }
 
         /// <summary>

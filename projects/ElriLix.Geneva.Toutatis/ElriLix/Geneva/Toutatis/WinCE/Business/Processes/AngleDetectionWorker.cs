@@ -525,11 +525,11 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
                 xy.SetArray(k, 1, value);
             }
 
-            bool val = xy.FitLine(ref pol, 0, 1);
+            bool isFitted = xy.FitLine(ref pol, 0, 1);
             a0 = pol.GetArray(0, 0);
             a1 = pol.GetArray(1, 0);
 
-            return val;
+            return isFitted;
         }
 
         private void BuildValidEQPCollection(TitrationData titrationData)

@@ -20,13 +20,13 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
 		/// <returns>A synthetic sample analysis result.</returns>
 		public static SampleAnalysisResults ComputeReplicateAnalysisResults(IEnumerable<SampleAnalysisResults> replicates)
 		{
-			var array = replicates as SampleAnalysisResults[] ?? replicates.ToArray();
-			var summaryResult = array.Where(sar => !sar.Rejected);
+			var allReplicates = replicates as SampleAnalysisResults[] ?? replicates.ToArray();
+			var summaryResult = allReplicates.Where(sar => !sar.Rejected);
 			var sarArray = summaryResult as SampleAnalysisResults[] ?? summaryResult.ToArray();
 
 			// if all SampleAnalysisResults are supposed rejected, we take the last one.
 			if (!sarArray.Any())
-				return array.Last();
+				return allReplicates.Last();
 
 			var averageResult = (SampleAnalysisResults)sarArray.First().Clone();
 
