@@ -72,7 +72,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Data
         {
             using (var command = new SqlCeCommand("SELECT * FROM tbl_application WHERE name=@name", connection))
             {
-                command.Parameters.AddWithValue("@name", (object)applicationName ?? string.Empty);
+                command.Parameters.AddWithValue("@name", applicationName ?? string.Empty);
                 using (var dataReader = command.ExecuteReader(System.Data.CommandBehavior.SingleResult))
                 {
                     return dataReader.Read() ? ReadApplication(dataReader, logger) : null;
@@ -84,7 +84,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Data
         {
             using (var command = new SqlCeCommand("SELECT * FROM tbl_application WHERE name=@name", connection))
             {
-                command.Parameters.AddWithValue("@name", (object)applicationName ?? string.Empty);
+                command.Parameters.AddWithValue("@name", applicationName ?? string.Empty);
                 using (var dataReader = command.ExecuteReader(System.Data.CommandBehavior.SingleResult))
                 {
                     return dataReader.Read() ? dataReader.GetString(dataReader.GetOrdinal("xml_data")) : null;

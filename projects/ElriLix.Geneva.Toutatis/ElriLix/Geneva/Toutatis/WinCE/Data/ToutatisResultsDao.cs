@@ -284,7 +284,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Data
 
             using (SqlCeCommand cmd = new SqlCeCommand(query, connection))
             {
-                cmd.Parameters.AddWithValue("@titrantUniqueName", (object)ToutatisResultsInformationDao.GetTitrantUniqueName(titrant) ?? string.Empty);
+                cmd.Parameters.AddWithValue("@titrantUniqueName", ToutatisResultsInformationDao.GetTitrantUniqueName(titrant) ?? string.Empty);
                 using (SqlCeDataReader reader = cmd.ExecuteReader(CommandBehavior.SequentialAccess))
                 if (reader.Read())
                 {

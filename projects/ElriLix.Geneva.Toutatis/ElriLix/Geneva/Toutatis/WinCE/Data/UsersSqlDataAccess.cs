@@ -89,7 +89,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Data
 
             using (SqlCeCommand command = new SqlCeCommand(query, connection) { CommandType = CommandType.Text })
             {
-                command.Parameters.AddWithValue("@name", (object)name ?? string.Empty);
+                command.Parameters.AddWithValue("@name", name ?? string.Empty);
                 object result = command.ExecuteScalar();
 
                 if (result != null)
