@@ -23,16 +23,16 @@ namespace ElriLix.Geneva.Toutatis.Printer
 			bool isFirst = true;
 			StringBuilder valueString = new StringBuilder();
 			IEnumerable<object> entries = Enumerable.Where<object>(values, (object value) => value != null && !string.IsNullOrEmpty(value.ToString()));
-			foreach (object value2 in entries)
+			foreach (object entry in entries)
 			{
 				if (isFirst)
 				{
-					valueString.Append(value2);
+					valueString.Append(entry);
 					isFirst = false;
 				}
 				else
 				{
-					valueString.Append(" - " + value2);
+					valueString.Append(" - " + entry);
 				}
 			}
 			builder.AppendLine(string.Format("{0}{1}{2}", key, ": ", valueString.ToString()));

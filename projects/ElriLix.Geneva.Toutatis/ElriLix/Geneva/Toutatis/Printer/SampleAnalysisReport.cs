@@ -69,8 +69,8 @@ namespace ElriLix.Geneva.Toutatis.Printer
 
         protected override void AddDescription()
         {
-            var stringBuilder = new StringBuilder();
-            var stringBuilder1 = new StringBuilder();
+            var equivalencePointBuilder = new StringBuilder();
+            var resultValuesBuilder = new StringBuilder();
             var images = string.Empty;
 
             var isReplicated = _result.AnalysisResults.Replicates.Any();
@@ -134,7 +134,7 @@ namespace ElriLix.Geneva.Toutatis.Printer
                     {
                         if (result is EquivalencePointResult)
                         {
-                            AddEquivalencePointDescription(stringBuilder, result as EquivalencePointResult, operationResults);
+                            AddEquivalencePointDescription(equivalencePointBuilder, result as EquivalencePointResult, operationResults);
                         }
 
                         if (!result.Hide)
@@ -142,47 +142,47 @@ namespace ElriLix.Geneva.Toutatis.Printer
                             // not conductivity
                             if ((result is MeasurementResult) && !double.IsNaN(result.Temperature.Value) && !(result.Result is Common.Data.Conductivity))
                             {
-                                stringBuilder1.Append(result.Name).Append(": ").Append(" ").Append(result.Result.ToString());
+                                resultValuesBuilder.Append(result.Name).Append(": ").Append(" ").Append(result.Result.ToString());
                                 if (result.Alarms != ResultAlarms.None)
-                                    stringBuilder1.Append(" - ").Append(result.Alarms.GetLocalizedValues());
-                                stringBuilder1.Append(Environment.NewLine);
-                                stringBuilder1.AppendKeyValue(Resources.Temp, result.Temperature.ToString(_temperatureUnit)).Append(" - ").AppendLine(operationResult.Duration.CompleteRepresentation);
+                                    resultValuesBuilder.Append(" - ").Append(result.Alarms.GetLocalizedValues());
+                                resultValuesBuilder.Append(Environment.NewLine);
+                                resultValuesBuilder.AppendKeyValue(Resources.Temp, result.Temperature.ToString(_temperatureUnit)).Append(" - ").AppendLine(operationResult.Duration.CompleteRepresentation);
                             }
                             else
                             {
-                                stringBuilder1.AppendKeyValue(result.Name, result.Result);
+                                resultValuesBuilder.AppendKeyValue(result.Name, result.Result);
                                 if (result.Alarms != ResultAlarms.None)
-                                    stringBuilder1.Append(" - ").AppendLine(result.Alarms.GetLocalizedValues());
+                                    resultValuesBuilder.Append(" - ").AppendLine(result.Alarms.GetLocalizedValues());
 
                                 if ((result is MeasurementResult) && !double.IsNaN(result.Temperature.Value) && (result.Result is Common.Data.Conductivity))
                                 {
                                     switch ((result.Result as Common.Data.Conductivity).CompensationType)
                                     {
                                         case Common.Data.ConductivityTemperatureCompensationType.None:
-                                            stringBuilder1.AppendLine(string.Format("{0} ({1} {2})", Resources.Temp, result.Name, result.Temperature.ToString(_temperatureUnit)));
-                                            stringBuilder1.AppendLine(string.Format("{0} ({1})", Resources.MeasuredTemp, result.Temperature.ToString(_temperatureUnit)));
+                                            resultValuesBuilder.AppendLine(string.Format("{0} ({1} {2})", Resources.Temp, result.Name, result.Temperature.ToString(_temperatureUnit)));
+                                            resultValuesBuilder.AppendLine(string.Format("{0} ({1})", Resources.MeasuredTemp, result.Temperature.ToString(_temperatureUnit)));
                                             break;
 
                                         case Common.Data.ConductivityTemperatureCompensationType.Linear:
-                                            stringBuilder1.AppendLine(string.Format("{0} ({1} {2})", Resources.Temp, result.Name, (result.Result as Common.Data.Conductivity).ReferenceTemperature.ToString(_temperatureUnit)));
-                                            stringBuilder1.AppendLine(string.Format("{0} ({1})", Resources.MeasuredTemp, result.Temperature.ToString(_temperatureUnit)));
+                                            resultValuesBuilder.AppendLine(string.Format("{0} ({1} {2})", Resources.Temp, result.Name, (result.Result as Common.Data.Conductivity).ReferenceTemperature.ToString(_temperatureUnit)));
+                                            resultValuesBuilder.AppendLine(string.Format("{0} ({1})", Resources.MeasuredTemp, result.Temperature.ToString(_temperatureUnit)));
                                             break;
 
                                         case Common.Data.ConductivityTemperatureCompensationType.NaturalWater25C:
-                                            stringBuilder1.AppendLine(string.Format("{0} ({1} {2})", Resources.Temp, result.Name, Resources.Temp25C));
-                                            stringBuilder1.AppendLine(string.Format("{0} ({1})", Resources.MeasuredTemp, result.Temperature.ToString(_temperatureUnit)));
+                                            resultValuesBuilder.AppendLine(string.Format("{0} ({1} {2})", Resources.Temp, result.Name, Resources.Temp25C));
+                                            resultValuesBuilder.AppendLine(string.Format("{0} ({1})", Resources.MeasuredTemp, result.Temperature.ToString(_temperatureUnit)));
                                             break;
 
                                         case Common.Data.ConductivityTemperatureCompensationType.NaturalWaterGermanDrinkingWaterRegulation20C:
-                                            stringBuilder1.AppendLine(string.Format("{0} ({1} {2})", Resources.Temp, result.Name, Resources.Temp20C));
-                                            stringBuilder1.AppendLine(string.Format("{0} ({1})", Resources.MeasuredTemp, result.Temperature.ToString(_temperatureUnit)));
+                                            resultValuesBuilder.AppendLine(string.Format("{0} ({1} {2})", Resources.Temp, result.Name, Resources.Temp20C));
+                                            resultValuesBuilder.AppendLine(string.Format("{0} ({1})", Resources.MeasuredTemp, result.Temperature.ToString(_temperatureUnit)));
                                             break;
 
                                         default:
                                             break;
                                     }
                                 }
-                                stringBuilder1.Append(Environment.NewLine);
+                                resultValuesBuilder.Append(Environment.NewLine);
                             }
                         }
                     }
@@ -203,7 +203,7 @@ namespace ElriLix.Geneva.Toutatis.Printer
 
                         if (InstrumentType == InstrumentType.AT)
                         {
-                            allTogetherInOneBuilderTimings.Append(stringBuilder);
+                            allTogetherInOneBuilderTimings.Append(equivalencePointBuilder);
                         }
 
                         // Search for temperature
@@ -213,7 +213,7 @@ namespace ElriLix.Geneva.Toutatis.Printer
                         var drift = operationResult.Duration.CompleteRepresentation;
                         _ = allTogetherInOneBuilderTimings.Append(drift).Append(Environment.NewLine);
                     }
-                    allTogetherInOneBuilderTimings.Append(stringBuilder1);
+                    allTogetherInOneBuilderTimings.Append(resultValuesBuilder);
                     normalSizeStringBuilder.Append((allTogetherInOneBuilderTimings));
 
                     PrintoutContent.Description.Add(new PrintDataContent { Text = normalSizeStringBuilder.ToString() });
@@ -230,8 +230,8 @@ namespace ElriLix.Geneva.Toutatis.Printer
                     }
 
                     normalSizeStringBuilder = new StringBuilder();
-                    stringBuilder.Clear();
-                    stringBuilder1.Clear();
+                    equivalencePointBuilder.Clear();
+                    resultValuesBuilder.Clear();
                     allTogetherInOneBuilderTimings = new StringBuilder();
                 }
 
