@@ -383,7 +383,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
                 return false;
             }
 
-            double linearRightMax2 = titrationCurve.Curve.GetArray(linearRightMax, 0);
+            double linearRightMaxVolume = titrationCurve.Curve.GetArray(linearRightMax, 0);
 
             selectedIndex = pointAfterEQP.CurveIndex;
             selectedIndex += (int)(curveIndexEQPInterval * titrationData.AngleInformation.PicWidthCoefficient);
@@ -410,7 +410,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
                 return false;
             }
             //Maximum of linear zone : add 'dV2'
-            double linearRightMax1 = titrationCurve.Curve.GetArray(linearRightMin, 0);
+            double linearRightMinVolume = titrationCurve.Curve.GetArray(linearRightMin, 0);
 
             //Fit left and right lines
             double yLeft1, xLeft1;
@@ -442,9 +442,9 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
             double volumeConsumed1 = nume / deno;
             double yConsumed1 = yLeft1 + xLeft1 * volumeConsumed1;
 
-            if (volumeConsumed1 < linearLeftMinVolume || volumeConsumed1 > linearRightMax1)
+            if (volumeConsumed1 < linearLeftMinVolume || volumeConsumed1 > linearRightMinVolume)
             {
-                TitrationDebugger.Trace("AngleDetection.RefineEQP: Vol. out of linear zone. vol={0:0.000}mL, left={1:0.000}mL, right={2:0.000}mL", volumeConsumed1, linearLeftMinVolume, linearRightMax1);
+                TitrationDebugger.Trace("AngleDetection.RefineEQP: Vol. out of linear zone. vol={0:0.000}mL, left={1:0.000}mL, right={2:0.000}mL", volumeConsumed1, linearLeftMinVolume, linearRightMinVolume);
                 return false;
             }
 
@@ -455,10 +455,10 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
             TitrationDebugger.DrawVerticalLine("B0", "Orange;40", linearLeftMinVolume);
             TitrationDebugger.DrawVerticalLine("B0", "Orange;60", linearLeftMax);
 
-            TitrationDebugger.DrawVerticalLine("A0", "Orange;40", linearRightMax2);
-            TitrationDebugger.DrawVerticalLine("A0", "Orange;60", linearRightMax1);
-            TitrationDebugger.DrawVerticalLine("B0", "Orange;40", linearRightMax2);
-            TitrationDebugger.DrawVerticalLine("B0", "Orange;60", linearRightMax1);
+            TitrationDebugger.DrawVerticalLine("A0", "Orange;40", linearRightMaxVolume);
+            TitrationDebugger.DrawVerticalLine("A0", "Orange;60", linearRightMinVolume);
+            TitrationDebugger.DrawVerticalLine("B0", "Orange;40", linearRightMaxVolume);
+            TitrationDebugger.DrawVerticalLine("B0", "Orange;60", linearRightMinVolume);
             volume = titrationCurve.Curve.GetArray(linearLeftMin, 0);
             double yLeftStart = yLeft1 + xLeft1 * volume;
 

@@ -162,51 +162,51 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
             //Application avec deux titrants - Modèles avec deux titrants
             if (numberOfTitrants == 2 && _numberOfSyringes >= 2)
             {
-                var application0 = application.Titrants[0].LightClone();
-                var application1 = application.Titrants[1].LightClone();
+                var firstTitrant = application.Titrants[0].LightClone();
+                var secondTitrant = application.Titrants[1].LightClone();
 
                 if (TitrantFirstLine == null && TitrantSecondLine == null)
                 {
-                    AffectTitrantToFirstLine(application0);
-                    AffectTitrantToSecondLine(application1);
+                    AffectTitrantToFirstLine(firstTitrant);
+                    AffectTitrantToSecondLine(secondTitrant);
 
                     return AddOnFirstLine(application);
                 }
 
-                if (application0.SameLine(TitrantFirstLine) && TitrantSecondLine == null)
+                if (firstTitrant.SameLine(TitrantFirstLine) && TitrantSecondLine == null)
                 {
-                    AffectTitrantToSecondLine(application1);
+                    AffectTitrantToSecondLine(secondTitrant);
                     return AddOnFirstLine(application);
                 }
 
-                if (application0.SameLine(TitrantSecondLine) && TitrantFirstLine == null)
+                if (firstTitrant.SameLine(TitrantSecondLine) && TitrantFirstLine == null)
                 {
-                    AffectTitrantToFirstLine(application1);
+                    AffectTitrantToFirstLine(secondTitrant);
                     return AddOnSecondLine(application);
                 }
 
-                if (application1.SameLine(TitrantFirstLine) && TitrantSecondLine == null)
+                if (secondTitrant.SameLine(TitrantFirstLine) && TitrantSecondLine == null)
                 {
-                    AffectTitrantToSecondLine(application0);
+                    AffectTitrantToSecondLine(firstTitrant);
                     return AddOnSecondLine(application);
                 }
 
-                if (application1.SameLine(TitrantSecondLine) && TitrantFirstLine == null)
+                if (secondTitrant.SameLine(TitrantSecondLine) && TitrantFirstLine == null)
                 {
-                    AffectTitrantToFirstLine(application0);
+                    AffectTitrantToFirstLine(firstTitrant);
                     return AddOnFirstLine(application);
                 }
 
                 if(TitrantFirstLine != null)
                 {
-                    if (application0.SameLine(TitrantFirstLine) && application1.SameLine(TitrantSecondLine))
+                    if (firstTitrant.SameLine(TitrantFirstLine) && secondTitrant.SameLine(TitrantSecondLine))
                     {
                         return AddOnFirstLine(application);
                     }
                 }
                 if(TitrantSecondLine != null)
                 {
-                    if (application0.SameLine(TitrantSecondLine) && application1.SameLine(TitrantFirstLine))
+                    if (firstTitrant.SameLine(TitrantSecondLine) && secondTitrant.SameLine(TitrantFirstLine))
                     {
                         return AddOnSecondLine(application);
                     }

@@ -59,22 +59,22 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
             // On termination the scan runs through curveSize, so the tail held back by the
             // interpolation offset is also checked, e.g. curveSize 10 and offset 2 scan 8..8
             // normally but 8..10 when stopping.
-            var index2 = titrationData.TerminateRequest ? curveSize : nextEQPIndex;
+            var scanEndIndex = titrationData.TerminateRequest ? curveSize : nextEQPIndex;
 
             // Set before any Point_ItoV call so every interpolation below uses the configured
             // base.
             titrationCurve.Curve.Base.BaseType = titrationCurve.InterpolationBaseType;
             titrationCurve.Curve.Base.W_Coef = titrationCurve.InterpolationBaseWCoef;
 
-            // Each pass tests the segment between index1 - 1 and index1; column 1 is read as the
+            // Each pass tests the segment between index - 1 and index; column 1 is read as the
             // ordinate and column 0 as the volume.
-            for( int index1 = nextEQPIndex; index1 <= index2; index1++ )
+            for( int index = nextEQPIndex; index <= scanEndIndex; index++ )
             {
-                var lastInterpolationIndex = index1 - 1;
+                var lastInterpolationIndex = index - 1;
                 double bottomOrdinate = 0.0;
                 double lastOrdinate = 0.0;
                 titrationCurve.Curve.Point_ItoV( 1, (double)lastInterpolationIndex, ref bottomOrdinate );
-                titrationCurve.Curve.Point_ItoV( 1, (double)index1, ref lastOrdinate );
+                titrationCurve.Curve.Point_ItoV( 1, (double)index, ref lastOrdinate );
                 // Set at most once per segment and never cleared inside it; it also gates the stop
                 // check after the loop.
                 var ordinateValidated = false;
