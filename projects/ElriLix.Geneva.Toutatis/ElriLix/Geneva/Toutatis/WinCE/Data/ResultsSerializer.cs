@@ -196,7 +196,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Data
                                 if (testResult.SyringeTestOneReplicateResults != null && testResult.SyringeTestOneReplicateResults.Count > 0)
                                 {
                                     int replicate = 1;
-                                    foreach (var testResult1 in testResult.SyringeTestOneReplicateResults)
+                                    foreach (var replicateResult in testResult.SyringeTestOneReplicateResults)
                                     {
                                         // test results
                                         _buildTitle = false;
@@ -213,9 +213,9 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Data
                                         if (_buildTitle) bufTitle.AddInCsv("replicate");
                                         buf.AddInCsv(replicate.ToString(CultureInfo.InvariantCulture));
                                         if (_buildTitle) bufTitle.AddInCsv("Dispensed Volume");
-                                        buf.AddInCsv(Math.Round((testResult1.DispensedVolume).Value, 4).ToString(CultureInfo.InvariantCulture));
+                                        buf.AddInCsv(Math.Round((replicateResult.DispensedVolume).Value, 4).ToString(CultureInfo.InvariantCulture));
                                         if (_buildTitle) bufTitle.AddInCsv("Temperature");
-                                        buf.AddInCsv(testResult1.ProbeTemperature);
+                                        buf.AddInCsv(replicateResult.ProbeTemperature);
                                         if (_buildTitle) bufTitle.AddInCsv("Average Measurement");
                                         buf.AddInCsv("-");
                                         if (_buildTitle) bufTitle.AddInCsv("Systematic error(%)");

@@ -527,12 +527,12 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Data
             {
                 deleteCommand.ExecuteNonQuery();
             }
-            var star = Environment.TickCount;
+            var start = Environment.TickCount;
             using (SqlCeCommand deleteCommand1 = new SqlCeCommand("DELETE FROM tbl_syringe_results WHERE Result_id NOT IN (SELECT distinct fk_Result_id FROM tbl_syringe_verification_results)", connection))
             {
                 deleteCommand1.ExecuteNonQuery();
             }
-            logger.Log(LoggerSeverity.Debug, string.Format("CleanTable duration:{0}ms", (Environment.TickCount - star)), LogCategories.DATABASE);
+            logger.Log(LoggerSeverity.Debug, string.Format("CleanTable duration:{0}ms", (Environment.TickCount - start)), LogCategories.DATABASE);
         }
     }   
 }

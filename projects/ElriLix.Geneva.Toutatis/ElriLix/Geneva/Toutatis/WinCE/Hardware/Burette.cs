@@ -853,8 +853,8 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Hardware
 
         private void SetUpperPosition()
         {
-            double upperPosition11 = SyringeStroke*_buretteParameters.StepsPerMm;
-            _stepperMotor.UpperPosition = (int) upperPosition11;
+            double upperPosition = SyringeStroke*_buretteParameters.StepsPerMm;
+            _stepperMotor.UpperPosition = (int) upperPosition;
         }
 
         private void MotionCompletedHandler(object sender, EventArgs args)
