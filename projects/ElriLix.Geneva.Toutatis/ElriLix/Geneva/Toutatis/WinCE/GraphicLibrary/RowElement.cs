@@ -19,7 +19,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary
             // An empty array rather than null lets code read Data.Length without a null check on a
             // default-built row.
             Data = new string[0];
-            Height = 18;
+            Height = Constants.RowHeight;
         }
         
         /// <summary>
