@@ -47,8 +47,8 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Data
         /// <returns>Number of days remaining</returns>
         public int DaysRemaining()
         {
-            TimeSpan ElapsedTime = DateTime.Now - Date;
-            return (PeriodicityInDays() - (int)ElapsedTime.TotalDays);
+            TimeSpan elapsedTime = DateTime.Now - Date;
+            return (PeriodicityInDays() - (int)elapsedTime.TotalDays);
         }
 
         /// <summary>

@@ -71,8 +71,8 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Hardware
         {
             get
             {
-                List<PumpId> aList = new List<PumpId>();
-                return new ReadOnlyCollection<PumpId>(aList);
+                List<PumpId> startedPumps = new List<PumpId>();
+                return new ReadOnlyCollection<PumpId>(startedPumps);
             }
         }
     }

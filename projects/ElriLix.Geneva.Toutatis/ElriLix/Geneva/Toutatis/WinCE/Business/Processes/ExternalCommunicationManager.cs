@@ -295,8 +295,8 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
 
         public bool SendChoice(string description, string[] choices)
         {
-            var ch = new Choice { Description = description, ChoiceValueList = choices };
-            return SendObjectAsXml(ExternalCommandType.Choice, ch);
+            var choice = new Choice { Description = description, ChoiceValueList = choices };
+            return SendObjectAsXml(ExternalCommandType.Choice, choice);
         }
 
         public bool SendAmountRequired(string description, Amount amount, Range acceptanceLimit)

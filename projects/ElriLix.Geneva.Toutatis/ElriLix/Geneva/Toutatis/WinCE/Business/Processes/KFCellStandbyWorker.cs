@@ -329,8 +329,8 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
                     }
                 }
 
-                bool isTimeout = _measureSignal.WaitOne(50, false);
-                if (!isTimeout)
+                bool isMeasureSignaled = _measureSignal.WaitOne(50, false);
+                if (!isMeasureSignaled)
                 {
                     if (_status == State.Run)
                     {

@@ -68,8 +68,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
       degree = Math.Asin(degree);
 
       // convert the angle to degrees.
-      double angel = (180 * degree) / Math.PI;
-      return angel;
+      return (180 * degree) / Math.PI;
     }
 
     /// <summary>
