@@ -84,9 +84,9 @@ namespace ElriLix.Geneva.Toutatis.Printer
 		{
 			int replicateNumber = 0;
 			string curveFilePath = string.Empty;
-			bool areRepliactesPresent = this._result.AnalysisResults.Replicates.Any<SampleAnalysisResults>();
+			bool areReplicatesPresent = this._result.AnalysisResults.Replicates.Any<SampleAnalysisResults>();
 			List<SampleAnalysisResults> sampleAnalysisResults = new List<SampleAnalysisResults>();
-			if (areRepliactesPresent)
+			if (areReplicatesPresent)
 			{
 				sampleAnalysisResults = Enumerable.ToList<SampleAnalysisResults>(this._result.AnalysisResults.Replicates);
 			}
@@ -103,7 +103,7 @@ namespace ElriLix.Geneva.Toutatis.Printer
 				{
 					if (Enumerable.FirstOrDefault<OperationResult>(Enumerable.ToList<OperationResult>(sampleOperationResult)) is TitrationResult)
 					{
-						if (areRepliactesPresent)
+						if (areReplicatesPresent)
 						{
 							descriptionBuilder.Append(Resources.DetailReplicate).Append(' ').Append(this._titrationResultCounter++).Append(": ");
 						}
@@ -135,7 +135,7 @@ namespace ElriLix.Geneva.Toutatis.Printer
 						curveFilePath = printerGraphic.CreateGraph(sampleOperationResult, Resources.ReplicateCurve + replicateNumber.ToString(CultureInfo.InvariantCulture), this._printMeasurementCurve, this._printDerivativeCurve, base.InstrumentType);
 					}
 				}
-				if (sampleAnalysisResult.Rejected && areRepliactesPresent)
+				if (sampleAnalysisResult.Rejected && areReplicatesPresent)
 				{
 					descriptionBuilder.Append(Resources.Rejected).Append(Environment.NewLine);
 				}

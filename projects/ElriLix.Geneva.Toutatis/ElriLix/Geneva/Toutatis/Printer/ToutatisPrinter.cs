@@ -720,9 +720,9 @@ namespace ElriLix.Geneva.Toutatis.Printer
             }
 
             var state = PrintState.Disconnected;
-            var value = _printerTool.Connect("LPT1:");
+            var connectionStatus = _printerTool.Connect("LPT1:");
 
-            switch (value)
+            switch (connectionStatus)
             {
                 case ConnectionStatus.Success:
                     state = PrintState.Connected;
@@ -777,13 +777,13 @@ namespace ElriLix.Geneva.Toutatis.Printer
                        printThreadDelegate = () => PrintContent(content);
                    }
 
-                   var printThreadI = new Thread(printThreadDelegate);
-                   printThreadI.Start();
-                   printThreadI.Join(5000);
+                   var printThread = new Thread(printThreadDelegate);
+                   printThread.Start();
+                   printThread.Join(5000);
 
                    if (!_isPrintingdoneWithoutError)
                    {
-                       printThreadI.Abort();
+                       printThread.Abort();
                        _printerTool.Abort();    
                    }
 

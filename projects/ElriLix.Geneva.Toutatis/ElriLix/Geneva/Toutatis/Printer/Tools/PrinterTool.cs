@@ -112,17 +112,17 @@ namespace ElriLix.Geneva.Toutatis.Printer.Tools
             }
 
             int printerStatus = 0;
-            PrinterGetStatus iRet = (PrinterGetStatus)_printerDriver.GetStatus(ref printerStatus);
+            PrinterGetStatus driverStatus = (PrinterGetStatus)_printerDriver.GetStatus(ref printerStatus);
             // Only the low five status bits are kept. For example, 0x20 masks to 0 and reports
             // Success, while 0x21 masks to 1 and reports PrinterError.
             printerStatus &= 0x1f;
-            if (iRet == PrinterGetStatus.Success)
+            if (driverStatus == PrinterGetStatus.Success)
             {
                 return printerStatus != 0 ? PrinterGetStatus.PrinterError : PrinterGetStatus.Success;
             }
             // A failed driver call returns its own code unchanged, and the status bits are
             // ignored.
-            return iRet;
+            return driverStatus;
         }
 
         ///<summary>
@@ -172,7 +172,6 @@ namespace ElriLix.Geneva.Toutatis.Printer.Tools
           }
           else
           {
-            int textByteSizeAll =  textByteSize;
             int segmentIndex = 0;
 
             do
@@ -180,15 +179,15 @@ namespace ElriLix.Geneva.Toutatis.Printer.Tools
               // The byte count is used as the character offset. For 8000 characters, the chunks
               // are 3840, 3840 and 320, and the loop stops once 3 × 3840 = 11520 is no longer
               // below 8000.
-              int nLenSend = (segmentIndex+1)* MaxTextByteSize > textByteSizeAll ? (textByteSizeAll - (segmentIndex * MaxTextByteSize)) : MaxTextByteSize;   
-              string cutString = text.Substring(segmentIndex * MaxTextByteSize, nLenSend);
+              int chunkLength = (segmentIndex+1)* MaxTextByteSize > textByteSize ? (textByteSize - (segmentIndex * MaxTextByteSize)) : MaxTextByteSize;   
+              string cutString = text.Substring(segmentIndex * MaxTextByteSize, chunkLength);
               // The first failed chunk's result is kept and returned, and sending continues
               // after a failed chunk.
               PrinterSendDataStatus chunkStatus = (PrinterSendDataStatus)_printerDriver.SendText(cutString);
               if (sendStatus == PrinterSendDataStatus.Success) sendStatus = chunkStatus;
               segmentIndex += 1;
 
-            } while ((MaxTextByteSize*segmentIndex) < textByteSizeAll);
+            } while ((MaxTextByteSize*segmentIndex) < textByteSize);
           }
           
           return sendStatus;
@@ -202,11 +201,11 @@ namespace ElriLix.Geneva.Toutatis.Printer.Tools
     
         public PrinterSendDataStatus SendBinary(Byte[] byteData)
         {
-          PrinterSendDataStatus retVal = PrinterSendDataStatus.Success;
+          PrinterSendDataStatus sendStatus = PrinterSendDataStatus.Success;
 
           // A null array returns Success without sending, whereas an empty array throws.
           if (byteData == null)
-            return retVal;
+            return sendStatus;
 
           if (byteData.Length == 0)
             throw new PrinterException("Print content is empty", ErrorCode.PrintContentIsEmpty.GetHashCode());
@@ -217,9 +216,9 @@ namespace ElriLix.Geneva.Toutatis.Printer.Tools
             throw new PrinterException("Print content is out of range", ErrorCode.PrinterContentSizeOutOfRange.GetHashCode()); 
 
 
-          retVal = (PrinterSendDataStatus)_printerDriver.SendBinary(byteData);
+          sendStatus = (PrinterSendDataStatus)_printerDriver.SendBinary(byteData);
 
-          return retVal;
+          return sendStatus;
         }
 
         ///<summary>
@@ -242,8 +241,7 @@ namespace ElriLix.Geneva.Toutatis.Printer.Tools
                 throw new PrinterException("Data file size out of Range", ErrorCode.DataFileSizeOutOfRange.GetHashCode());
             }
 
-            PrinterSendDataStatus retVal = (PrinterSendDataStatus)_printerDriver.SendDataFile(filePath);
-            return retVal;
+            return (PrinterSendDataStatus)_printerDriver.SendDataFile(filePath);
         }
 
         ///<summary>
@@ -253,12 +251,12 @@ namespace ElriLix.Geneva.Toutatis.Printer.Tools
         public AbortStatus Abort()
         {
             // If there is no driver, ErrorTimeout is returned and the busy flag is still cleared.
-            AbortStatus retVal = AbortStatus.ErrorTimeout;
+            AbortStatus abortStatus = AbortStatus.ErrorTimeout;
             try
             {
                 if (_printerDriver != null)
                 {
-                    retVal = (AbortStatus)_printerDriver.Abort();
+                    abortStatus = (AbortStatus)_printerDriver.Abort();
                 }
 
             }
@@ -268,7 +266,7 @@ namespace ElriLix.Geneva.Toutatis.Printer.Tools
                 IsPrinterBusy = false;
             }
 
-            return retVal;
+            return abortStatus;
         }
 
         ///<summary>
@@ -279,12 +277,12 @@ namespace ElriLix.Geneva.Toutatis.Printer.Tools
         {
             // If there is no driver, ErrorInvalidFunction is returned, and the finally block still
             // clears the busy flag.
-            DisconnectionStatus retVal = DisconnectionStatus.ErrorInvalidFunction;
+            DisconnectionStatus disconnectionStatus = DisconnectionStatus.ErrorInvalidFunction;
             try
             {
                 if (_printerDriver != null)
                 {
-                    retVal = (DisconnectionStatus)_printerDriver.Disconnect();
+                    disconnectionStatus = (DisconnectionStatus)_printerDriver.Disconnect();
                 }
             }
             finally
@@ -292,7 +290,7 @@ namespace ElriLix.Geneva.Toutatis.Printer.Tools
                 IsPrinterBusy = false;
             }
 
-            return retVal ;
+            return disconnectionStatus ;
         }
 
         
