@@ -38,18 +38,18 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Data
       for (int i = 0; i < 32; i++) // Int32 flags
       {
         var flag = 1 << i;
-        var val = (ResultAlarms)flag;
+        var alarmBit = (ResultAlarms)flag;
         // The scan stops at the first bit that is not a defined member, so only flags defined
         // without gaps from bit 0 are ever listed; if bits 0 to 3 are defined and bit 4 is not,
         // bit 5 is never checked.
-        if (!Enum.IsDefined(typeof(ResultAlarms), val))
+        if (!Enum.IsDefined(typeof(ResultAlarms), alarmBit))
         {
           break;
         }
 
-        if (AlarmExtensions.HasFlag(alarm, val))
+        if (AlarmExtensions.HasFlag(alarm, alarmBit))
         {
-          alarms.Add(val.GetDescription());
+          alarms.Add(alarmBit.GetDescription());
         }
       }
 

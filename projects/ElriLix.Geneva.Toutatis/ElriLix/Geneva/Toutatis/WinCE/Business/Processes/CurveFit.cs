@@ -123,7 +123,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
 
         public void AddR2(double x, double y)
         {
-            double diff = ComputeY(x) - (double)y;
+            double diff = ComputeY(x) - y;
             _sumErrorsSquared += diff * diff;
             diff = y - _sumY;
             _sumMeanSquared += diff * diff;
