@@ -72,8 +72,8 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
             try
             {
                 var applicationPath = Path.Combine(PathHelper.DevicePath(@"\Hard Disk"), ApplicationsFolderOnFlashDrive);
-                var path = new ApplicationXmlSerializer(_logger, applicationPath);
-                var applicationsFound = path.ReadApplications();
+                var serializer = new ApplicationXmlSerializer(_logger, applicationPath);
+                var applicationsFound = serializer.ReadApplications();
                 foreach (var application in applicationsFound)
                 {
                     LoadableState state;

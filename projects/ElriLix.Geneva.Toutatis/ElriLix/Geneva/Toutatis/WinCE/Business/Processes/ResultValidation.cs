@@ -99,13 +99,13 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
                 return false;
             }
 
-            var mode = result.AnalysisResults.Final.FirstOrDefault();
-            if (mode == null)
+            var firstOperationResults = result.AnalysisResults.Final.FirstOrDefault();
+            if (firstOperationResults == null)
             {
                 return false;
             }
 
-            var final = mode.FirstOrDefault();
+            var final = firstOperationResults.FirstOrDefault();
             if (final == null)
             {
                 return false;

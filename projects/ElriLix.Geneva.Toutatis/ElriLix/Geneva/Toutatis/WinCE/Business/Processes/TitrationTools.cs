@@ -76,8 +76,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
     /// </summary>
     public static MeasurementMagnitude CreateOrdinate(double value, TitrationMeasurementType measurementType)
     {
-      TitrationMeasurementType type = measurementType;
-      switch (type)
+      switch (measurementType)
       {
         case TitrationMeasurementType.pH:
           return new pH(value);
