@@ -52,38 +52,38 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Data
         /// <returns>To ordinate parameters.</returns>
         public OrdinateParameters GetOrdinateParameters()
         {
-            OrdinateParameters r;
+            OrdinateParameters ordinateParameters;
 
             switch (this.MeasurementType)
             {
                 case TitrationMeasurementType.pH:
-                    r.Unit = "pH";
-                    r.Resolution = ElriLix.Geneva.WinCE.Tools.Resolution.TwoDecimals;
-                    r.Scale = new Range(0, 14);
+                    ordinateParameters.Unit = "pH";
+                    ordinateParameters.Resolution = ElriLix.Geneva.WinCE.Tools.Resolution.TwoDecimals;
+                    ordinateParameters.Scale = new Range(0, 14);
                     break;
                 case TitrationMeasurementType.mV:
-                    r.Unit = "mV";
-                    r.Resolution = ElriLix.Geneva.WinCE.Tools.Resolution.TwoDecimals;
-                    r.Scale =  (Addition is KFAdditionParameters) ? new Range(-1500, 1500) : new Range(-1200, 1200);
+                    ordinateParameters.Unit = "mV";
+                    ordinateParameters.Resolution = ElriLix.Geneva.WinCE.Tools.Resolution.TwoDecimals;
+                    ordinateParameters.Scale =  (Addition is KFAdditionParameters) ? new Range(-1500, 1500) : new Range(-1200, 1200);
                     break;
                 case TitrationMeasurementType.uA:
-                    r.Unit = "µA";
-                    r.Resolution = ElriLix.Geneva.WinCE.Tools.Resolution.TwoDecimals;
-                    r.Scale = new Range(-200, 200);
+                    ordinateParameters.Unit = "µA";
+                    ordinateParameters.Resolution = ElriLix.Geneva.WinCE.Tools.Resolution.TwoDecimals;
+                    ordinateParameters.Scale = new Range(-200, 200);
                     break;
                 case TitrationMeasurementType.uSperCm:
-                    r.Unit = "µS/cm";
-                    r.Resolution = ElriLix.Geneva.WinCE.Tools.Resolution.TwoDecimals;
-                    r.Scale = new Range(0, 99999);
+                    ordinateParameters.Unit = "µS/cm";
+                    ordinateParameters.Resolution = ElriLix.Geneva.WinCE.Tools.Resolution.TwoDecimals;
+                    ordinateParameters.Scale = new Range(0, 99999);
                     break;
                 default:
-                    r.Unit = string.Empty;
-                    r.Resolution = ElriLix.Geneva.WinCE.Tools.Resolution.TwoDecimals;
-                    r.Scale = new Range();
+                    ordinateParameters.Unit = string.Empty;
+                    ordinateParameters.Resolution = ElriLix.Geneva.WinCE.Tools.Resolution.TwoDecimals;
+                    ordinateParameters.Scale = new Range();
                     break;
             }
 
-            return r;
+            return ordinateParameters;
         }
 
         /// <summary>

@@ -254,10 +254,10 @@ namespace ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary
 
         private static Bitmap GetImageBitmap(String name)
         {
-            Assembly a = System.Reflection.Assembly.GetExecutingAssembly();
+            Assembly assembly = System.Reflection.Assembly.GetExecutingAssembly();
             // The name must match the embedded resource name exactly, including its namespace
             // prefix. No image file comes with the code, so a missing one is a blank placeholder.
-            var stream = a.GetManifestResourceStream(name);
+            var stream = assembly.GetManifestResourceStream(name);
             return stream != null ? new Bitmap(stream) : new Bitmap(Constants.AdornmentSize, Constants.AdornmentSize);
         }
 

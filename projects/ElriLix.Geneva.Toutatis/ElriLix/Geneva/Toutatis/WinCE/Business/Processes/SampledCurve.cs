@@ -22,8 +22,8 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
         private double _lastPointAbscissa;
         private double _lastPointOrdinate;
         private double _curvilinearDistance;
-        private double _curvilinearTotalLenght;
-        private double _curvilinearNextLenght;
+        private double _curvilinearTotalLength;
+        private double _curvilinearNextLength;
         private double _baseWCoef;
         private double _baseOffset;
         private readonly TitrationDebugger _titrationDebugger;
@@ -80,8 +80,8 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
                 dstIdx = Curve.Line_New();
                 Curve.SetArray(dstIdx, IdxVolume, _lastPointAbscissa);
                 Curve.SetArray(dstIdx, IdxOrdinate, _lastPointOrdinate);
-                _curvilinearTotalLenght = 0;
-                _curvilinearNextLenght = _curvilinearDistance;
+                _curvilinearTotalLength = 0;
+                _curvilinearNextLength = _curvilinearDistance;
                 return 1;
             }
             titrationCurve.Curve.Base.BaseType = BaseType;
@@ -112,8 +112,8 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
                         var spdxs = _xNormalizingCoefficient * (spx - _lastPointAbscissa);
                         var spdys = _yNormalizingCoefficient * (spy - _lastPointOrdinate);
                         var spd = Math.Sqrt(spdxs * spdxs + spdys * spdys);
-                        _curvilinearTotalLenght += spd;
-                        if (_curvilinearTotalLenght > _curvilinearNextLenght)
+                        _curvilinearTotalLength += spd;
+                        if (_curvilinearTotalLength > _curvilinearNextLength)
                         {
                             int idx;
 
@@ -122,7 +122,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
                             Curve.SetArray(idx, IdxOrdinate, spy);
                             result++;
                             SearchTargetPoint(titrationData);
-                            _curvilinearNextLenght += _curvilinearDistance;
+                            _curvilinearNextLength += _curvilinearDistance;
                         }
                         _lastPointIndex = spi;
                         _lastPointAbscissa = spx;
