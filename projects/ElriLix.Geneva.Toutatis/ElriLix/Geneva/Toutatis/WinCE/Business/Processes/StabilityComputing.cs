@@ -26,7 +26,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
             _dIndex = _indexI - _indexB;
             if (_dIndex < 0)
             {
-                _dIndex = 500 - iB + iC; // same points should be added
+                _dIndex = StabilityComputer.MaximumPoints - iB + iC; // same points should be added
             }
 
             _dIndex++;
@@ -40,7 +40,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
             _mG = 0.0d;
 
             int i;
-            for (i = _indexB; i != _indexI; i = ++i % 500)
+            for (i = _indexB; i != _indexI; i = ++i % StabilityComputer.MaximumPoints)
             {
                 _tG += _points[i].Time;
                 _mG += _points[i].Measure;
@@ -59,7 +59,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
             int i;
             double sum_t = 0.0d;
             double sum_m = 0.0d;
-            for (i = _indexB; i != _indexI; i = ++i % 500)
+            for (i = _indexB; i != _indexI; i = ++i % StabilityComputer.MaximumPoints)
             {
                 double tux = _points[i].Time - _tG;
                 sum_t += Math.Abs(tux);
