@@ -323,7 +323,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Hardware
             }
 
             // Computing
-            var speed = ComputeSteps(syringeId, volume);
+            var steps = ComputeSteps(syringeId, volume);
 
             // Preparing
             _electrovalveOne.Position = syringeId == SyringeId.One ? ElectrovalvePosition.ToBeaker : ElectrovalvePosition.ToBottle;
@@ -335,7 +335,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Hardware
             // Action
             State = BuretteState.DeliverInProgress;
 
-            if (!_stepperMotor.MoveUp((int) speed, DeliveringSpeed))
+            if (!_stepperMotor.MoveUp((int) steps, DeliveringSpeed))
             {
                 _logger.Log(LoggerSeverity.Error, "BURETTE", "{0}.Deliver: Fails. MoveUp stepper motor command fails.", ClassName);
                 _state = BuretteState.Idle;
@@ -1248,10 +1248,10 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Hardware
             }
 
             // Computing
-            var offestSteps = (int) (SyringeOffsetStroke*_buretteParameters.StepsPerMm);
+            var offsetSteps = (int) (SyringeOffsetStroke*_buretteParameters.StepsPerMm);
 
             // Action
-            return _stepperMotor.ForcedMoveUp(offestSteps, EmptyingSpeed);
+            return _stepperMotor.ForcedMoveUp(offsetSteps, EmptyingSpeed);
         }
 
         private bool FillOrPurgeEnd()
@@ -1281,14 +1281,14 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Hardware
         {
             get
             {
-                double filingSpeedOne = ComputeSpeed(SyringeId.One, _syringeOneParameters.FillingFlowRate);
+                double fillingSpeedOne = ComputeSpeed(SyringeId.One, _syringeOneParameters.FillingFlowRate);
                 if (_syringeTwoParameters != null)
                 {
-                    double filingSpeedTwo = ComputeSpeed(SyringeId.Two, _syringeTwoParameters.FillingFlowRate);
-                    return filingSpeedOne < filingSpeedTwo ? filingSpeedOne : filingSpeedTwo;
+                    double fillingSpeedTwo = ComputeSpeed(SyringeId.Two, _syringeTwoParameters.FillingFlowRate);
+                    return fillingSpeedOne < fillingSpeedTwo ? fillingSpeedOne : fillingSpeedTwo;
                 }
 
-                return filingSpeedOne;
+                return fillingSpeedOne;
             }
         }
 
