@@ -302,7 +302,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Data
             }
         }
 
-        public static IEnumerable<SyringeTestResults> GetSyringeResults(List<int> results, SqlCeConnection connection, ILogger logger)
+        public static IEnumerable<SyringeTestResults> GetSyringeResults(List<int> resultIds, SqlCeConnection connection, ILogger logger)
 
         {
             
@@ -310,11 +310,11 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Data
             var result = new SyringeTestResults { _syringeTestVolumeResults = new List<SyringeTestVolumeResult>() };
             var start = Environment.TickCount;
             logger.Log(LoggerSeverity.Information, LogCategories.DATABASE, "{0}.GetToutatisResultsFromQuery: Request duration= {1}ms", ClassName, Environment.TickCount - start);
-            IEnumerable<SyringeTestResults> lReader = null;
+            IEnumerable<SyringeTestResults> syringeResults = null;
             var tickCount = Environment.TickCount;
             var first = true;
-            foreach(var res in results) {
-                var sqlQuery = SqlFullColumnSelectionQuery + "FROM tbl_syringe_verification_results WHERE syringe_results_id=" + res + " ORDER BY syringe_results_id DESC";
+            foreach(var resultId in resultIds) {
+                var sqlQuery = SqlFullColumnSelectionQuery + "FROM tbl_syringe_verification_results WHERE syringe_results_id=" + resultId + " ORDER BY syringe_results_id DESC";
                 SqlCeDataReader reader;
                 using (var cmd = new SqlCeCommand(sqlQuery, connection))
                 {
@@ -363,11 +363,11 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Data
                         BarometricPressure = barometricPressure,
                         RoomHumidity = roomHumidity
                     });
-                    lReader = new[] { new SyringeTestResults() { _syringeTestVolumeResults = result._syringeTestVolumeResults } };
+                    syringeResults = new[] { new SyringeTestResults() { _syringeTestVolumeResults = result._syringeTestVolumeResults } };
                 }
                 reader.Close();
             }
-            return lReader;
+            return syringeResults;
         }
 
         public static IEnumerable<SyringeTestResults> GetSyringeResultsByFilter(FilterInformation filter, bool fullResults, SqlCeConnection connection, ILogger logger)
@@ -390,7 +390,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Data
         }
         private static IEnumerable<List<string>> GetSyringeResultsBydatalog(string sqlQuery, SqlCeConnection connection, ILogger logger)
         {
-            List<string> results = new List<string>();
+            List<string> row = new List<string>();
             var start = Environment.TickCount;
             SqlCeDataReader reader;
             using (var cmd = new SqlCeCommand(sqlQuery, connection))
@@ -398,7 +398,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Data
                 reader = cmd.ExecuteReader();
             }
             logger.Log(LoggerSeverity.Information, LogCategories.DATABASE, "{0}.GetSyringeResultsFromQuery: Request duration= {1}ms", ClassName, Environment.TickCount - start);
-            List<List<string>> lstresult = new List<List<string>>();
+            List<List<string>> rows = new List<List<string>>();
             
                 var tickCount = Environment.TickCount;
                 var first = true;
@@ -413,19 +413,19 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Data
 
                     var id = reader.GetInt32(reader.GetOrdinal("Result_id"));
                     var dateTimeInMs = reader.GetDateTime(reader.GetOrdinal("date"));
-                    var typeofsyringe = (SyringeId)reader.GetInt32(reader.GetOrdinal("syringe_type"));
-                    var noofvolumes = reader.GetInt32(reader.GetOrdinal("No.of_volumes"));
+                    var syringeType = (SyringeId)reader.GetInt32(reader.GetOrdinal("syringe_type"));
+                    var numberOfVolumes = reader.GetInt32(reader.GetOrdinal("No.of_volumes"));
                     var testStatus = (TestStatus)reader.GetInt32(reader.GetOrdinal("status"));
-                    results.Add(id.ToString(CultureInfo.InvariantCulture));
-                    results.Add(dateTimeInMs.ToString(CultureInfo.InvariantCulture));
-                    results.Add(typeofsyringe.ToString());
-                    results.Add(noofvolumes.ToString(CultureInfo.InvariantCulture));
-                    results.Add(testStatus.ToString());
-                    lstresult.Add(results);
-                    results = new List<string>();
+                    row.Add(id.ToString(CultureInfo.InvariantCulture));
+                    row.Add(dateTimeInMs.ToString(CultureInfo.InvariantCulture));
+                    row.Add(syringeType.ToString());
+                    row.Add(numberOfVolumes.ToString(CultureInfo.InvariantCulture));
+                    row.Add(testStatus.ToString());
+                    rows.Add(row);
+                    row = new List<string>();
                 }
                 reader.Close();
-                return lstresult.AsEnumerable();
+                return rows.AsEnumerable();
             
         }
         static IEnumerable<SyringeTestResults> GetSyringeResultsByFilter(string sqlQuery, SqlCeConnection connection, ILogger logger)
@@ -484,9 +484,9 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Data
                     BarometricPressure = barometricPressure,
                     RoomHumidity = roomHumidity
                 });
-                var res = GetResultReplicate(result, databaseId, connection, logger);
+                var resultWithReplicates = GetResultReplicate(result, databaseId, connection, logger);
                 result = new SyringeTestResults { _syringeTestVolumeResults = new List<SyringeTestVolumeResult>() };
-                results.Add(res);
+                results.Add(resultWithReplicates);
             }
             reader.Close();
             return results;
