@@ -78,8 +78,8 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Data
                         }
                     }
 
-                    var equationCalibration = result as EquationResult;
-                    if (equationCalibration != null)
+                    var equationResult = result as EquationResult;
+                    if (equationResult != null)
                     {
                         using (var equationResultCommand = new SqlCeCommand("tbl_equation_result", connection) { CommandType = System.Data.CommandType.TableDirect })
                         using (var equationResultSet = equationResultCommand.ExecuteResultSet(ResultSetOptions.Updatable))
@@ -87,7 +87,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Data
                             var equationResultRecord = equationResultSet.CreateRecord();
 
                             equationResultRecord.SetInt32(equationResultRecord.GetOrdinal("fk_equation_operation_result_id"), resultId);
-                            equationResultRecord.SetString(equationResultRecord.GetOrdinal("equation_unit"), equationCalibration.Result.Unit);
+                            equationResultRecord.SetString(equationResultRecord.GetOrdinal("equation_unit"), equationResult.Result.Unit);
 
                             if (!ToutatisDatabaseHelper.Insert(equationResultSet, equationResultRecord))
                             {

@@ -397,15 +397,15 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Data
                 sqlConnection.Open();
 
                 const string query = SqlResultIdColumnSelectionQuery + " " + SqlOrderByResultIdQuery;
-                IEnumerable<ToutatisResult> result = GetToutatisResultsIdFromQuery(query, sqlConnection, logger);
+                IEnumerable<ToutatisResult> results = GetToutatisResultsIdFromQuery(query, sqlConnection, logger);
 
-                if (result != null)
+                if (results != null)
                 {
-                    ToutatisResult[] resultArray = result as ToutatisResult[] ?? result.ToArray();
+                    ToutatisResult[] resultArray = results as ToutatisResult[] ?? results.ToArray();
 
-                    for (int count = 0; count < resultArray.Count(); count++)
+                    for (int index = 0; index < resultArray.Count(); index++)
                     {
-                        ToutatisResult resultById = GetToutatisResultById(resultArray[count].DatabaseId, sqlConnection, logger);
+                        ToutatisResult resultById = GetToutatisResultById(resultArray[index].DatabaseId, sqlConnection, logger);
                         //IF OLDEST RESULT IS A BLANK
                         if ((resultById.Type).Equals(ResultType.Blank))
                         {
@@ -629,10 +629,10 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Data
                 {
                     DateTime date = (fullResults == false) ? new DateTime() : reader.GetDateTime(reader.GetOrdinal("date_time"));
 
-                    bool isNa = false;
+                    bool hasTitrantName = false;
                     if (ToutatisDatabaseHelper.HasColumn(reader, "titrant_nominal_name"))
                     {
-                        isNa = (reader.IsDBNull(reader.GetOrdinal("titrant_nominal_name")) == false);
+                        hasTitrantName = (reader.IsDBNull(reader.GetOrdinal("titrant_nominal_name")) == false);
                     }
 
                     lastSampleOperationResult = new SampleOperationResults
@@ -640,7 +640,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Data
                         Date = date,
                         DatabaseId = sampleOperationResultId,
                         ElectrodeName = (fullResults) ? reader.GetString(reader.GetOrdinal("electrode_name")) : string.Empty,
-                        Titrant = (isNa) ? new Titrant()
+                        Titrant = (hasTitrantName) ? new Titrant()
                                                 {
                                                     SolutionName = reader.GetString(reader.GetOrdinal("titrant_nominal_name")),
                                                     Titer = new Titer
@@ -677,9 +677,9 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Data
 
                         // Result Header
 
-                        int ToutatisId = reader.GetInt32(reader.GetOrdinal("toutatis_results_id"));
+                        int toutatisId = reader.GetInt32(reader.GetOrdinal("toutatis_results_id"));
 
-                        if ((lastResult == null) || (ToutatisId != lastResult.DatabaseId))
+                        if ((lastResult == null) || (toutatisId != lastResult.DatabaseId))
                         {
                             ResultType type = (ResultType)reader.GetInt32(reader.GetOrdinal("toutatis_result_type"));
 

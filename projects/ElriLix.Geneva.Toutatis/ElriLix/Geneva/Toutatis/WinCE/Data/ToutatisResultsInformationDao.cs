@@ -76,12 +76,12 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Data
             })
             using (var resultSetView = command.ExecuteResultSet(ResultSetOptions.Updatable | ResultSetOptions.Scrollable))
             {
-                var applicationInfoId = GetIdByName(tableInfoType, name, connection);
+                var existingId = GetIdByName(tableInfoType, name, connection);
 
                 // If application exists
-                if (applicationInfoId != int.MinValue)
+                if (existingId != int.MinValue)
                 {
-                    return applicationInfoId;
+                    return existingId;
                 }
                 
                 var resultSetRecord = resultSetView.CreateRecord();
