@@ -129,12 +129,12 @@ namespace ElriLix.Geneva.Toutatis.Printer
 
                 foreach (var operationResult in sampleAnalysisResult)
                 {
-                    var operationResults = new System.Collections.Generic.List<int>();
+                    var equivalencePointIndexes = new System.Collections.Generic.List<int>();
                     foreach (var result in operationResult)
                     {
                         if (result is EquivalencePointResult)
                         {
-                            AddEquivalencePointDescription(equivalencePointBuilder, result as EquivalencePointResult, operationResults);
+                            AddEquivalencePointDescription(equivalencePointBuilder, result as EquivalencePointResult, equivalencePointIndexes);
                         }
 
                         if (!result.Hide)

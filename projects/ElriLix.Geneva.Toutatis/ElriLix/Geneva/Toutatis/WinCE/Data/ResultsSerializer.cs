@@ -481,15 +481,15 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Data
                     }
                     if (result.BlankDatabaseId != 0)
                     {
-                        var tmpTitrationResult = _resultsRepository.GetItemById(result.BlankDatabaseId);
-                        if (tmpTitrationResult == null)
+                        var blankResult = _resultsRepository.GetItemById(result.BlankDatabaseId);
+                        if (blankResult == null)
                         {
                             sb.AddInCsv(WinCEDataResources.DetailBlankRemovedFromDatabase); // Blank has been removed from the database
                             sb.AddInCsv(WinCEDataResources.DetailBlankRemovedFromDatabase); // Blank has been removed from the database
                         }
                         else
                         {
-                            var blankMeasurementMagnitude = (tmpTitrationResult.AnalysisResults.Final.GetAsBlankVolume());
+                            var blankMeasurementMagnitude = (blankResult.AnalysisResults.Final.GetAsBlankVolume());
                             sb.AddInCsv(blankMeasurementMagnitude.Value.ToString(blankMeasurementMagnitude.Resolution));
                             sb.AddInCsv(blankMeasurementMagnitude.Unit.GetDescription());
                         }

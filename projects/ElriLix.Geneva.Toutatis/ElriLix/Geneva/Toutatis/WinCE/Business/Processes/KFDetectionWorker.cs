@@ -46,10 +46,10 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
             if (SetSpecificAlarms(titrationCurve, titrationData))
             {
                 // A missed point has no measured potential, so NaN is stored in its place.
-                var EQP = new EquivalencePoint(new Voltage(double.NaN));
-                EQP.Status = EquivalencePoint.States.NotDetected;
+                var missedPoint = new EquivalencePoint(new Voltage(double.NaN));
+                missedPoint.Status = EquivalencePoint.States.NotDetected;
 
-                FoundEQPCollection.Add(EQP);
+                FoundEQPCollection.Add(missedPoint);
 
                 this.TitrationDebugger.Trace("KFDetectionWorker.DetectEQP: exit due specific alarm; alarm= {0}", EnumHelper.GetDescription(titrationData.KFRegulation.SpecificAlarms));
                 return;

@@ -15,8 +15,8 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
                 return;
             if (limit is Common.Data.AcceptanceLimit)
             {
-                var answer = limit as Common.Data.AcceptanceLimit;
-                if (answer.Active == false)
+                var acceptanceLimit = limit as Common.Data.AcceptanceLimit;
+                if (acceptanceLimit.Active == false)
                     return;
             }
 
