@@ -689,7 +689,7 @@ namespace ElriLix.Geneva.Toutatis.Printer
             });
 
             StringHelper.Clear(sb);
-            string current = result.Type == ResultType.QC || result.Type == ResultType.TitrantCalibration
+            string solutionLabel = result.Type == ResultType.QC || result.Type == ResultType.TitrantCalibration
                                  ? Resources.Standard
                                  : Resources.DetailSample;
 
@@ -701,7 +701,7 @@ namespace ElriLix.Geneva.Toutatis.Printer
                                                                result.Date.ToLongDateString(),
                                                                result.Date.ToLongTimeString()).AppendLineKeyValue(
                     (string.Format("{0} {1}", Resources.Operator, Resources.OperatorId)).PadRight(15),
-                    result.User.Name).AppendLineKeyValue(current.PadRight(15), (solution.Amount.IsWeight)
+                    result.User.Name).AppendLineKeyValue(solutionLabel.PadRight(15), (solution.Amount.IsWeight)
                                                                                    ? solution.Name
                                                                                    : solution.ToString());
             Printout.HeaderContent.Add(new PrintDataContent
@@ -811,7 +811,7 @@ namespace ElriLix.Geneva.Toutatis.Printer
                             if (solution.Amount.IsWeight)
                             {
                                 sb.AppendLine(string.Format("{2}{0}{3} {1}",
-                                                            current,
+                                                            solutionLabel,
                                                             results.Solution,
                                                             "    ",
                                                             ": "));

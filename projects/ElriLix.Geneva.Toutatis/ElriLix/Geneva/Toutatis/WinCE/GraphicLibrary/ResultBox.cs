@@ -342,21 +342,21 @@ namespace ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary
             int counter = 0;
             foreach (UIControl label in uiControlStack.Children)
             {
-                RoundedCornerStyles rcs = RoundedCornerStyles.None;
+                RoundedCornerStyles cornerStyles = RoundedCornerStyles.None;
                 if (counter == 0 && uiControlStack.Children.Count == 1)
                 {
-                    rcs = label.RoundedCornerStyles = RoundedCornerStyles.All;
+                    cornerStyles = label.RoundedCornerStyles = RoundedCornerStyles.All;
                 }
                 else if (counter == 0)
                 {
-                    rcs = label.RoundedCornerStyles = Constants.TopCorner;
+                    cornerStyles = label.RoundedCornerStyles = Constants.TopCorner;
                 }
                 else if (counter == uiControlStack.Children.Count - 1)
                 {
-                    rcs = label.RoundedCornerStyles = Constants.BottomCorner;
+                    cornerStyles = label.RoundedCornerStyles = Constants.BottomCorner;
                 }
                 label.RoundedCornerRadius = 8;
-                label.RoundedCornerStyles = rcs; // this is important to set it like this
+                label.RoundedCornerStyles = cornerStyles; // this is important to set it like this
                 ++counter;
             }
         }
