@@ -196,7 +196,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Data
                                 if (testResult.SyringeTestOneReplicateResults != null && testResult.SyringeTestOneReplicateResults.Count > 0)
                                 {
                                     int replicate = 1;
-                                    foreach (var testResult1 in testResult.SyringeTestOneReplicateResults)
+                                    foreach (var replicateResult in testResult.SyringeTestOneReplicateResults)
                                     {
                                         // test results
                                         _buildTitle = false;
@@ -213,9 +213,9 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Data
                                         if (_buildTitle) bufTitle.AddInCsv("replicate");
                                         buf.AddInCsv(replicate.ToString(CultureInfo.InvariantCulture));
                                         if (_buildTitle) bufTitle.AddInCsv("Dispensed Volume");
-                                        buf.AddInCsv(Math.Round((testResult1.DispensedVolume).Value, 4).ToString(CultureInfo.InvariantCulture));
+                                        buf.AddInCsv(Math.Round((replicateResult.DispensedVolume).Value, 4).ToString(CultureInfo.InvariantCulture));
                                         if (_buildTitle) bufTitle.AddInCsv("Temperature");
-                                        buf.AddInCsv(testResult1.ProbeTemperature);
+                                        buf.AddInCsv(replicateResult.ProbeTemperature);
                                         if (_buildTitle) bufTitle.AddInCsv("Average Measurement");
                                         buf.AddInCsv("-");
                                         if (_buildTitle) bufTitle.AddInCsv("Systematic error(%)");
@@ -481,15 +481,15 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Data
                     }
                     if (result.BlankDatabaseId != 0)
                     {
-                        var tmpTitrationResult = _resultsRepository.GetItemById(result.BlankDatabaseId);
-                        if (tmpTitrationResult == null)
+                        var blankResult = _resultsRepository.GetItemById(result.BlankDatabaseId);
+                        if (blankResult == null)
                         {
                             sb.AddInCsv(WinCEDataResources.DetailBlankRemovedFromDatabase); // Blank has been removed from the database
                             sb.AddInCsv(WinCEDataResources.DetailBlankRemovedFromDatabase); // Blank has been removed from the database
                         }
                         else
                         {
-                            var blankMeasurementMagnitude = (tmpTitrationResult.AnalysisResults.Final.GetAsBlankVolume());
+                            var blankMeasurementMagnitude = (blankResult.AnalysisResults.Final.GetAsBlankVolume());
                             sb.AddInCsv(blankMeasurementMagnitude.Value.ToString(blankMeasurementMagnitude.Resolution));
                             sb.AddInCsv(blankMeasurementMagnitude.Unit.GetDescription());
                         }

@@ -15,8 +15,8 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
                 return;
             if (limit is Common.Data.AcceptanceLimit)
             {
-                var answer = limit as Common.Data.AcceptanceLimit;
-                if (answer.Active == false)
+                var acceptanceLimit = limit as Common.Data.AcceptanceLimit;
+                if (acceptanceLimit.Active == false)
                     return;
             }
 
@@ -99,13 +99,13 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
                 return false;
             }
 
-            var mode = result.AnalysisResults.Final.FirstOrDefault();
-            if (mode == null)
+            var firstOperationResults = result.AnalysisResults.Final.FirstOrDefault();
+            if (firstOperationResults == null)
             {
                 return false;
             }
 
-            var final = mode.FirstOrDefault();
+            var final = firstOperationResults.FirstOrDefault();
             if (final == null)
             {
                 return false;

@@ -68,8 +68,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
       degree = Math.Asin(degree);
 
       // convert the angle to degrees.
-      double angel = (180 * degree) / Math.PI;
-      return angel;
+      return (180 * degree) / Math.PI;
     }
 
     /// <summary>
@@ -77,8 +76,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
     /// </summary>
     public static MeasurementMagnitude CreateOrdinate(double value, TitrationMeasurementType measurementType)
     {
-      TitrationMeasurementType type = measurementType;
-      switch (type)
+      switch (measurementType)
       {
         case TitrationMeasurementType.pH:
           return new pH(value);
