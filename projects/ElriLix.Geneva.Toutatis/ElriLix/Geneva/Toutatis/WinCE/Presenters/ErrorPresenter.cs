@@ -1,7 +1,7 @@
 using System;
 using AnalysisState = ElriLix.Geneva.Toutatis.WinCE.Business.Processes.AnalysisState;
 using RunContext = ElriLix.Geneva.Toutatis.WinCE.Business.Processes.RunContext;
-using TypeLogger = ElriLix.Geneva.WinCE.Tools.LoggerSeverity;
+using LoggerSeverity = ElriLix.Geneva.WinCE.Tools.LoggerSeverity;
 using VolumeCalibrationType = ElriLix.Geneva.Toutatis.WinCE.Business.Processes.VolumeCalibrationType;
 
 namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
@@ -37,7 +37,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
 
         protected override void InitializePresentation()
         {
-            Logger.Log(TypeLogger.Information, "NAV", "{0}.InitializePresentation", this);
+            Logger.Log(LoggerSeverity.Information, "NAV", "{0}.InitializePresentation", this);
 
             HomeButtonState = true;
 

@@ -2,7 +2,6 @@ using System;
 using ElriLix.Geneva.Toutatis.WinCE.Business.Processes;
 using ElriLix.Geneva.Toutatis.WinCE.Presenters.Properties;
 using ElriLix.Geneva.WinCE.Tools;
-using TypeLogger = ElriLix.Geneva.WinCE.Tools.LoggerSeverity;
 using Properties = ElriLix.Geneva.Toutatis.WinCE.Presenters.Properties;
 
 namespace ElriLix.Geneva.Toutatis.WinCE.Presenters

@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using LicenseManagement = SyringeTestLicenseKeyGenerator;
-using TypeLogger = ElriLix.Geneva.WinCE.Tools.LoggerSeverity;
 using ElriLix.Geneva.Common.Services;
 using ElriLix.Geneva.Toutatis.WinCE.Hardware;
 using ElriLix.Geneva.Toutatis.WinCE.Presenters.Properties;

@@ -1,5 +1,4 @@
 using System;
-using TypeLogger = ElriLix.Geneva.WinCE.Tools.LoggerSeverity;
 using AnalysisState = ElriLix.Geneva.Toutatis.WinCE.Business.Processes.AnalysisState;
 using VolumeCalibrationType = ElriLix.Geneva.Toutatis.WinCE.Business.Processes.VolumeCalibrationType;
 using ElriLix.Geneva.Toutatis.WinCE.Business.Processes;
