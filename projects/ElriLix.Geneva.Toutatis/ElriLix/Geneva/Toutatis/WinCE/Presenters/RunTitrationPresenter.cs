@@ -69,7 +69,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
         private bool _canSkip;
 
         //Special skip flag management
-        private bool _iWantToSkipAndIFuckTheWorkerCanSkipState;
+        private bool _skippableMessageShown;
 
         //Next times at which the display may be refreshed
         private double _nextCurvePointTime = double.MinValue;
@@ -261,12 +261,12 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                     break;
 
                 case MessageEventArgs.MessageAction.Hide:
-                    _iWantToSkipAndIFuckTheWorkerCanSkipState = false;
+                    _skippableMessageShown = false;
                     View.HideUserMessageBox();
                     break;
 
                 case MessageEventArgs.MessageAction.ShowWithStopAndSkipButtons:
-                    _iWantToSkipAndIFuckTheWorkerCanSkipState = true;
+                    _skippableMessageShown = true;
                     View.ShowUserMessageBox(eventArgs.Message, UserMessageBoxType.SkippableMeasurement, ProcessButtonSelected, false);
                     break;
             }
@@ -461,7 +461,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                     break;
 
                 case ButtonState.Skip:
-                    _iWantToSkipAndIFuckTheWorkerCanSkipState = false;
+                    _skippableMessageShown = false;
                     _context.AnalysisSequencer.SkipCurrentOperation();
                     break;
 
@@ -481,7 +481,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
             switch (command.Type)
             {
                 case ExternalCommandType.StopAndSkip:
-                    if (_canSkip || _iWantToSkipAndIFuckTheWorkerCanSkipState)
+                    if (_canSkip || _skippableMessageShown)
                     {
                         ProcessButtonSelected(ButtonState.Skip);
                     }

@@ -27,7 +27,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
         private readonly IBalanceSerialPort _balanceSerialPort;
         private readonly RunContext _context;
         private bool _hitWeightHandler;
-        private BalanceConnection _balanaceConnection;
+        private BalanceConnection _balanceConnection;
         private string _presVolSyrng1;
         private static string _prevVolSyrng1;
         private string _presVolSyrng2;
@@ -173,17 +173,17 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                     switch (e.BalanceConnectionStatus)
                     {
                         case BalanceStatus.Connected:
-                            _balanaceConnection = BalanceConnection.Connected;
+                            _balanceConnection = BalanceConnection.Connected;
                             _hitWeightHandler = true;
                             break;
 
                         case BalanceStatus.Disconnected:
-                            _balanaceConnection = BalanceConnection.Disconnected;
+                            _balanceConnection = BalanceConnection.Disconnected;
                             _hitWeightHandler = true;
                             break;
 
                         case BalanceStatus.WrongFormat:
-                            _balanaceConnection = BalanceConnection.WrongFormat;
+                            _balanceConnection = BalanceConnection.WrongFormat;
                             _hitWeightHandler = true;
                             break;
                     }
@@ -255,7 +255,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                             _context.WeightProvider.WeightReceived -= WeightHandler;
                             _context.WeightProvider.StopAquisition();
                             _balanceSerialPort.Close();
-                            switch (_balanaceConnection)
+                            switch (_balanceConnection)
                             {
                                 case BalanceConnection.Connected:
                                     View.HideWaitingMessageBox();
