@@ -85,19 +85,19 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                     break;
                 case ButtonState.Ok:
                     EnumPropertyModifier modifier = (EnumPropertyModifier)_editorContext.CurrentProperty.Modifier;
-                    string text = modifier.ChoiceList[View.ChoiceSelected];
-                    bool error = !modifier.Verifier(text);
+                    string selectedChoice = modifier.ChoiceList[View.ChoiceSelected];
+                    bool error = !modifier.Verifier(selectedChoice);
                     if (error)
                     {
                         View.ShowUserMessageBox(Resources.ApplicationEditorStringInputPresenterValueOutOfRange, UserMessageBoxType.Error, null);
                         break;
                     }
 
-                    if (modifier.TextValue != text)
+                    if (modifier.TextValue != selectedChoice)
                     {
                         _editorContext.Dirty = true;
                         _editorContext.ModifiedStatus |= modifier.IsApplicationModified;
-                        modifier.TextValue = text;
+                        modifier.TextValue = selectedChoice;
                     }
                     OnNavigationRequested(NavigationMode.Forward, NavigationProfile.ApplicationEditor);
                     break;

@@ -180,7 +180,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
             }
         }
 
-        private void OneSecondTimerCallback(object tmp)
+        private void OneSecondTimerCallback(object state)
         {
             _seconds++;
             View.SynchronizationContext.Send(() => View.ElapsedTime = new TimeSpan(0, 0, _seconds));
@@ -190,10 +190,10 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
         {
             get
             {
-                string p1 = _indexOfActivePump == _pumpsContainer.Count ? LocalSR.AllPumps
+                string pumpDescription = _indexOfActivePump == _pumpsContainer.Count ? LocalSR.AllPumps
                                                                         : _pumpsContainer.InstalledPumps[_indexOfActivePump].GetDescription();
 
-                return p1 + " " + LocalSR.ManualActivation;
+                return pumpDescription + " " + LocalSR.ManualActivation;
             }
         }
 

@@ -51,9 +51,9 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                 View.Resolution = (doubleModifier.Resolution.HasValue ? doubleModifier.Resolution.Value : Resolution.SixDecimals);
             }
 
-            double val;
-            if (ParseHelper.TryParse(property.Modifier.TextValue, out val))
-                View.Value = double.IsNaN(val) ? 0 : val;
+            double value;
+            if (ParseHelper.TryParse(property.Modifier.TextValue, out value))
+                View.Value = double.IsNaN(value) ? 0 : value;
         }
 
         protected override void UpdateButtonsState()

@@ -961,8 +961,8 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
             double value = CurrentValue * SyringeVerificationHelper.Z_Calculation(ProbeTemperature);
             SyringeVolume volume = new SyringeVolume(value, SyringeVolumeUnit.mL, Resolution.TwoDecimals,
                                            _burette.GetSyringeSize(_syringeTestConfigurationProvider.CurrentSettings.SyringeSelected));
-            var temp = _syringeTestConfigurationProvider.CurrentSettings.TempMode == SyringeTemperatureMode.Manual ? _waterTemp : _temperature;
-            var deviceTemp = string.Format("{0} {1}", Math.Round(temp, 1), _settingsProvider.CurrentSettings.TemperatureUnit.GetDescription());
+            var temperature = _syringeTestConfigurationProvider.CurrentSettings.TempMode == SyringeTemperatureMode.Manual ? _waterTemp : _temperature;
+            var deviceTemp = string.Format("{0} {1}", Math.Round(temperature, 1), _settingsProvider.CurrentSettings.TemperatureUnit.GetDescription());
             var syringeTestOneReplicateResult = new SyringeTestOneReplicateResult(VolumeInProgress, volume, deviceTemp);
             SyringeTestVolumeResult.AddVolumeReplicate(syringeTestOneReplicateResult);
         }

@@ -68,10 +68,10 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
             List<string> listOfTitrantAvailableToCalibrate = new List<string>();
             foreach (var calibrableTitrant in _sequencer.CalibrableTitrants)
             {
-                string text = calibrableTitrant.Key.ToString();
-                View.AddChoice(i, text);
+                string titrantDescription = calibrableTitrant.Key.ToString();
+                View.AddChoice(i, titrantDescription);
                 i++;
-                listOfTitrantAvailableToCalibrate.Add(text);
+                listOfTitrantAvailableToCalibrate.Add(titrantDescription);
             }
             View.HideWaitingMessageBox();
             // Notify the supervisor of the titrants available to calibrate.
