@@ -208,9 +208,9 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
         public void UpdateRemainingTime(System.TimeSpan value)
         {
             var result = resultBoxInformation.Items[1];
-            var t = (value.TotalSeconds > 0) ? value : _zeroTime;
-            result.MainResultText = string.Format(CultureInfo.InvariantCulture, "{0:00}:{1:00}", t.Minutes,
-                t.Seconds);
+            var remainingTime = (value.TotalSeconds > 0) ? value : _zeroTime;
+            result.MainResultText = string.Format(CultureInfo.InvariantCulture, "{0:00}:{1:00}", remainingTime.Minutes,
+                remainingTime.Seconds);
             resultBoxInformation.Items[1] = result;
         }
 

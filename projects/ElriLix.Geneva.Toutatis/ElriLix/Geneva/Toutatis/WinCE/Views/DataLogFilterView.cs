@@ -77,10 +77,10 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
             set
             {
                 choiceListApplication.Items.Add(_all);
-                var list = value.ToList();
-                list.Sort();
+                var applicationNames = value.ToList();
+                applicationNames.Sort();
 
-                foreach (string application in list)
+                foreach (string application in applicationNames)
                 {
                     choiceListApplication.Items.Add(application);
                 }
@@ -95,10 +95,10 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
             set
             {
                 choiceListOperator.Items.Add(_all);
-                var list = value.ToList();
-                list.Sort();
+                var operatorNames = value.ToList();
+                operatorNames.Sort();
 
-                foreach (string @operator in list)
+                foreach (string @operator in operatorNames)
                 {
                     choiceListOperator.Items.Add(@operator);
                 }
