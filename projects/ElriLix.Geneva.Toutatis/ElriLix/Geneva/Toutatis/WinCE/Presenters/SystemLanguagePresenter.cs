@@ -138,12 +138,12 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                     this._settingsProvider.CurrentSettings.Language = culture;
                     this._settingsProvider.Save();
 
-                    if ((int)culture == (int)CultureLCID.JapaneseJapan)
+                    if (culture == CultureLCID.JapaneseJapan)
                     {
                         LanguageHelper.MapAsianLanguageFont(LanguageHelper.AsianLanguage.Japanese);
                     }
 
-                    if ((int)culture == (int)CultureLCID.ChineseSimplified)
+                    if (culture == CultureLCID.ChineseSimplified)
                     {
                         LanguageHelper.MapAsianLanguageFont(LanguageHelper.AsianLanguage.Chinese);
                     }
