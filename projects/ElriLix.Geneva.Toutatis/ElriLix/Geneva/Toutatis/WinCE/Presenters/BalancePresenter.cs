@@ -82,8 +82,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                         {
                             View.SynchronizationContext.Post(o => {
                                                                       
-                                                                      var m = weight.WeightMagnitude.ToString();                                                                      
-                                                                      View.WeightFromBalance = m;
+                                                                      View.WeightFromBalance = weight.WeightMagnitude.ToString();
                                                                       View.ResponseFromBalance = weight.RawWeight;
                                                                       View.StatusMessage = Resources.ConnectedToBalance;
                                                                       View.DescriptionStatus = StatusIndicator.Connected;

@@ -180,9 +180,8 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                     }
                     else
                     {
-                        AnalysisTitrationMethod method1 = method;
                         IEnumerable<string> automaticTitrants =
-                            _context.Application.Titrants.Where(titrant => titrant.UsageId == method1.BackTitration.AutomaticTitrant).Select(
+                            _context.Application.Titrants.Where(titrant => titrant.UsageId == method.BackTitration.AutomaticTitrant).Select(
                             titrant =>
                             Properties.Resources.RunInformationBackTitrant + titrant.GetTitrantShortInformation());
                         foreach (string info in automaticTitrants)

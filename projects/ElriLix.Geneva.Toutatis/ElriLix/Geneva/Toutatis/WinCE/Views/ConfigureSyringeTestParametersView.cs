@@ -91,8 +91,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
         public int AddSection(string name, TypeOfPropertyGroup type)
         {
             propertyControl.Items.Add(new SectionItem { Title = name, Image = GetImageFromTypeOfSection(type) });
-            int index = propertyControl.Items.Count - 1;
-            return index;
+            return propertyControl.Items.Count - 1;
         }
 
         /// <summary>
