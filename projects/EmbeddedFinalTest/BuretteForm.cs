@@ -920,7 +920,7 @@ namespace Embedded_FinalTest
         /// </summary>
         private double CalculateStdDev(List<double> values)
         {
-            double ret = 0;
+            double standardDeviation = 0;
             if (values.Count() > 0)
             {
                 //Compute the Average      
@@ -928,9 +928,9 @@ namespace Embedded_FinalTest
                 //Perform the Sum of (value-avg)^2      
                 double sum = values.Sum(d => Math.Pow(d - avg, 2));
                 //Put it all together      
-                ret = Math.Sqrt((sum) / (values.Count() - 1));
+                standardDeviation = Math.Sqrt((sum) / (values.Count() - 1));
             }
-            return ret;
+            return standardDeviation;
         }
 
         private void syringeChart_ChartClick(object sender, Renvaren.Controls.CompactChart.ChartClickEventArgs e)

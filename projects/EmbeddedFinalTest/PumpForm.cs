@@ -1,7 +1,7 @@
 /*
  * Walks the operator through the installed pumps one at a time: a pump is started, the operator
  * answers Yes or No, and the answer is recorded before the next pump starts. Start runs the first
- * pump, and every answer goes through ExecuteNextPumpTest, which uses _coutner to find the running
+ * pump, and every answer goes through ExecuteNextPumpTest, which uses _pumpsStarted to find the running
  * pump, stops it, stores the answer in PumpStatus and either starts the next pump or sets the
  * overall result and closes. Containers of one, two or three pumps are handled.
  */
@@ -21,7 +21,7 @@ namespace Embedded_FinalTest
         /// Number of pumps started so far, which is also the one-based index of the pump now
         /// running.
         /// </summary>
-        private int _coutner;
+        private int _pumpsStarted;
 
         public PumpTestResults testResults
         {
@@ -35,7 +35,7 @@ namespace Embedded_FinalTest
             _testResults = new PumpTestResults ();
             _parameters = parameters;
             _pumpsContainer = pumpsContainer;
-            _coutner = 0;
+            _pumpsStarted = 0;
 
         }
 
@@ -80,7 +80,7 @@ namespace Embedded_FinalTest
             
             lblText.Text = string.Format(Properties.Resources.PumpOK, _pumpsContainer.InstalledPumps[0].ToString());
 
-            _coutner++;
+            _pumpsStarted++;
             btnYes.Visible = true;
             btnNo.Visible = true;
             btnStartTest.Visible = false;
@@ -122,16 +122,16 @@ namespace Embedded_FinalTest
             }
             else if (_pumpsContainer.Count == 2)
             {
-                if (_coutner == 1)
+                if (_pumpsStarted == 1)
                 {
                     _pumpsContainer.StopPump(_pumpsContainer.InstalledPumps[0]);
                     _testResults.PumpStatus.Add(status);
                     _pumpsContainer.StartPump(_pumpsContainer.InstalledPumps[1]);
                     lblText.Text = string.Format(Properties.Resources.PumpOK, _pumpsContainer.InstalledPumps[1].ToString());
-                    _coutner++;
+                    _pumpsStarted++;
                     
                 }
-                else if (_coutner == 2)
+                else if (_pumpsStarted == 2)
                 {
                     _pumpsContainer.StopPump(_pumpsContainer.InstalledPumps[1]);
                     _testResults.PumpStatus.Add(status);
@@ -144,26 +144,26 @@ namespace Embedded_FinalTest
             else if (_pumpsContainer.Count == 3)
             {
                
-                if (_coutner == 1)
+                if (_pumpsStarted == 1)
                 {
                     _pumpsContainer.StopPump(_pumpsContainer.InstalledPumps[0]);
                     _testResults.PumpStatus.Add(status);
                     _pumpsContainer.StartPump(_pumpsContainer.InstalledPumps[1]);
                     lblText.Text = string.Format(Properties.Resources.PumpOK, _pumpsContainer.InstalledPumps[1].ToString());
-                    _coutner++;
+                    _pumpsStarted++;
                    
                 }
-                else if (_coutner == 2)
+                else if (_pumpsStarted == 2)
                 {
                     _pumpsContainer.StopPump(_pumpsContainer.InstalledPumps[1]);
                     _testResults.PumpStatus.Add(status);
                     _pumpsContainer.StartPump(_pumpsContainer.InstalledPumps[2]);
                     lblText.Text = string.Format(Properties.Resources.PumpOK, _pumpsContainer.InstalledPumps[2].ToString());
-                    _coutner++;
+                    _pumpsStarted++;
                    
 
                 }
-                else if (_coutner == 3)
+                else if (_pumpsStarted == 3)
                 {
                     _pumpsContainer.StopPump(_pumpsContainer.InstalledPumps[2]);
                     _testResults.PumpStatus.Add(status);

@@ -24,12 +24,12 @@ public class TestResultsXmlWriter{
             // name.
             string fileName = "ToutatisTestResults.xml";
 
-            XmlSerializer s = new XmlSerializer(typeof(ToutatisTestResults));
+            XmlSerializer serializer = new XmlSerializer(typeof(ToutatisTestResults));
             // FileMode.Create overwrites any existing file, so each save replaces the previous
             // results.
-            FileStream w = new FileStream(fileName, FileMode.Create);
-            s.Serialize(w, infoTestResults); //serialisation des résultats. 
-            w.Close();
+            FileStream stream = new FileStream(fileName, FileMode.Create);
+            serializer.Serialize(stream, infoTestResults); //serialisation des résultats. 
+            stream.Close();
 
         }
 
@@ -41,13 +41,13 @@ public class TestResultsXmlWriter{
         public static ToutatisTestResults ReadToutatisTestResults(string fileName)
         {
             // Read test results from an XML file
-            XmlSerializer s = new XmlSerializer(typeof(ToutatisTestResults));
+            XmlSerializer serializer = new XmlSerializer(typeof(ToutatisTestResults));
 
             try
             {
-                using (FileStream r = new FileStream(fileName, FileMode.Open))
+                using (FileStream stream = new FileStream(fileName, FileMode.Open))
                 {
-                    ToutatisTestResults testResults = (ToutatisTestResults)s.Deserialize(r);
+                    ToutatisTestResults testResults = (ToutatisTestResults)serializer.Deserialize(stream);
 
                     return testResults;
                 }
