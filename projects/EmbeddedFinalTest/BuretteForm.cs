@@ -756,7 +756,7 @@ namespace Embedded_FinalTest
                         double temperature = _measuredTemperature.ElementAt(i);
                         // Water density in g/mL from the temperature in °C; at 20 °C it gives
                         // about 0.99821.
-                        double waterDensity = ((double)(999.83952 + 16.95277 * temperature - 7.9905127E-3 * Math.Pow(temperature, 2) - 46.241757E-6 * Math.Pow(temperature, 3) + 105.84601E-9 * Math.Pow(temperature, 4) - 281.03006E-12 * Math.Pow(temperature, 5)) / (1.0 + 16.887236E-3 * temperature)) / 1000;
+                        double waterDensity = ((999.83952 + 16.95277 * temperature - 7.9905127E-3 * Math.Pow(temperature, 2) - 46.241757E-6 * Math.Pow(temperature, 3) + 105.84601E-9 * Math.Pow(temperature, 4) - 281.03006E-12 * Math.Pow(temperature, 5)) / (1.0 + 16.887236E-3 * temperature)) / 1000;
 
                         //calcul de la densité de l´air en g/mL
                         airDensity = (coeffA * pressureInMbar + humidityInPercent * (coeffB * temperature + coeffC)) / (temperature + coeffD) * 1E-3;

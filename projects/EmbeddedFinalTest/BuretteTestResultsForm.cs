@@ -159,7 +159,7 @@ namespace Embedded_FinalTest
             List<string> VolumeTarget = new List<string>();
             foreach (var volume in VolumeTargetInmL)
             {
-                VolumeTarget.Add(((double)volume).ToString());
+                VolumeTarget.Add(volume.ToString());
             }
 
             //Alway add labels series to X CategorySeries

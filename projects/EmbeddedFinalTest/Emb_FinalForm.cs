@@ -122,7 +122,7 @@ namespace Embedded_FinalTest
             BasicLogger logger = new BasicLogger();
             List<TestWorker> workers = new List<TestWorker>();
             ToutatisTestResults results = new ToutatisTestResults();
-            int startingTimeInMs = (int)Environment.TickCount;
+            int startingTimeInMs = Environment.TickCount;
 
             // Busy-polls until the folder appears or 30 s pass; hitting the limit does not stop
             // the run, which continues either way.
