@@ -306,14 +306,14 @@ namespace ElriLix.Geneva.Toutatis.WinCE
 
         private static IPumpsContainer CreatePumps(IContext context)
         {
-            var _parameters = context.Kernel.Get<IModelParameters>();
+            var parameters = context.Kernel.Get<IModelParameters>();
             if (!SystemHelper.IsWinCEDevice)
             {
                 IPumpsContainer fakeOfOfficeContainer= new FakePumpsContainer();
                 return fakeOfOfficeContainer;
             }
 
-            return new PumpsContainer(_parameters.PumpsParameters, _logger);
+            return new PumpsContainer(parameters.PumpsParameters, _logger);
         }
 
         private static ISyringesDefinitions CreateSyringesDefinitions(IContext context)

@@ -95,18 +95,18 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
             View.SynchronizationContext.Post(o =>
                                                  {
                                                      var updatedEventArgs = (KFRegulationUpdatedEventArgs) o;
-                                                     KFRegulationInformation ri = updatedEventArgs.RegulationInformation;
-                                                     _duration.Value = ri.Time;
-                                                     _temperature.Value = ri.Temperature;
+                                                     KFRegulationInformation regulationInformation = updatedEventArgs.RegulationInformation;
+                                                     _duration.Value = regulationInformation.Time;
+                                                     _temperature.Value = regulationInformation.Temperature;
 
                                                      try
                                                      {
                                                          string conditioningMessage;
-                                                         if (ri.ExcessOfWater)
+                                                         if (regulationInformation.ExcessOfWater)
                                                          {
                                                              conditioningMessage = Resources.ExcessOfWater;
                                                          }
-                                                         else if (ri.ExcessOfTitrant)
+                                                         else if (regulationInformation.ExcessOfTitrant)
                                                          {
                                                              conditioningMessage = Resources.ExcessOfTitrant;
                                                          }
@@ -115,15 +115,15 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                                                              conditioningMessage = string.Empty;
                                                          }
 
-                                                         View.UpdateCellRepresentation(conditioningMessage, GetDriftRepresentation(ri.CellDrift));
+                                                         View.UpdateCellRepresentation(conditioningMessage, GetDriftRepresentation(regulationInformation.CellDrift));
                                                          View.Duration = _duration.ToHourMinSecond();
                                                          View.Temperature = _temperature.ToString(_temperatureUnit);
-                                                         View.HideStabilityProgress = ri.ExcessOfTitrant;
-                                                         View.StabilityProgress = Convert.ToInt32(ri.StabilityIndicator);
+                                                         View.HideStabilityProgress = regulationInformation.ExcessOfTitrant;
+                                                         View.StabilityProgress = Convert.ToInt32(regulationInformation.StabilityIndicator);
 
-                                                         if (ri.CanSkip == _canSkip)
+                                                         if (regulationInformation.CanSkip == _canSkip)
                                                              return;
-                                                         _canSkip = ri.CanSkip;
+                                                         _canSkip = regulationInformation.CanSkip;
                                                          UpdateButtonsState();
                                                      }
                                                      catch (ObjectDisposedException)
