@@ -47,9 +47,7 @@ public class TestResultsXmlWriter{
             {
                 using (FileStream stream = new FileStream(fileName, FileMode.Open))
                 {
-                    ToutatisTestResults testResults = (ToutatisTestResults)serializer.Deserialize(stream);
-
-                    return testResults;
+                    return (ToutatisTestResults)serializer.Deserialize(stream);
                 }
             }
             catch (FileNotFoundException)

@@ -309,8 +309,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE
             var parameters = context.Kernel.Get<IModelParameters>();
             if (!SystemHelper.IsWinCEDevice)
             {
-                IPumpsContainer fakeOfOfficeContainer= new FakePumpsContainer();
-                return fakeOfOfficeContainer;
+                return new FakePumpsContainer();
             }
 
             return new PumpsContainer(parameters.PumpsParameters, _logger);
