@@ -92,8 +92,8 @@ namespace BuretteTest
             catch (Exception) { strokeTwo = 60.0d; txtStrokeTwo.Text = strokeTwo.ToString(CultureInfo.InvariantCulture); }
       
             ReadOnlyCollection<SyringeParameters> syringeList;
-            List<SyringeParameters> l = new List<SyringeParameters>();
-            l.Add(new SyringeParameters
+            List<SyringeParameters> syringeParameters = new List<SyringeParameters>();
+            syringeParameters.Add(new SyringeParameters
                 {
                     Volume = volumeOne,
                     FillingFlowRate = fillingFlowRateOne,
@@ -105,7 +105,7 @@ namespace BuretteTest
             
             if (checkSyringeTwo.Checked)
             {
-                l.Add(new SyringeParameters
+                syringeParameters.Add(new SyringeParameters
                     {
                         Volume = volumeTwo,
                         FillingFlowRate = fillingFlowRateTwo,
@@ -116,7 +116,7 @@ namespace BuretteTest
                     });
             }
 
-            syringeList = new ReadOnlyCollection<SyringeParameters>(l);
+            syringeList = new ReadOnlyCollection<SyringeParameters>(syringeParameters);
 
             BuretteParameters param = new BuretteParameters
                 {
