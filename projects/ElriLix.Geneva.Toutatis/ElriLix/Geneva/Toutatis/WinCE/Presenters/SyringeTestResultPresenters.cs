@@ -52,7 +52,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
             _settingsProvider = settingsProvider;
             view.LoadResultGrid += NewProbeSelectedHandler;
             _syringeVerification = syringeVerificationResultsRepository;
-            //To maintain the temperature in between the results (Bug 1020 and 1022)
+            //To maintain the temperature in between the results
             if (
                 _syringeTestConfigurationProvider.CurrentSettings.TempMode.Equals(SyringeTemperatureMode.Manual))
             {
