@@ -199,15 +199,15 @@ namespace ElriLix.Geneva.Toutatis.WinCE
 
             string macAddress = String.Empty;
 
-            string mAC = motherBoardInformation.MacAddress;
+            string fullMacAddress = motherBoardInformation.MacAddress;
 
-            int iPos1 = mAC.LastIndexOf('-');
+            int lastHyphenIndex = fullMacAddress.LastIndexOf('-');
 
-            if (iPos1 != -1)
+            if (lastHyphenIndex != -1)
             {
-                int iPos2 = mAC.Substring(0, iPos1).LastIndexOf('-');
-                if (iPos2 != -1)
-                    macAddress = mAC.Substring(iPos2 + 1, iPos1 - iPos2 - 1) +  mAC.Substring(iPos1+1);
+                int previousHyphenIndex = fullMacAddress.Substring(0, lastHyphenIndex).LastIndexOf('-');
+                if (previousHyphenIndex != -1)
+                    macAddress = fullMacAddress.Substring(previousHyphenIndex + 1, lastHyphenIndex - previousHyphenIndex - 1) +  fullMacAddress.Substring(lastHyphenIndex+1);
             }
             string defaultName = string.Format("{0}-{1}", kernel.Get<ToutatisInstrument>().ModelParameters.ModelName, macAddress);
             
