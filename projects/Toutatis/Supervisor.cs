@@ -29,7 +29,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE
         private static PowerOffManagement _powerOff;
         private static Instrument _instrument;
         private static volatile bool _emptyFinished;
-        private static SystemSettings _settingsProvider;
+        private static SystemSettings _settings;
         private static NavigationManager _navigatorManager;
         private static RunContext _runContext;
 
@@ -56,7 +56,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE
             _instrument = instrument;
 
             if (settingsProvider == null) throw new ArgumentNullException("settingsProvider");
-            _settingsProvider = settingsProvider;
+            _settings = settingsProvider;
 
             if (navigatorManager == null)  throw new ArgumentNullException("navigatorManager");
             _navigatorManager = navigatorManager;
@@ -108,7 +108,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE
 
                 // The power key, or the clock passing the auto shut-off time of day
                 var now = DateTime.Now;
-                var shutoffTime = now.Date.AddTicks(_settingsProvider.AutoShutoffTimeTicks);
+                var shutoffTime = now.Date.AddTicks(_settings.AutoShutoffTimeTicks);
                 if (_powerOff.IsShutdownAsked || (lastCheck < shutoffTime && shutoffTime <= now))
                 {
                     _logger.Log(LoggerSeverity.Information, "Supervisor.SupervisingThread: Power off asked", "SUPERVISION");
@@ -147,7 +147,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE
             }
 
             // Show Poweroff message
-            if (_settingsProvider.SyringeEmptyOnTurnedOff && _instrument.Burette.FirstFillWellPerfomed)
+            if (_settings.SyringeEmptyOnTurnedOff && _instrument.Burette.FirstFillWellPerfomed)
             {
                 _navigatorManager.ShowEmptyingSypringesMessage();
             }
@@ -168,7 +168,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE
                 }
             }
 
-            if (_settingsProvider.SyringeEmptyOnTurnedOff)
+            if (_settings.SyringeEmptyOnTurnedOff)
             {
                 _emptyFinished = false;
                 // Don't care if empty returns false because syringe 
@@ -184,7 +184,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE
                 _navigatorManager.ShowFinalMessage();
             }
 
-            Thread.Sleep(_settingsProvider.SoundInstrumentSwitchOff ? 3000 : 2000);
+            Thread.Sleep(_settings.SoundInstrumentSwitchOff ? 3000 : 2000);
 
             _instrument.Burette.OperationCompleted -= ActionCompletedHandler;
 
