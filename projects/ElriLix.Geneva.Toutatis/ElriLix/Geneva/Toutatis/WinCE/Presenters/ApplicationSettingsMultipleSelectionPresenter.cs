@@ -162,10 +162,10 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                     OnNavigationRequested(NavigationMode.Back, NavigationProfile.GotoMainMenu);
                     break;
                 case ButtonState.Print:
-                    var tmpApplis = new List<ToutatisApplication>(ApplicationsRepository.AllItems);
-                    if (tmpApplis.Count > 0)
+                    var allApplications = new List<ToutatisApplication>(ApplicationsRepository.AllItems);
+                    if (allApplications.Count > 0)
                     {
-                        _printer.PrintApplications(tmpApplis);
+                        _printer.PrintApplications(allApplications);
                     }
                     else
                     {
