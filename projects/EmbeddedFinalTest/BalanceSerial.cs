@@ -163,9 +163,9 @@ namespace Embedded_FinalTest
             }
         }
 
-        public void SendDebugMeassage(string str)
+        public void SendDebugMeassage(string message)
         {
-            _sendString = str;
+            _sendString = message;
             this.Send();
         }
 
@@ -174,31 +174,31 @@ namespace Embedded_FinalTest
             // Trimming removes the prefix letter, the unit, spaces, plus signs and the carriage
             // return from both ends, but not a minus sign.
             char[] charToTrim = { 'G', 'N', ' ', 'g', '!', '+', '\r' };
-            string tempToTrim = data.Trim(charToTrim);
+            string weightText = data.Trim(charToTrim);
             // A line that fails to parse is dropped silently and adds no entry.
             try
             {
-                if (tempToTrim != "")
+                if (weightText != "")
                 {
-                    if (tempToTrim.IndexOf('+') != -1)
+                    if (weightText.IndexOf('+') != -1)
                     {
-                        tempToTrim = tempToTrim.Trim('+');
+                        weightText = weightText.Trim('+');
                         // Parsing uses the invariant number format. The value passes
                         // through float, so it keeps only float precision in the double field.
-                        float value = (float)Convert.ToDouble(tempToTrim, CultureInfo.InvariantCulture);
+                        float value = (float)Convert.ToDouble(weightText, CultureInfo.InvariantCulture);
                         balanceInfo.Add(new BalanceInfo { Weigth = value, StabilityIsOK = stability });
                     }
-                    else if (tempToTrim.IndexOf('-') != -1)
+                    else if (weightText.IndexOf('-') != -1)
                     {
                         // For example, 'N -  0.512 g' trims to '-  0.512'. Removing the minus
                         // leaves '  0.512', which is parsed as 0.512 and negated to -0.512.
-                        tempToTrim = tempToTrim.Trim('-');
-                        float value = (float)(Convert.ToDouble(tempToTrim, CultureInfo.InvariantCulture) * -1);
+                        weightText = weightText.Trim('-');
+                        float value = (float)(Convert.ToDouble(weightText, CultureInfo.InvariantCulture) * -1);
                         balanceInfo.Add(new BalanceInfo { Weigth = value, StabilityIsOK = stability });
                     }
                     else
                     {
-                        float value = (float)Convert.ToDouble(tempToTrim, CultureInfo.InvariantCulture);
+                        float value = (float)Convert.ToDouble(weightText, CultureInfo.InvariantCulture);
                         balanceInfo.Add(new BalanceInfo { Weigth = value, StabilityIsOK = stability });
                     }
                 }
