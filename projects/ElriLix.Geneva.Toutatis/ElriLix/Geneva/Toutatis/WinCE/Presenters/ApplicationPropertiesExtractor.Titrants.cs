@@ -72,10 +72,10 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                 Range concentrationInitialRangeValue = null;
                 if (titrantMethod != null && titrantMethod.Calculation != null && titrantMethod.Calculation.Results != null && titrantMethod.Calculation.Results.Count > 0)
                 {
-                    var this_firstResultSampleAcceptanceLimit = titrantMethod.Calculation.Results[0].SampleAcceptanceLimit;
-                    if (this_firstResultSampleAcceptanceLimit != null)
+                    var firstResultSampleAcceptanceLimit = titrantMethod.Calculation.Results[0].SampleAcceptanceLimit;
+                    if (firstResultSampleAcceptanceLimit != null)
                     {                       
-                        concentrationInitialRangeValue = new Range(this_firstResultSampleAcceptanceLimit.Minimum, this_firstResultSampleAcceptanceLimit.Maximum);
+                        concentrationInitialRangeValue = new Range(firstResultSampleAcceptanceLimit.Minimum, firstResultSampleAcceptanceLimit.Maximum);
                     }
                 }
 

@@ -110,7 +110,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                             if (ToBeConfirmedApplications.Count > 0)
                             {
                                 Action<ButtonState> action = null;
-                                var indexSauv = 0;
+                                var answeredCount = 0;
                                 foreach (var message in ToBeConfirmedApplications.Select(
                                                                                 application =>
                                                                                 String.Format(CultureInfo.CurrentCulture,
@@ -121,14 +121,14 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                                     View.ShowUserMessageBox(message, UserMessageBoxType.YesNo,
                                                             action ??( action = state =>
                                                                             {
-                                                                                indexSauv++;
+                                                                                answeredCount++;
                                                                                 if (state == ButtonState.Yes)
                                                                                 {
                                                                                     SelectedApplications.Add(
                                                                                         ToBeConfirmedApplications[
-                                                                                            ToBeConfirmedApplications.Count - indexSauv]);
+                                                                                            ToBeConfirmedApplications.Count - answeredCount]);
                                                                                 }
-                                                                                if (indexSauv == ToBeConfirmedApplications.Count)
+                                                                                if (answeredCount == ToBeConfirmedApplications.Count)
                                                                                 {
                                                                                     // Traitement des applications
                                                                                     if (SelectedApplications.Count > 0)
