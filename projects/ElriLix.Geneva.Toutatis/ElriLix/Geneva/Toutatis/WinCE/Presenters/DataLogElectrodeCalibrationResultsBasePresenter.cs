@@ -42,26 +42,26 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
             this.HomeButtonState = true;
             this.View.SetTitleIcon(TitleIcon.ResultsFileIcon);
 
-            var electrodelNames = new List<string>();
+            var electrodeNames = new List<string>();
             if (this.SmartProbeConnector.Any())
             {
                 foreach (var electrode in this.SmartProbeConnector)
                 {
-                    electrodelNames.Add(electrode.Name);
+                    electrodeNames.Add(electrode.Name);
                 }
 
                 this.GetCalibrationHistory(0); // shows first electrode data
             }
             else
             {
-                electrodelNames.Add(Properties.Resources.NoElectrodeConnected);
+                electrodeNames.Add(Properties.Resources.NoElectrodeConnected);
             }
 
             this._dataLoaded = true;
             this.UpdateButtonsState();
 
             this.View.Filter = this._resultRepository.Filter;
-            this.View.ElectrodeNames = electrodelNames;
+            this.View.ElectrodeNames = electrodeNames;
             this.View.DisplayGrid();
             this.View.InitGraphs(0);
         }

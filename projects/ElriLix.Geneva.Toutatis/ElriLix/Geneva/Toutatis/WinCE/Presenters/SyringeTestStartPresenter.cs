@@ -340,14 +340,14 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
         public double CalculateTheRequiredBeakerVolume()
         {
             //Required beaker volume = volume added during test + burette size * 1.35
-            var burretteSize = _syringeTestConfigurationProvider.CurrentSettings.SyringeSelected == SyringeId.One ? _burette.GetSyringeSize(SyringeId.One) : _burette.GetSyringeSize(SyringeId.Two);
-            double sumOfAddedVoumes = 0;
+            var buretteSize = _syringeTestConfigurationProvider.CurrentSettings.SyringeSelected == SyringeId.One ? _burette.GetSyringeSize(SyringeId.One) : _burette.GetSyringeSize(SyringeId.Two);
+            double sumOfAddedVolumes = 0;
             for (int i = 0; i < _syringeTestConfigurationProvider.CurrentSettings.NoOfVolumes; i++)
             {
-                sumOfAddedVoumes += _syringeTestConfigurationProvider.CurrentSettings.Volumes[i].TomL() * _syringeTestConfigurationProvider.CurrentSettings.NoOfReplicates;
+                sumOfAddedVolumes += _syringeTestConfigurationProvider.CurrentSettings.Volumes[i].TomL() * _syringeTestConfigurationProvider.CurrentSettings.NoOfReplicates;
             }
-            sumOfAddedVoumes = sumOfAddedVoumes + (burretteSize*1.35);//1.35 ist factor for mixing
-            return sumOfAddedVoumes;
+            sumOfAddedVolumes = sumOfAddedVolumes + (buretteSize*1.35);//1.35 ist factor for mixing
+            return sumOfAddedVolumes;
         }
 
 
