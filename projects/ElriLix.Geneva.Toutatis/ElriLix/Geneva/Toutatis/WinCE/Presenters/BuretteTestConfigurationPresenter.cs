@@ -36,7 +36,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
             _applicationsRepository = applicationRepository;
             _printer = instrument.Printer;
             _syringeTestConfigurationProvider = syringeTestConfiguration;
-            view.SelectedParameterChanged += SelectedParameterChangedHandler1;
+            view.SelectedParameterChanged += SelectedParameterChangedHandler;
             _burette = burette;
         }
         protected override void UpdateButtonsState()
@@ -88,7 +88,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                 View.SelectItem(0, 0);
             }
         }
-        private void SelectedParameterChangedHandler1(object sender, SelectedParameterChangedEventArgs args)
+        private void SelectedParameterChangedHandler(object sender, SelectedParameterChangedEventArgs args)
         {
             var indexSection = args.SelectedSectionIndex;
 
