@@ -5,7 +5,7 @@ using ElriLix.Geneva.Toutatis.WinCE.Data.PCCommunication;
 using ElriLix.Geneva.Toutatis.WinCE.Business.Processes;
 using ElriLix.Geneva.Toutatis.WinCE.Views;
 using ElriLix.Geneva.WinCE.Tools;
-using LocalSR = ElriLix.Geneva.Toutatis.WinCE.Presenters.Properties.Resources;
+using Resources = ElriLix.Geneva.Toutatis.WinCE.Presenters.Properties.Resources;
 
 namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
 {
@@ -36,14 +36,14 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
 
             if (_context.VolumeCalibrationType != VolumeCalibrationType.None)
             {
-                View.Text = LocalSR.VolumeCalibration;
-                View.Line1Title = LocalSR.Standard;
+                View.Text = Resources.VolumeCalibration;
+                View.Line1Title = Resources.Standard;
                 if (_context.Solution != null)
                 {
                     View.Line1Value = _context.Solution.ToString();
                 }
 
-                View.Line2Title = LocalSR.CalibrationTitrantTitle;
+                View.Line2Title = Resources.CalibrationTitrantTitle;
                 switch(_context.VolumeCalibrationType)
                 {
                     case VolumeCalibrationType.Sample:
@@ -55,30 +55,30 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                         break;
                 }
 
-                View.Warning = _rejectFullCalibration ? LocalSR.CalibrationWithNoReplicateRejectWarning : LocalSR.CalibrationWithReplicatesRejectWarning;
+                View.Warning = _rejectFullCalibration ? Resources.CalibrationWithNoReplicateRejectWarning : Resources.CalibrationWithReplicatesRejectWarning;
 
             }
             else if (_electrodeCalibrationSequencer != null)
             {
-                View.Text = LocalSR.ElectrodeCalibration;
-                View.Line1Title = LocalSR.CalibrationElectrodeTitle;
+                View.Text = Resources.ElectrodeCalibration;
+                View.Line1Title = Resources.CalibrationElectrodeTitle;
                 View.Line1Value = _context.MeasureProvider.Name;
-                View.Line2Title = LocalSR.CalibrationBufferSetTitle;
+                View.Line2Title = Resources.CalibrationBufferSetTitle;
                 View.Line2Value = _electrodeCalibrationSequencer.CalibrationData.BuffersType;
-                View.Warning = LocalSR.CalibrationWithNoReplicateRejectWarning;
+                View.Warning = Resources.CalibrationWithNoReplicateRejectWarning;
             }
             else if (_titrantCalibrationSequencer != null)
             {
-                View.Text = LocalSR.TitrantCalibration;
-                View.Line1Title = LocalSR.Standard;
+                View.Text = Resources.TitrantCalibration;
+                View.Line1Title = Resources.Standard;
                 if (_context.Solution != null)
                 {
                     View.Line1Value = _context.Solution.ToString();
                 }
 
-                View.Line2Title = LocalSR.CalibrationTitrantTitle;
+                View.Line2Title = Resources.CalibrationTitrantTitle;
                 View.Line2Value = DataHelper.GetTitrantShortInformation((TitrantBase)_titrantCalibrationSequencer.UserSelectedCalibrableTitrant.Key);
-                View.Warning = _rejectFullCalibration ? LocalSR.CalibrationWithNoReplicateRejectWarning : LocalSR.CalibrationWithReplicatesRejectWarning;
+                View.Warning = _rejectFullCalibration ? Resources.CalibrationWithNoReplicateRejectWarning : Resources.CalibrationWithReplicatesRejectWarning;
             }
         }
 

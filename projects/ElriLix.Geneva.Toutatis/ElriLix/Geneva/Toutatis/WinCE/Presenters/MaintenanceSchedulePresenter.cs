@@ -10,7 +10,7 @@ using ElriLix.Geneva.Toutatis.WinCE.Views;
 using ElriLix.Geneva.WinCE.Tools;
 
 using RunContext = ElriLix.Geneva.Toutatis.WinCE.Business.Processes.RunContext;
-using MaintenanceSchedulePresenterResources = ElriLix.Geneva.Toutatis.WinCE.Presenters.Properties.Resources;
+using Resources = ElriLix.Geneva.Toutatis.WinCE.Presenters.Properties.Resources;
 namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
 {
     public class MaintenanceSchedulePresenter : Presenter<IMaintananceTasksEditorView>
@@ -174,7 +174,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
             HomeButtonState = true;
             PrintButtonState = true;
             
-            View.Text = MaintenanceSchedulePresenterResources.MaintenanceSchedule;
+            View.Text = Resources.MaintenanceSchedule;
             View.SetTitleIcon(TitleIcon.Review);
 
             View.DescriptionVisible = true;

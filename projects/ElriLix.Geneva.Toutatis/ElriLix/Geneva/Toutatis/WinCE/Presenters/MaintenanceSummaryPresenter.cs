@@ -8,8 +8,7 @@ using ElriLix.Geneva.Toutatis.WinCE.Views;
 using ElriLix.Geneva.WinCE.Tools;
 
 using RunContext = ElriLix.Geneva.Toutatis.WinCE.Business.Processes.RunContext;
-using MaintenanceSchedulePresenterResources = ElriLix.Geneva.Toutatis.WinCE.Presenters.Properties.Resources;
-using MaintenanceSummaryPresenterResources = ElriLix.Geneva.Toutatis.WinCE.Presenters.Properties.Resources;
+using Resources = ElriLix.Geneva.Toutatis.WinCE.Presenters.Properties.Resources;
 namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
 {
     public class MaintenanceSummaryPresenter : MaintenanceSchedulePresenter
@@ -79,7 +78,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
             View.AddItem(sectionIndex,
                          maintenanceTask.SummaryDescription,
                          maintenanceTask.Periodicity.DaysRemaining().ToString(CultureInfo.CurrentCulture),
-                         MaintenanceSummaryPresenterResources.Maintenance_Days,
+                         Resources.Maintenance_Days,
                          true);
         }
 
@@ -89,7 +88,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
             HomeButtonState = true;
             PrintButtonState = true;
             
-            View.Text = MaintenanceSchedulePresenterResources.MaintenanceSummary;
+            View.Text = Resources.MaintenanceSummary;
             View.SetTitleIcon(TitleIcon.Review);
 
             View.DescriptionVisible = false;
@@ -108,7 +107,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
             {
                 case ButtonState.Delete:
                     View.ShowUserMessageBox(
-                       MaintenanceSummaryPresenterResources.MaintenanceSummary_ResetConfirm, UserMessageBoxType.YesNo, ( state => {
+                       Resources.MaintenanceSummary_ResetConfirm, UserMessageBoxType.YesNo, ( state => {
                             if (state == ButtonState.DialogBoxYes && MaintenanceTaskEditorContext.SelectedTask != null)
                             {
                                 MaintenanceTaskEditorContext.SelectedTask.Periodicity.Date = DateTime.Now;

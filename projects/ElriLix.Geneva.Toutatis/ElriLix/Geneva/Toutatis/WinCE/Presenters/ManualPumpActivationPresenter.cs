@@ -5,7 +5,7 @@ using ElriLix.Geneva.Common.Services;
 using ElriLix.Geneva.Toutatis.WinCE.Business.Processes;
 using ElriLix.Geneva.Toutatis.WinCE.Views;
 using ElriLix.Geneva.WinCE.Tools;
-using LocalSR = ElriLix.Geneva.Toutatis.WinCE.Presenters.Properties.Resources;
+using Resources = ElriLix.Geneva.Toutatis.WinCE.Presenters.Properties.Resources;
 
 namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
 {
@@ -35,7 +35,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
         protected override void InitializePresentation()
         {
             HomeButtonState = true;
-            View.Text = LocalSR.Maintenance_PumpActivation;
+            View.Text = Resources.Maintenance_PumpActivation;
             View.SetTitleIcon(TitleIcon.Maintenance);
             View.ArrowDownBlackVisible = false;
             View.ArrowDownWhiteVisible = true;
@@ -190,10 +190,10 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
         {
             get
             {
-                string pumpDescription = _indexOfActivePump == _pumpsContainer.Count ? LocalSR.AllPumps
+                string pumpDescription = _indexOfActivePump == _pumpsContainer.Count ? Resources.AllPumps
                                                                         : _pumpsContainer.InstalledPumps[_indexOfActivePump].GetDescription();
 
-                return pumpDescription + " " + LocalSR.ManualActivation;
+                return pumpDescription + " " + Resources.ManualActivation;
             }
         }
 

@@ -5,7 +5,7 @@ using ElriLix.Geneva.Toutatis.WinCE.Data;
 using ElriLix.Geneva.Toutatis.WinCE.Business.Processes;
 using ElriLix.Geneva.Toutatis.WinCE.Views;
 using ElriLix.Geneva.WinCE.Tools;
-using LocalSR = ElriLix.Geneva.Toutatis.WinCE.Presenters.Properties.Resources;
+using Resources = ElriLix.Geneva.Toutatis.WinCE.Presenters.Properties.Resources;
 
 namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
 {
@@ -55,7 +55,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
             HomeButtonState = false;
 
             // Progress bar
-            View.ProgressMessage = LocalSR.ApplicationAnalysisInProgress;
+            View.ProgressMessage = Resources.ApplicationAnalysisInProgress;
 
             SetRunformations(_context);
 

@@ -4,7 +4,7 @@ using ElriLix.Geneva.Toutatis.WinCE.Data;
 using ElriLix.Geneva.Toutatis.WinCE.Business.Processes;
 using ElriLix.Geneva.Toutatis.WinCE.Views;
 using ElriLix.Geneva.WinCE.Tools;
-using LocalSR = ElriLix.Geneva.Toutatis.WinCE.Presenters.Properties.Resources;
+using Resources = ElriLix.Geneva.Toutatis.WinCE.Presenters.Properties.Resources;
 
 namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
 {
@@ -27,9 +27,9 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
             string msg = string.Format(CultureInfo.InvariantCulture, "{0} - InitializePresentation", this);
             Logger.Log(LoggerSeverity.Information, msg, "NAV");
             HomeButtonState = true;
-            View.Text = LocalSR.SystemAutoShutoff;
+            View.Text = Resources.SystemAutoShutoff;
             View.SetTitleIcon(TitleIcon.Utility);
-            View.HelpMessage = LocalSR.SystemAutoShutoffMessage;
+            View.HelpMessage = Resources.SystemAutoShutoffMessage;
             View.TimeOfDay = new TimeSpan(_settingsProvider.CurrentSettings.AutoShutoffTimeTicks);
         }
 

@@ -9,7 +9,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
     using ElriLix.Geneva.Common.Data;
     using ElriLix.Geneva.Common.Services;
     using ElriLix.Geneva.Toutatis.WinCE.Business.Processes;
-    using RessourceFiles = ElriLix.Geneva.Toutatis.WinCE.Presenters.Properties.Resources;
+    using Resources = ElriLix.Geneva.Toutatis.WinCE.Presenters.Properties.Resources;
 
     public class SystemOptionsPresenter : Presenter<ICheckBoxSelectionView>
     {
@@ -39,35 +39,35 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                 LoggerCategory.Navigator);
             this.HomeButtonState = true;
 
-            this.View.Text = RessourceFiles.SystemOptions;
+            this.View.Text = Resources.SystemOptions;
             this.View.SetTitleIcon(TitleIcon.ImageOptionIcon);
             this.View.WarningMessage = string.Empty;
             this.View.SelectionMessage = string.Empty;
 
             var emptyTubing = this.Instrument.Burette.SyringesCount == 1
-                                  ? RessourceFiles.SystemOptionsSyringeEmptyOnTurnedOff
-                                  : RessourceFiles.SystemOptionsSyringesEmptyOnTurnedOff;
+                                  ? Resources.SystemOptionsSyringeEmptyOnTurnedOff
+                                  : Resources.SystemOptionsSyringesEmptyOnTurnedOff;
 
             var settings = this._settingsProvider.CurrentSettings;
-            this.View.AddChoice((int)Choice.ExpertMode, RessourceFiles.SystemOptionsExpertMode, ChoiceAppearence.Default, settings.OptionsExpertMode);
+            this.View.AddChoice((int)Choice.ExpertMode, Resources.SystemOptionsExpertMode, ChoiceAppearence.Default, settings.OptionsExpertMode);
             this.View.AddChoice((int)Choice.Syringe, emptyTubing, ChoiceAppearence.Default, settings.SyringeEmptyOnTurnedOff);
-            this.View.AddChoice((int)Choice.Farenheit, RessourceFiles.SystemOptionsDisplayTemperatureInFahrenheit, ChoiceAppearence.Default, settings.TemperatureUnit == TemperatureUnit.Fahrenheit);
+            this.View.AddChoice((int)Choice.Farenheit, Resources.SystemOptionsDisplayTemperatureInFahrenheit, ChoiceAppearence.Default, settings.TemperatureUnit == TemperatureUnit.Fahrenheit);
 
             if (this.IsChoiceDisplayed(Choice.CellStandby))
             {
-                this.View.AddChoice((int)Choice.CellStandby, RessourceFiles.CellStandbyOption, ChoiceAppearence.Default, settings.CellStandby);
+                this.View.AddChoice((int)Choice.CellStandby, Resources.CellStandbyOption, ChoiceAppearence.Default, settings.CellStandby);
             }
 
-            this.View.AddChoice((int)Choice.PrintMeasurementCurve, RessourceFiles.SystemOptionsPrintMeasurementCurve, ChoiceAppearence.Default, settings.PrintMeasurmentCurve);
+            this.View.AddChoice((int)Choice.PrintMeasurementCurve, Resources.SystemOptionsPrintMeasurementCurve, ChoiceAppearence.Default, settings.PrintMeasurmentCurve);
             if (this.IsChoiceDisplayed(Choice.PrintDerivativeCurve))
             {
-                this.View.AddChoice((int)Choice.PrintDerivativeCurve, RessourceFiles.SystemOptionsPrintDerivativeCurve, ChoiceAppearence.Default, settings.PrintDerivativeCurve);
+                this.View.AddChoice((int)Choice.PrintDerivativeCurve, Resources.SystemOptionsPrintDerivativeCurve, ChoiceAppearence.Default, settings.PrintDerivativeCurve);
             }
 
-            this.View.AddChoice((int)Choice.Balance, RessourceFiles.SystemOptionsBalance, ChoiceAppearence.Default, settings.Balance);
+            this.View.AddChoice((int)Choice.Balance, Resources.SystemOptionsBalance, ChoiceAppearence.Default, settings.Balance);
             if (this.IsChoiceDisplayed(Choice.PropellerStirrer))
             {
-                this.View.AddChoice((int)Choice.PropellerStirrer, RessourceFiles.PropellerStirrer, ChoiceAppearence.Default, settings.UsePropellerStirrer);
+                this.View.AddChoice((int)Choice.PropellerStirrer, Resources.PropellerStirrer, ChoiceAppearence.Default, settings.UsePropellerStirrer);
             }
         }
 

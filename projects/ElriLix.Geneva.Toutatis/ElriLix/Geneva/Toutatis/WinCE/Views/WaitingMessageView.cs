@@ -2,7 +2,6 @@ using System;
 using System.Globalization;
 using System.Windows.Forms;
 using ElriLix.Geneva.Toutatis.WinCE.GraphicLibrary;
-using WinFormsProperties = ElriLix.Geneva.Toutatis.WinCE.Views.Properties.Resources;
 
 namespace ElriLix.Geneva.Toutatis.WinCE.Views
 {
@@ -33,7 +32,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
         /// </summary>
         public new void Show()
         {
-            Show(WinFormsProperties.DefaultWaitingMessage, DefaultMaxDuration, timeoutEnabled: true);
+            Show(Properties.Resources.DefaultWaitingMessage, DefaultMaxDuration, timeoutEnabled: true);
         }
 
         /// <summary>
