@@ -756,7 +756,7 @@ namespace Embedded_FinalTest
                         double temperature = _measuredTemperature.ElementAt(i);
                         // Water density in g/mL from the temperature in °C; at 20 °C it gives
                         // about 0.99821.
-                        double waterDensity = ((double)(999.83952 + 16.95277 * temperature - 7.9905127E-3 * Math.Pow(temperature, 2) - 46.241757E-6 * Math.Pow(temperature, 3) + 105.84601E-9 * Math.Pow(temperature, 4) - 281.03006E-12 * Math.Pow(temperature, 5)) / (1.0 + 16.887236E-3 * temperature)) / 1000;
+                        double waterDensity = ((999.83952 + 16.95277 * temperature - 7.9905127E-3 * Math.Pow(temperature, 2) - 46.241757E-6 * Math.Pow(temperature, 3) + 105.84601E-9 * Math.Pow(temperature, 4) - 281.03006E-12 * Math.Pow(temperature, 5)) / (1.0 + 16.887236E-3 * temperature)) / 1000;
 
                         //calcul de la densité de l´air en g/mL
                         airDensity = (coeffA * pressureInMbar + humidityInPercent * (coeffB * temperature + coeffC)) / (temperature + coeffD) * 1E-3;
@@ -920,7 +920,7 @@ namespace Embedded_FinalTest
         /// </summary>
         private double CalculateStdDev(List<double> values)
         {
-            double ret = 0;
+            double standardDeviation = 0;
             if (values.Count() > 0)
             {
                 //Compute the Average      
@@ -928,9 +928,9 @@ namespace Embedded_FinalTest
                 //Perform the Sum of (value-avg)^2      
                 double sum = values.Sum(d => Math.Pow(d - avg, 2));
                 //Put it all together      
-                ret = Math.Sqrt((sum) / (values.Count() - 1));
+                standardDeviation = Math.Sqrt((sum) / (values.Count() - 1));
             }
-            return ret;
+            return standardDeviation;
         }
 
         private void syringeChart_ChartClick(object sender, Renvaren.Controls.CompactChart.ChartClickEventArgs e)
