@@ -70,7 +70,7 @@ namespace Presenters.Tests
                     Assert.All(points.Rows, row => Assert.True(graphics.MeasureString(row.Data[1], grid.Font).Width + 6 <= widths[1], row.Data[1] + " in " + widths[1]));
                 }
 
-                program.Press(keep ? Keys.F1 : Keys.F3);
+                program.Press(keep ? Keys.F3 : Keys.F1);
                 if (!keep)
                 {
                     WaitFor<CalibrationWarningPresenter>(program);

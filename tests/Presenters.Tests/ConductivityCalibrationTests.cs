@@ -36,7 +36,7 @@ namespace Presenters.Tests
                 CalibrationJobsTests.WaitFor<CalibrationSolutionResultPresenter>(program);
                 program.Press(Keys.F3);
                 CalibrationJobsTests.WaitFor<CalibrationResultPresenter>(program);
-                program.Press(Keys.F1);
+                program.Press(Keys.F3);
                 CalibrationJobsTests.Finish(program);
 
                 // 1413 µS/cm (the standard at 25 °C) measured as 1.413 mS: 1 /cm

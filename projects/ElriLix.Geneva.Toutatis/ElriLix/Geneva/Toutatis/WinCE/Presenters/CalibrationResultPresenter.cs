@@ -110,10 +110,10 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
             switch (buttonState)
             {
                 case ButtonState.Back:
-                    SetUserChoice(UserChoice.ValidateCalibration);
+                    SetUserChoice(UserChoice.RejectCalibration);
                     break;
                 case ButtonState.Continue:
-                    SetUserChoice(UserChoice.RejectCalibration);
+                    SetUserChoice(UserChoice.ValidateCalibration);
                     break;
                 case ButtonState.Cancel:
                     break;
