@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Concurrent;
+using ElriLix.Geneva.Common.Data;
 using ElriLix.Geneva.Network.Services;
 using ElriLix.Geneva.Toutatis.WinCE.Business.Processes;
 using ElriLix.Geneva.Toutatis.WinCE.Data;
@@ -51,6 +52,10 @@ namespace Business.Tests
                 Assert.True(answers.TryTake(out reply, 5000));
                 Assert.Equal(ExternalCommandType.LockStatus, ExternalCommandParser.GetCommandType(reply));
                 Assert.True(ExternalCommandParser.GetObject<bool>(reply));
+
+                Assert.True(manager.SendAmountRequired("Weight", new Amount(1, AmountUnit.g), new Range { Minimum = 0.5, Maximum = 2 }));
+                Assert.True(answers.TryTake(out reply, 5000));
+                Assert.Equal(ExternalCommandType.AmountRequired, ExternalCommandParser.GetCommandType(reply));
             }
             finally
             {

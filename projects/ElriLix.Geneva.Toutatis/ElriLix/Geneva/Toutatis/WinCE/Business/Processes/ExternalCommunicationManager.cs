@@ -302,7 +302,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
         public bool SendAmountRequired(string description, Amount amount, Range acceptanceLimit)
         {
             var input = new AmountRequired { Description = description, Amount = amount, AcceptanceLimit = acceptanceLimit };
-            return SendObjectAsXml(ExternalCommandType.Choice, input);
+            return SendObjectAsXml(ExternalCommandType.AmountRequired, input);
         }
 
         public bool SendErrorMessage(string message)
