@@ -4,6 +4,7 @@ using System.Text;
 using ElriLix.Geneva.Common.Data;
 using ElriLix.Geneva.Toutatis.Printer;
 using ElriLix.Geneva.Toutatis.WinCE.Data;
+using ElriLix.Geneva.WinCE.Tools;
 using Xunit;
 
 namespace Printer.Tests
@@ -114,6 +115,20 @@ namespace Printer.Tests
             Assert.Contains("Buffer Counter = 2", printed);
             Assert.Contains(verdict, printed);
             Assert.Equal(rejected, printed.Contains("CurrentCalibrationDataUsed"));
+        }
+
+        [Fact]
+        public void PrintsTheVolumeCalibrationOfAStepWithoutCurve()
+        {
+            var operation = new SampleOperationResults { Date = new DateTime(2024, 3, 5, 9, 0, 0) };
+            operation.Add(new VolumeCalibrationResult("Volume", new ResultVolume(1.002, VolumeUnit.mL, Resolution.ThreeDecimals), new EquivalencePoint(new Voltage(200)), new Celsius(22.5), new Duration(60, DurationUnit.s)));
+            var analysis = new SampleAnalysisResults { Solution = new StandardSolution { Name = "Water" } };
+            analysis.Add(operation);
+            var result = new ToutatisResult { Type = ResultType.VolumeCalibration, ApplicationName = "Burette check", User = new User("Anna"), Date = operation.Date };
+            result.AnalysisResults.Final = analysis;
+
+            Assert.Equal(ToutatisPrinter.PrintState.PrintSuccess, _printer.PrintVolumeCalibrationAnalysis(result, false, new Amount(1, AmountUnit.g)));
+            Assert.Contains("Burette check", Printed);
         }
 
         [Fact]

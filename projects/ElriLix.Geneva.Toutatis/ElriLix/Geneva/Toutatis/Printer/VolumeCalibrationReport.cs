@@ -132,15 +132,18 @@ namespace ElriLix.Geneva.Toutatis.Printer
 				descriptionResult.Append(sampleOperationResultUnderAnalyse.Date.ToShortDateString()).Append(" - ").
 					AppendLine(sampleOperationResultUnderAnalyse.Date.ToString(Resources.TimeFormat, CultureInfo.InvariantCulture));
 
-				var initialValue = sampleOperationResultUnderAnalyse.Curve.Ordinates.ElementAt(0);
-				switch (sampleOperationResultUnderAnalyse.Curve.OrdinateType)
+				if (sampleOperationResultUnderAnalyse.Curve != null)
 				{
-					case CurveOrdinateType.pH:
-						descriptionResult.AppendLineKeyValue(Resources.Initial, new pH(initialValue));
-						break;
-					case CurveOrdinateType.Potential:
-						descriptionResult.AppendLineKeyValue(Resources.Initial, new Voltage(initialValue));
-						break;
+					var initialValue = sampleOperationResultUnderAnalyse.Curve.Ordinates.ElementAt(0);
+					switch (sampleOperationResultUnderAnalyse.Curve.OrdinateType)
+					{
+						case CurveOrdinateType.pH:
+							descriptionResult.AppendLineKeyValue(Resources.Initial, new pH(initialValue));
+							break;
+						case CurveOrdinateType.Potential:
+							descriptionResult.AppendLineKeyValue(Resources.Initial, new Voltage(initialValue));
+							break;
+					}
 				}
 
 				descriptionResult.Append(volumeCalibrationResult);
