@@ -54,6 +54,8 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Data
                     new SyringeVolume(0,SyringeVolumeUnit.mL,Resolution.Integer,hundredPercentVolume),
                 };
 
+            this.SystematicErrorLimitInPercent = 0.2;
+            this.RandonErrorLimitInPercent = 0.07;
             if (hundredPercentVolume.Equals(2.5) || hundredPercentVolume.Equals(5))
             {
                 this.SystematicErrorLimitAbs = 15;
@@ -83,8 +85,6 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Data
 
             TestMode = SyringeTestMode.PartiallyAutomated;
             VolumeUnit = SyringeVolumeUnit.mL;
-            this.SystematicErrorLimitInPercent = 0.2;
-            this.RandonErrorLimitInPercent = 0.07;
             SyringeSelected = SyringeId.One;
             TempMode = SyringeTemperatureMode.Manual;
         }
