@@ -32,6 +32,8 @@ namespace Core.Tests.Common
             Assert.Equal(90000, duration.Toms());
             Assert.Equal(1.5, duration.ConvertTo(DurationUnit.min).Value, 6);
             Assert.Equal(150, (duration + new Duration(1, DurationUnit.min)).ToSeconds(), 6);
+            Assert.False(duration < new Duration(1.5, DurationUnit.min));
+            Assert.True(new Duration(1, DurationUnit.min) < duration);
 
             var conductivity = new Conductivity(1413, ConductivityUnit.uSPerCm, Resolution.Integer);
             Assert.Equal(1.413, conductivity.ConvertTo(ConductivityUnit.mSPerCm), 6);

@@ -335,14 +335,14 @@ namespace ElriLix.Geneva.Common.Data
         }
 
         /// <summary>
-        /// operator &lt; (not greater than)
+        /// operator &lt; (less than)
         /// </summary>
         /// <param name="d1">The d1.</param>
         /// <param name="d2">The d2.</param>
         /// <returns></returns>
         public static bool operator <(Duration d1, Duration d2)
         {
-            return !(d1 > d2);
+            return d1.Toms() < d2.Toms();
         }
 
         #endregion
