@@ -1,6 +1,7 @@
 namespace Hardware.Tests
 {
     using System.Threading;
+    using ElriLix.Geneva.Common.Services;
     using ElriLix.Geneva.Toutatis.WinCE.Hardware;
     using ElriLix.Geneva.WinCE.Tools;
     using Xunit;
@@ -32,6 +33,12 @@ namespace Hardware.Tests
             stirrer.SpeedModified += (s, e) => { if (e.Speed == 30) modified.Set(); };
             stirrer.StartStirring(30);
             Assert.True(modified.WaitOne(5000));
+        }
+
+        [Fact]
+        public void AutoDetectionSelectedIsReadBack()
+        {
+            Assert.Equal(StirrerMode.AutoDetection, StirrerMode.AutoDetection.ToOperatingSystem().FromOperatingSystem());
         }
     }
 }

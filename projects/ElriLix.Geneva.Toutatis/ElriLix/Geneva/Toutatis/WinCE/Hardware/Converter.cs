@@ -37,7 +37,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Hardware
             switch (choice)
             {
                 case StirrerChoiceIdentifier.AutoDetection:
-                    return StirrerMode.MagneticStirrer;
+                    return StirrerMode.AutoDetection;
 
                 case StirrerChoiceIdentifier.MagneticStirrer:
                     return StirrerMode.MagneticStirrer;
