@@ -95,7 +95,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Data
         /// </returns>
         public override bool Equals(object obj)
         {
-            var theOther = obj as TitrationMethod;
+            var theOther = obj as AnalysisMethod;
             if (theOther == null)
             {
                 return false;
