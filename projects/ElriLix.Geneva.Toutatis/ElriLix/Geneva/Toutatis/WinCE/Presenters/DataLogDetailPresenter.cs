@@ -85,7 +85,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
 
                 foreach (var syringeTestResult in syringeTestResults._syringeTestVolumeResults)
                 {
-                    var size = _burette.GetSyringeSize(_syringeTestConfigurationProvider.CurrentSettings.SyringeSelected);
+                    var size = _burette.GetSyringeSize(syringeTestResult.SyringeType);
 
                     switch (_syringeTestConfigurationProvider.CurrentSettings.VolumeUnit)
                     {
