@@ -100,6 +100,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
 
         private void DelayForContinue()
         {
+            Thread.Sleep(200);
             SmartProbe = (ISmartProbe)LegacyArguments.LegacyIntellicalProbe;
             LegacyArguments.ParameterId = SmartProbe.ParameterId;
             LegacyArguments.Name = SmartProbe.Name;
@@ -108,7 +109,6 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
             LegacyArguments.DataModified = false;
 
             View.SetButtonsState(ButtonState.None, ButtonState.None, ButtonState.None);
-            Thread.Sleep(200);
             View.SynchronizationContext.Send(() => OnNavigationRequested(NavigationMode.Forward, NavigationProfile.LegacyMenu));
         }
 
