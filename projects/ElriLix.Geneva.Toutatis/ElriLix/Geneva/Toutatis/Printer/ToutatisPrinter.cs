@@ -788,7 +788,7 @@ namespace ElriLix.Geneva.Toutatis.Printer
                    }
 
                    var status = _printerTool.GetStatus();                   
-                   _isPrintingdoneWithoutError = status == PrinterGetStatus.Success;
+                   _isPrintingdoneWithoutError = _isPrintingdoneWithoutError && status == PrinterGetStatus.Success;
                }
                catch (Exception)
                {
