@@ -68,28 +68,28 @@ namespace Renvaren.UICharts
 				int nextY = ValueByIndexToPixelY(i) - originY;
 				if (Math.Abs(hitX - prevX) < hitD && Math.Abs(hitY - prevY) < hitD)
 				{
-					return YFirstSeriesIndex + i - 1;
+					return i - 1;
 				}
 				else if (hitX <= nextX + m_hitDelta)
 				{
 					int dist = Math.Abs(hitY - prevY);
 					if (dist < m_hitDelta)
 					{
-						return YFirstSeriesIndex + i - 1;
+						return i - 1;
 					}
 					else if (Math.Abs(hitX - nextX) < m_hitDelta)
 					{
 						if (dist < m_hitDelta)
 						{
-							return YFirstSeriesIndex + i - 1;
+							return i - 1;
 						}
 						else if (nextY < prevY && hitY > nextY - m_hitDelta && hitY < prevY + m_hitDelta)
 						{
-							return YFirstSeriesIndex + i + ((dist < Math.Abs(hitY - nextY)) ? Math.Sign(-1) * 1 : 0);
+							return i + ((dist < Math.Abs(hitY - nextY)) ? Math.Sign(-1) * 1 : 0);
 						}
 						else if (nextY >= prevY && hitY > prevY - m_hitDelta && hitY < nextY + m_hitDelta)
 						{
-							return YFirstSeriesIndex + i + ((dist < Math.Abs(hitY - nextY)) ? Math.Sign(-1) * 1 : 0);
+							return i + ((dist < Math.Abs(hitY - nextY)) ? Math.Sign(-1) * 1 : 0);
 						}
 						return -1;
 					}
