@@ -110,7 +110,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                             SetUserChoice(UserChoice.ValidateCalibration);
                             break;
                         case (int)Selection.Exit:
-                            SetUserChoice(UserChoice.ValidateCalibration);
+                            SetUserChoice(UserChoice.RejectFullCalibration);
                             break;
                     }
                     break;
