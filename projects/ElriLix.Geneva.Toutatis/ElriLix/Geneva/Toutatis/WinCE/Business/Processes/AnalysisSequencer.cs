@@ -560,13 +560,15 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Business.Processes
                             if (RunContext.VolumeCalibrationType == VolumeCalibrationType.None)
                             {
                                 ((TitrantCalibrationSequencer)this).SaveResult();
+                                state = ProcessState.Exit;
                             }
                             else
                             {
-                                SaveVolumeCalibrationResult();
+                                state = SaveVolumeCalibrationResult()
+                                    ? ProcessState.Exit
+                                    : ProcessState.ShowErrorThenExit;
                             }
                             Result.Clear();
-                            state = ProcessState.Exit;
                             break;
                         case UserChoice.CancelRejection:
                             state = ProcessState.WaitUntilUserStartAnalysis;
