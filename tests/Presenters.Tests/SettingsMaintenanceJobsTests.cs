@@ -363,6 +363,38 @@ namespace Presenters.Tests
             }
         }
 
+        [Fact]
+        public void SyringeDispenseTestBegunBehindTheLicenceEndsItsRunThreadWhenStoppedAndWhenDone()
+        {
+            InstrumentProgram.NewDatabase();
+            using (var program = new InstrumentProgram(kernel => kernel.Rebind<ISmartProbeConnector>().ToConstant(SharedTests.SimulatedTitration.Probes.Value), false))
+            {
+                // A dispense only test of one volume, once, run behind the licence as the configuration's Start opens it:
+                // after the priming Stop (answered Yes), then, run again, Next dispenses it and ends the test; each time the run's thread ends.
+                var configuration = program.Kernel.Get<ISyringeTestConfigurationProvider>();
+                configuration.Load();
+                configuration.CurrentSettings.TestMode = SyringeTestMode.DispenseOnly;
+                configuration.CurrentSettings.NoOfVolumes = 1;
+                configuration.CurrentSettings.NoOfReplicates = 1;
+                program.Kernel.Get<IBurette>().Fill();
+                foreach (var keys in new[] { new[] { Keys.F1, Keys.F3 }, new[] { Keys.F3 } })
+                {
+                    program.Press(Keys.Home);
+                    program.Tap("tileMaintenance");
+                    typeof(NavigationManager).GetMethod("Navigate", BindingFlags.NonPublic | BindingFlags.Instance)
+                        .Invoke(program.Navigation, new object[] { new NavigationEventArgs(NavigationMode.Continue, NavigationProfile.SyringeTestRun) });
+                    Assert.True(InstrumentProgram.PumpUntil(() => ((ElriLix.Geneva.Toutatis.WinCE.ButtonState[])program.Field("_buttons"))[2] == ElriLix.Geneva.Toutatis.WinCE.ButtonState.Next, 60), "primed");
+                    var run = (System.Threading.Thread)typeof(SyringeTestRunPresenter).GetField("_volumeDispenseThread", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(program.Current);
+                    foreach (Keys key in keys)
+                    {
+                        program.Press(key);
+                    }
+
+                    Assert.True(InstrumentProgram.PumpUntil(() => !run.IsAlive, 10), program.Current.ToString());
+                }
+            }
+        }
+
         private static void SelectRow(InstrumentProgram program, Predicate<EditableProperty> match)
         {
             var rows = (List<PropertiesGroup>)typeof(BuretteTestConfigurationPresenter)

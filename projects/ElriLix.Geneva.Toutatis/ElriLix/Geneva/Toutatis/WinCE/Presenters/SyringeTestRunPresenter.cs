@@ -381,9 +381,9 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
             do
             {
                 Thread.Sleep(100);
-            } while (!_nextDispense);
+            } while (!_nextDispense && _volumeDispenseThread != null);
 
-            if (VolumeDispenseWorker.PurgeCompleted)
+            if (VolumeDispenseWorker.PurgeCompleted && _volumeDispenseThread != null)
             {
                 if (_syringeTestConfigurationProvider.CurrentSettings.TestMode ==
                     SyringeTestMode.FullyAutomated)
@@ -542,8 +542,13 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                             do
                             {
                                 Thread.Sleep(100);
-                            } while (!_nextDispense);
+                            } while (!_nextDispense && _volumeDispenseThread != null);
                         }    
+
+                        if (_volumeDispenseThread == null)
+                        {
+                            return;
+                        }
                         
                         if (index.Equals(_syringeTestConfigurationProvider.CurrentSettings.NoOfVolumes*_syringeTestConfigurationProvider.CurrentSettings.NoOfReplicates))
                         {
@@ -574,7 +579,12 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                         do
                         {
                             Thread.Sleep(100);
-                        } while (!_nextDispense);
+                        } while (!_nextDispense && _volumeDispenseThread != null);
+
+                        if (_volumeDispenseThread == null)
+                        {
+                            return;
+                        }
                     }
                     // The last volume's result is added where the run ends (the right key or the end of the automated run)
                     if (_syringeTestConfigurationProvider.CurrentSettings.TestMode != SyringeTestMode.DispenseOnly && j < _syringeTestConfigurationProvider.CurrentSettings.NoOfVolumes - 1)
@@ -683,7 +693,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
             });
             do
             {
-            } while (!VolumeDispenseWorker.PurgeCompleted);
+            } while (!VolumeDispenseWorker.PurgeCompleted && _volumeDispenseThread != null);
 
             if (VolumeDispenseWorker.PurgeCompleted &&
                 _syringeTestConfigurationProvider.CurrentSettings.TestMode == SyringeTestMode.PartiallyAutomated)
