@@ -217,7 +217,7 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Views
                 return;
             }
 
-            string.Format(CultureInfo.CurrentCulture, "{0} ({1}{2})", this._solutionName, Resources.ReplicateNumber, this._replicateNumber);
+            this.pairsSampleStandardOrLastCalibration.NormalText = string.Format(CultureInfo.CurrentCulture, "{0} ({1}{2})", this._solutionName, Resources.ReplicateNumber, this._replicateNumber);
         }
 
         public AnalysisType AnalysisType
