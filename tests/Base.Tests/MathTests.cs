@@ -58,6 +58,25 @@ namespace Base.Tests
         }
 
         [Fact]
+        public void CurveValueToIndexTellsWhetherTheValueWasLocated()
+        {
+            var curve = new Curve();
+            curve.Resize(4, 1);
+            for (int i = 0; i <= 4; i++)
+            {
+                curve.Array[i, 0] = i;
+                curve.Array[i, 1] = 10 * i;
+            }
+
+            double index = 0, value = 0;
+            Assert.True(curve.Point_VtoI(0, 2.5, ref index, ref value));
+            Assert.Equal(2.5, index, 2);
+
+            // Beyond the column: no index, not index 0 as if it were the one found.
+            Assert.False(curve.Point_VtoI(0, 5, ref index, ref value));
+        }
+
+        [Fact]
         public void ExponentialBestFitFindsTheDecayOfCleanData()
         {
             var m = new Matrix(19, 1);

@@ -463,11 +463,12 @@ namespace ElriLix.Geneva.Common.MathExtension
     /// <param name="VCol">matrix column</param>
     /// <param name="fromV">value we are looking for</param>
     /// <param name="toIdx">resulting fractionnal index</param>
-    public void Point_VtoI(int VCol, double fromV, ref double toIdx)   //d49
+    /// <returns>true if the index was found</returns>
+    public bool Point_VtoI(int VCol, double fromV, ref double toIdx)   //d49
     {
       //call point_VtoI with dummy value
       double toV = 0;
-      Point_VtoI(VCol, fromV, ref toIdx, ref toV);
+      return Point_VtoI(VCol, fromV, ref toIdx, ref toV);
     }
 
     /// <summary>Point_VtoI searches the index corresponding to V</summary>
@@ -477,7 +478,8 @@ namespace ElriLix.Geneva.Common.MathExtension
     /// <param name="fromV">value we are looking for</param>
     /// <param name="toIdx">resulting fractionnal index</param>
     /// <param name="toV">the final V value</param>
-    public void Point_VtoI(int VCol, double fromV, ref double toIdx, ref double toV)   //d49
+    /// <returns>true if the index was found</returns>
+    public bool Point_VtoI(int VCol, double fromV, ref double toIdx, ref double toV)   //d49
     {
       //call without details
       int Na = 0;
@@ -485,7 +487,7 @@ namespace ElriLix.Geneva.Common.MathExtension
 
       //not interested, dummy value
       double toVError = 0;
-      bool R = Point_VtoI(VCol, MaxError, fromV, ref toIdx, ref toV, ref Na, ref toVError);
+      return Point_VtoI(VCol, MaxError, fromV, ref toIdx, ref toV, ref Na, ref toVError);
     }
 
     /// <summary>Point_VtoI searches the index corresponding to V</summary>
