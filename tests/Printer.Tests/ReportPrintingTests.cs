@@ -139,5 +139,13 @@ namespace Printer.Tests
             Assert.Equal(ToutatisPrinter.PrintState.PrintError, _printer.PrintElectrodeCalibrationAnalysis(result, null, false));
             Assert.Equal(string.Empty, Printed);
         }
+
+        [Fact]
+        public void APrinterThatFailsWhileSendingIsAPrintError()
+        {
+            Environment.SetEnvironmentVariable("SII_PRINTER_OUTPUT", Path.Combine(_output, "PrinterOutput.txt"));
+
+            Assert.Equal(ToutatisPrinter.PrintState.PrintError, _printer.PrintOperators(new[] { new User("Anna") }));
+        }
     }
 }

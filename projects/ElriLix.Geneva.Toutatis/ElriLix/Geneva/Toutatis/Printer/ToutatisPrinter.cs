@@ -940,8 +940,9 @@ namespace ElriLix.Geneva.Toutatis.Printer
 
                 _isPrintingdoneWithoutError = true;
             }
-            catch (ThreadAbortException)
+            catch (Exception)
             {
+                // A failure of the printer, as the abort at the timeout, ends the print with _isPrintingdoneWithoutError false.
             }
         }
 
