@@ -1,4 +1,5 @@
 using System.Net;
+using System.Net.Sockets;
 using System.Threading;
 using ElriLix.Geneva.Network.Services;
 using ElriLix.Geneva.WinCE.Tools;
@@ -42,6 +43,59 @@ namespace Base.Tests
             {
                 server.Stop();
             }
+        }
+
+        [Fact]
+        public void AClientThatResetsItsConnectionLeavesTheServerToTheNextClient()
+        {
+            var server = StartServerOnAFreePort();
+            try
+            {
+                var connected = new ManualResetEvent(false);
+                server.ClientConnected += (s, e) => connected.Set();
+                var leaving = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
+                leaving.Connect(MessageServer.ListeningAddress, MessageServer.ListeningPort);
+                Assert.True(connected.WaitOne(5000));
+                Reset(leaving);
+
+                AssertTheNextClientIsServed(server);
+            }
+            finally
+            {
+                server.Stop();
+            }
+        }
+
+        private static MessageServer StartServerOnAFreePort()
+        {
+            var probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            System.Environment.SetEnvironmentVariable("TOUTATIS_PCLINK_PORT", ((IPEndPoint)probe.LocalEndpoint).Port.ToString());
+            probe.Stop();
+            var server = new MessageServer(new NullLogger());
+            Assert.True(server.Start());
+            return server;
+        }
+
+        /// <summary>Closes the client's side of the connection with a reset, as a PC program that ends abruptly.</summary>
+        private static void Reset(Socket client)
+        {
+            client.LingerState = new LingerOption(true, 0);
+            client.Close();
+            Thread.Sleep(1000);
+        }
+
+        private static void AssertTheNextClientIsServed(MessageServer server)
+        {
+            string received = null;
+            var arrived = new ManualResetEvent(false);
+            server.MessageReceived += (s, e) => { received = e.MessageString; arrived.Set(); };
+            var client = new MessageClient();
+            Assert.True(client.Connect(MessageServer.ListeningAddress, MessageServer.ListeningPort));
+            Assert.True(client.Send("PING"));
+            Assert.True(arrived.WaitOne(5000));
+            Assert.Equal("PING", received);
+            client.DisConnect();
         }
 
         [Fact]

@@ -241,7 +241,9 @@ namespace ElriLix.Geneva.Network.Services
         {
             lock(_syncRoot)
             {
-                socket.Shutdown(SocketShutdown.Both);
+                // A connection that the client reset is no longer connected: it is closed without a shutdown.
+                if (socket.Connected)
+                    socket.Shutdown(SocketShutdown.Both);
                 socket.Close();
                 _sockets.Remove(socket);
             }
