@@ -66,6 +66,24 @@ namespace Base.Tests
             }
         }
 
+        [Fact]
+        public void AClientThatResetsItsConnectionBeforeItIsTakenInLeavesTheServerToTheNextClient()
+        {
+            var server = StartServerOnAFreePort();
+            try
+            {
+                var leaving = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
+                leaving.Connect(MessageServer.ListeningAddress, MessageServer.ListeningPort);
+                Reset(leaving);
+
+                AssertTheNextClientIsServed(server);
+            }
+            finally
+            {
+                server.Stop();
+            }
+        }
+
         private static MessageServer StartServerOnAFreePort()
         {
             var probe = new TcpListener(IPAddress.Loopback, 0);

@@ -159,9 +159,10 @@ namespace ElriLix.Geneva.Network.Services
         private void AcceptCallback(IAsyncResult ar)
         {
             Socket listeningSocket = (Socket)ar.AsyncState;
+            Socket client = null;
             try
             {
-                Socket client = listeningSocket.EndAccept(ar);
+                client = listeningSocket.EndAccept(ar);
                 lock (_syncRoot)
                 {
                     _sockets.Add(client);
@@ -180,6 +181,14 @@ namespace ElriLix.Geneva.Network.Services
             catch (ObjectDisposedException)
             {
                 _logger.Log(LoggerSeverity.Information, "NETWORK", "{0}.AcceptCallback: The listening socket has been closed.", ClassName);
+            }
+            catch (SocketException se)
+            {
+                // The connection failed as it was taken in (the client reset it): it is dropped and the next client awaited.
+                _logger.Log(se, "NETWORK", ClassName, "AcceptCallback");
+                if (client != null)
+                    DeleteClientListener(client);
+                listeningSocket.BeginAccept(AcceptCallback, listeningSocket);
             }
         }
 
