@@ -60,9 +60,13 @@ namespace Embedded_FinalTest
         private void btnOK_Click(object sender, EventArgs e)
         {
             // The text is parsed as a float and then widened to double. Text that does not parse
-            // throws here, so Close is not reached and the dialog stays open.
-            _balanceValue = (float.Parse(this.tbBalanceValue.Text));
-            Close();
+            // (empty, not a number) is not taken: Close is not reached and the dialog stays open.
+            float value;
+            if (float.TryParse(this.tbBalanceValue.Text, out value))
+            {
+                _balanceValue = value;
+                Close();
+            }
         }
 
         #endregion

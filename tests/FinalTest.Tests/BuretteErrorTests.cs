@@ -57,6 +57,29 @@ namespace FinalTest.Tests
             }
         }
 
+        /// <summary>
+        /// Without a balance each weight is typed by hand: an emptied box leaves the window open for a number.
+        /// </summary>
+        [Fact]
+        public void AWeightTypedByHandIsTakenOnceItIsANumber()
+        {
+            using (var form = new BalanceValueForm(1))
+            {
+                form.Show();
+                var weight = form.Controls["tbBalanceValue"];
+                var ok = (System.Windows.Forms.Button)form.Controls["btnOK"];
+
+                weight.Text = string.Empty;
+                ok.PerformClick();
+                Assert.True(form.Visible);
+
+                weight.Text = 4.985.ToString();
+                ok.PerformClick();
+                Assert.False(form.Visible);
+                Assert.Equal(4.985, form.balanceValue, 3);
+            }
+        }
+
         private static void Set(object target, string field, object value)
         {
             typeof(BuretteForm).GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(target, value);
