@@ -359,11 +359,11 @@ namespace Embedded_FinalTest
                 {
                 }
 
-                // Each chunk replaces ReceiveBuffer, so it ends up holding the last non-empty
-                // read; the loop ends when a 250 ms pause leaves nothing pending.
+                // Each chunk is appended to ReceiveBuffer, so a reply still arriving at the first
+                // read is read whole; the loop ends when a 250 ms pause leaves nothing pending.
                 while ((currFrame = ReceiveString()) != null)
                 {
-                    ReceiveBuffer = String.Format("{0}", currFrame);
+                    ReceiveBuffer = String.Format("{0}{1}", ReceiveBuffer, currFrame);
 
                     Thread.Sleep(InterFrameDelay);
                 }
