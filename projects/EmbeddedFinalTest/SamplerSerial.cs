@@ -578,7 +578,7 @@ namespace Embedded_FinalTest
         {
             _monitoringFlag = false;
             // Clearing the reference lets the next Connect start a fresh thread even if the old
-            // one is still finishing its pass.
+            // one is still finishing its pass; the old one then ends, as it is no longer the monitor.
             _monitoringThread = null;
         }
 
@@ -606,7 +606,7 @@ namespace Embedded_FinalTest
 
                  
             }
-            while (_monitoringFlag);
+            while (_monitoringFlag && _monitoringThread == Thread.CurrentThread);
         }
 
         #endregion
