@@ -123,6 +123,28 @@ namespace Presenters.Tests
         }
 
         [Fact]
+        public void SampleInMilligramsWeighedByDifferenceOnABalanceInGramsTakesThePositiveWeight()
+        {
+            var application = Application();
+            application.Sample.Amount = new Amount(500, AmountUnit.mg, Resolution.TwoDecimals);
+            using (var program = StartWith(application))
+            {
+                program.Kernel.Get<ISystemSettingsProvider>().CurrentSettings.Balance = true;
+                program.Tap("tileApplication0");
+                RunToItsResult(program, () =>
+                {
+                    CalibrationJobsTests.WaitFor<RunSampleWeightInputPresenter>(program);
+                    // The balance's reading once the sample is taken off it: -0.512 g.
+                    var balance = program.Kernel.Get<IWeightProvider>();
+                    var weightReceived = (System.EventHandler<WeightReceivedEventArgs>)balance.GetType().GetField("WeightReceived", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(balance);
+                    weightReceived(balance, new WeightReceivedEventArgs { BalanceConnectionStatus = BalanceStatus.Connected, WeightMagnitude = new Weight(-0.512, WeightUnit.g) });
+                    Assert.True(InstrumentProgram.PumpUntil(() => ((INumericalInputView)program.View).Value == 512), ((INumericalInputView)program.View).Value + " mg");
+                    program.Press(Keys.F3);
+                });
+            }
+        }
+
+        [Fact]
         public void AnalysisWhoseElectrodeIsNotConnectedNamesIt()
         {
             var application = Application();

@@ -126,10 +126,10 @@ namespace ElriLix.Geneva.Toutatis.WinCE.Presenters
                     switch (_sampleSolution.Amount.Unit)
                     {
                         case AmountUnit.mg:
-                            weightValue = weightReceivedEventArgs.WeightMagnitude.Tomg();
+                            weightValue = Math.Abs(weightReceivedEventArgs.WeightMagnitude.Tomg());
                             break;
                         case AmountUnit.g:
-                            weightValue = weightReceivedEventArgs.WeightMagnitude.Tog();
+                            weightValue = Math.Abs(weightReceivedEventArgs.WeightMagnitude.Tog());
                             break;
                     }
                 }
