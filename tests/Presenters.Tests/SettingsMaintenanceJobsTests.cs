@@ -283,8 +283,7 @@ namespace Presenters.Tests
                 program.Kernel.Get<IBurette>().Fill();
                 program.Tap("tileMaintenance");
                 // Behind the licence: the route that a valid licence takes to the syringe selection.
-                typeof(NavigationManager).GetMethod("Navigate", BindingFlags.NonPublic | BindingFlags.Instance)
-                    .Invoke(program.Navigation, new object[] { new NavigationEventArgs(NavigationMode.Continue, NavigationProfile.SyringeVerificationSelection) });
+                ContinueBehindTheLicence(program, NavigationProfile.SyringeVerificationSelection);
                 InstrumentProgram.Pump();
                 Assert.IsType<SyringeSelectionPresenter>(program.Current);
                 ((IListBoxSelectionView)program.View).ChoiceSelected = 0;
@@ -381,8 +380,7 @@ namespace Presenters.Tests
                 {
                     program.Press(Keys.Home);
                     program.Tap("tileMaintenance");
-                    typeof(NavigationManager).GetMethod("Navigate", BindingFlags.NonPublic | BindingFlags.Instance)
-                        .Invoke(program.Navigation, new object[] { new NavigationEventArgs(NavigationMode.Continue, NavigationProfile.SyringeTestRun) });
+                    ContinueBehindTheLicence(program, NavigationProfile.SyringeTestRun);
                     Assert.True(InstrumentProgram.PumpUntil(() => ((ElriLix.Geneva.Toutatis.WinCE.ButtonState[])program.Field("_buttons"))[2] == ElriLix.Geneva.Toutatis.WinCE.ButtonState.Next, 60), "primed");
                     var run = (System.Threading.Thread)typeof(SyringeTestRunPresenter).GetField("_volumeDispenseThread", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(program.Current);
                     foreach (Keys key in keys)
@@ -393,6 +391,13 @@ namespace Presenters.Tests
                     Assert.True(InstrumentProgram.PumpUntil(() => !run.IsAlive, 10), program.Current.ToString());
                 }
             }
+        }
+
+        /// <summary>Opens the screen of the given profile as the navigation does once the licence is valid.</summary>
+        private static void ContinueBehindTheLicence(InstrumentProgram program, NavigationProfile profile)
+        {
+            typeof(NavigationManager).GetMethod("Navigate", BindingFlags.NonPublic | BindingFlags.Instance)
+                .Invoke(program.Navigation, new object[] { new NavigationEventArgs(NavigationMode.Continue, profile) });
         }
 
         private static void SelectRow(InstrumentProgram program, Predicate<EditableProperty> match)
