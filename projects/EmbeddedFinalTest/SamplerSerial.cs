@@ -226,7 +226,7 @@ namespace Embedded_FinalTest
         public void Disconnect()
         {
             // The monitor is only told to stop; it exits at its next loop test after finishing the
-            // current pass, and this method does not wait for it.
+            // current pass. The port closes under Query's lock, so a poll in progress ends first.
             StopMonitoringThread();
 
             if (SerialPort == null)
@@ -234,7 +234,10 @@ namespace Embedded_FinalTest
                 return;
             }
 
-            SerialPort.Close();
+            lock (_sync)
+            {
+                SerialPort.Close();
+            }
         }
 
         #endregion Public methods
